@@ -1,0 +1,18 @@
+namespace Agilent.RapidControl.UI.PlugInProviderInterfaces
+{
+    /// <summary>
+    /// Runtime state.
+    /// </summary>
+    public enum RuntimeStateEnum
+    {
+        /// <summary>
+        /// Idle.
+        /// </summary>
+        Idle = 0,
+
+        /// <summary>
+        /// Active.
+        /// </summary>
+        Active = 1
+    }
+}

@@ -1,0 +1,18 @@
+namespace Agilent.RapidControl.UI.PlugInProviderInterfaces
+{
+    /// <summary>
+    /// Mode of the time to complete.
+    /// </summary>
+    public enum TimeToCompleteModeEnum
+    {
+        /// <summary>
+        /// A time is given.
+        /// </summary>
+        Time = 0,
+
+        /// <summary>
+        /// Infinite.
+        /// </summary>
+        Infinity = 1
+    }
+}

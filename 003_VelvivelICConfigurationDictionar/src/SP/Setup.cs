@@ -1,0 +1,43 @@
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Xml.Serialization;
+using Velvivel.IC.Configuration.Dictionary.SP.SetupObjects;
+
+namespace Velvivel.IC.Configuration.Dictionary.SP
+{
+    /// <summary>
+    /// Shares the "Setup" namespace with SP.Info, but Rack and Tower here come from SetupObjects,
+    /// not InfoObjects.
+    /// </summary>
+    [TypeConverter(typeof(ExpandableObjectConverter))]
+    [XmlRoot(Namespace = "Setup")]
+    public class Setup
+    {
+        public Setup()
+        {
+            // Children are created so the editor shows no null entries and the serializer writes
+            // every element.
+            Rack = new Rack();            
+            // Two Tower slots, the same count as SP.Info uses.
+            Tower = new Tower[2];
+            for (var i = 0; i < 2; i++)
+                Tower[i] = new Tower();            
+        }
+
+        #region Members
+        [XmlElement("Rack", Order = 1)]
+        public Rack Rack { get; set; }
+        
+        [XmlElement("Tower", Order = 2)]
+        [TypeConverter(typeof(CustomArrayConverter))]
+        public Tower[] Tower { get; set; }
+        #endregion members
+        /// <summary>
+        /// Blank text for the collapsed editor row.
+        /// </summary>
+        public override string ToString()
+        {
+            return string.Empty;
+        }
+    }
+}

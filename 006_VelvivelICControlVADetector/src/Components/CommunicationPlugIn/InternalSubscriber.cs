@@ -1,0 +1,16 @@
+using Velvivel.IC.Control.VADetector.Components;
+using Velvivel.IC.Control.VADetector.Config;
+
+namespace Velvivel.IC.Control.VADetector.Components.CommunicationPlugIn
+{
+    public class InternalSubscriber : SubscriberIF
+    {
+
+        /// <summary>
+        /// Events sent to this subscriber are discarded.
+        /// </summary>
+        public void sendEvent(AdapterMsgIF msgType, object @event)
+        {
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using Velvivel.IC.Method.Apis;
+
+namespace Velvivel.IC.Control.VADetector.Components
+{
+    /**
+     * Grob-Validierung von Parametern, die zum ElektroChemischen Detektor gehören
+     */
+    public static class ElcdMeasParamTest
+    {
+        public static void testParameters(MethodModelIF methodModel, object sender)
+        {
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using Velvivel.IC.Method.Apis.Serialisation.Services;
+
+namespace Velvivel.IC.Control.VADetector.Components
+{
+    public class EventListener
+    {
+    }
+}

@@ -1,0 +1,15 @@
+using Velvivel.IC.Method.Apis.Hardware.Modules.Detector;
+
+namespace Velvivel.IC.Control.VADetector.Components
+{
+    public abstract class HardwareModelIF
+    {
+        /// <summary>
+        /// Returns null for every descriptor, so callers must check the result.
+        /// </summary>
+        public ELCDetectorModelIF getModuleByDescr(ModuleDescr moduleDescr)
+        {
+            return null;
+        }
+    };
+}

@@ -1,0 +1,15 @@
+using Velvivel.IC.Method.Apis.Hardware.Modules.Detector;
+
+namespace Velvivel.IC.Control.VADetector.Components
+{
+    public abstract class MethodModelIF
+    {
+        /// <summary>
+        /// Returns null every time, so callers must check the result.
+        /// </summary>
+        public HardwareModelIF getHardwareModel()
+        {
+            return null;
+        }
+    };
+}

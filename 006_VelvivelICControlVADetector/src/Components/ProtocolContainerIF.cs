@@ -1,0 +1,16 @@
+using Velvivel.IC.Control.VADetector.Components;
+
+namespace Velvivel.IC.Control.VADetector.Components
+{
+    public abstract class ProtocolContainerIF<T>
+    {
+        /// <summary>
+        /// Always returns null, whatever deviceId is.
+        /// </summary>
+        public USBServiceSystemIF getProtocol(string deviceId)
+        {
+            USBServiceSystemIF retVal = null;
+            return retVal;
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Velvivel.IC.Control.VADetector.Components
+{
+    public partial class ReceiveItem
+    {
+    }
+}

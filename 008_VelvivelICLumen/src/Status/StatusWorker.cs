@@ -1,0 +1,233 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+using System.Threading;
+using Velvivel.IC.Lumen.Functions;
+
+namespace Velvivel.IC.Lumen.Status
+{
+    /// <summary>
+    /// Polls the device on a background thread and raises events for each parsed status and error.
+    /// </summary>
+    class StatusWorker
+    {
+        Thread statusThread;
+
+        readonly LumenDevice lumenDevice;
+
+        public event StatusChangedEventHandler StatusReceived;
+        public event ErrorReceivedEventHandler ErrorReceived;
+
+        readonly object generalLockObject = new object();
+        readonly object dataBufferLockObject = new object();
+
+        private bool ShouldStop { get; set; }
+
+        readonly List<byte> dataBuffer = new List<byte>();
+        readonly Queue<Status> statusQueue = new Queue<Status>();
+        readonly Queue<Error> errorQueue = new Queue<Error>();
+
+        StatusWorker()
+        {
+
+        }
+
+        public StatusWorker(LumenDevice lumenDevice) : this()
+        {
+            this.lumenDevice = lumenDevice;
+        }
+
+        void LumenDevice_ResponsePipeReadCompleteEvent(object sender, DataReceivedEventArgs e)
+        {
+            // Only reads that start with "$R" and are longer than five bytes are buffered; other
+            // reads, including the rest of a frame split across reads, are ignored.
+            if (e.Count > 5 && e.Buffer[0] == '$' && e.Buffer[1] == 'R')
+            {
+                lock (dataBufferLockObject)
+                {
+                    for (var i = 0; i < e.Count; i++)
+                    {
+                        dataBuffer.Add(e.Buffer[i]);
+
+                        // A frame ends at CR CR LF; the whole frame is parsed both as a status and
+                        // as an error list.
+                        if (dataBuffer.Count > 2
+                        && dataBuffer[dataBuffer.Count - 1] == '\n'
+                        && dataBuffer[dataBuffer.Count - 2] == '\r'
+                        && dataBuffer[dataBuffer.Count - 3] == '\r')
+                        {
+                            // Frames of five bytes or fewer are thrown away without being parsed.
+                            if (dataBuffer.Count > 5)
+                            {
+                                statusQueue.Enqueue(new Status(Encoding.ASCII.GetString(dataBuffer.ToArray())));
+
+                                var errors = Error.CreateErrors(Encoding.ASCII.GetString(dataBuffer.ToArray()));
+
+                                foreach (var error in errors)
+                                {
+                                    errorQueue.Enqueue(error);
+                                }
+                            }
+
+                            dataBuffer.Clear();
+                        }
+                    }
+                }
+            }
+        }
+
+        internal bool Start()
+        {
+            var result = false;
+            try
+            {
+                lock (generalLockObject)
+                {
+                    // Each Start adds the handler again, while Stop only removes it when the
+                    // thread was alive, so a second Start can make every read be handled twice.
+                    lumenDevice.ResponsePipeReadCompleteEvent += LumenDevice_ResponsePipeReadCompleteEvent;
+
+                    ShouldStop = false;
+
+                    if (statusThread == null)
+                    {
+                        statusThread = new Thread(PollStatus) { Name = "PollStatusBackgroundWorker" };
+                    }
+
+                    switch (statusThread.ThreadState)
+                    {
+                        case ThreadState.Running:
+                            Utility.Debug.GetInstance().Log(1,
+                                "PollStatusBackgroundWorker is Running");
+                            break;
+                        case ThreadState.Stopped:
+                            Utility.Debug.GetInstance().Log(1,
+                                "PollStatusBackgroundWorker is Stopped and will now be started");
+                            // A stopped thread cannot be restarted, so a new Thread object is
+                            // created.
+                            statusThread = new Thread(PollStatus) { Priority = ThreadPriority.Normal };
+                            statusThread.Start();
+                            break;
+                        case ThreadState.Unstarted:
+                            Utility.Debug.GetInstance().Log(1,
+                                "PollStatusBackgroundWorker is Unstarted and will now be started");
+                            statusThread.Priority = ThreadPriority.Normal;
+                            statusThread.Start();
+                            break;
+                    }
+
+                    // Busy-waits while holding the lock until the thread is running; the wait does
+                    // not end if the thread finishes first.
+                    while (!statusThread.IsAlive)
+                    {
+                    }
+
+                    result = true;
+                }
+            }
+            catch(Exception exception)
+            {
+                Utility.Debug.GetInstance().LogErrorFormat(1, "{0}", exception);
+            }
+
+            return result;
+        }
+
+        internal void Stop()
+        {
+            try
+            {
+                ShouldStop = true;
+
+                if (statusThread != null)
+                {
+                    if (statusThread.IsAlive)
+                    {
+                        Utility.Debug.GetInstance().Log(1, " -  statusThread.Join(5000)");
+                        // Gives the poll loop up to 5 s to notice ShouldStop, then aborts it.
+                        statusThread.Join(5000);
+
+                        if (statusThread.IsAlive)
+                        {
+                            Utility.Debug.GetInstance().Log(1, " -  statusThread.Abort()");
+                            statusThread.Abort();
+                        }
+                        else
+                        {
+                            Utility.Debug.GetInstance().Log(1, " - statusThread.Join()");
+                            statusThread.Join();
+                        }
+                        lumenDevice.ResponsePipeReadCompleteEvent -= LumenDevice_ResponsePipeReadCompleteEvent;
+                        // Queues and buffer are cleared only when the thread was alive when Stop
+                        // was called.
+                        statusQueue.Clear();
+                        errorQueue.Clear();
+                        dataBuffer.Clear();
+                    }
+                }
+            }
+            catch(Exception exception)
+            {
+                Utility.Debug.GetInstance().LogErrorFormat(1, "{0}", exception);
+            }
+        }
+
+        internal static class StatusPollInterval
+        {
+            /// <summary>
+            /// Default poll interval in milliseconds. The same value is used as the write timeout
+            /// and the sleep between polls.
+            /// </summary>
+            const int DefaultValue = 300;
+
+            static int value = DefaultValue;
+
+            internal static int Get()
+            {
+                return value;
+            }
+
+            internal static void Set(int interval)
+            {
+                value = interval;
+            }
+
+            internal static void Reset()
+            {
+                value = DefaultValue;
+            }
+        }
+
+        void PollStatus()
+        {
+            try
+            {
+                while (ShouldStop == false)
+                {
+                    // At most one status and one error are raised per cycle, so a backlog in the
+                    // queues drains one entry per interval.
+                    lumenDevice.WriteDataSync(ReadFunctions.Status.ToString(), StatusPollInterval.Get());
+
+                    // The queues are read here without taking the lock that the read handler holds
+                    // while filling them.
+                    if (statusQueue.Count > 0)
+                    {
+                        StatusReceived?.Invoke(this, new StatusEventArgs { Status = statusQueue.Dequeue() });
+                    }
+
+                    if (errorQueue.Count > 0)
+                    {
+                        ErrorReceived?.Invoke(this, new ErrorEventArgs { Error = errorQueue.Dequeue() });
+                    }
+                    
+                    Thread.Sleep(StatusPollInterval.Get());
+                }
+                Utility.Debug.GetInstance().Log(1, "[Terminated = true]");
+            }
+            catch(Exception exception)
+            {
+                Utility.Debug.GetInstance().LogErrorFormat(1, "{0}", exception);
+            }
+        }
+    }
+}

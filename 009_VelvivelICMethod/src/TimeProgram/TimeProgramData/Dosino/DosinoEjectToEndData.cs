@@ -1,0 +1,242 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Globalization;
+using System.Linq;
+using Velvivel.IC.Configuration.Dictionary.Configuration;
+using Velvivel.IC.Lumen;
+
+namespace Velvivel.IC.Method.TimeProgram.TimeProgramData.Dosino
+{
+    /// <summary>
+    /// Model for ejecting to the end at one rate on one port. Its cylinder lookup and rate table
+    /// repeat those of the dosing step.
+    /// </summary>
+    public class DosinoEjectToEndData : PropertyBindingBase, IDataErrorInfo
+    {
+        private static readonly Predicate<DosinoEjectToEndData>[] CheckRate =
+        {
+            IsAtLeastMinRate,
+            IsAtMostMaxRate
+        };
+
+
+        #region CreateNew
+
+        /// <summary>
+        /// The rate defaults to MaxRate, so CylinderVolume has to be set first. An unknown cylinder
+        /// gives a rate of 0, which fails validation.
+        /// </summary>
+        public static DosinoEjectToEndData CreateNew(Instruments config, string serial)
+        {
+            var data = new DosinoEjectToEndData
+            {
+                Port = 1,
+                CylinderVolume = GetDosinoCylinderVolume(config, serial)
+            };
+
+            // default max speed
+            data.Rate = data.MaxRate;
+            return data;
+        }
+        /// <summary>
+        /// A stored rate that parses replaces the maximum-rate default; otherwise the default
+        /// stays.
+        /// </summary>
+        public static DosinoEjectToEndData CreateNew(TimeProgramEntry entry, Instruments config, string serialNumber)
+        {
+            var criteria = CreateNew(config, serialNumber);
+
+            var port = entry.Parameters.SingleOrDefault(p => p.Name.Equals("Port"));
+            int p0;
+            if (int.TryParse(port?.Value, out p0))
+            {
+                criteria.Port = p0;
+            }
+
+            // Parsed with the invariant culture to match the "F2" text written in
+            // UpdateTimeProgramEntry.
+            var rate = entry.Parameters.SingleOrDefault(p => p.Name.Equals("Rate"));
+            float r0;
+            if (float.TryParse(rate?.Value, NumberStyles.Float, CultureInfo.InvariantCulture, out r0))
+            {
+                criteria.Rate = r0;
+            }
+            return criteria;
+        }
+
+        public void UpdateTimeProgramEntry(TimeProgramEntry entry)
+        {
+            entry.Time = -1f;
+
+            var port = entry.Parameters.SingleOrDefault(p => p.Name.Equals("Port"));
+            if (port != null)
+                port.Value = Port.ToString(CultureInfo.InvariantCulture);
+
+            var rate = entry.Parameters.SingleOrDefault(p => p.Name.Equals("Rate"));
+            if (rate != null)
+                rate.Value = Rate.ToString("F2", CultureInfo.InvariantCulture);
+        }
+        #endregion
+
+        /// <summary>
+        /// Returns the first device with a matching serial, or 0 when there is no match or its
+        /// volume is not an integer.
+        /// </summary>
+        private static int GetDosinoCylinderVolume(Instruments config, string serial)
+        {
+            var result = 0;
+            var instrumentFound = false;
+
+            foreach (var instrument in config.Items)
+            {
+                foreach (var device in instrument.MSBDevices.Where(msbDevices => msbDevices.Serial == serial))
+                {
+                    int.TryParse(device.Volume, out result);
+                    instrumentFound = true;
+                    break;
+                }
+                if (instrumentFound)
+                {
+                    break;
+                }
+            }
+            return result;
+        }
+
+        private int mCylinderVolume;
+        public int CylinderVolume
+        {
+            get
+            {
+                return mCylinderVolume;
+            }
+            // Any size other than 2, 5, 10, 20 or 50 leaves MaxRate unchanged.
+            set
+            {
+                mCylinderVolume = value;
+                switch (mCylinderVolume)
+                {
+                    case 2:
+                        MaxRate = 6.67f;
+                        break;
+
+                    case 5:
+                        MaxRate = 16.67f;
+                        break;
+
+                    case 10:
+                        MaxRate = 33.3f;
+                        break;
+
+                    case 20:
+                        MaxRate = 66.6f;
+                        break;
+
+                    case 50:
+                        MaxRate = 166f;
+                        break;
+
+                    default:
+                        break;
+                }
+            }
+        }
+        public float MaxRate { get; private set; }
+
+        #region PortSelection
+
+        public Dictionary<string, int> PortSelection()
+        {
+            return new Dictionary<string, int>
+            {
+                { "Port 1", 1 },
+                { "Port 2", 2 },
+                { "Port 3", 3 },
+                { "Port 4", 4 }
+            };
+        }
+
+        private int mPort;
+        public int Port
+        {
+            get
+            {
+                return mPort;
+            }
+            set
+            {
+                Debug.GetInstance().LogFormat(1, "old: {0}, new: {1}", mPort, value);
+                if (value == mPort)
+                {
+                    return;
+                }
+
+                mPort = value;
+                RaisePropertyChanged("Port");
+            }
+        }
+
+        #endregion
+
+        #region Rate
+
+        private float mRate;
+        public float Rate
+        {
+            get
+            {
+                return mRate;
+            }
+            set
+            {
+                Debug.GetInstance().LogFormat(1, "old: {0}, new: {1}", mRate, value);
+                // This tolerance is 0.0001, looser than in the other step models. Smaller changes
+                // are ignored and raise no notification.
+                if (Math.Abs(value - mRate) < 0.0001)
+                {
+                    return;
+                }
+
+                mRate = value;
+                RaisePropertyChanged("Rate");
+            }
+        }
+
+        private static bool IsAtLeastMinRate(DosinoEjectToEndData data)
+        {
+            return data.Rate >= 0.01f;
+        }
+        private static bool IsAtMostMaxRate(DosinoEjectToEndData data)
+        {
+            return data.Rate <= data.MaxRate;
+        }
+        private static string ValidateRate(DosinoEjectToEndData dosino)
+        {
+            return CheckRate.All(f => f(dosino)) ? string.Empty :
+                "Range: 0.01 – " + dosino.MaxRate.ToString();
+        }
+
+        #endregion
+
+        /// <summary>
+        /// Only Rate is validated; its limit follows MaxRate.
+        /// </summary>
+        public string this[string propertyName]
+        {
+            get
+            {
+                Debug.GetInstance().LogFormat(1, "{0}", propertyName);
+                switch (propertyName)
+                {
+                    case "Rate":
+                        return ValidateRate(this);
+
+                    default:
+                        return string.Empty;
+                }
+            }
+        }
+        public string Error => string.Empty;
+    }
+}

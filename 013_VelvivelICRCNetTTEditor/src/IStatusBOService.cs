@@ -1,0 +1,10 @@
+namespace Velvivel.IC.RCNet.TTEditor
+{
+    public interface IStatusBOService : IBOService
+    {
+        /// <summary>
+        /// A status object is created from a config object.
+        /// </summary>
+        IGenericStatusBO Create(IGenericConfigBO configBO);
+    }
+}

@@ -1,0 +1,10 @@
+namespace Velvivel.IC.RCNet.TTEditor
+{
+    public interface ITimeTableEntryWithRestorableObjectID : IEntryWithRestorableObjectID
+    {
+        /// <summary>
+        /// Time is read-only here, unlike ITimetableEntry.Time.
+        /// </summary>
+        double Time { get; }
+    }
+}

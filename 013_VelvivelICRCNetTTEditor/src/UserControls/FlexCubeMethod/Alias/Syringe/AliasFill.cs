@@ -1,0 +1,208 @@
+using System;
+using System.Xml.Serialization;
+using Velvivel.IC.RCNet.TTEditor.DriverBaseBO;
+using Velvivel.IC.RCNet.TTEditor.UserControls.Method;
+using Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Alias;
+using Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Alias.Syringe;
+
+
+//////////////////////////////////////////////////////////////////////////////
+// Alias-Entries
+//////////
+
+
+namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Alias.Syringe
+{
+    /// <summary>
+    /// AliasFill TimeTableEntry
+    /// </summary>
+    public sealed class AliasFill : TimeTableEntryBaseType, ITTAliasFill
+    {
+        #region constructors
+
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="AliasFill" /> class.
+        /// </summary>
+        /// <param name="root">The root. This parameter should not be null</param>
+        /// <param name="type">Type of the data.</param>
+        public AliasFill(MethodBaseType root, DataType type)
+            : base(root, type)
+        {
+        }
+
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="AliasFill" /> class
+        /// for secure range use.
+        /// </summary>
+        /// <param name="root">The root. This parameter should not be null.</param>
+        /// <param name="lower">The lower.</param>
+        /// <param name="upper">The upper.</param>
+        /// <param name="fullDefault">The full default.</param>
+        /// <param name="defaultData">The default data.</param>
+        public AliasFill(MethodBaseType root, TimeTableEntryBaseType lower,TimeTableEntryBaseType upper,
+                                TimeTableEntryBaseType fullDefault, TimeTableEntryBaseType defaultData)
+            :base(root,lower,upper,fullDefault,defaultData)
+        {
+        }
+        #endregion
+        /// <summary>
+        /// Port is stored as an integer and parsed into TTAliasSyringePort only when the display
+        /// text is built.
+        /// </summary>
+        private int port;
+        /// <summary>
+        /// Gets or sets the alias syringe port.
+        /// </summary>
+        /// <value>The alias syringe port.</value>
+        public int SyringePort
+        {
+            get
+            {
+                return port;
+            }
+            set
+            {
+                if (port != value)
+                {
+                    port = value;
+                    OnPropertyChanged("SyringePort");
+                }
+            }
+        }
+        /// <summary>
+        ///  Gets the root
+        /// </summary>
+        [IncludeIntoReport(false)]
+        [NoLimitCheck(true)]
+        public FlexCubeMethod Root
+        {
+            get
+            {
+                // The cast throws when the owning method is not a FlexCubeMethod.
+                return (FlexCubeMethod)base.Root;
+            }
+        }
+        private int speed;
+        /// <summary>
+        /// Gets or sets the alias syringe speed.
+        /// </summary>
+        /// <value>The alias syringe speed.</value>
+        public int SyringeSpeed
+        {
+            get
+            {
+                return speed;
+            }
+            set
+            {
+                if (speed != value)
+                {
+                    speed = value;
+                    OnPropertyChanged("SyringeSpeed");
+                }
+            }
+        }
+
+        /// <summary>
+        /// Creates the serializer object.
+        /// </summary>
+        /// <returns>The created serializer object.</returns>
+        protected override object CreateSerializerObject()
+        {
+            return new SerializerAliasFill();
+        }
+
+        /// <summary>
+        /// Gets the parameter.
+        /// </summary>
+        /// <returns>The parameter string.</returns>
+        protected override string GetParameter()
+        {
+            // Enum.Parse also accepts numbers that no member defines and shows them as numbers. It
+            // throws only on text it cannot read.
+            TTAliasSyringeSpeed syringeSpeed = (TTAliasSyringeSpeed)TTAliasSyringeSpeed.Parse(typeof(TTAliasSyringeSpeed), this.SyringeSpeed.ToString());
+            TTAliasSyringePort syringePort = (TTAliasSyringePort)TTAliasSyringePort.Parse(typeof(TTAliasSyringePort), this.SyringePort.ToString());
+
+            // Speed appears in the fill text only for the needle port, which matches eject and
+            // aspirate.
+            if (syringePort != TTAliasSyringePort.Needle)
+                return String.Format(FlexCubeMethodResources.String_TTAliasSyringeFillWithParameters, String.Format("{0}", syringePort));
+            else
+                return String.Format(FlexCubeMethodResources.String_TTAliasSyringeFillWithParameters, String.Format("{0}", syringePort)) +
+                    String.Format(FlexCubeMethodResources.String_TTAliasSyringeSpeedParameter, String.Format("{0}", syringeSpeed));
+        }
+
+        #region copy
+
+        /// <summary>
+        /// Called when object should copy all data from another object.
+        /// </summary>
+        /// <param name="src">The source to copy all data.</param>
+        protected override void OnCopyFrom(IBusinessObject src)
+        {
+            base.OnCopyFrom(src);
+            // The cast throws when src is not an AliasFill.
+            AliasFill sourceObject = (AliasFill)src;
+
+            this.SyringeSpeed = sourceObject.SyringeSpeed;
+            this.SyringePort = sourceObject.SyringePort;
+        }
+
+        /// <summary>
+        /// Called when object should copy from serializer object.
+        /// </summary>
+        /// <param name="serObj">The source serializer object.</param>
+        protected override void OnCopyFromSerializer(object serObj)
+        {
+            base.OnCopyFromSerializer(serObj);
+            SerializerAliasFill sourceObject = (SerializerAliasFill)serObj;
+            // Both branches copy the same values, so the infrastructure flag does not change how a
+            // fill entry loads.
+            if (this.ContainsInfrastructureData == true)
+            {
+                this.SyringeSpeed = sourceObject.SyringeSpeed;
+                this.SyringePort = sourceObject.SyringePort;
+            }
+            else
+            {
+                this.SyringeSpeed = sourceObject.SyringeSpeed;
+                this.SyringePort = sourceObject.SyringePort;
+            }
+        }
+
+        /// <summary>
+        /// Called when object should copy to serializer object.
+        /// </summary>
+        /// <param name="serObj">The destination serializer object.</param>
+        protected override void OnCopyToSerializer(object serObj)
+        {
+            base.OnCopyToSerializer(serObj);
+            // The base class saves the shared entry fields before the port and speed are added.
+            SerializerAliasFill saveObject = (SerializerAliasFill)serObj;
+            saveObject.SyringeSpeed = this.SyringeSpeed;
+            saveObject.SyringePort = this.SyringePort;
+        }
+        #endregion
+    }
+    /// <summary>
+    /// Save form for a fill entry. It stores port and speed as integers on top of the shared entry
+    /// fields.
+    /// </summary>
+    [Serializable]
+    public class SerializerAliasFill : SerializerTimeTableEntryBaseType
+    {
+        /// <summary>
+        /// Gets or sets the syringe port.
+        /// </summary>
+        /// <value>The syringe port.</value>
+        public int SyringePort { get; set; }
+        /// <summary>
+        /// Gets or sets the syringe speed.
+        /// </summary>
+        /// <value>The syringe speed.</value>
+        public int SyringeSpeed { get; set; }
+    }
+
+}

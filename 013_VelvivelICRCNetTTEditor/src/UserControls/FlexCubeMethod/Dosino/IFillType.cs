@@ -1,0 +1,13 @@
+namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Dosino
+{
+    /// <summary>
+    /// Dosino fill step through a port at a given rate.
+    /// </summary>
+    public interface IFillType
+    {
+        int CylinderVolume { get; set; }
+        int Index { get; set; }
+        int Port { get; set; }
+        double Rate { get; set; }
+    }
+}

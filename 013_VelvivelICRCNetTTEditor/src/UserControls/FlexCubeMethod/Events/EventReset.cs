@@ -1,0 +1,108 @@
+namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Events
+{
+    #region using
+
+    using System.CodeDom.Compiler;
+    using System.ComponentModel;
+    using System.Diagnostics;
+    using System.Xml.Serialization;
+    using Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.Helper;
+    using Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Events;
+    using Velvivel.IC.RCNet.TTEditor.DriverBaseBO;
+    using Method;
+
+    #endregion
+
+    #region using
+
+    using System;
+
+    #endregion
+
+    [GeneratedCode("TallalorCodeGen", "1.0.5847.25581")]
+    [Serializable]
+    [DebuggerStepThrough]
+    [DesignerCategory("code")]
+    public class SerializerEventReset : SerializerTimeTableEntryBaseType
+    {
+        private string name;
+
+        public string Name
+        {
+            get
+            {
+                return name;
+            }
+            set
+            {
+                name = value;
+            }
+        }
+    }
+
+    public sealed class EventReset : TimeTableEntryBaseType, ITTEvent
+    {
+        private string name;
+
+        public EventReset(MethodBaseType root, MethodPart.DataType type)
+            : base(root, type)
+        {
+        }
+
+        public EventReset(MethodBaseType root, TimeTableEntryBaseType lower, TimeTableEntryBaseType upper, TimeTableEntryBaseType fullDefault, TimeTableEntryBaseType defaultData)
+            : base(root, lower, upper, fullDefault, defaultData)
+        {
+        }
+
+        protected override object CreateSerializerObject()
+        {
+            return new SerializerEventReset();
+        }
+
+        protected override void OnCopyFrom(IBusinessObject src)
+        {
+            base.OnCopyFrom(src);
+            EventReset o = (EventReset)src;
+            Name = o.Name;
+        }
+
+        protected override void OnCopyFromSerializer(object serObj)
+        {
+            base.OnCopyFromSerializer(serObj);
+            SerializerEventReset so = (SerializerEventReset)serObj;
+            Name = so.Name;
+            Name = ContainsInfrastructureData ? BusinessObject.FromSerString(so.Name) : so.Name;
+        }
+
+        protected override void OnCopyToSerializer(object serObj)
+        {
+            base.OnCopyToSerializer(serObj);
+            SerializerEventReset so = (SerializerEventReset)serObj;
+            so.Name = Name;
+        }
+
+        protected override string GetParameter()
+        {
+            return string.Format(FlexCubeMethodResources.String_TTEventResetWithParameters, TTEventsHelper.GetParameter(this));
+        }
+
+        #region ITTEvent Members
+
+        public string Name
+        {
+            get
+            {
+                return name;
+            }
+            set
+            {
+                if(name == value)
+                    return;
+
+                name = value;
+                OnPropertyChanged("Name");
+            }
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,132 @@
+using System;
+using System.Linq;
+using Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Virgo.Detector;
+using Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.Helper;
+using Velvivel.IC.RCNet.TTEditor.UserControls.Method;
+
+namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Virgo.ConductivityDetector
+{
+    /// <summary>
+    /// Defines the timetable entry to handle the conductivity detector.
+    /// </summary>
+    public sealed class MeasureConductivity : TimeTableEntryBaseType, ITTConductivityDetector
+    {
+        /// <summary>
+        /// The only value of its own; it is written to SerializerMeasureConductivity as Index.
+        /// </summary>
+        private int index;
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="MeasureConductivity" /> class.
+        /// </summary>
+        /// <param name="root">The root method where the current method part belongs to. For non method parts this argument specifies the parent.</param>
+        /// <param name="type">A <see cref="MethodPart.DataType"/> that states what type of method part to create.</param>
+        public MeasureConductivity(MethodBaseType root, MethodPart.DataType type)
+            : base(root, type)
+        {
+        }
+        /// <summary>
+        /// Initializes a new instance of the <see cref="MeasureConductivity" /> class.
+        /// </summary>
+        /// <param name="root">The root method where the current method part belongs to. For non method parts this argument specifies the parent.</param>
+        /// <param name="lower">Method part of lower data type.</param>
+        /// <param name="upper">Method part of upper data type.</param>
+        /// <param name="fullDefault">The predefined value at time of instance creation.</param>
+        /// <param name="defaultData">The device instrument.</param>
+        public MeasureConductivity(MethodBaseType root,
+                                   TimeTableEntryBaseType lower,
+                                   TimeTableEntryBaseType upper,
+                                   TimeTableEntryBaseType fullDefault,
+                                   TimeTableEntryBaseType defaultData)
+            : base(root, lower, upper, fullDefault, defaultData)
+        {
+        }
+
+
+        /// <summary>
+        /// Created an instance of the serializer object.
+        /// </summary>
+        /// <returns>Serializer object.</returns>
+        protected override object CreateSerializerObject()
+        {
+            // Each call returns a new, empty serializer object.
+            return new SerializerMeasureConductivity();
+        }
+
+        /// <summary>
+        /// Copies from source.
+        /// </summary>
+        /// <param name="src">The object to copy data from.</param>
+        protected override void OnCopyFrom(Velvivel.IC.RCNet.TTEditor.DriverBaseBO.IBusinessObject src)
+        {
+            base.OnCopyFrom(src);
+
+            // The cast throws unless the source is a MeasureConductivity.
+            MeasureConductivity obj = (MeasureConductivity)src;
+
+            this.Index = obj.Index;
+        }
+
+        /// <summary>
+        /// Copies from the serializer.
+        /// </summary>
+        /// <param name="serObj">The serializer object.</param>
+        protected override void OnCopyFromSerializer(object serObj)
+        {
+            base.OnCopyFromSerializer(serObj);
+
+            SerializerMeasureConductivity ser = (SerializerMeasureConductivity)serObj;
+
+            // With infrastructure data the index goes through FromSerInt; otherwise the raw value
+            // is used.
+            this.Index = (ContainsInfrastructureData) ? 
+                DriverBaseBO.BusinessObject.FromSerInt(ser.Index) : ser.Index;
+        }
+
+        /// <summary>
+        /// Copies to the serializer.
+        /// </summary>
+        /// <param name="serObj">The serializer object.</param>
+        protected override void OnCopyToSerializer(object serObj)
+        {
+            // The base is written first; the cast throws for any other serializer type.
+            base.OnCopyToSerializer(serObj);
+
+            ((SerializerMeasureConductivity)serObj).Index = this.Index;
+        }
+
+
+        #region ITTDataType Properties
+
+        /// <summary>
+        /// Gets the parameter.
+        /// </summary>
+        /// <returns>The parameter of the current entry.</returns>
+        protected override string GetParameter()
+        {
+            // The parameter text comes from the shared detector helper.
+            return String.Format(FlexCubeMethodResources.String_TTMeasureConductivityWithParameters, TTDetectorHelper.GetParameter(this));
+        }
+
+        /// <summary>
+        /// Index
+        /// </summary>
+        public int Index
+        {
+            get
+            {
+                return this.index;
+            }
+            set
+            {
+                // PropertyChanged is raised only when the index really changes.
+                if (this.index != value)
+                {
+                    this.index = value;
+                    OnPropertyChanged("Index");
+                }
+            }
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,438 @@
+using System;
+using System.Windows.Forms;
+using Velvivel.IC.RCNet.TTEditor.Helper;
+using Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Alias.PickupLoop;
+using Velvivel.IC.RCNet.TTEditor.UserControls.Method;
+using Infragistics.Win;
+
+namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Alias
+{
+    public class TTAliasPickupLoopInjectionControl : FlexCubeTTBase
+    {
+        private System.ComponentModel.IContainer components;
+        private Infragistics.Win.Misc.UltraGroupBox ultraGroupBox1;
+        private Infragistics.Win.Misc.UltraLabel label1;
+        private Infragistics.Win.Misc.UltraLabel ultraLabelNeedleHeight;
+        private Infragistics.Win.Misc.UltraLabel ultraLabelRinsingVolume;
+        private Infragistics.Win.Misc.UltraLabel ultraLabel1;
+        private Infragistics.Win.Misc.UltraLabel ultraLabel2;
+        private Infragistics.Win.UltraWinEditors.UltraTextEditor txtBxNeedleHeight;
+        private Infragistics.Win.UltraWinEditors.UltraTextEditor txtBxTransportVolume;
+        private Infragistics.Win.Misc.UltraLabel ultraLabel5;
+        private Infragistics.Win.Misc.UltraLabel ultraLabel4;
+        private Infragistics.Win.Misc.UltraLabel ultraLabel3;
+        private Infragistics.Win.UltraWinEditors.UltraCheckEditor chBxWashAfterInjection;
+        private Infragistics.Win.UltraWinEditors.UltraCheckEditor chBxHeadspacePressure;
+        private Infragistics.Win.UltraWinEditors.UltraCheckEditor chBxAirSegment;
+        private Infragistics.Win.UltraWinEditors.UltraComboEditor comboBoxSyringeSpeed;
+        private Infragistics.Win.UltraWinEditors.UltraTextEditor txtBxInjectionVolume;
+        private Infragistics.Win.Misc.UltraLabel ultraLabel6;
+        private Infragistics.Win.Misc.UltraLabel ultraLabel8;
+        private Infragistics.Win.Misc.UltraLabel ultraLabel7;
+        private Infragistics.Win.UltraWinEditors.UltraComboEditor comboBoxInjectionVolumeInput;
+        private Infragistics.Win.Misc.UltraLabel ultraLabelDosinoVolumeInput;
+
+        public TTAliasPickupLoopInjectionControl(TimeTableEntryBaseType entry, Infragistics.Win.UltraWinGrid.UltraGrid timeTableUltraGrid, ConfigurationObject configurationObject):base(timeTableUltraGrid)
+        {   
+            InitializeComponent();
+            InitializeDataSource(entry, configurationObject);
+            ConfigurationObject = configurationObject;
+            DataSource = AliasPartialLoopInjectionDataSource(configurationObject, entry);
+        }
+
+        private AliasPickupLoopInjection DataSource { get; }
+
+        private void InitializeDataSource(TimeTableEntryBaseType entry, ConfigurationObject configurationObject)
+        {
+            var aliasPickupLoopInjectionBindingSource = CreateBindingSource(entry);
+            
+            comboBoxSyringeSpeed.DataSource = Helper.TTAliasSyringeHelper.GetSyringeSpeedEnumList();
+            comboBoxSyringeSpeed.DisplayMember = "DisplayText";
+            comboBoxSyringeSpeed.ValueMember = "Value";
+            comboBoxSyringeSpeed.DataBindings.Add(new Binding("Value", aliasPickupLoopInjectionBindingSource, "SyringeSpeed", true, DataSourceUpdateMode.OnPropertyChanged));
+
+            comboBoxInjectionVolumeInput.DataSource = Helper.TTAliasInjectionHelper.GetInjectionVolumeInputList();
+            comboBoxInjectionVolumeInput.DisplayMember = "DisplayText";
+            comboBoxInjectionVolumeInput.ValueMember = "Value";
+            comboBoxInjectionVolumeInput.DataBindings.Add(new Binding("Value", aliasPickupLoopInjectionBindingSource, "VolumeInput", true, DataSourceUpdateMode.OnPropertyChanged));
+
+            txtBxTransportVolume.DataBindings.Add(new Binding("Value", aliasPickupLoopInjectionBindingSource, "TransportVolume", true, DataSourceUpdateMode.OnPropertyChanged));
+            txtBxInjectionVolume.DataBindings.Add(new Binding("Value", aliasPickupLoopInjectionBindingSource, "InjectionVolume", true, DataSourceUpdateMode.OnPropertyChanged));
+            
+            Binding needleHeightBinding = new Binding("Value", aliasPickupLoopInjectionBindingSource, "NeedleHeight", true, DataSourceUpdateMode.OnPropertyChanged) { FormatString = "F1" };
+            txtBxNeedleHeight.DataBindings.Add(needleHeightBinding);
+
+            chBxAirSegment.DataBindings.Add(new Binding("Checked", aliasPickupLoopInjectionBindingSource, "AirSegment", true, DataSourceUpdateMode.OnPropertyChanged));
+            chBxHeadspacePressure.DataBindings.Add(new Binding("Checked", aliasPickupLoopInjectionBindingSource, "HeadSpacePressure", true, DataSourceUpdateMode.OnPropertyChanged));
+            chBxWashAfterInjection.DataBindings.Add(new Binding("Checked", aliasPickupLoopInjectionBindingSource, "WashAfterInjection", true, DataSourceUpdateMode.OnPropertyChanged));
+        }
+
+        private AliasPickupLoopInjection AliasPartialLoopInjectionDataSource(ConfigurationObject configurationObject, TimeTableEntryBaseType entry)
+        {
+            return (AliasPickupLoopInjection)entry;
+        }
+
+        private static void ClearDataBindings(Control control)
+        {
+            foreach (Control childControl in control.Controls)
+            {
+                ClearDataBindings(childControl);
+            }
+            control.DataBindings.Clear();
+        }
+
+        private ConfigurationObject ConfigurationObject { get; }
+        
+        private void ComboBoxInjectionVolumeInputValueChanged(object sender, EventArgs e)
+        {
+            switch ((TTAliasInjectionVolumeInput)comboBoxInjectionVolumeInput.SelectedIndex)
+            {
+                case TTAliasInjectionVolumeInput.FromSampleData:
+                    txtBxInjectionVolume.Enabled = false;
+                    break;
+                case TTAliasInjectionVolumeInput.InjectionVolume:
+                    txtBxInjectionVolume.Enabled = true;
+                    break;
+            }
+        }
+
+        /// <summary> 
+        /// Clean up any resources being used.
+        /// </summary>
+        /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                ClearDataBindings(this);
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+        
+        #region Component Designer generated code
+
+        /// <summary> 
+        /// Required method for Designer support - do not modify 
+        /// the contents of this method with the code editor.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            Infragistics.Win.Appearance appearance17 = new Infragistics.Win.Appearance();
+            Infragistics.Win.Appearance appearance1 = new Infragistics.Win.Appearance();
+            Infragistics.Win.Appearance appearance2 = new Infragistics.Win.Appearance();
+            Infragistics.Win.Appearance appearance3 = new Infragistics.Win.Appearance();
+            Infragistics.Win.Appearance appearance7 = new Infragistics.Win.Appearance();
+            Infragistics.Win.Appearance appearance8 = new Infragistics.Win.Appearance();
+            Infragistics.Win.Appearance appearance9 = new Infragistics.Win.Appearance();
+            Infragistics.Win.Appearance appearance10 = new Infragistics.Win.Appearance();
+            Infragistics.Win.Appearance appearance12 = new Infragistics.Win.Appearance();
+            Infragistics.Win.Appearance appearance13 = new Infragistics.Win.Appearance();
+            Infragistics.Win.Appearance appearance14 = new Infragistics.Win.Appearance();
+            this.ultraGroupBox1 = new Infragistics.Win.Misc.UltraGroupBox();
+            this.comboBoxInjectionVolumeInput = new Infragistics.Win.UltraWinEditors.UltraComboEditor();
+            this.ultraLabelDosinoVolumeInput = new Infragistics.Win.Misc.UltraLabel();
+            this.ultraLabel8 = new Infragistics.Win.Misc.UltraLabel();
+            this.ultraLabel7 = new Infragistics.Win.Misc.UltraLabel();
+            this.txtBxInjectionVolume = new Infragistics.Win.UltraWinEditors.UltraTextEditor();
+            this.ultraLabel6 = new Infragistics.Win.Misc.UltraLabel();
+            this.comboBoxSyringeSpeed = new Infragistics.Win.UltraWinEditors.UltraComboEditor();
+            this.txtBxNeedleHeight = new Infragistics.Win.UltraWinEditors.UltraTextEditor();
+            this.chBxWashAfterInjection = new Infragistics.Win.UltraWinEditors.UltraCheckEditor();
+            this.chBxHeadspacePressure = new Infragistics.Win.UltraWinEditors.UltraCheckEditor();
+            this.chBxAirSegment = new Infragistics.Win.UltraWinEditors.UltraCheckEditor();
+            this.ultraLabel5 = new Infragistics.Win.Misc.UltraLabel();
+            this.ultraLabel4 = new Infragistics.Win.Misc.UltraLabel();
+            this.ultraLabel3 = new Infragistics.Win.Misc.UltraLabel();
+            this.txtBxTransportVolume = new Infragistics.Win.UltraWinEditors.UltraTextEditor();
+            this.ultraLabel2 = new Infragistics.Win.Misc.UltraLabel();
+            this.label1 = new Infragistics.Win.Misc.UltraLabel();
+            this.ultraLabelNeedleHeight = new Infragistics.Win.Misc.UltraLabel();
+            this.ultraLabelRinsingVolume = new Infragistics.Win.Misc.UltraLabel();
+            this.ultraLabel1 = new Infragistics.Win.Misc.UltraLabel();
+            ((System.ComponentModel.ISupportInitialize)(this.ultraGroupBox1)).BeginInit();
+            this.ultraGroupBox1.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.comboBoxInjectionVolumeInput)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtBxInjectionVolume)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.comboBoxSyringeSpeed)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtBxNeedleHeight)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.chBxWashAfterInjection)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.chBxHeadspacePressure)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.chBxAirSegment)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtBxTransportVolume)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this)).BeginInit();
+            this.SuspendLayout();
+            // 
+            // ultraGroupBox1
+            // 
+            this.ultraGroupBox1.AccessibleName = "ultraGroupBox1";
+            this.ultraGroupBox1.BorderStyle = Infragistics.Win.Misc.GroupBoxBorderStyle.Rounded4;
+            this.ultraGroupBox1.Controls.Add(this.comboBoxInjectionVolumeInput);
+            this.ultraGroupBox1.Controls.Add(this.ultraLabelDosinoVolumeInput);
+            this.ultraGroupBox1.Controls.Add(this.ultraLabel8);
+            this.ultraGroupBox1.Controls.Add(this.ultraLabel7);
+            this.ultraGroupBox1.Controls.Add(this.txtBxInjectionVolume);
+            this.ultraGroupBox1.Controls.Add(this.ultraLabel6);
+            this.ultraGroupBox1.Controls.Add(this.comboBoxSyringeSpeed);
+            this.ultraGroupBox1.Controls.Add(this.txtBxNeedleHeight);
+            this.ultraGroupBox1.Controls.Add(this.chBxWashAfterInjection);
+            this.ultraGroupBox1.Controls.Add(this.chBxHeadspacePressure);
+            this.ultraGroupBox1.Controls.Add(this.chBxAirSegment);
+            this.ultraGroupBox1.Controls.Add(this.ultraLabel5);
+            this.ultraGroupBox1.Controls.Add(this.ultraLabel4);
+            this.ultraGroupBox1.Controls.Add(this.ultraLabel3);
+            this.ultraGroupBox1.Controls.Add(this.txtBxTransportVolume);
+            this.ultraGroupBox1.Controls.Add(this.ultraLabel2);
+            this.ultraGroupBox1.Controls.Add(this.label1);
+            this.ultraGroupBox1.Controls.Add(this.ultraLabelNeedleHeight);
+            this.ultraGroupBox1.Controls.Add(this.ultraLabelRinsingVolume);
+            this.ultraGroupBox1.Controls.Add(this.ultraLabel1);
+            this.ultraGroupBox1.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.ultraGroupBox1.Location = new System.Drawing.Point(0, 0);
+            this.ultraGroupBox1.Name = "ultraGroupBox1";
+            this.ultraGroupBox1.Size = new System.Drawing.Size(382, 217);
+            this.ultraGroupBox1.TabIndex = 2;
+            // 
+            // comboBoxInjectionVolumeInput
+            // 
+            this.comboBoxInjectionVolumeInput.AccessibleName = "comboBoxInjectionVolumeInput";
+            this.comboBoxInjectionVolumeInput.DropDownStyle = Infragistics.Win.DropDownStyle.DropDownList;
+            this.comboBoxInjectionVolumeInput.Location = new System.Drawing.Point(162, 26);
+            this.comboBoxInjectionVolumeInput.Name = "comboBoxInjectionVolumeInput";
+            this.comboBoxInjectionVolumeInput.Size = new System.Drawing.Size(165, 21);
+            this.comboBoxInjectionVolumeInput.TabIndex = 30;
+            this.comboBoxInjectionVolumeInput.ValueChanged += new System.EventHandler(this.ComboBoxInjectionVolumeInputValueChanged);
+            this.comboBoxInjectionVolumeInput.KeyUp += new System.Windows.Forms.KeyEventHandler(this.OnBaseKeyUp);
+            // 
+            // ultraLabelDosinoVolumeInput
+            // 
+            this.ultraLabelDosinoVolumeInput.AccessibleName = "ultraLabelDosinoVolumeInput";
+            appearance17.TextHAlignAsString = "Left";
+            appearance17.TextVAlignAsString = "Middle";
+            this.ultraLabelDosinoVolumeInput.Appearance = appearance17;
+            this.ultraLabelDosinoVolumeInput.Location = new System.Drawing.Point(30, 26);
+            this.ultraLabelDosinoVolumeInput.Name = "ultraLabelDosinoVolumeInput";
+            this.ultraLabelDosinoVolumeInput.Size = new System.Drawing.Size(126, 23);
+            this.ultraLabelDosinoVolumeInput.TabIndex = 29;
+            this.ultraLabelDosinoVolumeInput.Text = "Injection volume Input";
+            // 
+            // ultraLabel8
+            // 
+            this.ultraLabel8.AccessibleName = "ultraLabelDepth";
+            appearance1.TextHAlignAsString = "Left";
+            appearance1.TextVAlignAsString = "Middle";
+            this.ultraLabel8.Appearance = appearance1;
+            this.ultraLabel8.Location = new System.Drawing.Point(335, 51);
+            this.ultraLabel8.Name = "ultraLabel8";
+            this.ultraLabel8.Size = new System.Drawing.Size(33, 23);
+            this.ultraLabel8.TabIndex = 28;
+            this.ultraLabel8.Text = "µL";
+            // 
+            // ultraLabel7
+            // 
+            this.ultraLabel7.AccessibleName = "ultraLabelDepth";
+            appearance2.TextHAlignAsString = "Left";
+            appearance2.TextVAlignAsString = "Middle";
+            this.ultraLabel7.Appearance = appearance2;
+            this.ultraLabel7.Location = new System.Drawing.Point(264, 74);
+            this.ultraLabel7.Name = "ultraLabel7";
+            this.ultraLabel7.Size = new System.Drawing.Size(98, 23);
+            this.ultraLabel7.TabIndex = 27;
+            this.ultraLabel7.Text = "x  Syringe volume";
+            // 
+            // txtBxInjectionVolume
+            // 
+            this.txtBxInjectionVolume.Location = new System.Drawing.Point(162, 51);
+            this.txtBxInjectionVolume.Margin = new System.Windows.Forms.Padding(2);
+            this.txtBxInjectionVolume.Name = "txtBxInjectionVolume";
+            this.txtBxInjectionVolume.Size = new System.Drawing.Size(165, 21);
+            this.txtBxInjectionVolume.TabIndex = 26;
+            this.txtBxInjectionVolume.KeyUp += new System.Windows.Forms.KeyEventHandler(this.OnBaseKeyUp);
+            // 
+            // ultraLabel6
+            // 
+            this.ultraLabel6.AccessibleName = "ultraLabelRinsingVolume";
+            appearance3.TextHAlignAsString = "Left";
+            appearance3.TextVAlignAsString = "Middle";
+            this.ultraLabel6.Appearance = appearance3;
+            this.ultraLabel6.Location = new System.Drawing.Point(30, 50);
+            this.ultraLabel6.Name = "ultraLabel6";
+            this.ultraLabel6.Size = new System.Drawing.Size(105, 23);
+            this.ultraLabel6.TabIndex = 25;
+            this.ultraLabel6.Text = "Injection volume ";
+            // 
+            // comboBoxSyringeSpeed
+            // 
+            this.comboBoxSyringeSpeed.DropDownStyle = Infragistics.Win.DropDownStyle.DropDownList;
+            this.comboBoxSyringeSpeed.Location = new System.Drawing.Point(162, 126);
+            this.comboBoxSyringeSpeed.Name = "comboBoxSyringeSpeed";
+            this.comboBoxSyringeSpeed.Size = new System.Drawing.Size(165, 21);
+            this.comboBoxSyringeSpeed.TabIndex = 24;
+            this.comboBoxSyringeSpeed.KeyUp += new System.Windows.Forms.KeyEventHandler(this.OnBaseKeyUp);
+            // 
+            // txtBxNeedleHeight
+            // 
+            this.txtBxNeedleHeight.Location = new System.Drawing.Point(162, 101);
+            this.txtBxNeedleHeight.Margin = new System.Windows.Forms.Padding(2);
+            this.txtBxNeedleHeight.Name = "txtBxNeedleHeight";
+            this.txtBxNeedleHeight.Size = new System.Drawing.Size(165, 21);
+            this.txtBxNeedleHeight.TabIndex = 15;
+            this.txtBxNeedleHeight.KeyUp += new System.Windows.Forms.KeyEventHandler(this.OnBaseKeyUp);
+            // 
+            // chBxWashAfterInjection
+            // 
+            this.chBxWashAfterInjection.AutoSize = true;
+            this.chBxWashAfterInjection.Location = new System.Drawing.Point(163, 198);
+            this.chBxWashAfterInjection.Name = "chBxWashAfterInjection";
+            this.chBxWashAfterInjection.Size = new System.Drawing.Size(14, 13);
+            this.chBxWashAfterInjection.TabIndex = 23;
+            this.chBxWashAfterInjection.KeyUp += new System.Windows.Forms.KeyEventHandler(this.OnBaseKeyUp);
+            // 
+            // chBxHeadspacePressure
+            // 
+            this.chBxHeadspacePressure.AutoSize = true;
+            this.chBxHeadspacePressure.Location = new System.Drawing.Point(163, 177);
+            this.chBxHeadspacePressure.Name = "chBxHeadspacePressure";
+            this.chBxHeadspacePressure.Size = new System.Drawing.Size(14, 13);
+            this.chBxHeadspacePressure.TabIndex = 22;
+            this.chBxHeadspacePressure.KeyUp += new System.Windows.Forms.KeyEventHandler(this.OnBaseKeyUp);
+            // 
+            // chBxAirSegment
+            // 
+            this.chBxAirSegment.AutoSize = true;
+            this.chBxAirSegment.Location = new System.Drawing.Point(163, 156);
+            this.chBxAirSegment.Name = "chBxAirSegment";
+            this.chBxAirSegment.Size = new System.Drawing.Size(14, 13);
+            this.chBxAirSegment.TabIndex = 21;
+            this.chBxAirSegment.KeyUp += new System.Windows.Forms.KeyEventHandler(this.OnBaseKeyUp);
+            // 
+            // ultraLabel5
+            // 
+            this.ultraLabel5.AccessibleName = "ultraLabelSyringeSpeed";
+            appearance7.TextHAlignAsString = "Left";
+            appearance7.TextVAlignAsString = "Middle";
+            this.ultraLabel5.Appearance = appearance7;
+            this.ultraLabel5.Location = new System.Drawing.Point(30, 194);
+            this.ultraLabel5.Name = "ultraLabel5";
+            this.ultraLabel5.Size = new System.Drawing.Size(115, 23);
+            this.ultraLabel5.TabIndex = 20;
+            this.ultraLabel5.Text = "Wash after injection";
+            // 
+            // ultraLabel4
+            // 
+            this.ultraLabel4.AccessibleName = "ultraLabelSyringeSpeed";
+            appearance8.TextHAlignAsString = "Left";
+            appearance8.TextVAlignAsString = "Middle";
+            this.ultraLabel4.Appearance = appearance8;
+            this.ultraLabel4.Location = new System.Drawing.Point(30, 170);
+            this.ultraLabel4.Name = "ultraLabel4";
+            this.ultraLabel4.Size = new System.Drawing.Size(137, 23);
+            this.ultraLabel4.TabIndex = 19;
+            this.ultraLabel4.Text = "Headspace pressure ";
+            // 
+            // ultraLabel3
+            // 
+            this.ultraLabel3.AccessibleName = "ultraLabelSyringeSpeed";
+            appearance9.TextHAlignAsString = "Left";
+            appearance9.TextVAlignAsString = "Middle";
+            this.ultraLabel3.Appearance = appearance9;
+            this.ultraLabel3.Location = new System.Drawing.Point(30, 146);
+            this.ultraLabel3.Name = "ultraLabel3";
+            this.ultraLabel3.Size = new System.Drawing.Size(105, 23);
+            this.ultraLabel3.TabIndex = 18;
+            this.ultraLabel3.Text = "Air segment";
+            // 
+            // txtBxTransportVolume
+            // 
+            this.txtBxTransportVolume.Location = new System.Drawing.Point(162, 76);
+            this.txtBxTransportVolume.Margin = new System.Windows.Forms.Padding(2);
+            this.txtBxTransportVolume.Name = "txtBxTransportVolume";
+            this.txtBxTransportVolume.Size = new System.Drawing.Size(97, 21);
+            this.txtBxTransportVolume.TabIndex = 17;
+            this.txtBxTransportVolume.KeyUp += new System.Windows.Forms.KeyEventHandler(this.OnBaseKeyUp);
+            // 
+            // ultraLabel2
+            // 
+            this.ultraLabel2.AccessibleName = "ultraLabelDepth";
+            appearance10.TextHAlignAsString = "Left";
+            appearance10.TextVAlignAsString = "Middle";
+            this.ultraLabel2.Appearance = appearance10;
+            this.ultraLabel2.Location = new System.Drawing.Point(333, 102);
+            this.ultraLabel2.Name = "ultraLabel2";
+            this.ultraLabel2.Size = new System.Drawing.Size(33, 23);
+            this.ultraLabel2.TabIndex = 16;
+            this.ultraLabel2.Text = "mm";
+            // 
+            // label1
+            // 
+            this.label1.AccessibleName = "";
+            appearance12.TextHAlignAsString = "Left";
+            appearance12.TextVAlignAsString = "Middle";
+            this.label1.Appearance = appearance12;
+            this.label1.Location = new System.Drawing.Point(30, 122);
+            this.label1.Name = "label1";
+            this.label1.Size = new System.Drawing.Size(105, 23);
+            this.label1.TabIndex = 7;
+            this.label1.Text = "Syringe Speed ";
+            // 
+            // ultraLabelNeedleHeight
+            // 
+            this.ultraLabelNeedleHeight.AccessibleName = "ultraLabelNeedleHeight";
+            appearance13.TextHAlignAsString = "Left";
+            appearance13.TextVAlignAsString = "Middle";
+            this.ultraLabelNeedleHeight.Appearance = appearance13;
+            this.ultraLabelNeedleHeight.Location = new System.Drawing.Point(30, 98);
+            this.ultraLabelNeedleHeight.Name = "ultraLabelNeedleHeight";
+            this.ultraLabelNeedleHeight.Size = new System.Drawing.Size(95, 23);
+            this.ultraLabelNeedleHeight.TabIndex = 3;
+            this.ultraLabelNeedleHeight.Text = "Needle height";
+            // 
+            // ultraLabelRinsingVolume
+            // 
+            this.ultraLabelRinsingVolume.AccessibleName = "ultraLabelRinsingVolume";
+            appearance14.TextHAlignAsString = "Left";
+            appearance14.TextVAlignAsString = "Middle";
+            this.ultraLabelRinsingVolume.Appearance = appearance14;
+            this.ultraLabelRinsingVolume.Location = new System.Drawing.Point(30, 74);
+            this.ultraLabelRinsingVolume.Name = "ultraLabelRinsingVolume";
+            this.ultraLabelRinsingVolume.Size = new System.Drawing.Size(105, 23);
+            this.ultraLabelRinsingVolume.TabIndex = 1;
+            this.ultraLabelRinsingVolume.Text = "Transport volume ";
+            // 
+            // ultraLabel1
+            // 
+            this.ultraLabel1.AccessibleName = "ultraLabel1";
+            this.ultraLabel1.AutoSize = true;
+            this.ultraLabel1.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold);
+            this.ultraLabel1.Location = new System.Drawing.Point(3, 3);
+            this.ultraLabel1.Name = "ultraLabel1";
+            this.ultraLabel1.Size = new System.Drawing.Size(204, 14);
+            this.ultraLabel1.TabIndex = 0;
+            this.ultraLabel1.Text = "Enter pick up injection parameters";
+            // 
+            // TTAliasPickupLoopInjectionControl
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.Controls.Add(this.ultraGroupBox1);
+            this.Name = "TTAliasPickupLoopInjectionControl";
+            this.Size = new System.Drawing.Size(382, 217);
+            ((System.ComponentModel.ISupportInitialize)(this.ultraGroupBox1)).EndInit();
+            this.ultraGroupBox1.ResumeLayout(false);
+            this.ultraGroupBox1.PerformLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.comboBoxInjectionVolumeInput)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtBxInjectionVolume)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.comboBoxSyringeSpeed)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtBxNeedleHeight)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.chBxWashAfterInjection)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.chBxHeadspacePressure)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.chBxAirSegment)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtBxTransportVolume)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this)).EndInit();
+            this.ResumeLayout(false);
+
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,7 @@
+namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Dosino
+{
+    /// <summary>
+    /// Implicit values 0, 1 and 2. Reordering the members changes the stored numbers.
+    /// </summary>
+    public enum TTDosinoVolumeInput { FromMethod, InjectionVolume, InjectionVolumeNextSample }
+}

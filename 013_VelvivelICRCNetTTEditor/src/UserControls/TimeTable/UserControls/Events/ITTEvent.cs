@@ -1,0 +1,10 @@
+namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Events
+{
+    public interface ITTEvent
+    {
+        /// <summary>
+        /// Name is the only member.
+        /// </summary>
+        string Name { get; set; }
+    }
+}
