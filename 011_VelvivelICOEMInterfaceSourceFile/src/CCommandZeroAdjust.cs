@@ -37,7 +37,7 @@ namespace Velvivel.IC.OEMInterface.SourceFiles
 
             strCommand = "Buret.ZeroAdjust";
 
-            return _service.setAction(strCommand, CService.ACTION.GO);
+            return _service.setAction(strCommand, ACTION.GO);
         }
     }
 }

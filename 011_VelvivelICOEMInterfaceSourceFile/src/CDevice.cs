@@ -64,7 +64,7 @@ namespace Velvivel.IC.OEMInterface.SourceFiles
         /// </summary>
         /// <param name="_productionID"></param>
         /// <returns></returns>
-        public static bool IsResponsive(CUsb.PID _productionID)
+        public static bool IsResponsive(PID _productionID)
         {
             return CUsb.IsAvailableForUse((int)_productionID);
         }

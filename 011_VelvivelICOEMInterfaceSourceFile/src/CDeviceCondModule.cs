@@ -20,7 +20,7 @@ namespace Velvivel.IC.OEMInterface.SourceFiles
         {
             // The root module opens its own USB connection; subdevices found later share it
             // through getUsb.
-            this.m_Usb = new CUsb(CUsb.PID.CON_MOD);
+            this.m_Usb = new CUsb((int)PID.PID_856_Conductivity_Module);
 
             this.m_AvailableFunctions.Add(FUNCTIONS.GET_PROGRAM_VERSION);
             this.m_AvailableFunctions.Add(FUNCTIONS.CLEAR_ERROR_STACK);

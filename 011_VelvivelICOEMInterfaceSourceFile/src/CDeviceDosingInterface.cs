@@ -11,7 +11,7 @@ namespace Velvivel.IC.OEMInterface.SourceFiles
             : base(devicePool, true, strType)
         {
             // Opens this interface's own USB connection, which dosing subdevices reuse.
-            this.m_Usb = new CUsb(CUsb.PID.DOS_INTF);
+            this.m_Usb = new CUsb((int)PID.PID_846_Dosing_Interface);
 
             this.m_AvailableFunctions.Add(FUNCTIONS.GET_PROGRAM_VERSION);
             this.m_AvailableFunctions.Add(FUNCTIONS.CLEAR_ERROR_STACK);

@@ -86,7 +86,7 @@ namespace Velvivel.IC.OEMInterface.SourceFiles
 
 			// The input number is set here and again by runCommand at index -1, so both carry the
 			// same value.
-			command.setIntParameter(_index: -1, _i: iMeasInput);
+			command.setIntParameter(-1, iMeasInput);
 
 			if (!this.runCommand(command, ref strSerial))
 			{

@@ -11,7 +11,7 @@ namespace Velvivel.IC.OEMInterface.SourceFiles
             : base(devicePool, true, strType)
         {
             // The pH module opens its own USB connection, and dispose closes it.
-            this.m_Usb = new CUsb(CUsb.PID.PH_MOD);
+            this.m_Usb = new CUsb((int)PID.PID_867_pH_Module);
 
             this.m_AvailableFunctions.Add(FUNCTIONS.GET_PROGRAM_VERSION);
             this.m_AvailableFunctions.Add(FUNCTIONS.CLEAR_ERROR_STACK);

@@ -10,7 +10,7 @@ namespace Velvivel.IC.OEMInterface.SourceFiles
     {
         /// <param name="_usb">The USB object of the device.</param>
         /// <param name="_processId">ID of the process inside a device.</param>
-        public CService(CUsb _usb, int _processId)
+        public CService(CUsb _usb, int _processId = 0)
         {
             m_Usb = _usb;
             ProcessId = _processId;

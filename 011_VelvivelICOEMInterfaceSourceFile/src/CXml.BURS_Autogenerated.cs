@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Xml;
 using System.Xml.Schema;
-using Velvivel.IC.OEMInterface.ForeignInterfaces;
 
 namespace Velvivel.IC.OEMInterface.SourceFiles
 {
@@ -233,7 +232,7 @@ namespace Velvivel.IC.OEMInterface.SourceFiles
                 return ReturnState.ArgError;
             }
 
-            return System.IO.File.Exists(configFullPath) ? ReturnState.Ok : ReturnState.NotFound;
+            return System.IO.File.Exists(configFullPath) ? ReturnState.Ok : ReturnState.FileNotFound;
         }
 
         /// <summary>
@@ -359,14 +358,14 @@ namespace Velvivel.IC.OEMInterface.SourceFiles
             }
 
             // CONFIG_WRITE_GO runs only after every TreeNode has been sent without error; a
-            // failure is reported as CalibrationError rather than CommError.
+            // failure is reported as CorruptConfigData rather than CommError.
             var commandWriteGo = pDevice.getCommand(FUNCTIONS.CONFIG_WRITE_GO);
             if (commandWriteGo == null)
             {
                 return ReturnState.NvAction;
             }
 
-            return pDevice.runCommand(commandWriteGo) ? ReturnState.Ok : ReturnState.CalibrationError;
+            return pDevice.runCommand(commandWriteGo) ? ReturnState.Ok : ReturnState.CorruptConfigData;
         }
 
         /// <summary>
@@ -463,7 +462,7 @@ namespace Velvivel.IC.OEMInterface.SourceFiles
                 return ReturnState.NvAction;
             }
 
-            return pDevice.runCommand(commandWriteGo) ? ReturnState.Ok : ReturnState.CalibrationError;
+            return pDevice.runCommand(commandWriteGo) ? ReturnState.Ok : ReturnState.CorruptConfigData;
         }
     }
 

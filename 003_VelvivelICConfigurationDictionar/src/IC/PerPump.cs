@@ -17,10 +17,10 @@ namespace Velvivel.IC.Configuration.Dictionary.IC
         {
             // Children are created here so the editor never shows a null node; a deserialized file
             // may still replace them.
-            Ident = new Ident();
+            Ident = new PerPumpObjects.Ident();
             Control = new Control();
             Parameter = new Parameter();
-            Info = new Info();
+            Info = new PerPumpObjects.Info();
         }
 
         /// <summary>
@@ -28,13 +28,13 @@ namespace Velvivel.IC.Configuration.Dictionary.IC
         /// serialized members of the class must set it.
         /// </summary>
         [XmlElement("Ident", Order = 1)]
-        public Ident Ident { get; set; }
+        public PerPumpObjects.Ident Ident { get; set; }
         [XmlElement("Control", Order = 2)]
         public Control Control { get; set; }
         [XmlElement("Parameter", Order = 3)]
         public Parameter Parameter { get; set; }
         [XmlElement("Info", Order = 4)]
-        public Info Info { get; set; }
+        public PerPumpObjects.Info Info { get; set; }
 
         /// <summary>
         /// Returns an empty string so the collapsed grid row shows no type name.

@@ -16,13 +16,13 @@ namespace Velvivel.IC.Configuration.Dictionary.IC
     {
         public Pump()
         {
-            Ident = new Ident();
+            Ident = new PumpObjects.Ident();
             Head = new Head();
             Adjustment = new Adjustment();
             Control = new Control();
             GradientHigh = new GradientHigh();
             GradientLow = new GradientLow();
-            Info = new Info();
+            Info = new PumpObjects.Info();
             Assembly = new Assembly();
         }
 
@@ -31,7 +31,7 @@ namespace Velvivel.IC.Configuration.Dictionary.IC
         /// ones after it.
         /// </summary>
         [XmlElement("Ident", Order = 1)]
-        public Ident Ident { get; set; }
+        public PumpObjects.Ident Ident { get; set; }
         [XmlElement("Head",Order = 2)]
         public Head Head { get; set; }
         [XmlElement("Adjustment", Order = 3)]
@@ -43,7 +43,7 @@ namespace Velvivel.IC.Configuration.Dictionary.IC
         [XmlElement("GradientLow", Order = 6)]
         public GradientLow GradientLow { get; set; }
         [XmlElement("Info", Order = 7)]
-        public Info Info { get; set; }
+        public PumpObjects.Info Info { get; set; }
         [XmlElement("Assembly", Order = 8)]
         public Assembly Assembly { get; set; }
 

@@ -15,20 +15,20 @@ namespace Velvivel.IC.Configuration.Dictionary.IC
     {
         public Suppressor()
         {
-            Ident = new Ident();
+            Ident = new SuppressorObjects.Ident();
             Control = new Control();
-            Info = new Info();
+            Info = new SuppressorObjects.Info();
         }
 
         /// <summary>
         /// Order fixes the sequence Ident, Control, Info in the XML.
         /// </summary>
         [XmlElement("Ident", Order = 1)]
-        public Ident Ident { get; set; }
+        public SuppressorObjects.Ident Ident { get; set; }
         [XmlElement("Control", Order = 2)]
         public Control Control { get; set; }
         [XmlElement("Info", Order = 3)]
-        public Info Info { get; set; }
+        public SuppressorObjects.Info Info { get; set; }
 
         /// <summary>
         /// Blank so the collapsed grid row carries no label.

@@ -17,11 +17,11 @@ namespace Velvivel.IC.Configuration.Dictionary.IC
         {
             // Every node is created here so a new detector serializes with the complete element
             // set.
-            Ident = new Ident();
+            Ident = new VADetectorObjects.Ident();
             Parameter = new Parameter();
             AdjustData = new AdjustData();
             Error = new Error();
-            Info = new Info();
+            Info = new VADetectorObjects.Info();
             CellId = new CellId();
             Heater = new Heater();
         }
@@ -30,7 +30,7 @@ namespace Velvivel.IC.Configuration.Dictionary.IC
         /// Order fixes the element sequence; inserting a node means renumbering every later Order.
         /// </summary>
         [XmlElement("Ident", Order = 1)]
-        public Ident Ident { get; set; }
+        public VADetectorObjects.Ident Ident { get; set; }
         [XmlElement("Parameter", Order = 2)]
         public Parameter Parameter { get; set; }
         [XmlElement("AdjustData", Order = 3)]
@@ -38,7 +38,7 @@ namespace Velvivel.IC.Configuration.Dictionary.IC
         [XmlElement("Error", Order = 4)]
         public Error Error { get; set; }
         [XmlElement("Info", Order = 5)]
-        public Info Info { get; set; }
+        public VADetectorObjects.Info Info { get; set; }
         [XmlElement("CellId", Order = 6)]
         public CellId CellId { get; set; }
         [XmlElement("Heater", Order = 7)]

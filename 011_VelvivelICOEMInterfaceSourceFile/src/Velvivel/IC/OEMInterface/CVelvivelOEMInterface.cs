@@ -278,6 +278,10 @@ namespace Velvivel.IC.OEMInterface
         MEAS_UPOL_SERVICE	= 13,
         MEAS_T_SERVICE		= 14,
         MEAS_COND_SERVICE	= 16,
+        // Named only by the stop command; no process is created for them.
+        DOSINO				= 17,
+        DOSINO_REFERENCE_SERVICE	= 18,
+        PSEUDO_DOSINO_SERVICE	= 19,
     }
 
     /// <summary>

@@ -1,5 +1,4 @@
 using System;
-using Velvivel.IC.OEMInterface.ForeignInterfaces;
 
 namespace Velvivel.IC.OEMInterface
 {

@@ -634,7 +634,7 @@ namespace Velvivel.IC.Configuration.Utilities
 
         public static string ReplaceInvalidChar(string input)
         {
-            return Regex.Replace(input, "[^\\w]", "", RegexOptions.Compiled);
+            return Regex.Replace(input, "[^\\w.=-]", "", RegexOptions.Compiled);
         }
 
         private static void AddModule(ref Instrument instrument, string instrumentType, string type, string name,
