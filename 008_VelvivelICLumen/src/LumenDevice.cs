@@ -7,8 +7,9 @@ namespace Velvivel.IC.Lumen
     using System.Threading;
     using Microsoft.Win32;
     using Utility;
+    using LogLevel = Utility.Debug.LogLevel;
 
-    internal class LumenDevice : IDisposable
+    internal partial class LumenDevice : IDisposable
     {
         /// <summary>
         /// The key sits under HKEY_CURRENT_USER, so each Windows user has their own data-pipe

@@ -11,6 +11,7 @@ namespace Velvivel.IC.Lumen
     using System.Threading;
     using System.Threading.Tasks;
     using Debug = Velvivel.IC.Lumen.Utility.Debug;
+    using CountdownEvent = Velvivel.IC.Lumen.Utility.CountdownEvent;
 
     /// <summary>
     /// Every device access goes through a reservation keyed by method name. A member takes it with

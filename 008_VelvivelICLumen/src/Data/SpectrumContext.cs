@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Velvivel.IC.Lumen.Functions;
 using Velvivel.IC.Lumen.Utility;
 
 

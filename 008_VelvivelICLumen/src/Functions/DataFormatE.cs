@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Velvivel.IC.Lumen.Data;
 using Velvivel.IC.Lumen.Utility;
 
 namespace Velvivel.IC.Lumen.Functions

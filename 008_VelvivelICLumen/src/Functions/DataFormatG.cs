@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Velvivel.IC.Lumen.Data;
 using Velvivel.IC.Lumen.Utility;
 
 namespace Velvivel.IC.Lumen.Functions
@@ -41,8 +42,7 @@ namespace Velvivel.IC.Lumen.Functions
             // Byte 6 is also the last time byte; bits 1 and 2 are not used by the time decoding.
             bool flag = DataPacking.flag((int)bytes[6], 2);
             bool shift = DataPacking.flag((int)bytes[6], 1);
-            // The time is passed as first wavelength, and the factor as zero, so ComputedValues is
-            // not meaningful here.
+            // The time is passed as the timestamp; wavelength range and intensity factor stay zero.
             return new Spectrum(SpectrumFormat.G, SpectrumType.Absorbance, values, time, 0, 0, 0, flag, shift);
         }
         #endregion

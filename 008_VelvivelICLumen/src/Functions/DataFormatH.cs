@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Velvivel.IC.Lumen.Data;
 using Velvivel.IC.Lumen.Utility;
 
 namespace Velvivel.IC.Lumen.Functions
@@ -43,9 +44,9 @@ namespace Velvivel.IC.Lumen.Functions
                 values.Add(DataPacking.computeThreeBytes(bytes.GetRange(bytecounter, 3)));
                 bytecounter += 3;
             }
-            // As in G, the time is stored as first wavelength; the last wavelength then comes from
-            // the intensity factor.
-            return new Spectrum(SpectrumFormat.H, SpectrumType.Absorbance, values, time, wShift, intensityFactor, blank, flag, shift);
+            // As in G, the time is the timestamp and the wavelength range stays zero; the spectrum
+            // has no place for the wavelength shift and the blank.
+            return new Spectrum(SpectrumFormat.H, SpectrumType.Absorbance, values, time, 0, 0, intensityFactor, flag, shift);
         }
         #endregion
     }

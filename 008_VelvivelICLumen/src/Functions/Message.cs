@@ -3,6 +3,7 @@ using System.ComponentModel;
 
 namespace Velvivel.IC.Lumen.Functions
 {
+#if OLDER_COMMAND_SET // older ActionType/WriteParameter (":A.A?*" commands); the built ones are ActionType.cs and WriteParameter.cs
     /// <summary>
     /// Each member's Description holds the command suffix appended to the node name; None has no
     /// Description and is only a default.
@@ -51,6 +52,7 @@ namespace Velvivel.IC.Lumen.Functions
 
         None
     }
+#endif
 
     abstract class LumenMessage
     {

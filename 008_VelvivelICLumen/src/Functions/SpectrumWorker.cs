@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Threading;
+using Velvivel.IC.Lumen.Data;
 using Velvivel.IC.Lumen.Utility;
 
 namespace Velvivel.IC.Lumen.Functions

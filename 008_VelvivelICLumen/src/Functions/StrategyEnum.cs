@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using Velvivel.IC.Lumen.Data;
 using Velvivel.IC.Lumen.Utility;
 
 namespace Velvivel.IC.Lumen.Functions

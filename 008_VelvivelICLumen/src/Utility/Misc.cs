@@ -34,7 +34,7 @@ namespace Velvivel.IC.Lumen.Utility
         /// <param name="count">  the count of bytes to be read </param>
         /// <param name="startIndex">start position on array </param>
         /// <returns></returns>
-        internal static string ConvertByteArrayToHex(Array buffer, int count, int startIndex)
+        internal static string ConvertByteArrayToHex(Array buffer, int count, int startIndex = 0)
         {
             string s = string.Empty;
             try
