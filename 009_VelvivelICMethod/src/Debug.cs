@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Text;
 using System.Threading;
 using Microsoft.Win32;
@@ -23,6 +24,25 @@ namespace Velvivel.IC.Method
 
         private static Debug instance;
         private const string VelvivelRegistryKeyString = @"Software\Waters\Instruments\Velvivel IC";
+
+        /// <summary>
+        /// Names for the debug levels that callers pass to the level overloads.
+        /// </summary>
+        internal static class Verbosity
+        {
+            internal const int Normal = 1;
+        }
+
+        internal static class LogLevel
+        {
+            internal const int NORMAL = 1;
+        }
+
+        internal static class LogContent
+        {
+            internal const int Method = 1;
+        }
+
         /// <summary>
         /// Double-checked lock: the outer test avoids taking the lock once the instance exists, and
         /// the inner test stops two threads that both saw null from each creating one.
@@ -179,6 +199,59 @@ namespace Velvivel.IC.Method
                     }
 
                     sb.Append(msg);
+                    Log(sb);
+                }
+            }
+            catch (Exception ex)
+            {
+                System.Diagnostics.Debug.Assert(false, ex.ToString());
+            }
+        }
+
+        /// <summary>
+        /// Forms without a level log at Verbosity.Normal.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal void Log(string msg)
+        {
+            LogFromCaller(msg, null);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal void LogFormat(string formatMessage, params object[] args)
+        {
+            LogFromCaller(formatMessage, args);
+        }
+
+        /// <summary>
+        /// Frame 2 is the caller of Log(string) or LogFormat(string, ...), so the prefix names it as
+        /// the level overloads name theirs.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void LogFromCaller(string formatMessage, object[] args)
+        {
+            try
+            {
+                if (MaximumDebugLevel >= Verbosity.Normal)
+                {
+                    MethodBase mbMethod = new StackFrame(2, false).GetMethod();
+
+                    var sb = new StringBuilder();
+                    if (mbMethod.DeclaringType != null)
+                    {
+                        sb.AppendFormat("{0}.{1} - '{2}' {3} - ", mbMethod.DeclaringType.FullName,
+                                        mbMethod.Name, Thread.CurrentThread.Name,
+                                        Thread.CurrentThread.ManagedThreadId);
+                    }
+
+                    if (args == null)
+                    {
+                        sb.Append(formatMessage);
+                    }
+                    else
+                    {
+                        sb.AppendFormat(formatMessage, args);
+                    }
                     Log(sb);
                 }
             }

@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.Xml;
 using log4net;
-using Velvivel.IC.Configuration.PropertyBinding;
 
 namespace Velvivel.IC.Method.InstrumentConfiguration
 {

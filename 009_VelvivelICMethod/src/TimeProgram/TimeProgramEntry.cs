@@ -134,7 +134,7 @@ namespace Velvivel.IC.Method.TimeProgram
         /// e.g. "Volume = 1.5 (mL); Speed = 2". Returns an empty string when there are no
         /// parameters.
         /// </summary>
-        private string GetGenericSummary()
+        internal string GetGenericSummary()
         {
             string parameterSummary = String.Empty;
             List<string> list = new List<string>(Parameters.Count);

@@ -5,6 +5,8 @@ using System.Globalization;
 using System.Linq;
 using System.Xml;
 using System.Xml.Serialization;
+using Velvivel.IC.Method;
+using Velvivel.IC.Method.InstrumentConfiguration;
 using Velvivel.IC.MethodOld.InstrumentConfigration;
 
 namespace Velvivel.IC.MethodOld.Dosinos

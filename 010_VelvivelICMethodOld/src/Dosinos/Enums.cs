@@ -1,4 +1,4 @@
-using Velvivel.IC.MethodOld.ReadOnlyCollection;
+using Velvivel.IC.Method.ReadOnlyCollection;
 
 namespace Velvivel.IC.MethodOld.Dosinos
 {

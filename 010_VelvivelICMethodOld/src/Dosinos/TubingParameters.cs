@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Linq;
 using System.Xml.Serialization;
+using Velvivel.IC.Method;
 
 namespace Velvivel.IC.MethodOld.Dosinos
 {

@@ -41,7 +41,7 @@ namespace Velvivel.IC.Method.TimeProgram.TimeProgramData.Dosino
         /// Defaults are 1 for every value. The cylinder volume is set last in the initializer, and
         /// that also sets MaxRate.
         /// </summary>
-        public static DosinoDosingData CreateNew(Instruments config, string serial)
+        public static DosinoDosingData CreateNew(Configuration.Dictionary.Configuration.Instruments config, string serial)
         {
             var data = new DosinoDosingData
             {
@@ -60,7 +60,7 @@ namespace Velvivel.IC.Method.TimeProgram.TimeProgramData.Dosino
         /// so a missing or malformed value keeps its default. SingleOrDefault throws if the entry
         /// holds the same parameter name twice.
         /// </summary>
-        public static DosinoDosingData CreateNew(TimeProgramEntry entry, Instruments config, string serialNumber)
+        public static DosinoDosingData CreateNew(TimeProgramEntry entry, Configuration.Dictionary.Configuration.Instruments config, string serialNumber)
         {
             var criteria = CreateNew(config, serialNumber);
            
@@ -211,7 +211,7 @@ namespace Velvivel.IC.Method.TimeProgram.TimeProgramData.Dosino
         /// returns 0 when no device matches or its volume is not an integer; the inner break plus
         /// the flag stop both loops at the first match.
         /// </summary>
-        private static int GetDosinoCylinderVolume(Instruments config, string serial)
+        private static int GetDosinoCylinderVolume(Configuration.Dictionary.Configuration.Instruments config, string serial)
         {
             var result = 0;
             var instrumentFound = false;

@@ -27,7 +27,7 @@ namespace Velvivel.IC.Method.TimeProgram.TimeProgramData.Dosino
         /// The rate defaults to MaxRate, so CylinderVolume has to be set first. An unknown cylinder
         /// gives a rate of 0, which fails validation.
         /// </summary>
-        public static DosinoEjectToEndData CreateNew(Instruments config, string serial)
+        public static DosinoEjectToEndData CreateNew(Configuration.Dictionary.Configuration.Instruments config, string serial)
         {
             var data = new DosinoEjectToEndData
             {
@@ -43,7 +43,7 @@ namespace Velvivel.IC.Method.TimeProgram.TimeProgramData.Dosino
         /// A stored rate that parses replaces the maximum-rate default; otherwise the default
         /// stays.
         /// </summary>
-        public static DosinoEjectToEndData CreateNew(TimeProgramEntry entry, Instruments config, string serialNumber)
+        public static DosinoEjectToEndData CreateNew(TimeProgramEntry entry, Configuration.Dictionary.Configuration.Instruments config, string serialNumber)
         {
             var criteria = CreateNew(config, serialNumber);
 
@@ -83,7 +83,7 @@ namespace Velvivel.IC.Method.TimeProgram.TimeProgramData.Dosino
         /// Returns the first device with a matching serial, or 0 when there is no match or its
         /// volume is not an integer.
         /// </summary>
-        private static int GetDosinoCylinderVolume(Instruments config, string serial)
+        private static int GetDosinoCylinderVolume(Configuration.Dictionary.Configuration.Instruments config, string serial)
         {
             var result = 0;
             var instrumentFound = false;

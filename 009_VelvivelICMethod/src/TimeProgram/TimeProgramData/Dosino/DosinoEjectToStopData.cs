@@ -26,7 +26,7 @@ namespace Velvivel.IC.Method.TimeProgram.TimeProgramData.Dosino
         /// The rate defaults to MaxRate, so CylinderVolume must be assigned first. An unknown
         /// cylinder gives 0, which is out of range.
         /// </summary>
-        public static DosinoEjectToStopData CreateNew(Instruments config, string serial)
+        public static DosinoEjectToStopData CreateNew(Configuration.Dictionary.Configuration.Instruments config, string serial)
         {
             var data = new DosinoEjectToStopData
             {
@@ -42,7 +42,7 @@ namespace Velvivel.IC.Method.TimeProgram.TimeProgramData.Dosino
         /// A parameter that is missing or does not parse keeps its default. A duplicated parameter
         /// name throws in SingleOrDefault.
         /// </summary>
-        public static DosinoEjectToStopData CreateNew(TimeProgramEntry entry, Instruments config, string serialNumber)
+        public static DosinoEjectToStopData CreateNew(TimeProgramEntry entry, Configuration.Dictionary.Configuration.Instruments config, string serialNumber)
         {
             var criteria = CreateNew(config, serialNumber);
 
@@ -83,7 +83,7 @@ namespace Velvivel.IC.Method.TimeProgram.TimeProgramData.Dosino
         /// Uses the first device whose serial matches, and returns 0 when there is none or its
         /// volume is not an integer.
         /// </summary>
-        private static int GetDosinoCylinderVolume(Instruments config, string serial)
+        private static int GetDosinoCylinderVolume(Configuration.Dictionary.Configuration.Instruments config, string serial)
         {
             var result = 0;
             var instrumentFound = false;

@@ -5,10 +5,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Globalization;
 using System.Linq;
-using Velvivel.IC.Configuration.Defaults;
 using Velvivel.IC.Lumen;
-using Velvivel.IC.Method.misc;
-using Velvivel.IC.Method.ProcessingData.MethodObject;
 
 #endregion
 
