@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.DataBindingHelper;
+using static Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.DataBindingHelper;
 
 namespace Velvivel.IC.RCNet.TTEditor
 {

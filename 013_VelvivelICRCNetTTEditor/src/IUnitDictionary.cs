@@ -1,3 +1,4 @@
+using Velvivel.IC.RCNet.TTEditor.UserControls.Method;
 using Velvivel.IC.RCNet.TTEditor.DriverBaseBO;
 
 namespace Velvivel.IC.RCNet.TTEditor

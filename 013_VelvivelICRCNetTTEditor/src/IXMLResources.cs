@@ -1,3 +1,4 @@
+using Velvivel.IC.RCNet.TTEditor.UserControls.Method;
 namespace Velvivel.IC.RCNet.TTEditor
 {
 

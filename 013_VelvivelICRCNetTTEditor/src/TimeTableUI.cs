@@ -12,8 +12,6 @@ using Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Alias.PartialLoop;
 using Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Alias.PickupLoop;
 using Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Alias.Syringe;
 using Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Alias.Wash;
-using Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Buildpack;
-using Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Core;
 using Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Dosino;
 using Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Events;
 using Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Flamingo.Move;

@@ -23,6 +23,21 @@ namespace Agilent.RapidControl.Types
         /// <summary>
         /// Monitor.
         /// </summary>
-        eMonitor = 3
+        eMonitor = 3,
+
+        // Further names the drivers (012) use.
+        Connected = 4,
+        Connecting = 5,
+        Disconnected = 6,
+        Disconnecting = 7,
+        eAttemptingToConnect = 8,
+        eDeviceOnline = 9,
+        eNoDeviceDetected = 10,
+        eUsedOutsideSequence = 11,
+        RCCONTROLDEVICECONNECTIONSTATE_CONNECTED = 12,
+        RCCONTROLDEVICECONNECTIONSTATE_CONNECTED_WARNING = 13,
+        RCCONTROLDEVICECONNECTIONSTATE_NOTCONNECTABLE = 14,
+        RCCONTROLDEVICECONNECTIONSTATE_NOTCONNECTED = 15,
+        Unknown = 16
     }
 }

@@ -18,6 +18,14 @@ namespace Agilent.RapidControl.Types
         /// <summary>
         /// No error.
         /// </summary>
-        eNoError = 2
+        eNoError = 2,
+
+        // Further names the drivers (012) use.
+        eNoErrors = 3,
+        Error = 4,
+        NoError = 5,
+        RCCONTROLDEVICEERRORSTATE_NOPROBLEM = 6,
+        RCCONTROLDEVICEERRORSTATE_PROBLEM = 7,
+        Unknown = 8
     }
 }

@@ -18,6 +18,12 @@ namespace Agilent.RapidControl.Types
         /// <summary>
         /// Pretreatment changed.
         /// </summary>
-        ePretreatChanged = 2
+        ePretreatChanged = 2,
+
+        // Further names the drivers (012) use.
+        eInstrumentConfig = 3,
+        eInstrumentMethod = 4,
+        RCCONTROLDEVICEN_CONFIGSETTINGS = 5,
+        RCCONTROLDEVICEN_METHODSETTINGS = 6
     }
 }

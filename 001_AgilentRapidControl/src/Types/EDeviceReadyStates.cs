@@ -18,6 +18,13 @@ namespace Agilent.RapidControl.Types
         /// <summary>
         /// Not ready.
         /// </summary>
-        eNotReady = 2
+        eNotReady = 2,
+
+        // Further names the drivers (012) use.
+        Checking = 3,
+        eNotReadyExceptInjectionIsPossible = 4,
+        RCCONTROLDEVICEREADYSTATE_NOTREADY = 5,
+        RCCONTROLDEVICEREADYSTATE_READYNOW = 6,
+        Unknown = 7
     }
 }

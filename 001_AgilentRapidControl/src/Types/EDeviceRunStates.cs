@@ -48,6 +48,23 @@ namespace Agilent.RapidControl.Types
         /// <summary>
         /// Tune with data.
         /// </summary>
-        eTuneWithData = 8
+        eTuneWithData = 8,
+
+        // Further names the drivers (012) use.
+        eRIdleSetup = 9,
+        eRPostRun = 10,
+        eRPreparing = 11,
+        eRRunning = 12,
+        eRStarting = 13,
+        Initializing = 14,
+        Postrun = 15,
+        RCCONTROLDEVICERUNSTATE_IDLE = 16,
+        RCCONTROLDEVICERUNSTATE_INITIALIZING = 17,
+        RCCONTROLDEVICERUNSTATE_NOTRUNNING = 18,
+        RCCONTROLDEVICERUNSTATE_PREPARINGRUN = 19,
+        RCCONTROLDEVICERUNSTATE_RUNNING = 20,
+        RCCONTROLDEVICERUNSTATE_RUNPOSTREP = 21,
+        Restricted = 22,
+        Unknown = 23
     }
 }

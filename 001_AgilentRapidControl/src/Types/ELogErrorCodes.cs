@@ -43,6 +43,44 @@ namespace Agilent.RapidControl.Types
         /// <summary>
         /// Log that the user stopped the current run.
         /// </summary>
-        eLogAndUserStoppedCurrentRun = -1979707385
+        eLogAndUserStoppedCurrentRun = -1979707385,
+
+        // Further names the drivers (012) use.
+        ControlBase_AccessDeviceFailed = 1,
+        ControlBase_NoError = 2,
+        eConnectionError = 3,
+        EGeneralNullReferenceException = 4,
+        ELFValidationFailed = 5,
+        Error_Validata_Values = 6,
+        ErrorManualCommandUI = 7,
+        eUnspecError = 8,
+        eUnspecWarning = 9,
+        GUIValidationFailed = 10,
+        icCellTemperatureFailed = 11,
+        icCellTemperatureInvalid = 12,
+        Internal = 13,
+        LOG_DEBUG_INFO = 14,
+        LOG_DEBUG_VERBOSE = 15,
+        LOG_ERR_NONE = 16,
+        LOG_ERROR = 17,
+        LOG_OK = 18,
+        LOG_WARNING = 19,
+        ModouleDriverFailed = 20,
+        NotImplemented = 21,
+        NotInserted = 22,
+        RCCONTROLDEVICELOGERRORCODE_ERROR = 23,
+        RCCONTROLDEVICELOGERRORCODE_FATAL = 24,
+        RCCONTROLDEVICELOGERRORCODE_INFO = 25,
+        RCCONTROLDEVICELOGERRORCODE_NOERROR = 26,
+        RCCONTROLDEVICELOGERRORCODE_REQUEST_ABORT = 27,
+        RCCONTROLDEVICELOGERRORCODE_STATUS = 28,
+        RCCONTROLDEVICELOGERRORCODE_UNKNOWN = 29,
+        RCCONTROLDEVICELOGERRORCODE_WARNING = 30,
+        rcLogsInfo = 31,
+        SUCCESS = 32,
+        SYST_CRITICAL_INTERNAL_ERROR = 33,
+        USERCONTROL_INPUT_OUT_OF_RANGE = 34,
+        UserHaltEvent = 35,
+        ValueNotValidInformationMustCloseManualControlUI = 36
     }
 }

@@ -21,6 +21,10 @@ namespace Agilent.RapidControl.UI.DashboardPlugInInterfaces
         /// <summary>
         /// Both panes are visible.
         /// </summary>
-        UpperAndLowerPaneVisible = 2
+        UpperAndLowerPaneVisible = 2,
+
+        // Further names the drivers (012) use.
+        Attributes = 3,
+        Status = 4
     }
 }

@@ -13,6 +13,11 @@ namespace Agilent.RapidControl.UI.PlugInProviderInterfaces
         /// <summary>
         /// Active.
         /// </summary>
-        Active = 1
+        Active = 1,
+
+        // Further names the drivers (012) use.
+        notApplicable = 2,
+        ready = 3,
+        Running = 4
     }
 }

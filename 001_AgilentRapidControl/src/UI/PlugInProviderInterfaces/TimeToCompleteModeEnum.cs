@@ -13,6 +13,12 @@ namespace Agilent.RapidControl.UI.PlugInProviderInterfaces
         /// <summary>
         /// Infinite.
         /// </summary>
-        Infinity = 1
+        Infinity = 1,
+
+        // Further names the drivers (012) use.
+        FiniteTime = 2,
+        inaccurate = 3,
+        InfinityTime = 4,
+        unknown = 5
     }
 }

@@ -18,7 +18,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeConfig
     /// selected module plus initialization and other stuff concerning the configurations.
     /// </summary>
     public abstract class DriverConfigBaseBO<TConfig> : DriverReportableBaseBO<TConfig>,
-        IGenericConfigBO
+        IGenericConfigBO, IConfigContainerBase, IConfigContainerDeSerializeSupport, IConfigContainerCloneSupport, IConfigContainerModuleTypeChangeSupport
         where TConfig : IConfiguration, IReportableBusinessObjectRoot
 
     {

@@ -72,7 +72,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeConfig
         {
             // Passes this BO as the resource and attribute source together with the object to
             // report on.
-            return ReportingEngine.CreateReport(this, method);
+            return ReportingEngine.CreateReport((IReportResourceSupport)this, method);
         }
         #region IGenericReportableBO members
         IReport IGenericReportableBO.CreateReport(IBusinessObject obj)

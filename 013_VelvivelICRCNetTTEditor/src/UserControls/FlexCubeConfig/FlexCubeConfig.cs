@@ -1,7 +1,7 @@
 namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeConfig {
     using System.Collections.Generic;
 	using Velvivel.IC.RCNet.TTEditor.UserControls.Method;
-	using Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.DataBindingHelper;
+	using static Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.DataBindingHelper;
 	using System.Linq;
 
     /// <summary>

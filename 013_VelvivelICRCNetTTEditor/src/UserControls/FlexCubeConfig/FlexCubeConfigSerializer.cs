@@ -86,7 +86,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeConfig
           // and load.
           if (o.LANConfigSpecified)
           {
-            WriteElementString("LANConfig", "", Write7_LANConfigEnum(((UserControls.Method.LANConfigEnum)o.LANConfig)));
+            WriteElementString("LANConfig", "", Write7_LANConfigEnum(((LANConfigEnum)o.LANConfig)));
           }
           // needType is false, so the value must be exactly AuxiliaryConnectionInfoType and no
           // xsi:type is written. The element name must stay identical to the one added as
@@ -139,17 +139,17 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeConfig
           return s;
         }
 
-        string Write7_LANConfigEnum(UserControls.Method.LANConfigEnum v)
+        string Write7_LANConfigEnum(LANConfigEnum v)
         {
           string s;
           switch (v)
           {
             // The XML text differs in case from the member names: NoLan is written as "NoLAN" and
             // IsCap as "IsCAP". Read7_LANConfigEnum must use exactly these spellings.
-            case UserControls.Method.LANConfigEnum.NoLan:
+            case LANConfigEnum.NoLan:
               s = "NoLAN";
               break;
-            case UserControls.Method.LANConfigEnum.IsCap:
+            case LANConfigEnum.IsCap:
               s = "IsCAP";
               break;
             default:
@@ -532,11 +532,11 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeConfig
         /// Matching is exact and case-sensitive, so "NoLan" or "nolan" throws instead of mapping to
         /// NoLan. The element text is not trimmed here, so surrounding whitespace also throws.
         /// </summary>
-        UserControls.Method.LANConfigEnum Read7_LANConfigEnum(string s)
+        LANConfigEnum Read7_LANConfigEnum(string s)
         {
-          if (s == "IsCAP") return UserControls.Method.LANConfigEnum.IsCap;
-          if (s == "NoLAN") return UserControls.Method.LANConfigEnum.NoLan;
-          throw CreateUnknownConstantException(s, typeof(UserControls.Method.LANConfigEnum));
+          if (s == "IsCAP") return LANConfigEnum.IsCap;
+          if (s == "NoLAN") return LANConfigEnum.NoLan;
+          throw CreateUnknownConstantException(s, typeof(LANConfigEnum));
         }
 
         ConnectionInfoType Read6_ConnectionInfoType(bool isNullable, bool checkType)

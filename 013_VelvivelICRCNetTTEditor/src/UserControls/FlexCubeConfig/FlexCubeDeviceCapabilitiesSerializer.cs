@@ -225,99 +225,99 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeConfig {
                 /// Maps each UnitEnum member to its name text. A member added to UnitEnum needs a
                 /// case here and one in Read3_UnitEnum, otherwise writing that value throws.
                 /// </summary>
-                private string Write3_UnitEnum(Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum v) {
+                private string Write3_UnitEnum(Velvivel.IC.RCNet.TTEditor.UnitEnum v) {
                     switch (v) {
-                        case Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Undefined:
+                        case Velvivel.IC.RCNet.TTEditor.UnitEnum.Undefined:
                             return "Undefined";
-                        case Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.NoUnit:
+                        case Velvivel.IC.RCNet.TTEditor.UnitEnum.NoUnit:
                             return "NoUnit";
-                        case Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Time_h:
+                        case Velvivel.IC.RCNet.TTEditor.UnitEnum.Time_h:
                             return "Time_h";
-                        case Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Time_m:
+                        case Velvivel.IC.RCNet.TTEditor.UnitEnum.Time_m:
                             return "Time_m";
-                        case Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Time_s:
+                        case Velvivel.IC.RCNet.TTEditor.UnitEnum.Time_s:
                             return "Time_s";
-                        case Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Time_ms:
+                        case Velvivel.IC.RCNet.TTEditor.UnitEnum.Time_ms:
                             return "Time_ms";
-                        case Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Time_mus:
+                        case Velvivel.IC.RCNet.TTEditor.UnitEnum.Time_mus:
                             return "Time_mus";
-                        case Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Pressure_mbar:
+                        case Velvivel.IC.RCNet.TTEditor.UnitEnum.Pressure_mbar:
                             return "Pressure_mbar";
-                        case Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Pressure_bar:
+                        case Velvivel.IC.RCNet.TTEditor.UnitEnum.Pressure_bar:
                             return "Pressure_bar";
-                        case Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Pressure_psi:
+                        case Velvivel.IC.RCNet.TTEditor.UnitEnum.Pressure_psi:
                             return "Pressure_psi";
-                        case Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Volume_l:
+                        case Velvivel.IC.RCNet.TTEditor.UnitEnum.Volume_l:
                             return "Volume_l";
-                        case Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Volume_ml:
+                        case Velvivel.IC.RCNet.TTEditor.UnitEnum.Volume_ml:
                             return "Volume_ml";
-                        case Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Volume_mul:
+                        case Velvivel.IC.RCNet.TTEditor.UnitEnum.Volume_mul:
                             return "Volume_mul";
-                        case Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Flow_ml_min:
+                        case Velvivel.IC.RCNet.TTEditor.UnitEnum.Flow_ml_min:
                             return "Flow_ml_min";
-                        case Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Flow_mul_min:
+                        case Velvivel.IC.RCNet.TTEditor.UnitEnum.Flow_mul_min:
                             return "Flow_mul_min";
-                        case Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.FlowRamp_ml_min2:
+                        case Velvivel.IC.RCNet.TTEditor.UnitEnum.FlowRamp_ml_min2:
                             return "FlowRamp_ml_min2";
-                        case Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Percent:
+                        case Velvivel.IC.RCNet.TTEditor.UnitEnum.Percent:
                             return "Percent";
-                        case Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Compress_1_bar:
+                        case Velvivel.IC.RCNet.TTEditor.UnitEnum.Compress_1_bar:
                             return "Compress_1_bar";
-                        case Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Temperature_C:
+                        case Velvivel.IC.RCNet.TTEditor.UnitEnum.Temperature_C:
                             return "Temperature_C";
-                        case Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Wavelength_nm:
+                        case Velvivel.IC.RCNet.TTEditor.UnitEnum.Wavelength_nm:
                             return "Wavelength_nm";
-                        case Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Absorbance_mAU:
+                        case Velvivel.IC.RCNet.TTEditor.UnitEnum.Absorbance_mAU:
                             return "Absorbance_mAU";
-                        case Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Absorbance_AU:
+                        case Velvivel.IC.RCNet.TTEditor.UnitEnum.Absorbance_AU:
                             return "Absorbance_AU";
-                        case Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Luminescence_LU:
+                        case Velvivel.IC.RCNet.TTEditor.UnitEnum.Luminescence_LU:
                             return "Luminescence_LU";
-                        case Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.RefractiveIndex_nRIU:
+                        case Velvivel.IC.RCNet.TTEditor.UnitEnum.RefractiveIndex_nRIU:
                             return "RefractiveIndex_nRIU";
-                        case Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Counts:
+                        case Velvivel.IC.RCNet.TTEditor.UnitEnum.Counts:
                             return "Counts";
-                        case Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Length_cm:
+                        case Velvivel.IC.RCNet.TTEditor.UnitEnum.Length_cm:
                             return "Length_cm";
-                        case Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Length_mm:
+                        case Velvivel.IC.RCNet.TTEditor.UnitEnum.Length_mm:
                             return "Length_mm";
-                        case Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Length_mum:
+                        case Velvivel.IC.RCNet.TTEditor.UnitEnum.Length_mum:
                             return "Length_mum";
-                        case Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Pressure_kPa:
+                        case Velvivel.IC.RCNet.TTEditor.UnitEnum.Pressure_kPa:
                             return "Pressure_kPa";
-                        case Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Voltage_V:
+                        case Velvivel.IC.RCNet.TTEditor.UnitEnum.Voltage_V:
                             return "Voltage_V";
-                        case Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Voltage_mV:
+                        case Velvivel.IC.RCNet.TTEditor.UnitEnum.Voltage_mV:
                             return "Voltage_mV";
-                        case Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Current_A:
+                        case Velvivel.IC.RCNet.TTEditor.UnitEnum.Current_A:
                             return "Current_A";
-                        case Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Current_mA:
+                        case Velvivel.IC.RCNet.TTEditor.UnitEnum.Current_mA:
                             return "Current_mA";
-                        case Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Current_muA:
+                        case Velvivel.IC.RCNet.TTEditor.UnitEnum.Current_muA:
                             return "Current_muA";
-                        case Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Voltage_KV:
+                        case Velvivel.IC.RCNet.TTEditor.UnitEnum.Voltage_KV:
                             return "Voltage_KV";
-                        case Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Power_W:
+                        case Velvivel.IC.RCNet.TTEditor.UnitEnum.Power_W:
                             return "Power_W";
-                        case Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Power_mW:
+                        case Velvivel.IC.RCNet.TTEditor.UnitEnum.Power_mW:
                             return "Power_mW";
-                        case Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Pressure_MPa:
+                        case Velvivel.IC.RCNet.TTEditor.UnitEnum.Pressure_MPa:
                             return "Pressure_MPa";
-                        case Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Viscosity_cP:
+                        case Velvivel.IC.RCNet.TTEditor.UnitEnum.Viscosity_cP:
                             return "Viscosity_cP";
-                        case Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Molarity_mM:
+                        case Velvivel.IC.RCNet.TTEditor.UnitEnum.Molarity_mM:
                             return "Molarity_mM";
-                        case Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Volume_nl:
+                        case Velvivel.IC.RCNet.TTEditor.UnitEnum.Volume_nl:
                             return "Volume_nl";
-                        case Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Flow_nl_min:
+                        case Velvivel.IC.RCNet.TTEditor.UnitEnum.Flow_nl_min:
                             return "Flow_nl_min";
-                        case Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Angstrom:
+                        case Velvivel.IC.RCNet.TTEditor.UnitEnum.Angstrom:
                             return "Angstrom";
-                        case Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Compress_1_GPa:
+                        case Velvivel.IC.RCNet.TTEditor.UnitEnum.Compress_1_GPa:
                             return "Compress_1_GPa";
-                        case Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Absorbance_mAU_cm:
+                        case Velvivel.IC.RCNet.TTEditor.UnitEnum.Absorbance_mAU_cm:
                             return "Absorbance_mAU_cm";
-                        case Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Frequency_Hz:
+                        case Velvivel.IC.RCNet.TTEditor.UnitEnum.Frequency_Hz:
                             return "Frequency_Hz";
                     }
                     // A value outside the listed members, such as an integer cast to UnitEnum,
@@ -464,11 +464,11 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeConfig {
                 /// <summary>
                 /// Only RampUp and StepUp have texts; any other numeric value throws.
                 /// </summary>
-                private string Write7_Item(Velvivel.IC.RCNet.TTEditor.UserControls.Method.SerializerExpectedTracesPropertiesTraceRampType v) {
-                    if ((v == Velvivel.IC.RCNet.TTEditor.UserControls.Method.SerializerExpectedTracesPropertiesTraceRampType.RampUp)) {
+                private string Write7_Item(Velvivel.IC.RCNet.TTEditor.SerializerExpectedTracesPropertiesTraceRampType v) {
+                    if ((v == Velvivel.IC.RCNet.TTEditor.SerializerExpectedTracesPropertiesTraceRampType.RampUp)) {
                         return "RampUp";
                     }
-                    if ((v == Velvivel.IC.RCNet.TTEditor.UserControls.Method.SerializerExpectedTracesPropertiesTraceRampType.StepUp)) {
+                    if ((v == Velvivel.IC.RCNet.TTEditor.SerializerExpectedTracesPropertiesTraceRampType.StepUp)) {
                         return "StepUp";
                     }
                     throw this.CreateInvalidEnumValueException(((long)(v)).ToString(System.Globalization.CultureInfo.InvariantCulture), "Serializer.ExpectedTracesPropertiesTraceRampType");
@@ -580,11 +580,11 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeConfig {
                 /// Spectrum2D is written as "2DSpectrum" and Spectrum3D as "3DSpectrum"; the reader
                 /// maps these texts back.
                 /// </summary>
-                private string Write4_SpectrumTypeEnum(Velvivel.IC.RCNet.TTEditor.UserControls.Method.SpectrumTypeEnum v) {
-                    if ((v == Velvivel.IC.RCNet.TTEditor.UserControls.Method.SpectrumTypeEnum.Spectrum2D)) {
+                private string Write4_SpectrumTypeEnum(Velvivel.IC.RCNet.TTEditor.SpectrumTypeEnum v) {
+                    if ((v == Velvivel.IC.RCNet.TTEditor.SpectrumTypeEnum.Spectrum2D)) {
                         return "2DSpectrum";
                     }
-                    if ((v == Velvivel.IC.RCNet.TTEditor.UserControls.Method.SpectrumTypeEnum.Spectrum3D)) {
+                    if ((v == Velvivel.IC.RCNet.TTEditor.SpectrumTypeEnum.Spectrum3D)) {
                         return "3DSpectrum";
                     }
                     throw this.CreateInvalidEnumValueException(((long)(v)).ToString(System.Globalization.CultureInfo.InvariantCulture), "DriverBaseBO.Serializer.SpectrumTypeEnum");
@@ -1446,104 +1446,104 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeConfig {
                 /// trimmed, so " Time_s" or "time_s" throws. These names must stay identical to
                 /// those in Write3_UnitEnum, or files written by this class stop loading.
                 /// </summary>
-                private Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum Read3_UnitEnum(string s) {
+                private Velvivel.IC.RCNet.TTEditor.UnitEnum Read3_UnitEnum(string s) {
                     switch (s) {
                         case "Absorbance_AU":
-                            return Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Absorbance_AU;
+                            return Velvivel.IC.RCNet.TTEditor.UnitEnum.Absorbance_AU;
                         case "Absorbance_mAU":
-                            return Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Absorbance_mAU;
+                            return Velvivel.IC.RCNet.TTEditor.UnitEnum.Absorbance_mAU;
                         case "Absorbance_mAU_cm":
-                            return Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Absorbance_mAU_cm;
+                            return Velvivel.IC.RCNet.TTEditor.UnitEnum.Absorbance_mAU_cm;
                         case "Angstrom":
-                            return Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Angstrom;
+                            return Velvivel.IC.RCNet.TTEditor.UnitEnum.Angstrom;
                         case "Compress_1_GPa":
-                            return Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Compress_1_GPa;
+                            return Velvivel.IC.RCNet.TTEditor.UnitEnum.Compress_1_GPa;
                         case "Compress_1_bar":
-                            return Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Compress_1_bar;
+                            return Velvivel.IC.RCNet.TTEditor.UnitEnum.Compress_1_bar;
                         case "Counts":
-                            return Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Counts;
+                            return Velvivel.IC.RCNet.TTEditor.UnitEnum.Counts;
                         case "Current_A":
-                            return Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Current_A;
+                            return Velvivel.IC.RCNet.TTEditor.UnitEnum.Current_A;
                         case "Current_mA":
-                            return Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Current_mA;
+                            return Velvivel.IC.RCNet.TTEditor.UnitEnum.Current_mA;
                         case "Current_muA":
-                            return Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Current_muA;
+                            return Velvivel.IC.RCNet.TTEditor.UnitEnum.Current_muA;
                         case "FlowRamp_ml_min2":
-                            return Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.FlowRamp_ml_min2;
+                            return Velvivel.IC.RCNet.TTEditor.UnitEnum.FlowRamp_ml_min2;
                         case "Flow_ml_min":
-                            return Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Flow_ml_min;
+                            return Velvivel.IC.RCNet.TTEditor.UnitEnum.Flow_ml_min;
                         case "Flow_mul_min":
-                            return Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Flow_mul_min;
+                            return Velvivel.IC.RCNet.TTEditor.UnitEnum.Flow_mul_min;
                         case "Flow_nl_min":
-                            return Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Flow_nl_min;
+                            return Velvivel.IC.RCNet.TTEditor.UnitEnum.Flow_nl_min;
                         case "Frequency_Hz":
-                            return Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Frequency_Hz;
+                            return Velvivel.IC.RCNet.TTEditor.UnitEnum.Frequency_Hz;
                         case "Length_cm":
-                            return Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Length_cm;
+                            return Velvivel.IC.RCNet.TTEditor.UnitEnum.Length_cm;
                         case "Length_mm":
-                            return Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Length_mm;
+                            return Velvivel.IC.RCNet.TTEditor.UnitEnum.Length_mm;
                         case "Length_mum":
-                            return Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Length_mum;
+                            return Velvivel.IC.RCNet.TTEditor.UnitEnum.Length_mum;
                         case "Luminescence_LU":
-                            return Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Luminescence_LU;
+                            return Velvivel.IC.RCNet.TTEditor.UnitEnum.Luminescence_LU;
                         case "Molarity_mM":
-                            return Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Molarity_mM;
+                            return Velvivel.IC.RCNet.TTEditor.UnitEnum.Molarity_mM;
                         case "NoUnit":
-                            return Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.NoUnit;
+                            return Velvivel.IC.RCNet.TTEditor.UnitEnum.NoUnit;
                         case "Percent":
-                            return Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Percent;
+                            return Velvivel.IC.RCNet.TTEditor.UnitEnum.Percent;
                         case "Power_W":
-                            return Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Power_W;
+                            return Velvivel.IC.RCNet.TTEditor.UnitEnum.Power_W;
                         case "Power_mW":
-                            return Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Power_mW;
+                            return Velvivel.IC.RCNet.TTEditor.UnitEnum.Power_mW;
                         case "Pressure_MPa":
-                            return Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Pressure_MPa;
+                            return Velvivel.IC.RCNet.TTEditor.UnitEnum.Pressure_MPa;
                         case "Pressure_bar":
-                            return Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Pressure_bar;
+                            return Velvivel.IC.RCNet.TTEditor.UnitEnum.Pressure_bar;
                         case "Pressure_kPa":
-                            return Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Pressure_kPa;
+                            return Velvivel.IC.RCNet.TTEditor.UnitEnum.Pressure_kPa;
                         case "Pressure_mbar":
-                            return Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Pressure_mbar;
+                            return Velvivel.IC.RCNet.TTEditor.UnitEnum.Pressure_mbar;
                         case "Pressure_psi":
-                            return Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Pressure_psi;
+                            return Velvivel.IC.RCNet.TTEditor.UnitEnum.Pressure_psi;
                         case "RefractiveIndex_nRIU":
-                            return Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.RefractiveIndex_nRIU;
+                            return Velvivel.IC.RCNet.TTEditor.UnitEnum.RefractiveIndex_nRIU;
                         case "Temperature_C":
-                            return Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Temperature_C;
+                            return Velvivel.IC.RCNet.TTEditor.UnitEnum.Temperature_C;
                         case "Time_h":
-                            return Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Time_h;
+                            return Velvivel.IC.RCNet.TTEditor.UnitEnum.Time_h;
                         case "Time_m":
-                            return Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Time_m;
+                            return Velvivel.IC.RCNet.TTEditor.UnitEnum.Time_m;
                         case "Time_ms":
-                            return Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Time_ms;
+                            return Velvivel.IC.RCNet.TTEditor.UnitEnum.Time_ms;
                         case "Time_mus":
-                            return Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Time_mus;
+                            return Velvivel.IC.RCNet.TTEditor.UnitEnum.Time_mus;
                         case "Time_s":
-                            return Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Time_s;
+                            return Velvivel.IC.RCNet.TTEditor.UnitEnum.Time_s;
                         case "Undefined":
-                            return Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Undefined;
+                            return Velvivel.IC.RCNet.TTEditor.UnitEnum.Undefined;
                         case "Viscosity_cP":
-                            return Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Viscosity_cP;
+                            return Velvivel.IC.RCNet.TTEditor.UnitEnum.Viscosity_cP;
                         case "Voltage_KV":
-                            return Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Voltage_KV;
+                            return Velvivel.IC.RCNet.TTEditor.UnitEnum.Voltage_KV;
                         case "Voltage_V":
-                            return Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Voltage_V;
+                            return Velvivel.IC.RCNet.TTEditor.UnitEnum.Voltage_V;
                         case "Voltage_mV":
-                            return Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Voltage_mV;
+                            return Velvivel.IC.RCNet.TTEditor.UnitEnum.Voltage_mV;
                         case "Volume_l":
-                            return Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Volume_l;
+                            return Velvivel.IC.RCNet.TTEditor.UnitEnum.Volume_l;
                         case "Volume_ml":
-                            return Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Volume_ml;
+                            return Velvivel.IC.RCNet.TTEditor.UnitEnum.Volume_ml;
                         case "Volume_mul":
-                            return Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Volume_mul;
+                            return Velvivel.IC.RCNet.TTEditor.UnitEnum.Volume_mul;
                         case "Volume_nl":
-                            return Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Volume_nl;
+                            return Velvivel.IC.RCNet.TTEditor.UnitEnum.Volume_nl;
                         case "Wavelength_nm":
-                            return Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum.Wavelength_nm;
+                            return Velvivel.IC.RCNet.TTEditor.UnitEnum.Wavelength_nm;
                     }
                     // An unmatched name throws from inside the read. One bad unit therefore fails
                     // the whole file instead of falling back to Undefined.
-                    throw this.CreateUnknownConstantException(s, typeof(Velvivel.IC.RCNet.TTEditor.UserControls.Method.UnitEnum));
+                    throw this.CreateUnknownConstantException(s, typeof(Velvivel.IC.RCNet.TTEditor.UnitEnum));
                 }
 
                 /// <summary>
@@ -1902,14 +1902,14 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeConfig {
                 /// <summary>
                 /// Exact-text map for the ramp type. Only two values exist; any other text throws.
                 /// </summary>
-                private Velvivel.IC.RCNet.TTEditor.UserControls.Method.SerializerExpectedTracesPropertiesTraceRampType Read7_Item(string s) {
+                private Velvivel.IC.RCNet.TTEditor.SerializerExpectedTracesPropertiesTraceRampType Read7_Item(string s) {
                     if ((s == "RampUp")) {
-                        return Velvivel.IC.RCNet.TTEditor.UserControls.Method.SerializerExpectedTracesPropertiesTraceRampType.RampUp;
+                        return Velvivel.IC.RCNet.TTEditor.SerializerExpectedTracesPropertiesTraceRampType.RampUp;
                     }
                     if ((s == "StepUp")) {
-                        return Velvivel.IC.RCNet.TTEditor.UserControls.Method.SerializerExpectedTracesPropertiesTraceRampType.StepUp;
+                        return Velvivel.IC.RCNet.TTEditor.SerializerExpectedTracesPropertiesTraceRampType.StepUp;
                     }
-                    throw this.CreateUnknownConstantException(s, typeof(Velvivel.IC.RCNet.TTEditor.UserControls.Method.SerializerExpectedTracesPropertiesTraceRampType));
+                    throw this.CreateUnknownConstantException(s, typeof(Velvivel.IC.RCNet.TTEditor.SerializerExpectedTracesPropertiesTraceRampType));
                 }
 
                 /// <summary>
@@ -2238,14 +2238,14 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeConfig {
                 /// members carry different names and need this explicit map. Keep it in step with
                 /// Write4_SpectrumTypeEnum.
                 /// </summary>
-                private Velvivel.IC.RCNet.TTEditor.UserControls.Method.SpectrumTypeEnum Read4_SpectrumTypeEnum(string s) {
+                private Velvivel.IC.RCNet.TTEditor.SpectrumTypeEnum Read4_SpectrumTypeEnum(string s) {
                     if ((s == "2DSpectrum")) {
-                        return Velvivel.IC.RCNet.TTEditor.UserControls.Method.SpectrumTypeEnum.Spectrum2D;
+                        return Velvivel.IC.RCNet.TTEditor.SpectrumTypeEnum.Spectrum2D;
                     }
                     if ((s == "3DSpectrum")) {
-                        return Velvivel.IC.RCNet.TTEditor.UserControls.Method.SpectrumTypeEnum.Spectrum3D;
+                        return Velvivel.IC.RCNet.TTEditor.SpectrumTypeEnum.Spectrum3D;
                     }
-                    throw this.CreateUnknownConstantException(s, typeof(Velvivel.IC.RCNet.TTEditor.UserControls.Method.SpectrumTypeEnum));
+                    throw this.CreateUnknownConstantException(s, typeof(Velvivel.IC.RCNet.TTEditor.SpectrumTypeEnum));
                 }
 
                 /// <summary>

@@ -1,4 +1,4 @@
-using Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.DataBindingHelper;
+using static Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.DataBindingHelper;
 using System.Collections.Generic;
 
 namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeConfig

@@ -109,11 +109,11 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeConfig
             get { return m_connectionInfo; }
         }
 
-        Velvivel.IC.RCNet.TTEditor.UserControls.Method.LANConfigEnum m_lanConfig = Velvivel.IC.RCNet.TTEditor.UserControls.Method.LANConfigEnum.NoLan;
+        Velvivel.IC.RCNet.TTEditor.LANConfigEnum m_lanConfig = Velvivel.IC.RCNet.TTEditor.LANConfigEnum.NoLan;
         /// <remarks/>
         [IncludeIntoReport(false)]
         [NoLimitCheck(true)]
-        public Velvivel.IC.RCNet.TTEditor.UserControls.Method.LANConfigEnum LANConfig
+        public Velvivel.IC.RCNet.TTEditor.LANConfigEnum LANConfig
         {
             get
             {
@@ -337,7 +337,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeConfig
         {
             // An Ethernet connection is identified by host name, so the error is placed on the
             // Hostname field; every other connection type places it on IPAddress.
-            if (connectionInfo.ConnectionType == ConnectionTypeEnum.Ethernet)
+            if (connectionInfo.ConnectionType == ConnectionTypeEnum.ConnectionType_Hostname)
             {
                 errors.Add(new BOValidationError("Hostname", ConfigBaseResources.ConfigVerificationError_MainConnectionMustBeDifferentToAdditional, connectionInfo, Root));
             }
@@ -351,7 +351,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeConfig
         {
             // Only Series1 devices show the module type; for any other series the display type is
             // left as it is.
-            if(DeviceCapability.DeviceSeries == DeviceSeriesEnum.Series1)
+            if(DeviceCapability.DeviceSeries == DeviceSeriesEnum.LC11001200)
             {
                 ModuleDisplayType = ModuleType;
             }

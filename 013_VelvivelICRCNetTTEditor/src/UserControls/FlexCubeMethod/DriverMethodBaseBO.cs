@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeConfig;
-using Velvivel.IC.RCNet.TTEditor.UserControls.Method.MethodPart;
+using static Velvivel.IC.RCNet.TTEditor.UserControls.Method.MethodPart;
 using Velvivel.IC.RCNet.TTEditor.UserControls.Method;
 using Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable;
 
@@ -592,7 +592,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod
             ResolutionEnum result = Method.IsConsistentWithConfig(errors);
             // Only results that are not Automatically are reported to the caller; for those, the
             // inconsistencies are collected before AdaptToConfig changes the method.
-            if (result != ResolutionEnum.Automatically)
+            if (result != ResolutionEnum.Consistent)
             {
                 if (inconsistencies != null)
                 {

@@ -28,7 +28,6 @@ using Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Events;
 using Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Flamingo.Move;
 using Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Flamingo.PeristalticPump;
 using Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Flamingo.Stirrer;
-using Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Generic;
 using Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.General;
 using Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Lumen.AbsorbanceDetector;
 using Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.RemoteBox;

@@ -8,7 +8,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod
     using Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeConfig;
     using Velvivel.IC.RCNet.TTEditor.UserControls.Method;
     using Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Flamingo.Move;
-    using Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.Helper;
+    using static Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.Helper;
     using Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Virgo.Injector;
     using Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Virgo.ConductivityDetector;
     using Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Virgo.AmperometricDetector;

@@ -10,208 +10,21 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod
     /// in it follows the same pattern: check the xsi:type, read the ObjectID attribute, then read
     /// child elements in any order until the end tag.
     /// </summary>
-    public static class FlexCubeMethodSerializer
+    public static partial class FlexCubeMethodSerializer
     {
         #region Private Static Class : Content
         /// <summary>
         /// Nested private class, so the reader can only be reached through
         /// FlexCubeMethodSerializer.
         /// </summary>
-        private static class Content
+        private static partial class Content
         {
 			#region Public Class : XmlSerializationReaderFlexCubeMethod
 			/// <summary>
 			/// XmlSerializationReaderFlexCubeMethod
 			/// </summary>
-			public class XmlSerializationReaderFlexCubeMethod : System.Xml.Serialization.XmlSerializationReader
+			public partial class XmlSerializationReaderFlexCubeMethod : System.Xml.Serialization.XmlSerializationReader
 			{
-				#region Private Members
-				/// <summary>
-				/// id57_ObjectID
-				/// </summary>
-				private string id57_ObjectID;
-
-				/// <summary>
-				/// id2_Item
-				/// </summary>
-				private string id2_Item;
-
-				/// <summary>
-				/// id58_Time
-				/// </summary>
-				private string id58_Time;
-
-				/// <summary>
-				/// id58_Parallel
-				/// </summary>
-				private string id58_Parallel;
-
-				/// <summary>
-				/// id_EventSet
-				/// </summary>
-				private string id_EventSet;
-
-				/// <summary>
-				/// id_EventSet_Name
-				/// </summary>
-				private string id_EventSet_Name;
-
-				/// <summary>
-				/// id_MeasureConductivity
-				/// </summary>
-				private string id_MeasureConductivity;
-
-				/// <summary>
-				/// id_DetectorIndex
-				/// </summary>
-				private string id_DetectorIndex;
-
-				/// <summary>
-				/// id_AliasInjector
-				/// </summary>
-				private string id_AliasInjector;
-
-				/// <summary>
-				/// id_AliasInjectorStartPosition
-				/// </summary>
-				private string id_AliasInjectorStartPosition;
-
-				/// <summary>
-				/// id_AliasSyringe
-				/// </summary>
-				private string id_AliasSyringe;
-
-				/// <summary>
-				/// id_AliasSyringeStartPosition
-				/// </summary>
-				private string id_AliasSyringeStartPosition;
-
-				/// <summary>
-				/// id_Alias_Eject
-				/// </summary>
-				private string id_Alias_Eject;
-
-				/// <summary>
-				/// id_Alias_Aspirate
-				/// </summary>
-				private string id_Alias_Aspirate;
-
-				/// <summary>
-				/// id_Alias_AspirateVolumeInput
-				/// </summary>
-				private string id_Alias_AspirateVolumeInput;
-
-				/// <summary>
-				/// id_Alias_Dispense
-				/// </summary>
-				private string id_Alias_Dispense;
-
-				/// <summary>
-				/// id_Alias_Syringe_Port
-				/// </summary>
-				private string id_Alias_Syringe_Port;
-
-				/// <summary>
-				/// id_Alias_Syringe_Speed
-				/// </summary>
-				private string id_Alias_Syringe_Speed;
-
-				/// <summary>
-				/// id_Alias_Syringe_Volume
-				/// </summary>
-				private string id_Alias_Syringe_Volume;
-
-				/// <summary>
-				/// id_AliasPartialLoopInjection
-				/// </summary>
-				private string id_AliasPartialLoopInjection;
-
-				/// <summary>
-				/// id_AliasPartialLoopInjectionVolumeInput
-				/// </summary>
-				private string id_AliasPartialLoopInjectionVolumeInput;
-
-				/// <summary>
-				/// id_AliasPartialLoopInjectionRinsingVolume
-				/// </summary>
-				private string id_AliasPartialLoopInjectionRinsingVolume;
-
-				/// <summary>
-				/// id_AliasPartialLoopInjectionInjectionVolume
-				/// </summary>
-				private string id_AliasPartialLoopInjectionInjectionVolume;
-
-				/// <summary>
-				/// id_AliasPartialLoopInjectionNeedleHeight
-				/// </summary>
-				private string id_AliasPartialLoopInjectionNeedleHeight;
-
-				/// <summary>
-				/// id_AliasPartialLoopInjectionAirSegment
-				/// </summary>
-				private string id_AliasPartialLoopInjectionAirSegment;
-
-				/// <summary>
-				/// id_AliasPartialLoopInjectionHeadSpacePressure
-				/// </summary>
-				private string id_AliasPartialLoopInjectionHeadSpacePressure;
-
-				/// <summary>
-				/// id_AliasPartialLoopInjectionWashAfterInjection
-				/// </summary>
-				private string id_AliasPartialLoopInjectionWashAfterInjection;
-
-				/// <summary>
-				/// id_AliasPartialLoopInjectionSyringeSpeed
-				/// </summary>
-				private string id_AliasPartialLoopInjectionSyringeSpeed;
-
-				/// <summary>
-				/// id_AliasPickupLoopInjection
-				/// </summary>
-				private string id_AliasPickupLoopInjection;
-
-				/// <summary>
-				/// id_AliasPickupLoopInjectionVolumeInput
-				/// </summary>
-				private string id_AliasPickupLoopInjectionVolumeInput;
-
-				/// <summary>
-				/// id_AliasPickupLoopInjectionTransportVolume
-				/// </summary>
-				private string id_AliasPickupLoopInjectionTransportVolume;
-
-				/// <summary>
-				/// id_AliasPickupLoopInjectionInjectionVolume
-				/// </summary>
-				private string id_AliasPickupLoopInjectionInjectionVolume;
-
-				/// <summary>
-				/// id_AliasPickupLoopInjectionNeedleHeight
-				/// </summary>
-				private string id_AliasPickupLoopInjectionNeedleHeight;
-
-				/// <summary>
-				/// id_AliasPickupLoopInjectionAirSegment
-				/// </summary>
-				private string id_AliasPickupLoopInjectionAirSegment;
-
-				/// <summary>
-				/// id_AliasPickupLoopInjectionHeadSpacePressure
-				/// </summary>
-				private string id_AliasPickupLoopInjectionHeadSpacePressure;
-
-				/// <summary>
-				/// id_AliasPickupLoopInjectionWashAfterInjection
-				/// </summary>
-				private string id_AliasPickupLoopInjectionWashAfterInjection;
-
-				/// <summary>
-				/// id_AliasPickupLoopInjectionSyringeSpeed
-				/// </summary>
-				private string id_AliasPickupLoopInjectionSyringeSpeed;
-				#endregion
-
 				#region Private Methods
 
 				/// <summary>

@@ -54,7 +54,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod
                     // XmlConvert formats numbers with the invariant culture. A Time of 2.5 is
                     // stored as "2.5" on every machine, never as "2,5".
                     WriteElementStringRaw("Time", "", System.Xml.XmlConvert.ToString((System.Single)o.@Time));
-                    WriteElementStringRaw("Parallel", "", System.Xml.XmlConvert.ToString((System.UInt32)o.@Parallel));
+                    WriteElementStringRaw("Parallel", "", System.Xml.XmlConvert.ToString((System.Boolean)o.@Parallel));
                     WriteElementStringRaw("Volume", "", System.Xml.XmlConvert.ToString((System.Int32)o.@Volume));
                     // VolumeInput goes through its own ToString instead of XmlConvert, so the
                     // saved text is whatever that type returns. If that output changes, files
@@ -95,7 +95,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod
 
                     WriteAttribute("ObjectID", "", ((string)o.@ObjectID));
                     WriteElementStringRaw("Time", "", System.Xml.XmlConvert.ToString((System.Single)o.@Time));
-                    WriteElementStringRaw("Parallel", "", System.Xml.XmlConvert.ToString((System.UInt32)o.@Parallel));
+                    WriteElementStringRaw("Parallel", "", System.Xml.XmlConvert.ToString((System.Boolean)o.@Parallel));
                     WriteElementStringRaw("Volume", "", System.Xml.XmlConvert.ToString((System.Int32)o.@Volume));
                     WriteElementStringRaw("SyringeSpeed", "", System.Xml.XmlConvert.ToString((System.Single)o.@SyringeSpeed));
                     WriteElementStringRaw("SyringePort", "", System.Xml.XmlConvert.ToString(o.@SyringePort));
@@ -127,7 +127,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod
 
                     WriteAttribute("ObjectID", "", ((string)o.@ObjectID));
                     WriteElementStringRaw("Time", "", System.Xml.XmlConvert.ToString((System.Single)o.@Time));
-                    WriteElementStringRaw("Parallel", "", System.Xml.XmlConvert.ToString((System.UInt32)o.@Parallel));
+                    WriteElementStringRaw("Parallel", "", System.Xml.XmlConvert.ToString((System.Boolean)o.@Parallel));
                     WriteElementStringRaw("VolumeInput", "", o.@VolumeInput.ToString());
                     // InjectionVolume is cast to UInt16 before formatting, so the element always
                     // holds an unsigned 16-bit number, for example "250".
@@ -170,7 +170,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod
 
                     WriteAttribute("ObjectID", "", ((string)o.@ObjectID));
                     WriteElementStringRaw("Time", "", System.Xml.XmlConvert.ToString((System.Single)o.@Time));
-                    WriteElementStringRaw("Parallel", "", System.Xml.XmlConvert.ToString((System.UInt32)o.@Parallel));
+                    WriteElementStringRaw("Parallel", "", System.Xml.XmlConvert.ToString((System.Boolean)o.@Parallel));
                     WriteElementStringRaw("VolumeInput", "", o.@VolumeInput.ToString());
                     WriteElementStringRaw("InjectionVolume", "", System.Xml.XmlConvert.ToString((System.UInt16)o.@InjectionVolume));
                     // TransportVolume is written as a signed 32-bit number, like the other volumes
@@ -208,7 +208,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod
 
                     WriteAttribute("ObjectID", "", ((string)o.@ObjectID));
                     WriteElementStringRaw("Time", "", System.Xml.XmlConvert.ToString((System.Single)o.@Time));
-                    WriteElementStringRaw("Parallel", "", System.Xml.XmlConvert.ToString((System.UInt32)o.@Parallel));
+                    WriteElementStringRaw("Parallel", "", System.Xml.XmlConvert.ToString((System.Boolean)o.@Parallel));
                     // StartPosition is stored through its own ToString, so the file holds that
                     // text as it is returned.
                     WriteElementStringRaw("StartPosition", "", o.@StartPosition.ToString());
@@ -241,7 +241,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod
 
                     WriteAttribute("ObjectID", "", ((string)o.@ObjectID));
                     WriteElementStringRaw("Time", "", System.Xml.XmlConvert.ToString((System.Single)o.@Time));
-                    WriteElementStringRaw("Parallel", "", System.Xml.XmlConvert.ToString((System.UInt32)o.@Parallel));
+                    WriteElementStringRaw("Parallel", "", System.Xml.XmlConvert.ToString((System.Boolean)o.@Parallel));
                     WriteElementStringRaw("StartPosition", "", o.@StartPosition.ToString());
                     WriteEndElement(o);
                 }
@@ -270,7 +270,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod
 
                     WriteAttribute("ObjectID", "", ((string)o.@ObjectID));
                     WriteElementStringRaw("Time", "", System.Xml.XmlConvert.ToString((System.Single)o.@Time));
-                    WriteElementStringRaw("Parallel", "", System.Xml.XmlConvert.ToString((System.UInt32)o.@Parallel));
+                    WriteElementStringRaw("Parallel", "", System.Xml.XmlConvert.ToString((System.Boolean)o.@Parallel));
                     // Name is written as given, with no numeric conversion.
                     WriteElementStringRaw("Name", "", ((System.String)o.@Name));
                     WriteEndElement(o);
@@ -300,7 +300,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod
 
                     WriteAttribute("ObjectID", "", ((string)o.@ObjectID));
                     WriteElementStringRaw("Time", "", System.Xml.XmlConvert.ToString((System.Single)o.@Time));
-                    WriteElementStringRaw("Parallel", "", System.Xml.XmlConvert.ToString((System.UInt32)o.@Parallel));
+                    WriteElementStringRaw("Parallel", "", System.Xml.XmlConvert.ToString((System.Boolean)o.@Parallel));
                     // Index is widened to UInt64 before formatting, so any unsigned value of the
                     // property fits the text.
                     WriteElementStringRaw("Index", "", System.Xml.XmlConvert.ToString((System.UInt64)o.@Index));
@@ -332,7 +332,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod
 
                     WriteAttribute("ObjectID", "", ((string)o.@ObjectID));
                     WriteElementStringRaw("Time", "", System.Xml.XmlConvert.ToString((System.Single)o.@Time));
-                    WriteElementStringRaw("Parallel", "", System.Xml.XmlConvert.ToString((System.UInt32)o.@Parallel));
+                    WriteElementStringRaw("Parallel", "", System.Xml.XmlConvert.ToString((System.Boolean)o.@Parallel));
                     WriteElementStringRaw("Index", "", System.Xml.XmlConvert.ToString((System.UInt64)o.@Index));
                     WriteEndElement(o);
                 }
@@ -362,7 +362,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod
 
                     WriteAttribute("ObjectID", "", ((string)o.@ObjectID));
                     WriteElementStringRaw("Time", "", System.Xml.XmlConvert.ToString((System.Single)o.@Time));
-                    WriteElementStringRaw("Parallel", "", System.Xml.XmlConvert.ToString((System.UInt32)o.@Parallel));
+                    WriteElementStringRaw("Parallel", "", System.Xml.XmlConvert.ToString((System.Boolean)o.@Parallel));
                     WriteElementStringRaw("Index", "", System.Xml.XmlConvert.ToString((System.UInt64)o.@Index));
                     WriteEndElement(o);
                 }
@@ -391,7 +391,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod
 
                     WriteAttribute("ObjectID", "", ((string)o.@ObjectID));
                     WriteElementStringRaw("Time", "", System.Xml.XmlConvert.ToString((System.Single)o.@Time));
-                    WriteElementStringRaw("Parallel", "", System.Xml.XmlConvert.ToString((System.UInt32)o.@Parallel));
+                    WriteElementStringRaw("Parallel", "", System.Xml.XmlConvert.ToString((System.Boolean)o.@Parallel));
                     WriteElementStringRaw("Index", "", System.Xml.XmlConvert.ToString((System.UInt64)o.@Index));
                     WriteEndElement(o);
                 }
@@ -421,7 +421,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod
 
                     WriteAttribute("ObjectID", "", ((string)o.@ObjectID));
                     WriteElementStringRaw("Time", "", System.Xml.XmlConvert.ToString((System.Single)o.@Time));
-                    WriteElementStringRaw("Parallel", "", System.Xml.XmlConvert.ToString((System.UInt32)o.@Parallel));
+                    WriteElementStringRaw("Parallel", "", System.Xml.XmlConvert.ToString((System.Boolean)o.@Parallel));
                     // Channel is written as a 32-bit unsigned number, for example "2".
                     WriteElementStringRaw("Channel", "", System.Xml.XmlConvert.ToString((System.UInt32)o.@Channel));
                     WriteEndElement(o);
@@ -452,7 +452,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod
 
                     WriteAttribute("ObjectID", "", ((string)o.@ObjectID));
                     WriteElementStringRaw("Time", "", System.Xml.XmlConvert.ToString((System.Single)o.@Time));
-                    WriteElementStringRaw("Parallel", "", System.Xml.XmlConvert.ToString((System.UInt32)o.@Parallel));
+                    WriteElementStringRaw("Parallel", "", System.Xml.XmlConvert.ToString((System.Boolean)o.@Parallel));
                     WriteEndElement(o);
                 }
                 
@@ -481,7 +481,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod
 
                     WriteAttribute("ObjectID", "", ((string)o.@ObjectID));
                     WriteElementStringRaw("Time", "", System.Xml.XmlConvert.ToString((System.Single)o.@Time));
-                    WriteElementStringRaw("Parallel", "", System.Xml.XmlConvert.ToString((System.UInt32)o.@Parallel));
+                    WriteElementStringRaw("Parallel", "", System.Xml.XmlConvert.ToString((System.Boolean)o.@Parallel));
                     WriteElementStringRaw("Name", "", ((System.String)o.@Name));
                     WriteEndElement(o);
                 }
@@ -510,7 +510,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod
 
                     WriteAttribute("ObjectID", "", ((string)o.@ObjectID));
                     WriteElementStringRaw("Time", "", System.Xml.XmlConvert.ToString((System.Single)o.@Time));
-                    WriteElementStringRaw("Parallel", "", System.Xml.XmlConvert.ToString((System.UInt32)o.@Parallel));
+                    WriteElementStringRaw("Parallel", "", System.Xml.XmlConvert.ToString((System.Boolean)o.@Parallel));
                     WriteElementStringRaw("Name", "", ((System.String)o.@Name));
                     WriteEndElement(o);
                 }
@@ -540,7 +540,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod
 
                     WriteAttribute("ObjectID", "", ((string)o.@ObjectID));
                     WriteElementStringRaw("Time", "", System.Xml.XmlConvert.ToString((System.Single)o.@Time));
-                    WriteElementStringRaw("Parallel", "", System.Xml.XmlConvert.ToString((System.UInt32)o.@Parallel));
+                    WriteElementStringRaw("Parallel", "", System.Xml.XmlConvert.ToString((System.Boolean)o.@Parallel));
                     // WaitTime is single-precision, like Time. A value of 0.5 is saved as "0.5".
                     WriteElementStringRaw("WaitTime", "", System.Xml.XmlConvert.ToString((System.Single)o.@WaitTime));
                     WriteEndElement(o);
@@ -571,7 +571,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod
 
                     WriteAttribute("ObjectID", "", ((string)o.@ObjectID));
                     WriteElementStringRaw("Time", "", System.Xml.XmlConvert.ToString((System.Single)o.@Time));
-                    WriteElementStringRaw("Parallel", "", System.Xml.XmlConvert.ToString((System.UInt32)o.@Parallel));
+                    WriteElementStringRaw("Parallel", "", System.Xml.XmlConvert.ToString((System.Boolean)o.@Parallel));
                     WriteEndElement(o);
                 }
                 
@@ -599,7 +599,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod
 
                     WriteAttribute("ObjectID", "", ((string)o.@ObjectID));
                     WriteElementStringRaw("Time", "", System.Xml.XmlConvert.ToString((System.Single)o.@Time));
-                    WriteElementStringRaw("Parallel", "", System.Xml.XmlConvert.ToString((System.UInt32)o.@Parallel));
+                    WriteElementStringRaw("Parallel", "", System.Xml.XmlConvert.ToString((System.Boolean)o.@Parallel));
                     WriteElementStringRaw("Index", "", System.Xml.XmlConvert.ToString((System.UInt64)o.@Index));
                     WriteElementStringRaw("Rate", "", System.Xml.XmlConvert.ToString((System.Single)o.@Rate));
                     // OnOff goes through WriteElementString rather than the Raw variant used for
@@ -634,7 +634,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod
 
                     WriteAttribute("ObjectID", "", ((string)o.@ObjectID));
                     WriteElementStringRaw("Time", "", System.Xml.XmlConvert.ToString((System.Single)o.@Time));
-                    WriteElementStringRaw("Parallel", "", System.Xml.XmlConvert.ToString((System.UInt32)o.@Parallel));
+                    WriteElementStringRaw("Parallel", "", System.Xml.XmlConvert.ToString((System.Boolean)o.@Parallel));
                     WriteElementStringRaw("Index", "", System.Xml.XmlConvert.ToString((System.UInt64)o.@Index));
                     // RegenerationTime is an unsigned whole number, not a float like Time, so
                     // fractional values cannot be stored.
@@ -670,7 +670,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod
 
                     WriteAttribute("ObjectID", "", ((string)o.@ObjectID));
                     WriteElementStringRaw("Time", "", System.Xml.XmlConvert.ToString((System.Single)o.@Time));
-                    WriteElementStringRaw("Parallel", "", System.Xml.XmlConvert.ToString((System.UInt32)o.@Parallel));
+                    WriteElementStringRaw("Parallel", "", System.Xml.XmlConvert.ToString((System.Boolean)o.@Parallel));
                     WriteElementStringRaw("Index", "", System.Xml.XmlConvert.ToString((System.UInt64)o.@Index));
                     // OutputSignal is stored as the same string the step holds.
                     WriteElementStringRaw("OutputSignal", "", ((System.String)o.@OutputSignal));
@@ -704,7 +704,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod
 
                     WriteAttribute("ObjectID", "", ((string)o.@ObjectID));
                     WriteElementStringRaw("Time", "", System.Xml.XmlConvert.ToString((System.Single)o.@Time));
-                    WriteElementStringRaw("Parallel", "", System.Xml.XmlConvert.ToString((System.UInt32)o.@Parallel));
+                    WriteElementStringRaw("Parallel", "", System.Xml.XmlConvert.ToString((System.Boolean)o.@Parallel));
                     WriteElementStringRaw("Index", "", System.Xml.XmlConvert.ToString((System.UInt64)o.@Index));
                     WriteElementStringRaw("InputSignal", "", ((System.String)o.@InputSignal));
                     // UseTimeOut and TimeOut are always written as a pair. TimeOut is saved even
@@ -740,7 +740,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod
 
                     WriteAttribute("ObjectID", "", ((string)o.@ObjectID));
                     WriteElementStringRaw("Time", "", System.Xml.XmlConvert.ToString((System.Single)o.@Time));
-                    WriteElementStringRaw("Parallel", "", System.Xml.XmlConvert.ToString((System.UInt32)o.@Parallel));
+                    WriteElementStringRaw("Parallel", "", System.Xml.XmlConvert.ToString((System.Boolean)o.@Parallel));
                     WriteElementStringRaw("Index", "", System.Xml.XmlConvert.ToString((System.UInt64)o.@Index));
                     WriteElementStringRaw("Port", "", System.Xml.XmlConvert.ToString((System.UInt32)o.@Port));
                     // Rate and FillingRate are separate doubles. For example, 1.25 and 5 are saved

@@ -1,6 +1,6 @@
 using Velvivel.IC.RCNet.TTEditor.DriverBaseBO;
 using Velvivel.IC.RCNet.TTEditor.UserControls.Method;
-using Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.DataBindingHelper;
+using static Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.DataBindingHelper;
 
 namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod
 {

@@ -4,7 +4,7 @@ using Velvivel.IC.RCNet.TTEditor.UserControls.Method;
 using Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeConfig;
 using Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod;
 using Velvivel.IC.RCNet.TTEditor.DriverBaseBO;
-using Velvivel.IC.RCNet.TTEditor.UserControls.Method.MethodPart;
+using static Velvivel.IC.RCNet.TTEditor.UserControls.Method.MethodPart;
 using System.Collections;
 using System.Xml.Serialization;
 using System.CodeDom.Compiler;

@@ -1,6 +1,6 @@
 using Velvivel.IC.RCNet.TTEditor.DriverBaseBO;
 using Velvivel.IC.RCNet.TTEditor.UserControls.Method;
-using Velvivel.IC.RCNet.TTEditor.UserControls.Method.MethodPart;
+using static Velvivel.IC.RCNet.TTEditor.UserControls.Method.MethodPart;
 using Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable;
 using Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.TTPump;
 
@@ -14,7 +14,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod
     /// A time-table step that pumps a set volume; Flow and both solvent channels carry a Specified
     /// flag, so an unset value can be told from one that is zero or the first enum member.
     /// </summary>
-    public sealed class PumpForVolume : TimeTableEntryBaseType, ITTPumpForVolume
+    public sealed class PumpForVolume : TimeTableEntryBaseType, ITTPumpForVolume, ITTPumpFor
     {
         #region Properties
         private double m_volumeField;

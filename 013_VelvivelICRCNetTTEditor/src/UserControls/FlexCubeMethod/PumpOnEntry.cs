@@ -5,7 +5,7 @@ using Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable;
 using Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.TTPump;
 using Velvivel.IC.RCNet.TTEditor.UserControls.Method;
 using System.ComponentModel;
-using Velvivel.IC.RCNet.TTEditor.UserControls.Method.MethodPart;
+using static Velvivel.IC.RCNet.TTEditor.UserControls.Method.MethodPart;
 using System.CodeDom.Compiler;
 using System.Diagnostics;
 

@@ -335,8 +335,8 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod {
                     // Time and Parallel are written as Int32 through XmlConvert on every entry
                     // type, and 0 is written out rather than omitted. Parallel is a number, not a
                     // boolean; for example, 1 is written as "1".
-                    WriteElementStringRaw("Time", "", System.Xml.XmlConvert.ToString((System.Int32)((System.Int32)o.@Time)));
-                    WriteElementStringRaw("Parallel", "", System.Xml.XmlConvert.ToString((System.Int32)((System.Int32)o.@Parallel)));
+                    WriteElementStringRaw("Time", "", System.Xml.XmlConvert.ToString((System.Double)((System.Double)o.@Time)));
+                    WriteElementStringRaw("Parallel", "", System.Xml.XmlConvert.ToString((System.Boolean)((System.Boolean)o.@Parallel)));
                     WriteElementStringRaw("Index", "", System.Xml.XmlConvert.ToString((System.Int32)((System.Int32)o.@Index)));
                     // Enum values are written with ToString, which gives the member name rather
                     // than its number. Renaming an enum member therefore changes saved files. A
@@ -358,8 +358,8 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod {
                     WriteStartElement(n, ns, o, false, null);
                     if (needType) WriteXsiType(@"Move", @"");
                     WriteAttribute("ObjectID", @"", ((System.String)o.@ObjectID));
-                    WriteElementStringRaw("Time", "", System.Xml.XmlConvert.ToString((System.Int32)((System.Int32)o.@Time)));
-                    WriteElementStringRaw("Parallel", "", System.Xml.XmlConvert.ToString((System.Int32)((System.Int32)o.@Parallel)));
+                    WriteElementStringRaw("Time", "", System.Xml.XmlConvert.ToString((System.Double)((System.Double)o.@Time)));
+                    WriteElementStringRaw("Parallel", "", System.Xml.XmlConvert.ToString((System.Boolean)((System.Boolean)o.@Parallel)));
                     WriteElementStringRaw("Vial", "", System.Xml.XmlConvert.ToString((System.Int32)((System.Int32)o.@Vial)));
                     WriteElementStringRaw("ExternalPosition", "", System.Xml.XmlConvert.ToString((System.Int32)((System.Int32)o.@ExternalPosition)));
                     WriteElementStringRaw("Depth", "", System.Xml.XmlConvert.ToString((System.Int32)((System.Int32)o.@Depth)));
@@ -383,8 +383,8 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod {
                     WriteStartElement(n, ns, o, false, null);
                     if (needType) WriteXsiType(@"AliasMove", @"");
                     WriteAttribute("ObjectID", @"", ((System.String)o.@ObjectID));
-                    WriteElementStringRaw("Time", "", System.Xml.XmlConvert.ToString((System.Int32)((System.Int32)o.@Time)));
-                    WriteElementStringRaw("Parallel", "", System.Xml.XmlConvert.ToString((System.Int32)((System.Int32)o.@Parallel)));
+                    WriteElementStringRaw("Time", "", System.Xml.XmlConvert.ToString((System.Double)((System.Double)o.@Time)));
+                    WriteElementStringRaw("Parallel", "", System.Xml.XmlConvert.ToString((System.Boolean)((System.Boolean)o.@Parallel)));
                     // This enum is written by name in the same way as the ones above, so the text
                     // depends on the member names.
                     WriteElementStringRaw("PositionType", "", o.@PositionType.ToString());
@@ -412,8 +412,8 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod {
                     WriteStartElement(n, ns, o, false, null);
                     if (needType) WriteXsiType(@"AliasFullLoopInjection", @"");
                     WriteAttribute("ObjectID", @"", ((System.String)o.@ObjectID));
-                    WriteElementStringRaw("Time", "", System.Xml.XmlConvert.ToString((System.Int32)((System.Int32)o.@Time)));
-                    WriteElementStringRaw("Parallel", "", System.Xml.XmlConvert.ToString((System.Int32)((System.Int32)o.@Parallel)));
+                    WriteElementStringRaw("Time", "", System.Xml.XmlConvert.ToString((System.Double)((System.Double)o.@Time)));
+                    WriteElementStringRaw("Parallel", "", System.Xml.XmlConvert.ToString((System.Boolean)((System.Boolean)o.@Parallel)));
                     WriteElementStringRaw("RinsingVolume", "", System.Xml.XmlConvert.ToString((System.Int32)((System.Int32)o.@RinsingVolume)));
                     // XmlConvert already yields lowercase "true" or "false" for a bool, so ToLower
                     // leaves the text unchanged. The result is the xs:boolean form in either case.
@@ -438,8 +438,8 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod {
                     WriteStartElement(n, ns, o, false, null);
                     if (needType) WriteXsiType(@"AliasFill", @"");
                     WriteAttribute("ObjectID", @"", ((System.String)o.@ObjectID));
-                    WriteElementStringRaw("Time", "", System.Xml.XmlConvert.ToString((System.Int32)((System.Int32)o.@Time)));
-                    WriteElementStringRaw("Parallel", "", System.Xml.XmlConvert.ToString((System.Int32)((System.Int32)o.@Parallel)));
+                    WriteElementStringRaw("Time", "", System.Xml.XmlConvert.ToString((System.Double)((System.Double)o.@Time)));
+                    WriteElementStringRaw("Parallel", "", System.Xml.XmlConvert.ToString((System.Boolean)((System.Boolean)o.@Parallel)));
                     WriteElementStringRaw("SyringeSpeed", "", System.Xml.XmlConvert.ToString((System.Int32)((System.Int32)o.@SyringeSpeed)));
                     WriteElementStringRaw("SyringePort", "", System.Xml.XmlConvert.ToString((System.Int32)((System.Int32)o.@SyringePort)));
                     WriteEndElement(o);
@@ -458,8 +458,8 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod {
                     WriteStartElement(n, ns, o, false, null);
                     if (needType) WriteXsiType(@"AliasWash", @"");
                     WriteAttribute("ObjectID", @"", ((System.String)o.@ObjectID));
-                    WriteElementStringRaw("Time", "", System.Xml.XmlConvert.ToString((System.Int32)((System.Int32)o.@Time)));
-                    WriteElementStringRaw("Parallel", "", System.Xml.XmlConvert.ToString((System.Int32)((System.Int32)o.@Parallel)));
+                    WriteElementStringRaw("Time", "", System.Xml.XmlConvert.ToString((System.Double)((System.Double)o.@Time)));
+                    WriteElementStringRaw("Parallel", "", System.Xml.XmlConvert.ToString((System.Boolean)((System.Boolean)o.@Parallel)));
                     WriteEndElement(o);
                 }
                 
@@ -476,8 +476,8 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod {
                     WriteStartElement(n, ns, o, false, null);
                     if (needType) WriteXsiType(@"AliasEject", @"");
                     WriteAttribute("ObjectID", @"", ((System.String)o.@ObjectID));
-                    WriteElementStringRaw("Time", "", System.Xml.XmlConvert.ToString((System.Int32)((System.Int32)o.@Time)));
-                    WriteElementStringRaw("Parallel", "", System.Xml.XmlConvert.ToString((System.Int32)((System.Int32)o.@Parallel)));
+                    WriteElementStringRaw("Time", "", System.Xml.XmlConvert.ToString((System.Double)((System.Double)o.@Time)));
+                    WriteElementStringRaw("Parallel", "", System.Xml.XmlConvert.ToString((System.Boolean)((System.Boolean)o.@Parallel)));
                     WriteElementStringRaw("SyringeSpeed", "", System.Xml.XmlConvert.ToString((System.Int32)((System.Int32)o.@SyringeSpeed)));
                     WriteElementStringRaw("SyringePort", "", System.Xml.XmlConvert.ToString((System.Int32)((System.Int32)o.@SyringePort)));
                     WriteEndElement(o);

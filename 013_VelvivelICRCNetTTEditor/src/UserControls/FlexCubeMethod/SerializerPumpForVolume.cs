@@ -3,7 +3,7 @@ using Velvivel.IC.RCNet.TTEditor.DriverBaseBO;
 using System.Xml.Serialization;
 using Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.TTPump;
 using Velvivel.IC.RCNet.TTEditor.UserControls.Method;
-using Velvivel.IC.RCNet.TTEditor.UserControls.Method.MethodPart;
+using static Velvivel.IC.RCNet.TTEditor.UserControls.Method.MethodPart;
 using System.CodeDom.Compiler;
 using System.Diagnostics;
 

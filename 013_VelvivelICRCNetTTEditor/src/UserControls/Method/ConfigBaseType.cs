@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Xml.Serialization;
 using Velvivel.IC.RCNet.TTEditor.DriverBaseBO;
-using Velvivel.IC.RCNet.TTEditor.DriverBaseBO.DataTypes;
 
 #endregion
 
@@ -644,7 +643,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.Method
             conSigProps.SignalIndex = signalIndex;
             conSigProps.SignalIndexSpecified = true;
             conSigProps.TraceName = diag.TraceName;
-            conSigProps.TraceType = SignalTypeEnum.Signal;
+            conSigProps.TraceType = (int)SignalTypeEnum.Signal;
             conSigProps.TraceTypeSpecified = false;
             conSigProps.YAxisMultiplier = diag.YAxisMultiplier;
             conSigProps.YAxisUnit = UnitEnum.NoUnit;

@@ -1,7 +1,6 @@
 #region
 
 using Velvivel.IC.RCNet.TTEditor.DriverBaseBO;
-using Velvivel.IC.RCNet.TTEditor.DriverBaseBO.DataTypes;
 
 #endregion
 

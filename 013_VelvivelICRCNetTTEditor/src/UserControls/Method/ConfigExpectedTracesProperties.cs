@@ -2,7 +2,6 @@
 
 using System;
 using Velvivel.IC.RCNet.TTEditor.DriverBaseBO;
-using Velvivel.IC.RCNet.TTEditor.DriverBaseBO.DataTypes;
 
 #endregion
 

@@ -1,4 +1,5 @@
 using System;
+using Agilent.RapidControl.Types;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -639,7 +640,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.Method
                         addExpVal = true;
                     }
 
-                    if (expectedTrace.TraceRampType == SerializerExpectedTracesPropertiesTraceRampType.Step)
+                    if (expectedTrace.TraceRampType == ExpectedTracesRampTypeEnum.StepUp)
                     {
                         timeValueList.Add(new TimeValuePair(tte.Time, value));
                     }

@@ -1,4 +1,5 @@
 using System;
+using Agilent.RapidControl.Types;
 using System.Collections.Generic;
 using System.ComponentModel.Design;
 using System.Diagnostics;

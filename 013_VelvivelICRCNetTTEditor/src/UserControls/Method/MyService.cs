@@ -49,6 +49,22 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.Method
         /// </summary>
         ICapabilities IBOService.Capabilities { get { return m_capabilitiesBO.DeviceCapabilities; } }
 
+        /// <summary>
+        /// The same configuration BO as IConfigBOService.Create with a module type.
+        /// </summary>
+        IGenericConfigBO IBOService.Create(IServiceProvider serviceprovider, string moduleType)
+        {
+            return ((IConfigBOService)this).Create(serviceprovider, moduleType);
+        }
+
+        /// <summary>
+        /// The same method BO as IMethodBOService.Create.
+        /// </summary>
+        IGenericMethodBO IBOService.Create(IConfiguration config, ConfigurationObject configurationObject)
+        {
+            return ((IMethodBOService)this).Create(config, configurationObject);
+        }
+
         #endregion
 
         #region IConfigBOService

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.ComponentModel;
 using System.Xml.Serialization;
-using ReportingEngine;
 using System.Xml;
 
 namespace Velvivel.IC.RCNet.TTEditor.UserControls.Method
@@ -12,7 +11,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.Method
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true)]
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=false)]
-    public class SerializerReportType: SerializerSectionType
+    public class SerializerReportType: ReportingEngine.SerializerSectionType
     {
         private string moduleDisplayNameField;
 
@@ -135,22 +134,22 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.Method
                         }
                         WriteElementString(@"Name", @"", ((string)o.@Name));
                         WriteElementString(@"ID", @"", ((string)o.@ID));
-                        System.Collections.Generic.List<global::ReportingEngine.SerializerSectionType> a1 = o.@Section;
+                        System.Collections.Generic.List<ReportingEngine.SerializerSectionType> a1 = o.@Section;
                         if (a1 != null) {
                             for (int ia1 = 0; ia1 < ((System.Collections.ICollection)a1).Count; ia1++) {
-                                Write5_SectionType(@"Section", @"", ((global::ReportingEngine.SerializerSectionType)a1[ia1]), false, false);
+                                Write5_SectionType(@"Section", @"", ((ReportingEngine.SerializerSectionType)a1[ia1]), false, false);
                             }
                         }
-                        System.Collections.Generic.List<global::ReportingEngine.SerializerParameterType> a2 = o.@Parameter;
+                        System.Collections.Generic.List<ReportingEngine.SerializerParameterType> a2 = o.@Parameter;
                         if (a2 != null) {
                             for (int ia2 = 0; ia2 < ((System.Collections.ICollection)a2).Count; ia2++) {
-                                Write2_ParameterType(@"Parameter", @"", ((global::ReportingEngine.SerializerParameterType)a2[ia2]), false, false);
+                                Write2_ParameterType(@"Parameter", @"", ((ReportingEngine.SerializerParameterType)a2[ia2]), false, false);
                             }
                         }
-                        System.Collections.Generic.List<global::ReportingEngine.SerializerTableType> a3 = o.@Table;
+                        System.Collections.Generic.List<ReportingEngine.SerializerTableType> a3 = o.@Table;
                         if (a3 != null) {
                             for (int ia3 = 0; ia3 < ((System.Collections.ICollection)a3).Count; ia3++) {
-                                Write4_TableType(@"Table", @"", ((global::ReportingEngine.SerializerTableType)a3[ia3]), false, false);
+                                Write4_TableType(@"Table", @"", ((ReportingEngine.SerializerTableType)a3[ia3]), false, false);
                             }
                         }
                         WriteElementString(@"ModuleDisplayName", @"", ((string)o.@ModuleDisplayName));
@@ -158,7 +157,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.Method
                         WriteEndElement(o);
                     }
     
-                    private void Write4_TableType(string n, string ns, global::ReportingEngine.SerializerTableType o, bool isNullable, bool needType) 
+                    private void Write4_TableType(string n, string ns, ReportingEngine.SerializerTableType o, bool isNullable, bool needType) 
                     {
                         if ((object)o == null) {
                             if (isNullable) WriteNullTagLiteral(n, ns);
@@ -166,7 +165,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.Method
                         }
                         if (!needType) {
                             System.Type t = o.GetType();
-                            if (!(t == typeof(global::ReportingEngine.SerializerTableType))) {
+                            if (!(t == typeof(ReportingEngine.SerializerTableType))) {
                                 throw CreateUnknownTypeException(o);
                             } 
                         }
@@ -175,16 +174,16 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.Method
                         if (needType) WriteXsiType(@"TableType", @"");
                         WriteElementString(@"Name", @"", ((string)o.@Name));
                         WriteElementString(@"ID", @"", ((string)o.@ID));
-                        System.Collections.Generic.List<global::ReportingEngine.SerializerRowType> a8 = o.@Row;
+                        System.Collections.Generic.List<ReportingEngine.SerializerRowType> a8 = o.@Row;
                         if (a8 != null) {
                             for (int ia8 = 0; ia8 < ((System.Collections.ICollection)a8).Count; ia8++) {
-                                Write3_RowType(@"Row", @"", ((global::ReportingEngine.SerializerRowType)a8[ia8]), false, false);
+                                Write3_RowType(@"Row", @"", ((ReportingEngine.SerializerRowType)a8[ia8]), false, false);
                             }
                         }
                         WriteEndElement(o);
                     }
     
-                    private void Write3_RowType(string n, string ns, global::ReportingEngine.SerializerRowType o, bool isNullable, bool needType) 
+                    private void Write3_RowType(string n, string ns, ReportingEngine.SerializerRowType o, bool isNullable, bool needType) 
                     {
                         if ((object)o == null) {
                             if (isNullable) WriteNullTagLiteral(n, ns);
@@ -192,7 +191,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.Method
                         }
                         if (!needType) {
                             System.Type t = o.GetType();
-                            if (!(t == typeof(global::ReportingEngine.SerializerRowType))) {
+                            if (!(t == typeof(ReportingEngine.SerializerRowType))) {
                                 throw CreateUnknownTypeException(o);
                             } 
                         }
@@ -200,16 +199,16 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.Method
                         WriteStartElement(n, ns, o, false, null);
                         if (needType) WriteXsiType(@"RowType", @"");
                         WriteElementStringRaw(@"RowIndex", @"", System.Xml.XmlConvert.ToString((int)o.@RowIndex));
-                        System.Collections.Generic.List<global::ReportingEngine.SerializerParameterType> a10 = o.@Parameter;
+                        System.Collections.Generic.List<ReportingEngine.SerializerParameterType> a10 = o.@Parameter;
                         if (a10 != null) {
                             for (int ia10 = 0; ia10 < ((System.Collections.ICollection)a10).Count; ia10++) {
-                                Write2_ParameterType(@"Parameter", @"", ((global::ReportingEngine.SerializerParameterType)a10[ia10]), false, false);
+                                Write2_ParameterType(@"Parameter", @"", ((ReportingEngine.SerializerParameterType)a10[ia10]), false, false);
                             }
                         }
                         WriteEndElement(o);
                     }
     
-                    private void Write2_ParameterType(string n, string ns, global::ReportingEngine.SerializerParameterType o, bool isNullable, bool needType) 
+                    private void Write2_ParameterType(string n, string ns, ReportingEngine.SerializerParameterType o, bool isNullable, bool needType) 
                     {
                         if ((object)o == null) {
                             if (isNullable) WriteNullTagLiteral(n, ns);
@@ -217,7 +216,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.Method
                         }
                         if (!needType) {
                             System.Type t = o.GetType();
-                            if (!(t == typeof(global::ReportingEngine.ParameterType))) {
+                            if (!(t == typeof(ReportingEngine.ParameterType))) {
                                 throw CreateUnknownTypeException(o);
                             } 
                         }
@@ -231,7 +230,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.Method
                         WriteEndElement(o);
                     }
     
-                    private void Write5_SectionType(string n, string ns, global::ReportingEngine.SerializerSectionType o, bool isNullable, bool needType) 
+                    private void Write5_SectionType(string n, string ns, ReportingEngine.SerializerSectionType o, bool isNullable, bool needType) 
                     {
                         if ((object)o == null) {
                             if (isNullable) WriteNullTagLiteral(n, ns);
@@ -239,7 +238,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.Method
                         }
                         if (!needType) {
                             System.Type t = o.GetType();
-                            if (!(t == typeof(global::ReportingEngine.SectionType))) {
+                            if (!(t == typeof(ReportingEngine.SectionType))) {
                                 throw CreateUnknownTypeException(o);
                             } 
                         }
@@ -248,22 +247,22 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.Method
                         if (needType) WriteXsiType(@"SectionType", @"");
                         WriteElementString(@"Name", @"", ((string)o.@Name));
                         WriteElementString(@"ID", @"", ((string)o.@ID));
-                        System.Collections.Generic.List<global::ReportingEngine.SerializerSectionType> a5 = o.@Section;
+                        System.Collections.Generic.List<ReportingEngine.SerializerSectionType> a5 = o.@Section;
                         if (a5 != null) {
                             for (int ia5 = 0; ia5 < ((System.Collections.ICollection)a5).Count; ia5++) {
-                                Write5_SectionType(@"Section", @"", ((global::ReportingEngine.SerializerSectionType)a5[ia5]), false, false);
+                                Write5_SectionType(@"Section", @"", ((ReportingEngine.SerializerSectionType)a5[ia5]), false, false);
                             }
                         }
-                        System.Collections.Generic.List<global::ReportingEngine.SerializerParameterType> a6 = o.@Parameter;
+                        System.Collections.Generic.List<ReportingEngine.SerializerParameterType> a6 = o.@Parameter;
                         if (a6 != null) {
                             for (int ia6 = 0; ia6 < ((System.Collections.ICollection)a6).Count; ia6++) {
-                                Write2_ParameterType(@"Parameter", @"", ((global::ReportingEngine.SerializerParameterType)a6[ia6]), false, false);
+                                Write2_ParameterType(@"Parameter", @"", ((ReportingEngine.SerializerParameterType)a6[ia6]), false, false);
                             }
                         }
-                        System.Collections.Generic.List<global::ReportingEngine.SerializerTableType> a7 = o.@Table;
+                        System.Collections.Generic.List<ReportingEngine.SerializerTableType> a7 = o.@Table;
                         if (a7 != null) {
                             for (int ia7 = 0; ia7 < ((System.Collections.ICollection)a7).Count; ia7++) {
-                                Write4_TableType(@"Table", @"", ((global::ReportingEngine.SerializerTableType)a7[ia7]), false, false);
+                                Write4_TableType(@"Table", @"", ((ReportingEngine.SerializerTableType)a7[ia7]), false, false);
                             }
                         }
                         WriteEndElement(o);
@@ -327,17 +326,17 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.Method
                         if (isNull) return null;
                         global::Velvivel.IC.RCNet.TTEditor.UserControls.Method.SerializerReportType o = new global::Velvivel.IC.RCNet.TTEditor.UserControls.Method.SerializerReportType();
                         if (o.@Section == null) {
-                            o.@Section = new System.Collections.Generic.List<global::ReportingEngine.SerializerSectionType>();
+                            o.@Section = new System.Collections.Generic.List<ReportingEngine.SerializerSectionType>();
                         }
-                        System.Collections.Generic.List<global::ReportingEngine.SerializerSectionType> a_1_0 = o.@Section;
+                        System.Collections.Generic.List<ReportingEngine.SerializerSectionType> a_1_0 = o.@Section;
                         if (o.@Parameter == null) {
-                            o.@Parameter = new System.Collections.Generic.List<global::ReportingEngine.SerializerParameterType>();
+                            o.@Parameter = new System.Collections.Generic.List<ReportingEngine.SerializerParameterType>();
                         }
-                        System.Collections.Generic.List<global::ReportingEngine.SerializerParameterType> a_2_0 = o.@Parameter;
+                        System.Collections.Generic.List<ReportingEngine.SerializerParameterType> a_2_0 = o.@Parameter;
                         if (o.@Table == null) {
-                            o.@Table = new System.Collections.Generic.List<global::ReportingEngine.SerializerTableType>();
+                            o.@Table = new System.Collections.Generic.List<ReportingEngine.SerializerTableType>();
                         }
-                        System.Collections.Generic.List<global::ReportingEngine.SerializerTableType> a_3_0 = o.@Table;
+                        System.Collections.Generic.List<ReportingEngine.SerializerTableType> a_3_0 = o.@Table;
                         bool[] paramsRead = new bool[9];
                         while (Reader.MoveToNextAttribute()) {
                             if (!paramsRead[7] && ((object) Reader.LocalName == (object)id3_schemaVersion) && ((object) Reader.NamespaceURI == (object)id2_Item)) {
@@ -410,7 +409,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.Method
                         return o;
                     }
     
-                    private global::ReportingEngine.SerializerTableType Read4_TableType(bool isNullable, bool checkType) {
+                    private ReportingEngine.SerializerTableType Read4_TableType(bool isNullable, bool checkType) {
                         System.Xml.XmlQualifiedName xsiType = checkType ? GetXsiType() : null;
                         bool isNull = false;
                         if (isNullable) isNull = ReadNull();
@@ -424,11 +423,11 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.Method
                         }
 
                         if (isNull) return null;
-                        global::ReportingEngine.SerializerTableType o = new global::ReportingEngine.SerializerTableType();
+                        ReportingEngine.SerializerTableType o = new ReportingEngine.SerializerTableType();
                         if (o.@Row == null) {
-                            o.@Row = new System.Collections.Generic.List<global::ReportingEngine.SerializerRowType>();
+                            o.@Row = new System.Collections.Generic.List<ReportingEngine.SerializerRowType>();
                         }
-                        System.Collections.Generic.List<global::ReportingEngine.SerializerRowType> a_2_0 = o.@Row;
+                        System.Collections.Generic.List<ReportingEngine.SerializerRowType> a_2_0 = o.@Row;
                         bool[] paramsRead = new bool[3];
                         while (Reader.MoveToNextAttribute()) {
                             if (IsXmlnsAttribute(Reader.Name)) {
@@ -474,7 +473,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.Method
                         return o;
                     }
     
-                    private global::ReportingEngine.SerializerRowType Read3_RowType(bool isNullable, bool checkType) {
+                    private ReportingEngine.SerializerRowType Read3_RowType(bool isNullable, bool checkType) {
                         System.Xml.XmlQualifiedName xsiType = checkType ? GetXsiType() : null;
                         bool isNull = false;
                         if (isNullable) isNull = ReadNull();
@@ -488,11 +487,11 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.Method
                         }
 
                         if (isNull) return null;
-                        global::ReportingEngine.SerializerRowType o = new global::ReportingEngine.SerializerRowType();
+                        ReportingEngine.SerializerRowType o = new ReportingEngine.SerializerRowType();
                         if (o.@Parameter == null) {
-                            o.@Parameter = new System.Collections.Generic.List<global::ReportingEngine.SerializerParameterType>();
+                            o.@Parameter = new System.Collections.Generic.List<ReportingEngine.SerializerParameterType>();
                         }
-                        System.Collections.Generic.List<global::ReportingEngine.SerializerParameterType> a_1_0 = o.@Parameter;
+                        System.Collections.Generic.List<ReportingEngine.SerializerParameterType> a_1_0 = o.@Parameter;
                         bool[] paramsRead = new bool[2];
                         while (Reader.MoveToNextAttribute()) {
                             if (IsXmlnsAttribute(Reader.Name)) {
@@ -536,7 +535,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.Method
                         return o;
                     }
     
-                    private global::ReportingEngine.SerializerParameterType Read2_ParameterType(bool isNullable, bool checkType) {
+                    private ReportingEngine.SerializerParameterType Read2_ParameterType(bool isNullable, bool checkType) {
                         System.Xml.XmlQualifiedName xsiType = checkType ? GetXsiType() : null;
                         bool isNull = false;
                         if (isNullable) isNull = ReadNull();
@@ -550,7 +549,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.Method
                         }
 
                         if (isNull) return null;
-                        global::ReportingEngine.SerializerParameterType o = new global::ReportingEngine.SerializerParameterType();
+                        ReportingEngine.SerializerParameterType o = new ReportingEngine.SerializerParameterType();
                         bool[] paramsRead = new bool[4];
                         while (Reader.MoveToNextAttribute()) {
                             if (IsXmlnsAttribute(Reader.Name)) {
@@ -600,7 +599,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.Method
                         return o;
                     }
     
-                    private global::ReportingEngine.SerializerSectionType Read5_SectionType(bool isNullable, bool checkType) {
+                    private ReportingEngine.SerializerSectionType Read5_SectionType(bool isNullable, bool checkType) {
                         System.Xml.XmlQualifiedName xsiType = checkType ? GetXsiType() : null;
                         bool isNull = false;
                         if (isNullable) isNull = ReadNull();
@@ -614,19 +613,19 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.Method
                         }
 
                         if (isNull) return null;
-                        global::ReportingEngine.SerializerSectionType o = new global::ReportingEngine.SerializerSectionType();
+                        ReportingEngine.SerializerSectionType o = new ReportingEngine.SerializerSectionType();
                         if (o.@Section == null) {
-                            o.@Section = new System.Collections.Generic.List<global::ReportingEngine.SerializerSectionType>();
+                            o.@Section = new System.Collections.Generic.List<ReportingEngine.SerializerSectionType>();
                         }
-                        System.Collections.Generic.List<global::ReportingEngine.SerializerSectionType> a_1_0 = o.@Section;
+                        System.Collections.Generic.List<ReportingEngine.SerializerSectionType> a_1_0 = o.@Section;
                         if (o.@Parameter == null) {
-                            o.@Parameter = new System.Collections.Generic.List<global::ReportingEngine.SerializerParameterType>();
+                            o.@Parameter = new System.Collections.Generic.List<ReportingEngine.SerializerParameterType>();
                         }
-                        System.Collections.Generic.List<global::ReportingEngine.SerializerParameterType> a_2_0 = o.@Parameter;
+                        System.Collections.Generic.List<ReportingEngine.SerializerParameterType> a_2_0 = o.@Parameter;
                         if (o.@Table == null) {
-                            o.@Table = new System.Collections.Generic.List<global::ReportingEngine.SerializerTableType>();
+                            o.@Table = new System.Collections.Generic.List<ReportingEngine.SerializerTableType>();
                         }
-                        System.Collections.Generic.List<global::ReportingEngine.SerializerTableType> a_3_0 = o.@Table;
+                        System.Collections.Generic.List<ReportingEngine.SerializerTableType> a_3_0 = o.@Table;
                         bool[] paramsRead = new bool[5];
                         while (Reader.MoveToNextAttribute()) {
                             if (IsXmlnsAttribute(Reader.Name)) {

@@ -9,9 +9,7 @@ using System.Text;
 using System.Threading;
 using System.Xml;
 using Velvivel.IC.RCNet.TTEditor.DriverBaseBO;
-using Velvivel.IC.RCNet.TTEditor.Entity;
-using Velvivel.IC.RCNet.TTEditor.UserControls.Timetable;
-using Velvivel.IC.RCNet.TTEditor.UserControls.ProgramTable;
+using Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable;
 
 namespace Velvivel.IC.RCNet.TTEditor.UserControls.Method
 {
@@ -1571,7 +1569,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.Method
 			}
 			public string Format(ReportFormat format)
 			{
-				if (format == ReportFormat.HumanReadable)
+				if (format == ReportFormat.Text)
 				{
 					return this.FormatToText();
 				}

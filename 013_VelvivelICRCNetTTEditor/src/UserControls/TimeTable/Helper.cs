@@ -173,9 +173,9 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable
                     (
                         new DataBindingHelper.EnumerationValue[] 
 							    { 
-								    new DataBindingHelper.EnumerationValue(FlexCubeMethodResources.Enum_TTDosinoEnum_FromMethod, (int)TTDosinoEnum.FromMethod), 
-								    new DataBindingHelper.EnumerationValue(FlexCubeMethodResources.Enum_TTDosinoEnum_InjectionVolume, (int)TTDosinoEnum.InjectionVolume), 
-								    new DataBindingHelper.EnumerationValue(FlexCubeMethodResources.Enum_TTDosinoEnum_InjectionVolumeNextSample, (int)TTDosinoEnum.InjectionVolumeNextSample)
+								    new DataBindingHelper.EnumerationValue(FlexCubeMethodResources.Enum_TTDosinoEnum_FromMethod, (int)UserControls.Dosino.TTDosinoVolumeInput.FromMethod), 
+								    new DataBindingHelper.EnumerationValue(FlexCubeMethodResources.Enum_TTDosinoEnum_InjectionVolume, (int)UserControls.Dosino.TTDosinoVolumeInput.InjectionVolume), 
+								    new DataBindingHelper.EnumerationValue(FlexCubeMethodResources.Enum_TTDosinoEnum_InjectionVolumeNextSample, (int)UserControls.Dosino.TTDosinoVolumeInput.InjectionVolumeNextSample)
 							    }
                     );
             }
@@ -199,11 +199,11 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable
             {
                 switch (volumeInput)
                 {
-                    case (int)TTDosinoEnum.InjectionVolume:
+                    case (int)UserControls.Dosino.TTDosinoVolumeInput.InjectionVolume:
                         return FlexCubeMethodResources.Enum_TTDosinoEnum_InjectionVolume ?? string.Empty;
-                    case (int)TTDosinoEnum.InjectionVolumeNextSample:
+                    case (int)UserControls.Dosino.TTDosinoVolumeInput.InjectionVolumeNextSample:
                         return FlexCubeMethodResources.Enum_TTDosinoEnum_InjectionVolumeNextSample ?? string.Empty;
-                    case (int)TTDosinoEnum.FromMethod:
+                    case (int)UserControls.Dosino.TTDosinoVolumeInput.FromMethod:
                         return FlexCubeMethodResources.Enum_TTDosinoEnum_FromMethod ?? string.Empty;
                     default:
                         return string.Empty;
@@ -220,9 +220,9 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable
                     (
                         new DataBindingHelper.EnumerationValue[] 
 							    { 
-								    new DataBindingHelper.EnumerationValue(FlexCubeMethodResources.Enum_TTAliasSyringeSpeed_Slow, (int)TTAliasSyringeSpeed.Slow), 
-								    new DataBindingHelper.EnumerationValue(FlexCubeMethodResources.Enum_TTAliasSyringeSpeed_Normal, (int)TTAliasSyringeSpeed.Normal), 
-								    new DataBindingHelper.EnumerationValue(FlexCubeMethodResources.Enum_TTAliasSyringeSpeed_Fast, (int)TTAliasSyringeSpeed.Fast)
+								    new DataBindingHelper.EnumerationValue(FlexCubeMethodResources.Enum_TTAliasSyringeSpeed_Slow, (int)UserControls.Alias.TTAliasSyringeSpeed.Slow), 
+								    new DataBindingHelper.EnumerationValue(FlexCubeMethodResources.Enum_TTAliasSyringeSpeed_Normal, (int)UserControls.Alias.TTAliasSyringeSpeed.Normal), 
+								    new DataBindingHelper.EnumerationValue(FlexCubeMethodResources.Enum_TTAliasSyringeSpeed_Fast, (int)UserControls.Alias.TTAliasSyringeSpeed.Fast)
 							    }
                     );
             }
@@ -234,9 +234,9 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable
                     (
                         new DataBindingHelper.EnumerationValue[] 
 							    { 
-								    new DataBindingHelper.EnumerationValue(FlexCubeMethodResources.Enum_TTAliasSyringeVolumeInput_FromMethod, (int)TTAliasSyringeVolumeInput.FromMethod), 
-								    new DataBindingHelper.EnumerationValue(FlexCubeMethodResources.Enum_TTAliasSyringeVolumeInput_InjectionVolume, (int)TTAliasSyringeVolumeInput.InjectionVolume), 
-								    new DataBindingHelper.EnumerationValue(FlexCubeMethodResources.Enum_TTAliasSyringeVolumeInput_InjectionVolumeNextSample, (int)TTAliasSyringeVolumeInput.InjectionVolumeNextSample)
+								    new DataBindingHelper.EnumerationValue(FlexCubeMethodResources.Enum_TTAliasSyringeVolumeInput_FromMethod, (int)UserControls.Alias.TTAliasSyringeVolumeInput.FromMethod), 
+								    new DataBindingHelper.EnumerationValue(FlexCubeMethodResources.Enum_TTAliasSyringeVolumeInput_InjectionVolume, (int)UserControls.Alias.TTAliasSyringeVolumeInput.InjectionVolume), 
+								    new DataBindingHelper.EnumerationValue(FlexCubeMethodResources.Enum_TTAliasSyringeVolumeInput_InjectionVolumeNextSample, (int)UserControls.Alias.TTAliasSyringeVolumeInput.InjectionVolumeNextSample)
 							    }
                     );
             }
@@ -248,9 +248,9 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable
                     (
                         new DataBindingHelper.EnumerationValue[] 
 							    { 
-								    new DataBindingHelper.EnumerationValue(FlexCubeMethodResources.Enum_TTAliasSyringePort_Needle, (int)TTAliasSyringeMovement.Needle), 
-								    new DataBindingHelper.EnumerationValue(FlexCubeMethodResources.Enum_TTAliasSyringePort_Wash, (int)TTAliasSyringeMovement.Wash), 
-								    new DataBindingHelper.EnumerationValue(FlexCubeMethodResources.Enum_TTAliasSyringePort_Waste, (int)TTAliasSyringeMovement.Waste)
+								    new DataBindingHelper.EnumerationValue(FlexCubeMethodResources.Enum_TTAliasSyringePort_Needle, (int)UserControls.Alias.Syringe.TTAliasSyringePort.Needle), 
+								    new DataBindingHelper.EnumerationValue(FlexCubeMethodResources.Enum_TTAliasSyringePort_Wash, (int)UserControls.Alias.Syringe.TTAliasSyringePort.Wash), 
+								    new DataBindingHelper.EnumerationValue(FlexCubeMethodResources.Enum_TTAliasSyringePort_Waste, (int)UserControls.Alias.Syringe.TTAliasSyringePort.Waste)
 							    }
                     );
 
@@ -268,8 +268,8 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable
                     (
                         new DataBindingHelper.EnumerationValue[] 
 							    { 
-								    new DataBindingHelper.EnumerationValue(FlexCubeMethodResources.Enum_TTAliasInjectionVolumeInput_FromSampleData, (int)TTInjectionVolumeInput.FromSampleData),
-								    new DataBindingHelper.EnumerationValue(FlexCubeMethodResources.Enum_TTAliasInjectionVolumeInput_FromMethod, (int)TTInjectionVolumeInput.FromMethod)
+								    new DataBindingHelper.EnumerationValue(FlexCubeMethodResources.Enum_TTAliasInjectionVolumeInput_FromSampleData, (int)UserControls.Alias.TTAliasInjectionVolumeInput.FromSampleData),
+								    new DataBindingHelper.EnumerationValue(FlexCubeMethodResources.Enum_TTAliasInjectionVolumeInput_FromMethod, (int)UserControls.Alias.TTAliasInjectionVolumeInput.FromMethod)
 							    }
                     );
             }
@@ -288,24 +288,24 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable
                     (
                         new DataBindingHelper.EnumerationValue[] 
 							    { 
-								    new DataBindingHelper.EnumerationValue(FlexCubeMethodResources.Enum_TTAliasMoveEnum_VialFromSequence, (int)TTAliasPositionType.VialFromSequence), 
-								    new DataBindingHelper.EnumerationValue(FlexCubeMethodResources.Enum_TTAliasMoveEnum_RackPosition, (int)TTAliasPositionType.RackPosition), 
-								    new DataBindingHelper.EnumerationValue(FlexCubeMethodResources.Enum_TTAliasMoveEnum_WastePosition, (int)TTAliasPositionType.WastePosition), 
-								    new DataBindingHelper.EnumerationValue(FlexCubeMethodResources.Enum_TTAliasMoveEnum_WashPosition, (int)TTAliasPositionType.WashPosition),
-								    new DataBindingHelper.EnumerationValue(FlexCubeMethodResources.Enum_TTAliasMoveEnum_VialFromSequencePlusOne, (int)TTAliasPositionType.VialFromSequencePlusOne),
-								    new DataBindingHelper.EnumerationValue(FlexCubeMethodResources.Enum_TTAliasMoveEnum_NextVialFromSequence, (int)TTAliasPositionType.NextVialFromSequence),  
+								    new DataBindingHelper.EnumerationValue(FlexCubeMethodResources.Enum_TTAliasMoveEnum_VialFromSequence, (int)UserControls.Alias.TTAliasPositionType.VialFromSequence), 
+								    new DataBindingHelper.EnumerationValue(FlexCubeMethodResources.Enum_TTAliasMoveEnum_RackPosition, (int)UserControls.Alias.TTAliasPositionType.RackPosition), 
+								    new DataBindingHelper.EnumerationValue(FlexCubeMethodResources.Enum_TTAliasMoveEnum_WastePosition, (int)UserControls.Alias.TTAliasPositionType.WastePosition), 
+								    new DataBindingHelper.EnumerationValue(FlexCubeMethodResources.Enum_TTAliasMoveEnum_WashPosition, (int)UserControls.Alias.TTAliasPositionType.WashPosition),
+								    new DataBindingHelper.EnumerationValue(FlexCubeMethodResources.Enum_TTAliasMoveEnum_VialFromSequencePlusOne, (int)UserControls.Alias.TTAliasPositionType.VialFromSequencePlusOne),
+								    new DataBindingHelper.EnumerationValue(FlexCubeMethodResources.Enum_TTAliasMoveEnum_NextVialFromSequence, (int)UserControls.Alias.TTAliasPositionType.NextVialFromSequence),  
 							    }
                     );
             }
 
             public static DataBindingHelper.EnumerationValue GetLeftRackPosition()
             {
-                return new DataBindingHelper.EnumerationValue(FlexCubeMethodResources.Enum_TTAliasMoveEnum_LeftRackPosition, (int)TTAliasPositionType.LeftRack);
+                return new DataBindingHelper.EnumerationValue(FlexCubeMethodResources.Enum_TTAliasMoveEnum_LeftRackPosition, (int)UserControls.Alias.TTRackPosition.Left);
             }
 
             public static DataBindingHelper.EnumerationValue GetRightRackPosition()
             {
-                return new DataBindingHelper.EnumerationValue(FlexCubeMethodResources.Enum_TTAliasMoveEnum_RightRackPosition, (int)TTAliasPositionType.RightRack);
+                return new DataBindingHelper.EnumerationValue(FlexCubeMethodResources.Enum_TTAliasMoveEnum_RightRackPosition, (int)UserControls.Alias.TTRackPosition.Right);
             }
 
             public static List<DataBindingHelper.EnumerationValue> GetNeedlePositionList()
@@ -314,8 +314,8 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable
                     (
                         new DataBindingHelper.EnumerationValue[] 
 							    { 
-								    new DataBindingHelper.EnumerationValue(FlexCubeMethodResources.Enum_TTAliasMoveEnum_NeedleHomePosition, (int)TTAliasNeedlePosition.NeedleHome), 
-								    new DataBindingHelper.EnumerationValue(FlexCubeMethodResources.Enum_TTAliasMoveEnum_NeedleWorkPosition, (int)TTAliasNeedlePosition.NeedleWork)
+								    new DataBindingHelper.EnumerationValue(FlexCubeMethodResources.Enum_TTAliasMoveEnum_NeedleHomePosition, (int)UserControls.Alias.TTNeedlePosition.Home), 
+								    new DataBindingHelper.EnumerationValue(FlexCubeMethodResources.Enum_TTAliasMoveEnum_NeedleWorkPosition, (int)UserControls.Alias.TTNeedlePosition.Work)
 							    }
                     );
             }
@@ -335,9 +335,9 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable
                     (
                         new DataBindingHelper.EnumerationValue[] 
 							    { 
-                                    new DataBindingHelper.EnumerationValue(FlexCubeMethodResources.Enum_TTMoveEnum_LiftHome, (int) TTPositionType.Home),
-							        new DataBindingHelper.EnumerationValue(FlexCubeMethodResources.Enum_TTMoveEnum_LiftWork, (int) TTPositionType.Work),
-                                    new DataBindingHelper.EnumerationValue(FlexCubeMethodResources.Enum_TTMoveEnum_LiftUserDefined, (int) TTPositionType.UserDefined)
+                                    new DataBindingHelper.EnumerationValue(FlexCubeMethodResources.Enum_TTMoveEnum_LiftHome, (int) TTLiftPosition.Home),
+							        new DataBindingHelper.EnumerationValue(FlexCubeMethodResources.Enum_TTMoveEnum_LiftWork, (int) TTLiftPosition.Work),
+                                    new DataBindingHelper.EnumerationValue(FlexCubeMethodResources.Enum_TTMoveEnum_LiftUserDefined, (int) TTLiftPosition.UserDefined)
 							    }
                     );
             }
@@ -462,11 +462,11 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable
             {
                 switch (liftPosition)
                 {
-                    case (int)TTPositionType.Home:
+                    case (int)TTLiftPosition.Home:
                         return FlexCubeMethodResources.Enum_TTMoveEnum_LiftHome ?? string.Empty;
-                    case (int)TTPositionType.Work:
+                    case (int)TTLiftPosition.Work:
                         return FlexCubeMethodResources.Enum_TTMoveEnum_LiftWork ?? string.Empty;
-                    case (int)TTPositionType.UserDefined:
+                    case (int)TTLiftPosition.UserDefined:
                         return FlexCubeMethodResources.Enum_TTMoveEnum_LiftUserDefined ?? string.Empty;
                     default:
                         return string.Empty;

@@ -1488,7 +1488,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable
             // needs an editor in edit mode.
             this.timeTableUltraGrid.ActiveCell.EditorResolved.ExitEditMode(true, false);
             this.ultraTextEditor1.AlwaysInEditMode = true;
-            this.ultraTextEditor1.ButtonsRight[0].DropDown();
+            ((DropDownEditorButton)this.ultraTextEditor1.ButtonsRight[0]).DropDown();
             this.ultraTextEditor1.AlwaysInEditMode = false;
         }
 
@@ -1625,7 +1625,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable
             this.timeTableUltraGrid.ActiveCell = e.Cell.Band.Layout.ActiveRow.Cells["Parameter"];
 
             this.ultraTextEditor1.AlwaysInEditMode = true;
-            this.ultraTextEditor1.ButtonsRight[0].DropDown();
+            ((DropDownEditorButton)this.ultraTextEditor1.ButtonsRight[0]).DropDown();
             this.ultraTextEditor1.AlwaysInEditMode = false;
 
             // The new function can change whether Parallel is editable, so the row is
@@ -1693,7 +1693,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable
             }
 
             this.ultraTextEditor1.AlwaysInEditMode = true;
-            this.ultraTextEditor1.ButtonsRight[0].DropDown();
+            ((DropDownEditorButton)this.ultraTextEditor1.ButtonsRight[0]).DropDown();
             this.ultraTextEditor1.AlwaysInEditMode = false;
             if (e.KeyValue != 13)  return;
 

@@ -1,5 +1,4 @@
 using System;
-using Velvivel.IC.RCNet.TTEditor.Interfaces;
 using Velvivel.IC.RCNet.TTEditor.DriverBaseBO;
 using Velvivel.IC.RCNet.TTEditor.UserControls.Method;
 

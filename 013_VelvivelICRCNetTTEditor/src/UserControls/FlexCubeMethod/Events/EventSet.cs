@@ -6,7 +6,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Events
     using System.ComponentModel;
     using System.Diagnostics;
     using System.Xml.Serialization;
-    using Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.Helper;
+    using static Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.Helper;
     using Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Events;
     using Velvivel.IC.RCNet.TTEditor.DriverBaseBO;
     using Method;

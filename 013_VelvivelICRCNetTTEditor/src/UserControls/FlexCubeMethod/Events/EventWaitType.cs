@@ -54,21 +54,21 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Events
 
         [IncludeIntoReport(false)]
         [NoLimitCheck(true)]
-        public new FlexCubeMethod.FlexCubeMethod Root
+        public new FlexCubeMethod Root
         {
             get
             {
-                return (FlexCubeMethod.FlexCubeMethod)base.Root;
+                return (FlexCubeMethod)base.Root;
             }
         }
 
-        public EventWaitType(FlexCubeMethod.FlexCubeMethod root, DataType type)
+        public EventWaitType(FlexCubeMethod root, DataType type)
             : base(root, type)
         {
             SetupUnits();
         }
 
-        public EventWaitType(FlexCubeMethod.FlexCubeMethod root, MethodPart lower, MethodPart upper, MethodPart fullDefault, MethodPart defaultData)
+        public EventWaitType(FlexCubeMethod root, MethodPart lower, MethodPart upper, MethodPart fullDefault, MethodPart defaultData)
             : base(root, lower, upper, fullDefault, defaultData)
         {
             SetupUnits();

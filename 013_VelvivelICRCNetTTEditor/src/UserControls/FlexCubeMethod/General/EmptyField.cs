@@ -2,7 +2,7 @@ using System;
 using System.CodeDom.Compiler;
 using Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod;
 using Velvivel.IC.RCNet.TTEditor.UserControls.Method;
-using Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.Helper;
+using static Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.Helper;
 using Velvivel.IC.RCNet.TTEditor.DriverBaseBO;
 
 namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.General

@@ -3,7 +3,7 @@ using System.CodeDom.Compiler;
 using Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod;
 using Velvivel.IC.RCNet.TTEditor.UserControls.Method;
 using Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.General;
-using Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.Helper;
+using static Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.Helper;
 
 namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.General
 {
@@ -86,7 +86,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.General
 
         protected override string GetParameter()
         {
-            return string.Format(UserControls.FlexCubeMethodResources.String_TTWaitWithParameters, TTEventsHelper.GetWaitParameters(this));
+            return string.Format(FlexCubeMethodResources.String_TTWaitWithParameters, TTEventsHelper.GetWaitParameters(this));
         }
         #endregion Serialization methods
 

@@ -2,7 +2,7 @@
 
 using Velvivel.IC.RCNet.TTEditor.DriverBaseBO;
 using Velvivel.IC.RCNet.TTEditor.UserControls.Method;
-using Velvivel.IC.RCNet.TTEditor.UserControls.Method.MethodPart;
+using static Velvivel.IC.RCNet.TTEditor.UserControls.Method.MethodPart;
 using Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.RemoteBox;
 
 #endregion

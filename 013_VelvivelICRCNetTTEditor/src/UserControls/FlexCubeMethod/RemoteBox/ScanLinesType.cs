@@ -6,7 +6,7 @@ using System.ComponentModel;
 using System.Xml.Serialization;
 using Velvivel.IC.RCNet.TTEditor.DriverBaseBO;
 using Velvivel.IC.RCNet.TTEditor.UserControls.Method;
-using Velvivel.IC.RCNet.TTEditor.UserControls.Method.MethodPart;
+using static Velvivel.IC.RCNet.TTEditor.UserControls.Method.MethodPart;
 using Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.RemoteBox;
 
 #endregion

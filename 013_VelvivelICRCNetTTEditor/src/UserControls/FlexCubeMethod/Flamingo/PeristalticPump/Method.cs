@@ -1441,37 +1441,3 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Dosino {
 	}
 	#endregion
 }
-
-namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Dosino {
-	using System;
-	using System.CodeDom.Compiler;
-	using System.Xml.Serialization;
-	using System.Diagnostics;
-	using System.ComponentModel;
-	using UserControls.Method;
-
-	#region SerializerChangePort
-	/// <remarks/>
-	[SerializableAttribute()]
-	public partial class SerializerChangePort : UserControls.Method.SerializerTimeTableEntryBaseType {
-
-		/// <remarks/>
-		public int CylinderVolume {
-			get;
-			set;
-		}
-
-		/// <remarks/>
-		public int Index {
-			get;
-			set;
-		}
-
-		/// <remarks/>
-		public int Port {
-			get;
-			set;
-		}
-	}
-	#endregion
-}

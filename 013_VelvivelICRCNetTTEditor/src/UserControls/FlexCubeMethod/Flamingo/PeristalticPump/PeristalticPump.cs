@@ -1,6 +1,6 @@
 using System.Windows.Forms;
 using Velvivel.IC.RCNet.TTEditor.UserControls.Method;
-using Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.Helper;
+using static Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.Helper;
 using Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.BaseControls;
 
 namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Flamingo.PeristalticPump
@@ -93,7 +93,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Flamingo.Perist
         /// </summary>
         protected override string GetParameter()
         {
-            return string.Format(UserControls.FlexCubeMethodResources.String_TTPeristalticPumpWithParameters,
+            return string.Format(FlexCubeMethodResources.String_TTPeristalticPumpWithParameters,
                                  TTPeristalticPumpHelper.GetParameter(this));
         }
         #endregion Serialization methods

@@ -4,7 +4,7 @@ using System.Diagnostics;
 using System.Windows.Forms;
 using Velvivel.IC.RCNet.TTEditor.UserControls.Method;
 using Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.BaseControls;
-using Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.Helper;
+using static Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.Helper;
 
 namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Flamingo.Stirrer
 {
@@ -109,7 +109,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Flamingo.Stirre
 
         protected override string GetParameter()
         {
-            return string.Format(UserControls.FlexCubeMethodResources.String_TTStirrerWithParameters,
+            return string.Format(FlexCubeMethodResources.String_TTStirrerWithParameters,
                                  TTStirrerHelper.GetParameter(this));
         }
         #endregion Serialization methods

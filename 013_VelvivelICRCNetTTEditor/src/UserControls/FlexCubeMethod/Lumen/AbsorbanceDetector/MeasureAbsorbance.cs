@@ -1,7 +1,7 @@
 using System.Windows.Forms;
 using Velvivel.IC.RCNet.TTEditor.UserControls.Method;
 using Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Lumen.Detector;
-using Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.Helper;
+using static Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.Helper;
 
 namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Lumen.AbsorbanceDetector
 {
@@ -73,7 +73,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Lumen.Absorbanc
         /// </summary>
         protected override string GetParameter()
         {
-            return string.Format(UserControls.FlexCubeMethodResources.String_TTMeasureAbsorbanceWithParameters,
+            return string.Format(FlexCubeMethodResources.String_TTMeasureAbsorbanceWithParameters,
                                  TTAbsorbanceDetectorHelper.GetParameter(this));
         }
         #endregion Serialization methods

@@ -2,8 +2,8 @@
 
 using Velvivel.IC.RCNet.TTEditor.DriverBaseBO;
 using Velvivel.IC.RCNet.TTEditor.UserControls.Method;
-using Velvivel.IC.RCNet.TTEditor.UserControls.Method.MethodPart;
-using Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.Helper;
+using static Velvivel.IC.RCNet.TTEditor.UserControls.Method.MethodPart;
+using static Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.Helper;
 using Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Virgo.VADetector;
 
 #endregion

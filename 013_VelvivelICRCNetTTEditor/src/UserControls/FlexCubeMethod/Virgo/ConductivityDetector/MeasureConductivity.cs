@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Virgo.Detector;
-using Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.Helper;
+using static Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.Helper;
 using Velvivel.IC.RCNet.TTEditor.UserControls.Method;
 
 namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Virgo.ConductivityDetector

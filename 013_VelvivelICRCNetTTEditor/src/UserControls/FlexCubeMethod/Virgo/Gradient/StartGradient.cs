@@ -1,6 +1,6 @@
 using System;
 using Velvivel.IC.RCNet.TTEditor.UserControls.Method;
-using Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.Helper;
+using static Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.Helper;
 
 namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Virgo.Gradient
 {

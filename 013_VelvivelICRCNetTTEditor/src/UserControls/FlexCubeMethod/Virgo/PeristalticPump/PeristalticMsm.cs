@@ -4,7 +4,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Virgo.Peristalt
 
     using Method;
     using Velvivel.IC.RCNet.TTEditor.DriverBaseBO;
-    using Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.Helper;
+    using static Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.Helper;
     using Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Virgo.PeristalticMsm;
     using System;
     using System.CodeDom.Compiler;

@@ -7,7 +7,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Virgo.Peristalt
     using System.ComponentModel;
     using System.Diagnostics;
     using System.Xml.Serialization;
-    using Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.Helper;
+    using static Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.Helper;
     using Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Virgo.PeristalticMsm;
     using Velvivel.IC.RCNet.TTEditor.DriverBaseBO;
     using Method;
@@ -131,21 +131,21 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Virgo.Peristalt
 
         [IncludeIntoReport(false)]
         [NoLimitCheck(true)]
-        public new FlexCubeMethod.FlexCubeMethod Root
+        public new FlexCubeMethod Root
         {
             get
             {
-                return (FlexCubeMethod.FlexCubeMethod)base.Root;
+                return (FlexCubeMethod)base.Root;
             }
         }
 
-        public PeristalticMsmType(FlexCubeMethod.FlexCubeMethod root, DataType type)
+        public PeristalticMsmType(FlexCubeMethod root, DataType type)
             : base(root, type)
         {
             SetupUnits();
         }
 
-        public PeristalticMsmType(FlexCubeMethod.FlexCubeMethod root, MethodPart lower, MethodPart upper, MethodPart fullDefault, MethodPart defaultData)
+        public PeristalticMsmType(FlexCubeMethod root, MethodPart lower, MethodPart upper, MethodPart fullDefault, MethodPart defaultData)
             : base(root, lower, upper, fullDefault, defaultData)
         {
             SetupUnits();

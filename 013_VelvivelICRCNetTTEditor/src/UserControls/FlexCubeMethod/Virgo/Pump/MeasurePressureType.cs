@@ -20,21 +20,21 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Virgo.Pump
 
         [IncludeIntoReport(false)]
         [NoLimitCheck(true)]
-        public new FlexCubeMethod.FlexCubeMethod Root
+        public new FlexCubeMethod Root
         {
             get
             {
-                return (FlexCubeMethod.FlexCubeMethod)base.Root;
+                return (FlexCubeMethod)base.Root;
             }
         }
 
-        public MeasurePressureType(FlexCubeMethod.FlexCubeMethod root, DataType type)
+        public MeasurePressureType(FlexCubeMethod root, DataType type)
             : base(root, type)
         {
             SetupUnits();
         }
 
-        public MeasurePressureType(FlexCubeMethod.FlexCubeMethod root, MethodPart lower, MethodPart upper, MethodPart fullDefault, MethodPart defaultData)
+        public MeasurePressureType(FlexCubeMethod root, MethodPart lower, MethodPart upper, MethodPart fullDefault, MethodPart defaultData)
             : base(root, lower, upper, fullDefault, defaultData)
         {
             SetupUnits();

@@ -1,10 +1,9 @@
 using System;
 using System.Windows.Forms;
-using Velvivel.IC.RCNet.Core.DataBinding;
 using Velvivel.IC.RCNet.TTEditor.UserControls.Method;
 using Infragistics.Win.UltraWinGrid;
 using Velvivel.IC.RCNet.TTEditor.DriverBaseBO;
-using Velvivel.IC.RCNet.TTEditor.Helper;
+using static Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.Helper;
 using System.Collections.Generic;
 
 namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Alias

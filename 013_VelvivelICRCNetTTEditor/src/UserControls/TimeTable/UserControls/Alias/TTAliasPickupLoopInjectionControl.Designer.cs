@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Forms;
-using Velvivel.IC.RCNet.TTEditor.Helper;
+using static Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.Helper;
 using Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Alias.PickupLoop;
 using Velvivel.IC.RCNet.TTEditor.UserControls.Method;
 using Infragistics.Win;

@@ -1,4 +1,3 @@
-using Velvivel.IC.RCNet.Core.Base.BOBase;
 namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Alias
 {
     partial class TTAliasWashControl

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
-using Velvivel.IC.RCNet.TTEditor.UserControls.Timetable;
-using Velvivel.IC.RCNet.TTEditor.UserControls.Timetable.GlobalConfiguration;
+using Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable;
 using Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Dosino;
 
 namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Dosino

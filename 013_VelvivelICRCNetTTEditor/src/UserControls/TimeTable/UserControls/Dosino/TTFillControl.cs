@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinGrid;
 using Velvivel.IC.RCNet.TTEditor.DriverBaseBO;
-using Velvivel.IC.RCNet.TTEditor.Helper;
+using static Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.Helper;
 using Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Dosino;
 using Velvivel.IC.RCNet.TTEditor.UserControls.Method;
 
@@ -104,13 +104,13 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Dosino
             var expectedIndex = msbPort - 1;
             bool exists = configurationObject.MsbDevices.Exists(
                 dev => dev.Type == "800" && dev.Index == expectedIndex.ToString() &&
-                       (dev.ConfigurationType == InstrumentMsbDevice.MsbDeviceType.Fill ||
+                       (dev.ConfigurationType == InstrumentMsbDevice.MsbDeviceType.Default ||
                         dev.ConfigurationType == InstrumentMsbDevice.MsbDeviceType.DoseInGradient));
             if (exists)
                 return msbPort;
             var list = configurationObject.MsbDevices.FindAll(dev => dev.Type == "800" &&
                                                                      (dev.ConfigurationType ==
-                                                                      InstrumentMsbDevice.MsbDeviceType.Fill ||
+                                                                      InstrumentMsbDevice.MsbDeviceType.Default ||
                                                                       dev.ConfigurationType ==
                                                                       InstrumentMsbDevice.MsbDeviceType.DoseInGradient
                                                                      ));

@@ -3,7 +3,7 @@ using Velvivel.IC.RCNet.TTEditor.DriverBaseBO;
 using Infragistics.Win.Misc;
 using Infragistics.Win.UltraWinGrid;
 using Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls;
-using Velvivel.IC.RCNet.TTEditor.Helper;
+using static Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.Helper;
 using Infragistics.Win.UltraWinEditors;
 
 namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.TTPump

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeConfig;
 using Velvivel.IC.RCNet.TTEditor.DriverBaseBO;
-using Velvivel.IC.RCNet.TTEditor.Helper;
+using static Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.Helper;
 
 namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.TTPump
 {

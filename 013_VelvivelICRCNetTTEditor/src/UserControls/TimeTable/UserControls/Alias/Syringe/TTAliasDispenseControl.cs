@@ -1,5 +1,5 @@
 using Velvivel.IC.RCNet.TTEditor.DriverBaseBO;
-using Velvivel.IC.RCNet.TTEditor.Helper;
+using static Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.Helper;
 using Velvivel.IC.RCNet.TTEditor.UserControls.Method;
 using System;
 using Infragistics.Win;
@@ -87,10 +87,10 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Alias.S
 
         private void InitializeComponent()
         {
-            Infragistics.Win.Appearance appearance = new Appearance();
-            Infragistics.Win.Appearance appearance2 = new Appearance();
-            Infragistics.Win.Appearance appearance3 = new Appearance();
-            Infragistics.Win.Appearance appearance4 = new Appearance();
+            Infragistics.Win.Appearance appearance = new();
+            Infragistics.Win.Appearance appearance2 = new();
+            Infragistics.Win.Appearance appearance3 = new();
+            Infragistics.Win.Appearance appearance4 = new();
             this.ultraGroupBox1 = new Infragistics.Win.Misc.UltraGroupBox();
             this.ultraLabel8 = new Infragistics.Win.Misc.UltraLabel();
             this.txtBxVolume = new UltraTextEditor();

@@ -1,5 +1,5 @@
 using Velvivel.IC.RCNet.TTEditor.DriverBaseBO;
-using Velvivel.IC.RCNet.TTEditor.Helper;
+using static Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.Helper;
 using Velvivel.IC.RCNet.TTEditor.UserControls.Method;
 using System;
 using Infragistics.Win;
@@ -84,8 +84,8 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Alias.S
 
         private void InitializeComponent()
         {
-            Infragistics.Win.Appearance appearance = new Appearance();
-            Infragistics.Win.Appearance appearance2 = new Appearance();
+            Infragistics.Win.Appearance appearance = new();
+            Infragistics.Win.Appearance appearance2 = new();
             this.ultraGroupBox1 = new Infragistics.Win.Misc.UltraGroupBox();
             this.comboBoxSyringePort = new UltraComboEditor();
             this.ultraLabel2 = new Infragistics.Win.Misc.UltraLabel();

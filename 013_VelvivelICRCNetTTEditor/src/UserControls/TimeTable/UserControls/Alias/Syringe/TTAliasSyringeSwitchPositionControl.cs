@@ -1,7 +1,7 @@
 using System.Windows.Forms;
 using Velvivel.IC.RCNet.TTEditor.UserControls.Method;
 using Infragistics.Win.UltraWinGrid;
-using Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.Helper;
+using static Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.Helper;
 
 namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Alias.Syringe
 {

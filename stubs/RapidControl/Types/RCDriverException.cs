@@ -1,0 +1,14 @@
+// Stand-in for the host's RapidControl API (Agilent.RapidControl.Types.RCDriverException), the
+// exception a driver throws for its own faults (thrown by 012 and 013).
+using System;
+
+namespace Agilent.RapidControl.Types
+{
+    public class RCDriverException : Exception
+    {
+        public RCDriverException(string message)
+            : base(message)
+        {
+        }
+    }
+}

@@ -1,0 +1,64 @@
+using System.Globalization;
+using System.Linq;
+using System.Xml.Linq;
+using Velvivel.IC.RCNet.TTEditor;
+using Xunit;
+
+namespace Velvivel.IC.Tests
+{
+    /// <summary>
+    /// The timetable editor (013): a method's timetable goes in through SetMethodSettings and comes
+    /// back through GetMethodSettings, checked against the limits of the method.
+    /// </summary>
+    public class TimeTableTests
+    {
+        private static readonly XNamespace Xsi = "http://www.w3.org/2001/XMLSchema-instance";
+
+        private static string Method(params string[] entries)
+        {
+            return "<FlexCubeMethod ModuleType=\"G4227A\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\"><Timetable>"
+                   + string.Concat(entries)
+                   + "</Timetable><Pump><Flow>1000</Flow><HighPressureLimit>60</HighPressureLimit><LowPressureLimit>0</LowPressureLimit></Pump></FlexCubeMethod>";
+        }
+
+        private static string Entry(string type, double time, string field, object value)
+        {
+            return string.Format(CultureInfo.InvariantCulture,
+                "<TimetableEntry xsi:type=\"{0}\"><Time>{1}</Time><Parallel>false</Parallel><{2}>{3}</{2}></TimetableEntry>",
+                type, time, field, value);
+        }
+
+        [Fact]
+        public void EntriesSetAreReadBackUnchanged()
+        {
+            using (var ui = new TimeTableUI())
+            {
+                ui.SetMethodSettings(TimeTableUI.DeviceType.Virgo,
+                    Method(Entry("Wait", 1, "WaitTime", 5), Entry("EventSet", 2, "Name", "Start"), Entry("Wait", 3.5, "WaitTime", 7.25)),
+                    new ConfigurationObject());
+
+                string settings = ui.GetMethodSettings();
+
+                Assert.NotEqual(string.Empty, settings);
+                var entries = XDocument.Parse(settings).Descendants("TimetableEntry")
+                    .Select(e => string.Join("|", (string)e.Attribute(Xsi + "type"), (string)e.Element("Time"),
+                        (string)(e.Element("WaitTime") ?? e.Element("Name"))))
+                    .ToArray();
+                Assert.Equal(new[] { "Wait|1|5", "EventSet|2|Start", "Wait|3.5|7.25" }, entries);
+            }
+        }
+
+        [Fact]
+        public void EntryWithTimeOutOfRangeIsRejected()
+        {
+            using (var ui = new TimeTableUI())
+            {
+                ui.SetMethodSettings(TimeTableUI.DeviceType.Virgo,
+                    Method(Entry("Wait", 1, "WaitTime", 5), Entry("Wait", 5000, "WaitTime", 5)),
+                    new ConfigurationObject());
+
+                Assert.Equal(string.Empty, ui.GetMethodSettings());
+            }
+        }
+    }
+}
