@@ -97,7 +97,7 @@ namespace Infragistics.Win
         internal ContentAlignment Align(ContentAlignment current)
         {
             int bit = 0;
-            while ((1 << bit) != (int)current)
+            while (bit < 10 && (1 << bit) != (int)current)
             {
                 bit++;
             }

@@ -9,7 +9,7 @@ namespace Infragistics.Win.Misc
 {
     public enum GroupBoxBorderStyle { HeaderLine, None, Rectangle, RectangularSolid, Rounded4, RoundedSoftShadow, RoundedSolid, RoundedSolidBorder }
 
-    public class UltraLabel : Label, ISupportInitialize
+    public class UltraLabel : Label
     {
         private Appearance appearance;
 
@@ -25,14 +25,6 @@ namespace Infragistics.Win.Misc
                     this.TextAlign = value.Align(this.TextAlign);
                 }
             }
-        }
-
-        void ISupportInitialize.BeginInit()
-        {
-        }
-
-        void ISupportInitialize.EndInit()
-        {
         }
     }
 
