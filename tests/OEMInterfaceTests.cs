@@ -59,6 +59,17 @@ namespace Velvivel.IC.Tests
         }
 
         [Fact]
+        public void UnknownDeviceNumberIsRefusedBeforeAnyTransfer()
+        {
+            // Without InitVelvivelOEMInterface the pool is empty, so no device number is valid.
+            var oem = new CVelvivelOEMApplication(string.Empty);
+            var response = "unchanged";
+
+            Assert.Equal(ReturnState.NotValidDeviceAddress, oem.Query(0, "0.SYS.Info.Status=$Q", ref response));
+            Assert.Equal("unchanged", response);
+        }
+
+        [Fact]
         public void ReplyWithoutValueSeparatorIsRefused()
         {
             var reply = "no reply\r\n0";

@@ -598,9 +598,7 @@ namespace Velvivel.IC.OEMInterface.SourceFiles
     {
         public override SERVICE getServiceID()
         {
-            // This returns the Ipol service although the prefix written is "MEASpH"; code that
-            // sends by service ID is given that service.
-            return SERVICE.MEAS_IPOL_SERVICE;        
+            return SERVICE.MEAS_PH_SERVICE;        
         }
 
         public override bool startCommand(CService _service)

@@ -47,6 +47,11 @@ namespace Velvivel.IC.OEMInterface.SourceFiles
                     strProcess = getProcessNameInTree(eProcessID);
                     break;
 
+                case SERVICE.MEAS_PH_SERVICE:
+                case SERVICE.MEAS_U_SERVICE:
+                case SERVICE.MEAS_IPOL_SERVICE:
+                case SERVICE.MEAS_UPOL_SERVICE:
+                case SERVICE.MEAS_T_SERVICE:
                 case SERVICE.MEAS_COND_SERVICE:
                     strProcess = getProcessNameInTree(eProcessID);
                     break;

@@ -44,7 +44,7 @@ namespace Velvivel.IC.OEMInterface.SourceFiles
             if (int.TryParse(status, out unionData))
             {
                 var u = new union {u32 = unionData};
-                u.s.code = (uint) (unionData & 0x0FFFFFFF) >> 28; // UINT32_C(0x0FFFFFFF) Mask for code
+                u.s.code = (uint) (unionData & 0x00FFFFFF); // UINT32_C(0x00FFFFFF) Mask for code (the low 24 bits)
                 u.s.global = (uint) (unionData & 0xF0000000) >> 28; // UINT32_C(0xF0000000) Mask for global
                 // Example: 0x05000000 gives sequence 5.
                 u.s.sequence = (uint) (unionData & 0x0F000000) >> 24; // UINT32_C(0x0F000000) Mask for sequence
