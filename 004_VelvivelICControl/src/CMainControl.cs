@@ -15,6 +15,13 @@ using System.ComponentModel;
 using Velvivel.IC.Control.Common;
 using Velvivel.IC.Control.Utility;
 using System.Reflection;
+// The module classes of the method (Velvivel.IC.Method.Instruments.*) share these names.
+using CockMove = Velvivel.IC.Control.Interfaces.CockMove;
+using ColumnHeater = Velvivel.IC.Control.ReferenceDevices.ColumnHeater;
+using ConductivityDetector = Velvivel.IC.Control.ReferenceDevices.ConductivityDetector;
+using Degasser = Velvivel.IC.Control.ReferenceDevices.Degasser;
+using Injector = Velvivel.IC.Control.ReferenceDevices.Injector;
+using Pump = Velvivel.IC.Control.ReferenceDevices.Pump;
 
 namespace Velvivel.IC.Control
 {

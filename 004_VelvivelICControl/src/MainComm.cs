@@ -2,11 +2,9 @@ using Velvivel.IC.UsbIO;
 using Velvivel.IC.Control.Devices;
 using Velvivel.IC.Control.Communication;
 using Velvivel.IC.Control.Common;
+using static Velvivel.IC.Control.Common.ICid;
 using Microsoft.Win32;
-using Velvivel.IC.Control.Instruments;
-using Velvivel.IC.Control.Instruments.IonChromatograph;
 using Velvivel.IC.Control.ReferenceDevices;
-using VelvivelSpecific3;
 using Velvivel.IC.Control.Utility;
 using Velvivel.IC.Control.Interfaces;
 

@@ -341,6 +341,166 @@ namespace Velvivel.IC.UsbIO
             }
         }
 
+        /// <summary>
+        /// Opens the USBIO device whose serial number (8 hex digits, compared without regard to
+        /// case) is serialNumber, acquires it, sets its configuration, binds the two read pipes and
+        /// the write pipe and starts reading. Writing starts with the first write. Returns false
+        /// when no such device is found or a step fails; the device is then released and closed
+        /// again.
+        /// </summary>
+        public bool OpenDevice(string serialNumber)
+        {
+            const string UsbioInterfaceGuid = "{1041A00E-934D-47b2-8886-DAFF452BD30C}";
+            const int NumberOfReadPipe1Buffers = 2;
+            const int MaxErrorCount = 5;
+            const int MaxTransferSize = 4096;
+
+            bool result = false;
+            try
+            {
+                Debug.GetInstance().LogFormat(1, "OpenDevice: serialNumber={0}", serialNumber);
+                if (usbIODevice == null)
+                {
+                    usbIODevice = new USBIOCOMLib.USBIOInterfaceClass();
+                }
+
+                int numberOfDevices;
+                usbIODevice.EnumerateDevices(UsbioInterfaceGuid, out numberOfDevices);
+                for (int deviceNumber = 0; deviceNumber < numberOfDevices && !result; deviceNumber++)
+                {
+                    int status;
+                    OpenDevice(deviceNumber, out status);
+                    if (!isDeviceOpened.WaitOne(0))
+                    {
+                        Debug.GetInstance().LogError(1, "usbIODevice.OpenDevice failed. " + usbIODevice.ErrorText(status));
+                        continue;
+                    }
+
+                    string foundSerialNumber = string.Empty;
+                    if (GetDeviceDescriptor(ref foundSerialNumber) &&
+                        string.Equals(foundSerialNumber, serialNumber, StringComparison.OrdinalIgnoreCase))
+                    {
+                        GetVersion();
+                        GetDeviceOptions();
+                        GetDevicePowerState();
+
+                        AcquireDevice(out status);
+                        if (isDeviceAcquired.WaitOne(0))
+                        {
+                            usbIODevice.AddInterface(InterfaceIndex, 0, MaxTransferSize, out status);
+                            if (status == Success)
+                            {
+                                usbIODevice.SetConfiguration(ConfigurationIndex, out status);
+                            }
+
+                            if (status == Success)
+                            {
+                                usbIOReadPipe1 = new USBIOCOMLib.USBIOInterfaceClass();
+                                usbIOReadPipe1.ReadComplete += ReadPipe1Complete;
+                                usbIOReadPipe1.Bind(deviceNumber, ReadPipeAddress1, out status);
+                            }
+
+                            if (status == Success)
+                            {
+                                usbIOReadPipe1.StartReading(ReadPipe1BufferSize, NumberOfReadPipe1Buffers, MaxErrorCount, out status);
+                            }
+
+                            if (status == Success)
+                            {
+                                usbIOReadPipe2 = new USBIOCOMLib.USBIOInterfaceClass();
+                                usbIOReadPipe2.ReadComplete += ReadPipe2Complete;
+                                usbIOReadPipe2.Bind(deviceNumber, ReadPipeAddress2, out status);
+                            }
+
+                            if (status == Success)
+                            {
+                                // The getter also refreshes the size ReadPipe2Complete sizes its
+                                // buffers with.
+                                usbIOReadPipe2.StartReading(ReadPipe2BufferSize, ReadPipe2NumberOfBuffers, MaxErrorCount, out status);
+                            }
+
+                            if (status == Success)
+                            {
+                                usbIOWritePipe = new USBIOCOMLib.USBIOInterfaceClass();
+                                usbIOWritePipe.WriteComplete += OnWriteComplete;
+                                usbIOWritePipe.WriteStatusAvailable += OnDeviceWriteStatusAvailable;
+                                usbIOWritePipe.Bind(deviceNumber, WritePipeAddress, out status);
+                            }
+
+                            result = status == Success;
+                            if (!result)
+                            {
+                                Debug.GetInstance().LogError(1, "Setting up the pipes failed. " + usbIODevice.ErrorText(status));
+                            }
+                        }
+                        else
+                        {
+                            Debug.GetInstance().LogError(1, "usbIODevice.AcquireDevice failed. " + usbIODevice.ErrorText(status));
+                        }
+                    }
+
+                    if (!result)
+                    {
+                        CloseDevice(false);
+                    }
+                }
+
+                if (!result)
+                {
+                    Debug.GetInstance().LogErrorFormat(1, "No device with serial number {0} among {1} USBIO devices.", serialNumber, numberOfDevices);
+                }
+            }
+            catch (Exception ex)
+            {
+                Debug.GetInstance().LogErrorFormat(1, "{0}", ex);
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Stops writing and reading, unbinds the pipes and releases and closes the device, so
+        /// OpenDevice can open it again. With disposeDevice the USBIO objects are released as
+        /// well.
+        /// </summary>
+        public void CloseDevice(bool disposeDevice)
+        {
+            try
+            {
+                Debug.GetInstance().LogFormat(1, "CloseDevice: disposeDevice={0}", disposeDevice);
+                StopWriting();
+                if (usbIOWritePipe != null)
+                {
+                    usbIOWritePipe.Unbind();
+                    usbIOWritePipe.WriteComplete -= OnWriteComplete;
+                    usbIOWritePipe.WriteStatusAvailable -= OnDeviceWriteStatusAvailable;
+                }
+                if (usbIOReadPipe1 != null)
+                {
+                    usbIOReadPipe1.StopReading();
+                    usbIOReadPipe1.Unbind();
+                    usbIOReadPipe1.ReadComplete -= ReadPipe1Complete;
+                }
+                if (usbIOReadPipe2 != null)
+                {
+                    usbIOReadPipe2.StopReading();
+                    usbIOReadPipe2.Unbind();
+                    usbIOReadPipe2.ReadComplete -= ReadPipe2Complete;
+                }
+                if (usbIODevice != null)
+                {
+                    ReleaseAndCloseDevice();
+                }
+                if (disposeDevice)
+                {
+                    DisposeDevice();
+                }
+            }
+            catch (Exception ex)
+            {
+                Debug.GetInstance().LogErrorFormat(1, "{0}", ex);
+            }
+        }
+
         /// <summary>Writes commands to the instrument.</summary>
         /// <param name="byteArray">Buffer containing the data to write.</param>
         public void Write(Array byteArray)

@@ -137,7 +137,26 @@ namespace Velvivel.IC.Control.Common
             DOS_GRADIENT_INIT1 = 0x200003,
             DOS_GRADIENT_INIT2 = 0x200001,
             DOS_GRADIENT_INIT3 = 0x200002,
-            DOS_GRADIENT_INIT4 = 0x200007
+            DOS_GRADIENT_INIT4 = 0x200007,
+
+            /// <summary>
+            /// Set type of a parameter-table (memory) read: the reply that follows is a memory
+            /// dump.
+            /// </summary>
+            ParameterTable = (int)COMMONid.QUERY_TYPE.QUERY_BIN_ANSWER
         }
+
+        /// <summary>
+        /// Set types of buret commands that MainComm sends in their own way.
+        /// </summary>
+        internal enum BURET_COMMAND
+        {
+            /// <summary>Parameter-table write: memory protocol, header 0xAFFE0001.</summary>
+            PARAMETER_TABLE = (int)COMMONid.SET_TYPE.SET_MEMORY
+        }
+
+        // Items of a dosing unit slot in the system service (Info.Assembly.DosUnits.n).
+        internal const int Address = (int)SYSTEMid.SYSTEM_PARAM_ID.INFO_ASSEMBLY_DOSUNITS_ADDRESS;
+        internal const int SERVICE_DATA = (int)SYSTEMid.SYSTEM_PARAM_ID.INFO_ASSEMBLY_DOSUNITS_SERVICEDATA;
    }
 }

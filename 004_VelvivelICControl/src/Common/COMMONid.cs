@@ -47,6 +47,29 @@ namespace Velvivel.IC.Control.Common
 
         internal const string BURET_TYPE = "800";
 
+        /// <summary>
+        /// Marker of an idle state in a device's State text (DeviceState IDLE, DOS_STAT_IDLE).
+        /// </summary>
+        internal const string STATE_IDLE = "IDLE";
+
+        // Action values written to the dosing profile action item.
+        internal const int EXE_CONTINUE_W = (int)ACTION_TYPE.GO;
+        internal const int EXE_HOLD_W = (int)ACTION_TYPE.HOLD;
+        internal const int EXE_STOP_W = (int)ACTION_TYPE.STOP;
+
+        /// <summary>
+        /// Detector mode item that GeneralDevice.Continue writes.
+        /// </summary>
+        internal const int C_DETECTOR_MODE = (int)ICid.IC_PARAM_ID.DETECTOR_PARAMETER_MODE;
+
+        // No numbers for the following items stand in the repo; the values are assumed. The remote
+        // switch follows the control items (0x1E8480..0x1E8482), and the dosing profile items sit
+        // in the free numbers of the buret's gradient range (0x200001..0x200007).
+        internal const int GENERAL_REMOTE = 0x1E8483;
+        internal const int INIT_ACTION_LOCAL = (int)ACTION_TYPE.QUIT;
+        internal const int C_D_PROFILE_ACT = 0x200004;
+        internal const int C_D_PROFILE_CURRENT = 0x200005;
+
         //////////////////////////////////////
         // Combined information items
         // Zusammengesetzte Informationspunkte
@@ -123,7 +146,12 @@ namespace Velvivel.IC.Control.Common
             QUERY_FLOAT_ANSWER = 0x2004,
             QUERY_STRING_ANSWER = 0x2100,
             QUERY_USTRING_ANSWER = 0x2200,
-            QUERY_BIN_ANSWER = 0x2400
+            QUERY_BIN_ANSWER = 0x2400,
+
+            /// <summary>Query of a numeric item value (the plain query type).</summary>
+            NUMERIC_VALUE = QUERY,
+            /// <summary>Query of an item value answered as text.</summary>
+            STRING_VALUE = QUERY_STRING_ANSWER
         }
 
         internal enum SET_TYPE

@@ -81,12 +81,12 @@ namespace Velvivel.IC.Control.Communication
         /// <summary>
         /// postconditions list
         /// </summary>
-        public List<Velvivel.IC.Control.CommonDecl.Condition> PostConditions { get; set; }
+        public List<Velvivel.IC.Control.Communication.CommonDecl.Condition> PostConditions { get; set; }
 
         /// <summary>
         /// preconditions list
         /// </summary>
-        public List<Velvivel.IC.Control.CommonDecl.Condition> PreConditions { get; set; }
+        public List<Velvivel.IC.Control.Communication.CommonDecl.Condition> PreConditions { get; set; }
 
         /// <summary>
         /// response data from the device if any was received

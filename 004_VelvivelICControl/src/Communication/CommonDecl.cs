@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 
 using Velvivel.IC.Control.Interfaces;
-using Velvivel.IC.Control.Models;
 using Velvivel.IC.Control.Common;
 using Velvivel.IC.Control.Utility;
 

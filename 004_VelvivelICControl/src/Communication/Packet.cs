@@ -33,12 +33,12 @@ namespace Velvivel.IC.Control.Communication
         /// <summary>
         /// postconditions list
         /// </summary>
-        public List<Velvivel.IC.Control.CommonDecl.Condition> PostConditions { get; set; }
+        public List<Velvivel.IC.Control.Communication.CommonDecl.Condition> PostConditions { get; set; }
 
         /// <summary>
         /// preconditions list
         /// </summary>
-        public List<Velvivel.IC.Control.CommonDecl.Condition> PreConditions { get; set; }
+        public List<Velvivel.IC.Control.Communication.CommonDecl.Condition> PreConditions { get; set; }
 
         /// <summary>
         /// start time of the packet

@@ -12,7 +12,7 @@ namespace Velvivel.IC.Control.Devices
     {
         public DataPointConductivity()
         {
-            MeasurementType = MeasurementType.CONDUCTIVITY;
+            MeasurementType = MeasurementType.Conductivity;
         }
         public MeasurementType MeasurementType { get; set; }
         /// <summary>
@@ -27,7 +27,7 @@ namespace Velvivel.IC.Control.Devices
     {
         public DataPointCurrent()
         {
-            MeasurementType = MeasurementType.CURRENT;
+            MeasurementType = MeasurementType.Current;
         }
         public MeasurementType MeasurementType { get; set; }
         public long Time { get; set; }
@@ -38,7 +38,7 @@ namespace Velvivel.IC.Control.Devices
     {
         public DataPointPotential()
         {
-            MeasurementType = MeasurementType.POTENTIAL;
+            MeasurementType = MeasurementType.Potential;
         }
         public MeasurementType MeasurementType { get; set; }
         public long Time { get; set; }
@@ -49,7 +49,7 @@ namespace Velvivel.IC.Control.Devices
     {
         public DataPointAbsorbance()
         {
-            MeasurementType = MeasurementType.ABSORBANCE;
+            MeasurementType = MeasurementType.Absorbance;
         }
         /// <summary>
         /// Qualified with the Method namespace, but this resolves to the same enum as the other
@@ -64,7 +64,7 @@ namespace Velvivel.IC.Control.Devices
     {
         public DataPointPressure()
         {
-            MeasurementType = MeasurementType.PRESSURE;
+            MeasurementType = MeasurementType.Pressure;
         }
         public MeasurementType MeasurementType { get; set; }
         public long Time { get; set; }
@@ -75,7 +75,7 @@ namespace Velvivel.IC.Control.Devices
     {
         public DataPointTemperature()
         {
-            MeasurementType = MeasurementType.TEMPERATURE;
+            MeasurementType = MeasurementType.Temperature;
         }
         public MeasurementType MeasurementType { get; set; }
         public long Time { get; set; }

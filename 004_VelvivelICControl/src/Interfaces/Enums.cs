@@ -1310,7 +1310,7 @@ namespace Velvivel.IC.Control.Interfaces
         /// <param name="action">the action</param>
         /// <param name="isSynchronized">whether the action is synchronized</param>
         [DispId(109)]
-        void VaDetectorSetValue_Placeholder_Unused();
+        void VaDetectorSetAction(int nodeId, int index, int action, bool isSynchronized = false);
         #endregion VA Detector
     }
 }

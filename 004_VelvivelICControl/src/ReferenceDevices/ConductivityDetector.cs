@@ -347,8 +347,8 @@ namespace Velvivel.IC.Control.ReferenceDevices
                 // Both the packet type and the later status values depend on onOff. On gives 1 for
                 // the step value and 3 for the awaited status; Off gives 0 and 2.
                 var opt = onOff == OnOff.On
-                                 ? Packet.PACKET_TYPE.DET_DATA_ACQUISITION_ON
-                                 : Packet.PACKET_TYPE.DET_DATA_ACQUISITION_OFF;
+                                 ? Packet.PACKET_TYPE.DET_START_ACQ
+                                 : Packet.PACKET_TYPE.DET_STOP_ACQ;
                 var cdetStatusStepAndRepeatValue = onOff == OnOff.On ? 1 : 0;
                 packet = new Packet
                 {

@@ -6,7 +6,7 @@ namespace Velvivel.IC.Control.ReferenceDevices
     using System.Globalization;
     using System.Linq;
     using System.Threading;
-    using Common.BURETid;
+    using static Common.BURETid;
     using Communication;
     using Interfaces;
     using Method.TimeProgram.TimeProgramData.Dosino;

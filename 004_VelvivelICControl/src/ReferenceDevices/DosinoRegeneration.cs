@@ -44,7 +44,7 @@ namespace Velvivel.IC.Control.ReferenceDevices
             public bool Active { get; set; }
             public int AspirePort { get; set; }
             public int DosePort { get; set; }
-            public Dosino DosingDevice { get; set; }
+            public Method.Instruments.MSBDevices.Dosino DosingDevice { get; set; }
             public double DosingSpeed { get; set; }
             public double DosingTime { get; set; }
             public double Volume { get; set; }

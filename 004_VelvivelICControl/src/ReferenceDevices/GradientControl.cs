@@ -14,6 +14,7 @@ using Velvivel.IC.Method.TimeProgram.TimeProgramData.Gradient;
 using static Velvivel.IC.Control.Common.ICid;
 using Packet = Velvivel.IC.Control.Communication.Packet;
 using ModulePump = Velvivel.IC.Method.Instruments.Modules.Pump;
+using Curve = Velvivel.IC.Method.TimeProgram.TimeProgramData.Dosino.Curve;
 
 namespace Velvivel.IC.Control.ReferenceDevices
 {

@@ -8,7 +8,7 @@ using Velvivel.IC.Control.Common;
 using Velvivel.IC.Control.Communication;
 using Velvivel.IC.Control.Interfaces;
 using Velvivel.IC.Control.Utility;
-using Velvivel.IC.Control.Communication.Constants;
+using static Velvivel.IC.Control.Communication.Constants;
 
 namespace Velvivel.IC.Control.ReferenceDevices
 {

@@ -1,5 +1,4 @@
 using Velvivel.IC.Control.Communication;
-using Velvivel.IC.Control.Module;
 using System;
 using System.Reflection;
 using System.Globalization;
@@ -49,7 +48,7 @@ namespace Velvivel.IC.Control.Utility
         /// <param name="count">the total size of buffer</param>
         /// <param name="startIndex">the location of where to start hex dump, zero-based</param>
         /// <returns>the concatenation of the hex values</returns>
-        internal static string ConvertByteArrayToHex(Array buffer, int count, int startIndex)
+        internal static string ConvertByteArrayToHex(this Array buffer, int count, int startIndex)
         {
             var hexDumpValues = string.Empty;
             try
@@ -126,7 +125,7 @@ namespace Velvivel.IC.Control.Utility
         /// </summary>
         /// <param name="hexString">string to convert</param>
         /// <returns>bye array of hex values</returns>
-        internal static byte[] ConvertHexStringToByteArray(string hexString)
+        internal static byte[] ConvertHexStringToByteArray(this string hexString)
         {
             // An odd length is only logged; the final lone digit is then dropped, since the buffer
             // length rounds down.
@@ -157,7 +156,7 @@ namespace Velvivel.IC.Control.Utility
         /// </summary>
         /// <param name="hexValue">hex value</param>
         /// <returns>ascii string of hex value</returns>
-        internal static string ConvertHexToString(string hexValue)
+        internal static string ConvertHexToString(this string hexValue)
         {
             var strValue = string.Empty;
             try
@@ -208,7 +207,7 @@ namespace Velvivel.IC.Control.Utility
         /// <param name="buffer">buffer to convert</param>
         /// <param name="count">number of chars to convert</param>
         /// <returns></returns>
-        internal static string ConvertToString(byte[] buffer, int count)
+        internal static string ConvertToString(this byte[] buffer, int count)
         {
             var convertedValue = string.Empty;
             try
@@ -370,7 +369,7 @@ namespace Velvivel.IC.Control.Utility
         /// </summary>
         /// <param name="text">input string array to convert</param>
         /// <returns>converted byte array</returns>
-        internal static byte[] StringToByteArray(string[] text)
+        internal static byte[] StringToByteArray(this string[] text)
         {
             var bytes = new byte[text.Length];
             try

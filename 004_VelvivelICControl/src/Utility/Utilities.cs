@@ -1,5 +1,4 @@
 using Velvivel.IC.Control.Communication;
-using Velvivel.IC.Control.Module;
 
 namespace Velvivel.IC.Control.Utility
 {

@@ -57,13 +57,13 @@ namespace Velvivel.IC.Method.Instruments.Modules
             get { return new[] { PumpA, PumpB, PumpC, PumpD }.Where(pump => pump != null).ToList(); }
         }
 
-        public float EluentAStartPercentage { get; set; }
+        public int EluentAStartPercentage { get; set; }
 
-        public float EluentBStartPercentage { get; set; }
+        public int EluentBStartPercentage { get; set; }
 
-        public float EluentCStartPercentage { get; set; }
+        public int EluentCStartPercentage { get; set; }
 
-        public float EluentDStartPercentage { get; set; }
+        public int EluentDStartPercentage { get; set; }
 
         public float Flow { get; set; }
 
