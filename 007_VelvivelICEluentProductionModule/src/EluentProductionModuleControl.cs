@@ -54,7 +54,7 @@ namespace Velvivel.IC.EluentProductionModule
 
         /// <summary>
         /// Created by Initialize and set back to null by CloseDevice. While null, every
-        /// pass-through returns ErrorServer.
+        /// pass-through returns InvalidAction.
         /// </summary>
         private CMainControl mainControl;
 
@@ -213,9 +213,9 @@ namespace Velvivel.IC.EluentProductionModule
         /// <returns>The <see cref="ReturnState"/> value the result state of the operation.</returns>
         public ReturnState Adjust(int device, int index, Direction direction)
         {
-            // Every pass-through starts with ErrorServer. That value is returned when nothing is
+            // Every pass-through starts with InvalidAction. That value is returned when nothing is
             // initialized or when the call threw; the exception is only logged.
-            ReturnState rv = ReturnState.ErrorServer;
+            ReturnState rv = ReturnState.InvalidAction;
             try
             {
                 if (this.mainControl != null)
@@ -238,7 +238,7 @@ namespace Velvivel.IC.EluentProductionModule
         /// <returns>The <see cref="ReturnState"/> value the result state of the operation.</returns>
         public ReturnState ClearErrorStack(int device)
         {
-            ReturnState rv = ReturnState.ErrorServer;
+            ReturnState rv = ReturnState.InvalidAction;
             try
             {
                 if (this.mainControl != null)
@@ -286,9 +286,9 @@ namespace Velvivel.IC.EluentProductionModule
         /// <returns>The <see cref="ReturnState"/> value the result state of the operation.</returns>
         public ReturnState CockPos(int device, int index, out int position)
         {
-            var rv = ReturnState.ErrorServer;
+            var rv = ReturnState.InvalidAction;
             // Out values are set before the try, so they hold defined defaults (0, empty string,
-            // None, UnknownError) whenever the return state is not from the device.
+            // String, UNDEFINED) whenever the return state is not from the device.
             position = 0;
             try
             {
@@ -312,7 +312,7 @@ namespace Velvivel.IC.EluentProductionModule
         /// <returns>The <see cref="ReturnState"/> value the result state of the operation.</returns>
         public ReturnState Continue(int device)
         {
-            ReturnState rv = ReturnState.ErrorServer;
+            ReturnState rv = ReturnState.InvalidAction;
             try
             {
                 if (this.mainControl != null)
@@ -336,8 +336,8 @@ namespace Velvivel.IC.EluentProductionModule
         public ReturnState DeterminationRunning(bool value)
         {
             // Goes to the production worker, not the main control. Before a successful Initialize
-            // this returns ErrorServer.
-            ReturnState rv = ReturnState.ErrorServer;
+            // this returns InvalidAction.
+            ReturnState rv = ReturnState.InvalidAction;
             try
             {
                 if (this.productionWorker != null)
@@ -375,7 +375,7 @@ namespace Velvivel.IC.EluentProductionModule
         /// <returns>The <see cref="ReturnState"/> value the result state of the operation.</returns>
         public ReturnState DU_Cock(int device, int index, int port, CockMove move, int notOver)
         {
-            ReturnState rv = ReturnState.ErrorServer;
+            ReturnState rv = ReturnState.InvalidAction;
             try
             {
                 if (this.mainControl != null)
@@ -401,7 +401,7 @@ namespace Velvivel.IC.EluentProductionModule
         /// <returns>The <see cref="ReturnState"/> value the result state of the operation.</returns>
         public ReturnState DU_Exchange(int device, int index, int port, double revRate)
         {
-            ReturnState rv = ReturnState.ErrorServer;
+            ReturnState rv = ReturnState.InvalidAction;
             try
             {
                 if (this.mainControl != null)
@@ -427,7 +427,7 @@ namespace Velvivel.IC.EluentProductionModule
         /// <returns>The <see cref="ReturnState"/> value the result state of the operation.</returns>
         public ReturnState DU_Fill(int device, int index, int port, double revRate)
         {
-            ReturnState rv = ReturnState.ErrorServer;
+            ReturnState rv = ReturnState.InvalidAction;
             try
             {
                 if (this.mainControl != null)
@@ -456,14 +456,14 @@ namespace Velvivel.IC.EluentProductionModule
         /// <returns>The <see cref="ReturnState"/> value the result state of the operation.</returns>
         public ReturnState DU_MakeStep(int device, int index, int fillPort, double volume, Direction direction, double fwdRate, double revRate)
         {
-            ReturnState rv = ReturnState.ErrorServer;
+            ReturnState rv = ReturnState.InvalidAction;
             try
             {
                 // Port must be 1 to 4 and volume 0 to MaxStepvolume. 99999.99f widens to
                 // 99999.9921875, so a volume of exactly 99999.99 passes. Direction must be a named
                 // member, so an integer cast to Direction with no matching name is rejected. Both
                 // rates must be 0.01 to 166. Because this check runs before the main-control test,
-                // bad arguments give ErrorArgument even when nothing is initialized.
+                // bad arguments give ArgumentError even when nothing is initialized.
                 if (CheckPort(fillPort) == false
                     || volume < 0
                     || volume > (double)MaxStepvolume
@@ -471,7 +471,7 @@ namespace Velvivel.IC.EluentProductionModule
                     || CheckDosingSpeed(fwdRate) == false
                     || CheckDosingSpeed(revRate) == false)
                 {
-                    return ReturnState.ErrorArgument;
+                    return ReturnState.ArgumentError;
                 }
 
                 if (this.mainControl != null)
@@ -506,13 +506,13 @@ namespace Velvivel.IC.EluentProductionModule
         /// <returns>The <see cref="ReturnState"/> value the result state of the operation.</returns>
         public ReturnState DU_Prep(int device, int index, int inPort, double inVolume, double inRate, int outPort, double outVolume, double outRate, int specPort, double specVolume, double specRate)
         {
-            ReturnState rv = ReturnState.ErrorServer;
+            ReturnState rv = ReturnState.InvalidAction;
             try
             {
                 // Each port must be 1 to 4, and all three must differ, so one of the four ports is
                 // always left out. For example, in 1, out 2, spec 2 is rejected. Volumes must be 0
                 // to 20000, where 0 is allowed, and rates 0.01 to 166. Any failure returns
-                // ErrorArgument before the device is touched.
+                // ArgumentError before the device is touched.
                 if (CheckPort(inPort) == false ||
                     CheckPort(outPort) == false ||
                     CheckPort(specPort) == false ||
@@ -526,7 +526,7 @@ namespace Velvivel.IC.EluentProductionModule
                     inPort == specPort ||
                     outPort == specPort)
                 {
-                    return ReturnState.ErrorArgument;
+                    return ReturnState.ArgumentError;
                 }
 
                 if (this.mainControl != null)
@@ -551,7 +551,7 @@ namespace Velvivel.IC.EluentProductionModule
         /// <returns>The <see cref="ReturnState"/> value the result state of the operation.</returns>
         public ReturnState DU_ToEnd(int device, int index, double fwdRate)
         {
-            ReturnState rv = ReturnState.ErrorServer;
+            ReturnState rv = ReturnState.InvalidAction;
             try
             {
                 if (this.mainControl != null)
@@ -588,11 +588,11 @@ namespace Velvivel.IC.EluentProductionModule
         /// <returns>The <see cref="ReturnState"/> value the result state of the operation.</returns>
         public ReturnState Empty(int device, int index, int inPort, double inVolume, double inRate, int outPort, double outVolume, double outRate, int specPort, double specVolume, double specRate)
         {
-            ReturnState rv = ReturnState.ErrorServer;
+            ReturnState rv = ReturnState.InvalidAction;
             try
             {
                 // Same rules as DU_Prep: three different ports in 1 to 4, volumes 0 to 20000,
-                // rates 0.01 to 166. A violation returns ErrorArgument even without an initialized
+                // rates 0.01 to 166. A violation returns ArgumentError even without an initialized
                 // device.
                 if (CheckPort(inPort) == false ||
                     CheckPort(outPort) == false ||
@@ -607,7 +607,7 @@ namespace Velvivel.IC.EluentProductionModule
                     inPort == specPort ||
                     outPort == specPort)
                 {
-                    return ReturnState.ErrorArgument;
+                    return ReturnState.ArgumentError;
                 }
 
                 if (this.mainControl != null)
@@ -631,7 +631,7 @@ namespace Velvivel.IC.EluentProductionModule
         /// <returns>The <see cref="ReturnState"/> value the result state of the operation.</returns>
         public ReturnState GetConfiguration(int systemProcID, out string configuration)
         {
-            var rv = ReturnState.ErrorServer;
+            var rv = ReturnState.InvalidAction;
             configuration = string.Empty;
             try
             {
@@ -657,7 +657,7 @@ namespace Velvivel.IC.EluentProductionModule
         /// <returns>The <see cref="ReturnState"/> value the result state of the operation.</returns>
         public ReturnState GetCylVolume(int device, int index, out int volume)
         {
-            var rv = ReturnState.ErrorServer;
+            var rv = ReturnState.InvalidAction;
             volume = 0;
             try
             {
@@ -683,9 +683,9 @@ namespace Velvivel.IC.EluentProductionModule
         /// <returns>The <see cref="ReturnState"/> value the result state of the operation.</returns>
         public ReturnState GetDevicePropertyItemValueType(int device, DeviceProperty propertyName, out ItemValueType type)
         {
-            var rv = ReturnState.ErrorServer;
-            // Type stays None when the device was not asked.
-            type = ItemValueType.None;
+            var rv = ReturnState.InvalidAction;
+            // Type stays String when the device was not asked.
+            type = ItemValueType.String;
             try
             {
                 if (this.mainControl != null)
@@ -709,7 +709,7 @@ namespace Velvivel.IC.EluentProductionModule
         /// <returns>The <see cref="ReturnState"/> value the result state of the operation.</returns>
         public ReturnState GetDeviceSerialNumber(int device, out string serialNumber)
         {
-            var rv = ReturnState.ErrorServer;
+            var rv = ReturnState.InvalidAction;
             serialNumber = string.Empty;
             try
             {
@@ -734,7 +734,7 @@ namespace Velvivel.IC.EluentProductionModule
         /// <returns>The <see cref="ReturnState"/> value the result state of the operation.</returns>
         public ReturnState GetDeviceType(int device, out string type)
         {
-            var rv = ReturnState.ErrorServer;
+            var rv = ReturnState.InvalidAction;
             type = string.Empty;
             try
             {
@@ -760,7 +760,7 @@ namespace Velvivel.IC.EluentProductionModule
         /// <returns>The <see cref="ReturnState"/> value the result state of the operation.</returns>
         public ReturnState GetGeneralError(int device, int errorIndex, out string errorCode)
         {
-            var rv = ReturnState.ErrorServer;
+            var rv = ReturnState.InvalidAction;
             // Stays empty when the device was not asked, which looks the same as no error. The
             // return state tells the two cases apart.
             errorCode = string.Empty;
@@ -790,9 +790,9 @@ namespace Velvivel.IC.EluentProductionModule
         public ReturnState GetModuleError(int device, int index, out int moduleIndex, out DeviceProperty property)
         {
             moduleIndex = 0;
-            // Defaults to DEVPROP_NONE and module index 0 when the device was not asked.
-            property = DeviceProperty.DEVPROP_NONE;
-            var rv = ReturnState.ErrorServer;
+            // Defaults to Unknown and module index 0 when the device was not asked.
+            property = DeviceProperty.Unknown;
+            var rv = ReturnState.InvalidAction;
             try
             {
                 if (this.mainControl != null)
@@ -815,7 +815,7 @@ namespace Velvivel.IC.EluentProductionModule
         /// <returns>The <see cref="ReturnState"/> value the result state of the operation.</returns>
         public ReturnState GetNumberOfDevices(out int count)
         {
-            ReturnState rv = ReturnState.ErrorServer;
+            ReturnState rv = ReturnState.InvalidAction;
             count = 0;
             try
             {
@@ -840,7 +840,7 @@ namespace Velvivel.IC.EluentProductionModule
         /// <returns>The <see cref="ReturnState"/> value the result state of the operation.</returns>
         public ReturnState GetProgramVersion(int device, out string programVersion)
         {
-            var rv = ReturnState.ErrorServer;
+            var rv = ReturnState.InvalidAction;
             programVersion = string.Empty;
             try
             {
@@ -888,24 +888,24 @@ namespace Velvivel.IC.EluentProductionModule
             // initialization.
             Debug.GetInstance().LogFormat(1, "service: {0}, device: {1}, index: {2}, propertyName: {3}", serviceId, device, index, propertyName);
 
-            var rv = ReturnState.ErrorServer;
+            var rv = ReturnState.InvalidAction;
             // Before initialization or after an exception the value stays an empty string, not
-            // null, and the type stays None, so callers must check the return state before using
+            // null, and the type stays String, so callers must check the return state before using
             // the value.
             propertyValue = string.Empty;
-            type = ItemValueType.None;
+            type = ItemValueType.String;
             try
             {
                 // The position-value property is answered here whenever a production worker
                 // exists, without asking the device. It returns 1 when production is idle and 0
-                // otherwise, as an Int32 with Success. Every other property, and this one before
+                // otherwise, as an Int32 with Ok. Every other property, and this one before
                 // Initialize has created a worker, goes to the main control.
-                if (this.productionWorker != null && propertyName == DeviceProperty.DEVPROP_POSITIONVALUE)
+                if (this.productionWorker != null && propertyName == DeviceProperty.EluentProductionModuleStateProductionIdle)
                 {
                     var isIdle = this.productionWorker.IsProductionIdle();
                     propertyValue = Convert.ToInt32(isIdle);
-                    type = ItemValueType.Integer32;
-                    rv = ReturnState.Success;
+                    type = ItemValueType.Integer;
+                    rv = ReturnState.Ok;
                 }
                 else if (this.mainControl != null)
                 {
@@ -929,7 +929,7 @@ namespace Velvivel.IC.EluentProductionModule
         /// <returns>The <see cref="ReturnState"/> value the result state of the operation.</returns>
         public ReturnState GetSpecificError(int device, int errorIndex, out string errorCode)
         {
-            var rv = ReturnState.ErrorServer;
+            var rv = ReturnState.InvalidAction;
             // Stays empty when the device was not asked, which looks the same as no error. The
             // return state tells the two cases apart.
             errorCode = string.Empty;
@@ -958,7 +958,7 @@ namespace Velvivel.IC.EluentProductionModule
         /// <returns>The <see cref="ReturnState"/> value the result state of the operation.</returns>
         public ReturnState GoPos(int device, int index, int position, double rate)
         {
-            var rv = ReturnState.ErrorServer;
+            var rv = ReturnState.InvalidAction;
             try
             {
                 if (this.mainControl != null)
@@ -981,7 +981,7 @@ namespace Velvivel.IC.EluentProductionModule
         /// <returns>The <see cref="ReturnState"/> value the result state of the operation.</returns>
         public ReturnState Hold(int device)
         {
-            var rv = ReturnState.ErrorServer;
+            var rv = ReturnState.InvalidAction;
             try
             {
                 if (this.mainControl != null)
@@ -1102,7 +1102,7 @@ namespace Velvivel.IC.EluentProductionModule
         /// <returns>The <see cref="ReturnState"/> value the result state of the operation.</returns>
         public ReturnState PistonPos(int device, int index, out int position)
         {
-            var rv = ReturnState.ErrorServer;
+            var rv = ReturnState.InvalidAction;
             position = 0;
             try
             {
@@ -1129,7 +1129,7 @@ namespace Velvivel.IC.EluentProductionModule
         /// <returns>The <see cref="ReturnState"/> value the result state of the operation.</returns>
         public ReturnState RemoteBoxScanLines(int device, int index, string value, int timeOut)
         {
-            ReturnState rv = ReturnState.ErrorServer;
+            ReturnState rv = ReturnState.InvalidAction;
             try
             {
                 if (this.mainControl != null)
@@ -1164,7 +1164,7 @@ namespace Velvivel.IC.EluentProductionModule
         /// <returns>The <see cref="ReturnState"/> value the result state of the operation.</returns>
         public ReturnState RemoteBoxSetLines(int device, int index, int mask, int level, int pulse)
         {
-            ReturnState rv = ReturnState.ErrorServer;
+            ReturnState rv = ReturnState.InvalidAction;
             try
             {
                 if (this.mainControl != null)
@@ -1207,7 +1207,7 @@ namespace Velvivel.IC.EluentProductionModule
         /// <returns>The <see cref="ReturnState"/> value the result state of the operation.</returns>
         public ReturnState SetPropertyValue(int serviceId, int device, int index, DeviceProperty propertyName, object propertyValue, ItemValueType type)
         {
-            var rv = ReturnState.ErrorServer;
+            var rv = ReturnState.InvalidAction;
             try
             {
                 if (this.mainControl != null)
@@ -1230,12 +1230,12 @@ namespace Velvivel.IC.EluentProductionModule
         /// <returns>The <see cref="ReturnState"/> value the result state of the operation.</returns>
         public ReturnState SetStartParameters(Method.Method method)
         {
-            var rv = ReturnState.ErrorServer;
+            var rv = ReturnState.InvalidAction;
             try
             {
                 if (this.productionWorker != null)
                 {
-                    // Needs the worker, so it returns ErrorServer until Initialize has succeeded.
+                    // Needs the worker, so it returns InvalidAction until Initialize has succeeded.
                     rv = this.productionWorker.SetStartParameters(method);
                 }
             }
@@ -1274,12 +1274,12 @@ namespace Velvivel.IC.EluentProductionModule
         /// <returns>The <see cref="ReturnState"/> value the result state of the operation.</returns>
         public ReturnState StartProductionTask(Method.Instruments.Modules.EluentLevelSensor eluentLevelSensors)
         {
-            var rv = ReturnState.ErrorServer;
+            var rv = ReturnState.InvalidAction;
             try
             {
                 if (this.productionWorker != null)
                 {
-                    // Returns ErrorServer when no worker exists, that is before a successful
+                    // Returns InvalidAction when no worker exists, that is before a successful
                     // Initialize or after CloseDevice.
                     rv = this.productionWorker.StartProductionTask(eluentLevelSensors);
                 }
@@ -1300,10 +1300,10 @@ namespace Velvivel.IC.EluentProductionModule
         /// <returns>The <see cref="ReturnState"/> value the result state of the operation.</returns>
         public ReturnState StateOfDevice(int device, out DeviceState deviceState)
         {
-            var rv = ReturnState.ErrorServer;
-            // Default when the device was not asked: UnknownError rather than a running or idle
+            var rv = ReturnState.InvalidAction;
+            // Default when the device was not asked: UNDEFINED rather than a running or idle
             // state.
-            deviceState = DeviceState.UnknownError;
+            deviceState = DeviceState.UNDEFINED;
             try
             {
                 if (this.mainControl != null)
@@ -1327,7 +1327,7 @@ namespace Velvivel.IC.EluentProductionModule
         /// <returns>The <see cref="ReturnState"/> value the result state of the operation.</returns>
         public ReturnState Status(int device, out bool state)
         {
-            var rv = ReturnState.ErrorServer;
+            var rv = ReturnState.InvalidAction;
             // Default status is false when the device was not asked.
             state = false;
             try
@@ -1352,7 +1352,7 @@ namespace Velvivel.IC.EluentProductionModule
         /// <returns>The <see cref="ReturnState"/> value the result state of the operation.</returns>
         public ReturnState Stop(int device)
         {
-            var rv = ReturnState.ErrorServer;
+            var rv = ReturnState.InvalidAction;
             try
             {
                 if (this.mainControl != null)
@@ -1374,13 +1374,13 @@ namespace Velvivel.IC.EluentProductionModule
         /// <returns>The <see cref="ReturnState"/> value the result state of the operation.</returns>
         public ReturnState StopAll()
         {
-            var rv = ReturnState.ErrorServer;
+            var rv = ReturnState.InvalidAction;
             try
             {
                 if (this.productionWorker != null)
                 {
                     // Goes through the production worker rather than calling Stop per device on
-                    // the main control. Without a worker nothing is stopped and ErrorServer is
+                    // the main control. Without a worker nothing is stopped and InvalidAction is
                     // returned.
                     rv = this.productionWorker.StopAll();
                 }
@@ -1399,12 +1399,12 @@ namespace Velvivel.IC.EluentProductionModule
         /// <returns>The <see cref="ReturnState"/> value the result state of the operation.</returns>
         public ReturnState StopProductionTask()
         {
-            var rv = ReturnState.ErrorServer;
+            var rv = ReturnState.InvalidAction;
             try
             {
                 if (this.productionWorker != null)
                 {
-                    // Without a worker this returns ErrorServer and no device command is sent.
+                    // Without a worker this returns InvalidAction and no device command is sent.
                     rv = this.productionWorker.StopProductionTask();
                 }
             }
@@ -1425,7 +1425,7 @@ namespace Velvivel.IC.EluentProductionModule
         /// <returns>The <see cref="ReturnState"/> value the result state of the operation.</returns>
         public ReturnState Volume(int device, int index, out double volume)
         {
-            var rv = ReturnState.ErrorServer;
+            var rv = ReturnState.InvalidAction;
             // Default volume is 0 when the device was not asked.
             volume = 0;
             try
@@ -1452,7 +1452,7 @@ namespace Velvivel.IC.EluentProductionModule
         /// <returns>The <see cref="ReturnState"/> value the result state of the operation.</returns>
         public ReturnState ZeroAdjust(int device, int index, double revRate)
         {
-            var rv = ReturnState.ErrorServer;
+            var rv = ReturnState.InvalidAction;
             try
             {
                 if (this.mainControl != null)
@@ -1556,7 +1556,7 @@ namespace Velvivel.IC.EluentProductionModule
                     this.productionWorker.MessageEvent -= this.RaiseMessageEvent;
                     this.productionWorker.StatusChanged -= this.MainControlOnStatusChanged;
                     this.productionWorker.Dispose();
-                    // Cleared so that production calls return ErrorServer until the next
+                    // Cleared so that production calls return InvalidAction until the next
                     // successful Initialize.
                     this.productionWorker = null;
                 }
@@ -1569,7 +1569,7 @@ namespace Velvivel.IC.EluentProductionModule
                     this.mainControl.StateChanged -= this.MainControlOnStateChanged;
                     this.mainControl.StatusChanged -= this.MainControlOnStatusChanged;
                     this.mainControl.Dispose();
-                    // Cleared so that HasIC reports false and later calls return ErrorServer.
+                    // Cleared so that HasIC reports false and later calls return InvalidAction.
                     this.mainControl = null;
                 }
 

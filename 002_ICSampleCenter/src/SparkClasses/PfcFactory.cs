@@ -257,11 +257,11 @@ namespace IC.SampleCenter.SparkClasses
 
 		public static Pfc MoveNeedleHorizontalPosition(PlatePosition plate, char position)
 		{
-			// Back selects the 30100 base; every other plate value falls through to 30200.
-			int needlePosition = plate == PlatePosition.Back ? 30100 : 30200;
+			// Left (the back plate) selects the 30100 base; every other plate value falls through to 30200.
+			int needlePosition = plate == PlatePosition.Left ? 30100 : 30200;
 			position = char.ToUpper(position);
 			// The uppercased letter becomes a 1-based offset. For example 'b' on any plate other
-			// than Back gives 30200 + 1 + 1 = 30202. The letter is not range-checked here.
+			// than Left gives 30200 + 1 + 1 = 30202. The letter is not range-checked here.
 			needlePosition += 1 + position - 'A';
 			return new Pfc(PfcOrigin.IndustrialPc, HardwareModule.Sampler, 5136, needlePosition);
 		}
@@ -275,7 +275,7 @@ namespace IC.SampleCenter.SparkClasses
 
 		public static Pfc MovePlateToPosition(PlatePosition plate, int position)
 		{
-			int positionCode = plate == PlatePosition.Back ? 10000 : 20000;
+			int positionCode = plate == PlatePosition.Left ? 10000 : 20000;
 			// The plate base is added to the raw position without a range check. For example
 			// position 5 on the back plate gives 10005.
 			positionCode += position;
@@ -289,9 +289,9 @@ namespace IC.SampleCenter.SparkClasses
 
 		public static Pfc MoveTrayToSpecialPosition(TraySpecialPosition position)
 		{
-			// The check relies on the enum order: every value from InjectorValve through Door is
+			// The check relies on the enum order: every value from Home through ExchangeTrayFront is
 			// accepted and sent unchanged as the command argument.
-			if (position < TraySpecialPosition.InjectorValve || position > TraySpecialPosition.Door)
+			if (position < TraySpecialPosition.Home || position > TraySpecialPosition.ExchangeTrayFront)
 			{
 				throw new ArgumentException("Illegal position");
 			}
@@ -496,26 +496,26 @@ namespace IC.SampleCenter.SparkClasses
 
 		public static Pfc SetTray(RackType tray, PlatePosition trayPosition, RackType otherTray)
 		{
-			if (trayPosition == PlatePosition.Back)
+			if (trayPosition == PlatePosition.Left)
 			{
 				// The back tray type goes in the tens digit and the front tray type in the units
 				// digit, so the order of the two arguments swaps with the position.
 				return new Pfc(PfcOrigin.IndustrialPc, HardwareModule.Sampler, 200, 10 * (int)tray + (int)otherTray);
 			}
 			
-			if (trayPosition == PlatePosition.Front)
+			if (trayPosition == PlatePosition.Right)
 			{
 				return new Pfc(PfcOrigin.IndustrialPc, HardwareModule.Sampler, 200, 10 * (int)otherTray + (int)tray);
 			}
 			
-			// Reached only for plate positions other than Back and Front.
+			// Reached only for plate positions other than Left and Right.
 			throw new ArgumentOutOfRangeException("tray", "tray type is not accepted");
 		}
 
 		private static int SetPositionToPfcData(RackType tray, PlatePosition platePosition, char column, int row)
 		{
-			// Back plate positions start at 10000; every other plate value uses 20000.
-			int throughPutPosition = platePosition == PlatePosition.Back ? 10000 : 20000;
+			// Left (back) plate positions start at 10000; every other plate value uses 20000.
+			int throughPutPosition = platePosition == PlatePosition.Left ? 10000 : 20000;
 			// Uppercased here as well, so the range checks and the map key see the same letter
 			// whatever the caller passed.
 			column = char.ToUpper(column);
@@ -532,7 +532,7 @@ namespace IC.SampleCenter.SparkClasses
 
 			switch (tray)
 			{
-				case RackType.Rack12X4:
+				case RackType.Vials12:
 					if (column > 'C')
 					{
 						throw new ArgumentOutOfRangeException("column", "column invalid");
@@ -544,8 +544,8 @@ namespace IC.SampleCenter.SparkClasses
 					}
 
 					break;
-				case RackType.Rack12X8:
-				case RackType.Rack12X8Lid:
+				case RackType.Well96Low:
+				case RackType.Well96High:
 					if (column > 'H')
 					{
 						throw new ArgumentOutOfRangeException("column", "column invalid");
@@ -557,7 +557,7 @@ namespace IC.SampleCenter.SparkClasses
 					}
 
 					break;
-				case RackType.Rack16X24:
+				case RackType.Well384Low:
 					if (column > 'P')
 					{
 						throw new ArgumentOutOfRangeException("column", "column invalid");
@@ -569,7 +569,7 @@ namespace IC.SampleCenter.SparkClasses
 					}
 
 					break;
-				case RackType.Rack24X8:
+				case RackType.Vials48:
 					if (column > 'F')
 					{
 						throw new ArgumentOutOfRangeException("column", "column invalid");

@@ -48,6 +48,18 @@ namespace Velvivel.IC.EluentProductionModule.Data
 			ELUENTPRODUCTION_WAITING
 		}
 
+		/// <summary>
+		/// Bits of the remote box input word that carry the level sensors: the sensor with Index n
+		/// is on bit n + 3.
+		/// </summary>
+		public enum InputPort
+		{
+			INPUT1 = 4,
+			INPUT2,
+			INPUT3,
+			INPUT4
+		}
+
 		#endregion
 
 		#region Delegates
@@ -165,7 +177,7 @@ namespace Velvivel.IC.EluentProductionModule.Data
 			this.TargetConcentration = 0f;
 			this.TotalVolume = 0f;
 			this.WatchSensorState = -1;
-			this.DosinoState = DeviceState.Stopped;
+			this.DosinoState = DeviceState.DOS_STAT_UNDEFINED;
 		}
 
 		~EluentLevelSensorWorker()
@@ -237,7 +249,7 @@ namespace Velvivel.IC.EluentProductionModule.Data
 					dosingDeviceDescription = this.dosingDeviceValue.Description;
 				}
 
-				this.RaiseStatusChanged(DeviceProperty.DosingDeviceDescription, dosingDeviceDescription, ItemValueType.TEXT);
+				this.RaiseStatusChanged(DeviceProperty.EluentProductionModuleDosingDevice, dosingDeviceDescription, ItemValueType.String);
 			}
 		}
 
@@ -251,7 +263,7 @@ namespace Velvivel.IC.EluentProductionModule.Data
 			set
 			{
 				this.eluentVolumeValue = value;
-				this.RaiseStatusChanged(DeviceProperty.DosingVolumeDescription, this.eluentVolumeValue, ItemValueType.NUMBER);
+				this.RaiseStatusChanged(DeviceProperty.EluentProductionModuleEluentVolume, this.eluentVolumeValue, ItemValueType.Float);
 			}
 		}
 
@@ -271,7 +283,7 @@ namespace Velvivel.IC.EluentProductionModule.Data
 				if (this.levelSensorStateValue != value)
 				{
 					this.levelSensorStateValue = value;
-					this.RaiseStatusChanged(DeviceProperty.InputDeviceLevelSensorState, this.levelSensorStateValue, ItemValueType.INT);
+					this.RaiseStatusChanged(DeviceProperty.EluentProductionModuleSensorStatus, this.levelSensorStateValue, ItemValueType.Integer);
 				}
 			}
 		}
@@ -290,7 +302,7 @@ namespace Velvivel.IC.EluentProductionModule.Data
 			set
 			{
 				this.productionMode = value;
-				this.RaiseStatusChanged(DeviceProperty.ProductionMode, this.productionMode.ToString(), ItemValueType.TEXT);
+				this.RaiseStatusChanged(DeviceProperty.EluentProductionModuleProductionMode, this.productionMode.ToString(), ItemValueType.String);
 			}
 		}
 
@@ -320,79 +332,79 @@ namespace Velvivel.IC.EluentProductionModule.Data
 				{
 					case EluentProductionSteps.UNKNOWN:
 						{
-							this.RaiseStatusChanged(DeviceProperty.ProductionStepIdle, this.productionStepValue, ItemValueType.ENUM);
+							this.RaiseStatusChanged(DeviceProperty.EluentProductionModuleStateIdle, this.productionStepValue, ItemValueType.Enum);
 						}
 
 						break;
 					case EluentProductionSteps.IDLE:
 						{
-							this.RaiseStatusChanged(DeviceProperty.ProductionStepIdle, this.productionStepValue, ItemValueType.ENUM);
+							this.RaiseStatusChanged(DeviceProperty.EluentProductionModuleStateIdle, this.productionStepValue, ItemValueType.Enum);
 						}
 
 						break;
 					case EluentProductionSteps.EJECTING:
 						{
-							this.RaiseStatusChanged(DeviceProperty.ProductionStepEjecting, this.productionStepValue, ItemValueType.ENUM);
+							this.RaiseStatusChanged(DeviceProperty.EluentProductionModuleStateEjecting, this.productionStepValue, ItemValueType.Enum);
 						}
 
 						break;
 					case EluentProductionSteps.ASPIRATE_ELUENT:
 						{
-							this.RaiseStatusChanged(DeviceProperty.ProductionStepAspirateEluent, this.productionStepValue, ItemValueType.ENUM);
+							this.RaiseStatusChanged(DeviceProperty.EluentProductionModuleStateAspirateEluent, this.productionStepValue, ItemValueType.Enum);
 						}
 
 						break;
 					case EluentProductionSteps.WAIT_2_SEC:
 						{
-							this.RaiseStatusChanged(DeviceProperty.ProductionStepWait2Sec, this.productionStepValue, ItemValueType.ENUM);
+							this.RaiseStatusChanged(DeviceProperty.EluentProductionModuleStateWait2Sec, this.productionStepValue, ItemValueType.Enum);
 						}
 
 						break;
 					case EluentProductionSteps.ASPIRATE_FIRSTWATER:
 						{
-							this.RaiseStatusChanged(DeviceProperty.ProductionStepAspirateFirstWater, this.productionStepValue, ItemValueType.ENUM);
+							this.RaiseStatusChanged(DeviceProperty.EluentProductionModuleStateAspiratingFirstwater, this.productionStepValue, ItemValueType.Enum);
 						}
 
 						break;
 					case EluentProductionSteps.WAIT_5_SEC:
 						{
-							this.RaiseStatusChanged(DeviceProperty.ProductionStepWaitFiveSec, this.productionStepValue, ItemValueType.ENUM);
+							this.RaiseStatusChanged(DeviceProperty.EluentProductionModuleStateWait5Sec, this.productionStepValue, ItemValueType.Enum);
 						}
 
 						break;
 					case EluentProductionSteps.ASPIRATE_CONCENTRATE:
 						{
-							this.RaiseStatusChanged(DeviceProperty.ProductionStepAspirateConcentrate, this.productionStepValue, ItemValueType.ENUM);
+							this.RaiseStatusChanged(DeviceProperty.EluentProductionModuleStateAspirateConcentrate, this.productionStepValue, ItemValueType.Enum);
 						}
 
 						break;
 					case EluentProductionSteps.WAIT_5_SEC_MIXING_CONCENTRATE:
 						{
-							this.RaiseStatusChanged(DeviceProperty.ProductionStepWaitFiveSecMixConcentrate, this.productionStepValue, ItemValueType.ENUM);
+							this.RaiseStatusChanged(DeviceProperty.EluentProductionModuleStateWait5SecMixingConcentrate, this.productionStepValue, ItemValueType.Enum);
 						}
 
 						break;
 					case EluentProductionSteps.ASPIRATE_MAINWATER:
 						{
-							this.RaiseStatusChanged(DeviceProperty.ProductionStepAspirateWater, this.productionStepValue, ItemValueType.ENUM);
+							this.RaiseStatusChanged(DeviceProperty.EluentProductionModuleStateAspiratingMainWater, this.productionStepValue, ItemValueType.Enum);
 						}
 
 						break;
 					case EluentProductionSteps.WAIT_5_SEC_MIXING_ELUENT:
 						{
-							this.RaiseStatusChanged(DeviceProperty.ProductionStepWaitFiveSecMixEluent, this.productionStepValue, ItemValueType.ENUM);
+							this.RaiseStatusChanged(DeviceProperty.EluentProductionModuleStateWait5SecMixingEluent, this.productionStepValue, ItemValueType.Enum);
 						}
 
 						break;
 					case EluentProductionSteps.DOSE_ELUENT:
 						{
-							this.RaiseStatusChanged(DeviceProperty.ProductionStepDoseEluent, this.productionStepValue, ItemValueType.ENUM);
+							this.RaiseStatusChanged(DeviceProperty.EluentProductionModuleStateDoseEluent, this.productionStepValue, ItemValueType.Enum);
 						}
 
 						break;
 					case EluentProductionSteps.END_PRODUCTION_STEP:
 						{
-							this.RaiseStatusChanged(DeviceProperty.ProductionStepEndProduction, this.productionStepValue, ItemValueType.ENUM);
+							this.RaiseStatusChanged(DeviceProperty.EluentProductionModuleStateEndProductionStep, this.productionStepValue, ItemValueType.Enum);
 						}
 
 						break;
@@ -434,7 +446,7 @@ namespace Velvivel.IC.EluentProductionModule.Data
 			set
 			{
 				this.totalVolumeValue = value;
-				this.RaiseStatusChanged(DeviceProperty.InputDeviceTotalamountFilled, this.totalVolumeValue, ItemValueType.NUMBER);
+				this.RaiseStatusChanged(DeviceProperty.EluentProductionModuleEjectedVolume, this.totalVolumeValue, ItemValueType.Float);
 			}
 		}
 
@@ -456,7 +468,7 @@ namespace Velvivel.IC.EluentProductionModule.Data
 			set
 			{
 				this.portValue = value;
-				this.RaiseStatusChanged(DeviceProperty.InputDevicePort, this.portValue, ItemValueType.INT);
+				this.RaiseStatusChanged(DeviceProperty.EluentProductionModulePort, this.portValue, ItemValueType.Integer);
 			}
 		}
 
@@ -549,7 +561,7 @@ namespace Velvivel.IC.EluentProductionModule.Data
 						// used by the aspirate steps below are set here for each batch. Emptying
 						// to the eject port first leaves the piston at 10000 for the aspiration
 						// checks.
-						if (this.InitDosingDevice() == ReturnState.ResultOK)
+						if (this.InitDosingDevice() == ReturnState.Ok)
 						{
 							this.Port = PORT_EJECT;
 							this.EjectToEnd(this.Port, SPEED_ASPIRATE_MAX);
@@ -561,7 +573,7 @@ namespace Velvivel.IC.EluentProductionModule.Data
 							// A failed init parks the machine in UNKNOWN, which only Active = true
 							// leaves again.
 							this.ProductionStep = EluentProductionSteps.UNKNOWN;
-							this.RaiseStatusChanged(DeviceProperty.StatusException, "InitDosingDevice Failed", ItemValueType.TEXT);
+							this.RaiseStatusChanged(DeviceProperty.EluentProductionModuleStateError, "InitDosingDevice Failed", ItemValueType.String);
 						}
 						break;
 					case EluentProductionSteps.ASPIRATE_ELUENT:
@@ -662,7 +674,7 @@ namespace Velvivel.IC.EluentProductionModule.Data
 						this.StartTime = DateTime.Now;
 						TimeSpan timeSpan = TimeSpan.FromMilliseconds(this.WaitingTime - (DateTime.Now - this.StartTime).TotalMilliseconds);
 						this.TimeInSec = (Int32)(DateTime.Now - this.StartTime).TotalMilliseconds;
-						this.RaiseStatusChanged(DeviceProperty.RemainingTime, timeSpan.ToString(), ItemValueType.TEXT);
+						this.RaiseStatusChanged(DeviceProperty.EluentProductionModuleStateWaitTimeStarted, timeSpan.ToString(), ItemValueType.String);
 
 						this.ProductionStep = EluentProductionSteps.ELUENTPRODUCTION_WAITING;
 
@@ -675,7 +687,7 @@ namespace Velvivel.IC.EluentProductionModule.Data
 						// every poll.
 						timeSpan = TimeSpan.FromMilliseconds(this.WaitingTime - (DateTime.Now - this.StartTime).TotalMilliseconds);
 						this.TimeInSec = (Int32)(DateTime.Now - this.StartTime).TotalMilliseconds;
-						this.RaiseStatusChanged(DeviceProperty.ProductionStepEluentProductionWaiting, timeSpan.ToString(), ItemValueType.TEXT);
+						this.RaiseStatusChanged(DeviceProperty.EluentProductionModuleStateWaiting, timeSpan.ToString(), ItemValueType.String);
 
 						if (this.TimeInSec >= this.WaitingTime)
 						{
@@ -692,7 +704,7 @@ namespace Velvivel.IC.EluentProductionModule.Data
 			{
 				// An exception leaves the step unchanged, so the same step is retried on the next
 				// poll.
-				this.RaiseStatusChanged(DeviceProperty.StatusException, ex.Message, ItemValueType.TEXT);
+				this.RaiseStatusChanged(DeviceProperty.EluentProductionModuleStateError, ex.Message, ItemValueType.String);
 				Debug.GetInstance().LogErrorFormat(LogSources.EluentProduction, "{0}", ex);
 			}
 		}
@@ -788,7 +800,7 @@ namespace Velvivel.IC.EluentProductionModule.Data
 			}
 			catch (Exception ex)
 			{
-				this.RaiseStatusChanged(DeviceProperty.StatusException, ex.Message, ItemValueType.TEXT);
+				this.RaiseStatusChanged(DeviceProperty.EluentProductionModuleStateError, ex.Message, ItemValueType.String);
 				Debug.GetInstance().LogErrorFormat(LogSources.EluentProduction, "{0}", ex);
 			}
 
@@ -827,7 +839,7 @@ namespace Velvivel.IC.EluentProductionModule.Data
 			}
 			catch (Exception ex)
 			{
-				this.RaiseStatusChanged(DeviceProperty.StatusException, ex.Message, ItemValueType.TEXT);
+				this.RaiseStatusChanged(DeviceProperty.EluentProductionModuleStateError, ex.Message, ItemValueType.String);
 				Debug.GetInstance().LogErrorFormat(LogSources.EluentProduction, "{0}", ex);
 			}
 		}
@@ -880,7 +892,7 @@ namespace Velvivel.IC.EluentProductionModule.Data
 
 						Debug.GetInstance().Log(LogSources.EluentProduction, "DU_Cock");
 						ReturnState returnState = this.velvivelICControl.DU_Cock(this.DosingDevice.DeviceID, this.DosingDevice.Index, port, valveRotation, (Int32)this.DosingDevice.ValveNotOverPort);
-						if (returnState != ReturnState.ResultOK)
+						if (returnState != ReturnState.Ok)
 						{
 							Debug.GetInstance().LogErrorFormat(LogSources.EluentProduction, "{0}: {1}", "DU_Cock", returnState);
 						}
@@ -894,8 +906,8 @@ namespace Velvivel.IC.EluentProductionModule.Data
 								rate = this.DosingDevice.MaxRate;
 							}
 
-							returnState = this.velvivelICControl.DU_MakeStep(this.DosingDevice.DeviceID , this.DosingDevice.Index, port, volume, Direction.IN, 0.1f, rate);
-							if (returnState != ReturnState.ResultOK)
+							returnState = this.velvivelICControl.DU_MakeStep(this.DosingDevice.DeviceID , this.DosingDevice.Index, port, volume, Direction.BACKWARD, 0.1f, rate);
+							if (returnState != ReturnState.Ok)
 							{
 								Debug.GetInstance().LogErrorFormat(LogSources.EluentProduction, "{0}: {1}", "DU_MakeStep", returnState);
 							}
@@ -919,7 +931,7 @@ namespace Velvivel.IC.EluentProductionModule.Data
 			}
 			catch (Exception ex)
 			{
-				this.RaiseStatusChanged(DeviceProperty.StatusException, ex.Message, ItemValueType.TEXT);
+				this.RaiseStatusChanged(DeviceProperty.EluentProductionModuleStateError, ex.Message, ItemValueType.String);
 				Debug.GetInstance().LogErrorFormat(LogSources.EluentProduction, "{0}", ex);
 			}
 		}
@@ -973,7 +985,7 @@ namespace Velvivel.IC.EluentProductionModule.Data
 			}
 			catch (Exception ex)
 			{
-				this.RaiseStatusChanged(DeviceProperty.StatusException, ex.Message, ItemValueType.TEXT);
+				this.RaiseStatusChanged(DeviceProperty.EluentProductionModuleStateError, ex.Message, ItemValueType.String);
 				Debug.GetInstance().LogErrorFormat(LogSources.EluentProduction, "{0}", ex);
 			}
 		}
@@ -1000,7 +1012,7 @@ namespace Velvivel.IC.EluentProductionModule.Data
 			}
 			catch (Exception ex)
 			{
-				this.RaiseStatusChanged(DeviceProperty.StatusException, ex.Message, ItemValueType.TEXT);
+				this.RaiseStatusChanged(DeviceProperty.EluentProductionModuleStateError, ex.Message, ItemValueType.String);
 				Debug.GetInstance().LogErrorFormat(LogSources.EluentProduction, "{0}", ex);
 			}
 
@@ -1031,7 +1043,7 @@ namespace Velvivel.IC.EluentProductionModule.Data
 			}
 			catch (Exception ex)
 			{
-				this.RaiseStatusChanged(DeviceProperty.StatusException, ex.Message, ItemValueType.TEXT);
+				this.RaiseStatusChanged(DeviceProperty.EluentProductionModuleStateError, ex.Message, ItemValueType.String);
 				Debug.GetInstance().LogErrorFormat(LogSources.EluentProduction, "{0}", ex);
 			}
 
@@ -1053,7 +1065,7 @@ namespace Velvivel.IC.EluentProductionModule.Data
 			}
 			catch (Exception ex)
 			{
-				this.RaiseStatusChanged(DeviceProperty.StatusException, ex.Message, ItemValueType.TEXT);
+				this.RaiseStatusChanged(DeviceProperty.EluentProductionModuleStateError, ex.Message, ItemValueType.String);
 				Debug.GetInstance().LogErrorFormat(LogSources.EluentProduction, "{0}", ex);
 			}
 		}
@@ -1074,7 +1086,7 @@ namespace Velvivel.IC.EluentProductionModule.Data
 					CockMove valveRotation = this.GetValveRotation();
 					Debug.GetInstance().Log(LogSources.EluentProduction, "DU_Cock");
 					ReturnState returnState = this.velvivelICControl.DU_Cock(this.DosingDevice.DeviceID, this.DosingDevice.Index, port, valveRotation, (Int32)this.DosingDevice.ValveNotOverPort);
-					if (returnState != ReturnState.ResultOK)
+					if (returnState != ReturnState.Ok)
 					{
 						Debug.GetInstance().LogErrorFormat(LogSources.EluentProduction, "{0}: {1}", "DU_Cock", returnState);
 					}
@@ -1090,7 +1102,7 @@ namespace Velvivel.IC.EluentProductionModule.Data
 						}
 
 						returnState = this.velvivelICControl.GoPos(this.DosingDevice.DeviceID, this.DosingDevice.Index, 10000, rate);
-						if (returnState != ReturnState.ResultOK)
+						if (returnState != ReturnState.Ok)
 						{
 							Debug.GetInstance().LogErrorFormat(LogSources.EluentProduction, "{0}: {1}", "GoPos", returnState);
 						}
@@ -1109,7 +1121,7 @@ namespace Velvivel.IC.EluentProductionModule.Data
 			}
 			catch (Exception ex)
 			{
-				this.RaiseStatusChanged(DeviceProperty.StatusException, ex.Message, ItemValueType.TEXT);
+				this.RaiseStatusChanged(DeviceProperty.EluentProductionModuleStateError, ex.Message, ItemValueType.String);
 				Debug.GetInstance().LogErrorFormat(LogSources.EluentProduction, "{0}", ex);
 			}
 		}
@@ -1125,7 +1137,7 @@ namespace Velvivel.IC.EluentProductionModule.Data
 				if (this.velvivelICControl != null)
 				{
 					ReturnState returnState = this.velvivelICControl.GetCylVolume(this.DosingDevice.DeviceID, this.DosingDevice.Index, out returnValue);
-					if (returnState != ReturnState.ResultOK)
+					if (returnState != ReturnState.Ok)
 					{
 						Debug.GetInstance().LogErrorFormat(LogSources.EluentProduction, "{0} ({1}-{2}): {3}", "GetCylVolume ", this.DosingDevice.DeviceID, this.DosingDevice.Index, returnState);
 					}
@@ -1135,7 +1147,7 @@ namespace Velvivel.IC.EluentProductionModule.Data
 			}
 			catch (Exception ex)
 			{
-				this.RaiseStatusChanged(DeviceProperty.StatusException, ex.Message, ItemValueType.TEXT);
+				this.RaiseStatusChanged(DeviceProperty.EluentProductionModuleStateError, ex.Message, ItemValueType.String);
 				Debug.GetInstance().LogErrorFormat(LogSources.EluentProduction, "{0}", ex);
 			}
 
@@ -1155,7 +1167,7 @@ namespace Velvivel.IC.EluentProductionModule.Data
 				if (this.velvivelICControl != null)
 				{
 					ReturnState returnState = this.velvivelICControl.PistonPos(this.DosingDevice.DeviceID, this.DosingDevice.Index, out returnValue);
-					if (returnState != ReturnState.ResultOK)
+					if (returnState != ReturnState.Ok)
 					{
 						Debug.GetInstance().LogErrorFormat(LogSources.EluentProduction, "{0}: {1}", "PistonPos", returnState);
 					}
@@ -1165,7 +1177,7 @@ namespace Velvivel.IC.EluentProductionModule.Data
 			}
 			catch (Exception ex)
 			{
-				this.RaiseStatusChanged(DeviceProperty.StatusException, ex.Message, ItemValueType.TEXT);
+				this.RaiseStatusChanged(DeviceProperty.EluentProductionModuleStateError, ex.Message, ItemValueType.String);
 				Debug.GetInstance().LogErrorFormat(LogSources.EluentProduction, "{0}", ex);
 			}
 
@@ -1173,34 +1185,34 @@ namespace Velvivel.IC.EluentProductionModule.Data
 		}
 
 		/// <summary>
-		/// Maps the device's ValveCockMove setting onto the control's CockMove by name. Any other
-		/// value falls back to ShortestWay.
+		/// Maps the device's ValveCockMove setting onto the control's CockMove as the control's
+		/// Dosino does (clockwise is CK_MV_Asc). Any other value falls back to CK_MV_Auto.
 		/// </summary>
 		private CockMove GetValveRotation()
 		{
-			CockMove valveRotation = CockMove.ShortestWay;
+			CockMove valveRotation = CockMove.CK_MV_Auto;
 
 			try
 			{
 				switch (this.DosingDevice.ValveRotatingDirection)
 				{
 					case ValveCockMove.ClockWise:
-						valveRotation = CockMove.ClockWise;
+						valveRotation = CockMove.CK_MV_Asc;
 						break;
 					case ValveCockMove.CounterClockWise:
-						valveRotation = CockMove.CounterClockWise;
+						valveRotation = CockMove.CK_MV_Desc;
 						break;
 					case ValveCockMove.ShortestWay:
-						valveRotation = CockMove.ShortestWay;
+						valveRotation = CockMove.CK_MV_Auto;
 						break;
 					case ValveCockMove.LongestWay:
-						valveRotation = CockMove.LongestWay;
+						valveRotation = CockMove.CK_MV_NotOver;
 						break;
 				}
 			}
 			catch (Exception ex)
 			{
-				this.RaiseStatusChanged(DeviceProperty.StatusException, ex.Message, ItemValueType.TEXT);
+				this.RaiseStatusChanged(DeviceProperty.EluentProductionModuleStateError, ex.Message, ItemValueType.String);
 				Debug.GetInstance().LogErrorFormat(LogSources.EluentProduction, "{0}", ex);
 			}
 
@@ -1209,7 +1221,7 @@ namespace Velvivel.IC.EluentProductionModule.Data
 
 		private ReturnState InitDosingDevice()
 		{
-			ReturnState returnState = ReturnState.Error;
+			ReturnState returnState = ReturnState.InvalidAction;
 
 			try
 			{
@@ -1226,7 +1238,7 @@ namespace Velvivel.IC.EluentProductionModule.Data
 				{
 					Debug.GetInstance().Log(LogSources.EluentProduction, "DU_Init");
 					returnState = this.velvivelICControl.DU_Init(this.DosingDevice);
-					if (returnState != ReturnState.ResultOK)
+					if (returnState != ReturnState.Ok)
 					{
 						Debug.GetInstance().LogErrorFormat(LogSources.EluentProduction, "{0}: {1}", "DU_Init", returnState);
 					}
@@ -1236,8 +1248,8 @@ namespace Velvivel.IC.EluentProductionModule.Data
 			}
 			catch (Exception ex)
 			{
-				returnState = ReturnState.Error;
-				this.RaiseStatusChanged(DeviceProperty.StatusException, ex.Message, ItemValueType.TEXT);
+				returnState = ReturnState.InvalidAction;
+				this.RaiseStatusChanged(DeviceProperty.EluentProductionModuleStateError, ex.Message, ItemValueType.String);
 				Debug.GetInstance().LogErrorFormat(LogSources.EluentProduction, "{0}", ex);
 			}
 
@@ -1246,7 +1258,7 @@ namespace Velvivel.IC.EluentProductionModule.Data
 
 		/// <summary>
 		/// Ignores other devices and translates controller states into the ones WaitForIdle checks.
-		/// Idle becomes Ready, so WaitForIdle depends on this mapping. States not listed pass
+		/// IDLE becomes DOS_STAT_IDLE, so WaitForIdle depends on this mapping. States not listed pass
 		/// through unchanged. A null DosingDevice gives a null ID that never equals device, so
 		/// every event is ignored.
 		/// </summary>
@@ -1264,17 +1276,17 @@ namespace Velvivel.IC.EluentProductionModule.Data
 
 				switch (state)
 				{
-					case DeviceState.Idle:
-						tempState = DeviceState.Ready;
+					case DeviceState.IDLE:
+						tempState = DeviceState.DOS_STAT_IDLE;
 						break;
-					case DeviceState.Run:
-						tempState = DeviceState.Busy;
+					case DeviceState.BUSY:
+						tempState = DeviceState.DOS_STAT_BUSY;
 						break;
-					case DeviceState.Pend:
-						tempState = DeviceState.Standby;
+					case DeviceState.TIMEOUT:
+						tempState = DeviceState.DOS_STAT_TIMEOUT;
 						break;
-					case DeviceState.Unknown:
-						tempState = DeviceState.Stopped;
+					case DeviceState.UNDEFINED:
+						tempState = DeviceState.DOS_STAT_UNDEFINED;
 						break;
 				}
 
@@ -1328,7 +1340,7 @@ namespace Velvivel.IC.EluentProductionModule.Data
 			}
 			catch (Exception ex)
 			{
-				this.RaiseStatusChanged(DeviceProperty.StatusException, ex.Message, ItemValueType.TEXT);
+				this.RaiseStatusChanged(DeviceProperty.EluentProductionModuleStateError, ex.Message, ItemValueType.String);
 				Debug.GetInstance().LogErrorFormat(LogSources.EluentProduction, "{0}", ex);
 			}
 		}
@@ -1346,36 +1358,36 @@ namespace Velvivel.IC.EluentProductionModule.Data
 					this.WatchSensorState = this.LevelSensorState;
 					switch (this.MonitoringAction)
 					{
-						case EluentLevelSensor.MonitoringAction.CancelDeterminationCurrentUnusable:
+						case EluentLevelSensor.MonitoringAction.CancelDetermination:
 							String messageValue1 = String.Format("The monitoring of the {0} on the {1} has responded.", this.Description, this.ProductionModule);
-							this.RaiseMessageEvent(DeviceProperty.InputDeviceMonitoringActionCancelDeterminationCurrent, messageValue1, ItemValueType.TEXT);
+							this.RaiseMessageEvent(DeviceProperty.EluentProductionModuleMonitoringActionCancelDetermination, messageValue1, ItemValueType.String);
 
-							Debug.GetInstance().LogFormat(LogSources.EluentProduction, "ProcessWatchProcedure: {0}, message: {1}", DeviceProperty.InputDeviceMonitoringActionCancelDeterminationCurrent, messageValue1);
+							Debug.GetInstance().LogFormat(LogSources.EluentProduction, "ProcessWatchProcedure: {0}, message: {1}", DeviceProperty.EluentProductionModuleMonitoringActionCancelDetermination, messageValue1);
 							break;
-						case EluentLevelSensor.MonitoringAction.StopImmediatelyCurrentSampleProcessing:
+						case EluentLevelSensor.MonitoringAction.DisplayMessage:
 							String messageValue2 = String.Format("The monitoring of the {0} on the {1} has responded.", this.Description, this.ProductionModule);
-							this.RaiseMessageEvent(DeviceProperty.InputDeviceMonitoringActionStopImmediatelyCurrentCheckSampleProcessing, messageValue2, ItemValueType.TEXT);
+							this.RaiseMessageEvent(DeviceProperty.EluentProductionModuleMonitoringActionDisplayMessage, messageValue2, ItemValueType.String);
 
-							Debug.GetInstance().LogFormat(LogSources.EluentProduction, "ProcessWatchProcedure: {0}, message: {1}", DeviceProperty.InputDeviceMonitoringActionStopImmediatelyCurrentCheckSampleProcessing, messageValue2);
+							Debug.GetInstance().LogFormat(LogSources.EluentProduction, "ProcessWatchProcedure: {0}, message: {1}", DeviceProperty.EluentProductionModuleMonitoringActionDisplayMessage, messageValue2);
 							break;
-						case EluentLevelSensor.MonitoringAction.StopImmediatelyDevelopment:
+						case EluentLevelSensor.MonitoringAction.FinishDetermination:
 							String messageValue3 = String.Format("The monitoring of the {0} on the {1} has responded.\nThe instrument has been stopped.\nOngoing determination that use the instrument have been canceled\nand the associated hardware has also been stopped.", this.Description, this.ProductionModule);
-							this.RaiseMessageEvent(DeviceProperty.InputDeviceMonitoringActionCloseMethodWithInputGuard, messageValue3, ItemValueType.TEXT);
+							this.RaiseMessageEvent(DeviceProperty.EluentProductionModuleMonitoringActionFinishDetermination, messageValue3, ItemValueType.String);
 
-							Debug.GetInstance().LogFormat(LogSources.EluentProduction, "ProcessWatchProcedure: {0}, message: {1}", DeviceProperty.InputDeviceMonitoringActionCloseMethodWithInputGuard, messageValue3);
+							Debug.GetInstance().LogFormat(LogSources.EluentProduction, "ProcessWatchProcedure: {0}, message: {1}", DeviceProperty.EluentProductionModuleMonitoringActionFinishDetermination, messageValue3);
 							break;
-						case EluentLevelSensor.MonitoringAction.StopImmediatelyInstrumentCommunication:
+						case EluentLevelSensor.MonitoringAction.RecordMessage:
 							String messageValue4 = String.Format("The monitoring of the {0} on the {1} has responded.\nThe instrument has been stopped.\nOngoing determination that use the instrument have been canceled\nand the associated hardware has also been stopped.", this.Description, this.ProductionModule);
-							this.RaiseMessageEvent(DeviceProperty.InputDeviceMonitoringActionCloseMethodWithInputGuardEmergency, messageValue4, ItemValueType.TEXT);
+							this.RaiseMessageEvent(DeviceProperty.EluentProductionModuleMonitoringActionRecordMessage, messageValue4, ItemValueType.String);
 
-							Debug.GetInstance().LogFormat(LogSources.EluentProduction, "ProcessWatchProcedure: {0}, message: {1}", DeviceProperty.InputDeviceMonitoringActionCloseMethodWithInputGuardEmergency, messageValue4);
+							Debug.GetInstance().LogFormat(LogSources.EluentProduction, "ProcessWatchProcedure: {0}, message: {1}", DeviceProperty.EluentProductionModuleMonitoringActionRecordMessage, messageValue4);
 							break;
 					}
 				}
 			}
 			catch (Exception ex)
 			{
-				this.RaiseStatusChanged(DeviceProperty.StatusException, ex.Message, ItemValueType.TEXT);
+				this.RaiseStatusChanged(DeviceProperty.EluentProductionModuleStateError, ex.Message, ItemValueType.String);
 				Debug.GetInstance().LogErrorFormat(LogSources.EluentProduction, "{0}", ex);
 			}
 		}
@@ -1433,7 +1445,7 @@ namespace Velvivel.IC.EluentProductionModule.Data
 			}
 			catch (Exception ex)
 			{
-				this.RaiseStatusChanged(DeviceProperty.StatusException, ex.Message, ItemValueType.TEXT);
+				this.RaiseStatusChanged(DeviceProperty.EluentProductionModuleStateError, ex.Message, ItemValueType.String);
 				Debug.GetInstance().LogErrorFormat(LogSources.EluentProduction, "{0}", ex);
 			}
 		}
@@ -1453,17 +1465,17 @@ namespace Velvivel.IC.EluentProductionModule.Data
 		}
 
 		/// <summary>
-		/// Polls every 100 ms until the StateChanged handler has mapped the device to Ready, or
-		/// until a stop is requested. There is no timeout. lastStatus starts as Stopped, so at
-		/// least one poll happens even if the device is already Ready, unless a stop is already
+		/// Polls every 100 ms until the StateChanged handler has mapped the device to DOS_STAT_IDLE, or
+		/// until a stop is requested. There is no timeout. lastStatus starts as DOS_STAT_UNDEFINED, so at
+		/// least one poll happens even if the device is already DOS_STAT_IDLE, unless a stop is already
 		/// pending.
 		/// </summary>
 		private void WaitForIdle()
 		{
 			try
 			{
-				DeviceState lastStatus = DeviceState.Stopped;
-				while (lastStatus != DeviceState.Ready && this.ShouldStop == false)
+				DeviceState lastStatus = DeviceState.DOS_STAT_UNDEFINED;
+				while (lastStatus != DeviceState.DOS_STAT_IDLE && this.ShouldStop == false)
 				{
 					Debug.GetInstance().LogFormat(LogSources.EluentProduction, "lastStatus: {0}", this.DosinoState);
 					this.Wait(100);
@@ -1472,7 +1484,7 @@ namespace Velvivel.IC.EluentProductionModule.Data
 			}
 			catch (Exception ex)
 			{
-				this.RaiseStatusChanged(DeviceProperty.StatusException, ex.Message, ItemValueType.TEXT);
+				this.RaiseStatusChanged(DeviceProperty.EluentProductionModuleStateError, ex.Message, ItemValueType.String);
 				Debug.GetInstance().LogErrorFormat(LogSources.EluentProduction, "{0}", ex);
 			}
 		}

@@ -90,11 +90,11 @@ namespace Velvivel.IC.EluentProductionModule.Production
 
         /// <summary>
         /// Passes the flag to the queued workers only; the manual worker is not touched. The return
-        /// value is always NOT_APPLICABLE.
+        /// value is always InvalidAction.
         /// </summary>
         public ReturnState DeterminationRunning(bool value)
         {
-            var result = ReturnState.NOT_APPLICABLE;
+            var result = ReturnState.InvalidAction;
             try
             {
                 lock (lockBackgroundnWorkerObject)
@@ -128,7 +128,7 @@ namespace Velvivel.IC.EluentProductionModule.Production
         public ReturnState SetStartParameters(Method.Method method)
         {
             Debug.GetInstance().Log(1, "start");
-            var result = ReturnState.NOT_APPLICABLE;
+            var result = ReturnState.InvalidAction;
 
             try
             {
@@ -143,7 +143,7 @@ namespace Velvivel.IC.EluentProductionModule.Production
                     }
                     else if(IsEqual(CurrentEluentProductionModule, method.EluentProductionModule))
                     {
-                        return ReturnState.SUCCESS;
+                        return ReturnState.Ok;
                     }
 
                     CurrentEluentProductionModule = method.EluentProductionModule;
@@ -215,22 +215,22 @@ namespace Velvivel.IC.EluentProductionModule.Production
                         // its default.
                         switch (eluentLevelSensor.Mode)
                         {
-                            case EluentLevelSensor.ProductionMode.FULL:
+                            case EluentLevelSensor.ProductionMode.Full:
                                 worker.ProductionMode = EluentLevelSensorWorker.EluentProductionMode.Full;
                                 break;
-                            case EluentLevelSensor.ProductionMode.EMPTY:
+                            case EluentLevelSensor.ProductionMode.Empty:
                                 worker.ProductionMode = EluentLevelSensorWorker.EluentProductionMode.Empty;
                                 break;
                         }
 
                         // The state is seeded from the current inputs before Start, because later
-                        // changes arrive only through DIGITAL_INPUT_STATUS events.
+                        // changes arrive only through RemoteBoxInputs events.
                         worker.LevelSensorState = GetLevelSensorStatus(eluentLevelSensor.Index);
                         worker.Start();
                         eluentLevelSensorWorkersQueue.Enqueue(worker);
                     }
 
-                    result = ReturnState.SUCCESS;
+                    result = ReturnState.Ok;
                 }
                 else
                 {
@@ -261,7 +261,7 @@ namespace Velvivel.IC.EluentProductionModule.Production
         public ReturnState StartProductionTask(EluentLevelSensor eluentLevelSensors)
         {
             Debug.GetInstance().Log(1, "start");
-            var result = ReturnState.NOT_APPLICABLE;
+            var result = ReturnState.InvalidAction;
 
             try
             {
@@ -278,8 +278,8 @@ namespace Velvivel.IC.EluentProductionModule.Production
                         var status = GetLevelSensorStatus(eluentLevelSensors.Index);
 
                         // A sensor already reading 1 in FULL mode needs no production, so the call
-                        // returns NOT_APPLICABLE with nothing started.
-                        if (status == 1 && eluentLevelSensors.Mode == EluentLevelSensor.ProductionMode.FULL)
+                        // returns InvalidAction with nothing started.
+                        if (status == 1 && eluentLevelSensors.Mode == EluentLevelSensor.ProductionMode.Full)
                             return result;
 
                         var concentration = 0.0f;
@@ -313,10 +313,10 @@ namespace Velvivel.IC.EluentProductionModule.Production
 
                         switch (eluentLevelSensors.Mode)
                         {
-                            case EluentLevelSensor.ProductionMode.FULL:
+                            case EluentLevelSensor.ProductionMode.Full:
                                 eluentLSWorker.ProductionMode = EluentLevelSensorWorker.EluentProductionMode.Full;
                                 break;
-                            case EluentLevelSensor.ProductionMode.EMPTY:
+                            case EluentLevelSensor.ProductionMode.Empty:
                                 eluentLSWorker.ProductionMode = EluentLevelSensorWorker.EluentProductionMode.Empty;
                                 break;
                         }
@@ -325,7 +325,7 @@ namespace Velvivel.IC.EluentProductionModule.Production
                         eluentLSWorker.ManualControl = true;
                         eluentLSWorker.Start();
 
-                        result = ReturnState.SUCCESS;
+                        result = ReturnState.Ok;
                     }
                     else
                     {
@@ -349,7 +349,7 @@ namespace Velvivel.IC.EluentProductionModule.Production
 
         public ReturnState StopAll()
         {
-            var result = ReturnState.NOT_APPLICABLE;
+            var result = ReturnState.InvalidAction;
             try
             {
                 lock (lockBackgroundnWorkerObject)
@@ -376,7 +376,7 @@ namespace Velvivel.IC.EluentProductionModule.Production
                     }
                     // Also ends any manual worker, which is not part of the queue.
                     StopProductionTask();
-                    result = ReturnState.SUCCESS;
+                    result = ReturnState.Ok;
                 }
             }
             catch (Exception ex)
@@ -390,7 +390,7 @@ namespace Velvivel.IC.EluentProductionModule.Production
         public ReturnState StopProductionTask()
         {
             Debug.GetInstance().Log(1, "start");
-            var result = ReturnState.NOT_APPLICABLE;
+            var result = ReturnState.InvalidAction;
 
             try
             {
@@ -408,7 +408,7 @@ namespace Velvivel.IC.EluentProductionModule.Production
                     eluentLSWorker.StatusChanged -= RaiseStatusChanged;
                 }
 
-                result = ReturnState.SUCCESS;
+                result = ReturnState.Ok;
             }
             catch (Exception ex)
             {
@@ -699,7 +699,7 @@ namespace Velvivel.IC.EluentProductionModule.Production
                 // -1, -1 --> System devices 
 
                 if(velvivelICControl != null)
-                    velvivelICControl.GetPropertyValue(-1, -1, 0, DeviceProperty.DIGITAL_INPUT_STATUS, out itemData, out type);
+                    velvivelICControl.GetPropertyValue(-1, -1, 0, DeviceProperty.RemoteBoxInputs, out itemData, out type);
 
                 // With no control, or no value returned, null is passed on, so the result ends as
                 // -1.
@@ -744,7 +744,7 @@ namespace Velvivel.IC.EluentProductionModule.Production
             if (ProductionIdle != result)
             {
                 ProductionIdle = result;
-                RaiseStatusChanged(-1, -1, DeviceProperty.PRODUCTION_MODULE_STATUS, Convert.ToInt32(ProductionIdle), ItemValueType.BOOL);
+                RaiseStatusChanged(-1, -1, DeviceProperty.EluentProductionModuleStateProductionIdle, Convert.ToInt32(ProductionIdle), ItemValueType.Integer);
             }
         }
 
@@ -756,7 +756,7 @@ namespace Velvivel.IC.EluentProductionModule.Production
 
                 // Only digital input changes are acted on. A null value throws on ToString and is
                 // logged.
-                if (itemID == DeviceProperty.DIGITAL_INPUT_STATUS)
+                if (itemID == DeviceProperty.RemoteBoxInputs)
                 {
                     SetInputSignals(value.ToString());
                 }   

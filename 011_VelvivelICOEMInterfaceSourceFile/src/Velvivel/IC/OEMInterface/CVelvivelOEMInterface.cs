@@ -155,7 +155,7 @@ namespace Velvivel.IC.OEMInterface
     /// <summary>
     /// Ok is 0; every other member is a failure, so callers can test against Ok.
     /// </summary>
-    public enum ReturnState : int { Ok, NotValidDeviceAddress, CommError, ArgError, NvAction, FileNotFound, CorruptConfigData }
+    public enum ReturnState : int { Ok, NotValidDeviceAddress, CommError, ArgError, NvAction, FileNotFound, CorruptConfigData, Error }
 
     /// <summary>
     /// Values are passed to the device as ints, so the numbers must stay as they are.
