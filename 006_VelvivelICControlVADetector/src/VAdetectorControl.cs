@@ -109,7 +109,7 @@ namespace Velvivel.IC.Control.VADetector
         /// All identifying values are null or 0; callers that need an ID, MAC or statement type
         /// from this model get null.
         /// </summary>
-        private class BaseStmtModelIFAnonymousInnerClassHelper : ELCDModeParamsStmtModelIF
+        private class BaseStmtModelIFAnonymousInnerClassHelper : ELCDModeParamsStmtModelIF, BaseStmtModelIF, InputBaseModelIF
         {
             public string getMac()
             {

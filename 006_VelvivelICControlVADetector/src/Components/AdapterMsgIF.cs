@@ -5,7 +5,7 @@ namespace Velvivel.IC.Control.VADetector.Components {
 	/// Describes one message an adapter emits: the node it belongs to and the device events it
 	/// carries.
 	/// </summary>
-	public interface AdapterMsgIF {
+	public interface AdapterMsgIF : MsgKeyIF {
 		int getNode();
 
 		IEnumerable<DevEventIF> getInfoClass();

@@ -45,7 +45,10 @@ namespace Velvivel.IC.Control.VADetector.Components
         public enum StmtType
         {
             THERMOSTAT_MEASURE,
-            PCRHEATER_MEASTEMP
+            PCRHEATER_MEASTEMP,
+            MODULE_SINGLESINGLE,
+            MODULE_SINGLEMULTI,
+            MODULE_MULTIMULTI
         }
 
     }

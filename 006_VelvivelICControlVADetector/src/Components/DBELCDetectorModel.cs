@@ -30,6 +30,14 @@ namespace Velvivel.IC.Control.VADetector.Components
             return new ELCDModeParams();
         }
 
+        /// <summary>
+        /// The mode of the selected mode parameters.
+        /// </summary>
+        public ELCDMode getElcdMode()
+        {
+            return getCreateSelectedELCDModeParams().getElcdMode();
+        }
+
         public object Clone()
         {
             // Returns this same instance rather than a copy, so changes made through the clone

@@ -1,6 +1,4 @@
-using Velvivel.IC.Method.Persistence;
 using System;
-using Velvivel.IC.Method.Data.Containers;
 using System.Globalization;
 using Velvivel.IC.Control.VADetector.Utilities;
 

@@ -1,6 +1,5 @@
 using Velvivel.IC.Control.VADetector.Utilities;
 using System;
-using Velvivel.IC.Method.Data.Containers;
 
 namespace Velvivel.IC.Control.VADetector.Components
 {

@@ -1,9 +1,15 @@
 namespace Velvivel.IC.Control.VADetector.Components
 {
     /// <summary>
-    /// Event type with no members; it carries no data.
+    /// Carries the detector temperature measured last.
     /// </summary>
-    public class DetectorTempEvent
+    public class DetectorTempEvent : InfoEvent
     {
+        private readonly double temperature;
+
+        public DetectorTempEvent(string deviceId, int index, double temperature) : base(deviceId, index)
+        {
+            this.temperature = temperature;
+        }
     }
 }

@@ -6,6 +6,7 @@ using System.Threading;
 
 namespace Velvivel.IC.Control.VADetector.Components
 {
+	using Velvivel.IC.Control.VADetector.Components.CommunicationPlugIn;
 	using UtiDebug = Velvivel.IC.Control.VADetector.Utilities.Debug;
 
 
@@ -53,6 +54,22 @@ namespace Velvivel.IC.Control.VADetector.Components
 		}
 
 		public int getIndex()
+		{
+			return index;
+		}
+
+		/// <summary>
+		/// The adapter names its device by the device id.
+		/// </summary>
+		public string getDevName()
+		{
+			return deviceId;
+		}
+
+		/// <summary>
+		/// The sub-device an adapter drives is the one at its index.
+		/// </summary>
+		public int getSubDevIndex()
 		{
 			return index;
 		}
@@ -204,6 +221,16 @@ namespace Velvivel.IC.Control.VADetector.Components
 					}
 				}
 			}
+		}
+
+		protected void subscribe(AdapterMsgEnum msgType, SubscriberIF subscriber)
+		{
+			subscribe(new AdapterMsg(msgType), subscriber);
+		}
+
+		protected void unsubscribe(AdapterMsgEnum msgType, SubscriberIF subscriber)
+		{
+			unsubscribe(new AdapterMsg(msgType), subscriber);
 		}
 
 		protected void unsubscribe(AdapterMsgIF msgType, SubscriberIF subscriber)

@@ -1,13 +1,13 @@
 namespace Velvivel.IC.Control.VADetector.Components {
 	/// <summary>
-	/// T is the type returned by the parameterless read; the other read and the write take an
-	/// untyped object.
+	/// T is the chip content: the parameterless read returns a new T, the other read fills a
+	/// given T and the write stores one.
 	/// </summary>
 	public interface DevAdapterChipIF<T> {
 		T readDataFromChip();
 
-		void readDataFromChip(object p0);
+		void readDataFromChip(T p0);
 
-		void writeDataToChip(object p0);
+		void writeDataToChip(T p0);
 	}
 }

@@ -7,7 +7,7 @@ namespace Velvivel.IC.Control.VADetector.Components {
 	using Velvivel.IC.Control.VADetector.mireria.device.mdevices;
 	using Velvivel.IC.Control.VADetector.Utilities;
 
-	public abstract class DevAdapterMBase : DevAdapterBase, IServiceListener {
+	public abstract class DevAdapterMBase : DevAdapterBase, ServiceListener {
 		/// <summary>
 		/// One semaphore per device id, shared by every adapter instance in the process. The
 		/// Semaphore property below creates it lazily.
@@ -128,7 +128,7 @@ namespace Velvivel.IC.Control.VADetector.Components {
 		public void serviceDataEvent(RSServiceItem rsServiceItem) {
 			Message msg = new Message(InternalMsgTypes.RS_SERVICE_ITEM);
 			// A clone is queued here, whereas processItem queues the item itself.
-			msg.Body = rsServiceItem.clone();
+			msg.Body = rsServiceItem.Clone();
 			this.putMsg(msg);
 		}
 		protected override void handleRSServiceItem(RSServiceItem item) {

@@ -30,6 +30,17 @@ namespace Velvivel.IC.Control.VADetector.Components
         private TimeEventHandler timeEventHandler;
 
         protected int measIndex;
+        // Body types of the internal INFO_EVENT messages: the run loop hands a message to
+        // handleInfoEvent under the AdapterMsgEnum whose number is its body type.
+        private const int POTENTIOSTAT_STATE_CHANGE = (int)AdapterMsgEnum.DEVADAPTER_VADETECTOR_POTENTIOSTAT_INFO_EVENT;
+        private const int POTENTIAL_STATE_CHANGE = (int)AdapterMsgEnum.DEVADAPTER_VADETECTOR_POTENTIAL_INFO_EVENT;
+        private const int CUR_STATE_CHANGE = (int)AdapterMsgEnum.DEVADAPTER_VADETECTOR_CURRENT_INFO_EVENT;
+        private const int CHARGE_STATE_CHANGE = (int)AdapterMsgEnum.DEVADAPTER_VADETECTOR_CHARGE_INFO_EVENT;
+        private const int TEMP_STATE_CHANGE = (int)AdapterMsgEnum.DEVADAPTER_VADETECTOR_TEMP_INFO_EVENT;
+        private const int TEST_POT_STATE_CHANGE = (int)AdapterMsgEnum.DEVADAPTER_VADETECTOR_TESTPOTENTIAL_INFO_EVENT;
+        private const int CELL_STATE_CHANGE = (int)AdapterMsgEnum.DEVADAPTER_VADETECTOR_CELL_INFO_EVENT;
+        private const int ERROR_EVENT = (int)AdapterMsgEnum.DEVADAPTER_VADETECTOR_ERROR_EVENT;
+
         protected double potential;
         protected long measTime;
         protected double measCurrent;
@@ -90,12 +101,12 @@ namespace Velvivel.IC.Control.VADetector.Components
             }
         }
 
-        protected int getServiceType()
+        protected override int getServiceType()
         {
             return ServiceConstantsIF.TYPE_VADETECTOR;
         }
 
-        protected AdapterMsgEnum[] getSupportedMsgTypes()
+        protected override AdapterMsgEnum[] getSupportedMsgTypes()
         {
             return new[]
                        {
@@ -1256,7 +1267,7 @@ namespace Velvivel.IC.Control.VADetector.Components
         /// Listener that sets a flag when the device reports sequence end for its own device id and
         /// index.
         /// </summary>
-        private class EndStatusListener : IServiceListener
+        private class EndStatusListener : ServiceListener
         {
             private bool isEnded;
             private readonly string deviceId;

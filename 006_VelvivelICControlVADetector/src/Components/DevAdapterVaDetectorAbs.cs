@@ -4,8 +4,6 @@ using System;
 using System.Linq;
 
 using System.Threading;
-using Velvivel.IC.Control.VADetector.Exceptions;
-using Velvivel.IC.Control.VADetector.Events;
 
 
 
@@ -14,7 +12,7 @@ namespace Velvivel.IC.Control.VADetector.Components
     /// <summary>
     /// Abstract base class for all modules of an isolated Detector.
     /// </summary>
-    public class DevAdapterVaDetectorAbs : DevAdapterMUsbBase
+    public abstract class DevAdapterVaDetectorAbs : DevAdapterMUsbBase
     {
         private USBServiceIF vaService;
 

@@ -1,5 +1,4 @@
 using System;
-using Velvivel.IC.Method.Utilities;
 
 namespace Velvivel.IC.Control.VADetector.Components
 {

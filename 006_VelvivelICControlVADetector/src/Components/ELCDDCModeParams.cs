@@ -1,9 +1,5 @@
 using System;
-using Velvivel.IC.Method.Apis;
 using Velvivel.IC.Method.Instruments.Modules;
-using Velvivel.IC.Method.Instruments.Modules.FlexIPADSettings;
-using Velvivel.IC.Method.Instruments.Modules.PADSettings;
-using Velvivel.IC.Method.Um.Value;
 
 namespace Velvivel.IC.Control.VADetector.Components
 {

@@ -1,8 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Velvivel.IC.Method.Instruments.Modules;
-using Velvivel.IC.Method.Instruments.Modules.FlexIPADSettings;
-using Velvivel.IC.Method.Um.Value;
+using static Velvivel.IC.Method.Instruments.Modules.FlexIPADSettings;
 
 namespace Velvivel.IC.Control.VADetector.Components
 {

@@ -1,6 +1,5 @@
 using System;
-using Velvivel.IC.Method.Um.Value;
-using Velvivel.IC.Method.Instruments.Modules.FlexIPADSettings;
+using static Velvivel.IC.Method.Instruments.Modules.FlexIPADSettings;
 
 namespace Velvivel.IC.Control.VADetector.Components
 {
@@ -40,6 +39,24 @@ namespace Velvivel.IC.Control.VADetector.Components
         public VNumber getvEndPotential()
         {
             return new VNumber((double)myFlexIPADProfileLine.EndPotential);
+        }
+
+        public void setCumulatedMeasDuration(int stepStart)
+        {
+            myFlexIPADProfileLine.DurationSum = stepStart;
+        }
+
+        /// <summary>
+        /// A shallow copy: the copy wraps the same profile line.
+        /// </summary>
+        public ELCDIPADStepIF clone()
+        {
+            return (ELCDIPADStep)MemberwiseClone();
+        }
+
+        object ICloneable.Clone()
+        {
+            return clone();
         }
 
     }

@@ -2,17 +2,7 @@ using System;
 using System.Collections.Generic;
 using log4net.Plugin;
 using Velvivel.IC.Control.VADetector.Components.CommunicationPlugIn;
-using Velvivel.IC.Control.VADetector.Config;
-using Velvivel.IC.Control.VADetector.Configuration;
-using Velvivel.IC.Control.VADetector.Exceptions;
-using Velvivel.IC.Control.VADetector.Exceptions.Channel;
-using Velvivel.IC.Control.VADetector.Exceptions.Configuration;
-using Velvivel.IC.Control.VADetector.Logging;
-using Velvivel.IC.Control.VADetector.SoftwareLogic;
 using Velvivel.IC.Control.VADetector.Utilities;
-using Velvivel.IC.Control.VADetector.V695.Elcd.V695AD;
-using Velvivel.IC.Control.VADetector.V695.LiveData.GenMeth.DataModel;
-using Velvivel.IC.Control.VADetector.V695.LiveData.GenMeth.Model.Events;
 
 namespace Velvivel.IC.Control.VADetector.Components
 {
@@ -45,11 +35,11 @@ namespace Velvivel.IC.Control.VADetector.Components
             }
 
             /// <summary>
-            /// Returns a new, empty list on each call; no selectable ranges are listed for DC mode.
+            /// The ranges a DC method can select: auto and 2 nA up to 2 mA.
             /// </summary>
             public List<Range> getRanges()
             {
-                return new List<Range>();
+                return new List<Range> { Range.RANGE_AUTO, Range.RANGE_2nA, Range.RANGE_20nA, Range.RANGE_200nA, Range.RANGE_2uA, Range.RANGE_20uA, Range.RANGE_200uA, Range.RANGE_2mA };
             }
 
             public Range getDefaultRange()
@@ -70,9 +60,12 @@ namespace Velvivel.IC.Control.VADetector.Components
         private class PADModeHelper : PADMode, GenericMode
         {
 
+            /// <summary>
+            /// The ranges a PAD method can select: 200 nA up to 2 mA.
+            /// </summary>
             public List<Range> getRanges()
             {
-                List<Range> validRanges = new List<Range>();
+                List<Range> validRanges = new List<Range> { Range.RANGE_200nA, Range.RANGE_2uA, Range.RANGE_20uA, Range.RANGE_200uA, Range.RANGE_2mA };
                 return validRanges;
             }
 
@@ -112,9 +105,12 @@ namespace Velvivel.IC.Control.VADetector.Components
         public class IPADModeHelper : IPADMode, GenericMode
         {
 
+            /// <summary>
+            /// The ranges an IPAD method can select: 20 µA up to 2 mA.
+            /// </summary>
             public List<Range> getRanges()
             {
-                return new List<Range>();
+                return new List<Range> { Range.RANGE_20uA, Range.RANGE_200uA, Range.RANGE_2mA };
             }
 
             public Range getDefaultRange()

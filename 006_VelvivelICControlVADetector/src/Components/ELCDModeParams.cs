@@ -20,10 +20,10 @@ namespace Velvivel.IC.Control.VADetector.Components
             return 0.000;
         }
 
-        public Velvivel.IC.Method.Range getRangeID()
+        public Range getRangeID()
         {
             // Automatic range, built fresh on every call.
-            return new Velvivel.IC.Method.Range("RANGE_AUTO", Velvivel.IC.Method.Range.InnerEnum.RANGE_AUTO, TID.getID("DGEN_P_AUTO"), 0);
+            return new Range("RANGE_AUTO", Range.InnerEnum.RANGE_AUTO, TID.getID("DGEN_P_AUTO"), 0);
         }
 
         public VString getvRanges()
@@ -34,6 +34,14 @@ namespace Velvivel.IC.Control.VADetector.Components
         public Boolean getvDamping()
         {
             return false;
+        }
+
+        /// <summary>
+        /// This parameter set is the DC one.
+        /// </summary>
+        public ELCDMode getElcdMode()
+        {
+            return ELCDMode.DC;
         }
 
     }

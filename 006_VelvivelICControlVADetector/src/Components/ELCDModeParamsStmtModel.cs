@@ -1,7 +1,6 @@
 namespace Velvivel.IC.Control.VADetector.Components
 {
     using global::Velvivel.IC.Method.Instruments.Modules;
-    using global::Velvivel.IC.Method.Instruments.Modules.Sequences;
     using System.Collections.Generic;
 
     /// <summary>
@@ -69,7 +68,7 @@ namespace Velvivel.IC.Control.VADetector.Components
                 this.dcModeParam = dcModeParam;
             }
 
-            public global::Velvivel.IC.Method.Range getRange()
+            public Range getRange()
             {
                 return dcModeParam.getRangeID();
             }
@@ -118,7 +117,7 @@ namespace Velvivel.IC.Control.VADetector.Components
                 return steps;
             }
 
-            public global::Velvivel.IC.Method.Range getRange()
+            public Range getRange()
             {
                 return padModeParam.getRangeID();
             }
@@ -185,7 +184,7 @@ namespace Velvivel.IC.Control.VADetector.Components
                 return steps;
             }
 
-            public global::Velvivel.IC.Method.Range getRange()
+            public Range getRange()
             {
                 return ipadModeParam.getRangeID();
             }

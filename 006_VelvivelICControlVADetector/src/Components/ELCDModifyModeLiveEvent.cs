@@ -1,4 +1,3 @@
-using Velvivel.IC.Control.VADetector.V695.LiveData.GenMeth.Model.Events;
 
 namespace Velvivel.IC.Control.VADetector.Components
 {

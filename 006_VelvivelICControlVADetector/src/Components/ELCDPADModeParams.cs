@@ -1,7 +1,6 @@
 using System.Collections.Generic;
-using Velvivel.IC.Method.Um.Value;
 using Velvivel.IC.Method.Instruments.Modules;
-using Velvivel.IC.Method.Instruments.Modules.PADSettings;
+using static Velvivel.IC.Method.Instruments.Modules.PADSettings;
 
 namespace Velvivel.IC.Control.VADetector.Components
 {

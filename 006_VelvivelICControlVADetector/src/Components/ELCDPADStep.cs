@@ -1,6 +1,5 @@
 using System;
-using Velvivel.IC.Method.Um.Value;
-using Velvivel.IC.Method.Instruments.Modules.PADSettings;
+using static Velvivel.IC.Method.Instruments.Modules.PADSettings;
 
 namespace Velvivel.IC.Control.VADetector.Components
 {
@@ -35,6 +34,24 @@ namespace Velvivel.IC.Control.VADetector.Components
         {
             // The potential is cast so that VNumber always gets a double.
             return new VNumber((double)myPADProfileLine.Potential);
+        }
+
+        public void setCumulatedMeasDuration(int stepStart)
+        {
+            myPADProfileLine.DurationSum = stepStart;
+        }
+
+        /// <summary>
+        /// A shallow copy: the copy wraps the same profile line.
+        /// </summary>
+        public ELCDPADStepIF clone()
+        {
+            return (ELCDPADStep)MemberwiseClone();
+        }
+
+        object ICloneable.Clone()
+        {
+            return clone();
         }
 
     }

@@ -1,4 +1,3 @@
-using Velvivel.IC.Control.VADetector.Config;
 
 namespace Velvivel.IC.Control.VADetector.Components
 {

@@ -2,7 +2,6 @@ namespace Velvivel.IC.Control.VADetector.Components
 {
     using global::Velvivel.IC.Control.VADetector;
     using global::Velvivel.IC.Control.VADetector.Components;
-    using global::Velvivel.IC.Control.VADetector.Exceptions;
     using global::Velvivel.IC.Control.VADetector.Utilities;
     using global::Velvivel.IC.Method.Instruments.Modules;
     using System;

@@ -3,11 +3,9 @@ namespace Velvivel.IC.Control.VADetector.Components
     using global::Velvivel.IC.Control;
     using global::Velvivel.IC.Control.VADetector;
     using global::Velvivel.IC.Control.VADetector.Components;
-    using global::Velvivel.IC.Control.VADetector.Exceptions;
     using global::Velvivel.IC.Control.VADetector.Utilities;
     using global::Velvivel.IC.Method;
     using global::Velvivel.IC.Method.Instruments.Modules;
-    using global::Velvivel.IC.Method.Instruments.Modules.Sequences;
     using System;
 
     /// <summary>

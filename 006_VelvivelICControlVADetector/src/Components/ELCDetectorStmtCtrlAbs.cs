@@ -1,5 +1,4 @@
 using Velvivel.IC.Control.VADetector.Utilities;
-using Velvivel.IC.Control.VADetector.Control;
 using System;
 using System.Globalization;
 using System.Messaging;

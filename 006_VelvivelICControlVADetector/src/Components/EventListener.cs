@@ -1,4 +1,3 @@
-using Velvivel.IC.Method.Apis.Serialisation.Services;
 
 namespace Velvivel.IC.Control.VADetector.Components
 {

@@ -1,6 +1,5 @@
 namespace Velvivel.IC.Control.VADetector.Components
 {
-    using global::Velvivel.IC.Control.VADetector.Exceptions;
 
     /// <summary>
     /// Abstract base only; no members of its own beyond the adapter exception.

@@ -1,4 +1,3 @@
-using Velvivel.IC.Method.Apis.Hardware.Modules.Detector;
 
 namespace Velvivel.IC.Control.VADetector.Components
 {

@@ -1,7 +1,6 @@
 namespace Velvivel.IC.Control.VADetector.Components
 {
     using global::Velvivel.IC.Method.Instruments.Modules;
-    using global::Velvivel.IC.Method.Instruments.Modules.Sequences;
     using System.Collections.Generic;
 
     /// <summary>

@@ -1,4 +1,3 @@
-using Velvivel.IC.Method.Apis.Serialisation.Services;
 using Velvivel.IC.Control.VADetector.Utilities;
 
 namespace Velvivel.IC.Control.VADetector.Components
@@ -9,6 +8,7 @@ namespace Velvivel.IC.Control.VADetector.Components
         private readonly int index;
         private bool valid;
         private bool isAutoEvent;
+        private string value;
 
 
         /// <summary>
@@ -93,6 +93,41 @@ namespace Velvivel.IC.Control.VADetector.Components
             }
 
             this.valid = valid;
+        }
+
+        /// <summary>
+        /// Takes the item's value as text; an item without a value (off, invalid, ...) marks the
+        /// event invalid.
+        /// </summary>
+        protected void setValue(USBServiceItem item)
+        {
+            if (!item.isValue())
+            {
+                setValid(false);
+                return;
+            }
+            if (item.getString() != null)
+            {
+                setValue(item.getString());
+            }
+            else if (item.isInt())
+            {
+                setValue(item.getInt().ToString(System.Globalization.CultureInfo.InvariantCulture));
+            }
+            else
+            {
+                setValue(item.getDouble().ToString(System.Globalization.CultureInfo.InvariantCulture));
+            }
+        }
+
+        protected void setValue(RSServiceItem item)
+        {
+            setValue(item.getStrData() ?? item.getIntData().ToString(System.Globalization.CultureInfo.InvariantCulture));
+        }
+
+        protected void setValue(string value)
+        {
+            this.value = value;
         }
     }
 }

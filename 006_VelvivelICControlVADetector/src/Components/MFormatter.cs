@@ -1,6 +1,5 @@
 using System;
 using System.Text;
-using Velvivel.IC.Method.GeneralSettings.Components;
 
 namespace Velvivel.IC.Control.VADetector.Components
 {

@@ -1,4 +1,3 @@
-using Velvivel.IC.VirgoService;
 
 namespace Velvivel.IC.Control.VADetector.Components
 {

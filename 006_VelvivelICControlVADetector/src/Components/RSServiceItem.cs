@@ -162,7 +162,7 @@ namespace  Velvivel.IC.Control.VADetector.Components {
 
             try
             {
-                item = clone();
+                item = (RSServiceItem)MemberwiseClone();
                 item.listener = listener;
             }
 

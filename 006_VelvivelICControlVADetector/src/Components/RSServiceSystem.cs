@@ -111,7 +111,7 @@ namespace  Velvivel.IC.Control.VADetector.Components
         /// <param name="data">this data is read from rs and is a auto info</param>
         public void serialDataEvent(string data)
         {
-            var match = PATTERN_AUTO_INFO.matcher(data);
+            var match = PATTERN_AUTO_INFO.Match(data);
 
             // Only matched data counts as auto info; the first capture group holds the payload.
             if (match.Value != null)

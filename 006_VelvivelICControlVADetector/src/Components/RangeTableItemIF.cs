@@ -1,4 +1,3 @@
-using Velvivel.IC.Control.VADetector.Util;
 
 namespace Velvivel.IC.Control.VADetector.Components
 {

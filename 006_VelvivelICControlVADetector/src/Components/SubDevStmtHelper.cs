@@ -1,5 +1,4 @@
 using System;
-using Velvivel.IC.Method.GeneralSettings.Components;
 using Velvivel.IC.Method.Instruments.Modules;
 
 namespace Velvivel.IC.Control.VADetector.Components
@@ -9,7 +8,7 @@ namespace Velvivel.IC.Control.VADetector.Components
     /// and send checks (checkHardware, isAllowedToSendOnDevice, isParamReadyToSend) always report
     /// true. reserveHardware always reports false.
     /// </summary>
-    public abstract class SingleSubDevStmtCtrl : DevAdapterIF
+    public abstract class SingleSubDevStmtCtrl
     {
         protected SingleSubDevStmtCtrl(SubroutineCtrlIF subroutineCtrl,
             SingleSubDevStmtModelIF stmtModel, bool recalc)
@@ -108,6 +107,25 @@ namespace Velvivel.IC.Control.VADetector.Components
         }
 
         /// <summary>
+        /// A statement parameter can be sent once it is given.
+        /// </summary>
+        public bool isParamReadyToSend(object param, bool isOptional)
+        {
+            return isParamReadyToSend() && param != null;
+        }
+
+        /// <summary>
+        /// Messages the statement does not handle itself need no further handling here.
+        /// </summary>
+        protected void processMsg(System.Messaging.Message msg)
+        {
+        }
+
+        protected void cleanUpRun()
+        {
+        }
+
+        /// <summary>
         /// Each call returns a new StmtModel, so no changes are shared between calls.
         /// </summary>
         public StmtModel getStmtModel()
@@ -175,18 +193,30 @@ namespace Velvivel.IC.Control.VADetector.Components
     }
 
     /// <summary>
-    /// getInfoValue always returns an empty string, and setInfoValue discards its value.
+    /// An info event whose value is a state text.
     /// </summary>
-    public class StateInfoEvent
+    public class StateInfoEvent : InfoEvent
     {
+        private string infoValue = string.Empty;
+
+        public StateInfoEvent(string deviceId, int index, string value) : base(deviceId, index, value)
+        {
+            infoValue = value;
+        }
+
+        public StateInfoEvent(string deviceId, int index, USBServiceItem item) : base(deviceId, index, item)
+        {
+            infoValue = item.getString() ?? string.Empty;
+        }
+
         public string getInfoValue()
         {
-            return string.Empty;
+            return infoValue;
         }
 
         public void setInfoValue(string value)
         {
-
+            infoValue = value;
         }
     }
 }

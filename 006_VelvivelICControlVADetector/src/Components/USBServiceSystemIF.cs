@@ -1,5 +1,4 @@
 using System;
-using Velvivel.IC.Method.extendedservices.applicationSpecific;
 
 namespace Velvivel.IC.Control.VADetector.Components
 {

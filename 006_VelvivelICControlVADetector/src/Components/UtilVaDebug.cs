@@ -4,7 +4,7 @@ namespace Velvivel.IC.Control.VADetector.Components
 	using System;
 	using System.Collections.Generic;
 	using System.Reflection;
-	using metr.common.device.mdevices;
+	using mireria.common.device.mdevices;
 
 	/// <summary>
 	/// Debug helpers that print node IDs by name. The names come from the public constants of

@@ -4,8 +4,6 @@ using System.Xml.Serialization;
 using System.Configuration;
 
 using Velvivel.IC.Control.VADetector;
-using Velvivel.IC.Control.VADetector.Adapters;
-using Velvivel.IC.Control.VADetector.Properties;
 using Velvivel.IC.Control.VADetector.Utilities;
 
 namespace Velvivel.IC.Control.VADetector.Components

@@ -10,17 +10,17 @@ namespace Velvivel.IC.Control.VADetector.Components
     {
         public struct VadData
         {
-            public class Info
+            /// <summary>
+            /// Validity of a measuring point as the detector reports it.
+            /// </summary>
+            public enum Info
             {
-                public static object VALID { get; set; }
-                /// <summary>
-                /// Unlike its neighbours this member is per instance rather than static.
-                /// </summary>
-                public object VALID_INTERPOLATED { get; set; }
-                public static object VALUE_IS_INTERPOLATED { get; set; }
-                public static object INVALID_RANGE_INDEX { get; set; }
-                public static object INVALID_VALUE_RANGE_CHANGED { get; set; }
-                public static object INVALID_VALUE_OVERFLOW { get; set; }
+                VALID,
+                VALID_INTERPOLATED,
+                VALUE_IS_INTERPOLATED,
+                INVALID_RANGE_INDEX,
+                INVALID_VALUE_RANGE_CHANGED,
+                INVALID_VALUE_OVERFLOW
             }
 
             public VadData.Info info { get; set; }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Velvivel.IC.Control.VADetector.USB;
 using Velvivel.IC.Control.VADetector.Utilities;
 
 namespace Velvivel.IC.Control.VADetector.Components

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Velvivel.IC.Control.VADetector.Utilities;
-using static Velvivel.IC.Control.VADetector.ELCDOutputParamOptionsIF;
+using static Velvivel.IC.Control.VADetector.Components.ELCDOutputParamOptionsIF;
 
 namespace Velvivel.IC.Control.VADetector.Components
 {

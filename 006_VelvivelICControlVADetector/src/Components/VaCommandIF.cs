@@ -7,8 +7,6 @@ namespace Velvivel.IC.Control.VADetector.Components
     /// </summary>
     public interface VaCommandIF
     {
-        VaCommandIF_CommandType getCommandType();
-        int getCommandIndex();
         /// <summary>
         /// Voltage, time and cycle values are looked up per measurement index.
         /// </summary>

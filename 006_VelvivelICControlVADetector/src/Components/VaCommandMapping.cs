@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using static Velvivel.IC.Control.VADetector.ELCDOutputParamOptionsIF;
+using static Velvivel.IC.Control.VADetector.Components.ELCDOutputParamOptionsIF;
 
 namespace Velvivel.IC.Control.VADetector.Components
 {

@@ -1,9 +1,15 @@
 namespace Velvivel.IC.Control.VADetector.Components
 {
     /// <summary>
-    /// Event type with no members; it carries no data.
+    /// Tells whether the measuring cell is switched on.
     /// </summary>
-    public class VaDetectorCellEvent
+    public class VaDetectorCellEvent : InfoEvent
     {
+        private readonly bool cellOn;
+
+        public VaDetectorCellEvent(string deviceId, int index, bool cellOn) : base(deviceId, index)
+        {
+            this.cellOn = cellOn;
+        }
     }
 }

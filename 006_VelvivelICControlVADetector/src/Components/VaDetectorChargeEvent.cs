@@ -1,9 +1,15 @@
 namespace Velvivel.IC.Control.VADetector.Components
 {
     /// <summary>
-    /// Event type with no members; it carries no data.
+    /// Carries the charge measured last.
     /// </summary>
-    public class VaDetectorChargeEvent
+    public class VaDetectorChargeEvent : InfoEvent
     {
+        private readonly double charge;
+
+        public VaDetectorChargeEvent(string deviceId, int index, double charge) : base(deviceId, index)
+        {
+            this.charge = charge;
+        }
     }
 }

@@ -1,9 +1,15 @@
 namespace Velvivel.IC.Control.VADetector.Components
 {
     /// <summary>
-    /// Event type with no members; it carries no data.
+    /// Carries the current measured last.
     /// </summary>
-    public class VaDetectorCurrentEvent
+    public class VaDetectorCurrentEvent : InfoEvent
     {
+        private readonly double current;
+
+        public VaDetectorCurrentEvent(string deviceId, int index, double current) : base(deviceId, index)
+        {
+            this.current = current;
+        }
     }
 }

@@ -2,21 +2,45 @@ using System;
 
 namespace Velvivel.IC.Control.VADetector.Components
 {
-    public class VaDetectorMeaspointEvent : DevEventIF
+    public class VaDetectorMeaspointEvent : InfoEvent, DevEventIF
     {
-        public class Info
+        /// <summary>
+        /// Validity of a measuring point.
+        /// </summary>
+        public enum Info
         {
-            /// <summary>
-            /// These are static settable markers with no initial value, so each stays null until
-            /// something assigns it and they compare equal until then.
-            /// </summary>
-            public static Object VALID { get; set; }
-            public static Object VALID_INTERPOLATED { get; set; }
-            public static Object VALUE_IS_INTERPOLATED { get; set; }
-            public static Object INVALID_RANGE_INDEX { get; set; }
-            public static Object INVALID_VALUE_RANGE_CHANGED { get; set; }
-            public static Object INVALID_VALUE_OVERFLOW { get; set; }
-            public Info() { }
+            VALID,
+            VALID_INTERPOLATED,
+            VALUE_IS_INTERPOLATED,
+            INVALID_RANGE_INDEX,
+            INVALID_VALUE_RANGE_CHANGED,
+            INVALID_VALUE_OVERFLOW
+        }
+
+        private readonly Info info;
+        private readonly long measTime;
+        private readonly double potential;
+        private readonly double current;
+        private readonly double charge;
+        private readonly double temperature;
+        private readonly double testPotential;
+        private readonly int cycleNumber;
+
+        /// <summary>
+        /// One measuring point: its validity, time, potential, current, charge, temperature, test
+        /// potential and the cycle it belongs to.
+        /// </summary>
+        public VaDetectorMeaspointEvent(string deviceId, int index, Info info, long measTime, double potential, double current,
+            double charge, double temperature, double testPotential, int cycleNumber) : base(deviceId, index)
+        {
+            this.info = info;
+            this.measTime = measTime;
+            this.potential = potential;
+            this.current = current;
+            this.charge = charge;
+            this.temperature = temperature;
+            this.testPotential = testPotential;
+            this.cycleNumber = cycleNumber;
         }
     }
 }

@@ -1,9 +1,15 @@
 namespace Velvivel.IC.Control.VADetector.Components
 {
     /// <summary>
-    /// Event type with no members; it carries no data.
+    /// Tells the potential the detector applies now.
     /// </summary>
-    public class VaDetectorPotentialEvent : DevEventIF
+    public class VaDetectorPotentialEvent : InfoEvent, DevEventIF
     {
+        private readonly double potential;
+
+        public VaDetectorPotentialEvent(string deviceId, int index, double potential) : base(deviceId, index)
+        {
+            this.potential = potential;
+        }
     }
 }

@@ -1,9 +1,15 @@
 namespace Velvivel.IC.Control.VADetector.Components
 {
     /// <summary>
-    /// Event type with no members; it carries no data.
+    /// Carries the test potential measured last.
     /// </summary>
-    public class VaDetectorTestPotentialEvent
+    public class VaDetectorTestPotentialEvent : InfoEvent
     {
+        private readonly double testPotential;
+
+        public VaDetectorTestPotentialEvent(string deviceId, int index, double testPotential) : base(deviceId, index)
+        {
+            this.testPotential = testPotential;
+        }
     }
 }

@@ -1,4 +1,3 @@
-using Velvivel.IC.CommonMethodConfig;
 using System;
 using System.Collections.Generic;
 

@@ -7,15 +7,21 @@ namespace Velvivel.IC.Control.VADetector.Components
     {
 
         /// <summary>
-        /// Neither constructor stores its arguments, so Type, ErrorMessage and StepNumber stay null
-        /// after construction.
+        /// An error of the given type whose message is the validator's error id and parameter.
         /// </summary>
-        public ValidationError(Type invalidPotential, Tuple<int, String> create)
+        public ValidationError(Type invalidPotential, Tuple<int, String> create) : this(invalidPotential)
         {
+            mErrorMessage = new List<Tuple<TID, string[]>>
+            {
+                Tuple.Create(TID.getID(create.Item1.ToString(System.Globalization.CultureInfo.InvariantCulture)), new[] { create.Item2 })
+            };
         }
 
         public ValidationError(Type invalidRange)
         {
+            mType = invalidRange;
+            mErrorMessage = new List<Tuple<TID, string[]>>();
+            mStepNumber = new List<int>();
         }
 
         private List<System.Tuple<TID, String[]>> mErrorMessage;
@@ -50,5 +56,20 @@ namespace Velvivel.IC.Control.VADetector.Components
             get { return mStepNumber; }
         }
         
+
+        public override Type getType()
+        {
+            return mType;
+        }
+
+        public override List<Tuple<TID, string[]>> getErrorMessage()
+        {
+            return mErrorMessage;
+        }
+
+        public override List<int> getStepNumber()
+        {
+            return mStepNumber;
+        }
     }
 }

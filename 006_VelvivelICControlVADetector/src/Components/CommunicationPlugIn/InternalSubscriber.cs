@@ -1,5 +1,4 @@
 using Velvivel.IC.Control.VADetector.Components;
-using Velvivel.IC.Control.VADetector.Config;
 
 namespace Velvivel.IC.Control.VADetector.Components.CommunicationPlugIn
 {

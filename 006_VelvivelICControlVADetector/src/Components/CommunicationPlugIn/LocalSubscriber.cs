@@ -1,6 +1,5 @@
 using System.Messaging;
 using Velvivel.IC.Control.VADetector.Components;
-using Velvivel.IC.Control.VADetector.Config;
 
 namespace Velvivel.IC.Control.VADetector.Components.CommunicationPlugIn
 {

@@ -160,7 +160,7 @@ namespace Velvivel.IC.Control.VADetector.mireria.sys
         public static void PrintStackTrace(Exception e)
         {
             // Stack traces go to standard error, not to standard output like Println.
-            metr.device.mdevices.SupportClass.WriteStackTrace(e, Console.Error);
+            mireria.device.mdevices.SupportClass.WriteStackTrace(e, Console.Error);
         }
     }
 }

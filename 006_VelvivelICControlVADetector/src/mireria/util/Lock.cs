@@ -4,7 +4,7 @@ using System.Threading;
 namespace Velvivel.IC.Control.VADetector.mireria.util
 {
 
-	using ThreadClass = metr.device.mdevices.SupportClass.ThreadClass;
+	using ThreadClass = mireria.device.mdevices.SupportClass.ThreadClass;
 	
 	/// <summary> Klasse zur Gewährleistung der gegenseitigen Ausgrenzung.
 	/// (Gedacht für Synchonisation im Programmteil Service Mode, regelt Konkurrenz zwischen Read-Write-Access)

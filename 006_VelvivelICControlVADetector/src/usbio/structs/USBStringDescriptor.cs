@@ -4,7 +4,7 @@ using System.Text;
 namespace Velvivel.IC.Control.VADetector.usbio.structs
 {
 
-	using Debug = metr.sys.Debug;
+	using Debug = mireria.sys.Debug;
 
 	public class USBStringDescriptor:USBCommonDescriptor
 	{

@@ -3,17 +3,15 @@ using System.IO;
 using System.Collections;
 using System.Text;
 
-using Velvivel.IC.Control.VADetector.mireria.com;
 using Velvivel.IC.Control.VADetector.mireria.io.usb;
 using Velvivel.IC.Control.VADetector.mireria.io.usb.pnp;
 using Velvivel.IC.Control.VADetector.mireria.sys;
 using Velvivel.IC.Control.VADetector.mireria.util;
-using SupportClass = Velvivel.IC.Control.VADetector.mireria.util.SupportClass;
+using SupportClass = Velvivel.IC.Control.VADetector.mireria.device.mdevices.SupportClass;
 
 namespace Velvivel.IC.Control.VADetector.mireria.device.mdevices
 {
 	
-	using com.peltavo;
 
 	/// <summary>
 	/// Speaks the detector's binary command protocol over one USB device: node commands on the

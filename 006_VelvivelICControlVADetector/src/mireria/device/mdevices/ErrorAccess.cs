@@ -2,7 +2,6 @@ using System;
 
 namespace Velvivel.IC.Control.VADetector.mireria.device.mdevices
 {
-	using com.peltavo;
 	
 	/// <summary> access functions for the multilevel error tree (device specific defined)
 	/// with 32 bit integer access, highest byte is the error type,
@@ -236,6 +235,25 @@ namespace Velvivel.IC.Control.VADetector.mireria.device.mdevices
 		public ErrorAccess(int errorCode)
 		{
 			mCode = errorCode;
+		}
+
+		/// <summary>
+		/// The error code with the given parts, laid out as Type, Group, Index and Detail read
+		/// them back.
+		/// </summary>
+		public static int createErrorCode(int type, int group, int index, int detail)
+		{
+			return ((type << TYPE_SHIFT) & TYPE_MASK) | ((group << GROUP_SHIFT) & GROUP_MASK)
+				| ((index << INDEX_SHIFT) & INDEX_MASK) | (detail & DETAIL_MASK);
+		}
+
+		/// <summary>
+		/// The error code of an error number a serial (RS) device reports as "E&lt;number&gt;":
+		/// an error of group RS_ERROR without index.
+		/// </summary>
+		public static int getErrorCode(string rsError)
+		{
+			return createErrorCode(ERROR, RS_ERROR, 0xff, int.Parse(rsError.Substring(1), System.Globalization.CultureInfo.InvariantCulture));
 		}
 		public ErrorAccess(ServiceItem si)
 		{

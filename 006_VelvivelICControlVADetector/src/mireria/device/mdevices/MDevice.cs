@@ -1,6 +1,3 @@
-using Velvivel.IC.Control.VADetector.mireria.@base;
-using Velvivel.IC.Control.VADetector.mireria.comm;
-using Velvivel.IC.Control.VADetector.mireria.data;
 using Velvivel.IC.Control.VADetector.mireria.device;
 using Velvivel.IC.Control.VADetector.mireria.io.usb;
 using Velvivel.IC.Control.VADetector.mireria.sys;

@@ -4,9 +4,8 @@ namespace Velvivel.IC.Control.VADetector.mireria.device.mdevices
 {
 	using System;
 	using Velvivel.IC.Control.VADetector.mireria.common.device.mdevices;
-	using metr.comm;
-	using Debug = metr.sys.Debug;
-	using Utils = metr.sys.Utils;
+	using Debug = mireria.sys.Debug;
+	using Utils = mireria.sys.Utils;
 
 	/// <summary>
 	/// Base for one service channel on a device; every call first writes the process and service id

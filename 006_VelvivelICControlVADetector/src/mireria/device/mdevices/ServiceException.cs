@@ -1,7 +1,7 @@
 namespace Velvivel.IC.Control.VADetector.mireria.device.mdevices
 {
 	using System;
-	using Debug = metr.sys.Debug;
+	using Debug = mireria.sys.Debug;
 
 	/// <summary>
 	/// Carries one of the codes below; MessageId always returns -1, while both getter methods

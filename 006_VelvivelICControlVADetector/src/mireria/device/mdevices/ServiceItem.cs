@@ -1,6 +1,5 @@
 namespace Velvivel.IC.Control.VADetector.mireria.device.mdevices
 {
-	using IServiceListener = metr.comm.IServiceListener;
 
 	/// <summary>
 	/// One value read from or pushed by the device; meaning 0 marks a valid value, any other

@@ -2,10 +2,9 @@ using Velvivel.IC.Control.VADetector.mireria.io.usb;
 
 namespace Velvivel.IC.Control.VADetector.mireria.device.mdevices
 {
-	using metr.comm;
 	using Velvivel.IC.Control.VADetector.mireria.common.device.mdevices;
 
-	public class ServiceSystem:MService, ISysteMid
+	public class ServiceSystem:MService
 	{
 		public virtual BinProt BinBrot
 		{

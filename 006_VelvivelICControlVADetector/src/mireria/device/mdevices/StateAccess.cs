@@ -113,12 +113,20 @@ namespace Velvivel.IC.Control.VADetector.mireria.device.mdevices
 			mState = state;
 		}
 
+		/// <summary>
+		/// The state code of a device that is ready, with the given sequence and detail.
+		/// </summary>
+		public static int getStateCode(int detail)
+		{
+			return (READY << GLOBAL_SHIFT) | (detail & DETAIL_MASK);
+		}
+
 		public StateAccess(ServiceItem si)
 		{
 			// Item id 3145728 is 0x300000; other ids raise an assertion but reading continues.
 			if (!(si.ID == 3145728))
 			{
-				metr.sys.Utils.AssertM("kann kein State item sein");
+				mireria.sys.Utils.AssertM("kann kein State item sein");
 			}
 			try
 			{
@@ -128,7 +136,7 @@ namespace Velvivel.IC.Control.VADetector.mireria.device.mdevices
 			{
 				// If the item holds no value the state stays 0, so Ready, Go and Hold are all
 				// false.
-				metr.sys.Utils.AssertM("StateAccess");
+				mireria.sys.Utils.AssertM("StateAccess");
 			}
 		}
 

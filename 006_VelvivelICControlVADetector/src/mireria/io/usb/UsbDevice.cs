@@ -10,7 +10,7 @@ namespace Velvivel.IC.Control.VADetector.mireria.io.usb
 	using USBCommonDescriptor = usbio.structs.USBCommonDescriptor;
 	using USBStringDescriptor = usbio.structs.USBStringDescriptor;
 	using USBDeviceDescriptor = usbio.structs.USBDeviceDescriptor;
-	using SupportClass = metr.device.mdevices.SupportClass;
+	using SupportClass = mireria.device.mdevices.SupportClass;
 	
 	/// <summary>Liste der unterstützten Bulk-Endpunkte des Geräts. </summary>
 	

@@ -1,6 +1,6 @@
 using System.Messaging;
 
-namespace Velvivel.IC.Control.VADetector.Components.Velvivel.IC.Control.VADetector.Components
+namespace Velvivel.IC.Control.VADetector.Components
 {
     /// <summary>
     /// Adapter base for the VA adjustment functions; it adds event subscription by receiver or by

@@ -1,0 +1,167 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Threading;
+using Velvivel.IC.Control.VADetector.mireria.device.mdevices;
+using Velvivel.IC.Control.VADetector.mireria.io.usb;
+using Xunit;
+
+namespace Velvivel.IC.Tests
+{
+    /// <summary>
+    /// The VA detector's binary protocol (006 mireria BinProt) against a device that answers each
+    /// flushed command with the next queued reply.
+    /// </summary>
+    public class VADetectorTests
+    {
+        private const int VA_PROC_ID = 2;
+        private const int VA_SERVICE_ID = 9;
+
+        /// <summary>Process 2 in the top byte, its complement 253, service 9 in the low bits.</summary>
+        private const int VA_HEAD = (VA_PROC_ID << 24) | ((255 - VA_PROC_ID) << 16) | VA_SERVICE_ID;
+
+        [Fact]
+        public void SetValueFramesHeadNodeIndexTypeAndValue()
+        {
+            using (FakeDevice device = new FakeDevice())
+            {
+                device.Replies.Enqueue(BitConverter.GetBytes(0)); // status word: OK
+                BinProt prot = new BinProt(device, 0);
+
+                prot.SetHead(VA_PROC_ID, VA_SERVICE_ID);
+                prot.SetValue(100030, 3, 4);
+
+                byte[] expected = Concat(
+                    BitConverter.GetBytes(VA_HEAD),
+                    BitConverter.GetBytes(100030),
+                    BitConverter.GetBytes(unchecked((short)(0xC000 + 3))), // index word
+                    BitConverter.GetBytes((short)0x1504),                  // set int, 4 bytes follow
+                    BitConverter.GetBytes(4));
+                Assert.Equal(expected, device.Sent.ToArray());
+            }
+        }
+
+        [Fact]
+        public void ReplyFromAnotherServiceIsRejectedAsHeaderError()
+        {
+            using (FakeDevice device = new FakeDevice())
+            {
+                const int icHead = (1 << 24) | (254 << 16) | 8;
+                device.Replies.Enqueue(Concat(
+                    BitConverter.GetBytes(icHead),
+                    BitConverter.GetBytes(100028),
+                    BitConverter.GetBytes((short)0x1F04),
+                    BitConverter.GetBytes(7)));
+                BinProt prot = new BinProt(device, 0);
+
+                prot.SetHead(VA_PROC_ID, VA_SERVICE_ID);
+                ServiceException e = Assert.Throws<ServiceException>(() => prot.GetInt(100028));
+
+                Assert.Equal(ServiceException.HEADER, e.getExceptionNo());
+            }
+        }
+
+        private static byte[] Concat(params byte[][] parts)
+        {
+            List<byte> all = new List<byte>();
+            foreach (byte[] part in parts)
+            {
+                all.AddRange(part);
+            }
+            return all.ToArray();
+        }
+
+        /// <summary>
+        /// The device side of the three pipes: commands are recorded, a flush makes the next reply
+        /// readable, and the event pipe stays silent until the device is disposed.
+        /// </summary>
+        private sealed class FakeDevice : IUsbDeviceIf, IDisposable
+        {
+            public readonly MemoryStream Sent = new MemoryStream();
+            public readonly Queue<byte[]> Replies = new Queue<byte[]>();
+            private readonly MemoryStream input = new MemoryStream();
+            private readonly SilentStream events = new SilentStream();
+            private readonly CommandStream output;
+
+            public FakeDevice()
+            {
+                output = new CommandStream(this);
+            }
+
+            public int InstanceNumber => 0;
+            public Stream OutputStream => output;
+            public Stream InputStream => input;
+            public Stream EventStream => events;
+            public int ReadTimeout { set { } }
+
+            public void Close()
+            {
+            }
+
+            public void Dispose()
+            {
+                events.End();
+            }
+
+            internal void Answer()
+            {
+                if (Replies.Count > 0)
+                {
+                    byte[] reply = Replies.Dequeue();
+                    long position = input.Position;
+                    input.Seek(0, SeekOrigin.End);
+                    input.Write(reply, 0, reply.Length);
+                    input.Position = position;
+                }
+            }
+
+            private sealed class CommandStream : MemoryStream
+            {
+                private readonly FakeDevice device;
+
+                public CommandStream(FakeDevice device)
+                {
+                    this.device = device;
+                }
+
+                public override void Write(byte[] buffer, int offset, int count)
+                {
+                    device.Sent.Write(buffer, offset, count);
+                }
+
+                public override void WriteByte(byte value)
+                {
+                    device.Sent.WriteByte(value);
+                }
+
+                public override void Flush()
+                {
+                    device.Answer();
+                }
+            }
+
+            /// <summary>Blocks every read until End, then reports the end of the stream.</summary>
+            private sealed class SilentStream : MemoryStream
+            {
+                private readonly ManualResetEvent ended = new ManualResetEvent(false);
+
+                public void End()
+                {
+                    ended.Set();
+                }
+
+                public override int Read(byte[] buffer, int offset, int count)
+                {
+                    ended.WaitOne();
+                    return 0;
+                }
+
+                public override int ReadByte()
+                {
+                    ended.WaitOne();
+                    return -1;
+                }
+            }
+        }
+    }
+}
