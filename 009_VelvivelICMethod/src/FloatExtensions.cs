@@ -1,6 +1,6 @@
 namespace Velvivel.IC.Method
 {
-    static class FloatExtensions
+    public static class FloatExtensions
     {
         public static bool AlmostEquals(this float float1, float float2, float precision)
         {

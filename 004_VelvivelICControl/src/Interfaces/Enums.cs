@@ -160,6 +160,13 @@ namespace Velvivel.IC.Control.Interfaces
         /// </summary>
         PowerSupplyState = 7,
 
+        /// <summary>
+        /// Oven, motor and generic status of a device
+        /// </summary>
+        Oven = 8,
+        Status_Motor = 9,
+        Status_Generic = 10,
+
 
         #region Pump
 
@@ -233,6 +240,7 @@ namespace Velvivel.IC.Control.Interfaces
         MSMStepTimeSet = 504,
         MSMAutoStepState = 505,
         MSMIdentState = 506,
+        Vacuum = 507,
         #endregion
 
 
@@ -291,6 +299,7 @@ namespace Velvivel.IC.Control.Interfaces
         ConductivityDetectorMeasureDrift = 910,
         ConductivityDetectorMeasureNoise = 911,
         ConductivityDetectorCellTemperature = 912,
+        Dynamic_LOD_Available = 913,
         #endregion
 
 
@@ -641,6 +650,112 @@ namespace Velvivel.IC.Control.Interfaces
         /// Implicit value 2.
         /// </summary>
         Regeneration
+    }
+
+    /// <summary>
+    /// Value of <see cref="DeviceProperty.InjectorStartPosition"/> (injector position, item 11199).
+    /// </summary>
+    [ComVisible(true)]
+    public enum InjectorStartPositionValue
+    {
+        FILL = 0,
+        INJECT = 1
+    }
+
+    /// <summary>
+    /// Value of <see cref="DeviceProperty.InjectorState"/> (item 11198); the numbering of
+    /// <see cref="DegasserStateValue"/>.
+    /// </summary>
+    [ComVisible(true)]
+    public enum InjectorStateValue
+    {
+        READY = 0,
+        BUSY = 1,
+        ERROR = 2,
+        NOTAVAILABLE = 3
+    }
+
+    /// <summary>
+    /// Value of <see cref="DeviceProperty.LeakAlarm"/> (leak detector state, item 11272). The
+    /// device reports LEAK as 0 and OK as 1, so the alarm is On at 0 and Off at 1.
+    /// </summary>
+    [ComVisible(true)]
+    public enum LeakAlarmValue
+    {
+        On = 0,
+        Off = 1
+    }
+
+    /// <summary>
+    /// Value of <see cref="DeviceProperty.LeakSensorActive"/> (leak detector available, item
+    /// 11271). YES is 0 and NO is 1, the reverse of <see cref="YesNo"/>.
+    /// </summary>
+    [ComVisible(true)]
+    public enum LeakSensorActiveValue
+    {
+        YES = 0,
+        NO = 1
+    }
+
+    /// <summary>
+    /// Value of <see cref="DeviceProperty.LeakSensor"/> (leak detector monitoring, item 11270):
+    /// OFF is 0, ON is 1.
+    /// </summary>
+    [ComVisible(true)]
+    public enum LeakSensorValue
+    {
+        OFF = 0,
+        ON = 1
+    }
+
+    /// <summary>
+    /// Value of <see cref="DeviceProperty.MCSState"/> (CO2 suppressor state, item 11394); the
+    /// numbering of <see cref="DegasserStateValue"/>.
+    /// </summary>
+    [ComVisible(true)]
+    public enum MCSStateValue
+    {
+        READY = 0,
+        BUSY = 1,
+        ERROR = 2,
+        NOTAVAILABLE = 3
+    }
+
+    /// <summary>
+    /// Value of <see cref="DeviceProperty.MSMState"/> (suppressor state, item 11172); the numbering of
+    /// <see cref="DegasserStateValue"/>.
+    /// </summary>
+    [ComVisible(true)]
+    public enum MSMStateValue
+    {
+        READY = 0,
+        BUSY = 1,
+        ERROR = 2,
+        NOTAVAILABLE = 3
+    }
+
+    /// <summary>
+    /// Value of <see cref="DeviceProperty.PeristalticMSMState"/> (item 11229). The device reports
+    /// STOP 0, START 1, ERROR 2 and NOTAVAILABLE 3; a pump that is not available stands by.
+    /// </summary>
+    [ComVisible(true)]
+    public enum PeristalticMSMStateValue
+    {
+        Off = 0,
+        On = 1,
+        Error = 2,
+        StandBy = 3
+    }
+
+    /// <summary>
+    /// Value of <see cref="DeviceProperty.PowerSupplyState"/> (item 11364). Zero is the bus error
+    /// value.
+    /// </summary>
+    [ComVisible(true)]
+    public enum PowerSupplyStateValue
+    {
+        I2CERROR = 0,
+        READY = 1
     }
 
     /// <summary>

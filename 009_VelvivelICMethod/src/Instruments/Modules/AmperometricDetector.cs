@@ -43,6 +43,9 @@ namespace Velvivel.IC.Method.Instruments.Modules
         [XmlElement(IsNullable = false)]
         public PADSettings PADSettings { get; set; }
 
+        [XmlElement(IsNullable = false)]
+        public FlexIPADSettings FlexIPADSettings { get; set; }
+
         internal void ToEmpowerXml(XmlElement parent)
         {
             Debug.GetInstance().Log(1, "start");

@@ -3,6 +3,7 @@ using System.Globalization;
 using System.Xml;
 using System.Xml.Serialization;
 using Velvivel.IC.Method.Instruments.MSBDevices;
+using Velvivel.IC.Method.ReadOnlyCollection;
 
 namespace Velvivel.IC.Method.Instruments.Modules
 {
@@ -13,6 +14,22 @@ namespace Velvivel.IC.Method.Instruments.Modules
     /// </summary>
     public class Msm : PropertyBindingBase, IModule
     {
+        /// <summary>
+        /// Valve port of the dosing unit that fills or doses a solution; the values are the port
+        /// numbers, so a port list shown in this order has index value - 1.
+        /// </summary>
+        public enum DosinoPort
+        {
+            [EnumDescription("Port 1")]
+            Port1 = 1,
+            [EnumDescription("Port 2")]
+            Port2,
+            [EnumDescription("Port 3")]
+            Port3,
+            [EnumDescription("Port 4")]
+            Port4
+        }
+
         public Msm()
         {
             Dosinos = new List<Dosino>();
@@ -70,29 +87,37 @@ namespace Velvivel.IC.Method.Instruments.Modules
         [XmlElement(IsNullable = false)]
         public Dosino DosingDevice { get; set; }
 
+        /// <summary>
+        /// Whether the suppressor steps on by itself, and the interval between the steps, as set
+        /// for the suppressor in the method.
+        /// </summary>
+        public bool AutoStepOn { get; set; }
+
+        public double AutoStepInterval { get; set; }
+
         public bool Solution1Active { get; set; }
 
-        public TubingPort FillPortSolution1 { get; set; }
+        public DosinoPort FillPortSolution1 { get; set; }
 
-        public TubingPort DosingPortSolution1 { get; set; }
+        public DosinoPort DosingPortSolution1 { get; set; }
 
-        public float DosingRateSolution1 { get; set; }
+        public double DosingRateSolution1 { get; set; }
 
-        public float DosingTimeSolution1 { get; set; }
+        public double DosingTimeSolution1 { get; set; }
 
-        public float DosingVolumeSolution1 { get; set; }
+        public double DosingVolumeSolution1 { get; set; }
 
         public bool Solution2Active { get; set; }
 
-        public TubingPort FillPortSolution2 { get; set; }
+        public DosinoPort FillPortSolution2 { get; set; }
 
-        public TubingPort DosingPortSolution2 { get; set; }
+        public DosinoPort DosingPortSolution2 { get; set; }
 
-        public float DosingRateSolution2 { get; set; }
+        public double DosingRateSolution2 { get; set; }
 
-        public float DosingTimeSolution2 { get; set; }
+        public double DosingTimeSolution2 { get; set; }
 
-        public float DosingVolumeSolution2 { get; set; }
+        public double DosingVolumeSolution2 { get; set; }
 
         internal void ToEmpowerXml(XmlElement parent)
         {
@@ -108,7 +133,7 @@ namespace Velvivel.IC.Method.Instruments.Modules
             Debug.GetInstance().Log(1, "end");
         }
 
-        private static void AppendSolution(XmlElement parent, string name, bool active, TubingPort fillPort, TubingPort dosingPort, float rate, float time, float volume)
+        private static void AppendSolution(XmlElement parent, string name, bool active, DosinoPort fillPort, DosinoPort dosingPort, double rate, double time, double volume)
         {
             EmpowerXml.AppendFieldNameType(parent, name, active ? "Yes" : "No", ReportValueType.String, "");
             if (!active)

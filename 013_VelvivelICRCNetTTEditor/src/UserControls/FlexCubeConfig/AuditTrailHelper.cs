@@ -27,7 +27,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeConfig
         /// empty path, so top-level property names need no prefix. Any failure deep in the
         /// reflection walk comes out as an ApplicationException that wraps the original error.
         /// </summary>
-        public static List<AuditTrailEntryType> CompareObjects(IBusinessObject initialObj, IBusinessObject updatedObj)
+        public static List<AuditTrailEntryType> CompareObjects(object initialObj, object updatedObj)
         {
             try
             {
