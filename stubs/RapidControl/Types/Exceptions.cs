@@ -6,6 +6,11 @@ namespace Agilent.RapidControl.Types
     /// <summary>A failure the driver cannot recover from; the host stops what it was doing.</summary>
     public class RCFatalException : Exception
     {
+        public RCFatalException(Exception innerException)
+            : base(innerException?.Message, innerException)
+        {
+        }
+
         public RCFatalException(string message)
             : base(message)
         {
