@@ -1,0 +1,143 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+using IC.SampleCenter;
+using StandIns;
+using Velvivel.IC.OEMInterface;
+using Xunit;
+
+namespace Velvivel.IC.Tests
+{
+    /// <summary>
+    /// The device stand-ins under the project's own code: 011's OEM interface moves a Flamingo
+    /// sample processor through the native metr_770 stand-in, and 002's SampleCenter injects on an
+    /// Alias sample center behind the alias_sc pseudo-terminal; what the instruments did comes back.
+    /// </summary>
+    public class DeviceStandInFlamingoAliasTests
+    {
+        private const string Devices = "METR770_DEVICES";
+
+        [Fact]
+        public void FlamingoMoveAndLiftComeBackFromTheSampleProcessor()
+        {
+            string file = Path.GetTempFileName();
+            File.WriteAllText(file, "0x13 85800001 770 801 800 0\n");
+            Environment.SetEnvironmentVariable(Devices, file);
+            var oem = new CVelvivelOEMApplication(string.Empty);
+            try
+            {
+                Assert.True(oem.InitVelvivelOEMInterface());
+                // the 858 and what its scan found on the MSB ports
+                Assert.Equal(new[] { "858", "800", "801", "770" }, Types(oem));
+
+                Assert.Equal(ReturnState.Ok, oem.Move(0, 1, 7, 10, 0, 20));
+                Assert.Equal(ReturnState.Ok, oem.Lift(0, 1, 120.5f, 10));
+                int position = 0;
+                float height = 0;
+                Assert.Equal(ReturnState.Ok, oem.RackPos(0, 1, ref position));
+                Assert.Equal(ReturnState.Ok, oem.LiftPos(0, 1, ref height));
+                Assert.Equal(7, position);
+                Assert.Equal(120.5f, height);
+
+                // the 858 has one tower
+                Assert.Equal(ReturnState.CommError, oem.RackPos(0, 2, ref position));
+            }
+            finally
+            {
+                oem.Shutdown();
+                Environment.SetEnvironmentVariable(Devices, null);
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void AliasInjectionComesBackFromTheSampleCenter()
+        {
+            using (var standIn = AliasSampleCenterStandIn.Start())
+            using (SampleCenter sampleCenter = Connect(standIn))
+            {
+                Assert.Equal("889.0020", sampleCenter.InstrumentType);
+                Assert.True(sampleCenter.SetRackPosition("LA5"));
+                Assert.True(sampleCenter.SetInjectorValve("Fill"));
+
+                Assert.True(sampleCenter.FullLoopInjection(10, 30, false, false, false));
+
+                // the injection runs a while, then the sampler is idle with its valve on inject
+                Assert.True(WaitFor(() => Request(sampleCenter.RequestStatus) == "0"));
+                Assert.Equal("Inject", Request(sampleCenter.RequestValvePosition));
+                Assert.Equal("LA5", Request(sampleCenter.RequestRackPosition));
+            }
+        }
+
+        [Fact]
+        public void AliasReportsAPositionWithoutRack()
+        {
+            using (var standIn = AliasSampleCenterStandIn.Start())
+            using (SampleCenter sampleCenter = Connect(standIn))
+            {
+                string error = null;
+                sampleCenter.InstrumentStateChanged += (sender, e) => error = e.Description.StartsWith("Error") ? e.Description : error;
+                Assert.True(sampleCenter.SetRackType("None", "Right"));
+
+                Assert.True(sampleCenter.SetRackPosition("RA1"));
+
+                // the status poll brings the sampler's error (298: tray position unknown)
+                Assert.True(WaitFor(() => error != null));
+                Assert.Contains("{298}", error);
+            }
+        }
+
+        private static SampleCenter Connect(AliasSampleCenterStandIn standIn)
+        {
+            Environment.SetEnvironmentVariable(SampleCenter.PortNameVariable, standIn.Port);
+            try
+            {
+                var sampleCenter = new SampleCenter(0, 1, "SC000001");
+                sampleCenter.Initialize("SC000001");
+                Assert.True(sampleCenter.WaitForConnect(20));
+                return sampleCenter;
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable(SampleCenter.PortNameVariable, null);
+            }
+        }
+
+        private delegate void RequestCall(ref object value, out int type);
+
+        private static string Request(RequestCall call)
+        {
+            object value = null;
+            call(ref value, out int type);
+            return value?.ToString();
+        }
+
+        private static bool WaitFor(Func<bool> condition)
+        {
+            var clock = Stopwatch.StartNew();
+            while (!condition())
+            {
+                if (clock.Elapsed > TimeSpan.FromSeconds(15))
+                {
+                    return false;
+                }
+
+                Thread.Sleep(100);
+            }
+
+            return true;
+        }
+
+        private static string[] Types(CVelvivelOEMApplication oem)
+        {
+            var types = new string[oem.GetNumberOfDevices()];
+            for (int i = 0; i < types.Length; i++)
+            {
+                oem.GetDeviceType(i, ref types[i]);
+            }
+
+            return types;
+        }
+    }
+}
