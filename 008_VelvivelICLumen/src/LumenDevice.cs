@@ -435,33 +435,33 @@ namespace Velvivel.IC.Lumen
             try
             {
                 Debug.GetInstance().Log(LogLevel.Debug, "CoFreeUnusedLibraries");
-                SafeNativeMethods.CoFreeUnusedLibraries();
+                if (Environment.OSVersion.Platform == PlatformID.Win32NT) SafeNativeMethods.CoFreeUnusedLibraries();
 
                 if (this.usbIOResponsePipe != null)
                 {
                     Debug.GetInstance().Log(LogLevel.Debug, "FinalReleaseComObject(usbIOResponsePipe)");
-                    Marshal.FinalReleaseComObject(this.usbIOResponsePipe);
+                    if (Marshal.IsComObject(this.usbIOResponsePipe)) Marshal.FinalReleaseComObject(this.usbIOResponsePipe);
                     this.usbIOResponsePipe = null;
                 }
 
                 if (this.usbIODataPipe != null)
                 {
                     Debug.GetInstance().Log(LogLevel.Debug, "FinalReleaseComObject(usbIODataPipe)");
-                    Marshal.FinalReleaseComObject(this.usbIODataPipe);
+                    if (Marshal.IsComObject(this.usbIODataPipe)) Marshal.FinalReleaseComObject(this.usbIODataPipe);
                     this.usbIODataPipe = null;
                 }
 
                 if (this.usbIOWritePipe != null)
                 {
                     Debug.GetInstance().Log(LogLevel.Debug, "FinalReleaseComObject(mUsbioWritePipe)");
-                    Marshal.FinalReleaseComObject(this.usbIOWritePipe);
+                    if (Marshal.IsComObject(this.usbIOWritePipe)) Marshal.FinalReleaseComObject(this.usbIOWritePipe);
                     this.usbIOWritePipe = null;
                 }
 
                 if (this.usbIODevice != null)
                 {
                     Debug.GetInstance().Log(LogLevel.Debug, "FinalReleaseComObject(mUsbioDevice)");
-                    Marshal.FinalReleaseComObject(this.usbIODevice);
+                    if (Marshal.IsComObject(this.usbIODevice)) Marshal.FinalReleaseComObject(this.usbIODevice);
                     this.usbIODevice = null;
                 }
 

@@ -115,7 +115,7 @@ namespace Velvivel.IC.Lumen
         /// The string is marshalled inline with a fixed capacity of 255 characters, matching
         /// MaximumUsbStringLength.
         /// </summary>
-        [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Auto)]
+        [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
         internal struct USB_STRING_DESCRIPTOR
         {
             internal byte bLength;

@@ -674,30 +674,30 @@ namespace Velvivel.IC.UsbIO
         private void DisposeDevice()
         {
             Debug.GetInstance().Log(1, "CoFreeUnusedLibraries");
-            SafeNativeMethods.CoFreeUnusedLibraries();
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT) SafeNativeMethods.CoFreeUnusedLibraries();
 
             if (usbIOReadPipe1 != null)
             {
                 Debug.GetInstance().Log(1, "FinalReleaseComObject(mUsbioReadPipe1)");
-                Marshal.FinalReleaseComObject(usbIOReadPipe1);
+                if (Marshal.IsComObject(usbIOReadPipe1)) Marshal.FinalReleaseComObject(usbIOReadPipe1);
                 usbIOReadPipe1 = null;
             }
             if (usbIOReadPipe2 != null)
             {
                 Debug.GetInstance().Log(1, "FinalReleaseComObject(mUsbioReadPipe2)");
-                Marshal.FinalReleaseComObject(usbIOReadPipe2);
+                if (Marshal.IsComObject(usbIOReadPipe2)) Marshal.FinalReleaseComObject(usbIOReadPipe2);
                 usbIOReadPipe2 = null;
             }
             if (usbIOWritePipe != null)
             {
                 Debug.GetInstance().Log(1, "FinalReleaseComObject(mUsbioWritePipe)");
-                Marshal.FinalReleaseComObject(usbIOWritePipe);
+                if (Marshal.IsComObject(usbIOWritePipe)) Marshal.FinalReleaseComObject(usbIOWritePipe);
                 usbIOWritePipe = null;
             }
             if (usbIODevice != null)
             {
                 Debug.GetInstance().Log(1, "FinalReleaseComObject(mUsbioDevice)");
-                Marshal.FinalReleaseComObject(usbIODevice);
+                if (Marshal.IsComObject(usbIODevice)) Marshal.FinalReleaseComObject(usbIODevice);
                 usbIODevice = null;
             }
             Debug.GetInstance().Log(1, "GC.Collect");

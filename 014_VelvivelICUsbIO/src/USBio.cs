@@ -114,10 +114,10 @@ namespace Velvivel.IC.UsbIO
         }
 
         /// <summary>
-        /// CharSet.Auto makes bString marshal as UTF-16 on Windows NT systems, matching USB string
+        /// CharSet.Unicode makes bString marshal as UTF-16 on every runtime, matching USB string
         /// descriptors.
         /// </summary>
-        [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Auto)]
+        [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
         internal struct USB_STRING_DESCRIPTOR
         {
             internal byte bLength;
