@@ -16,9 +16,11 @@ using Velvivel.IC.Method.Instruments.MSBDevices;
 using Velvivel.IC.RCNet.Attributes;
 using Velvivel.IC.RCNet.Helper;
 using Velvivel.IC.RCNet.ResourceProvider;
+using Velvivel.IC.RCNet.SignalDataProvider;
 using Velvivel.IC.RCNet.Virgo.Method;
 using DefaultValueAttribute = Velvivel.IC.RCNet.Attributes.DefaultValueAttribute;
 using ReportUnit = Velvivel.IC.RCNet.Helper.Misc.ReportUnit;
+using Channel = Velvivel.IC.RCNet.Helper.Channel;
 
 namespace Velvivel.IC.RCNet
 {
@@ -600,7 +602,7 @@ namespace Velvivel.IC.RCNet
 			}
 		}
 
-		public bool ValidateValueFromGUI(Control control, string propertyName, object value, TypeValue type,
+		public bool ValidateValueFromGUI(System.Windows.Forms.Control control, string propertyName, object value, TypeValue type,
 			out ErrorProvider provider, string min = "", string max = "")
 		{
 			var result = false;
@@ -785,7 +787,7 @@ namespace Velvivel.IC.RCNet
 			IsInjector = configurationObject.IsInjector;
 			HasPretreatment = configurationObject.HasPretreatment;
 			Instrument = configurationObject.Instrument.Clone();
-			Dosinos = Misc.Clone(configurationObject.Dosinos);
+			Dosinos = Misc.Clone<List<Dosino>>(configurationObject.Dosinos);
 		}
 
 		/// <summary>
@@ -1973,7 +1975,7 @@ namespace Velvivel.IC.RCNet
 			InitializeAuxTraceChannels(ref signalIndexOffset);
 		}
 
-		private void ResetError(Control control)
+		private void ResetError(System.Windows.Forms.Control control)
 		{
 			if (errorProvider != null)
 				errorProvider.SetError(control, "");
@@ -1983,7 +1985,7 @@ namespace Velvivel.IC.RCNet
 		/// The ErrorProvider is created on first use and owned by m_components. The message shows
 		/// the description together with the effective bounds.
 		/// </summary>
-		private void SetError(Control control, string propertyname, double dMinValue, double dMaxValue)
+		private void SetError(System.Windows.Forms.Control control, string propertyname, double dMinValue, double dMaxValue)
 		{
 			if (null == errorProvider)
 			{

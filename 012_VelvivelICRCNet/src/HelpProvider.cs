@@ -222,7 +222,7 @@ namespace Velvivel.IC.RCNet
         /// </summary>
         /// <param name="parent"></param>
         /// <returns></returns>
-        private static string GetTopic(Control parent)
+        private static string GetTopic(System.Windows.Forms.Control parent)
         {
             string fullControlName;
 

@@ -45,7 +45,7 @@ namespace Velvivel.IC.RCNet
         [Name("Attribute_Name_Pretreat_DiluationAmount")]
         [DefaultValue(1)]
         [Limit(1, 10)]
-        [Formatting(Formatting.Integer)]
+        [Formatting(1)]
         public int DiluationAmount
         { get; set; }
 
@@ -55,7 +55,7 @@ namespace Velvivel.IC.RCNet
         [Name("Attribute_Name_Pretreat_Solvent")]
         [DefaultValue(1)]
         [Limit(1,10)]
-        [Formatting(Formatting.Integer)]
+        [Formatting(1)]
         public int Solvent
         { get; set; }
 

@@ -137,7 +137,7 @@ namespace Velvivel.IC.RCNet
         /// stored, so the earlier program stays in place. A missing or empty timetable reports
         /// Finished without touching the stored program.
         /// </summary>
-        internal void DownloadSettings(int deviceNum, TimeTableUI.DeviceType deviceType, string xmlMethod, IRCDownloadInfo downloadInfo, ConfigurationObject ttEditorConfigurationObject)
+        internal void DownloadSettings(int deviceNum, TimeTableUI.DeviceType deviceType, string xmlMethod, IRCDownloadInfo downloadInfo, TTEditor.ConfigurationObject ttEditorConfigurationObject)
         {
             Debug.Log("deviceNum=" + deviceNum + ", xmlMethod=" + xmlMethod + ", downloadInfo.DownloadOnly=" + downloadInfo.DownloadOnly + ", downloadInfo.InjectionLocation=" + downloadInfo.InjectionLocation);
 
@@ -806,7 +806,7 @@ namespace Velvivel.IC.RCNet
                 // re-checks it once per pass.
                 while (!(terminate.WaitOne(0)))
                 {
-                    Debug.Log(ILogHelper.Level.Detail, "Still Looping");
+                    Debug.Log(Debug.Level.Detail, "Still Looping");
                     ProcessTimeProgram(deviceNumber);
 
                     // The sleep sets the poll rate. At 200 ms a device can dispatch at most about

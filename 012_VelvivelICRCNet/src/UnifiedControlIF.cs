@@ -28,6 +28,7 @@ using Velvivel.IC.RCNet.USB;
 using Velvivel.IC.RCNet.Virgo;
 using Velvivel.IC.RCNet.EluentPM;
 using Velvivel.IC.RCNet.TTEditor;
+using Debug = Velvivel.IC.RCNet.Helper.Debug;
 using UnifiedControlSequenceLockEventHandler = Agilent.RapidControl.SequenceInterfaces.UnifiedControlSequenceLockEventHandler;
 
 namespace Velvivel.IC.RCNet
@@ -1711,7 +1712,7 @@ namespace Velvivel.IC.RCNet
         {
             Debug.Log(1, string.Empty);
 
-            // A device number without a driver gives DeviceType.None, and the configuration below
+            // A device number without a driver gives DeviceType.UnKnown, and the configuration below
             // then holds zero counts, false flags and empty lists.
             TimeTableUI.DeviceType deviceType = GetDeviceType(deviceNum);
            
@@ -1735,9 +1736,9 @@ namespace Velvivel.IC.RCNet
             timeProgramEngine?.DownloadSettings(deviceNum, deviceType, xmlMethod, downloadInfo, configurationObject);
         }
 
-        private List<InstrumentMsbDevice> GetMsbDevices(int deviceNum)
+        private List<TTEditor.InstrumentMsbDevice> GetMsbDevices(int deviceNum)
         {
-            List<InstrumentMsbDevice> msbDevices = new List<InstrumentMsbDevice>();
+            List<TTEditor.InstrumentMsbDevice> msbDevices = new List<TTEditor.InstrumentMsbDevice>();
             ICustomControl device = GetInstrumentControl(deviceNum) as ICustomControl;
             if (device != null)
             {
@@ -1747,9 +1748,9 @@ namespace Velvivel.IC.RCNet
             return msbDevices;
         }
 
-        private List<InstrumentDetector> GetDetectors(int deviceNum)
+        private List<TTEditor.InstrumentDetector> GetDetectors(int deviceNum)
         {
-            List<InstrumentDetector> detectors = new List<InstrumentDetector>();
+            List<TTEditor.InstrumentDetector> detectors = new List<TTEditor.InstrumentDetector>();
             ICustomControl device = GetInstrumentControl(deviceNum) as ICustomControl;
             if (device != null)
             {
@@ -1908,7 +1909,7 @@ namespace Velvivel.IC.RCNet
 
         private TimeTableUI.DeviceType GetDeviceType(int deviceNum)
         {
-            TimeTableUI.DeviceType deviceType = TimeTableUI.DeviceType.None;
+            TimeTableUI.DeviceType deviceType = TimeTableUI.DeviceType.UnKnown;
             if (deviceControlDictionary == null)
             {
                 return deviceType;
@@ -1919,7 +1920,7 @@ namespace Velvivel.IC.RCNet
                 return deviceType;
             }
 
-            deviceType = deviceControlDictionary[deviceNum].DeviceType;
+            deviceType = (TimeTableUI.DeviceType)deviceControlDictionary[deviceNum].DeviceType;
             return deviceType;
         }
 

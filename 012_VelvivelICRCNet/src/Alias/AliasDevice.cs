@@ -6,7 +6,6 @@ using Velvivel.IC.Control;
 using Velvivel.IC.Control.Interfaces;
 using Velvivel.IC.Method;
 using Velvivel.IC.Method.Instruments;
-using Velvivel.IC.Method.Instruments.LoadUnloadElement;
 using Velvivel.IC.Method.Instruments.Modules;
 using Velvivel.IC.Method.StatusPanel;
 using Velvivel.IC.RCNet.Alias.RunTimeEventsArgs;
@@ -39,7 +38,7 @@ namespace Velvivel.IC.RCNet.Alias
         #region Constructors
         public AliasDevice()
         {
-            this.CurrentRackLocation = EnumHelper<TraySpecialPosition>.GetEnumDescription(TraySpecialPosition.Wait.ToString());
+            this.CurrentRackLocation = EnumHelper<TraySpecialPosition>.GetEnumDescription(TraySpecialPosition.Home.ToString());
             Debug.Log(1, "CurrentRackLocation = " + this.CurrentRackLocation);
         }
 
@@ -57,7 +56,7 @@ namespace Velvivel.IC.RCNet.Alias
 
         public event InstrumentStateChangedEventHandler InstrumentStateChanged;
 
-        public event SampleCenter.StatusChangedHandler StatusChanged;
+        public event global::IC.SampleCenter.SampleCenter.StatusChangedHandler StatusChanged;
 
         #endregion Public Events
 
@@ -258,7 +257,7 @@ namespace Velvivel.IC.RCNet.Alias
                     // one exists returns false without reconnecting.
                     this.aliasInstrumentControl = new InstrumentControl
                     {
-                        ConnectionType = global::Velvivel.IC.Configuration.Dictionary.Configuration.ConnectionType.ThreeMS,
+                        ConnectionType = global::Velvivel.IC.Configuration.Dictionary.Configuration.ConnectionType.SampleCenter,
                         SampleCenter = new global::IC.SampleCenter.SampleCenter(0, 0, serialNumber.ToString())
                     };
 
@@ -333,28 +332,28 @@ namespace Velvivel.IC.RCNet.Alias
                    
                     switch(propertyId)
                     {
-                        case SCStatusProperty.MachineState:
+                        case SCStatusProperty.Status:
                             this.aliasInstrumentControl.SampleCenter.RequestStatus(ref value, out type);
                             break;
                         case SCStatusProperty.CoolingTemperature:
                             this.aliasInstrumentControl.SampleCenter.RequestCoolingTemperature(ref value, out type);
                             break;
-                        case SCStatusProperty.CoolingStatus:
+                        case SCStatusProperty.CoolingOnOff:
                             this.aliasInstrumentControl.SampleCenter.RequestCoolingOnOff(ref value, out type);
                             break;
-                        case SCStatusProperty.CoolingSetting:
+                        case SCStatusProperty.CoolingSetPoint:
                             this.aliasInstrumentControl.SampleCenter.RequestCoolingSetPoint(ref value, out type);
                             break;
-                        case SCStatusProperty.InjectionValve:
+                        case SCStatusProperty.ValvePosition:
                             this.aliasInstrumentControl.SampleCenter.RequestValvePosition(ref value, out type);
                             break;
-                        case SCStatusProperty.LeftTrayType:
+                        case SCStatusProperty.LeftRackType:
                             this.aliasInstrumentControl.SampleCenter.RequestLeftRackType(ref value, out type);
                             break;
-                        case SCStatusProperty.RightTrayType:
+                        case SCStatusProperty.RightRackType:
                             this.aliasInstrumentControl.SampleCenter.RequestRightRackType(ref value, out type);
                             break;
-                        case SCStatusProperty.RackLocation:
+                        case SCStatusProperty.RackPosition:
                             this.aliasInstrumentControl.SampleCenter.RequestRackPosition(ref value, out type);
                             break;
                         case SCStatusProperty.NeedlePosition:
@@ -395,7 +394,7 @@ namespace Velvivel.IC.RCNet.Alias
                 if (retVal)
                 {
                     // After a successful reset the rack is taken to be at the wait position.
-                    this.CurrentRackLocation = EnumHelper<TraySpecialPosition>.GetEnumDescription(TraySpecialPosition.Wait.ToString());
+                    this.CurrentRackLocation = EnumHelper<TraySpecialPosition>.GetEnumDescription(TraySpecialPosition.Home.ToString());
                     Debug.Log(1, "CurrentRackLocation = " + this.CurrentRackLocation);
                 }
 
@@ -485,16 +484,16 @@ namespace Velvivel.IC.RCNet.Alias
                 {
                     switch (property)
                     {
-                        case SCStatusProperty.BufferLoop:
+                        case SCStatusProperty.BufferLoopVolume:
                             retVal = this.aliasInstrumentControl.SampleCenter.SetBufferLoopVolume(value);
                             break;
-                        case SCStatusProperty.Syringe:
+                        case SCStatusProperty.SyringeVolume:
                             retVal = this.aliasInstrumentControl.SampleCenter.SetSyringeVolume(value);
                             break;
-                        case SCStatusProperty.NeedleBlock:
+                        case SCStatusProperty.NeedleVolume:
                             retVal = this.aliasInstrumentControl.SampleCenter.SetNeedleToValveVolume(value);
                             break;
-                        case SCStatusProperty.SampleLoop:
+                        case SCStatusProperty.SampleLoopVolume:
                             retVal = this.aliasInstrumentControl.SampleCenter.SetSampleLoopVolume(value);
                             break;
                         default:
@@ -769,27 +768,27 @@ namespace Velvivel.IC.RCNet.Alias
 
         /// <summary>
         /// Descriptions must match these texts exactly, including case and spacing; anything else
-        /// maps to Unknown.
+        /// maps to None.
         /// </summary>
         private RackType GetTrayTypeFromDescription(string description)
         {
-            var trayType = RackType.Unknown;
+            var trayType = RackType.None;
             switch (description)
             {
                 case "48 Vials":
-                    trayType = RackType.SC48Vial;
+                    trayType = RackType.Vials48;
                     break;
                 case "12 Vials":
-                    trayType = RackType.SC12Vial;
+                    trayType = RackType.Vials12;
                     break;
                 case "96 Well Low":
-                    trayType = RackType.MTP96Low;
+                    trayType = RackType.Well96Low;
                     break;
                 case "96 Well High":
-                    trayType = RackType.MTP96High;
+                    trayType = RackType.Well96High;
                     break;
                 case "384 Well Low":
-                    trayType = RackType.MTP384Low;
+                    trayType = RackType.Well384Low;
                     break;
             }
 
@@ -894,10 +893,10 @@ namespace Velvivel.IC.RCNet.Alias
                 string itemValue;
                 switch (itemValueType)
                 {
-                    case ItemValueType.StringArray:
+                    case ItemValueType.Enum:
                         itemValue = value.ToString();
                         break;
-                    case ItemValueType.Double:
+                    case ItemValueType.Float:
                         // Parses with the current culture but always publishes with the invariant
                         // culture, so a value read as "1,5" under a comma-decimal culture is sent
                         // as "1.5".

@@ -75,17 +75,17 @@ namespace Velvivel.IC.RCNet.Alias
             int maxVialInRow = 0;
             switch (rackType)
             {
-                case RackType.Five_mL:
+                case RackType.Vials12:
                     maxVialInRow = 4;
                     break;
-                case RackType.Fifteen_mL:
+                case RackType.Vials48:
                     maxVialInRow = 8;
                     break;
-                case RackType.Standard:
-                case RackType.Plate_12:
+                case RackType.Well96Low:
+                case RackType.Well96High:
                     maxVialInRow = 12;
                     break;
-                case RackType.Plate_24:
+                case RackType.Well384Low:
                     maxVialInRow = 24;
                     break;
                 case RackType.None:
@@ -107,17 +107,17 @@ namespace Velvivel.IC.RCNet.Alias
             string positionLetter = string.Empty;
             switch (rackType)
             {
-                case RackType.Standard:
-                case RackType.Plate_12:
+                case RackType.Well96Low:
+                case RackType.Well96High:
                     positionLetter = "H";
                     break;
-                case RackType.Five_mL:
+                case RackType.Vials12:
                     positionLetter = "C";
                     break;
-                case RackType.Fifteen_mL:
+                case RackType.Vials48:
                     positionLetter = "F";
                     break;
-                case RackType.Plate_24:
+                case RackType.Well384Low:
                     positionLetter = "P";
                     break;
                 case RackType.None:
@@ -135,21 +135,21 @@ namespace Velvivel.IC.RCNet.Alias
         public static int GetMaxTotalVials(RackType rackType)
         {
             // The exact total vial count per rack type. Each value is the row count times
-            // GetMaxInColumn, for example Five_mL gives 3 rows of 4, which is 12.
+            // GetMaxInColumn, for example Vials12 gives 3 rows of 4, which is 12.
             int maxVialInRow = 0;
             switch (rackType)
             {
-                case RackType.Five_mL:
+                case RackType.Vials12:
                     maxVialInRow = 12;
                     break;
-                case RackType.Fifteen_mL:
+                case RackType.Vials48:
                     maxVialInRow = 48;
                     break;
-                case RackType.Standard:
-                case RackType.Plate_12:
+                case RackType.Well96Low:
+                case RackType.Well96High:
                     maxVialInRow = 96;
                     break;
-                case RackType.Plate_24:
+                case RackType.Well384Low:
                     maxVialInRow = 384;
                     break;
                 case RackType.None:

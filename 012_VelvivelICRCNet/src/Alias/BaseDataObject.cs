@@ -139,7 +139,7 @@ namespace Velvivel.IC.RCNet.Alias
         /// control on failure. It returns true only when the value parses and is in range. The
         /// String case falls through with false, and provider stays null until the first error.
         /// </summary>
-        public bool ValidateValueFromGUI(Control control, string propertyName, object value, TypeValue type, out ErrorProvider provider, string min = "", string max = "", double deltaMin = 0, double deltaMax = 0)
+        public bool ValidateValueFromGUI(System.Windows.Forms.Control control, string propertyName, object value, TypeValue type, out ErrorProvider provider, string min = "", string max = "", double deltaMin = 0, double deltaMax = 0)
         {
             bool ret = false;
 
@@ -330,7 +330,7 @@ namespace Velvivel.IC.RCNet.Alias
             return ret;
         }
 
-        private void ResetError(Control control)
+        private void ResetError(System.Windows.Forms.Control control)
         {
             var provider = errorProvider;
             if (provider != null)
@@ -343,7 +343,7 @@ namespace Velvivel.IC.RCNet.Alias
         /// The ErrorProvider is created lazily on first error and owned by m_components. Its
         /// BeginInit is not paired with an EndInit.
         /// </summary>
-        private void SetError(Control control, string propertyName, double dMinValue, double dMaxValue, string excludeValue = "")
+        private void SetError(System.Windows.Forms.Control control, string propertyName, double dMinValue, double dMaxValue, string excludeValue = "")
         {
             if (errorProvider == null)
             {

@@ -5,7 +5,6 @@ using Agilent.RapidControl.ConfigInterfaces;
 using Agilent.RapidControl.DataInterfaces;
 using Agilent.RapidControl.KeyValueIdentificationInterfaces;
 using Agilent.RapidControl.Types;
-using Velvivel.IC.Control.VADetector.ErrorResource;
 using Velvivel.IC.RCNet.Helper;
 using Velvivel.IC.RCNet.XML.SampleContainer;
 using Velvivel.IC.RCNet.XML.SampleContainerDevice;
@@ -35,7 +34,7 @@ namespace Velvivel.IC.RCNet.Alias
         /// A default no-op handler that returns an empty request array, so raising the event
         /// without subscribers never throws.
         /// </summary>
-        public event DriverRequestEventHandler DriverRequest = (string[] json_request, out IRCDriverRequest[] callback_requests) =>
+        public event DriverRequestEventHandler DriverRequest = (string[] json_request, ref IRCDriverRequest[] callback_requests) =>
         {
             // we should not throw an exception.. otherwise the ic.sample center will not start...
             callback_requests = new IRCDriverRequest[] { };
@@ -54,7 +53,7 @@ namespace Velvivel.IC.RCNet.Alias
         /// Starts with default settings so the getters work before any SetConfigSettings or
         /// SetAutoConfigSettings call.
         /// </summary>
-        private ConfigurationObject configDataObject = new ConfigurationObject("config", Control.DeviceControl.DeviceTypeEnum.Alias);
+        private ConfigurationObject configDataObject = new ConfigurationObject("config", DeviceControl.DeviceTypeEnum.Alias);
         private SampleContainer sampleContainer;
         private SampleContainerDevice sampleContainerDevice;
         private AutoConfigSettings autoConfigSettings = new AutoConfigSettings();
@@ -178,7 +177,7 @@ namespace Velvivel.IC.RCNet.Alias
         {
             Helper.Debug.Log(1);
             // A fresh default object, so the current configuration is not affected.
-            SerializableHelper.GetXml<ConfigurationObject>(new ConfigurationObject("config", Control.DeviceControl.DeviceTypeEnum.Alias), out xmlConfigSettings);
+            SerializableHelper.GetXml<ConfigurationObject>(new ConfigurationObject("config", DeviceControl.DeviceTypeEnum.Alias), out xmlConfigSettings);
         }
 
         public void GetExpectedTraceInfo(int traceNumber, out IRCExpectedTraceInfo traceConfig)

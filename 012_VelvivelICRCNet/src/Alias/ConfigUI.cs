@@ -5,7 +5,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Drawing;
 using System.Globalization;
 using System.Windows.Forms;
-using System.Windows.Forms.Design.Behavior;
 using Agilent.RapidControl.DataInterfaces;
 using Agilent.RapidControl.Types;
 using Agilent.RapidControl.UI.ConfigInterfaces;
@@ -28,12 +27,12 @@ namespace Velvivel.IC.RCNet.Alias
         bool invalidBufferLoopVolume;
         bool invalidNeedleVolume;
         bool invalidSampleLoopVolume;
-        RackType leftRackType = RackType.NoRack;
+        RackType leftRackType = RackType.None;
         /// <summary>
         /// This set stays false until SetConfigSettings has run once.
         /// </summary>
         bool rackInitialized;
-        RackType rightRackType = RackType.NoRack;
+        RackType rightRackType = RackType.None;
         bool validSelection = true;
         /// <summary>
         /// This stays null until an instrument is picked or settings are loaded.
@@ -69,12 +68,12 @@ namespace Velvivel.IC.RCNet.Alias
                 // description must be unique to map back to one RackType.
                 comboBoxLeftRack.DataSource = new[] 
                     {
-                        EnumHelper<RackType>.GetEnumDescription(RackType.NoRack.ToString()),
-                        EnumHelper<RackType>.GetEnumDescription(RackType.Rack1000.ToString()),
-                        EnumHelper<RackType>.GetEnumDescription(RackType.Rack500.ToString()),
-                        EnumHelper<RackType>.GetEnumDescription(RackType.Rack250x3.ToString()),
-                        EnumHelper<RackType>.GetEnumDescription(RackType.Rack250x15.ToString()),
-                        EnumHelper<RackType>.GetEnumDescription(RackType.Rack250x6.ToString())
+                        EnumHelper<RackType>.GetEnumDescription(RackType.None.ToString()),
+                        EnumHelper<RackType>.GetEnumDescription(RackType.Vials12.ToString()),
+                        EnumHelper<RackType>.GetEnumDescription(RackType.Vials48.ToString()),
+                        EnumHelper<RackType>.GetEnumDescription(RackType.Well96Low.ToString()),
+                        EnumHelper<RackType>.GetEnumDescription(RackType.Well96High.ToString()),
+                        EnumHelper<RackType>.GetEnumDescription(RackType.Well384Low.ToString())
                     };
                 // Index 2 is Rack500 in the list above, so reordering the list changes the default
                 // left rack.
@@ -82,12 +81,12 @@ namespace Velvivel.IC.RCNet.Alias
 
                 comboBoxRightRack.DataSource = new[] 
                     {
-                        EnumHelper<RackType>.GetEnumDescription(RackType.NoRack.ToString()),
-                        EnumHelper<RackType>.GetEnumDescription(RackType.Rack1000.ToString()),
-                        EnumHelper<RackType>.GetEnumDescription(RackType.Rack500.ToString()),
-                        EnumHelper<RackType>.GetEnumDescription(RackType.Rack250x3.ToString()),
-                        EnumHelper<RackType>.GetEnumDescription(RackType.Rack250x15.ToString()),
-                        EnumHelper<RackType>.GetEnumDescription(RackType.Rack250x6.ToString())
+                        EnumHelper<RackType>.GetEnumDescription(RackType.None.ToString()),
+                        EnumHelper<RackType>.GetEnumDescription(RackType.Vials12.ToString()),
+                        EnumHelper<RackType>.GetEnumDescription(RackType.Vials48.ToString()),
+                        EnumHelper<RackType>.GetEnumDescription(RackType.Well96Low.ToString()),
+                        EnumHelper<RackType>.GetEnumDescription(RackType.Well96High.ToString()),
+                        EnumHelper<RackType>.GetEnumDescription(RackType.Well384Low.ToString())
                     };
             }
             catch (Exception ex)
@@ -495,13 +494,13 @@ namespace Velvivel.IC.RCNet.Alias
             bool validLeftRack = false, validRightRack = false;
             // Rules: two equal racks are accepted, and so is exactly one NoRack. Two NoRack, or
             // two different rack types, are rejected.
-            if ((leftRackType == rightRackType) && leftRackType != RackType.NoRack && rightRackType != RackType.NoRack)
+            if ((leftRackType == rightRackType) && leftRackType != RackType.None && rightRackType != RackType.None)
             {
                 validSelection = true;
             }
-            else if (leftRackType == RackType.NoRack)
+            else if (leftRackType == RackType.None)
             {
-                if (rightRackType != RackType.NoRack)
+                if (rightRackType != RackType.None)
                     validSelection = true;
                 else
                 {
@@ -509,9 +508,9 @@ namespace Velvivel.IC.RCNet.Alias
                     validLeftRack = true;
                 }
             }
-            else if (rightRackType == RackType.NoRack)
+            else if (rightRackType == RackType.None)
             {
-                if (leftRackType != RackType.NoRack)
+                if (leftRackType != RackType.None)
                     validSelection = true;
                 else
                 {
@@ -573,7 +572,7 @@ namespace Velvivel.IC.RCNet.Alias
         /// </summary>
         RackType GetEnumFromDescription(string description)
         {
-            var test = RackType.NoRack;
+            var test = RackType.None;
             var e = Enum.GetNames(typeof(RackType));
 
             foreach (var item in e)

@@ -3,7 +3,6 @@ using Agilent.RapidControl.AnalyticalResults;
 using Agilent.RapidControl.ControlInterfaces;
 using Agilent.RapidControl.DataInterfaces;
 using Agilent.RapidControl.ResourceInterfaces;
-using Agilent.RapidControl.ResourceInterfaces.Autosampler;
 using Agilent.RapidControl.SampleExtensionInterfaces;
 using Agilent.RapidControl.Types;
 using IC.SampleCenter;
@@ -11,23 +10,12 @@ using IC.SampleCenter.SparkClasses;
 using Velvivel.IC.Control.Interfaces;
 using Velvivel.IC.Lumen;
 using Velvivel.IC.Method.Instruments.Modules;
-using Velvivel.IC.RCNet.AuditTrail;
-using Velvivel.IC.RCNet.Common;
-using Velvivel.IC.RCNet.ContainerConfig;
-using Velvivel.IC.RCNet.DataObject;
-using Velvivel.IC.RCNet.Exceptions;
+using Velvivel.IC.Method.StatusPanel;
 using Velvivel.IC.RCNet.Helper;
-using Velvivel.IC.RCNet.Interfaces;
 using Velvivel.IC.RCNet.LogHelpers;
-using Velvivel.IC.RCNet.MethodObject;
-using Velvivel.IC.RCNet.Module;
 using Velvivel.IC.RCNet.PlugIn;
-using Velvivel.IC.RCNet.Service;
-using Velvivel.IC.RCNet.TTEditor.Common;
-using Velvivel.IC.RCNet.UserCommands;
 using Velvivel.IC.RCNet.XML.SampleContainer;
 using Velvivel.IC.RCNet.XML.SampleContainerDevice;
-using Velvivel.IC.RCNet.XML.SampleTable;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -80,16 +68,16 @@ namespace Velvivel.IC.RCNet.Alias
                 string valueString = string.Empty;
                 switch (e.Type)
                 {
-                    case ItemValueType.INT:
+                    case ItemValueType.Integer:
                         int.TryParse(e.Value.ToString().ReplaceDecimalPoint(), out valueInt);
                         break;
 
-                    case ItemValueType.DOUBLE:
+                    case ItemValueType.Float:
                         double.TryParse(e.Value.ToString().ReplaceDecimalPoint(), out valueDouble);
                         break;
 
-                    case ItemValueType.STRING:
-                    case ItemValueType.ENUM:
+                    case ItemValueType.String:
+                    case ItemValueType.Enum:
                         valueString = e.Value.ToString();
                         break;
                 }
@@ -113,7 +101,7 @@ namespace Velvivel.IC.RCNet.Alias
                     // localDeviceStatus is the previous status, read before line 161 overwrites
                     // it. All the transition checks below compare old against new, so that
                     // assignment must stay last in this case.
-                    case ScProperty.Status:
+                    case SCStatusProperty.Status:
                         lock (DataObjectLock)
                         {
                             localAborted = aborted;
@@ -180,19 +168,19 @@ namespace Velvivel.IC.RCNet.Alias
                         }
                         SafeStatusDataObject.AliasModuleStatusList[0].Status = (int)deviceStatus;
                         break;
-                    case ScProperty.RackPosition:
+                    case SCStatusProperty.RackPosition:
                         Debug.Log(1, "aliasDevice.CurrentRackLocation = " + aliasDevice.CurrentRackLocation + ", sValue = " + valueString);
                         break;
-                    case ScProperty.LeftTrayType:
-                        SafeStatusDataObject.AliasModuleStatusList[0].RackLeftType = leftTrayIsNone?RackType.NONE.ToString():TrayTypeReFormat(valueString);
+                    case SCStatusProperty.LeftRackType:
+                        SafeStatusDataObject.AliasModuleStatusList[0].RackLeftType = leftTrayIsNone?RackType.None.ToString():TrayTypeReFormat(valueString);
                         break;
-                    case ScProperty.RightTrayType:
-                        SafeStatusDataObject.AliasModuleStatusList[0].RackRightType = rightTrayIsNone ? RackType.NONE.ToString() : TrayTypeReFormat(valueString);
+                    case SCStatusProperty.RightRackType:
+                        SafeStatusDataObject.AliasModuleStatusList[0].RackRightType = rightTrayIsNone ? RackType.None.ToString() : TrayTypeReFormat(valueString);
                         break;
                     // The "Injection Performed" event fires only on the first step from UNKNOWN or
                     // TRANSIT into INJECT while a time program is active. The stored position is
                     // updated afterwards, so the next event sees the new position.
-                    case ScProperty.ValvePosition:
+                    case SCStatusProperty.ValvePosition:
                         lock (DataObjectLock)
                         {
                             localAborted = aborted;
@@ -207,10 +195,10 @@ namespace Velvivel.IC.RCNet.Alias
                                     if (timeProgramEngineState != TimeProgramEngineState.Finished &&
                                         timeProgramEngineState != TimeProgramEngineState.Cancelled)
                                     {
-                                        if (SafeStatusDataObject.AliasModuleStatusList[0].InjectorPosition == InjectorValvePosition.UNKNOWN.ToString() ||
-                                            SafeStatusDataObject.AliasModuleStatusList[0].InjectorPosition == InjectorValvePosition.TRANSIT.ToString())
+                                        if (SafeStatusDataObject.AliasModuleStatusList[0].InjectorPosition == InjectorStartPosition.Fill.ToString() ||
+                                            SafeStatusDataObject.AliasModuleStatusList[0].InjectorPosition == InjectorStartPosition.MaintainCurrent.ToString())
                                         {
-                                            if (valueString == InjectorValvePosition.INJECT.ToString())
+                                            if (valueString == InjectorStartPosition.Inject.ToString())
                                             {
                                                 Debug.Log(1, "Valve is switched " + SafeStatusDataObject.AliasModuleStatusList[0].InjectorPosition + " => Inject, SetTimeProgramEvent event triggered");
                                                 SetTimeProgramEvent?.Invoke("Injection Performed", TimeProgramEntry.EventState.Set);
@@ -222,27 +210,27 @@ namespace Velvivel.IC.RCNet.Alias
                         }
                         SafeStatusDataObject.AliasModuleStatusList[0].InjectorPosition = valueString;
                         break;
-                    case ScProperty.NeedlePosition:
+                    case SCStatusProperty.NeedlePosition:
                         SafeStatusDataObject.AliasModuleStatusList[0].NeedlePosition = ConvertNeedlePosition(valueString);
                         break;
-                    case ScProperty.CoolingStatus:
+                    case SCStatusProperty.CoolingOnOff:
                         // Any value other than 1, including a parse failure that gives 0, is
                         // reported as cooling off.
                         SafeStatusDataObject.AliasModuleStatusList[0].CoolingIsOn = valueInt == 1 ? true : false;
                         SafeStatusDataObject.AliasCoolerState = valueInt == 1 ? "on" : "off";
                         break;
-                    case ScProperty.CoolingSetPointTemperature:
+                    case SCStatusProperty.CoolingSetPoint:
                         SafeStatusDataObject.AliasModuleStatusList[0].CoolingSetPoint = valueInt;
                         coolingSetPoint = valueInt;
                         break;
-                    case ScProperty.CoolingActualTemperature:
+                    case SCStatusProperty.CoolingTemperature:
                         SafeStatusDataObject.AliasModuleStatusList[0].CoolingTemperature = valueInt;
                         SafeStatusDataObject.AliasCoolTemperature = valueInt;
                         break;
-                    case ScProperty.SyringeType:
+                    case SCStatusProperty.SyringeValvePosition:
                         SafeStatusDataObject.AliasModuleStatusList[0].SyringePosition = valueString;
                         break;
-                    case ScProperty.SyringePosition://Efective syringe position in [µL]
+                    case SCStatusProperty.SyringeVolume://Efective syringe position in [µL]
                         int sValueSyringePositiveInt = valueInt;
                         lock (DataObjectLock)
                         {
@@ -258,10 +246,10 @@ namespace Velvivel.IC.RCNet.Alias
                             syringeActionIsCompleted.Set();
                         }
                         break;
-                    case ScProperty.CompressorStatus:
+                    case SCStatusProperty.CompressorOnOff:
                         SafeStatusDataObject.AliasModuleStatusList[0].CompressorIsOn = valueInt == 1 ? true : false;
                         break;
-                    case ScProperty.NeedleCleaningStatus:
+                    case SCStatusProperty.NeedleHeight:
                         break;
                 }
             }
@@ -334,7 +322,7 @@ namespace Velvivel.IC.RCNet.Alias
                                                                                 ExecutionState.failed,
                                                                                 messageParams,
                                                                                 logParams);
-                    RaiseLogError(ErrorCode.WrongConfigurationInstance,
+                    RaiseLogError(ELogErrorCodes.eLogAndAbortCurrentRunOnly,
                                   detailErrorMessage,
                                   detailErrorMessage,
                                   false);
@@ -508,7 +496,7 @@ namespace Velvivel.IC.RCNet.Alias
         /// </summary>
         private void InitializeSampleContainer()
         {
-            sampleContainer.Common = new CommonType()
+            sampleContainer.Common = new Velvivel.IC.RCNet.XML.SampleContainer.CommonType()
             {
                 Identifier = "**10Vials**",
                 DisplayName = "**10Vials**",

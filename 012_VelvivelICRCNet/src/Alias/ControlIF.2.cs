@@ -10,17 +10,11 @@ namespace Velvivel.IC.RCNet.Alias
     using Agilent.RapidControl.SampleExtensionInterfaces;
     using Agilent.RapidControl.Types;
     using Velvivel.IC.Configuration;
-    using Velvivel.IC.Configuration.Helper.ContainerConfigurationEditorHelper;
     using Velvivel.IC.EluentProductionModule;
     using Velvivel.IC.Method;
     using Velvivel.IC.Method.Instruments.Modules;
-    using Velvivel.IC.Method.Modules;
-    using Velvivel.IC.Method.TimeProgram;
-    using Velvivel.IC.RCNet.Factories;
     using Velvivel.IC.RCNet.Helper;
     using Velvivel.IC.RCNet.LogHelpers;
-    using Velvivel.IC.RCNet.Method.TimeProgram;
-    using Velvivel.IC.RCNet.NamedVESEditor;
     using Velvivel.IC.RCNet.PlugIn;
     using Velvivel.IC.RCNet.ResourceProvider;
     using System;
@@ -66,9 +60,9 @@ namespace Velvivel.IC.RCNet.Alias
 				// The device is marked critical and not ready until IsDeviceInitializedForRun
 				// reports success, and the run state is set back to READY so that poll can
 				// succeed.
-				this.RaiseSetDeviceErrorState(EDeviceErrorStates.Critical);
-				this.RaiseSetDeviceReadyState(EDeviceReadyStates.NOT_READY);
-				this.RequestRunStateChange(EDeviceRunStates.READY);
+				this.RaiseSetDeviceErrorState(EDeviceErrorStates.Error);
+				this.RaiseSetDeviceReadyState(EDeviceReadyStates.eNotReady);
+				this.RequestRunStateChange(EDeviceRunStates.eRPrerun);
 
 				// The injection data of the previous run no longer applies, so the event is
 				// cleared until PerformInjection validates the new data.
@@ -160,14 +154,14 @@ namespace Velvivel.IC.RCNet.Alias
 				}
 
 				// this is here to make sure that we are waiting for the run to start
-				rc = !localRunStarted && !localAborted && localBasicState.RunState == EDeviceRunStates.READY;
+				rc = !localRunStarted && !localAborted && localBasicState.RunState == EDeviceRunStates.eRPrerun;
 
 				Debug.Log(1, "localRunStarted=" + localRunStarted + ", localAborted=" + localAborted + ", localBasicState.RunState=" + localBasicState.RunState);
 
 				// READY is reported to the data system only when the poll succeeds, so the device
 				// stays NOT_READY from InitializeDeviceForRun until then.
 				if (rc) {
-					RaiseSetDeviceReadyState(EDeviceReadyStates.READY);
+					RaiseSetDeviceReadyState(EDeviceReadyStates.eReady);
 				}
 			}
 			catch (Exception) {
@@ -182,12 +176,12 @@ namespace Velvivel.IC.RCNet.Alias
 	    /// </summary>
 	    /// <returns>YES once the settings download has completed, otherwise NO</returns>
 	    public EDeviceReadyForInjection IsDeviceReadyForInjection() {
-			var rc = EDeviceReadyForInjection.NO;
+			var rc = EDeviceReadyForInjection.eDeviceNotReady;
 
 	        // A zero timeout makes this a non-blocking check. The answer is YES only after the
 	        // settings download has set the event.
 	        if (this.downloadSettingsCompleted.WaitOne(0)) {
-	            rc = EDeviceReadyForInjection.YES;
+	            rc = EDeviceReadyForInjection.eDeviceReady;
 	        }
 
 	        Debug.Log(1, $"result={rc}");
@@ -218,23 +212,23 @@ namespace Velvivel.IC.RCNet.Alias
 			switch (basicStateInfo.RunState) {
 				// A device that is not connected cannot finish a run, so it is reported as
 				// complete at once to keep the data system from polling forever.
-				case EDeviceRunStates.NOT_CONNECTED:
+				case EDeviceRunStates.eUnknown:
 				{
 					rc = true;
 					break;
 				}
-				case EDeviceRunStates.READY:
-				case EDeviceRunStates.POSTREADY:
+				case EDeviceRunStates.eRPrerun:
+				case EDeviceRunStates.eRInjecting:
 				{
-					// READY or POSTREADY counts as complete only once the injector has reached the
+					// eRPrerun or eRInjecting counts as complete only once the injector has reached the
 					// inject position, or the run was aborted.
 					rc = injectorIsInInjectPosition || localAborted;
 					break;
 				}
-				case EDeviceRunStates.RUN:
+				case EDeviceRunStates.eRRun:
 				{
 					// The first time program that was executed decides which completion event is
-					// checked: injection, then syringe, then wash. In RUN with none of them
+					// checked: injection, then syringe, then wash. In eRRun with none of them
 					// executed, the run completes only on abort.
 					if (this.injectionTimeProgramExecuted) {
 						rc = injectorIsInInjectPosition || localAborted;
@@ -266,7 +260,7 @@ namespace Velvivel.IC.RCNet.Alias
 					var paramList = LogHelper.Instance.GetParamList();
 					var logMessage = LogHelper.Instance.GetErrorMessage(LogExecutionType.InstrumentInitialization, LogActionType.RunComplete, ExecutionState.succeeded, contentList, paramList);
 
-					RaiseLogError(ELogErrorCodes.CustomCode_2000, logMessage, logMessage, false);
+					RaiseLogError(ELogErrorCodes.eLogInformationMessage, logMessage, logMessage, false);
 				}
 			}
 
@@ -344,7 +338,7 @@ namespace Velvivel.IC.RCNet.Alias
 						LogActionType.MultipleInjectorsNotSupported,
 						ExecutionState.failed, contentParamList, formatParamList);
 
-					RaiseLogError(ELogErrorCodes.CustomCode_2001, logMessage, logMessage, false);
+					RaiseLogError(ELogErrorCodes.eLogWarningMessage, logMessage, logMessage, false);
 				}
 
 
@@ -394,23 +388,23 @@ namespace Velvivel.IC.RCNet.Alias
 						Debug.Log(1, "Set InjectionInformationCompleted event");
 						this.setInjectionInformationCompleted.Set();
 					} else {
-						RaiseLogError(ELogErrorCodes.CustomCode_2006, errorMsg, errorMsg, false);
+						RaiseLogError(ELogErrorCodes.eLogAndAbortCurrentRunOnly, errorMsg, errorMsg, false);
 						throw new Exception("PerformInjection failed");
 					}
 				}
 
-				// The POSTREADY check keeps a second PerformInjection call for the same run from
+				// The eRInjecting check keeps a second PerformInjection call for the same run from
 				// requesting the state again and starting the run twice; only injector type "889"
 				// starts a run here.
-				if (BasicState.RunState != EDeviceRunStates.POSTREADY && injectInfo.Injectors[0].InjectorTypeID == "889") {
-					RequestRunStateChange(EDeviceRunStates.POSTREADY);
+				if (BasicState.RunState != EDeviceRunStates.eRInjecting && injectInfo.Injectors[0].InjectorTypeID == "889") {
+					RequestRunStateChange(EDeviceRunStates.eRInjecting);
 
 					if (!localAborted) {
 						var contentList = LogHelper.Instance.GetParamList(null, this.configDataObject.DeviceName);
 						var paramList = LogHelper.Instance.GetParamList();
 						var logMessage = LogHelper.Instance.GetErrorMessage(LogExecutionType.RunningEngine, LogActionType.InjectionStarted, ExecutionState.succeeded, contentList, paramList);
 
-						RaiseLogError(ELogErrorCodes.CustomCode_2000, logMessage, logMessage, false);
+						RaiseLogError(ELogErrorCodes.eLogInformationMessage, logMessage, logMessage, false);
 					}
 
 					this.StartRun();
@@ -550,7 +544,7 @@ namespace Velvivel.IC.RCNet.Alias
 				localRunStarted = this.runStarted;
 			}
 
-			if (!localRunStarted && localBasicState.RunState == EDeviceRunStates.READY) {
+			if (!localRunStarted && localBasicState.RunState == EDeviceRunStates.eRPrerun) {
 				this.StartRun();
 			}
 		}
@@ -574,7 +568,7 @@ namespace Velvivel.IC.RCNet.Alias
 			Debug.Log(1, xmlConfigSettings);
 
 			// The device reports NOT_CONNECTED while the new configuration is applied.
-			this.RaiseSetDeviceConnectionState(EDeviceConnectionStates.NOT_CONNECTED);
+			this.RaiseSetDeviceConnectionState(EDeviceConnectionStates.Disconnected);
 
 			// lock on resource
 			lock (ResourceProviderLock) {
@@ -600,7 +594,7 @@ namespace Velvivel.IC.RCNet.Alias
                 }
                 else
                 {
-                    this.leftTrayIsNone = configDataObject.Instrument.LeftRackType.Value == (uint)RackType.No_Rack;
+                    this.leftTrayIsNone = configDataObject.Instrument.LeftRackType.Value == (uint)RackType.None;
                     Debug.Log(1, $"configDataObject.Instrument.LeftRackType == {(RackType)configDataObject.Instrument.LeftRackType.Value}");
                 }
 
@@ -611,7 +605,7 @@ namespace Velvivel.IC.RCNet.Alias
                 }
                 else
                 {
-                    this.rightTrayIsNone = configDataObject.Instrument.RightRackType.Value == (uint)RackType.No_Rack;
+                    this.rightTrayIsNone = configDataObject.Instrument.RightRackType.Value == (uint)RackType.None;
                     Debug.Log(1, $"configDataObject.Instrument.RightRackType == {(RackType)configDataObject.Instrument.RightRackType.Value}");
                 }
 
@@ -623,7 +617,7 @@ namespace Velvivel.IC.RCNet.Alias
                 }
             }
 
-			this.RaiseDeviceNotification(EDeviceNotification.DOWNLOAD_CONFIG, xmlConfigSettings);
+			this.RaiseDeviceNotification(EDeviceNotification.eConfigChanged, xmlConfigSettings);
 		}
 
 		/// <summary>
@@ -720,14 +714,14 @@ namespace Velvivel.IC.RCNet.Alias
 				this.runStarted = true;
 			}
 
-			this.RequestRunStateChange(EDeviceRunStates.RUN);
+			this.RequestRunStateChange(EDeviceRunStates.eRRun);
 
 			if (!localAborted) {
 				var contentList = LogHelper.Instance.GetParamList(null, this.configDataObject.DeviceName);
 				var paramList = LogHelper.Instance.GetParamList();
 				var logMessage = LogHelper.Instance.GetErrorMessage(LogExecutionType.RunningEngine, LogActionType.RunStarted, ExecutionState.succeeded, contentList, paramList);
 
-				RaiseLogError(ELogErrorCodes.CustomCode_2000, logMessage, logMessage, false);
+				RaiseLogError(ELogErrorCodes.eLogInformationMessage, logMessage, logMessage, false);
 			}
 		}
 
@@ -771,16 +765,16 @@ namespace Velvivel.IC.RCNet.Alias
 		    }
 
 		   
-            this.RaiseSetDeviceReadyState(EDeviceReadyStates.READY);
-			this.RaiseSetDeviceErrorState(EDeviceErrorStates.Critical);
-			this.RaiseSetDeviceConnectionState(EDeviceConnectionStates.CLOSED);
-			this.RaiseSetDeviceRunState(EDeviceRunStates.NOT_CONNECTED);
+            this.RaiseSetDeviceReadyState(EDeviceReadyStates.eReady);
+			this.RaiseSetDeviceErrorState(EDeviceErrorStates.Error);
+			this.RaiseSetDeviceConnectionState(EDeviceConnectionStates.Disconnected);
+			this.RaiseSetDeviceRunState(EDeviceRunStates.eUnknown);
 
 			var contentList = LogHelper.Instance.GetParamList(null, this.configDataObject.DeviceName);
 			var paramList = LogHelper.Instance.GetParamList();
 			var logMessage = LogHelper.Instance.GetErrorMessage(LogExecutionType.RunningEngine, LogActionType.DeviceTerminated, ExecutionState.succeeded, contentList, paramList);
 
-			RaiseLogError(ELogErrorCodes.CustomCode_2000, logMessage, logMessage, false);
+			RaiseLogError(ELogErrorCodes.eLogInformationMessage, logMessage, logMessage, false);
 
 			// Clearing Initialized and reportedInitialized means the device must be initialized
 			// again before it is used.
@@ -801,7 +795,7 @@ namespace Velvivel.IC.RCNet.Alias
 
 			// The plug-in type is checked only while the device is connected; otherwise the
 			// command is ignored.
-			if (basicStateInBuffer.ConnectionState == EDeviceConnectionStates.CONNECTED) {
+			if (basicStateInBuffer.ConnectionState == EDeviceConnectionStates.Connected) {
 				// The parameter with ID 1 selects the status plug-in type. Without one the type
 				// stays All; an unknown value throws ArgumentOutOfRangeException.
 				foreach (var param in directCommand.Params) {
@@ -881,7 +875,7 @@ namespace Velvivel.IC.RCNet.Alias
                 }
                 else
                 {
-                    this.RaiseLogError(ELogErrorCodes.CustomCode_2001, action, content);
+                    this.RaiseLogError(ELogErrorCodes.eLogWarningMessage, action, content);
                 }
             }
         }
@@ -910,7 +904,7 @@ namespace Velvivel.IC.RCNet.Alias
             }
             else
             {
-                this.RaiseLogError(ELogErrorCodes.CustomCode_2001, action, content);
+                this.RaiseLogError(ELogErrorCodes.eLogWarningMessage, action, content);
             }
         }
 
@@ -944,7 +938,7 @@ namespace Velvivel.IC.RCNet.Alias
             }
             else
             {
-                this.RaiseLogError(ELogErrorCodes.CustomCode_2001, action, content);
+                this.RaiseLogError(ELogErrorCodes.eLogWarningMessage, action, content);
             }
         }
     }

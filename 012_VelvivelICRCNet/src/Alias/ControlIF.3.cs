@@ -1,21 +1,15 @@
 namespace Velvivel.IC.RCNet.Alias
 {
   using Agilent.RapidControl.AnalyticalResults;
-  using Agilent.RapidControl.Collections.Generic;
   using Agilent.RapidControl.ContainerConfig;
   using Agilent.RapidControl.ControlInterfaces;
   using Agilent.RapidControl.DataInterfaces;
-  using Agilent.RapidControl.Implementation;
   using Agilent.RapidControl.ResourceInterfaces;
   using Agilent.RapidControl.SampleExtensionInterfaces;
   using Agilent.RapidControl.Types;
-  using IC.Control.VADetector;
   using global::IC.SampleCenter;
   using global::IC.SampleCenter.SparkClasses;
-  using Velvivel.IC.Control.Errors;
   using Velvivel.IC.Method;
-  using Velvivel.IC.Method.AnalyticalResults;
-  using Velvivel.IC.Method.DataClasses;
   using Velvivel.IC.Method.Instruments;
   using Velvivel.IC.Method.Instruments.Modules;
   using Velvivel.IC.Method.StatusPanel;
@@ -101,7 +95,7 @@ namespace Velvivel.IC.RCNet.Alias
                   break;
                 }
 
-              case TTAliasInjectionVolumeInput.UserDefined:
+              case TTAliasInjectionVolumeInput.FromSampleData:
                 {
                   if (volume <= 0.5 * sampleLoopVolume.Value)
                   {
@@ -207,7 +201,7 @@ namespace Velvivel.IC.RCNet.Alias
                     break;
                   }
 
-                case TTAliasInjectionVolumeInput.UserDefined:
+                case TTAliasInjectionVolumeInput.FromSampleData:
                   {
                     if ((volume >= 0) &&
                         (volume <= maxcalculatedpickupvolume))
@@ -265,17 +259,17 @@ namespace Velvivel.IC.RCNet.Alias
             default:
               return;
 
-            case TTAliasSyringeVolumeInput.Injection:
+            case TTAliasSyringeVolumeInput.FromSampleData:
               // The injection and next-sample volumes are truncated to int before being passed to
               // the syringe.
               this.Syringe(cancellationToken, mode, (int)this.currentSampleInjectionType.InjectionVolume, position, syringeSpeed, syringeVolumeInput);
               break;
 
-            case TTAliasSyringeVolumeInput.UserDefined:
+            case TTAliasSyringeVolumeInput.FromMethod:
               this.Syringe(cancellationToken, mode, volume, position, syringeSpeed, syringeVolumeInput);
               break;
 
-            case TTAliasSyringeVolumeInput.NextSample:
+            case TTAliasSyringeVolumeInput.FromSampleDataNextLine:
               this.Syringe(cancellationToken, mode, (int)this.nextSampleInjectionType.InjectionVolume, position, syringeSpeed, syringeVolumeInput);
               break;
           }
@@ -352,7 +346,7 @@ namespace Velvivel.IC.RCNet.Alias
 
           case Reason.GENERAL_IO_ERROR:
             {
-              this.RaiseSetDeviceConnectionState(EDeviceConnectionStates.eDisconnecting);
+              this.RaiseSetDeviceConnectionState(EDeviceConnectionStates.Disconnecting);
               this.currentConnectionState = ConnectionState.Disconnected;
               IList<IList<string>> paramList = LogHelper.Instance.GetParamList(
                       null,
@@ -390,13 +384,13 @@ namespace Velvivel.IC.RCNet.Alias
       {
         case AliasStatus.Idle:
           {
-            this.RaiseSetDeviceErrorState(EDeviceErrorStates.eAvailable);
+            this.RaiseSetDeviceErrorState(EDeviceErrorStates.NoError);
             break;
           }
 
         case AliasStatus.Failed:
           {
-            this.RaiseSetDeviceErrorState(EDeviceErrorStates.eErrorError);
+            this.RaiseSetDeviceErrorState(EDeviceErrorStates.Error);
             // An error code of -1 marks a message without a device code. Its description is
             // filtered and no code is logged.
             var actionType = e.ErrorCode == -1 ? LogActionType.AliasFilteredErrorMessage : LogActionType.AliasErrorMessage;
@@ -568,7 +562,7 @@ namespace Velvivel.IC.RCNet.Alias
             var scStatusChangedEventArgs = new ScStatusChangedEventArgs
             {
               Property = SCStatusProperty.LeftRackType,
-              Type = IC.Control.Interfaces.ItemValueType.Int,
+              Type = IC.Control.Interfaces.ItemValueType.Integer,
               Value = RackType.None
             };
 
@@ -581,7 +575,7 @@ namespace Velvivel.IC.RCNet.Alias
             var scStatusChangedEventArgs = new ScStatusChangedEventArgs
             {
               Property = SCStatusProperty.LeftRackType,
-              Type = IC.Control.Interfaces.ItemValueType.Int,
+              Type = IC.Control.Interfaces.ItemValueType.Integer,
               Value = leftRackType
             };
 
@@ -598,7 +592,7 @@ namespace Velvivel.IC.RCNet.Alias
             var scStatusChangedEventArgs = new ScStatusChangedEventArgs
             {
               Property = SCStatusProperty.RightRackType,
-              Type = IC.Control.Interfaces.ItemValueType.Int,
+              Type = IC.Control.Interfaces.ItemValueType.Integer,
               Value = RackType.None
             };
 
@@ -609,7 +603,7 @@ namespace Velvivel.IC.RCNet.Alias
             var scStatusChangedEventArgs = new ScStatusChangedEventArgs
             {
               Property = SCStatusProperty.RightRackType,
-              Type = IC.Control.Interfaces.ItemValueType.Int,
+              Type = IC.Control.Interfaces.ItemValueType.Integer,
               Value = rightRackType
             };
 
@@ -621,7 +615,7 @@ namespace Velvivel.IC.RCNet.Alias
         {
           SerializableHelper.GetXml(this.configDataObject, out string configXMLString);
           Debug.Log(DebugCategory.TimerControlIF, configXMLString);
-          this.RaiseDeviceNotification(EDeviceNotification.eConfiguration, configXMLString);
+          this.RaiseDeviceNotification(EDeviceNotification.eConfigChanged, configXMLString);
         }
 
         this.ReportDirectControlAssignRacks(assignmentSucceded, newLeftTrayIsConnected, currentLeftRackType, leftRackType, newRightTrayIsConnected, currentRightRackType, rightRackType);
@@ -644,10 +638,10 @@ namespace Velvivel.IC.RCNet.Alias
         case "ConnectionState":
           switch (basicState.ConnectionState)
           {
-            case EDeviceConnectionStates.eDisconnected:
-            case EDeviceConnectionStates.eDisconnecting:
-            case EDeviceConnectionStates.eConnected:
-            case EDeviceConnectionStates.eConnecting:
+            case EDeviceConnectionStates.Disconnected:
+            case EDeviceConnectionStates.Disconnecting:
+            case EDeviceConnectionStates.Connected:
+            case EDeviceConnectionStates.Connecting:
               return;
             default:
               // Any connection state outside the four known ones is treated as fatal. The other

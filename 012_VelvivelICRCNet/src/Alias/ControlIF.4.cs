@@ -41,7 +41,7 @@ namespace Velvivel.IC.RCNet.Alias
             // check.
             if (!string.IsNullOrEmpty(method.TimeTableMethod))
             {
-                var timetables = new Velvivel.IC.RCNet.TTEditor.TimeTableUI().GetTimetable(Velvivel.IC.RCNet.TTEditor.TimeTableUI.DeviceType.Aliconfig, method.TimeTableMethod, systemInfo);
+                var timetables = new Velvivel.IC.RCNet.TTEditor.TimeTableUI().GetTimetable(Velvivel.IC.RCNet.TTEditor.TimeTableUI.DeviceType.Alias, method.TimeTableMethod, systemInfo);
                 if (timetables != null && timetables.TimetableEntry.Count > 0)
                 {
                     foreach (var timetableEntry in timetables.TimetableEntry)
@@ -62,7 +62,7 @@ namespace Velvivel.IC.RCNet.Alias
                                     // A move to the next vial needs injection data for the next
                                     // sample. Without it, loading stops here with the
                                     // missing-next-vial message, and no later entries are checked.
-                                    if (positionType == TTAliasPositionType.NextVial && nextSampleInjectionType == null)
+                                    if (positionType == TTAliasPositionType.NextVialFromSequence && nextSampleInjectionType == null)
                                     {
                                         // The device name goes into the ninth slot of the
                                         // parameter list. The other slots are left empty, and the
@@ -76,7 +76,7 @@ namespace Velvivel.IC.RCNet.Alias
                                     // Vial and CurrentVial both read the current sample's
                                     // injection data, so either one fails the load when that data
                                     // is missing.
-                                    if ((positionType == TTAliasPositionType.Vial || positionType == TTAliasPositionType.CurrentVial) && currentSampleInjectionType == null)
+                                    if ((positionType == TTAliasPositionType.VialFromSequence || positionType == TTAliasPositionType.VialFromSequencePlusOne) && currentSampleInjectionType == null)
                                     {
                                         param = LogHelper.Instance.GetParamList(null, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, configDataObject.DeviceName, string.Empty);
                                         paramOut = LogHelper.Instance.GetParamList(null, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty);
@@ -96,7 +96,7 @@ namespace Velvivel.IC.RCNet.Alias
                                         // current sample either has no injection data or has no
                                         // volume set.
                                         if ((TTAliasInjectionVolumeInput)Enum.Parse(typeof(TTAliasInjectionVolumeInput), ((Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Alias.PartialLoop.AliasPartialLoopInjection)timetableEntry).VolumeInput.ToString()) ==
-                                           TTAliasInjectionVolumeInput.Specified && (this.currentSampleInjectionType == null || !this.currentSampleInjectionType.VolumeSpecified))
+                                           TTAliasInjectionVolumeInput.FromSampleData && (this.currentSampleInjectionType == null || !this.currentSampleInjectionType.VolumeSpecified))
                                         {
                                             param = LogHelper.Instance.GetParamList(null, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, configDataObject.DeviceName, string.Empty);
                                             paramOut = LogHelper.Instance.GetParamList(null, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty);
@@ -115,7 +115,7 @@ namespace Velvivel.IC.RCNet.Alias
                                         // pickup loop injection with a Specified volume needs a
                                         // volume on the current sample.
                                         if ((TTAliasInjectionVolumeInput)Enum.Parse(typeof(TTAliasInjectionVolumeInput), ((Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Alias.PickupLoop.AliasPickupLoopInjection)timetableEntry).VolumeInput.ToString()) ==
-                                           TTAliasInjectionVolumeInput.Specified && (this.currentSampleInjectionType == null || !this.currentSampleInjectionType.VolumeSpecified))
+                                           TTAliasInjectionVolumeInput.FromSampleData && (this.currentSampleInjectionType == null || !this.currentSampleInjectionType.VolumeSpecified))
                                         {
                                             param = LogHelper.Instance.GetParamList(null, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, configDataObject.DeviceName, string.Empty);
                                             paramOut = LogHelper.Instance.GetParamList(null, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty);
@@ -142,9 +142,9 @@ namespace Velvivel.IC.RCNet.Alias
                                         (TTAliasSyringeVolumeInput)Enum.Parse(typeof(TTAliasSyringeVolumeInput),
                                             aspirate.VolumeInput.ToString()))
                                     {
-                                        case TTAliasSyringeVolumeInput.Specified:
+                                        case TTAliasSyringeVolumeInput.FromSampleData:
                                             // For aspirate, Specified reads the volume from the
-                                            // current sample, and NextVialVolume reads it from the
+                                            // current sample, and FromSampleDataNextLine reads it from the
                                             // next sample. Any other volume input value falls
                                             // through to the break and passes unchecked.
                                             if (this.currentSampleInjectionType != null &&
@@ -164,7 +164,7 @@ namespace Velvivel.IC.RCNet.Alias
                                                 LogActionType.AliasTimeProgramMissingInformationVolume,
                                                 ExecutionState.failed, param, paramOut);
                                             return false;
-                                        case TTAliasSyringeVolumeInput.NextVialVolume:
+                                        case TTAliasSyringeVolumeInput.FromSampleDataNextLine:
                                             if (this.nextSampleInjectionType != null &&
                                                 this.nextSampleInjectionType.VolumeSpecified)
                                             {
@@ -246,7 +246,7 @@ namespace Velvivel.IC.RCNet.Alias
             // RCDeviceConfigurationChanged notification. The XML is also written to the debug log.
             SerializableHelper.GetXml(this.ConfigDataObject, out xml);
             Debug.Log(DebugLevel.InfoEvent, "xml = " + xml);
-            this.RaiseDeviceNotification(EDeviceNotification.RCDeviceConfigurationChanged, xml);
+            this.RaiseDeviceNotification(EDeviceNotification.eConfigChanged, xml);
         }
         /// <summary>
         /// Converts the needle position.
@@ -623,7 +623,7 @@ namespace Velvivel.IC.RCNet.Alias
             // The device is marked as preparing before the method is set up.
             // downloadSettingsCompleted is reset first so that waiters block until the download is
             // signalled as complete again.
-            this.RaiseSetDeviceErrorState(EDeviceErrorStates.RCDeviceSetPreparing);
+            this.RaiseSetDeviceErrorState(EDeviceErrorStates.eUnknown);
             downloadSettingsCompleted.Reset();
             SetupMethod();
             var param = LogHelper.Instance.GetParamList(null, configDataObject.DeviceName, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty);
@@ -632,7 +632,7 @@ namespace Velvivel.IC.RCNet.Alias
                 LogActionType.LoadMethod, ExecutionState.succeeded, param, paramOut);
             // A LoadMethod success message is logged as information after SetupMethod returns. It
             // is not tied to any result from SetupMethod.
-            this.RaiseLogError(ELogErrorCodes.RCLogInformation, msg, msg, false);
+            this.RaiseLogError(ELogErrorCodes.eLogInformationMessage, msg, msg, false);
             Debug.Log(DebugLevel.InfoEvent, "end");
         }
         /// <summary>

@@ -6,7 +6,6 @@ using Agilent.RapidControl.ControlInterfaces;
 using Agilent.RapidControl.ResourceInterfaces;
 using Agilent.RapidControl.SampleExtensionInterfaces;
 using Agilent.RapidControl.Types;
-using Velvivel.HelpersLibrary;
 using Velvivel.IC.Method.Instruments;
 using Velvivel.IC.Method.Instruments.Modules;
 using Velvivel.IC.Method.StatusPanel;
@@ -31,14 +30,14 @@ namespace Velvivel.IC.RCNet.Alias
             int rinsingVolume, bool airSegment, bool headSpacePressure,
             bool washAfterInjection, SyringeSpeed syringeSpeed, float needleHeight)
         {
-            HelpersLibrary.Debug.Log(1, $"injectionVolume={injectionVolume}, rinsingVolume={rinsingVolume}, syringeSpeed={syringeSpeed}, " +
+            Debug.Log(1, $"injectionVolume={injectionVolume}, rinsingVolume={rinsingVolume}, syringeSpeed={syringeSpeed}, " +
                                         $@"
                    airSegment ={airSegment}, headSpacePressure ={headSpacePressure}, washAfterInjection={washAfterInjection}, 
                    needleHeight={needleHeight}");
             bool result = false;
             if (aliasDevice.IsInstrumentFailed)
             {
-                HelpersLibrary.Debug.LogError(1, $"IsInstrumentFailed ={aliasDevice.IsInstrumentFailed}");
+                Debug.LogError(1, $"IsInstrumentFailed ={aliasDevice.IsInstrumentFailed}");
                 return;
             }
             try
@@ -56,10 +55,10 @@ namespace Velvivel.IC.RCNet.Alias
                                                         "", "");
                     string errorMessage = LogHelper.Instance.GetErrorMessage(LogExecutionType.DirectControl,
                         LogActionType.AliasWrongInjectionSource, ExecutionState.failed, details, action);
-                    RaiseLogError(ELogErrorCodes.CommandError, errorMessage, errorMessage, false);
+                    RaiseLogError(ELogErrorCodes.eLogWarningMessage, errorMessage, errorMessage, false);
                     return;
                 }
-                HelpersLibrary.Debug.Log(1, "Wait InjectionInformationCompleted passed");
+                Debug.Log(1, "Wait InjectionInformationCompleted passed");
                 // These flags are set before the device calls so the injector-position event
                 // handler knows a time-program injection is in progress.
                 injectionTimeProgramExecuted = true;
@@ -90,7 +89,7 @@ namespace Velvivel.IC.RCNet.Alias
                     {
                         if (cancellationToken.IsCancellationRequested)
                         {
-                            HelpersLibrary.Debug.Log(1, "Execution of actionList was canceled");
+                            Debug.Log(1, "Execution of actionList was canceled");
                             break;
                         }
                         action();
@@ -101,10 +100,10 @@ namespace Velvivel.IC.RCNet.Alias
                         // A timeout is only logged; the state is still reported afterwards.
                         if (!injectorSwitchedToInjectPositionIsCompleted.WaitOne(WaitForInjectionToCompleteTimeout))
                         {
-                            HelpersLibrary.Debug.LogError(1, "Timeout injectorSwitchedToInjectPositionIsCompleted");
+                            Debug.LogError(1, "Timeout injectorSwitchedToInjectPositionIsCompleted");
                         }
 
-                        HelpersLibrary.Debug.Log(1, "Finished waiting for injectorSwitchedToInjectPositionIsCompleted signal");
+                        Debug.Log(1, "Finished waiting for injectorSwitchedToInjectPositionIsCompleted signal");
                     }
                     if (!cancellationToken.IsCancellationRequested)
                     {
@@ -118,7 +117,7 @@ namespace Velvivel.IC.RCNet.Alias
             }
             catch (Exception exception)
             {
-                HelpersLibrary.Debug.LogError(1, exception.Message);
+                Debug.LogError(1, exception.Message);
                 throw;
             }
 
@@ -130,7 +129,7 @@ namespace Velvivel.IC.RCNet.Alias
         /// </summary>
         private void GetDeviceStatus()
         {
-            HelpersLibrary.Debug.Log(1, string.Empty);
+            Debug.Log(1, string.Empty);
             try
             {
                 if (Initialized && !StatusInitialized)
@@ -144,7 +143,7 @@ namespace Velvivel.IC.RCNet.Alias
                     }
 
                     Instrument instrument = ConfigDataObject?.Instrument;
-                    HelpersLibrary.Debug.Log(1, "Wait for Status ready - start");
+                    Debug.Log(1, "Wait for Status ready - start");
                     mStatusRequest = null;
                     mStatusRequest = new StatusRequest
                     {
@@ -156,13 +155,13 @@ namespace Velvivel.IC.RCNet.Alias
                     // Blocks the caller up to the injection-info timeout before marking status as
                     // initialized, whether or not replies arrived.
                     Wait(WaitForInjectionInfoTimeout);
-                    HelpersLibrary.Debug.Log(1, "Wait for Status ready - End");
+                    Debug.Log(1, "Wait for Status ready - End");
                     StatusInitialized = true;
                 }
             }
             catch (Exception exception)
             {
-                HelpersLibrary.Debug.LogError(1, exception.Message);
+                Debug.LogError(1, exception.Message);
             }
         }
 
@@ -177,7 +176,7 @@ namespace Velvivel.IC.RCNet.Alias
                 // becomes 90.
                 elapsed = (int)Math.Round((DateTime.Now - startOfRun).TotalSeconds);
             }
-            HelpersLibrary.Debug.Log(1, $"elapsed={elapsed}");
+            Debug.Log(1, $"elapsed={elapsed}");
             return elapsed;
         }
 
@@ -197,7 +196,7 @@ namespace Velvivel.IC.RCNet.Alias
             valueToReturn.DeviceRunState = basicState.RunState;
             valueToReturn.DeviceReadyState = basicState.ReadyState;
             valueToReturn.IsInitialized = Initialized;
-            if (basicState.RunState == EDeviceRunStates.Post)
+            if (basicState.RunState == EDeviceRunStates.eRPostrun)
             {
                 // The run time is reported in minutes here: postRunMins is fixed at 0, so RunTime
                 // is 0 and ElapsedRuntime is the negative of the minutes since postRunStartTime,
@@ -244,27 +243,27 @@ namespace Velvivel.IC.RCNet.Alias
         /// </summary>
         private void GetModuleStatus()
         {
-            HelpersLibrary.Debug.Log(1, "");
+            Debug.Log(1, "");
 
             try
             {
-                RequestPropertyValue(0, SCStatusProperty.injActualRackL);
-                RequestPropertyValue(0, SCStatusProperty.injActualRackR);
+                RequestPropertyValue(0, SCStatusProperty.LeftRackType);
+                RequestPropertyValue(0, SCStatusProperty.RightRackType);
 
-                RequestPropertyValue(0, SCStatusProperty.injCompressorOn);
-                RequestPropertyValue(0, SCStatusProperty.injIsNeedleRinsing);
-                RequestPropertyValue(0, SCStatusProperty.injIsSamplePortRinsing);
-                RequestPropertyValue(0, SCStatusProperty.injIsSamplePressurized);
-                RequestPropertyValue(0, SCStatusProperty.injMeasDosOut);
-                RequestPropertyValue(0, SCStatusProperty.injMeasPump2Out);
-                RequestPropertyValue(0, SCStatusProperty.injSyringeOut);
-                RequestPropertyValue(0, SCStatusProperty.injSyringeTemplateNameActive);
+                RequestPropertyValue(0, SCStatusProperty.CompressorOnOff);
+                RequestPropertyValue(0, SCStatusProperty.NeedlePosition);
+                RequestPropertyValue(0, SCStatusProperty.SyringeValvePosition);
+                RequestPropertyValue(0, SCStatusProperty.CoolingOnOff);
+                RequestPropertyValue(0, SCStatusProperty.CoolingTemperature);
+                RequestPropertyValue(0, SCStatusProperty.CoolingSetPoint);
+                RequestPropertyValue(0, SCStatusProperty.RackPosition);
+                RequestPropertyValue(0, SCStatusProperty.Status);
 
-                RequestPropertyValue(0, SCStatusProperty.injPosition);
+                RequestPropertyValue(0, SCStatusProperty.ValvePosition);
             }
             catch (Exception ex)
             {
-                HelpersLibrary.Debug.LogErrorFormat(1, "{0}", ex);
+                Debug.LogErrorFormat(1, "{0}", ex);
             }
         }
 
@@ -272,17 +271,17 @@ namespace Velvivel.IC.RCNet.Alias
         {
             switch (rackType)
             {
-                case RackType.Rack48Vials:
+                case RackType.Vials48:
                     return "48 Vials";
-                case RackType.Rack12Vials:
+                case RackType.Vials12:
                     return "12 Vials";
-                case RackType.Rack96VialsLow:
+                case RackType.Well96Low:
                     return "96 Vials Low";
-                case RackType.Rack96VialsHigh:
+                case RackType.Well96High:
                     return "96 Vials High";
-                case RackType.Rack384Vials:
+                case RackType.Well384Low:
                     return "384 Vials";
-                case RackType.NoRack:
+                case RackType.None:
                     return "No Rack";
                 default:
                     // Rack types not listed give an empty description.
@@ -293,14 +292,14 @@ namespace Velvivel.IC.RCNet.Alias
         private double GetRuntimeSecs()
         {
             double retVal = 0;
-            HelpersLibrary.Debug.Log(1, $"runtime={retVal}");
+            Debug.Log(1, $"runtime={retVal}");
             return retVal;
 
         }
 
         private void Home()
         {
-            HelpersLibrary.Debug.Log(1, string.Empty);
+            Debug.Log(1, string.Empty);
 
             if (aliasDevice == null)
             {
@@ -319,7 +318,7 @@ namespace Velvivel.IC.RCNet.Alias
                     result = aliasDevice.SetRackPosition(TraySpecialPosition.Home);
                     if (!result)
                     {
-                        HelpersLibrary.Debug.LogError(0, "Failed SetRackPosition(Home)");
+                        Debug.LogError(0, "Failed SetRackPosition(Home)");
                     }
                     if (result)
                     {
@@ -330,7 +329,7 @@ namespace Velvivel.IC.RCNet.Alias
                 }
                 else
                 {
-                    HelpersLibrary.Debug.LogError(0, "Failed SetNeedlePosition(Top)");
+                    Debug.LogError(0, "Failed SetNeedlePosition(Top)");
                 }
             }
 
@@ -340,11 +339,11 @@ namespace Velvivel.IC.RCNet.Alias
 
         private void Injector(CancellationToken cancellationToken, InjectorStartPosition injectorPosition)
         {
-            HelpersLibrary.Debug.Log(1, $"InjectorPosition={injectorPosition}");
+            Debug.Log(1, $"InjectorPosition={injectorPosition}");
             bool result = false;
             if (aliasDevice.IsInstrumentFailed)
             {
-                HelpersLibrary.Debug.LogError(1, $"IsInstrumentFailed ={aliasDevice.IsInstrumentFailed}");
+                Debug.LogError(1, $"IsInstrumentFailed ={aliasDevice.IsInstrumentFailed}");
                 return;
             }
             try
@@ -359,15 +358,15 @@ namespace Velvivel.IC.RCNet.Alias
                                                         "", "");
                     string errorMessage = LogHelper.Instance.GetErrorMessage(LogExecutionType.DirectControl,
                         LogActionType.AliasWrongInjectionSource, ExecutionState.failed, details, action);
-                    RaiseLogError(ELogErrorCodes.CommandError, errorMessage, errorMessage, false);
+                    RaiseLogError(ELogErrorCodes.eLogWarningMessage, errorMessage, errorMessage, false);
                     return;
                 }
-                HelpersLibrary.Debug.Log(1, "Wait InjectionInformationCompleted passed");
+                Debug.Log(1, "Wait InjectionInformationCompleted passed");
                 // Only a switch to Inject arms the completion wait; Fill and Load return as soon
                 // as the command is sent.
                 if (injectorPosition == InjectorStartPosition.Inject)
                 {
-                    HelpersLibrary.Debug.LogError(1, "injectorSwitchToInjectTimeProgramExecuted = true");
+                    Debug.LogError(1, "injectorSwitchToInjectTimeProgramExecuted = true");
                     injectorSwitchToInjectTimeProgramExecuted = true;
                     injectorSwitchedToInjectPositionIsCompleted.Reset();
                 }
@@ -381,7 +380,7 @@ namespace Velvivel.IC.RCNet.Alias
                     {
                         if (cancellationToken.IsCancellationRequested)
                         {
-                            HelpersLibrary.Debug.Log(1, "Execution of actionList was canceled");
+                            Debug.Log(1, "Execution of actionList was canceled");
                             break;
                         }
                         action();
@@ -393,18 +392,18 @@ namespace Velvivel.IC.RCNet.Alias
                     // this instance also wait for the event.
                     if (injectorSwitchToInjectTimeProgramExecuted)
                     {
-                        HelpersLibrary.Debug.Log(1, "Wait for injectorSwitchedToInjectPositionIsCompleted event");
+                        Debug.Log(1, "Wait for injectorSwitchedToInjectPositionIsCompleted event");
 
                         if (!injectorSwitchedToInjectPositionIsCompleted.WaitOne(WaitForInjectionToCompleteTimeout))
                         {
-                            HelpersLibrary.Debug.LogError(1, "Timeout injectorSwitchedToInjectPositionIsCompleted");
+                            Debug.LogError(1, "Timeout injectorSwitchedToInjectPositionIsCompleted");
                         }
 
-                        HelpersLibrary.Debug.Log(1, "Finished waiting for injectorSwitchedToInjectPositionIsCompleted signal");
+                        Debug.Log(1, "Finished waiting for injectorSwitchedToInjectPositionIsCompleted signal");
                     }
                     else
                     {
-                        HelpersLibrary.Debug.Log(1, "No need to wait for injectorSwitchedToInjectPositionIsCompleted event");
+                        Debug.Log(1, "No need to wait for injectorSwitchedToInjectPositionIsCompleted event");
                     }
                 }
                 if (!cancellationToken.IsCancellationRequested)
@@ -415,7 +414,7 @@ namespace Velvivel.IC.RCNet.Alias
             }
             catch (Exception exception)
             {
-                HelpersLibrary.Debug.LogError(1, exception.Message);
+                Debug.LogError(1, exception.Message);
                 throw;
             }
 
@@ -423,18 +422,18 @@ namespace Velvivel.IC.RCNet.Alias
 
         private void Injector(DirectCommand directCommand, LogExecutionType logExecutionType)
         {
-            HelpersLibrary.Debug.Log(1, string.Empty);
+            Debug.Log(1, string.Empty);
 
             if (aliasDevice == null)
             {
-                HelpersLibrary.Debug.LogError(1, "aliasDevice == null");
+                Debug.LogError(1, "aliasDevice == null");
                 return;
             }
 
             lock (DataObjectLock)
             {
-                // Any command other than fill or inject falls back to the Load position.
-                var injectorPosition = InjectorStartPosition.Load;
+                // Any command other than fill or inject falls back to the Fill position.
+                var injectorPosition = InjectorStartPosition.Fill;
                 if (directCommand.Command == DirectControlCmdSetInjectorFill)
                 {
                     injectorPosition = InjectorStartPosition.Fill;
@@ -454,19 +453,19 @@ namespace Velvivel.IC.RCNet.Alias
         /// </summary>
         private bool IsDirectControlAllowed()
         {
-            HelpersLibrary.Debug.Log(1, "");
+            Debug.Log(1, "");
             bool isInSequencePhase = IsInSequencePhase();
             BasicState basicState = BasicState;
-            bool result = !isInSequencePhase && basicState.ConnectionState == EDeviceConnectionStates.Online &&
-                          basicState.RunState == EDeviceRunStates.Ready;
-            HelpersLibrary.Debug.Log(1, $"{result}");
+            bool result = !isInSequencePhase && basicState.ConnectionState == EDeviceConnectionStates.Connected &&
+                          basicState.RunState == EDeviceRunStates.eRIdle;
+            Debug.Log(1, $"{result}");
             return result;
         }
 
         private bool IsInSequencePhase()
         {
 
-            HelpersLibrary.Debug.Log(1, "");
+            Debug.Log(1, "");
             // A sequence counts as active once the pre-sequence phase has left its default value
             // and until the post-sequence phase reaches Completed.
             bool result = preSequencePhase != default(SequencePhase);
@@ -474,17 +473,17 @@ namespace Velvivel.IC.RCNet.Alias
             {
                 result = postSequencePhase != SequencePhase.Completed;
             }
-            HelpersLibrary.Debug.Log(1, $"DeviceNum={DeviceNum}, {result}");
+            Debug.Log(1, $"DeviceNum={DeviceNum}, {result}");
             return result;
         }
 
         private void MethodProviderChanged()
         {
-            HelpersLibrary.Debug.Log(1, string.Empty);
+            Debug.Log(1, string.Empty);
 
             string message;
             SerializableHelper.GetXml(MethodDataObject, out message);
-            RaiseDeviceNotification(EDeviceNotification.UploadingMethod, message);
+            RaiseDeviceNotification(EDeviceNotification.eMethodChanged, message);
         }
         #endregion Methods
 

@@ -8,11 +8,8 @@ using System.Windows.Forms;
 using Velvivel.IC.Method.Instruments.Modules;
 
 using Agilent.RapidControl;
-using Agilent.RapidControl.Control;
 using Agilent.RapidControl.ControlInterfaces;
 using Agilent.RapidControl.ResourceInterfaces;
-using Agilent.RapidControl.CrossReferences;
-using Agilent.RapidControl.AcquisitionPlugIns;
 using Agilent.RapidControl.Types;
 using Agilent.RapidControl.AutoConfigControlInterfaces;
 using Agilent.RapidControl.SampleExtensionInterfaces;
@@ -20,19 +17,11 @@ using Agilent.RapidControl.AnalyticalResults;
 using Agilent.RapidControl.ContainerConfig;
 
 
-using Velvivel.IC.Lumen.Types.Enums.Logging;
-using Velvivel.IC.RCNet.Common.DataType;
 using Velvivel.IC.RCNet.PlugIn;
-using Velvivel.IC.RCNet.DeviceCoordination.BaseInterfaces;
-using Velvivel.IC.RCNet.DeviceCoordination.Common;
-using Velvivel.IC.RCNet.InstrumentActivities;
 using Velvivel.IC.RCNet.Helper;
 
-using Velvivel.IC.RCNet.TimeTable;
-using Velvivel.IC.RCNet.DeviceCoordination.TimeTable;
 using Velvivel.IC.RCNet.LogHelpers;
 
-using Velvivel.IC.RCNet.ConfigureInstrument;
 using Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Alias;
 
 
@@ -146,7 +135,7 @@ namespace Velvivel.IC.RCNet.Alias
                                     var logMessage = LogHelper.Instance.GetErrorMessage(LogExecutionType.TimeProgram,
                                         LogActionType.TimeProgramMissingInformationVial, ExecutionState.failed, logExInfo,
                                         parameters);
-                                    RaiseLogError(ELogErrorCodes.eLogError, logMessage, logMessage, false);
+                                    RaiseLogError(ELogErrorCodes.eLogWarningMessage, logMessage, logMessage, false);
                                     return;
                                 }
                             }
@@ -159,7 +148,7 @@ namespace Velvivel.IC.RCNet.Alias
                                 var logMessage = LogHelper.Instance.GetErrorMessage(LogExecutionType.TimeProgram,
                                     LogActionType.TimeProgramMissingInformationNextVial, ExecutionState.failed, logExInfo,
                                     parameters);
-                                RaiseLogError(ELogErrorCodes.eLogError, logMessage, logMessage, false);
+                                RaiseLogError(ELogErrorCodes.eLogWarningMessage, logMessage, logMessage, false);
                                 return;
                             }
                         }
@@ -169,7 +158,7 @@ namespace Velvivel.IC.RCNet.Alias
                             var parameters = LogHelper.Instance.GetParamList();
                             var logMessage = LogHelper.Instance.GetErrorMessage(LogExecutionType.DirectControl,
                                 LogActionType.AliasWrongInjectionSource, ExecutionState.failed, logExInfo, parameters);
-                            RaiseLogError(ELogErrorCodes.eLogError, logMessage, logMessage, false);
+                            RaiseLogError(ELogErrorCodes.eLogWarningMessage, logMessage, logMessage, false);
                             return;
                         }
                         break;
@@ -185,7 +174,7 @@ namespace Velvivel.IC.RCNet.Alias
                     // Homing the needle before any rack or station change keeps it out of the
                     // vials while the rack moves. If homing fails the list stays empty, and the
                     // failure is reported through res below.
-                    res = this.aliasDevice.SetNeedlePosition(NeedlePosition.Home);
+                    res = this.aliasDevice.SetNeedlePosition(NeedlePosition.Top);
                     if (res)
                     {
                         switch (rackPositionType)
@@ -207,19 +196,19 @@ namespace Velvivel.IC.RCNet.Alias
 
                                 switch (needlePosition)
                                 {
-                                    case NeedlePosition.Home:
-                                        actionList.Add(() => res = this.aliasDevice.SetNeedlePosition(NeedlePosition.Home));
+                                    case NeedlePosition.Top:
+                                        actionList.Add(() => res = this.aliasDevice.SetNeedlePosition(NeedlePosition.Top));
                                         Debug.Log(1,
                                             string.Format("rackPositionType={0}, actual rackPosition={1}, NeedlePosition=Home",
                                                 rackPositionType,
                                                 rackPosition));
                                         break;
-                                    case NeedlePosition.Work:
+                                    case NeedlePosition.Bottom:
                                         // Height is set before moving to Work, so the needle
                                         // descends to the requested depth rather than to whatever
                                         // height was left from a previous step.
                                         actionList.Add(() => res = this.aliasDevice.SetNeedleHeight(depth));
-                                        actionList.Add(() => res = this.aliasDevice.SetNeedlePosition(NeedlePosition.Work));
+                                        actionList.Add(() => res = this.aliasDevice.SetNeedlePosition(NeedlePosition.Bottom));
                                         Debug.Log(1,
                                             string.Format(
                                                 "rackPositionType={0}, actual rackPosition={1}, NeedlePosition=Work, depth={2}",
@@ -242,7 +231,7 @@ namespace Velvivel.IC.RCNet.Alias
                                     var logMessage = LogHelper.Instance.GetErrorMessage(LogExecutionType.TimeProgram,
                                         LogActionType.TimeProgramAliasInvalidPlusOneLocation, ExecutionState.failed,
                                         logExInfo, parameters);
-                                    RaiseLogError(ELogErrorCodes.eLogError, logMessage, logMessage, false);
+                                    RaiseLogError(ELogErrorCodes.eLogWarningMessage, logMessage, logMessage, false);
                                     return;
                                 }
 
@@ -254,16 +243,16 @@ namespace Velvivel.IC.RCNet.Alias
 
                                 switch (needlePosition)
                                 {
-                                    case NeedlePosition.Home:
-                                        actionList.Add(() => res = this.aliasDevice.SetNeedlePosition(NeedlePosition.Home));
+                                    case NeedlePosition.Top:
+                                        actionList.Add(() => res = this.aliasDevice.SetNeedlePosition(NeedlePosition.Top));
                                         Debug.Log(1,
                                             string.Format("rackPositionType={0}, actual rackPosition={1}, NeedlePosition=Home",
                                                 rackPositionType,
                                                 rackPosition));
                                         break;
-                                    case NeedlePosition.Work:
+                                    case NeedlePosition.Bottom:
                                         actionList.Add(() => res = this.aliasDevice.SetNeedleHeight(depth));
-                                        actionList.Add(() => res = this.aliasDevice.SetNeedlePosition(NeedlePosition.Work));
+                                        actionList.Add(() => res = this.aliasDevice.SetNeedlePosition(NeedlePosition.Bottom));
 
                                         Debug.Log(1,
                                             string.Format(
@@ -285,16 +274,16 @@ namespace Velvivel.IC.RCNet.Alias
 
                                 switch (needlePosition)
                                 {
-                                    case NeedlePosition.Home:
-                                        actionList.Add(() => res = this.aliasDevice.SetNeedlePosition(NeedlePosition.Home));
+                                    case NeedlePosition.Top:
+                                        actionList.Add(() => res = this.aliasDevice.SetNeedlePosition(NeedlePosition.Top));
                                         Debug.Log(1,
                                             string.Format("rackPositionType={0}, actual rackPosition={1}, NeedlePosition=Home",
                                                 rackPositionType,
                                                 rackPosition));
                                         break;
-                                    case NeedlePosition.Work:
+                                    case NeedlePosition.Bottom:
                                         actionList.Add(() => res = this.aliasDevice.SetNeedleHeight(depth));
-                                        actionList.Add(() => res = this.aliasDevice.SetNeedlePosition(NeedlePosition.Work));
+                                        actionList.Add(() => res = this.aliasDevice.SetNeedlePosition(NeedlePosition.Bottom));
                                         Debug.Log(1,
                                             string.Format(
                                                 "rackPositionType={0}, actual rackPosition={1}, NeedlePosition=Work, depth={2}",
@@ -310,7 +299,7 @@ namespace Velvivel.IC.RCNet.Alias
                                 // SetNeedleHeight call, so the depth argument here only appears in
                                 // the log text.
                                 actionList.Add(() => res = this.aliasDevice.SetNeedlePosition(NeedlePosition.Wash));
-                                actionList.Add(() => res = this.aliasDevice.SetNeedlePosition(NeedlePosition.Work));
+                                actionList.Add(() => res = this.aliasDevice.SetNeedlePosition(NeedlePosition.Bottom));
                                 Debug.Log(1,
                                     string.Format(
                                         "rackPositionType={0}, actual NeedlePosition=Work, depth={1}", rackPositionType,
@@ -318,7 +307,7 @@ namespace Velvivel.IC.RCNet.Alias
                                 break;
                             case AliasPositionType.Waste:
                                 actionList.Add(() => res = this.aliasDevice.SetNeedlePosition(NeedlePosition.Waste));
-                                actionList.Add(() => res = this.aliasDevice.SetNeedlePosition(NeedlePosition.Work));
+                                actionList.Add(() => res = this.aliasDevice.SetNeedlePosition(NeedlePosition.Bottom));
                                 Debug.Log(1,
                                     string.Format(
                                         "rackPositionType={0}, actual NeedlePosition=Work, depth={1}", rackPositionType,
@@ -337,16 +326,16 @@ namespace Velvivel.IC.RCNet.Alias
 
                                 switch (needlePosition)
                                 {
-                                    case NeedlePosition.Home:
-                                        actionList.Add(() => res = this.aliasDevice.SetNeedlePosition(NeedlePosition.Home));
+                                    case NeedlePosition.Top:
+                                        actionList.Add(() => res = this.aliasDevice.SetNeedlePosition(NeedlePosition.Top));
                                         Debug.Log(1,
                                             string.Format("rackPositionType={0}, actual rackPosition={1}, NeedlePosition=Home",
                                                 rackPositionType,
                                                 rackPosition));
                                         break;
-                                    case NeedlePosition.Work:
+                                    case NeedlePosition.Bottom:
                                         actionList.Add(() => res = this.aliasDevice.SetNeedleHeight(depth));
-                                        actionList.Add(() => res = this.aliasDevice.SetNeedlePosition(NeedlePosition.Work));
+                                        actionList.Add(() => res = this.aliasDevice.SetNeedlePosition(NeedlePosition.Bottom));
                                         Debug.Log(1,
                                             string.Format(
                                                 "rackPositionType={0}, actual rackPosition={1}, NeedlePosition=Work, depth={2}",
@@ -412,14 +401,14 @@ namespace Velvivel.IC.RCNet.Alias
                     // parameter is absent, runs the station branch below with needlePos, which
                     // stays Home unless the value is 1 or 2.
                     int moveRackPositionType = -1; // 0 = Plate, 1 = Wash, 2 = Waste
-                    NeedlePosition needlePos = NeedlePosition.Home;
+                    NeedlePosition needlePos = NeedlePosition.Top;
                     int needlePosition = 0; //0 = Home, 1 = Work;
 
                     StringBuilder rackPosition = new StringBuilder();
                     int column = 0;
                     // Defaults used when the command omits the parameter: needle Home, depth 6.0.
                     float depth = 6.0f;
-                    PlatePosition platePosition = PlatePosition.None;
+                    PlatePosition platePosition = default(PlatePosition);
                     string row = string.Empty;
 
                     foreach (CommandParam commandParam in directCommand.Params)
@@ -475,19 +464,19 @@ namespace Velvivel.IC.RCNet.Alias
                     {
                         // Station moves go Home, then to the station, then to Work, each only if
                         // the previous call succeeded.
-                        res = this.aliasDevice.SetNeedlePosition(NeedlePosition.Home);
+                        res = this.aliasDevice.SetNeedlePosition(NeedlePosition.Top);
                         if (res)
                         {
                             res = this.aliasDevice.SetNeedlePosition(needlePos);
                             if (res)
                             {
-                                res = this.aliasDevice.SetNeedlePosition(NeedlePosition.Work);
+                                res = this.aliasDevice.SetNeedlePosition(NeedlePosition.Bottom);
                             }
                         }
                     }
                     else
                     {
-                        res = this.aliasDevice.SetNeedlePosition(NeedlePosition.Home);
+                        res = this.aliasDevice.SetNeedlePosition(NeedlePosition.Top);
                         if (res)
                         {
                             res = this.aliasDevice.SetRackPosition(rackPosition.ToString());
@@ -504,14 +493,14 @@ namespace Velvivel.IC.RCNet.Alias
                     switch(needlePosition)
                     {
                         case 0:
-                            res = this.aliasDevice.SetNeedlePosition(NeedlePosition.Home);
+                            res = this.aliasDevice.SetNeedlePosition(NeedlePosition.Top);
                             needlePositionStr = DirectControlCmdHome;
                             break;
                         case 1:
                             res = this.aliasDevice.SetNeedleHeight(depth);
                             if (res)
                             {
-                                res = this.aliasDevice.SetNeedlePosition(NeedlePosition.Work);
+                                res = this.aliasDevice.SetNeedlePosition(NeedlePosition.Bottom);
                                 needlePositionStr = "Work";
                             }
                             break;
@@ -550,12 +539,12 @@ namespace Velvivel.IC.RCNet.Alias
         private void ParseFullLoopInjectionParameters(List<TimeProgramEntryParameter> parameters, out int rinsingVolume,out bool airSegment, out bool headSpacePressure, out bool washAfterInjection, out SyringeSpeed syringeSpeed, out float needleHeight)
         {
             // Defaults used for any parameter absent from the entry: rinsing volume 30, syringe
-            // speed Depth6, needle height 2.
+            // speed Normal, needle height 2.
             rinsingVolume = 30;
             airSegment = false;
             headSpacePressure = false;
             washAfterInjection = false;
-            syringeSpeed = SyringeSpeed.Depth6;
+            syringeSpeed = SyringeSpeed.Normal;
             needleHeight = 2f;
 
             // A value that fails to parse ends the loop. Parameters already read keep their parsed
@@ -603,7 +592,7 @@ namespace Velvivel.IC.RCNet.Alias
         {
             // Unlike the other parsers there is no catch, so an unknown StartPosition name throws
             // to the caller. When StartPosition appears more than once, the last one wins.
-            injectorPosition = InjectorStartPosition.Standard;
+            injectorPosition = InjectorStartPosition.MaintainCurrent;
             foreach (var param in parameters)
             {
                 if (param.Name == "StartPosition")
@@ -624,7 +613,7 @@ namespace Velvivel.IC.RCNet.Alias
             rackCol = 0;
             rackType = string.Empty;
             needleDepth = 6.0f;
-            needlePosition = NeedlePosition.Home;
+            needlePosition = NeedlePosition.Top;
                 
             // A parse failure stops reading, keeps what was parsed so far, and is only logged, so
             // the move then runs with partly default settings.
@@ -661,11 +650,11 @@ namespace Velvivel.IC.RCNet.Alias
                         int tmpValue = int.Parse(tmp.Value.ToString());
                         if (tmpValue == 0)
                         {
-                            needlePosition = NeedlePosition.Home;
+                            needlePosition = NeedlePosition.Top;
                         }
                         else if (tmpValue == 1)
                         {
-                            needlePosition = NeedlePosition.Work;
+                            needlePosition = NeedlePosition.Bottom;
                         }
                     }
                     else if (tmp.Name == "Depth")
@@ -685,11 +674,11 @@ namespace Velvivel.IC.RCNet.Alias
             // Injection volume defaults to 0 and rinsing volume to 30 when the entry omits them.
             injectionVolume = 0;
             rinsingVolume = 30;
-            injectionVolumeInput = TTAliasInjectionVolumeInput.Volume;
+            injectionVolumeInput = TTAliasInjectionVolumeInput.FromMethod;
             airSegment = false;
             headSpacePressure = false;
             washAfterInjection = false;
-            syringeSpeed = SyringeSpeed.Depth6;
+            syringeSpeed = SyringeSpeed.Normal;
             needleHeight = 2f;
 
             // As in the other parsers, the first value that fails to parse stops the loop, and the
@@ -747,11 +736,11 @@ namespace Velvivel.IC.RCNet.Alias
             // Pickup loop uses a transport volume, default 30, in place of the rinsing volume. The
             // other defaults match the partial loop parser.
             transportVolume = 30;
-            injectionVolumeInput = TTAliasInjectionVolumeInput.Volume;
+            injectionVolumeInput = TTAliasInjectionVolumeInput.FromMethod;
             airSegment = false;
             headSpacePressure = false;
             washAfterInjection = false;
-            syringeSpeed = SyringeSpeed.Depth6;
+            syringeSpeed = SyringeSpeed.Normal;
             needleHeight = 2f;
 
             // A value that fails to parse ends the loop. Fields already read keep their parsed

@@ -8,25 +8,17 @@ using Agilent.RapidControl.ContainerConfig;
 using Agilent.RapidControl.ControlInterfaces;
 using Agilent.RapidControl.Types;
 using Agilent.RapidControl.ResourceInterfaces;
-using IBB.IBBconsole.Portal;
 using IC.SampleCenter;
-using IC.SampleCenter.Modules.SampleFlow;
-using IC.SampleCenter.Sequences;
-using IC.SampleCenter.Sequences.SavedSeq;
-using IC.SampleCenter.Sequences.SequenceTemplates;
 using IC.SampleCenter.SparkClasses;
 using Velvivel.IC.Control;
 using Velvivel.IC.Control.Interfaces;
-using Velvivel.IC.Control.SCDevice.SCEntityInterface;
 using Velvivel.IC.Method;
 using Velvivel.IC.Method.Instruments;
 using Velvivel.IC.Method.Instruments.Modules;
 using Velvivel.IC.Method.StatusPanel;
-using Velvivel.IC.Method.XMLMethod;
 using Velvivel.IC.RCNet;
 using Velvivel.IC.RCNet.LogHelpers;
 using Velvivel.IC.RCNet.PlugIn;
-using Velvivel.IC.RCNet.Results;
 using Agilent.RapidControl.SampleExtensionInterfaces;
 using Trace = System.Diagnostics.Trace;
 
@@ -66,9 +58,9 @@ namespace Velvivel.IC.RCNet.Alias
         {
             volume = 0;
             syringePort = SyringeValvePosition.Reservoir;
-            syringeSpeed = SyringeSpeed.Medium;
+            syringeSpeed = SyringeSpeed.Normal;
             mode = SyringeMode.Fill;
-            volumeInput = Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Alias.TTAliasSyringeVolumeInput.Relative;
+            volumeInput = Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Alias.TTAliasSyringeVolumeInput.FromMethod;
             try
             {
 
@@ -185,7 +177,7 @@ namespace Velvivel.IC.RCNet.Alias
 
                     string logMessage =
                         LogHelper.Instance.GetErrorMessage(LogExecutionType.DirectControl, LogActionType.AliasWrongInjectionSource, ExecutionState.failed, paramList, rootParamList);
-                    RaiseLogError(ELogErrorCodes.HardwareSwitchOnOff, logMessage, logMessage);
+                    RaiseLogError(ELogErrorCodes.eLogAndAbortSequence, logMessage, logMessage);
                     return;
                 }
                 Debug.Log(1, "Wait InjectionInformationCompleted passed");
@@ -298,7 +290,7 @@ namespace Velvivel.IC.RCNet.Alias
                             , string.Empty, string.Empty, string.Empty, string.Empty);
 
                     var logMessage = LogHelper.Instance.GetErrorMessage(LogExecutionType.DirectControl, LogActionType.AliasWrongInjectionSource, ExecutionState.failed, paramList, rootParamList);
-                    RaiseLogError(ELogErrorCodes.HardwareSwitchOnOff, logMessage, logMessage);
+                    RaiseLogError(ELogErrorCodes.eLogAndAbortSequence, logMessage, logMessage);
                     return;
                 }
                 Debug.Log(1, "Wait InjectionInformationCompleted passed");
@@ -505,38 +497,38 @@ namespace Velvivel.IC.RCNet.Alias
             // anything reaches the host. A new ELogErrorCodes value needs its own case here.
             switch (errorCode)
             {
-                // HardwareSwitchOnOff sends an extra run-aborting message to the host and sets the
+                // eLogAndAbortSequence sends an extra run-aborting message to the host and sets the
                 // device to NotReady before the original message is forwarded. The host therefore
                 // receives two log entries.
-                case ELogErrorCodes.HardwareSwitchOnOff:
+                case ELogErrorCodes.eLogAndAbortSequence:
                     var paramList = LogHelper.Instance.GetParamList(null, configDataObject.DeviceName, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty);
                     var rootParamList = LogHelper.Instance.GetParamList(null, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty);
                     var message = LogHelper.Instance.GetErrorMessage(LogExecutionType.InstrumentInitialization, LogActionType.RunAborting, ExecutionState.succeeded, paramList, rootParamList);
-                    CustomLogError(ELogErrorCodes.ProtocolCommandReceived, message, message, DeviceNum, timeout);
-                    RaiseSetDeviceErrorState(EDeviceErrorStates.NotReady);
+                    CustomLogError(ELogErrorCodes.eLogInformationMessage, message, message, DeviceNum, timeout);
+                    RaiseSetDeviceErrorState(EDeviceErrorStates.Error);
                     Debug.LogError(1, logMessage);
                     break;
-                case ELogErrorCodes.AliasPumpTotalLimitsHwdError:
-                    RaiseSetDeviceErrorState(EDeviceErrorStates.NotReady);
+                case ELogErrorCodes.eLogAndAbortCurrentRunOnly:
+                    RaiseSetDeviceErrorState(EDeviceErrorStates.Error);
                     Debug.LogError(1, logMessage);
                     break;
-                // None is still forwarded to the host through the CustomLogError call after the
+                // eUnknown is still forwarded to the host through the CustomLogError call after the
                 // switch.
-                case ELogErrorCodes.None:
+                case ELogErrorCodes.eUnknown:
                     break;
-                case ELogErrorCodes.HandlerCommandUnknown:
+                case ELogErrorCodes.eLogAndAbortSequenceAfterRunCompletes:
                     Debug.LogError(1, logMessage);
                     break;
-                case ELogErrorCodes.OperationInProgress:
+                case ELogErrorCodes.eLogWarningMessage:
                     Debug.LogWarning(1, logMessage);
                     break;
-                case ELogErrorCodes.ProtocolCommandReceived:
+                case ELogErrorCodes.eLogInformationMessage:
                     Debug.Log(1, logMessage);
                     break;
-                case ELogErrorCodes.ProtocolCommandSend:
+                case ELogErrorCodes.eLogDataAuditTrailEntry:
                     Debug.Log(1, logMessage);
                     break;
-                case ELogErrorCodes.ProtocolOther:
+                case ELogErrorCodes.eLogAndUserStoppedCurrentRun:
                     Debug.Log(1, logMessage);
                     break;
                 default:
@@ -653,11 +645,11 @@ namespace Velvivel.IC.RCNet.Alias
         private void ReportCompressor(bool result, OnOff onOff, LogExecutionType logExecutionType)
         {
             var stateResult = ExecutionState.succeeded;
-            var eLogErrorCodes = ELogErrorCodes.ProtocolCommandReceived;
+            var eLogErrorCodes = ELogErrorCodes.eLogInformationMessage;
             if (!result)
             {
                 stateResult = ExecutionState.failed;
-                eLogErrorCodes = ELogErrorCodes.OperationInProgress;
+                eLogErrorCodes = ELogErrorCodes.eLogWarningMessage;
             }
 
             var paramList = LogHelper.Instance.GetParamList(null, string.Empty
@@ -684,11 +676,11 @@ namespace Velvivel.IC.RCNet.Alias
         private void ReportCompressor(bool result, OnOff onOff)
         {
             var stateResult = ExecutionState.succeeded;
-            var eLogErrorCodes = ELogErrorCodes.ProtocolCommandReceived;
+            var eLogErrorCodes = ELogErrorCodes.eLogInformationMessage;
             if (!result)
             {
                 stateResult = ExecutionState.failed;
-                eLogErrorCodes = ELogErrorCodes.OperationInProgress;
+                eLogErrorCodes = ELogErrorCodes.eLogWarningMessage;
             }
 
             var paramList = LogHelper.Instance.GetParamList(null, onOff.ToString()
@@ -708,11 +700,11 @@ namespace Velvivel.IC.RCNet.Alias
         private void ReportCooling(bool result, OnOff onOff, int setPoint, bool waitForStableTemp)
         {
             var stateResult = ExecutionState.succeeded;
-            var eLogErrorCodes = ELogErrorCodes.ProtocolCommandReceived;
+            var eLogErrorCodes = ELogErrorCodes.eLogInformationMessage;
             if (!result)
             {
                 stateResult = ExecutionState.failed;
-                eLogErrorCodes = ELogErrorCodes.OperationInProgress;
+                eLogErrorCodes = ELogErrorCodes.eLogWarningMessage;
             }
 
             // Set point and wait-for-stable-temperature are logged only when cooling is switched
@@ -748,11 +740,11 @@ namespace Velvivel.IC.RCNet.Alias
             , bool rightRackIsChanged, RackType oldRightRackType, RackType newRightRackType)
         {
             var stateResult = ExecutionState.succeeded;
-            var eLogErrorCodes = ELogErrorCodes.ProtocolCommandReceived;
+            var eLogErrorCodes = ELogErrorCodes.eLogInformationMessage;
             if (!result)
             {
                 stateResult = ExecutionState.failed;
-                eLogErrorCodes = ELogErrorCodes.OperationInProgress;
+                eLogErrorCodes = ELogErrorCodes.eLogWarningMessage;
             }
 
             var paramList = LogHelper.Instance.GetParamList(null, GetRackDescription(oldLeftRackType)

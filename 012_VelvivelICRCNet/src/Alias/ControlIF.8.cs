@@ -1,36 +1,22 @@
 using System.Drawing.Design;
 using System.Windows.Controls;
-using Velvivel.IC.RCNet.ErrorResource;
 using Velvivel.IC.RCNet.LogHelpers;
-using Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Command;
-using Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Value;
 using Infragistics.Win;
-using Velvivel.IC.RCNet.ViewModel;
-using Velvivel.IC.RCNet.TTEditor.UserControls.Devices;
 using System.Windows.Media.Animation;
-using Word = Velvivel.IC.RCNet.Alias.Resource.Resources;
 
 namespace Velvivel.IC.RCNet.Alias
 {
     using Agilent.RapidControl.AnalyticalResults;
     using Agilent.RapidControl.AutoConfigControlInterfaces;
-    using Agilent.RapidControl.Communication.Protocol;
-    using Agilent.RapidControl.Communication.Protocol.CommunicationParserAndBuilder;
-    using Agilent.RapidControl.Communication.Protocol.DataMessages;
-    using Agilent.RapidControl.Communication.Protocol.StateMessages;
     using Agilent.RapidControl.ControlInterfaces;
     using Agilent.RapidControl.ContainerConfig;
     using Agilent.RapidControl.SampleExtensionInterfaces;
     using Agilent.RapidControl.Types;
-    using Velvivel.IC.Control.Erris.Client.AsyncAdapters;
-    using Velvivel.IC.Control.Helper;
     using Velvivel.IC.Control.Interfaces;
     using Velvivel.IC.RCNet.PlugIn;
-    using Velvivel.IC.RCNet.PlugIn.Constants;
     using Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Alias;
     using Velvivel.IC.Method.Instruments.Modules;
     using Velvivel.IC.Method.StatusPanel;
-    using PlugIn.Serialized;
     using System;
     using System.Collections.Generic;
     using System.Diagnostics;
@@ -57,11 +43,11 @@ namespace Velvivel.IC.RCNet.Alias
         private void ReportDirectControlCooling(bool result, OnOff onOff, LogExecutionType logExecutionType)
         {
             var executionState = ExecutionState.succeeded;
-            var errorType = ELogErrorCodes.ALIAS_ID_DirectControl_PositionCompleted;
+            var errorType = ELogErrorCodes.eLogInformationMessage;
             if (!result)
             {
                 executionState = ExecutionState.failed;
-                errorType = ELogErrorCodes.ALIAS_ID_DirectControl_PositionFailed;
+                errorType = ELogErrorCodes.eLogWarningMessage;
             }
 
             // When cooling is switched on, the set point is logged in the first slot. When it is
@@ -85,15 +71,15 @@ namespace Velvivel.IC.RCNet.Alias
         private void ReportDirectControlMoveState(bool result, LogExecutionType logExecutionType, int positionType, string needlePosition, PlatePosition rackType, string rackRow, int rackCol, string depth)
         {
             var executionState = ExecutionState.succeeded;
-            var errorType = ELogErrorCodes.ALIAS_ID_DirectControl_PositionCompleted;
+            var errorType = ELogErrorCodes.eLogInformationMessage;
             if (!result)
             {
                 executionState = ExecutionState.failed;
-                errorType = ELogErrorCodes.ALIAS_ID_DirectControl_PositionFailed;
+                errorType = ELogErrorCodes.eLogWarningMessage;
             }
 
             // Rack types other than left and right give an empty rack name.
-            var platePosition = rackType == PlatePosition.RackLeft ? "left rack" : rackType == PlatePosition.RackRight ? "right rack" : string.Empty;
+            var platePosition = rackType == PlatePosition.Left ? "left rack" : rackType == PlatePosition.Right ? "right rack" : string.Empty;
 
             string param1 = null;
             var param2 = string.Empty;
@@ -134,7 +120,7 @@ namespace Velvivel.IC.RCNet.Alias
         private void ReportDirectControlReset(bool success)
         {
             var executionState = success ? ExecutionState.succeeded : ExecutionState.failed;
-            var errorType = success ? ELogErrorCodes.ALIAS_ID_DirectControl_PositionCompleted : ELogErrorCodes.ALIAS_ID_DirectControl_PositionFailed;
+            var errorType = success ? ELogErrorCodes.eLogInformationMessage : ELogErrorCodes.eLogWarningMessage;
            
             var param1List = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", this.configDataObject.DeviceName, "");
             var param2List = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
@@ -150,16 +136,16 @@ namespace Velvivel.IC.RCNet.Alias
         /// The inputs are traced to the debug log before the outcome is mapped, so they are
         /// recorded even if building the message fails.
         /// </summary>
-        private void ReportDirectControlTimeProgramSyringeState(bool result, LogExecutionType logType, SyringeMode mode, string port, string speed, int volume, TTAliasSyringeVolumeInput volumeInput = TTAliasSyringeVolumeInput.Fixed_Volume)
+        private void ReportDirectControlTimeProgramSyringeState(bool result, LogExecutionType logType, SyringeMode mode, string port, string speed, int volume, TTAliasSyringeVolumeInput volumeInput = TTAliasSyringeVolumeInput.FromMethod)
         {
             Debug.Log(1, string.Format("result = {0}, Mode={1}, Port={2}, Speed={3}, Volume={4}", result, mode, port, speed, volume));
 
             var executionState = ExecutionState.succeeded;
-            var errorType = ELogErrorCodes.ALIAS_ID_DirectControl_PositionCompleted;
+            var errorType = ELogErrorCodes.eLogInformationMessage;
             if (!result)
             {
                 executionState = ExecutionState.failed;
-                errorType = ELogErrorCodes.ALIAS_ID_DirectControl_PositionFailed;
+                errorType = ELogErrorCodes.eLogWarningMessage;
             }
 
             IList<IList<string>> param1 = new List<IList<string>>();
@@ -183,7 +169,7 @@ namespace Velvivel.IC.RCNet.Alias
                     param1 = LogHelper.Instance.GetParamList(null, param3, logType == LogExecutionType.TimeProgram ? " Volume =" + volume + " µL, Volume Input=" + volumeInput : " Volume =" + volume + " µL", "", "", "", "", "", this.configDataObject.DeviceName, "");
                     action = LogActionType.AliasSyringeAspirate;
                     break;
-                case SyringeMode.Inject:
+                case SyringeMode.Eject:
                     // Inject is logged as a dispense, with the bare volume number in the second
                     // slot.
                     param1 = LogHelper.Instance.GetParamList(null, param3, volume.ToString(), "", "", "", "", "", this.configDataObject.DeviceName, "");
@@ -205,11 +191,11 @@ namespace Velvivel.IC.RCNet.Alias
         private void ReportDirectControlTimeProgramSyringeSwitchState(bool result, LogExecutionType logType, string port)
         {            
             var executionState = ExecutionState.succeeded;
-            var errorType = ELogErrorCodes.ALIAS_ID_DirectControl_PositionCompleted;
+            var errorType = ELogErrorCodes.eLogInformationMessage;
             if (!result)
             {
                 executionState = ExecutionState.failed;
-                errorType = ELogErrorCodes.ALIAS_ID_DirectControl_PositionFailed;
+                errorType = ELogErrorCodes.eLogWarningMessage;
             }
 
             var param1 = LogHelper.Instance.GetParamList(null, port, "", "", "", "", "", "", this.configDataObject.DeviceName, "");            
@@ -229,7 +215,7 @@ namespace Velvivel.IC.RCNet.Alias
         private void ReportHome(bool success)
         {
             var executionState = success ? ExecutionState.succeeded : ExecutionState.failed;
-            var errorType = success ? ELogErrorCodes.ALIAS_ID_DirectControl_PositionCompleted : ELogErrorCodes.ALIAS_ID_DirectControl_PositionFailed;
+            var errorType = success ? ELogErrorCodes.eLogInformationMessage : ELogErrorCodes.eLogWarningMessage;
             
             var param1List = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", this.configDataObject.DeviceName, "");
             var param2List = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
@@ -271,18 +257,18 @@ namespace Velvivel.IC.RCNet.Alias
             var param2List = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
 
             var logMsg = LogHelper.Instance.GetErrorMessage(LogExecutionType.InstrumentInitialization, LogActionType.DeviceInitialized, ExecutionState.succeeded, param1List, param2List);
-            this.RaiseLogError(ELogErrorCodes.ALIAS_ID_DirectControl_PositionCompleted, logMsg, logMsg);
+            this.RaiseLogError(ELogErrorCodes.eLogInformationMessage, logMsg, logMsg);
         }
 
         // reports the injector switch together with its position
         private void ReportInjectorSwitch(bool result, InjectorStartPosition position, LogExecutionType logExecutionType, LogActionType logActionType)
         {
             var executionState = ExecutionState.succeeded;
-            var errorType = ELogErrorCodes.ALIAS_ID_DirectControl_PositionCompleted;
+            var errorType = ELogErrorCodes.eLogInformationMessage;
             if (!result)
             {
                 executionState = ExecutionState.failed;
-                errorType = ELogErrorCodes.ALIAS_ID_DirectControl_PositionFailed;
+                errorType = ELogErrorCodes.eLogWarningMessage;
             }
 
             var param1 = LogHelper.Instance.GetParamList(null, position.ToString(), "", "", "", "", "", "", this.configDataObject.DeviceName, "");            
@@ -302,11 +288,11 @@ namespace Velvivel.IC.RCNet.Alias
             try
             {
                 var executionState = ExecutionState.succeeded;
-                var errorType = ELogErrorCodes.ALIAS_ID_DirectControl_PositionCompleted;
+                var errorType = ELogErrorCodes.eLogInformationMessage;
                 if (!result)
                 {
                     executionState = ExecutionState.failed;
-                    errorType = ELogErrorCodes.ALIAS_ID_DirectControl_PositionFailed;
+                    errorType = ELogErrorCodes.eLogWarningMessage;
                 }
 
                 // The first slot is left empty, so a full-loop log carries no injection volume.
@@ -335,7 +321,7 @@ namespace Velvivel.IC.RCNet.Alias
             try
             {
                 var executionState = ExecutionState.succeeded;
-                var errorType = ELogErrorCodes.ALIAS_ID_DirectControl_PositionCompleted;
+                var errorType = ELogErrorCodes.eLogInformationMessage;
                 string param1 = null;
                 var param2 = string.Empty;
                 var platePosition = string.Empty;
@@ -344,7 +330,7 @@ namespace Velvivel.IC.RCNet.Alias
                 if (!result)
                 {
                     executionState = ExecutionState.failed;
-                    errorType = ELogErrorCodes.ALIAS_ID_DirectControl_PositionFailed;
+                    errorType = ELogErrorCodes.eLogWarningMessage;
                 }
 
                 PlatePosition rackType;
@@ -357,9 +343,9 @@ namespace Velvivel.IC.RCNet.Alias
                 // rack fields.
                 if (AliasRackHelper.DeConstructLocation(rackPosition, out rackType, out rackRow, out rackCol, out numberOfRackCol))
                 {
-                    platePosition = rackType == PlatePosition.RackLeft ? "left rack" : rackType == PlatePosition.RackRight ? "right rack" : string.Empty;
+                    platePosition = rackType == PlatePosition.Left ? "left rack" : rackType == PlatePosition.Right ? "right rack" : string.Empty;
                     // Needle positions other than Work and Home give an empty needle text.
-                    NeedlePositionState = needlePosition == NeedlePosition.Work ? "Work" : needlePosition == NeedlePosition.Home ? DirectControlCmdHome : string.Empty;
+                    NeedlePositionState = needlePosition == NeedlePosition.Bottom ? "Work" : needlePosition == NeedlePosition.Top ? DirectControlCmdHome : string.Empty;
                 }
 
                 switch (positionType)
@@ -372,7 +358,7 @@ namespace Velvivel.IC.RCNet.Alias
                         // At Home the depth is left out, because it has no meaning when the needle
                         // is not lowered. Any other needle position also reports a depth in
                         // millimetres.
-                        param2 = needlePosition == NeedlePosition.Home ? ", Needle position = " + NeedlePositionState : ", Needle position = " + NeedlePositionState + ", Depth = " + depth + " mm";
+                        param2 = needlePosition == NeedlePosition.Top ? ", Needle position = " + NeedlePositionState : ", Needle position = " + NeedlePositionState + ", Depth = " + depth + " mm";
                         break;
                     case AliasPositionType.Wash:
                         param1 = "Position = Wash";
@@ -402,11 +388,11 @@ namespace Velvivel.IC.RCNet.Alias
             try
             {
                 var executionState = ExecutionState.succeeded;
-                var errorType = ELogErrorCodes.ALIAS_ID_DirectControl_PositionCompleted;
+                var errorType = ELogErrorCodes.eLogInformationMessage;
                 if (!result)
                 {
                     executionState = ExecutionState.failed;
-                    errorType = ELogErrorCodes.ALIAS_ID_DirectControl_PositionFailed;
+                    errorType = ELogErrorCodes.eLogWarningMessage;
                 }
 
                 // The slot order matches the full-loop report, except that the first slot carries
@@ -431,11 +417,11 @@ namespace Velvivel.IC.RCNet.Alias
             try
             {
                 var executionState = ExecutionState.succeeded;
-                var errorType = ELogErrorCodes.ALIAS_ID_DirectControl_PositionCompleted;
+                var errorType = ELogErrorCodes.eLogInformationMessage;
                 if (!result)
                 {
                     executionState = ExecutionState.failed;
-                    errorType = ELogErrorCodes.ALIAS_ID_DirectControl_PositionFailed;
+                    errorType = ELogErrorCodes.eLogWarningMessage;
                 }
 
                 // The third slot holds the transport volume here, where the other loop injections
@@ -460,7 +446,7 @@ namespace Velvivel.IC.RCNet.Alias
         private void ReportWash(bool success, LogExecutionType logExecutionType, LogActionType logActionType)
         {
             var executionState = success ? ExecutionState.succeeded : ExecutionState.failed;
-            var errorType = success ? ELogErrorCodes.ALIAS_ID_DirectControl_PositionCompleted : ELogErrorCodes.ALIAS_ID_DirectControl_PositionFailed;
+            var errorType = success ? ELogErrorCodes.eLogInformationMessage : ELogErrorCodes.eLogWarningMessage;
 
             var param1List = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", this.configDataObject.DeviceName, "");
             var param2List = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");

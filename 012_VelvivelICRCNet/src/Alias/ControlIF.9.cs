@@ -8,7 +8,6 @@ namespace Velvivel.IC.RCNet.Alias
     using Agilent.RapidControl.AutoConfigControlInterfaces;
     using Agilent.RapidControl.ContainerConfig;
     using Agilent.RapidControl.ControlInterfaces;
-    using Agilent.RapidControl.Errors;
     using Agilent.RapidControl.Types;
     using Velvivel.IC.Control.Interfaces;
     using Velvivel.IC.Method.Instruments.Modules;
@@ -166,7 +165,7 @@ namespace Velvivel.IC.RCNet.Alias
                 var requestedPosition = (InjectorStartPosition)injectorDataObject.InjectorPosition;
                 // Unchanged, or a request equal to the live position, sends no command. It is
                 // still reported as a successful switch.
-                if (requestedPosition == InjectorStartPosition.Unchanged || requestedPosition == currentPosition)
+                if (requestedPosition == InjectorStartPosition.MaintainCurrent || requestedPosition == currentPosition)
                 {
                     ReportInjectorSwitch(true, requestedPosition, LogExecutionType.MethodStartParameters, LogActionType.MethodAliasInjectorSwitch);
                 }
@@ -186,8 +185,8 @@ namespace Velvivel.IC.RCNet.Alias
         {
             Debug.Log(1, string.Empty);
             // Idle is requested before ready is raised.
-            RequestRunStateChange(EDeviceRunStates.Idle);
-            RaiseSetDeviceReadyState(EDeviceReadyStates.Ready);
+            RequestRunStateChange(EDeviceRunStates.eRIdle);
+            RaiseSetDeviceReadyState(EDeviceReadyStates.eReady);
         }
 
         private void SetupMethod()
@@ -246,7 +245,7 @@ namespace Velvivel.IC.RCNet.Alias
                 sourceParams = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
                 targetParams = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
                 message = LogHelper.Instance.GetErrorMessage(LogExecutionType.RunningEngine, LogActionType.TimeProgramNotFinish, ExecutionState.failed, sourceParams, targetParams);
-                RaiseLogError(ELogErrorCodes.Error, message, message, false);
+                RaiseLogError(ELogErrorCodes.eLogWarningMessage, message, message, false);
                 Debug.LogError(1, message);
                 return;
             }
@@ -258,7 +257,7 @@ namespace Velvivel.IC.RCNet.Alias
                 sourceParams = LogHelper.Instance.GetParamList(null, configDataObject.DeviceName, "", "", "", "", "", "", "", "");
                 targetParams = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
                 message = LogHelper.Instance.GetErrorMessage(LogExecutionType.RunningEngine, LogActionType.PostRunStarted, ExecutionState.succeeded, sourceParams, targetParams);
-                RaiseLogError(ELogErrorCodes.Info, message, message, false);
+                RaiseLogError(ELogErrorCodes.eLogInformationMessage, message, message, false);
             }
 
             SetupIdleAndReady();
@@ -285,7 +284,7 @@ namespace Velvivel.IC.RCNet.Alias
                     var sourceParams = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", configDataObject.DeviceName, "");
                     var targetParams = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
                     string message = LogHelper.Instance.GetErrorMessage(LogExecutionType.DirectControl, LogActionType.AliasWrongInjectionSource, ExecutionState.failed, sourceParams, targetParams);
-                    RaiseLogError(ELogErrorCodes.Error, message, message, false);
+                    RaiseLogError(ELogErrorCodes.eLogWarningMessage, message, message, false);
                     return;
                 }
 
@@ -385,7 +384,7 @@ namespace Velvivel.IC.RCNet.Alias
                 // and volume 0.
                 SyringeMode mode = SyringeMode.Fill;
                 SyringeValvePosition port = SyringeValvePosition.Needle;
-                SyringeSpeed speed = SyringeSpeed.Medium;
+                SyringeSpeed speed = SyringeSpeed.Normal;
                 int volume = 0;
                 foreach (CommandParam param in directCommand.Params)
                 {
@@ -424,7 +423,7 @@ namespace Velvivel.IC.RCNet.Alias
                 // Direct commands run under DataObjectLock and do not wait for the completion
                 // event. They are always reported with a fixed volume input.
                 bool success = aliasDevice.SetSyringe(mode, port, volume, speed.ToString());
-                ReportDirectControlTimeProgramSyringeState(success, LogExecutionType.DirectControl, mode, port.ToString(), speed.ToString(), volume, TTAliasSyringeVolumeInput.Fixed);
+                ReportDirectControlTimeProgramSyringeState(success, LogExecutionType.DirectControl, mode, port.ToString(), speed.ToString(), volume, TTAliasSyringeVolumeInput.FromMethod);
             }
         }
 
@@ -445,7 +444,7 @@ namespace Velvivel.IC.RCNet.Alias
                     var sourceParams = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", configDataObject.DeviceName, "");
                     var targetParams = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
                     string message = LogHelper.Instance.GetErrorMessage(LogExecutionType.DirectControl, LogActionType.AliasWrongInjectionSource, ExecutionState.failed, sourceParams, targetParams);
-                    RaiseLogError(ELogErrorCodes.Error, message, message, false);
+                    RaiseLogError(ELogErrorCodes.eLogWarningMessage, message, message, false);
                     return;
                 }
 
@@ -470,7 +469,7 @@ namespace Velvivel.IC.RCNet.Alias
 
                 // The syringe port is requested again after the switch, even when cancelled, so
                 // the status shows the real port.
-                RequestPropertyValue(0, SCStatusProperty.SyringePort);
+                RequestPropertyValue(0, SCStatusProperty.SyringeValvePosition);
                 if (!cancellationToken.IsCancellationRequested)
                 {
                     ReportDirectControlTimeProgramSyringeSwitchState(result, LogExecutionType.TimeProgram, syringePort.ToString());
@@ -495,13 +494,13 @@ namespace Velvivel.IC.RCNet.Alias
             {
                 switch (rackType)
                 {
-                    case RackType.Plate96Low:
+                    case RackType.Well96Low:
                         result = "Well96Low";
                         break;
-                    case RackType.Plate96High:
+                    case RackType.Well96High:
                         result = "Well96High";
                         break;
-                    case RackType.Plate384Low:
+                    case RackType.Well384Low:
                         result = "Well384Low";
                         break;
                 }

@@ -119,6 +119,41 @@ namespace Velvivel.IC.RCNet.Alias
             DriverLogger?.Debug(tmp);
         }
 
+        /// <summary>
+        /// The level names the Alias classes log with, on the scale of Helper.Debug (1 errors,
+        /// 3 information, 5 method entries and traces).
+        /// </summary>
+        internal static class Level
+        {
+            internal const int Error = 1;
+            internal const int Info = 3;
+            internal const int Verbose = 5;
+            internal const int Level5 = 5;
+        }
+
+        /// <summary>
+        /// Logs only the caller's type, method and thread.
+        /// </summary>
+        internal static void Log(int debugLevel)
+        {
+            try
+            {
+                if (MaximumDebugLevel >= debugLevel)
+                {
+                    MethodBase mbase = new StackFrame(1, false).GetMethod();
+                    StringBuilder sb = new StringBuilder();
+                    if (mbase.DeclaringType != null)
+                    {
+                        sb.AppendFormat("{0}.{1} - '{2}' {3} - ", mbase.DeclaringType.FullName, mbase.Name, Thread.CurrentThread.Name, Thread.CurrentThread.ManagedThreadId);
+                    }
+                    Log(sb);
+                }
+            }
+            catch (Exception)
+            {
+            }
+        }
+
         internal static void LogError(int debugLevel, string msg)
         {
             try

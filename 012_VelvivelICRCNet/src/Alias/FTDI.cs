@@ -136,4 +136,13 @@ namespace Velvivel.IC.RCNet.Alias
         private IntPtr pFtClose = IntPtr.Zero;
         private IntPtr pFtGetDeviceInfo = IntPtr.Zero;
     }
+
+    /// <summary>
+    /// FTDI device types as FT_GetDeviceInfo writes them (a 32-bit value); only the one the code
+    /// names is listed.
+    /// </summary>
+    public enum FT_DEVICE : uint
+    {
+        FT_DEVICE_UNKNOWN = 3
+    }
 }

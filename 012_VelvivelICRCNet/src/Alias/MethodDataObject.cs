@@ -162,7 +162,7 @@ namespace Velvivel.IC.RCNet.Alias
         /// The same checks as the BaseDataObject version, but without exclude values or deltas. The
         /// limits are looked up only in this class's map.
         /// </summary>
-        public bool ValidateValueFromGUI(Control control, string propertyName, object value, TypeValue type, out ErrorProvider provider,string min = "", string max = "")
+        public bool ValidateValueFromGUI(System.Windows.Forms.Control control, string propertyName, object value, TypeValue type, out ErrorProvider provider,string min = "", string max = "")
         {
             bool ret = false;
             
@@ -281,7 +281,7 @@ namespace Velvivel.IC.RCNet.Alias
             return ret;
         }
 
-        private void ResetError(Control control)
+        private void ResetError(System.Windows.Forms.Control control)
         {
             var provider = errorProvider;
             if (provider != null)
@@ -294,7 +294,7 @@ namespace Velvivel.IC.RCNet.Alias
         /// Lazily creates the provider, owned by m_components. Each call rebinds DataSource to this
         /// object.
         /// </summary>
-        private void SetError(Control control, string propertyName, double dMinValue, double dMaxValue)
+        private void SetError(System.Windows.Forms.Control control, string propertyName, double dMinValue, double dMaxValue)
         {
             if (errorProvider == null)
             {

@@ -14,7 +14,6 @@ using Velvivel.IC.RCNet.LogHelpers;
 using Velvivel.IC.RCNet.Properties;
 using Velvivel.IC.RCNet.TTEditor;
 using Velvivel.IC.RCNet.TTEditor.UserControls.Method;
-using ConfigurationConstants;
 using Application = System.Windows.Forms.Application;
 
 namespace Velvivel.IC.RCNet.Alias
@@ -682,7 +681,7 @@ namespace Velvivel.IC.RCNet.Alias
                 TextBox t = sender as TextBox;
                 // && binds tighter than ||, so this reads as: a TextBox whose text fails
                 // ValidateValue, or an UltraTextEditor whose text fails it.
-                if (t != null && !ValidateValue(t, t.Text) || sender is UltraTextEditor && !ValidateValue((Control)sender, ((Control)sender).Text))
+                if (t != null && !ValidateValue(t, t.Text) || sender is UltraTextEditor && !ValidateValue((System.Windows.Forms.Control)sender, ((System.Windows.Forms.Control)sender).Text))
                 {
                     SetMethodValid(false);
                     return;
@@ -728,7 +727,7 @@ namespace Velvivel.IC.RCNet.Alias
                 if (!suppressChangeEvent)
                 {
                     TextBox t = sender as TextBox;
-                    if (t != null && !ValidateValue(t, t.Text) || sender is UltraTextEditor && !ValidateValue((Control)sender, ((Control)sender).Text))
+                    if (t != null && !ValidateValue(t, t.Text) || sender is UltraTextEditor && !ValidateValue((System.Windows.Forms.Control)sender, ((System.Windows.Forms.Control)sender).Text))
                     {
                         SetMethodValid(false);
                         return;
@@ -893,7 +892,7 @@ namespace Velvivel.IC.RCNet.Alias
                     {                        
                         switch (timeTableEntry.Function)
                         {
-                            case MethodBaseTypeTimetable.EnumBaseType.SetStirrer:
+                            case "Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Flamingo.Stirrer.Stirrer":
                             {
                                 break;
                             }
@@ -1016,7 +1015,7 @@ namespace Velvivel.IC.RCNet.Alias
             
         }
 
-        private bool ValidateValue(Control control, string text)
+        private bool ValidateValue(System.Windows.Forms.Control control, string text)
         {
             bool result = false;
 

@@ -13,10 +13,9 @@ using Agilent.RapidControl.KeyValueInterfaces;
 using log4net;
 using Velvivel.IC.Control;
 using Velvivel.IC.Method.Instruments.Modules;
-using Velvivel.IC.RCNet.Extensions;
 using Velvivel.IC.RCNet.Helper;
 using Velvivel.IC.RCNet.ResourceProvider;
-using Velvivel.IC.RCNet.TTEditor.TimeTableUI;
+using static Velvivel.IC.RCNet.TTEditor.TimeTableUI;
 
 namespace Velvivel.IC.RCNet.Alias
 {
@@ -131,7 +130,7 @@ namespace Velvivel.IC.RCNet.Alias
         {
             // The method report uses ReportingHelper2 with the time table. The pretreat report
             // below uses ReportingHelper, so the two reports can differ in shape.
-            return ReportingHelper2.CreateReportingXml(DeviceType.IC, "IC", configDataObject, methodDataObject,
+            return ReportingHelper2.CreateReportingXml(DeviceType.Alias, "IC", configDataObject, methodDataObject,
                                                        methodDataObject.TimeTableMethod);
         }
 
@@ -232,7 +231,7 @@ namespace Velvivel.IC.RCNet.Alias
 
             // Both time tables are passed explicitly so that the audit trail also covers
             // time-table changes.
-            return AuditTrailHelper.CreateMethodAuditTrailXml(DeviceType.IC, oldMethod, newMethod, oldMethod.TimeTableMethod, newMethod.TimeTableMethod);
+            return AuditTrailHelper.CreateMethodAuditTrailXml(DeviceType.Alias, oldMethod, newMethod, oldMethod.TimeTableMethod, newMethod.TimeTableMethod);
         }
 
 		//  Description copied from interface: $DISPLAYNAME

@@ -26,7 +26,7 @@ namespace Velvivel.IC.RCNet.Attributes
         public PossibleValuesAttribute(int[] possibleValues)
         {
             // Each element is boxed as int; compare against these values using int, not double.
-            this.possibleValues.AddRange(VelvivelDriverExtensions.ArrayToObjArray<int>(possibleValues));
+            this.possibleValues.AddRange(VelvivelDriverExtensions.ArrayToObjArray(possibleValues));
         }
         /// <summary>
         /// Creates a new floating point possible values attribute.

@@ -10,11 +10,11 @@ using Velvivel.IC.EluentProductionModule;
 using Velvivel.IC.EluentProductionModule.Connection;
 using Velvivel.IC.Method;
 using Velvivel.IC.Method.ChannelData;
-using Velvivel.IC.Method.Instruments.Modules.EluentLevelSensor;
+using static Velvivel.IC.Method.Instruments.Modules.EluentLevelSensor;
 using Velvivel.IC.RCNet.EluentPM.RunTimeEventArgs;
 using Velvivel.IC.RCNet.Flamingo;
 using Velvivel.IC.RCNet.Helper;
-using Velvivel.IC.RCNet.Virgo.Communication;
+using Instruments = Velvivel.IC.Configuration.Dictionary.Configuration.Instruments;
 using Velvivel.IC.RCNet.Virgo.Control;
 using Velvivel.IC.RCNet.Virgo.RunTimeEventArgs;
 using IC.SampleCenter;
@@ -193,7 +193,7 @@ namespace Velvivel.IC.RCNet.Communication
         /// <summary>
         /// Gets or sets InstrumentsDictionary
         /// </summary>
-        public Instrument InstrumentsDictionary { get; set; }
+        public Configuration.Dictionary.Configuration.Instrument InstrumentsDictionary { get; set; }
 
         /// <summary>
         /// Gets MainControl
@@ -333,9 +333,9 @@ namespace Velvivel.IC.RCNet.Communication
 
             Debug.Log(Debug.ID.RCNET, $"IsConnected={e.IsConnected}, ErrorCode={e.ErrorCode}, {errorMsg}");
 
-            // Connected means the error code equals RETURN_OK. The e.IsConnected flag is only
+            // Connected means the error code equals ReturnState.Ok. The e.IsConnected flag is only
             // logged and is not used.
-            this.IsConnected = e.ErrorCode == (int)ReturnState.RETURN_OK;
+            this.IsConnected = e.ErrorCode == (int)ReturnState.Ok;
 
             // Forwarded with this instance's InstrumentID in place of the sender's identity, so
             // subscribers tell instruments apart by InstrumentId.
@@ -801,7 +801,7 @@ namespace Velvivel.IC.RCNet.Communication
                 // SystemProcID and ICProcID select which configuration the device returns. The
                 // system configuration is read first, and the IC configuration is only requested
                 // if that succeeds.
-                if (this.MainControl.GetConfiguration(SystemProcID, out sysmConfiguration) == ReturnState.RETURN_OK)
+                if (this.MainControl.GetConfiguration(SystemProcID, out sysmConfiguration) == ReturnState.Ok)
                 {
                     this.SYSConfiguration = sysmConfiguration;
 
@@ -821,7 +821,7 @@ namespace Velvivel.IC.RCNet.Communication
                     string icConfiguration;
                     // If only the IC read fails, SYSConfiguration is already updated but
                     // InstrumentsDictionary keeps its earlier value.
-                    if (this.MainControl.GetConfiguration(ICProcID, out icConfiguration) == ReturnState.RETURN_OK)
+                    if (this.MainControl.GetConfiguration(ICProcID, out icConfiguration) == ReturnState.Ok)
                     {
                         this.ICConfiguration = icConfiguration;
                         File.WriteAllText(logFilePath + @"\" + TimeStamp + "IC.txt", icConfiguration, Encoding.UTF8);
@@ -862,7 +862,7 @@ namespace Velvivel.IC.RCNet.Communication
                 string TimeStamp = "EPM_";
 
                 string sysmConfiguration;
-                if (this.EluentProductionModuleControl.GetConfiguration(SystemProcID, out sysmConfiguration) == ReturnState.RETURN_OK)
+                if (this.EluentProductionModuleControl.GetConfiguration(SystemProcID, out sysmConfiguration) == ReturnState.Ok)
                 {
                     this.SYSConfiguration = sysmConfiguration;
 
@@ -987,7 +987,7 @@ namespace Velvivel.IC.RCNet.Communication
 
             // The connection state is updated even when no one is subscribed, because Disconnect
             // later passes it to Shutdown.
-            this.IsConnected = error == (int)ReturnState.RETURN_OK;
+            this.IsConnected = error == (int)ReturnState.Ok;
 
             if (ss != null)
             {

@@ -47,7 +47,7 @@ namespace Velvivel.IC.RCNet.DosinoSettings
         [Category("Behavior")]
         [Description("Allows Undo when Esc key is pressed")]
         [DefaultValue(false)]
-        public bool GetUndoOnEsc(Control c)
+        public bool GetUndoOnEsc(System.Windows.Forms.Control c)
         {
             return (EnsurePropertiesExists(c).UndoOnEsc);
         }
@@ -56,7 +56,7 @@ namespace Velvivel.IC.RCNet.DosinoSettings
         /// KeyDown is subscribed once for each true assignment and removed once for each false
         /// assignment.
         /// </summary>
-        public void SetUndoOnEsc(Control control, bool value)
+        public void SetUndoOnEsc(System.Windows.Forms.Control control, bool value)
         {
             EnsurePropertiesExists(control).UndoOnEsc = value;
 

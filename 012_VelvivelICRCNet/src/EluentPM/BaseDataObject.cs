@@ -220,7 +220,7 @@ namespace Velvivel.IC.RCNet.EluentPM
         /// <param name="type"></param>
         /// <param name="provider"></param>
         /// <returns></returns>
-        public bool ValidateValueFromGUI(Control control, string propertyName, object value, TypeValue type, out ErrorProvider provider,
+        public bool ValidateValueFromGUI(System.Windows.Forms.Control control, string propertyName, object value, TypeValue type, out ErrorProvider provider,
                                          string min = ""/*Use propper min value*/, string max = ""/*use propper max value*/, double deltaMin = 0, double deltaMax = 0)
         {
             bool result = false;
@@ -379,7 +379,7 @@ namespace Velvivel.IC.RCNet.EluentPM
             return excludeValue;
         }
 
-        private void ResetError(Control control)
+        private void ResetError(System.Windows.Forms.Control control)
         {
             if (this.errorProvider != null)
             {
@@ -387,7 +387,7 @@ namespace Velvivel.IC.RCNet.EluentPM
             }
         }
 
-        private void SetError(Control control, string propertyName, double dMinValue, double dMaxValue, string excludeValue)
+        private void SetError(System.Windows.Forms.Control control, string propertyName, double dMinValue, double dMaxValue, string excludeValue)
         {
             if (this.errorProvider == null)
             {

@@ -15,6 +15,7 @@ using Velvivel.IC.Method.Instruments.Modules;
 using Velvivel.IC.RCNet.DosinoSettings;
 using Velvivel.IC.RCNet.EluentPM;
 using Velvivel.IC.RCNet.Helper;
+using Dosino = Velvivel.IC.Method.Instruments.MSBDevices.Dosino;
 
 namespace Velvivel.IC.RCNet.EluentPM
 {
@@ -266,7 +267,7 @@ namespace Velvivel.IC.RCNet.EluentPM
                         Index = 1,                 // (all EPM)
                         InstrumentID = 1,          // (all EPM)
                         Mode = EluentLevelSensor.ProductionMode.Full,          // EPM OPT 1 always '1' = Production Mode Full
-                        Monitoring = EluentLevelSensor.MonitoringAction.Warning,     // EPM OPT 1 always '1' = Monitoring Action Warning
+                        Monitoring = EluentLevelSensor.MonitoringAction.RecordMessage,     // EPM OPT 1 always '1' = Monitoring Action Record Message
                         Dosinos = new List<Dosino>()
                     };
 
@@ -292,7 +293,7 @@ namespace Velvivel.IC.RCNet.EluentPM
                         Index = 2,                 // (all EPM)
                         InstrumentID = 1,          // (all EPM)
                         Mode = EluentLevelSensor.ProductionMode.Full,          // EPM OPT 1 always '1' = Production Mode Full
-                        Monitoring = EluentLevelSensor.MonitoringAction.Warning,     // EPM OPT 1 always '1' = Monitoring Action Warning
+                        Monitoring = EluentLevelSensor.MonitoringAction.RecordMessage,     // EPM OPT 1 always '1' = Monitoring Action Record Message
                         Dosinos = new List<Dosino>()
                     };
 
@@ -343,7 +344,7 @@ namespace Velvivel.IC.RCNet.EluentPM
                         Index = 3,                 // (all EPM)
                         InstrumentID = 1,          // (all EPM)
                         Mode = EluentLevelSensor.ProductionMode.Full,          // EPM OPT 1 always '1' = Production Mode Full
-                        Monitoring = EluentLevelSensor.MonitoringAction.Warning,     // EPM OPT 1 always '1' = Monitoring Action Warning
+                        Monitoring = EluentLevelSensor.MonitoringAction.RecordMessage,     // EPM OPT 1 always '1' = Monitoring Action Record Message
                         Dosinos = new List<Dosino>()
                     };
 
@@ -389,7 +390,7 @@ namespace Velvivel.IC.RCNet.EluentPM
                         Index = 4,                 // (all EPM)
                         InstrumentID = 1,          // (all EPM)
                         Mode = EluentLevelSensor.ProductionMode.Full,          // EPM OPT 1 always '1' = Production Mode Full
-                        Monitoring = EluentLevelSensor.MonitoringAction.Warning,     // EPM OPT 1 always '1' = Monitoring Action Warning
+                        Monitoring = EluentLevelSensor.MonitoringAction.RecordMessage,     // EPM OPT 1 always '1' = Monitoring Action Record Message
                         Dosinos = new List<Dosino>()
                     };
 

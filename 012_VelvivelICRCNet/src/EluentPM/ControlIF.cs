@@ -1170,67 +1170,67 @@ namespace Velvivel.IC.RCNet.EluentPM
       // the error state and log.
       switch (e.State)
       {
-        case DeviceState.Online:
+        case DeviceState.DOS_STAT_POSITION:
           UpdateDosinoState(e);
           break;
-        case DeviceState.Connecting:
+        case DeviceState.DOS_STAT_ADJUST:
           UpdateDosinoState(e);
           break;
-        case DeviceState.Busy:
+        case DeviceState.DOS_STAT_BUSY:
           UpdateDosinoState(e);
           break;
-        case DeviceState.Idle:
+        case DeviceState.DOS_STAT_IDLE:
           UpdateDosinoState(e);
           break;
-        case DeviceState.Loading:
+        case DeviceState.DOS_STAT_FILL:
           UpdateDosinoState(e);
           break;
-        case DeviceState.Locked:
+        case DeviceState.DOS_STAT_COCK:
           UpdateDosinoState(e);
           break;
-        case DeviceState.LostConnection:
+        case DeviceState.DOS_STAT_HOLD_FILL:
           UpdateDosinoState(e);
           break;
-        case DeviceState.Offline:
+        case DeviceState.DOS_STAT_DOS:
           UpdateDosinoState(e);
           break;
-        case DeviceState.OnStandby:
+        case DeviceState.DOS_STAT_TOENDDOS:
           UpdateDosinoState(e);
           break;
-        case DeviceState.Priming:
+        case DeviceState.DOS_STAT_PREPAR:
           UpdateDosinoState(e);
           break;
-        case DeviceState.PrimingAndRinsing:
+        case DeviceState.DOS_STAT_EXCHANGE:
           UpdateDosinoState(e);
           break;
-        case DeviceState.Reinitializing:
+        case DeviceState.DOS_STAT_ZEROADJUST:
           UpdateDosinoState(e);
           break;
-        case DeviceState.Rinsing:
+        case DeviceState.DOS_STAT_EMPTY:
           UpdateDosinoState(e);
           break;
-        case DeviceState.Online_Warning:
+        case DeviceState.DOS_STAT_HOLD_EXCHANGE:
           UpdateDosinoState(e);
           break;
-        case DeviceState.Online_Error:
+        case DeviceState.DOS_STAT_HOLD_POSITION:
           UpdateDosinoState(e);
           break;
-        case DeviceState.Error_Idle:
+        case DeviceState.DOS_STAT_HOLD_ZEROADJUST:
           UpdateDosinoState(e);
           break;
-        case DeviceState.Error_Busy:
+        case DeviceState.DOS_STAT_HOLD_ADJUST:
           UpdateDosinoState(e);
           break;
-        case DeviceState.Error_Primed:
+        case DeviceState.DOS_STAT_HOLD_TOENDDOS:
           UpdateDosinoState(e);
           break;
-        case DeviceState.Error_LostConnection:
+        case DeviceState.DOS_STAT_HOLD_DOS:
           UpdateDosinoState(e);
           break;
-        case DeviceState.Error_Init:
+        case DeviceState.DOS_STAT_HOLD_PREPAR:
           UpdateDosinoState(e);
           break;
-        case DeviceState.Error_PrimedInVain:
+        case DeviceState.DOS_STAT_TIMEOUT:
           UpdateDosinoState(e);
           // Dosing units are shown 1-based in messages, so e.Index + 1 is used. Example: index 0
           // appears as unit 1.
@@ -1240,12 +1240,12 @@ namespace Velvivel.IC.RCNet.EluentPM
           RaiseSetDeviceErrorState(EDeviceErrorStates.RCCONTROLDEVICEERRORSTATE_PROBLEM);
           RaiseLogError(ELogErrorCodes.RCCONTROLDEVICELOGERRORCODE_FATAL, message1, message1);
           break;
-        case DeviceState.DisabledModuleFound:
+        case DeviceState.DOS_STAT_UNDEFINED:
           UpdateDosinoState(e);
           // A disabled module returns the run state to not running.
           RequestRunStateChange(EDeviceRunStates.RCCONTROLDEVICERUNSTATE_NOTRUNNING);
           break;
-        case DeviceState.Failed:
+        case DeviceState.ERROR:
           RaiseSetDeviceErrorState(EDeviceErrorStates.RCCONTROLDEVICEERRORSTATE_PROBLEM);
           ELogErrorCodes errorCode;
           LogActionType logActionType;
@@ -1272,14 +1272,14 @@ namespace Velvivel.IC.RCNet.EluentPM
           RaiseSetDeviceErrorState(EDeviceErrorStates.RCCONTROLDEVICEERRORSTATE_PROBLEM);
           RaiseLogError(errorCode, message, message);
           break;
-        case DeviceState.Error_Module:
+        case DeviceState.MODULE_ERROR:
           var instrumentList2 = LogHelper.Instance.GetParamList(null, e.Info, "", "", "", "", "", "", "", "");
           IList<IList<string>> solutionList2 = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
           string message2 = LogHelper.Instance.GetErrorMessage(LogExecutionType.UpdateState, LogActionType.ModuleError, ExecutionState.failed, instrumentList2, solutionList2);
           RaiseSetDeviceErrorState(EDeviceErrorStates.RCCONTROLDEVICEERRORSTATE_PROBLEM);
           RaiseLogError(ELogErrorCodes.RCCONTROLDEVICELOGERRORCODE_FATAL, message2, message2);
           break;
-        case DeviceState.NotAvailable:
+        case DeviceState.UNDEFINED:
           RaiseSetDeviceConnectionState(EDeviceConnectionStates.RCCONTROLDEVICECONNECTIONSTATE_NOTCONNECTABLE);
           RaiseSetDeviceReadyState(EDeviceReadyStates.RCCONTROLDEVICEREADYSTATE_NOTREADY);
           break;
@@ -1314,9 +1314,9 @@ namespace Velvivel.IC.RCNet.EluentPM
 
       switch (e.State)
       {
-        // Only the None state is handled at module level. It marks the device not connectable and
+        // Only the UNDEFINED state is handled at module level. It marks the device not connectable and
         // not ready.
-        case DeviceState.None:
+        case DeviceState.UNDEFINED:
           RaiseSetDeviceConnectionState(EDeviceConnectionStates.RCCONTROLDEVICECONNECTIONSTATE_NOTCONNECTABLE);
           RaiseSetDeviceReadyState(EDeviceReadyStates.RCCONTROLDEVICEREADYSTATE_NOTREADY);
           break;
@@ -1785,7 +1785,7 @@ namespace Velvivel.IC.RCNet.EluentPM
           Name = deviceInfo.Name,
           Type = deviceInfo.Type,
           Volume = deviceInfo.Volume,
-          ConfigurationType = TTEditor.InstrumentMsbDevice.MsbDeviceType.Msb
+          ConfigurationType = TTEditor.InstrumentMsbDevice.MsbDeviceType.Default
         };
 
         instrumentMsbDevices.Add(device);
@@ -2526,16 +2526,14 @@ namespace Velvivel.IC.RCNet.EluentPM
         // leaves 0.
         switch (e.Type)
         {
-          case ItemValueType.Int:
+          case ItemValueType.Integer:
             int.TryParse(Misc.ReplaceDecimalPoint(e.Value.ToString()), out intValue);
             break;
-          case ItemValueType.Double:
+          case ItemValueType.Float:
             double.TryParse(Misc.ReplaceDecimalPoint(e.Value.ToString()), out doubleValue);
             break;
           case ItemValueType.String:
             stringValue = e.Value.ToString();
-            break;
-          case ItemValueType.Bool:
             break;
         }
 
@@ -2654,13 +2652,11 @@ namespace Velvivel.IC.RCNet.EluentPM
 
         switch (e.Type)
         {
-          case ItemValueType.Int:
+          case ItemValueType.Integer:
             int.TryParse(Misc.ReplaceDecimalPoint(e.Value.ToString()), out intValue);
             break;
-          case ItemValueType.Double:
+          case ItemValueType.Float:
             double.TryParse(Misc.ReplaceDecimalPoint(e.Value.ToString()), out doubleValue);
-            break;
-          case ItemValueType.Bool:
             break;
           case ItemValueType.String:
             break;
@@ -2680,34 +2676,22 @@ namespace Velvivel.IC.RCNet.EluentPM
 
         switch (e.ItemId)
         {
-          case DeviceProperty.Alarm:
+          case DeviceProperty.LeakAlarm:
             // Only the leaked and reset values are accepted. Anything else throws and is rethrown
             // as fatal.
             switch ((LeakAlarmValue)e.Value)
             {
-              case LeakAlarmValue.RCCONTROLDEVICEPROPERTYVALUE_ALARMLEAKED:
+              case LeakAlarmValue.On:
                 this.ReportLeakAlarm();
                 break;
-              case LeakAlarmValue.RCCONTROLDEVICEPROPERTYVALUE_ALARM_RESETED:
+              case LeakAlarmValue.Off:
                 this.ReportLeakAlarmResetToIdle();
                 break;
               default:
                 throw new ArgumentOutOfRangeException("alarm");
             }
             break;
-          case DeviceProperty.DeviceActualControlMode:
-            if ((int)e.Value == 1)
-            {
-
-            }
-            break;
-          case DeviceProperty.DeviceActualTemperature:
-            if ((int)e.Value == 1)
-            {
-
-            }
-            break;
-          case DeviceProperty.InputSignal:
+          case DeviceProperty.RemoteBoxInputs:
             // Input and output lines are read only from module index 0.
             if (e.Index == 0)
             {
@@ -2715,13 +2699,13 @@ namespace Velvivel.IC.RCNet.EluentPM
               SafeStatusDataObject.ICMSBStatusList[e.Index].InputSignal = e.Value.ToString();
             }
             break;
-          case DeviceProperty.OutputSignal:
+          case DeviceProperty.RemoteBoxOutputs:
             if (e.Index == 0)
             {
               SafeStatusDataObject.ICMSBStatusList[e.Index].OutputSignal = e.Value.ToString();
             }
             break;
-          case DeviceProperty.DosinoCockPosition:
+          case DeviceProperty.BuretCockPos:
             // Device-property indexes are 1-based, while the status lists are 0-based. Example:
             // index 1 updates entry 0, and index 0 is ignored.
             if (e.Index > 0)
@@ -2729,151 +2713,151 @@ namespace Velvivel.IC.RCNet.EluentPM
               SafeStatusDataObject.ICMSBStatusList[e.Index - 1].CockPosition = intValue.ToString();
             }
             break;
-          case DeviceProperty.DosinoDosedVolume:
+          case DeviceProperty.BuretActualVolume:
             if (e.Index > 0)
             {
               SafeStatusDataObject.ICMSBStatusList[e.Index - 1].DosedVolume = doubleValue;
             }
             break;
-          case DeviceProperty.DosinoPistonPosition:
+          case DeviceProperty.BuretPistonPos:
             if (e.Index > 0)
             {
               SafeStatusDataObject.ICMSBStatusList[e.Index - 1].PistonPosition = intValue;
             }
             break;
-          case DeviceProperty.EluentPMDosingDevice:
+          case DeviceProperty.EluentProductionModuleDosingDevice:
             if (e.Index > 0)
             {
               SafeStatusDataObject.EluentPMStatusList[e.Index - 1].DosingDevice = e.Value.ToString();
             }
             break;
-          case DeviceProperty.EluentPMEluentVolume:
+          case DeviceProperty.EluentProductionModuleEluentVolume:
             if (e.Index > 0)
             {
               SafeStatusDataObject.EluentPMStatusList[e.Index - 1].EluentVolume = doubleValue;
             }
             break;
-          case DeviceProperty.EluentPMEjectedVolume:
+          case DeviceProperty.EluentProductionModuleEjectedVolume:
             if (e.Index > 0)
             {
               SafeStatusDataObject.EluentPMStatusList[e.Index - 1].EjectedVolume = doubleValue;
             }
             break;
-          case DeviceProperty.EluentPMActualPort:
+          case DeviceProperty.EluentProductionModulePort:
             if (e.Index > 0)
             {
               SafeStatusDataObject.EluentPMStatusList[e.Index - 1].Port = intValue;
             }
             break;
-          case DeviceProperty.EluentPMSensorStatus:
+          case DeviceProperty.EluentProductionModuleSensorStatus:
             if (e.Index > 0)
             {
               SafeStatusDataObject.EluentPMStatusList[e.Index - 1].SensorStatus = intValue;
             }
             break;
-          case DeviceProperty.EluentPMStateAspirateConcentrate:
+          case DeviceProperty.EluentProductionModuleStateAspirateConcentrate:
             if (e.Index > 0)
             {
               SafeStatusDataObject.EluentPMStatusList[e.Index - 1].State = RunTimeEluentPMStatusHelper.EluentPMState.AspirateConcentrate;
             }
             break;
-          case DeviceProperty.EluentPMStateAspirateEluent:
+          case DeviceProperty.EluentProductionModuleStateAspirateEluent:
             if (e.Index > 0)
             {
               SafeStatusDataObject.EluentPMStatusList[e.Index - 1].State = RunTimeEluentPMStatusHelper.EluentPMState.AspirateEluent;
             }
             break;
-          case DeviceProperty.EluentPMStateAspiratingFirstWater:
+          case DeviceProperty.EluentProductionModuleStateAspiratingFirstwater:
             if (e.Index > 0)
             {
               SafeStatusDataObject.EluentPMStatusList[e.Index - 1].State = RunTimeEluentPMStatusHelper.EluentPMState.AspiratingFirstWater;
             }
             break;
-          case DeviceProperty.EluentPMStateAspiratingMainWater:
+          case DeviceProperty.EluentProductionModuleStateAspiratingMainWater:
             if (e.Index > 0)
             {
               SafeStatusDataObject.EluentPMStatusList[e.Index - 1].State = RunTimeEluentPMStatusHelper.EluentPMState.AspiratingMainWater;
             }
             break;
-          case DeviceProperty.EluentPMStateDoseEluent:
+          case DeviceProperty.EluentProductionModuleStateDoseEluent:
             if (e.Index > 0)
             {
               SafeStatusDataObject.EluentPMStatusList[e.Index - 1].State = RunTimeEluentPMStatusHelper.EluentPMState.DoseEluent;
             }
             break;
-          case DeviceProperty.EluentPMStateEjecting:
+          case DeviceProperty.EluentProductionModuleStateEjecting:
             if (e.Index > 0)
             {
               SafeStatusDataObject.EluentPMStatusList[e.Index - 1].State = RunTimeEluentPMStatusHelper.EluentPMState.Ejecting;
             }
             break;
-          case DeviceProperty.EluentPMStateExecutingWaitingTime:
+          case DeviceProperty.EluentProductionModuleStateExecutingWaitingTime:
             if (e.Index > 0)
             {
               SafeStatusDataObject.EluentPMStatusList[e.Index - 1].State = RunTimeEluentPMStatusHelper.EluentPMState.ExecutingWaitingTime;
             }
             break;
-          case DeviceProperty.EluentPMStateIdle:
+          case DeviceProperty.EluentProductionModuleStateIdle:
             if (e.Index > 0)
             {
               SafeStatusDataObject.EluentPMStatusList[e.Index - 1].State = RunTimeEluentPMStatusHelper.EluentPMState.Idle;
             }
             break;
-          case DeviceProperty.EluentPMStateWait2Sec:
+          case DeviceProperty.EluentProductionModuleStateWait2Sec:
             if (e.Index > 0)
             {
               SafeStatusDataObject.EluentPMStatusList[e.Index - 1].State = RunTimeEluentPMStatusHelper.EluentPMState.Wait2Sec;
             }
             break;
-          case DeviceProperty.EluentPMStateWait5Sec:
+          case DeviceProperty.EluentProductionModuleStateWait5Sec:
             if (e.Index > 0)
             {
               SafeStatusDataObject.EluentPMStatusList[e.Index - 1].State = RunTimeEluentPMStatusHelper.EluentPMState.Wait5Sec;
             }
             break;
-          case DeviceProperty.EluentPMStateWait5SecMixingConcentrate:
+          case DeviceProperty.EluentProductionModuleStateWait5SecMixingConcentrate:
             if (e.Index > 0)
             {
               SafeStatusDataObject.EluentPMStatusList[e.Index - 1].State = RunTimeEluentPMStatusHelper.EluentPMState.Wait5SecMixingConcentrate;
             }
             break;
-          case DeviceProperty.EluentPMStateWait5SecMixingEluent:
+          case DeviceProperty.EluentProductionModuleStateWait5SecMixingEluent:
             if (e.Index > 0)
             {
               SafeStatusDataObject.EluentPMStatusList[e.Index - 1].State = RunTimeEluentPMStatusHelper.EluentPMState.Wait5SecMixingEluent;
             }
             break;
-          case DeviceProperty.EluentPMStateError:
+          case DeviceProperty.EluentProductionModuleStateError:
             if (e.Index > 0)
             {
               SafeStatusDataObject.EluentPMStatusList[e.Index - 1].State = RunTimeEluentPMStatusHelper.EluentPMState.Error;
             }
             break;
-          case DeviceProperty.EluentPMMonitoringActionCancelDetermination:
+          case DeviceProperty.EluentProductionModuleMonitoringActionCancelDetermination:
             if (e.Index > 0)
             {
               SafeStatusDataObject.EluentPMStatusList[e.Index - 1].MonitoringAction = RunTimeEluentPMStatusHelper.EluentPMMonitoringAction.CancelDetermination;
             }
             break;
-          case DeviceProperty.EluentPMMonitoringActionDisplayMessage:
+          case DeviceProperty.EluentProductionModuleMonitoringActionDisplayMessage:
             if (e.Index > 0)
             {
               SafeStatusDataObject.EluentPMStatusList[e.Index - 1].MonitoringAction = RunTimeEluentPMStatusHelper.EluentPMMonitoringAction.DisplayMessage;
             }
             break;
-          case DeviceProperty.EluentPMMonitoringActionFinishDetermination:
+          case DeviceProperty.EluentProductionModuleMonitoringActionFinishDetermination:
             if (e.Index > 0)
             {
               SafeStatusDataObject.EluentPMStatusList[e.Index - 1].MonitoringAction = RunTimeEluentPMStatusHelper.EluentPMMonitoringAction.FinishDetermination;
             }
             break;
-          case DeviceProperty.EluentPMMonitoringActionRecordMessage:
+          case DeviceProperty.EluentProductionModuleMonitoringActionRecordMessage:
             if (e.Index > 0)
             {
               SafeStatusDataObject.EluentPMStatusList[e.Index - 1].MonitoringAction = RunTimeEluentPMStatusHelper.EluentPMMonitoringAction.RecordMessage;
             }
             break;
-          case DeviceProperty.EluentPMProductionMode:
+          case DeviceProperty.EluentProductionModuleProductionMode:
             if (e.Index > 0)
             {
               SafeStatusDataObject.EluentPMStatusList[e.Index - 1].ProductionMode = intValue;
@@ -2955,14 +2939,14 @@ namespace Velvivel.IC.RCNet.EluentPM
               mStatusRequest.DosinoProperty = DosinoPropertyEnum.SerialNumber;
             }
 
-            RequestPropertyValue(InstrumentID, ModuleDeviceID, 0, DeviceProperty.InputLines);
-            RequestPropertyValue(InstrumentID, ModuleDeviceID, 0, DeviceProperty.InputSignal);
-            RequestPropertyValue(InstrumentID, ModuleDeviceID, 0, DeviceProperty.OutputSignal);
+            RequestPropertyValue(InstrumentID, ModuleDeviceID, 0, DeviceProperty.RemoteBoxAvailable);
+            RequestPropertyValue(InstrumentID, ModuleDeviceID, 0, DeviceProperty.RemoteBoxInputs);
+            RequestPropertyValue(InstrumentID, ModuleDeviceID, 0, DeviceProperty.RemoteBoxOutputs);
             // The device-property settings overwrite the dosing one, so with MSB support the wait
             // condition below is false and no wait happens.
             mStatusRequest.DosinoProperty = DosinoPropertyEnum.Unknown;
             mStatusRequest.Index = 0;
-            mStatusRequest.DeviceProperty = DeviceProperty.OutputSignal;
+            mStatusRequest.DeviceProperty = DeviceProperty.RemoteBoxOutputs;
           }
         }
 
@@ -3435,7 +3419,7 @@ namespace Velvivel.IC.RCNet.EluentPM
       if ((parameterVolumeSelection != null) && (parameterVolume != null))
       {
         var volumeMode = (TTDosinoVolumeInput)Enum.Parse(typeof(TTDosinoVolumeInput), parameterVolumeSelection.Value.ToString());
-        if ((volumeMode == TTDosinoVolumeInput.CurrentInjection) || (volumeMode == TTDosinoVolumeInput.NextInjection))
+        if ((volumeMode == TTDosinoVolumeInput.InjectionVolume) || (volumeMode == TTDosinoVolumeInput.InjectionVolumeNextSample))
         {
           // Waits at most 1 s for the injection information. After the timeout, the stored volume
           // is checked anyway.
@@ -3447,7 +3431,7 @@ namespace Velvivel.IC.RCNet.EluentPM
           case TTDosinoVolumeInput.Manual:
             break;
 
-          case TTDosinoVolumeInput.CurrentInjection:
+          case TTDosinoVolumeInput.InjectionVolume:
             // Treats a volume at or below 0.00001 as missing, so it is never dosed.
             if ((currentSampleInjectionType != null) && (Math.Abs(currentSampleInjectionType.InjectionVolume) > 0.00001))
             {
@@ -3467,7 +3451,7 @@ namespace Velvivel.IC.RCNet.EluentPM
 
             break;
 
-          case TTDosinoVolumeInput.NextInjection:
+          case TTDosinoVolumeInput.InjectionVolumeNextSample:
             if ((nextSampleInjectionType != null) && (Math.Abs(nextSampleInjectionType.InjectionVolume) > 0.00001))
             {
               parameterVolume.Value = nextSampleInjectionType.InjectionVolume.ToString(new CultureInfo(CultureInfo.InvariantCulture.LCID));

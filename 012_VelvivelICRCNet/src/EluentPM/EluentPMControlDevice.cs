@@ -11,8 +11,10 @@ using Velvivel.IC.RCNet.EluentPM;
 using Velvivel.IC.RCNet.EluentPM.Control;
 using Velvivel.IC.RCNet.EluentPM.RunTimeEventArgs;
 using Velvivel.IC.RCNet.Helper;
+using Instruments = Velvivel.IC.Configuration.Dictionary.Configuration.Instruments;
 using Velvivel.IC.RCNet.LogHelpers;
 using Velvivel.IC.RCNet.PlugIn;
+using Debug = Velvivel.IC.RCNet.Helper.Debug;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -350,10 +352,10 @@ namespace Velvivel.IC.RCNet.EluentPM
                             return;
                         }
 
-                        var rs = ReturnState.RStateFailed;
+                        var rs = ReturnState.InvalidAction;
                         var message = string.Empty;
                         var value = default(object);
-                        var itemValueType = ItemValueType.Str;
+                        var itemValueType = ItemValueType.String;
                         // Up to two reads are made, 100 ms apart, and the instrument is reported
                         // as failed only when both fail. The caller has already returned, since
                         // this runs on a pool thread.
@@ -362,13 +364,13 @@ namespace Velvivel.IC.RCNet.EluentPM
                             rs = eluentPMControl.EluentProductionModuleControl.GetPropertyValue(deviceId, index, propertyId, out value, out itemValueType);
                             message = $"{propertyId}[{index}] ({itemValueType})= {value} : {rs}";
                             Debug.LogFormat(1, message);
-                            if (rs == ReturnState.RSuccess)
+                            if (rs == ReturnState.Ok)
                             {
                                 break;
                             }
                             Thread.Sleep(100);
                         }
-                        if (rs != ReturnState.RSuccess)
+                        if (rs != ReturnState.Ok)
                         {
                             Debug.LogError(1, message);
                             RaiseInstrumentFailed();
@@ -491,8 +493,8 @@ namespace Velvivel.IC.RCNet.EluentPM
                     sensorObject.ComponentConcentrations[0].Concentration = dilutionFactor;
                     sensorObject.ComponentConcentrations[0].TargetConcentration = 1.0F;
                     sensorObject.EluentVolume = eluentVolume;
-                    // A manual start always uses No_Action and a waiting time of 0.
-                    sensorObject.Monitoring = EluentLevelSensor.MonitoringAction.No_Action;
+                    // A manual start always uses RecordMessage and a waiting time of 0.
+                    sensorObject.Monitoring = EluentLevelSensor.MonitoringAction.RecordMessage;
                     sensorObject.WaitingTime = 0;
                     // Both Full modes map to ProductionMode.Full, while None and both Empty modes
                     // map to Empty.
@@ -532,7 +534,7 @@ namespace Velvivel.IC.RCNet.EluentPM
                     var logErrorCode = ELogErrorCodes.LOG_DEBUG_INFO;
                     // A failed manual start is logged as LOG_ERROR, whereas a failed manual stop
                     // in StopEluentProduction uses LOG_WARNING.
-                    if (result != ReturnState.RSuccess)
+                    if (result != ReturnState.Ok)
                     {
                         executionState = ExecutionState.failed;
                         logErrorCode = ELogErrorCodes.LOG_ERROR;
@@ -622,7 +624,7 @@ namespace Velvivel.IC.RCNet.EluentPM
 
                 var executionState = ExecutionState.succeeded;
                 var logErrorCode = ELogErrorCodes.LOG_DEBUG_INFO;
-                if (result != ReturnState.RSuccess)
+                if (result != ReturnState.Ok)
                 {
                     executionState = ExecutionState.failed;
                     logErrorCode = ELogErrorCodes.LOG_WARNING;
@@ -725,7 +727,7 @@ namespace Velvivel.IC.RCNet.EluentPM
                 var args = new DosinoStatusChangedEventArgs
                 {
                     Index = dosino.Index,
-                    Type = ItemValueType.Int,
+                    Type = ItemValueType.Integer,
                     DeviceId = dosino.DeviceID,
                     Value = position,
                     ItemId = DosinoPropertyEnum.CockPosition
@@ -777,7 +779,7 @@ namespace Velvivel.IC.RCNet.EluentPM
                 var args = new DosinoStatusChangedEventArgs
                 {
                     Index = dosino.Index,
-                    Type = ItemValueType.Int,
+                    Type = ItemValueType.Integer,
                     DeviceId = dosino.DeviceID,
                     Value = cylinderVolume,
                     ItemId = DosinoPropertyEnum.CylinderVolume
@@ -937,7 +939,7 @@ namespace Velvivel.IC.RCNet.EluentPM
                 var args = new DosinoStatusChangedEventArgs
                 {
                     Index = dosino.Index,
-                    Type = ItemValueType.Int,
+                    Type = ItemValueType.Integer,
                     DeviceId = dosino.DeviceID,
                     Value = position,
                     ItemId = DosinoPropertyEnum.PistonPosition
@@ -989,7 +991,7 @@ namespace Velvivel.IC.RCNet.EluentPM
                 var args = new DosinoStatusChangedEventArgs
                 {
                     Index = dosino.Index,
-                    Type = ItemValueType.Str,
+                    Type = ItemValueType.String,
                     DeviceId = dosino.DeviceID,
                     Value = dosino.SerialNumber,
                     ItemId = DosinoPropertyEnum.SerialNumber
@@ -1008,13 +1010,13 @@ namespace Velvivel.IC.RCNet.EluentPM
             var dosinoControl = GetDosinoControl(index, out dosino);
             if (dosinoControl != null && dosino != null)
             {
-                // The raw status integer is reported as a DeviceState with type DevState.
-                // DosinoRequestGetPropertyValue reports the same value as Int.
+                // The raw status integer is reported as a DeviceState with type Enum.
+                // DosinoRequestGetPropertyValue reports the same value as Integer.
                 DeviceState deviceState = (DeviceState)dosinoControl.Status();
                 var args = new DosinoStatusChangedEventArgs
                 {
                     Index = dosino.Index,
-                    Type = ItemValueType.DevState,
+                    Type = ItemValueType.Enum,
                     DeviceId = dosino.DeviceID,
                     Value = deviceState,
                     ItemId = DosinoPropertyEnum.Status
@@ -1167,52 +1169,42 @@ namespace Velvivel.IC.RCNet.EluentPM
         {
             bool isKnownDeviceProperties;
             // Returns true for every valid entry, known or not, so GetModuleErrors keeps reading.
-            // Only a negative index or DeviceProperty.Nothing returns false.
-            if (moduleIndex > -1 && property != DeviceProperty.Nothing)
+            // Only a negative index or DeviceProperty.Unknown returns false.
+            if (moduleIndex > -1 && property != DeviceProperty.Unknown)
             {
                 var module = "an unknown";
                 var isKnown = true;
                 switch (property)
                 {
-                    case DeviceProperty.CondDet_ResistanceSensor:
+                    case DeviceProperty.ConductivityDetectorState:
                         module = "the conductivity detector";
                         break;
-                    case DeviceProperty.Degasser_MoveWithPressure:
-                    case DeviceProperty.Degasser_Move:
+                    case DeviceProperty.DegasserState:
+                    case DeviceProperty.DegasserIdentState:
                         module = "the degasser";
                         break;
-                    case DeviceProperty.Injector_Move_MoveWithPressure:
-                    case DeviceProperty.Injector_Move:
+                    case DeviceProperty.InjectorState:
+                    case DeviceProperty.InjectorIdentState:
                         module = "the injector";
                         break;
-                    case DeviceProperty.MCS_Move_FillNextChannel_FillPrevChannel:
-                    case DeviceProperty.MCS_Move_FillNextChannel_FillChannel:
+                    case DeviceProperty.MCSState:
+                    case DeviceProperty.MCSIdentState:
                         module = "the MCS";
                         break;
-                    case DeviceProperty.MSM_ReservoirOut_SyringeOut:
-                    case DeviceProperty.MSM_ReservoirIn_PistonAlmostEnd:
+                    case DeviceProperty.MSMState:
+                    case DeviceProperty.MSMIdentState:
                         module = "the MSM";
                         break;
-                    case DeviceProperty.Peristaltic_RateWithPressure:
-                    case DeviceProperty.Peristaltic_Rate:
+                    case DeviceProperty.PeristalticMSMState:
+                    case DeviceProperty.PeristalticMSMIdentState:
                         module = "the peristaltic pump";
                         break;
-                    case DeviceProperty.Pump_Flow_FlowWithPressure_CompensationTermination:
-                    case DeviceProperty.Pump_Pressure_Min_Max:
-                    case DeviceProperty.Pump_Compressibility:
+                    case DeviceProperty.PumpState:
+                    case DeviceProperty.PumpIdentState:
+                    case DeviceProperty.PumpHeadState:
                         module = "the pump";
                         break;
-                    case DeviceProperty.GradientPump_Flow_FlowWithPressure_CompensationTermination:
-                    case DeviceProperty.GradientPump_SystemFlow:
-                    case DeviceProperty.GradientPump_Pressure_Min_Max:
-                    case DeviceProperty.GradientPump_Compressibility:
-                        module = "the gradient pump";
-                        break;
-                    case DeviceProperty.Detector_Scan_SMRT:
-                    case DeviceProperty.Detector_Tune_SMRT:
-                    case DeviceProperty.Detector_Temperature:
-                    case DeviceProperty.Detector_ElectroChemicalCellStatus:
-                    case DeviceProperty.Detector_isCrossCalEnabled:
+                    case DeviceProperty.VaDetectorInfoStatus:
                         module = "the amperometric detector";
                         break;
                     default:
@@ -1225,7 +1217,7 @@ namespace Velvivel.IC.RCNet.EluentPM
                 // unknown ones also name the property. Example: index 2 with an unlisted property
                 // gives "An error occurred in an unknown module of the IC (index: 2, property:
                 // <name>)".
-                message = property == DeviceProperty.CondDet_Leak ? "A leak was detected" : isKnown ? errorMas : errorMasNew;
+                message = property == DeviceProperty.LeakSensor ? "A leak was detected" : isKnown ? errorMas : errorMasNew;
                 Debug.LogErrorFormat(1, message);
                 isKnownDeviceProperties = true;
             }
@@ -1575,7 +1567,7 @@ namespace Velvivel.IC.RCNet.EluentPM
                         {
                             var property = (DosinoPropertyEnum)propertyId;
                             var value = default(object);
-                            var type = ItemValueType.Str;
+                            var type = ItemValueType.String;
                             // Only Volume, Status and PistonPosition are read. Any other property
                             // is broadcast with a null value and type Str.
                             switch (property)
@@ -1586,11 +1578,11 @@ namespace Velvivel.IC.RCNet.EluentPM
                                     break;
                                 case DosinoPropertyEnum.Status:
                                     value = dosinoControl.Status();
-                                    type = ItemValueType.Int;
+                                    type = ItemValueType.Integer;
                                     break;
                                 case DosinoPropertyEnum.PistonPosition:
                                     value = dosinoControl.PistonPosition(instrumentID, deviceId, index);
-                                    type = ItemValueType.Int;
+                                    type = ItemValueType.Integer;
                                     break;
                             }
                             BroadcastDosinoStatusChanged(deviceId, index, property, value, type);
@@ -1625,7 +1617,7 @@ namespace Velvivel.IC.RCNet.EluentPM
                         var message = $"{propertyId}[{index}] ({type})= {value} : {rs}";
                         Debug.LogFormat(1, message);
 
-                        if (rs != ReturnState.RSuccess)
+                        if (rs != ReturnState.Ok)
                         {
                             Debug.LogError(1, message);
                             RaiseInstrumentFailed();
@@ -1662,60 +1654,36 @@ namespace Velvivel.IC.RCNet.EluentPM
                 {
                     switch (e.ItemId)
                     {
-                        case DeviceProperty.EluentProductionRunning:
-                        case DeviceProperty.EluentProductionRunningState:
-                            break;
-                        case DeviceProperty.Sequence5EluentPMVolumeResp:
+                        case DeviceProperty.EluentProductionModuleEluentVolume:
                             EluentPMStateList[e.Index - 1].EluentVolume = e.Value.ToString();
                             break;
-                        case DeviceProperty.Sequence5EluentPMEjectedVolumeResp:
+                        case DeviceProperty.EluentProductionModuleEjectedVolume:
                             EluentPMStateList[e.Index - 1].EjectedVolume = e.Value.ToString();
                             break;
-                        case DeviceProperty.Sequence5EluentPMCancelDeterminationActionResp:
+                        case DeviceProperty.EluentProductionModuleMonitoringActionCancelDetermination:
                             ExecuteCancelDeterminationAction(e.Index - 1, e.Value.ToString());
                             RaiseInstrumentFailed();
                             break;
-                        case DeviceProperty.Sequence5EluentPMDisplayMessageActionResp:
+                        case DeviceProperty.EluentProductionModuleMonitoringActionDisplayMessage:
                             RaiseMessageEvent(e.Index - 1, e.Value?.ToString());
                             break;
-                        case DeviceProperty.Sequence5EluentPMFinishDeterminationActionResp:
+                        case DeviceProperty.EluentProductionModuleMonitoringActionFinishDetermination:
                             ExecuteFinishDeterminationAction(e.Index - 1, e.Value.ToString());
                             break;
-                        case DeviceProperty.Sequence5EluentPMRecordMessageActionResp:
+                        case DeviceProperty.EluentProductionModuleMonitoringActionRecordMessage:
                             ReportRecordMessage(e.Index - 1, e.Value.ToString(), e.ProductionMode);
                             break;
-                        case DeviceProperty.Sequence5EluentPMStopManualResp:
+                        case DeviceProperty.EluentProductionModuleStateEndProductionStep:
                             EluentPMStateList[e.Index - 1].ManualControl = true;
                             ReportProductionFinished(e);
                             break;
-                        case DeviceProperty.Sequence5EluentPMDosinoPortResp:
+                        case DeviceProperty.EluentProductionModulePort:
                             EluentPMStateList[e.Index - 1].Port = e.Value.ToString();
                             break;
-                        case DeviceProperty.Sequence5EluentPMStopAbortedResp:
+                        case DeviceProperty.EluentProductionModuleStateError:
                             ReportProductionAborted(e.Index - 1, ELogErrorCodes.LOG_ERROR);
                             break;
-                        case DeviceProperty.ModemSendErrorResp:
-                            if (e.Value?.ToString() == "UNKNOWN")
-                            {
-                                // A stop started by StopEluentProduction or InternalStop sets
-                                // EluentProductionStop. An UNKNOWN modem reply inside that window
-                                // is not logged as a finished production.
-                                if(EluentProductionStop == true)
-                                {
-                                    break;
-                                }
-                                ReportProductionFinished(e);
-                                break;
-                            }
-                            // Other modem error replies count as a finish only while the slot is
-                            // in ProductionStarted. Before the start response they are ignored.
-                            if(EluentPMStateList[e.Index - 1].RunningState != EluentPMState.RunningStateEnum.ProductionStarted)
-                            {
-                                break;
-                            }
-                            ReportProductionFinished(e);
-                                break;
-                        case DeviceProperty.Sequence5EluentPMStartResp:
+                        case DeviceProperty.EluentProductionModuleStateEjecting:
                             // Only the first start response after Unknown is logged.
                             // ReportProductionStarted moves the slot to ProductionStarted, and
                             // only ReportProductionFinished or GetMethod set it back, so repeated
@@ -1976,7 +1944,7 @@ namespace Velvivel.IC.RCNet.EluentPM
 
             try
             {
-                method.EluentProductionModule = new EluentProductionModule();
+                method.EluentProductionModule = new Velvivel.IC.Method.Instruments.EluentProductionModule();
 
                 var eluentPModule = default(EluentPModule);
                 // The module is read fresh from the configuration on each call, not from the
@@ -1989,7 +1957,7 @@ namespace Velvivel.IC.RCNet.EluentPM
                 method.EluentProductionModule = eluentPModule;
                 method.Configuration = new Instruments();
 
-                var instrument = new Instrument
+                var instrument = new Velvivel.IC.Configuration.Dictionary.Configuration.Instrument
                 {
                     ConnectionType = ConnectionType.USB_TopDown,
                     Description = "EluentPM",
@@ -2020,14 +1988,14 @@ namespace Velvivel.IC.RCNet.EluentPM
                             }
                             method.EluentProductionModule.EluentLevelSensors[i].WaitingTime = (float)methodDataObject.Sensors[i].WaitingTime;
                             method.EluentProductionModule.EluentLevelSensors[i].Description = methodDataObject.Sensors[i].SensorName;
-                            var monitoringAction = EluentLevelSensor.MonitoringAction.No_Action;
+                            var monitoringAction = EluentLevelSensor.MonitoringAction.RecordMessage;
                             switch ((BaseDataObject.Action)methodDataObject.Sensors[i].ActionType)
                             {
                                 // Each action maps one to one onto a monitoring action; an unknown
-                                // action gives No_Action.
-                                case BaseDataObject.Action.RecordMessage: monitoringAction = EluentLevelSensor.MonitoringAction.Display_Message; break;
-                                case BaseDataObject.Action.AbortCurrentRunAndSequence: monitoringAction = EluentLevelSensor.MonitoringAction.Abort_CurrentRun_and_Sequence; break;
-                                case BaseDataObject.Action.CompleteCurrentRunAndAbortSequence: monitoringAction = EluentLevelSensor.MonitoringAction.Complete_CurrentRun_and_Abort_Sequence; break;
+                                // action gives RecordMessage.
+                                case BaseDataObject.Action.RecordMessage: monitoringAction = EluentLevelSensor.MonitoringAction.DisplayMessage; break;
+                                case BaseDataObject.Action.AbortCurrentRunAndSequence: monitoringAction = EluentLevelSensor.MonitoringAction.CancelDetermination; break;
+                                case BaseDataObject.Action.CompleteCurrentRunAndAbortSequence: monitoringAction = EluentLevelSensor.MonitoringAction.FinishDetermination; break;
                                 default: break;
                             }
 
@@ -2113,7 +2081,7 @@ namespace Velvivel.IC.RCNet.EluentPM
                         int moduleIndex;
                         DeviceProperty property;
                         var rs = eluentPMControl.EluentProductionModuleControl.GetModuleError(deviceID, i, out moduleIndex, out property);
-                        if (rs != ReturnState.RSuccess)
+                        if (rs != ReturnState.Ok)
                         {
                             break;
                         }
@@ -2172,7 +2140,7 @@ namespace Velvivel.IC.RCNet.EluentPM
                     {
                         string errorcode;
                         var rs = eluentPMControl.EluentProductionModuleControl.GetGeneralError(deviceID, i, out errorcode);
-                        if (rs != ReturnState.RSuccess)
+                        if (rs != ReturnState.Ok)
                         {
                             break;
                         }
@@ -2197,7 +2165,7 @@ namespace Velvivel.IC.RCNet.EluentPM
                     {
                         string errorcode;
                         var rs = eluentPMControl.EluentProductionModuleControl.GetSpecificError(deviceID, i, out errorcode);
-                        if (rs != ReturnState.RSuccess)
+                        if (rs != ReturnState.Ok)
                         {
                             break;
                         }
@@ -2341,14 +2309,14 @@ namespace Velvivel.IC.RCNet.EluentPM
                         // Negative device IDs are dropped without an event.
                         if (e.DeviceId >= 0)
                         {
-                            if (e.State == DeviceState.ErrorSpecified)
+                            if (e.State == DeviceState.ERROR)
                             {
                                 // Error details are written into e.Info before subscribers get the
                                 // event, and the same argument object is passed on.
                                 e.Info = GetSpecifiedErrors(e.DeviceId);
                             }
 
-                            if (e.State == DeviceState.ErrorInModule)
+                            if (e.State == DeviceState.MODULE_ERROR)
                             {
                                 e.Info = GetModuleErrors(e.DeviceId, e.Index);
                             }
@@ -2406,12 +2374,12 @@ namespace Velvivel.IC.RCNet.EluentPM
                         {
                             return;
                         }
-                        if (e.State == DeviceState.ErrorSpecified)
+                        if (e.State == DeviceState.ERROR)
                         {
                             e.Info = GetSpecifiedErrors(e.DeviceId);
                         }
 
-                        if (e.State == DeviceState.ErrorInModule)
+                        if (e.State == DeviceState.MODULE_ERROR)
                         {
                             e.Info = GetModuleErrors(e.DeviceId, e.Index);
                         }
@@ -2437,7 +2405,7 @@ namespace Velvivel.IC.RCNet.EluentPM
             RaiseStateChanged(
                 new IcStateChangedEventArgs
                 {
-                    State = DeviceState.ErrorSpecified
+                    State = DeviceState.ERROR
                 });
         }
 
@@ -2450,7 +2418,7 @@ namespace Velvivel.IC.RCNet.EluentPM
 
             RaiseStateChanged(new IcStateChangedEventArgs
             {
-                State = DeviceState.Idle
+                State = DeviceState.IDLE
             });
         }
         private void RaiseMessageEvent(int index, string message)
@@ -2517,7 +2485,7 @@ namespace Velvivel.IC.RCNet.EluentPM
                 foreach (var rsm in readyMonitorList.Where(readyStateMonitor => readyStateMonitor.Id == id && readyStateMonitor.Index == index))
                 {
                     Debug.LogFormat(1, $"updating to {current}, desired: {rsm.DesiredState}");
-                    if (rsm.Id == DeviceProperty.Pump_Flow_FlowWithPressure_CompensationTermination && current > 1)
+                    if (rsm.Id == DeviceProperty.PumpState && current > 1)
                     {
                         // For the pump flow property, any reported value above 1 counts as
                         // reached. The desired state takes the stored current state, so Ready()
@@ -2594,7 +2562,7 @@ namespace Velvivel.IC.RCNet.EluentPM
         {
             // Only integer values update the ready monitors, selected by the event's ItemId and
             // its index converted to zero-based. The value must be a boxed int.
-            if(e.Type == ItemValueType.Int && e.Value!= null)
+            if(e.Type == ItemValueType.Integer && e.Value!= null)
             {
                 var state = (int)e.Value;
                 ReadyMonitorUpdate(e.Index - 1, e.ItemId, state);
@@ -2705,10 +2673,10 @@ namespace Velvivel.IC.RCNet.EluentPM
             }
             switch (EluentPMStateList[index].MonitoringAction)
             {
-                case EluentLevelSensor.MonitoringAction.Display_Message: 
+                case EluentLevelSensor.MonitoringAction.DisplayMessage: 
                     ReportRecordMessageAction(index, value); 
                     break;
-                case EluentLevelSensor.MonitoringAction.Complete_CurrentRun_and_Abort_Sequence: 
+                case EluentLevelSensor.MonitoringAction.FinishDetermination: 
                     // Abort and complete actions escalate only in Empty mode; in Full mode they
                     // just record the message.
                     if(productionMode == EluentLevelSensor.ProductionMode.Empty)
@@ -2720,7 +2688,7 @@ namespace Velvivel.IC.RCNet.EluentPM
                         ReportRecordMessageAction(index, value);
                     }
                     break;
-                case EluentLevelSensor.MonitoringAction.Abort_CurrentRun_and_Sequence: 
+                case EluentLevelSensor.MonitoringAction.CancelDetermination: 
                     if (productionMode == EluentLevelSensor.ProductionMode.Empty)
                     {
                         ExecuteCancelDeterminationAction(index, value);
@@ -2730,7 +2698,7 @@ namespace Velvivel.IC.RCNet.EluentPM
                         ReportRecordMessageAction(index, value);
                     }
                     break;
-                case EluentLevelSensor.MonitoringAction.No_Action: 
+                case EluentLevelSensor.MonitoringAction.RecordMessage: 
                     break;
                 default: break;
             }
@@ -2763,10 +2731,10 @@ namespace Velvivel.IC.RCNet.EluentPM
 
             switch (itemValueType)
             {
-                case ItemValueType.DevState:
-                case ItemValueType.Int:
-                case ItemValueType.Str:
-                    // Int, Str and DevState values are passed on through ToString(), so a null
+                case ItemValueType.Enum:
+                case ItemValueType.Integer:
+                case ItemValueType.String:
+                    // Integer, String and Enum values are passed on through ToString(), so a null
                     // value throws here.
                     type = value.ToString();
                     break;
@@ -2809,9 +2777,9 @@ namespace Velvivel.IC.RCNet.EluentPM
             string type;
             switch (itemValueType)
             {
-                case ItemValueType.DevState:
-                case ItemValueType.Int:
-                case ItemValueType.Str:
+                case ItemValueType.Enum:
+                case ItemValueType.Integer:
+                case ItemValueType.String:
                     type = value.ToString();
                     break;
                 case ItemValueType.Float:
@@ -2862,8 +2830,8 @@ namespace Velvivel.IC.RCNet.EluentPM
                 EluentVolume = string.Empty;
                 ManualControl = false;
                 Mode = string.Empty;
-                // A new slot defaults to Display_Message until GetMethod sets its action.
-                MonitoringAction = EluentLevelSensor.MonitoringAction.Display_Message;
+                // A new slot defaults to DisplayMessage until GetMethod sets its action.
+                MonitoringAction = EluentLevelSensor.MonitoringAction.DisplayMessage;
                 Port = string.Empty;
                 SensorName = string.Empty;
                 WaitingTime = string.Empty;
@@ -2969,12 +2937,12 @@ namespace Velvivel.IC.RCNet.EluentPM
 
                 switch (deviceProperty)
                 {
-                    case DeviceProperty.Pump_Flow_FlowWithPressure_CompensationTermination:
+                    case DeviceProperty.PumpState:
                         // Enum.Parse accepts any numeric string, so a state with no named member
                         // is shown as its number; for example, 7 gives "7".
                         value = Enum.Parse(typeof(PumpStateValue), state.ToString()).ToString();
                         break;
-                    case DeviceProperty.ColumnHeater_tempTolerance:
+                    case DeviceProperty.ColumnHeaterTolerance:
                         value = Enum.Parse(typeof(ColumnHeaterToleranceValue), state.ToString()).ToString();
                         break;
                     // Other properties give an empty description. Only an undefined DeviceProperty

@@ -11,13 +11,13 @@ namespace Velvivel.IC.RCNet.EluentPM
         /// Groups a control with the ErrorProvider that shows its validation errors. Neither
         /// argument is checked for null.
         /// </summary>
-        public EluentPMCustomControl(Control control, ErrorProvider errorProvider)
+        public EluentPMCustomControl(System.Windows.Forms.Control control, ErrorProvider errorProvider)
         {
             Control = control;
             ErrorProvider = errorProvider;
         }
 
-        public Control Control { get; set; }
+        public System.Windows.Forms.Control Control { get; set; }
         public ErrorProvider ErrorProvider { get; set; }
     }
 }

@@ -20,7 +20,7 @@ namespace Velvivel.IC.RCNet.EluentPM
     /// <summary>
     /// Class responsible for communication with the USBIO module.
     /// </summary>
-    public class EluentPMDevice : IDisposable, IDevice
+    public partial class EluentPMDevice : IDisposable, IDevice
     {
         #region Constants and Fields
 
@@ -689,23 +689,23 @@ namespace Velvivel.IC.RCNet.EluentPM
         /// </summary>
         private void DisposeDevice()
         {
-            SafeNativeMethods.CoFreeUnusedLibraries();
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT) SafeNativeMethods.CoFreeUnusedLibraries();
 
             if (this.usbIODataPipe != null)
             {
-                Marshal.FinalReleaseComObject(this.usbIODataPipe);
+                if (Marshal.IsComObject(this.usbIODataPipe)) Marshal.FinalReleaseComObject(this.usbIODataPipe);
                 this.usbIODataPipe = null;
             }
 
             if (this.usbIOResponsePipe != null)
             {
-                Marshal.FinalReleaseComObject(this.usbIOResponsePipe);
+                if (Marshal.IsComObject(this.usbIOResponsePipe)) Marshal.FinalReleaseComObject(this.usbIOResponsePipe);
                 this.usbIOResponsePipe = null;
             }
 
             if (this.usbIOWritePipe != null)
             {
-                Marshal.FinalReleaseComObject(this.usbIOWritePipe);
+                if (Marshal.IsComObject(this.usbIOWritePipe)) Marshal.FinalReleaseComObject(this.usbIOWritePipe);
                 this.usbIOWritePipe = null;
             }
 
@@ -978,8 +978,8 @@ namespace Velvivel.IC.RCNet.EluentPM
                                     Active = state == 1,
                                     DeviceID = 0,
                                     Index = i - 3,
-                                    Mode = Velvivel.IC.Method.Instruments.Modules.EluentLevelSensor.ProductionMode.Monitoring,
-                                    Monitoring = Velvivel.IC.Method.Instruments.Modules.EluentLevelSensor.MonitoringAction.LowVolumeOnly,
+                                    Mode = Velvivel.IC.Method.Instruments.Modules.EluentLevelSensor.ProductionMode.Full,
+                                    Monitoring = Velvivel.IC.Method.Instruments.Modules.EluentLevelSensor.MonitoringAction.RecordMessage,
                                 };
 
                                 epm.EluentLevelSensors.Add(inputSignal);
@@ -996,8 +996,8 @@ namespace Velvivel.IC.RCNet.EluentPM
                                     Active = state == 1,
                                     DeviceID = 0,
                                     Index = i - 3,
-                                    Mode = Velvivel.IC.Method.Instruments.Modules.EluentLevelSensor.ProductionMode.Monitoring,
-                                    Monitoring = Velvivel.IC.Method.Instruments.Modules.EluentLevelSensor.MonitoringAction.LowVolumeOnly,
+                                    Mode = Velvivel.IC.Method.Instruments.Modules.EluentLevelSensor.ProductionMode.Full,
+                                    Monitoring = Velvivel.IC.Method.Instruments.Modules.EluentLevelSensor.MonitoringAction.RecordMessage,
                                 };
 
                                 epm.EluentLevelSensors.Add(inputSignal);
@@ -1133,12 +1133,12 @@ namespace Velvivel.IC.RCNet.EluentPM
                         DosingDevice = null,
                         Index = i + 1,
                         InstrumentID = 1,
-                        Mode = Velvivel.IC.Method.Instruments.Modules.EluentLevelSensor.ProductionMode.Monitoring,
-                        Monitoring = Velvivel.IC.Method.Instruments.Modules.EluentLevelSensor.MonitoringAction.LowVolumeOnly,
+                        Mode = Velvivel.IC.Method.Instruments.Modules.EluentLevelSensor.ProductionMode.Full,
+                        Monitoring = Velvivel.IC.Method.Instruments.Modules.EluentLevelSensor.MonitoringAction.RecordMessage,
                         Dosinos = new List<Velvivel.IC.Method.Instruments.MSBDevices.Dosino>()
                     };
 
-                    eluentPlevelSensor.Mode = Velvivel.IC.Method.Instruments.Modules.EluentLevelSensor.ProductionMode.Monitoring;
+                    eluentPlevelSensor.Mode = Velvivel.IC.Method.Instruments.Modules.EluentLevelSensor.ProductionMode.Full;
                     epm.EluentLevelSensors.Add(eluentPlevelSensor);
                 }
 

@@ -295,7 +295,7 @@ namespace Velvivel.IC.RCNet.EluentPM
             }
         }
 
-        public bool GetChromatogramTraceAcquire(string signalID, ConfigurationObject ttEditorConfigurationObject)
+        public bool GetChromatogramTraceAcquire(string signalID, TTEditor.ConfigurationObject ttEditorConfigurationObject)
         {
             Debug.Log(1, "signalID=" + signalID);
             bool retVal = false;
@@ -351,7 +351,7 @@ namespace Velvivel.IC.RCNet.EluentPM
         /// <param name="type"></param>
         /// <param name="provider"></param>
         /// <returns></returns>
-        public bool ValidateValue(Control control, string propertyName, object value, TypeValue type, out ErrorProvider provider,
+        public bool ValidateValue(System.Windows.Forms.Control control, string propertyName, object value, TypeValue type, out ErrorProvider provider,
                                   string min = ""/*Use propper min value*/, string max = ""/*use propper max value*/)
         {
             bool result = false;
@@ -464,7 +464,7 @@ namespace Velvivel.IC.RCNet.EluentPM
             return description;
         }
 
-        private void ResetError(Control control)
+        private void ResetError(System.Windows.Forms.Control control)
         {
             if (errorProvider != null)
             {
@@ -472,7 +472,7 @@ namespace Velvivel.IC.RCNet.EluentPM
             }
         }
 
-        private void SetError(Control control, string propertyName, double dMinValue, double dMaxValue)
+        private void SetError(System.Windows.Forms.Control control, string propertyName, double dMinValue, double dMaxValue)
         {
             if (errorProvider == null)
             {

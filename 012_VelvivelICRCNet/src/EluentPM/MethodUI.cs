@@ -23,7 +23,9 @@ namespace Velvivel.IC.RCNet.EluentPM
   using Velvivel.IC.RCNet.TTEditor;
   using Velvivel.IC.RCNet.UserControls;
 
-  using MethodDataObjects;
+  using ConfigurationObject = Velvivel.IC.RCNet.ConfigurationObject;
+  using InstrumentMsbDevice = Velvivel.IC.RCNet.InstrumentMsbDevice;
+  using HelpProvider = Velvivel.IC.RCNet.HelpProvider;
 
   public partial class MethodUI : WinFormsControlBase, IRCUIMethodModifyState, IRCUIMethodResolution, IRCUIMethodControl
   {
@@ -675,7 +677,7 @@ namespace Velvivel.IC.RCNet.EluentPM
     /// </summary>
     /// <param name="control">The control.</param>
     /// <param name="errorProvider">The error provider.</param>
-    private void AddCustomControl(Control control, ErrorProvider errorProvider)
+    private void AddCustomControl(System.Windows.Forms.Control control, ErrorProvider errorProvider)
     {
       // Entries are keyed by control name. A second failure on the same control keeps the provider
       // registered first.
@@ -905,7 +907,7 @@ namespace Velvivel.IC.RCNet.EluentPM
           Name = item.Name,
           Type = item.Type,
           Volume = item.Volume,
-          ConfigurationType = TTEditor.InstrumentMsbDevice.MsbDeviceType.Ignore
+          ConfigurationType = TTEditor.InstrumentMsbDevice.MsbDeviceType.Default
         };
         returnList.Add(instrumentMsbDevice);
       }
@@ -2047,7 +2049,7 @@ namespace Velvivel.IC.RCNet.EluentPM
     /// <param name="control">The control.</param>
     /// <param name="text">The text.</param>
     /// <returns><c>True</c> if the value is valid; otherwise, <c>False</c>.</returns>
-    private bool ValidateValue(Control control, string text)
+    private bool ValidateValue(System.Windows.Forms.Control control, string text)
     {
       bool returnResult = false;
       ErrorProvider errorProvider = null;

@@ -8,9 +8,8 @@ using Agilent.RapidControl.ProcessInterfaces;
 using Agilent.RapidControl.ResourceInterfaces;
 using Agilent.RapidControl.SampleExtensionInterfaces;
 using Agilent.RapidControl.Types;
-using Agilent.RapidControl.Types.Implementations;
 using Velvivel.IC.RCNet.Helper;
-using Velvivel.IC.RCNet.TTEditor.TimeTableUI;
+using static Velvivel.IC.RCNet.TTEditor.TimeTableUI;
 using Velvivel.IC.RCNet.ResourceProvider;
 using Velvivel.IC.RCNet.EluentPM.RunTimeEventArgs;
 using log4net;
@@ -139,12 +138,12 @@ namespace Velvivel.IC.RCNet.EluentPM
 
         /// <summary>
         /// The method report includes the configuration and the time table. Reporting uses the
-        /// PostSuppressor device type.
+        /// EluentPM device type.
         /// </summary>
         public string FormatMethodSettingsXML()
         {
             return ReportingHelper2.CreateReportingXml<MethodDataObject>(
-                Velvivel.IC.RCNet.TTEditor.TimeTableUI.DeviceType.PostSuppressor,
+                Velvivel.IC.RCNet.TTEditor.TimeTableUI.DeviceType.EluentPM,
                 "IC",
                 this.configDataObject,
                 this.methodDataObject,
@@ -311,7 +310,7 @@ namespace Velvivel.IC.RCNet.EluentPM
             }
 
             return AuditTrailHelper.CreateMethodAuditTrailXml(
-                		Velvivel.IC.RCNet.TTEditor.TimeTableUI.DeviceType.PostSuppressor,  
+                		Velvivel.IC.RCNet.TTEditor.TimeTableUI.DeviceType.EluentPM,  
                         oldSettings, newSettings, 
                         oldSettings.TimeTableMethod, newSettings.TimeTableMethod);
         }

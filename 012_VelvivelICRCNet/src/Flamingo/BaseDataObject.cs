@@ -101,7 +101,7 @@ namespace Velvivel.IC.RCNet.Flamingo
         /// <param name="deltaMin">optional overriding delta min value from outside</param>
         /// <param name="deltaMax">optional overriding delta max value from outside</param>
         /// <returns>True, if new value is validated as valid, false if not</returns>
-        public bool ValidateValueFromGUI(Control control, string propertyName, object value,
+        public bool ValidateValueFromGUI(System.Windows.Forms.Control control, string propertyName, object value,
             TypeValue type, out ErrorProvider provider, string min = "", string max = "",
             double deltaMin = 0, double deltaMax = 0)
         {
@@ -253,7 +253,7 @@ namespace Velvivel.IC.RCNet.Flamingo
         ///     Clears the error message shown for a control.
         /// </summary>
         /// <param name="control">control whose error display is cleared</param>
-        private void ResetError(Control control)
+        private void ResetError(System.Windows.Forms.Control control)
         {
             errorProvider?.SetError(control, "");
         }
@@ -266,14 +266,14 @@ namespace Velvivel.IC.RCNet.Flamingo
         /// <param name="dMinValue">allowed min. value</param>
         /// <param name="dMaxValue">allowed max. value</param>
         /// <param name="excludeValue">exclude value which is not allowed either</param>
-        private void SetError(Control control, string propertyName, double dMinValue, double dMaxValue,
+        private void SetError(System.Windows.Forms.Control control, string propertyName, double dMinValue, double dMaxValue,
             string excludeValue)
         {
             if (errorProvider == null)
             {
                 // The provider is created once and kept in components; each later error reuses it.
                 errorProvider = new ErrorProvider(components);
-                errorProvider.BeginInit();
+                ((System.ComponentModel.ISupportInitialize)errorProvider).BeginInit();
             }
             // The provider is bound to this object on every call.
             errorProvider.DataSource = this;

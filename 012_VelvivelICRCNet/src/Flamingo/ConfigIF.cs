@@ -7,7 +7,7 @@ using Agilent.RapidControl.DataInterfaces;
 using Agilent.RapidControl.KeyValueIdentificationInterfaces;
 using Agilent.RapidControl.KeyValueInterfaces;
 using Agilent.RapidControl.Types;
-using DeviceControl;
+using static Velvivel.IC.RCNet.DeviceControl;
 using Velvivel.IC.Method.Instruments.MSBDevices;
 using Velvivel.IC.RCNet.Helper;
 using Velvivel.IC.RCNet.Properties;

@@ -406,7 +406,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                return;
             }
 
-            HelpProvider.ShowHelp((UserControl)this);
+            Velvivel.IC.RCNet.HelpProvider.ShowHelp((UserControl)this);
         }
 
         public bool ValidateConfigSettings()

@@ -160,7 +160,7 @@ namespace Velvivel.IC.RCNet.Flamingo
 			this.SafeStatusDataObject.DeviceReadyState = basicState.ReadyState;
 			this.SafeStatusDataObject.IsInitialized = this.Initialized;
 
-			if (basicState.RunState == EDeviceRunStates.RunningPost)
+			if (basicState.RunState == EDeviceRunStates.eRPostrun)
 			{
 				var runTime = 0;
 
@@ -235,7 +235,7 @@ namespace Velvivel.IC.RCNet.Flamingo
 					Type = configDevice.Type,
 					Volume = configDevice.Volume,
 					ConfigurationType =
-						EditorMsbDevice.MsbDeviceType.Hardware
+						EditorMsbDevice.MsbDeviceType.Default
 				};
 				msbDevices.Add(msbDevice);
 			}
@@ -347,9 +347,9 @@ namespace Velvivel.IC.RCNet.Flamingo
 
 				var deviceAndSerialInfo = this.configDataObject!.DeviceName + " " + this.configDataObject.SerialNumber;
 
-				RaiseSetDeviceReadyState(EDeviceReadyStates.NotReady);
+				RaiseSetDeviceReadyState(EDeviceReadyStates.eNotReady);
 				RaiseSetDeviceConnectionState(EDeviceConnectionStates.Connected);
-				RaiseSetDeviceRunState(EDeviceRunStates.NotRunning);
+				RaiseSetDeviceRunState(EDeviceRunStates.eRStandby);
 				RaiseSetDeviceErrorState(EDeviceErrorStates.NoError);
 
 				var parameters = LogHelper.Instance.GetParamList(null, deviceAndSerialInfo, "", "", "", "", "", "", "", "");
@@ -394,7 +394,7 @@ namespace Velvivel.IC.RCNet.Flamingo
 						// catch below.
 						if (!this.flamingoDevice.InitializeDevice(out tmpErrorMessage))
 						{
-							RaiseSetDeviceErrorState(EDeviceErrorStates.NonCriticalError);
+							RaiseSetDeviceErrorState(EDeviceErrorStates.Error);
 							// When the device gives no reason, a generic connection failure
 							// message built from the device name, type and serial number is used
 							// instead.
@@ -412,7 +412,7 @@ namespace Velvivel.IC.RCNet.Flamingo
 									solutionParamConnection);
 							}
 
-							RaiseErrorMessageState(EDeviceErrorStates.NonCriticalError, tmpErrorMessage);
+							RaiseErrorMessageState(EDeviceErrorStates.Error, tmpErrorMessage);
 							throw new RCFatalException(tmpErrorMessage);
 						}
 
@@ -509,10 +509,10 @@ namespace Velvivel.IC.RCNet.Flamingo
 					this.isPostTimeComplete = false;
 
 					RaiseSetDeviceErrorState(EDeviceErrorStates.NoError);
-					RaiseSetDeviceReadyState(EDeviceReadyStates.NotReady);
+					RaiseSetDeviceReadyState(EDeviceReadyStates.eNotReady);
 					// The run waits for ready here, and IsDeviceInitializedForRun reports true
 					// only while this state holds and no run has started or been aborted.
-					RequestRunStateChange(EDeviceRunStates.WaitForReady);
+					RequestRunStateChange(EDeviceRunStates.eRPrerun);
 				}
 				else
 				{
@@ -586,12 +586,12 @@ namespace Velvivel.IC.RCNet.Flamingo
 
 				// The ready state is raised as a side effect of this query, not when the run is
 				// prepared.
-				isInitialized = !localRunStarted && !localAborted && localBasicState.RunState == EDeviceRunStates.WaitForReady;
+				isInitialized = !localRunStarted && !localAborted && localBasicState.RunState == EDeviceRunStates.eRPrerun;
 				Debug.Log(1,
 					$"localRunStarted={localRunStarted}, localAborted={localAborted}, localBasicState.RunState={localBasicState.RunState}");
 				if (isInitialized)
 				{
-					RaiseSetDeviceReadyState(EDeviceReadyStates.Ready);
+					RaiseSetDeviceReadyState(EDeviceReadyStates.eReady);
 				}
 			}
 			catch (Exception)
@@ -608,7 +608,7 @@ namespace Velvivel.IC.RCNet.Flamingo
 			// Until the method settings download has finished, the device is never reported ready
 			// for injection, whatever the instrument says.
 			if (!this.downloadSettingsComplete.WaitOne(0))
-				result = DeviceReadyForInjection.No;
+				result = DeviceReadyForInjection.eDeviceNotReady;
 			Debug.Log(1, $"result={result}");
 			return result;
 		}
@@ -632,7 +632,7 @@ namespace Velvivel.IC.RCNet.Flamingo
 
 			switch (basicState.RunState)
 			{
-				case EDeviceRunStates.RunningPost:
+				case EDeviceRunStates.eRPostrun:
 					// During the post run the completion is polled here and kept, so a later
 					// Running check with post time enabled sees the stored result.
 					localPostTimeComplete = this.IsPostRunComplete();
@@ -643,14 +643,14 @@ namespace Velvivel.IC.RCNet.Flamingo
 					}
 
 					break;
-				case EDeviceRunStates.NotRunning:
+				case EDeviceRunStates.eRStandby:
 					isDone = true;
 					break;
-				case EDeviceRunStates.WaitForReady:
-				case EDeviceRunStates.Preparing:
+				case EDeviceRunStates.eRPrerun:
+				case EDeviceRunStates.eRInjecting:
 					isDone = localAborted;
 					break;
-				case EDeviceRunStates.Running:
+				case EDeviceRunStates.eRRun:
 					isDone = localAborted;
 					// With post time in use, a running device counts as done only once post time
 					// has completed; without it, only an abort ends the run.

@@ -35,7 +35,7 @@ namespace Velvivel.IC.RCNet.Flamingo
         private void Move(CancellationToken cancellationToken, RackPosition rackPositionType, int rackPosition, LiftPosition liftPosition, bool parallel, int depth)
         {
             Debug.Log(1, $"rackPositionType={rackPositionType}, rackPosition={rackPosition}, liftPosition={liftPosition}, depth={depth}");
-            OEMInterface.ReturnState result = OEMInterface.ReturnState.SUCCESS;
+            OEMInterface.ReturnState result = OEMInterface.ReturnState.Ok;
 
             try
             {
@@ -49,7 +49,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                     if (!isInformationSetInTime)
                     {
                         var abortMessage = $"Stopped waiting for injection information after {WaitForInjectionInfoTimeout} ms";
-                        RaiseLogError(Agilent.RapidControl.Types.ELogErrorCodes.utilsRequestItemFailed, abortMessage, abortMessage, false);
+                        RaiseLogError(Agilent.RapidControl.Types.ELogErrorCodes.eLogAndAbortCurrentRunOnly, abortMessage, abortMessage, false);
                         return;
                     }
                 }
@@ -63,7 +63,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                     IList<IList<string>> paramList0 = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", configDataObject.DeviceName, "");
                     IList<IList<string>> paramList1 = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
                     string message = LogHelper.Instance.GetErrorMessage(LogHelpers.LogExecutionType.TimeProgram, LogHelpers.LogActionType.TimeProgramMissingInformationNextVial, LogHelpers.ExecutionState.failed, paramList0, paramList1);
-                    RaiseLogError(Agilent.RapidControl.Types.ELogErrorCodes.utilsRequestItemFailed, message, message, false);
+                    RaiseLogError(Agilent.RapidControl.Types.ELogErrorCodes.eLogAndAbortCurrentRunOnly, message, message, false);
                     return;
                 }
                 // Both the current vial and current vial plus one are read from
@@ -75,14 +75,14 @@ namespace Velvivel.IC.RCNet.Flamingo
                     IList<IList<string>> paramList0 = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", configDataObject.DeviceName, "");
                     IList<IList<string>> paramList1 = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
                     string message = LogHelper.Instance.GetErrorMessage(LogHelpers.LogExecutionType.TimeProgram, LogHelpers.LogActionType.TimeProgramMissingInformationVial, LogHelpers.ExecutionState.failed, paramList0, paramList1);
-                    RaiseLogError(Agilent.RapidControl.Types.ELogErrorCodes.utilsRequestItemFailed, message, message, false);
+                    RaiseLogError(Agilent.RapidControl.Types.ELogErrorCodes.eLogAndAbortCurrentRunOnly, message, message, false);
                     return;
                 }
 
                 // Up always means depth 0, whatever depth the caller passed. Work replaces the
                 // depth with the configured work position only when one is set, otherwise the
                 // caller's depth is kept. A UserDefined lift uses the passed depth unchanged.
-                if (liftPosition == LiftPosition.Up)
+                if (liftPosition == LiftPosition.Home)
                 {
                     depth = 0;
                 }
@@ -109,7 +109,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                     // If that lift fails, no action is added, the loop below does nothing, and the
                     // failed result is still reported.
                     result = flamingoDevice.TowerLift(0);
-                    if (result == OEMInterface.ReturnState.SUCCESS)
+                    if (result == OEMInterface.ReturnState.Ok)
                     {
                         switch (rackPositionType)
                         {
@@ -127,7 +127,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                                     // The lift only runs if the tower move succeeded, so a failed
                                     // move is never followed by lowering the needle at the wrong
                                     // place.
-                                    if (result == OEMInterface.ReturnState.SUCCESS)
+                                    if (result == OEMInterface.ReturnState.Ok)
                                         result = flamingoDevice.TowerLift(depth);
                                 }));
                                 break;
@@ -142,7 +142,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                                 }));
                                 actionList.Add((Action)(() =>
                                 {
-                                    if (result == OEMInterface.ReturnState.SUCCESS)
+                                    if (result == OEMInterface.ReturnState.Ok)
                                         result = flamingoDevice.TowerLift(depth);
                                 }));
                                 break;
@@ -154,7 +154,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                                 }));
                                 actionList.Add((Action)(() =>
                                 {
-                                    if (result == OEMInterface.ReturnState.SUCCESS)
+                                    if (result == OEMInterface.ReturnState.Ok)
                                         result = flamingoDevice.TowerLift(depth);
                                 }));
                                 break;
@@ -168,7 +168,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                                 }));
                                 actionList.Add((Action)(() =>
                                 {
-                                    if (result == OEMInterface.ReturnState.SUCCESS)
+                                    if (result == OEMInterface.ReturnState.Ok)
                                         result = flamingoDevice.TowerLift(depth);
                                 }));
                                 break;
@@ -253,7 +253,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                                 // is the one used.
                                 actionList.Add((Action)(() =>
                                     {
-                                        if (result == OEMInterface.ReturnState.SUCCESS)
+                                        if (result == OEMInterface.ReturnState.Ok)
                                             result = flamingoDevice.TowerLift(depth);
                                     }));
                                 actionList.Add((Action)(() =>
@@ -261,7 +261,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                                         // The rack position status is only updated when the swing
                                         // and the lift both succeeded, because result carries the
                                         // last failure forward.
-                                        if (result == OEMInterface.ReturnState.SUCCESS)
+                                        if (result == OEMInterface.ReturnState.Ok)
                                             UpdateRackPositionStatus(externalPosition);
                                     }));
                                 break;
@@ -304,12 +304,12 @@ namespace Velvivel.IC.RCNet.Flamingo
         private void ReportDirectControlMoveState(RackPositionType rackPositionType, int rackPosition, LiftPosition liftPosition, int depth, OEMInterface.ReturnState result, string externalPosition)
         {
             LogHelpers.ExecutionState executionState = LogHelpers.ExecutionState.succeeded;
-            Agilent.RapidControl.Types.ELogErrorCodes eventID = Agilent.RapidControl.Types.ELogErrorCodes.devCtrlReqNewDeviceStateSucceeded;
+            Agilent.RapidControl.Types.ELogErrorCodes eventID = Agilent.RapidControl.Types.ELogErrorCodes.eLogInformationMessage;
 
-            if (result != OEMInterface.ReturnState.SUCCESS)
+            if (result != OEMInterface.ReturnState.Ok)
             {
                 executionState = LogHelpers.ExecutionState.failed;
-                eventID = Agilent.RapidControl.Types.ELogErrorCodes.devCtrlReqNewDeviceStateFailed;
+                eventID = Agilent.RapidControl.Types.ELogErrorCodes.eLogWarningMessage;
             }
             string paramRackPosition;
             switch (rackPositionType)
@@ -327,7 +327,7 @@ namespace Velvivel.IC.RCNet.Flamingo
             string paramLiftPosition;
             switch (liftPosition)
             {
-                case LiftPosition.Up:
+                case LiftPosition.Home:
                 case LiftPosition.Work:
                     paramLiftPosition = " Lift position = " + liftPosition;
                     break;
@@ -355,12 +355,12 @@ namespace Velvivel.IC.RCNet.Flamingo
         private void ReportTimeProgramMoveState(RackPosition rackPositionType, int rackPosition, LiftPosition liftPosition, bool parallel, int depth, OEMInterface.ReturnState result, string externalPosition)
         {
             LogHelpers.ExecutionState executionState = LogHelpers.ExecutionState.succeeded;
-            Agilent.RapidControl.Types.ELogErrorCodes eventID = Agilent.RapidControl.Types.ELogErrorCodes.devCtrlReqNewDeviceStateSucceeded;
+            Agilent.RapidControl.Types.ELogErrorCodes eventID = Agilent.RapidControl.Types.ELogErrorCodes.eLogInformationMessage;
 
-            if (result != OEMInterface.ReturnState.SUCCESS)
+            if (result != OEMInterface.ReturnState.Ok)
             {
                 executionState = LogHelpers.ExecutionState.failed;
-                eventID = Agilent.RapidControl.Types.ELogErrorCodes.devCtrlReqNewDeviceStateFailed;
+                eventID = Agilent.RapidControl.Types.ELogErrorCodes.eLogWarningMessage;
             }
             string paramRackPosition;
             switch (rackPositionType)
@@ -381,7 +381,7 @@ namespace Velvivel.IC.RCNet.Flamingo
             string paramLiftPosition;
             switch (liftPosition)
             {
-                case LiftPosition.Up:
+                case LiftPosition.Home:
                 case LiftPosition.Work:
                     paramLiftPosition = " Lift position = " + liftPosition;
                     break;
@@ -414,7 +414,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                 // and the executed flag at this index is not cleared.
                 if (flamingoDevice != null)
                 {
-                    if (liftPosition == LiftPosition.Up)
+                    if (liftPosition == LiftPosition.Home)
                     {
                         depth = 0;
                     }
@@ -434,10 +434,10 @@ namespace Velvivel.IC.RCNet.Flamingo
                         case RackPositionType.Rack:
 
                             result = flamingoDevice.TowerLift(0);
-                            if (result == OEMInterface.ReturnState.SUCCESS)
+                            if (result == OEMInterface.ReturnState.Ok)
                             {
                                 result = flamingoDevice.TowerMove(rackPosition);
-                                if (result == OEMInterface.ReturnState.SUCCESS)
+                                if (result == OEMInterface.ReturnState.Ok)
                                     result = flamingoDevice.TowerLift(depth);
                             }
                             break;
@@ -446,7 +446,7 @@ namespace Velvivel.IC.RCNet.Flamingo
 
                             result = flamingoDevice.TowerLift(0);
 
-                            if (result == OEMInterface.ReturnState.SUCCESS)
+                            if (result == OEMInterface.ReturnState.Ok)
                             {
                                 // The angle and depth mapping matches the Time Program Move: 1 is
                                 // Rinse, 2 Disposal, 3 Special and 4 Standard. An angle that is
@@ -516,7 +516,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                                         break;
                                 }
 
-                                if (result == OEMInterface.ReturnState.SUCCESS)
+                                if (result == OEMInterface.ReturnState.Ok)
                                 {
                                     result = flamingoDevice.TowerLift(depth);
                                     // The status update runs even when this lift fails, because it
@@ -582,7 +582,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                     IList<IList<string>> paramList0 = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
                     IList<IList<string>> paramList1 = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
                     string message = LogHelper.Instance.GetErrorMessage(LogHelpers.LogExecutionType.RunningEngine, LogHelpers.LogActionType.MultipleInjectorsNotSupported, LogHelpers.ExecutionState.failed, paramList0, paramList1);
-                    RaiseLogError(Agilent.RapidControl.Types.ELogErrorCodes.utilsRequestItemFailed, message, message, false);
+                    RaiseLogError(Agilent.RapidControl.Types.ELogErrorCodes.eLogAndAbortCurrentRunOnly, message, message, false);
                 }
 
                 if (injectInfo.Injectors[0].Injection != null)
@@ -622,16 +622,16 @@ namespace Velvivel.IC.RCNet.Flamingo
                             isInjectionInformationSet.Set();
                         } else
                         {
-                            RaiseLogError(Agilent.RapidControl.Types.ELogErrorCodes.sysErrNotImplemented, abortMessage, abortMessage, false);
+                            RaiseLogError(Agilent.RapidControl.Types.ELogErrorCodes.eLogAndAbortCurrentRunOnly, abortMessage, abortMessage, false);
                         }
                         
                     }
                 }
 
-                if (BasicState.RunState != Agilent.RapidControl.Types.EDeviceRunStates.deviceState_PreSequenceOK && injectInfo.Injectors[0].InjectorTypeID != "EXTERNAL")
+                if (BasicState.RunState != Agilent.RapidControl.Types.EDeviceRunStates.eRInjecting && injectInfo.Injectors[0].InjectorTypeID != "EXTERNAL")
                 {
                     // Only send if not ready to start injection, otherwise we enter an infinite loop.
-                    RequestRunStateChange(Agilent.RapidControl.Types.EDeviceRunStates.deviceState_PreSequenceOK);
+                    RequestRunStateChange(Agilent.RapidControl.Types.EDeviceRunStates.eRInjecting);
 
                     // ONLY REPORT THE INJECTION START FOR NONE EXTERNAL INJECTIONS
                     if(!isAborted)
@@ -641,7 +641,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                         IList < IList<string>> paramList0 = LogHelper.Instance.GetParamList(null, this.configDataObject.DeviceName, "", "", "", "", "", "", "", "");
                         IList<IList<string>> paramList1 = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
                         string message = LogHelper.Instance.GetErrorMessage(LogHelpers.LogExecutionType.RunningEngine, LogHelpers.LogActionType.InjectionStarted, LogHelpers.ExecutionState.succeeded, paramList0, paramList1);
-                        RaiseLogError(Agilent.RapidControl.Types.ELogErrorCodes.devCtrlReqNewDeviceStateSucceeded, message, message, false);
+                        RaiseLogError(Agilent.RapidControl.Types.ELogErrorCodes.eLogInformationMessage, message, message, false);
                     }
 
                     // The run is started only when the device was not already in PreSequenceOK and

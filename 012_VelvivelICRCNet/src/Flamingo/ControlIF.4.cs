@@ -17,10 +17,8 @@ using Velvivel.IC.OEMInterface;
 using Velvivel.IC.RCNet.Helper;
 using Velvivel.IC.RCNet.LogHelpers;
 using Velvivel.IC.RCNet.PlugIn;
-using Velvivel.IC.RCNet.ProgramRunHelper;
 using Velvivel.IC.RCNet.ResourceProvider;
 using Velvivel.IC.RCNet.TTEditor;
-using Velvivel.IC.RCNet.TTEditor.Languages;
 using Velvivel.IC.RCNet.TTEditor.UserControls;
 using Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Dosino;
 using Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Flamingo.Move;
@@ -104,7 +102,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                                     // data; moving to the sample or injection position needs the
                                     // current sample's. The first missing item ends the check with
                                     // its error.
-                                    case TTPositionType.SampleRack:
+                                    case TTPositionType.NextVialFromSequence:
                                         if (nextSampleInjectionType == null)
                                         {
                                             var errorParameters =
@@ -123,8 +121,8 @@ namespace Velvivel.IC.RCNet.Flamingo
                                         }
 
                                         break;
-                                    case TTPositionType.Sample:
-                                    case TTPositionType.Injection:
+                                    case TTPositionType.VialFromSequence:
+                                    case TTPositionType.VialFromSequencePlusOne:
                                         if (currentSampleInjectionType == null)
                                         {
                                             var errorParameters =
@@ -157,7 +155,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                                     // A volume taken from the injection needs current injection
                                     // data with a specified volume. "continue" moves on to the
                                     // next entry when that holds.
-                                    case TTDosinoVolumeInput.Inject:
+                                    case TTDosinoVolumeInput.InjectionVolume:
                                         if (currentSampleInjectionType != null
                                             && currentSampleInjectionType.VolumeSpecified)
                                             continue;
@@ -173,7 +171,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                                                 Velvivel.IC.RCNet.LogHelpers.ExecutionState.failed, errorParameters1, infoParameters1);
                                         return false; // Error
 
-                                    case TTDosinoVolumeInput.NextVial:
+                                    case TTDosinoVolumeInput.InjectionVolumeNextSample:
                                         if (nextSampleInjectionType != null
                                             && nextSampleInjectionType.VolumeSpecified)
                                             continue;
@@ -197,7 +195,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                                     continue;
                                 switch ((TTDosinoVolumeInput)Enum.Parse(typeof(TTDosinoVolumeInput), aspirate.VolumeInput.ToString()))
                                 {
-                                    case TTDosinoVolumeInput.Inject:
+                                    case TTDosinoVolumeInput.InjectionVolume:
                                         if (currentSampleInjectionType != null
                                             && currentSampleInjectionType.VolumeSpecified)
                                             continue;
@@ -213,7 +211,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                                                 Velvivel.IC.RCNet.LogHelpers.ExecutionState.failed, errorParameters3, infoParameters3);
                                         return false; // Error
 
-                                    case TTDosinoVolumeInput.NextVial:
+                                    case TTDosinoVolumeInput.InjectionVolumeNextSample:
                                         if (nextSampleInjectionType != null
                                             && nextSampleInjectionType.VolumeSpecified)
                                             continue;
@@ -330,7 +328,7 @@ namespace Velvivel.IC.RCNet.Flamingo
         public void PerformPretreatInjection(IRCInjectionInfo injectInfo)
         {
             Debug.Log(1, string.Empty);
-            this.RequestRunStateChange(EDeviceRunStates.RunStarting);
+            this.RequestRunStateChange(EDeviceRunStates.eRInjecting);
         }
         #endregion
 
@@ -367,20 +365,20 @@ namespace Velvivel.IC.RCNet.Flamingo
             {
                 if (cancellationToken.IsCancellationRequested)
                 {
-                    errorCode = ELogErrorCodes.ehemGenericCancel;
+                    errorCode = ELogErrorCodes.eLogInformationMessage;
                     executionState = ExecutionState.cancelled;
                 }
                 else
                 {
-                    errorCode = ELogErrorCodes.ehemHemErrorOccured;
+                    errorCode = ELogErrorCodes.eLogAndAbortCurrentRunOnly;
                     executionState = ExecutionState.failed;
                 }
             }
             else
             {
-                // A successful switch is logged with ehemGenericCancel and the succeeded state, so
+                // A successful switch is logged with eLogInformationMessage and the succeeded state, so
                 // the switch below routes it to the plain log.
-                errorCode = ELogErrorCodes.ehemGenericCancel;
+                errorCode = ELogErrorCodes.eLogInformationMessage;
                 executionState = ExecutionState.succeeded;
             }
 
@@ -394,28 +392,28 @@ namespace Velvivel.IC.RCNet.Flamingo
             this.RaiseLogError(errorCode, message, message, false);
             switch (errorCode)
             {
-                case ELogErrorCodes.ehemHemErrorOccured:
+                case ELogErrorCodes.eLogAndAbortCurrentRunOnly:
                 {
                     Debug.LogError(1, message);
                     break;
                 }
 
-                case ELogErrorCodes.ehemLegacyModeNotSupported:
+                case ELogErrorCodes.eLogAndAbortSequence:
                 {
                     Debug.LogError(1, message);
                     break;
                 }
-                case ELogErrorCodes.ehemMethodNotCompatible:
+                case ELogErrorCodes.eLogAndAbortSequenceAfterRunCompletes:
                 {
                     Debug.LogError(1, message);
                     break;
                 }
-                case ELogErrorCodes.ehemNextMethodNotReady:
+                case ELogErrorCodes.eLogWarningMessage:
                 {
                     Debug.LogWarning(1, message);
                     break;
                 }
-                case ELogErrorCodes.ehemGenericCancel:
+                case ELogErrorCodes.eLogInformationMessage:
                 {
                     Debug.Log(1, message);
                     break;
@@ -523,14 +521,14 @@ namespace Velvivel.IC.RCNet.Flamingo
 
                 string message = LogHelper.Instance.GetErrorMessage(logExecutionType,
                     (logExecutionType == LogExecutionType.DirectControl )
-                    ? LogActionType.RemoteBoxSetLinesDirect
-                    : LogActionType.RemoteBoxSetLinesTimeProgram,
+                    ? LogActionType.RemoteBoxSetLines
+                    : LogActionType.TimeProgramRemoteBoxSetLines,
 
                     Velvivel.IC.RCNet.LogHelpers.ExecutionState.succeeded, varInformationStrings, errorParameters);
 
                 // ehemGenericCancel is raised together with the succeeded message. It is the code
                 // this part uses for success entries, as in the peristaltic pump method.
-                RaiseLogError(ELogErrorCodes.ehemGenericCancel, message, message, false);
+                RaiseLogError(ELogErrorCodes.eLogInformationMessage, message, message, false);
             }
         }
 
@@ -589,7 +587,7 @@ namespace Velvivel.IC.RCNet.Flamingo
             }
             else
             {
-                RaiseLogError(ELogErrorCodes.ehemHemErrorOccured, processName, explanation, false);
+                RaiseLogError(ELogErrorCodes.eLogAndAbortCurrentRunOnly, processName, explanation, false);
             }
         }
 
@@ -612,13 +610,13 @@ namespace Velvivel.IC.RCNet.Flamingo
             }
             Debug.Log(1, string.Format("Index = {0} - inputSignal = {1} - TimeOut = {2})", index, inputSignal, timeOutSec));
             ExecutionState successLogState = ExecutionState.succeeded;
-            ELogErrorCodes errorLogCode = ELogErrorCodes.ehemGenericCancel;
+            ELogErrorCodes errorLogCode = ELogErrorCodes.eLogInformationMessage;
             // A scan that fails or times out raises two entries: first the timeout error, then the
             // scan entry in the failed state. On success only the scan entry is raised.
             if (!flamingoDevice.RemoteBoxScanLines(cancellationToken, index, inputSignal, timeOutSec))
             {
                 successLogState = ExecutionState.failed;
-                errorLogCode = ELogErrorCodes.ehemNextMethodNotReady;
+                errorLogCode = ELogErrorCodes.eLogWarningMessage;
                 IList<IList<string>> errorParameters = (LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", ""));
                 IList<IList<string>> varInformationStrings = (LogHelper.Instance.GetParamList(null, timeOutSec.ToString(), (index + 1).ToString(), configDataObject.DeviceName, "", "", "", "", "", ""));
                 string error = LogHelper.Instance.GetErrorMessage(LogExecutionType.TimeProgram,
@@ -627,7 +625,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                     errorParameters,
                     varInformationStrings
                 );
-                RaiseLogError(ELogErrorCodes.ehemHemErrorOccured, error, error, false);
+                RaiseLogError(ELogErrorCodes.eLogAndAbortCurrentRunOnly, error, error, false);
             }
 
             // The timeout is formatted with the invariant culture, so the log shows the same
@@ -659,7 +657,7 @@ namespace Velvivel.IC.RCNet.Flamingo
             {
                 started = runStarted;
             }
-            if (!started && basicState.RunState == EDeviceRunStates.Waiting)
+            if (!started && basicState.RunState == EDeviceRunStates.eRPrerun)
             {
                 StartRun();
             }
@@ -692,7 +690,7 @@ namespace Velvivel.IC.RCNet.Flamingo
             // online.
             if (initialConfig)
             {
-                RaiseSetDeviceConnectionState(EDeviceConnectionStates.Online);
+                RaiseSetDeviceConnectionState(EDeviceConnectionStates.Connected);
                 initialConfig = false;
             }
 
@@ -716,7 +714,7 @@ namespace Velvivel.IC.RCNet.Flamingo
             staticInstrumentConfiguration = InstrumentConfigurationsHelper.GetInstrumentByFirmwareReplyType(
                 configDataObject.Instrument.FirmwareReplyType);
 
-            RaiseDeviceNotification(EDeviceNotification.ConfigurationChanged, xmlConfigSettings);
+            RaiseDeviceNotification(EDeviceNotification.eConfigChanged, xmlConfigSettings);
         }
         #endregion
 

@@ -3,45 +3,21 @@ using System.Collections.Generic;
 using System.Threading;
 using Agilent.RapidControl;
 using Agilent.RapidControl.AnalyticalResults;
-using Agilent.RapidControl.AnalyticalResults.Types;
 using Agilent.RapidControl.AutoConfigControlInterfaces;
 using Agilent.RapidControl.ControlInterfaces;
 using Agilent.RapidControl.DataInterfaces;
-using Agilent.RapidControl.DataTypes.UIData;
 using Agilent.RapidControl.KeyValueInterfaces;
 using Agilent.RapidControl.ResourceInterfaces;
 using Agilent.RapidControl.SampleExtensionInterfaces;
 using Agilent.RapidControl.Types;
 using Velvivel.IC.RCNet.Communication;
-using Velvivel.IC.Control.Configuration;
-using Velvivel.IC.Control.Configuration.Helpers;
-using Velvivel.IC.Control.Configuration.Interfaces;
-using Velvivel.IC.Control.Instrument.Devices;
-using Velvivel.IC.Control.Instrument.Methods;
-using Velvivel.IC.Control.Instrument.Results;
-using Velvivel.IC.Control.Instrument.Sequence;
-using Velvivel.IC.EluentProduction.UI;
 using Velvivel.IC.EluentProductionModule;
-using Velvivel.IC.Method.Helpers;
-using Velvivel.IC.RCNet.Control;
-using Velvivel.IC.RCNet.Flamingo.EluentProductionDevice;
 using Velvivel.IC.RCNet.Flamingo.RunTimeEventsArgs;
 using Velvivel.IC.RCNet.Helper;
-using Velvivel.IC.RCNet.Helpers;
-using Velvivel.IC.RCNet.Helpers.Exceptions;
 using Velvivel.IC.RCNet.LogHelpers;
-using Velvivel.IC.RCNet.Plugin.HL7;
 using Velvivel.IC.RCNet.PlugIn;
 using Velvivel.IC.RCNet.Properties;
-using Velvivel.IC.RCNet.Resources;
-using Velvivel.IC.RCNet.Results.HL7;
-using Velvivel.IC.RCNet.Result.Helpers;
-using Velvivel.IC.RCNet.SpecialObjects;
-using Velvivel.IC.RCNet.Tools;
-using Velvivel.IC.RCNet.Tools.Helpers;
 using Velvivel.IC.Control;
-using Velvivel.IC.RCNet.LastEluent;
-using Velvivel.IC.RCNet.PrepInfosHelpers;
 
 namespace Velvivel.IC.RCNet.Flamingo
 {
@@ -140,7 +116,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                 this.runStarted = true;
             }
 
-            this.RequestRunStateChange(EDeviceRunStates.Started);
+            this.RequestRunStateChange(EDeviceRunStates.eRRun);
 
             // The "run started" entry is written only when the run was not aborted at entry. The
             // run state change above is requested either way.
@@ -155,7 +131,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                     LogHelper.Instance.GetErrorMessage(
                         LogExecutionType.RunningEngine, LogActionType.RunStarted,
                         ExecutionState.succeeded, pl, pl1);
-                RaiseLogError(ELogErrorCodes.InformationLogOnly, myM, myM, false);
+                RaiseLogError(ELogErrorCodes.eLogInformationMessage, myM, myM, false);
             }
         }
 
@@ -199,10 +175,10 @@ namespace Velvivel.IC.RCNet.Flamingo
 
             // Once the device is gone, the reported states are forced to fixed values whatever the
             // last event said: not ready, no error, disconnected and aborted.
-            RaiseSetDeviceReadyState(EDeviceReadyStates.NotReady);
+            RaiseSetDeviceReadyState(EDeviceReadyStates.eNotReady);
             RaiseSetDeviceErrorState(EDeviceErrorStates.NoError);
             RaiseSetDeviceConnectionState(EDeviceConnectionStates.Disconnected);
-            RaiseSetDeviceRunState(EDeviceRunStates.Aborted);
+            RaiseSetDeviceRunState(EDeviceRunStates.eUnknown);
 
             IList<IList<string>> pl = LogHelper.Instance.GetParamList(null, configDataObject.DeviceName, "", "", "", "", "",
                                                                       "",
@@ -213,7 +189,7 @@ namespace Velvivel.IC.RCNet.Flamingo
             string myM = LogHelper.Instance.GetErrorMessage(LogExecutionType.RunningEngine,
                                                             LogActionType.DeviceTerminated,
                                                             ExecutionState.succeeded, pl, pl1);
-            RaiseLogError(ELogErrorCodes.InformationLogOnly, myM, myM, false);
+            RaiseLogError(ELogErrorCodes.eLogInformationMessage, myM, myM, false);
 
             // Clearing Initialized and resetting reportedInitialized makes code that waits on the
             // event block again until the device reports that it is initialised.
@@ -260,7 +236,7 @@ namespace Velvivel.IC.RCNet.Flamingo
 
                 if (CustomDriverRequest != null)
                 {
-                    this.CustomDriverRequest(strReqData, out driverRequestList, DeviceNum);
+                    this.CustomDriverRequest(strReqData, ref driverRequestList, DeviceNum);
 
                     if (driverRequestList != null)
                     {
@@ -344,7 +320,7 @@ namespace Velvivel.IC.RCNet.Flamingo
             Debug.Log(Debug.Level.Verbose, string.Empty);
             string configXML;
             SerializableHelper.GetXml(ConfigDataObject, out configXML);
-            RaiseDeviceNotification(EDeviceNotification.ConfigurationReload, configXML);
+            RaiseDeviceNotification(EDeviceNotification.eConfigChanged, configXML);
         }
 
         /// <summary>
@@ -458,7 +434,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                                                                    LogActionType.InitializeRack,
                                                                    ExecutionState.succeeded, pl1, pl2);
 
-                            RaiseLogError(ELogErrorCodes.InformationLogOnly, myM, myM, false);
+                            RaiseLogError(ELogErrorCodes.eLogInformationMessage, myM, myM, false);
                         });
             }
 
@@ -495,7 +471,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                     LogHelper.Instance.GetErrorMessage(
                         LogExecutionType.RunningEngine, LogActionType.PostRunComplete,
                         ExecutionState.failed, pl, pl1);
-                RaiseLogError(ELogErrorCodes.InformationLogOnly, myM, myM, false);
+                RaiseLogError(ELogErrorCodes.eLogInformationMessage, myM, myM, false);
             }
             // The device returns to idle and ready before runStarted is cleared, so a new run
             // cannot be seen as startable while the device is still leaving post-run.
@@ -557,7 +533,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                             pl,
                             pl1);
 
-                    RaiseLogError(ELogErrorCodes.ModuleTimeFingerprintCounterCorrupt, myM, myM, false);
+                    RaiseLogError(ELogErrorCodes.eLogAndAbortCurrentRunOnly, myM, myM, false);
 
                     // inform about lost connection 
                     RaiseSetDeviceConnectionState(EDeviceConnectionStates.Disconnected);
@@ -627,67 +603,67 @@ namespace Velvivel.IC.RCNet.Flamingo
             // the error, run or connection state.
             switch(e.State)
             {
-                case Velvivel.IC.Control.Interfaces.DeviceState.ReadingCardFormat:
+                case Velvivel.IC.Control.Interfaces.DeviceState.DOS_STAT_INIT:
                     UpdateDosinoState(e);
                     break;
-                case Velvivel.IC.Control.Interfaces.DeviceState.MethodTableDownloaded:
+                case Velvivel.IC.Control.Interfaces.DeviceState.DOS_STAT_HOLD_INIT:
                     UpdateDosinoState(e);
                     break;
-                case Velvivel.IC.Control.Interfaces.DeviceState.IC_STATE_PISTONUP:
+                case Velvivel.IC.Control.Interfaces.DeviceState.DOS_STAT_ZEROADJUST:
                     UpdateDosinoState(e);
                     break;
-                case Velvivel.IC.Control.Interfaces.DeviceState.IC_STATE_PISTONDOWN:
+                case Velvivel.IC.Control.Interfaces.DeviceState.DOS_STAT_ADJUST:
                     UpdateDosinoState(e);
                     break;
-                case Velvivel.IC.Control.Interfaces.DeviceState.IC_STATE_PISTONINPROG:
+                case Velvivel.IC.Control.Interfaces.DeviceState.DOS_STAT_DOS:
                     UpdateDosinoState(e);
                     break;
-                case Velvivel.IC.Control.Interfaces.DeviceState.IC_STATE_INJECTED:
+                case Velvivel.IC.Control.Interfaces.DeviceState.DOS_STAT_BUSY:
                     UpdateDosinoState(e);
                     break;
-                case Velvivel.IC.Control.Interfaces.DeviceState.IC_STATE_OPEN_INJECTOR:
+                case Velvivel.IC.Control.Interfaces.DeviceState.DOS_STAT_COCK:
                     UpdateDosinoState(e);
                     break;
-                case Velvivel.IC.Control.Interfaces.DeviceState.IC_STATE_PRERUN:
+                case Velvivel.IC.Control.Interfaces.DeviceState.DOS_STAT_HOLD_PREPAR:
                     UpdateDosinoState(e);
                     break;
-                case Velvivel.IC.Control.Interfaces.DeviceState.IC_STATE_READY:
+                case Velvivel.IC.Control.Interfaces.DeviceState.DOS_STAT_IDLE:
                     UpdateDosinoState(e);
                     break;
-                case Velvivel.IC.Control.Interfaces.DeviceState.IC_STATE_PREPARE:
+                case Velvivel.IC.Control.Interfaces.DeviceState.DOS_STAT_PREPAR:
                     UpdateDosinoState(e);
                     break;
-                case Velvivel.IC.Control.Interfaces.DeviceState.IC_STATE_CLEAN1:
+                case Velvivel.IC.Control.Interfaces.DeviceState.DOS_STAT_HOLD_FILL:
                     UpdateDosinoState(e);
                     break;
-                case Velvivel.IC.Control.Interfaces.DeviceState.IC_STATE_CLEAN2:
+                case Velvivel.IC.Control.Interfaces.DeviceState.DOS_STAT_HOLD_EXCHANGE:
                     UpdateDosinoState(e);
                     break;
-                case Velvivel.IC.Control.Interfaces.DeviceState.IC_STATE_CLEAN3:
+                case Velvivel.IC.Control.Interfaces.DeviceState.DOS_STAT_HOLD_POSITION:
                     UpdateDosinoState(e);
                     break;
-                case Velvivel.IC.Control.Interfaces.DeviceState.IC_STATE_REPEAT:
+                case Velvivel.IC.Control.Interfaces.DeviceState.DOS_STAT_HOLD_DOS:
                     UpdateDosinoState(e);
                     break;
-                case Velvivel.IC.Control.Interfaces.DeviceState.IC_STATE_LOAD:
+                case Velvivel.IC.Control.Interfaces.DeviceState.DOS_STAT_EXCHANGE:
                     UpdateDosinoState(e);
                     break;
-                case Velvivel.IC.Control.Interfaces.DeviceState.IC_STATE_OPEN:
+                case Velvivel.IC.Control.Interfaces.DeviceState.DOS_STAT_POSITION:
                     UpdateDosinoState(e);
                     break;
-                case Velvivel.IC.Control.Interfaces.DeviceState.IC_STATE_SYSPREP:
+                case Velvivel.IC.Control.Interfaces.DeviceState.DOS_STAT_HOLD_ZEROADJUST:
                     UpdateDosinoState(e);
                     break;
-                case Velvivel.IC.Control.Interfaces.DeviceState.IC_STATE_FILL:
+                case Velvivel.IC.Control.Interfaces.DeviceState.DOS_STAT_FILL:
                     UpdateDosinoState(e);
                     break;
-                case Velvivel.IC.Control.Interfaces.DeviceState.IC_STATE_EMPTY:
+                case Velvivel.IC.Control.Interfaces.DeviceState.DOS_STAT_EMPTY:
                     UpdateDosinoState(e);
                     break;
-                case Velvivel.IC.Control.Interfaces.DeviceState.IC_STATE_RINSE:
+                case Velvivel.IC.Control.Interfaces.DeviceState.DOS_STAT_HOLD_EMPTY:
                     UpdateDosinoState(e);
                     break;
-                case Velvivel.IC.Control.Interfaces.DeviceState.IC_WAIT_TIMEOUT_OVER:
+                case Velvivel.IC.Control.Interfaces.DeviceState.DOS_STAT_TIMEOUT:
                     UpdateDosinoState(e);
 
                     // e.Index is zero-based and the log shows the unit number one-based, for
@@ -703,20 +679,20 @@ namespace Velvivel.IC.RCNet.Flamingo
                                                                     LogActionType.DosinoTimeout,
                                                                     ExecutionState.failed, pl, pl1);
 
-                    RaiseSetDeviceErrorState(EDeviceErrorStates.GeneralError);
-                    RaiseLogError(ELogErrorCodes.ModuleTimeFingerprintCounterCorrupt, myM, myM, false);
+                    RaiseSetDeviceErrorState(EDeviceErrorStates.Error);
+                    RaiseLogError(ELogErrorCodes.eLogAndAbortCurrentRunOnly, myM, myM, false);
 
                     break;
 
                 // The end state of a dosing unit is what asks for the run to stop.
-                case Velvivel.IC.Control.Interfaces.DeviceState.IC_STATE_END:
+                case Velvivel.IC.Control.Interfaces.DeviceState.DOS_STAT_TOENDDOS:
                     UpdateDosinoState(e);
-                    RequestRunStateChange(EDeviceRunStates.Stopped);
+                    RequestRunStateChange(EDeviceRunStates.eRIdle);
                     break;
 
-                case Velvivel.IC.Control.Interfaces.DeviceState.IC_STATE_SCRIPT:
+                case Velvivel.IC.Control.Interfaces.DeviceState.ERROR:
                 {
-                    RaiseSetDeviceErrorState(EDeviceErrorStates.GeneralError);
+                    RaiseSetDeviceErrorState(EDeviceErrorStates.Error);
                     ELogErrorCodes messageCode;
                     LogActionType actionType;
                     // Aspiration failures are recognised by this text inside e.Info and are logged
@@ -724,14 +700,14 @@ namespace Velvivel.IC.RCNet.Flamingo
                     // logged as an unknown hardware error, with e.Info as its text.
                     if(e.Info.Contains("Cannot aspirate"))
                     {
-                        messageCode = ELogErrorCodes.EmergencyMotorStop;
+                        messageCode = ELogErrorCodes.eLogAndAbortCurrentRunOnly;
                         actionType = LogActionType.DosinoPistonPosition;
                         pl = LogHelper.Instance.GetParamList(null, (e.Index + 1).ToString(), "aspirate", configDataObject.DeviceName, "", "", "", "",
                                                             "", "");
                     }
                     else
                     {
-                        messageCode = ELogErrorCodes.ModuleTimeFingerprintCounterCorrupt;
+                        messageCode = ELogErrorCodes.eLogAndAbortCurrentRunOnly;
                         actionType = LogActionType.UnknownHardwareError;
                         pl = LogHelper.Instance.GetParamList(null, e.Info, "", "", "", "", "", "",
                                                             "", "");
@@ -743,12 +719,12 @@ namespace Velvivel.IC.RCNet.Flamingo
                                                              actionType,
                                                              ExecutionState.failed, pl, pl1);
 
-                    RaiseSetDeviceErrorState(EDeviceErrorStates.GeneralError);
+                    RaiseSetDeviceErrorState(EDeviceErrorStates.Error);
                     RaiseLogError(messageCode, myM, myM, false);
                     break;
                 }
 
-                case Velvivel.IC.Control.Interfaces.DeviceState.IC_STATE_MCU_IDLE:
+                case Velvivel.IC.Control.Interfaces.DeviceState.MODULE_ERROR:
 
                     pl = LogHelper.Instance.GetParamList(null, e.Info, "", "", "", "", "", "", "", "");
 
@@ -757,16 +733,16 @@ namespace Velvivel.IC.RCNet.Flamingo
                     myM = LogHelper.Instance.GetErrorMessage(LogExecutionType.UpdateState, LogActionType.ModuleError,
                                                              ExecutionState.failed, pl, pl1);
 
-                    RaiseSetDeviceErrorState(EDeviceErrorStates.GeneralError);
-                    RaiseLogError(ELogErrorCodes.ModuleTimeFingerprintCounterCorrupt, myM, myM, false);
+                    RaiseSetDeviceErrorState(EDeviceErrorStates.Error);
+                    RaiseLogError(ELogErrorCodes.eLogAndAbortCurrentRunOnly, myM, myM, false);
                     break;
 
-                case Velvivel.IC.Control.Interfaces.DeviceState.DosinoDisconnected:
+                case Velvivel.IC.Control.Interfaces.DeviceState.UNDEFINED:
                     // A disconnected dosing unit sets the device back to Connecting, not
                     // Disconnected, so the next Connected event goes through the Connecting branch
                     // and runs full setup again.
                     this.RaiseSetDeviceConnectionState(EDeviceConnectionStates.Connecting);
-                    this.RaiseSetDeviceReadyState(EDeviceReadyStates.Ready);
+                    this.RaiseSetDeviceReadyState(EDeviceReadyStates.eReady);
                     break;
             }
         }

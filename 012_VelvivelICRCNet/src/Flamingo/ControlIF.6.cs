@@ -2,23 +2,11 @@ using IC.SampleCenter;
 using log4net;
 using Velvivel.IC.Configuration;
 using Velvivel.IC.Lumen;
-using Velvivel.IC.RCNet.AnalyticalFinalStateMachine;
-using Velvivel.IC.RCNet.AplCommon;
-using Velvivel.IC.RCNet.AutoConfiguration;
 using Velvivel.IC.RCNet.Communication;
 using Velvivel.IC.RCNet.Flamingo.RunTimeEventsArgs;
-using Velvivel.IC.RCNet.FlamingoMethodModule;
-using Velvivel.IC.RCNet.FlamingoSampleMovementModule;
-using Velvivel.IC.RCNet.Generic.ConfigUI.RCServiceTab;
-using Velvivel.IC.RCNet.Generic.ConfigUI.RCServiceTab.DataExchange;
 using Velvivel.IC.RCNet.Generic.ManualControlUI.DataSource;
 using Velvivel.IC.RCNet.Helper;
 using Velvivel.IC.RCNet.LogHelpers;
-using Velvivel.IC.RCNet.PrecheckModule;
-using Velvivel.IC.RCNet.ResultModule;
-using Velvivel.IC.RCNet.SampleMovementOperation;
-using Velvivel.IC.RCNet.TCWarningGeneratorModule;
-using Velvivel.IC.RCNet.TestFunctionModule;
 using Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Dosino;
 using System;
 using System.Collections.Generic;
@@ -30,7 +18,6 @@ using System.Windows.Forms;
 using Agilent.RapidControl.AnalyticalResults;
 using Agilent.RapidControl.AutoConfigControlInterfaces;
 using Agilent.RapidControl.ControlInterfaces;
-using Agilent.RapidControl.Interface;
 using Agilent.RapidControl.ResourceInterfaces;
 using Agilent.RapidControl.SampleExtensionInterfaces;
 using Agilent.RapidControl.Types;
@@ -38,10 +25,6 @@ using Velvivel.IC.Control;
 using Velvivel.IC.EluentProductionModule;
 using Velvivel.IC.Method;
 using Velvivel.IC.OEMInterface;
-using MessageOptions = Velvivel.IC.RCNet.Helper.Constants.MessageOptions;
-using MohmMethod = Velvivel.IC.Method.Method;
-using ButtonStatus = Velvivel.IC.RCNet.Generic.ManualControlUI.DataSource.CommonUi.ButtonStatus;
-using RCMethod = Agilent.RapidControl.Methods.RCMethod;
 
 namespace Velvivel.IC.RCNet.Flamingo
 {
@@ -60,7 +43,7 @@ namespace Velvivel.IC.RCNet.Flamingo
         /// </summary>
         /// <param name="sender">The sender of the event</param>
         /// <param name="e">The arguments of the event</param>
-        private void FlamingoDevice_StateChangedEvent(object sender, StateNotificationEventArgs e)
+        private void FlamingoDevice_StateChangedEvent(object sender, RunTimeEventsArgs.StateNotificationEventArgs e)
         {
             Debug.Log(LogLevels.Always, string.Format("e.Status={0}, e.Description={1}", e.Status, e.Description));
             switch (e.Status)
@@ -68,7 +51,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                 case _InstrStatus.InstrStatus_FAILED:
                     // Any failed status is reported as a lost connection before the error code is
                     // examined, whether or not the code parses.
-                    RaiseSetDeviceErrorState(EDeviceErrorStates.DeviceErrorState_SetsConnectionLost);
+                    RaiseSetDeviceErrorState(EDeviceErrorStates.Error);
                     var actionType = LogActionType.SampleProcessorGeneralError;
                     var param = LogHelper.Instance.GetParamList(null, e.Description, "", "", "", "", "", "", "", "");
                     // The default action and the raw description as parameter are set first. An
@@ -109,7 +92,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                         ExecutionState.failed, param, param1);
                     // The same text is passed as both the local and the English message, and the
                     // error is raised even when parsing failed, so a failure is always logged.
-                    RaiseLogError(ELogErrorCodes.LogError_UserDefined__Base, msg, msg, false);
+                    RaiseLogError(ELogErrorCodes.eLogWarningMessage, msg, msg, false);
                     break;
                 // These states need no action here. They are listed one by one so that an enum
                 // value with no case reaches the default branch and throws, instead of being
@@ -432,7 +415,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                 // Enum.Parse throws when it does not.
                 var volumeInput = (TTDosinoVolumeInput) Enum.Parse(typeof(TTDosinoVolumeInput),
                     volumeSelectionObject.Value.ToString());
-                if (volumeInput == TTDosinoVolumeInput.NextSample || volumeInput == TTDosinoVolumeInput.CurrentSample)
+                if (volumeInput == TTDosinoVolumeInput.InjectionVolumeNextSample || volumeInput == TTDosinoVolumeInput.InjectionVolume)
                 {
                     // Sample volumes come from injection information set elsewhere. The wait is
                     // capped at WaitForInjectionInfoTimeout and its result is not checked, so a
@@ -442,9 +425,9 @@ namespace Velvivel.IC.RCNet.Flamingo
 
                 switch (volumeInput)
                 {
-                    case TTDosinoVolumeInput.EnteredValue:
+                    case TTDosinoVolumeInput.FromMethod:
                         break;
-                    case TTDosinoVolumeInput.CurrentSample:
+                    case TTDosinoVolumeInput.InjectionVolume:
                         if (currentSampleInjectionType != null && currentSampleInjectionType.VolumeSpecified)
                         {
                             // The volume is written with the invariant culture, so the decimal
@@ -465,7 +448,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                             ret = false;
                         }
                         break;
-                    case TTDosinoVolumeInput.NextSample:
+                    case TTDosinoVolumeInput.InjectionVolumeNextSample:
                         if (nextSampleInjectionType != null && nextSampleInjectionType.VolumeSpecified)
                         {
                             volumeObject.Value = nextSampleInjectionType.InjectionVolume.ToString(CultureInfo.InvariantCulture);
@@ -522,7 +505,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                         // The lock call may have filled errorMessage, so it is cleared before the
                         // device fills in its own result.
                         errorMessage = string.Empty;
-                        var rcErrorEvent = ELogErrorCodes.LogError_UserDefined_Info;
+                        var rcErrorEvent = ELogErrorCodes.eLogInformationMessage;
                         flamingoDevice?.DosinoAspirate(timeProgramEntry, LogExecutionType.TimeProgram,
                             LogActionType.TimeProgramDosinoAspirate, ref rcErrorEvent, ref errorMessage);
                         // Raised on every run, success included. The device may raise the severity
@@ -537,12 +520,12 @@ namespace Velvivel.IC.RCNet.Flamingo
                 else
                 {
                     // A failed lock is logged as an error and the dosing command is skipped.
-                    RaiseLogError(ELogErrorCodes.LogError_UserDefined__Base, errorMessage, errorMessageEN, false);
+                    RaiseLogError(ELogErrorCodes.eLogWarningMessage, errorMessage, errorMessageEN, false);
                 }
             }
             else
             {
-                RaiseLogError(ELogErrorCodes.LogError_UserDefined__Base, errorMessage, errorMessageEN, false);
+                RaiseLogError(ELogErrorCodes.eLogWarningMessage, errorMessage, errorMessageEN, false);
             }
         }
 
@@ -561,7 +544,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                 try
                 {
                     errorMessage = string.Empty;
-                    var rcErrorEvent = ELogErrorCodes.LogError_UserDefined_Info;
+                    var rcErrorEvent = ELogErrorCodes.eLogInformationMessage;
                     // Unlike aspirate, the control mode changes only after the lock is held, so a
                     // refused lock leaves the shown mode as it was.
                     UpdateDosinoControlModeState(timeProgramEntry.Index, DosinoDataSource.ControlModeEnum.ChangePort);
@@ -576,7 +559,7 @@ namespace Velvivel.IC.RCNet.Flamingo
             }
             else
             {
-                RaiseLogError(ELogErrorCodes.LogError_UserDefined__Base, errorMessage, errorMessageEN, false);
+                RaiseLogError(ELogErrorCodes.eLogWarningMessage, errorMessage, errorMessageEN, false);
             }
         }
 
@@ -606,7 +589,7 @@ namespace Velvivel.IC.RCNet.Flamingo
             }
             else
             {
-                RaiseLogError(ELogErrorCodes.LogError_UserDefined__Base, errorMessage, errorMessageEN, false);
+                RaiseLogError(ELogErrorCodes.eLogWarningMessage, errorMessage, errorMessageEN, false);
             }
         }
 
@@ -629,7 +612,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                     try
                     {
                         errorMessage = string.Empty;
-                        var rcErrorEvent = ELogErrorCodes.LogError_UserDefined_Info;
+                        var rcErrorEvent = ELogErrorCodes.eLogInformationMessage;
                         UpdateDosinoControlModeState(timeProgramEntry.Index, DosinoDataSource.ControlModeEnum.Dose);
                         flamingoDevice?.DosinoDose(timeProgramEntry, LogExecutionType.TimeProgram,
                             LogActionType.TimeProgramDosinoDose, ref rcErrorEvent, ref errorMessage);
@@ -642,12 +625,12 @@ namespace Velvivel.IC.RCNet.Flamingo
                 }
                 else
                 {
-                    RaiseLogError(ELogErrorCodes.LogError_UserDefined__Base, errorMessage, errorMessageEN, false);
+                    RaiseLogError(ELogErrorCodes.eLogWarningMessage, errorMessage, errorMessageEN, false);
                 }
             }
             else
             {
-                RaiseLogError(ELogErrorCodes.LogError_UserDefined__Base, errorMessage, errorMessageEN, false);
+                RaiseLogError(ELogErrorCodes.eLogWarningMessage, errorMessage, errorMessageEN, false);
             }
         }
 
@@ -666,7 +649,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                 try
                 {
                     errorMessage = string.Empty;
-                    var rcErrorEvent = ELogErrorCodes.LogError_UserDefined_Info;
+                    var rcErrorEvent = ELogErrorCodes.eLogInformationMessage;
                     UpdateDosinoControlModeState(timeProgramEntry.Index, DosinoDataSource.ControlModeEnum.Eject);
                     flamingoDevice?.DosinoEject(timeProgramEntry, LogExecutionType.TimeProgram,
                         LogActionType.TimeProgramDosinoEjectToEndVolume, ref rcErrorEvent, ref errorMessage);
@@ -679,7 +662,7 @@ namespace Velvivel.IC.RCNet.Flamingo
             }
             else
             {
-                RaiseLogError(ELogErrorCodes.LogError_UserDefined__Base, errorMessage, errorMessageEN, false);
+                RaiseLogError(ELogErrorCodes.eLogWarningMessage, errorMessage, errorMessageEN, false);
             }
         }
 
@@ -698,7 +681,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                 try
                 {
                     errorMessage = string.Empty;
-                    var rcErrorEvent = ELogErrorCodes.LogError_UserDefined_Info;
+                    var rcErrorEvent = ELogErrorCodes.eLogInformationMessage;
                     UpdateDosinoControlModeState(timeProgramEntry.Index, DosinoDataSource.ControlModeEnum.Empty);
                     flamingoDevice?.DosinoEmpty(timeProgramEntry, LogExecutionType.TimeProgram,
                         LogActionType.TimeProgramDosinoEmpty, ref rcErrorEvent, ref errorMessage);
@@ -711,7 +694,7 @@ namespace Velvivel.IC.RCNet.Flamingo
             }
             else
             {
-                RaiseLogError(ELogErrorCodes.LogError_UserDefined__Base, errorMessage, errorMessageEN, false);
+                RaiseLogError(ELogErrorCodes.eLogWarningMessage, errorMessage, errorMessageEN, false);
             }
         }
 
@@ -730,7 +713,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                 try
                 {
                     errorMessage = string.Empty;
-                    var rcErrorEvent = ELogErrorCodes.LogError_UserDefined_Info;
+                    var rcErrorEvent = ELogErrorCodes.eLogInformationMessage;
                     UpdateDosinoControlModeState(timeProgramEntry.Index, DosinoDataSource.ControlModeEnum.Fill);
                     flamingoDevice?.DosinoFill(timeProgramEntry, LogExecutionType.TimeProgram,
                         LogActionType.TimeProgramDosinoFill, ref rcErrorEvent, ref errorMessage);
@@ -743,7 +726,7 @@ namespace Velvivel.IC.RCNet.Flamingo
             }
             else
             {
-                RaiseLogError(ELogErrorCodes.LogError_UserDefined__Base, errorMessage, errorMessageEN, false);
+                RaiseLogError(ELogErrorCodes.eLogWarningMessage, errorMessage, errorMessageEN, false);
             }
         }
 
@@ -762,7 +745,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                 try
                 {
                     errorMessage = string.Empty;
-                    var rcErrorEvent = ELogErrorCodes.LogError_UserDefined_Info;
+                    var rcErrorEvent = ELogErrorCodes.eLogInformationMessage;
                     UpdateDosinoControlModeState(timeProgramEntry.Index, DosinoDataSource.ControlModeEnum.Prepare);
                     flamingoDevice?.DosinoPrepare(timeProgramEntry, LogExecutionType.TimeProgram,
                         LogActionType.TimeProgramDosinoPrepare, ref rcErrorEvent, ref errorMessage);
@@ -775,7 +758,7 @@ namespace Velvivel.IC.RCNet.Flamingo
             }
             else
             {
-                RaiseLogError(ELogErrorCodes.LogError_UserDefined__Base, errorMessage, errorMessageEN, false);
+                RaiseLogError(ELogErrorCodes.eLogWarningMessage, errorMessage, errorMessageEN, false);
             }
         }
         /// <summary>
@@ -788,7 +771,7 @@ namespace Velvivel.IC.RCNet.Flamingo
             // directCommand is used as given.
             Debug.Log(LogLevels.Always, string.Empty);
             var errorMessage = string.Empty;
-            var rcErrorEvent = ELogErrorCodes.LogError_UserDefined_Info;
+            var rcErrorEvent = ELogErrorCodes.eLogInformationMessage;
             UpdateDosinoControlModeState(directCommand.Index, DosinoDataSource.ControlModeEnum.Aspirate);
             flamingoDevice?.DosinoAspirate(directCommand, LogExecutionType.DirectControl,
                 LogActionType.DosinoAspirate, ref rcErrorEvent, ref errorMessage);
@@ -804,7 +787,7 @@ namespace Velvivel.IC.RCNet.Flamingo
         {
             Debug.Log(LogLevels.Always, string.Empty);
             var errorMessage = string.Empty;
-            var rcErrorEvent = ELogErrorCodes.LogError_UserDefined_Info;
+            var rcErrorEvent = ELogErrorCodes.eLogInformationMessage;
             UpdateDosinoControlModeState(directCommand.Index, DosinoDataSource.ControlModeEnum.ChangePort);
             flamingoDevice?.DosinoChangePort(directCommand, LogExecutionType.DirectControl,
                 LogActionType.TimeProgramDosinoChangePort, ref rcErrorEvent, ref errorMessage);

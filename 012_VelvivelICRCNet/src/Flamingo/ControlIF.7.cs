@@ -11,16 +11,11 @@ using Velvivel.IC.Control.VADetector;
 using Velvivel.IC.Method;
 using Velvivel.IC.OEMInterface;
 using Velvivel.IC.RCNet.Communication;
-using Velvivel.IC.RCNet.Communication.Flamingo;
-using Velvivel.IC.RCNet.Configuration.Flamingo.Dosino;
 using Velvivel.IC.RCNet.Flamingo.RunTimeEventsArgs;
 using Velvivel.IC.RCNet.Generic.ManualControlUI;
 using Velvivel.IC.RCNet.Generic.ManualControlUI.DataSource;
-using Velvivel.IC.RCNet.Helpers;
 using Velvivel.IC.RCNet.LogHelpers;
-using Velvivel.IC.RCNet.Method;
 using Velvivel.IC.RCNet.PlugIn;
-using Velvivel.IC.RCNet.UserControlService;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -29,13 +24,10 @@ using System.Threading;
 using Infragistics.Win.UltraWinTabControl;
 using System.Windows.Forms;
 using Velvivel.IC.RCNet.Helper;
-using Velvivel.IC.RCNet.FCCommon.Database.DataSetTableAdapters;
-using Velvivel.IC.RCNet.FCCommon.Database;
-using Velvivel.IC.RCNet.Configuration.Flamingo;
 using System.Windows.Forms.DataVisualization.Charting;
 using System.Data;
-using Velvivel.IC.RCNet.UI.Forms;
 using Debug = Velvivel.IC.RCNet.Helper.Debug;
+using ReturnState = Velvivel.IC.Control.Interfaces.ReturnState;
 
 namespace Velvivel.IC.RCNet.Flamingo
 {
@@ -225,9 +217,9 @@ namespace Velvivel.IC.RCNet.Flamingo
             // state and a ready state. A device that is idle but not ready still blocks manual
             // commands.
             bool directControlIsAllowed = isInSequencePhase == false &&
-                BasicState.ConnectionState == EDeviceConnectionStates.ECONNSTATE_OK &&
-                BasicState.RunState == EDeviceRunStates.EDEVICERUNSTATE_IDLE &&
-                BasicState.ReadyState == EDeviceReadyStates.EDEVICEREADYSTATE_READY;
+                BasicState.ConnectionState == EDeviceConnectionStates.Connected &&
+                BasicState.RunState == EDeviceRunStates.eRIdle &&
+                BasicState.ReadyState == EDeviceReadyStates.eReady;
 
             Debug.Log(1, $"{directControlIsAllowed}");
 
@@ -247,7 +239,7 @@ namespace Velvivel.IC.RCNet.Flamingo
             // A pre-sequence phase in any state other than NotUsed counts as inside the sequence
             // until the post-sequence phase reaches Completed. When the pre phase is NotUsed, this
             // is false whatever the post phase is.
-            var isInSequencePhase = preSequencePhase != SequencePhase.NotUsed &&
+            var isInSequencePhase = preSequencePhase != SequencePhase.Unused &&
                                     postSequencePhase != SequencePhase.Completed;
 
             Debug.Log(1, $"DeviceNum={DeviceNum}, {isInSequencePhase}");
@@ -267,7 +259,7 @@ namespace Velvivel.IC.RCNet.Flamingo
 
             // Outside post run there is nothing to end. Both paths return true, so callers can
             // treat this as a completed check.
-            if (BasicState.RunState != EDeviceRunStates.EDEVICERUNSTATE_POSTRUN)
+            if (BasicState.RunState != EDeviceRunStates.eRPostrun)
             {
                 Debug.Log(1, $"DeviceNum={DeviceNum}, true");
                 return true;
@@ -291,7 +283,7 @@ namespace Velvivel.IC.RCNet.Flamingo
             // The current method is serialized to XML and sent as the notification data for
             // EMETHODLOADED.
             SerializableHelper.GetXml(MethodDataObject, out methodXmlString);
-            RaiseDeviceNotification(EDeviceNotification.EMETHODLOADED, methodXmlString);
+            RaiseDeviceNotification(EDeviceNotification.eMethodChanged, methodXmlString);
         }
 
         /// <summary>
@@ -399,7 +391,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                     double position = 0d;
                     foreach (CommandParam param in directCommand.Params)
                     {
-                        if (param.ID == ((int)FlamingoDevicePropertySet.MoveSwingPosition))
+                        if (param.ID == ((int)FlamingoDevicePropertySet.MoveAngle))
                         {
                             // Value is cast directly to double, so the parameter must hold a boxed
                             // double. A boxed int would throw InvalidCastException here, which is
@@ -425,9 +417,9 @@ namespace Velvivel.IC.RCNet.Flamingo
         {
             Debug.Log(1, "start");
 
-            // The default stays ERRORMESSAGE when the device call throws. The exception is only
+            // The default stays InvalidAction when the device call throws. The exception is only
             // logged, not rethrown.
-            ReturnState returnValue = ReturnState.ERRORMESSAGE;
+            ReturnState returnValue = ReturnState.InvalidAction;
 
             try
             {
@@ -563,14 +555,14 @@ namespace Velvivel.IC.RCNet.Flamingo
                     CustomLogError(unchecked((ELogErrorCodes)(-1979707387)), logMessage, logMessage,
                         DeviceNum, timeout);
 
-                    RaiseSetDeviceErrorState(EDeviceErrorStates.EDEVICEERROR_ERRORSTATE);
+                    RaiseSetDeviceErrorState(EDeviceErrorStates.Error);
                     Debug.LogError(1, traceMessage);
                     break;
 
                 // This code sets the error state but, unlike the case above, sends no extra log
                 // entry.
                 case unchecked((ELogErrorCodes)(-1979707390)):
-                    RaiseSetDeviceErrorState(EDeviceErrorStates.EDEVICEERROR_ERRORSTATE);
+                    RaiseSetDeviceErrorState(EDeviceErrorStates.Error);
                     Debug.LogError(1, traceMessage);
                     break;
 
@@ -954,8 +946,8 @@ namespace Velvivel.IC.RCNet.Flamingo
 
             // The run state goes through the update thread, but the ready state is raised
             // synchronously. Subscribers may therefore see READY before IDLE.
-            RequestRunStateChange(EDeviceRunStates.EDEVICERUNSTATE_IDLE);
-            RaiseSetDeviceReadyState(EDeviceReadyStates.EDEVICEREADYSTATE_READY);
+            RequestRunStateChange(EDeviceRunStates.eRIdle);
+            RaiseSetDeviceReadyState(EDeviceReadyStates.eReady);
 
             // The ready state is raised before the device is switched to idle mode.
             flamingoDevice.SetupIdleMode();   
@@ -1042,7 +1034,7 @@ namespace Velvivel.IC.RCNet.Flamingo
 
             // The result stays ERRORMESSAGE if setting the stirrer parameters throws. The
             // exception is logged and not rethrown.
-            ReturnState returnValue = ReturnState.ERRORMESSAGE;
+            ReturnState returnValue = ReturnState.InvalidAction;
 
             try
             {

@@ -11,29 +11,13 @@ using Agilent.RapidControl.ResourceInterfaces;
 using Agilent.RapidControl.SampleExtensionInterfaces;
 using Agilent.RapidControl.Types;
 using IC.SampleCenter;
-using Lumen;
 using Velvivel.IC.Control.Interfaces;
-using Velvivel.IC.Control.VADetector.Defines;
-using Velvivel.IC.Control.VADetector.VirtualDetector;
-using Velvivel.IC.Method.GUI;
 using Velvivel.IC.RCNet.Attributes;
-using Velvivel.IC.RCNet.Auxilliary;
 using Velvivel.IC.RCNet.Communication;
-using Velvivel.IC.RCNet.Constants;
-using Velvivel.IC.RCNet.Device;
-using Velvivel.IC.RCNet.DeviceStatus;
-using Velvivel.IC.RCNet.DiscoverModules;
-using Velvivel.IC.RCNet.FirmwareResources;
 using Velvivel.IC.RCNet.Flamingo.RunTimeEventsArgs;
 using Velvivel.IC.RCNet.Helper;
-using Velvivel.IC.RCNet.LogDataHandling;
-using Velvivel.IC.RCNet.Maintenance;
-using Velvivel.IC.RCNet.MethodOptions;
 using Velvivel.IC.RCNet.PlugIn;
 using Velvivel.IC.RCNet.ResourceProvider;
-using Velvivel.IC.RCNet.Runtime.TimeProgram;
-using Velvivel.IC.RCNet.SampleExtension;
-using Velvivel.IC.RCNet.StatusInformation;
 
 namespace Velvivel.IC.RCNet.Flamingo
 {
@@ -105,7 +89,7 @@ namespace Velvivel.IC.RCNet.Flamingo
             // passed to the error log; when no device is attached it stays empty.
             string command = string.Empty;
             flamingoDevice?.StopDosinos(LogHelpers.LogExecutionType.RunningEngine, ref command);
-            RaiseLogError(ELogErrorCodes.ExecutionOfFirmwareCommand, command, command);
+            RaiseLogError(ELogErrorCodes.eLogInformationMessage, command, command);
         }
 
         /// <summary>
@@ -217,19 +201,19 @@ namespace Velvivel.IC.RCNet.Flamingo
 
                 switch (e.Type)
                 {
-                    case ItemValueType.ITEM_INTEGER32:
+                    case ItemValueType.Integer:
                         // The decimal point is normalised before parsing, so a value such as
                         // "12.5" parses the same on any culture; an integer text with a fraction
                         // fails TryParse and gives 0.
                         Int32.TryParse(e.Value.ToString().ReplaceDecimalPoint(), out valueInt);
                         break;
-                    case ItemValueType.ITEM_FLOAT32:
+                    case ItemValueType.Float:
                         Double.TryParse(e.Value.ToString().ReplaceDecimalPoint(), out valueDouble);
                         break;
-                    case ItemValueType.ITEM_STRING:
+                    case ItemValueType.String:
                         valueString = e.Value.ToString();
                         break;
-                    case ItemValueType.ITEM_DOMAIN:
+                    case ItemValueType.Enum:
                         break;
                 }
 
@@ -238,7 +222,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                     // Releases a pending Wait only for a dosing-unit request: the SP property must
                     // be unknown and the item id and index must match. The request is cleared
                     // before mWait is set, so a late duplicate event cannot release a later wait.
-                    if (mStatusRequest.DosinoProperty != DosinoPropertyEnum.Unknown && mStatusRequest.SPProperty == SP_Properties.SP_UNKNOWN_PROPERTY && mStatusRequest.DosinoProperty == e.ItemId &&
+                    if (mStatusRequest.DosinoProperty != DosinoPropertyEnum.Unknown && mStatusRequest.SPProperty == SPProperty.Unknown && mStatusRequest.DosinoProperty == e.ItemId &&
                         mStatusRequest.Index == e.Index)
                     {
                         Debug.Log(1, "Wait for Status ready - mWait.Set");
@@ -311,16 +295,16 @@ namespace Velvivel.IC.RCNet.Flamingo
 
                 switch (e.Type)
                 {
-                    case ItemValueType.ITEM_INTEGER32:
+                    case ItemValueType.Integer:
                         Int32.TryParse(e.Value.ToString().ReplaceDecimalPoint(), out valueInt);
                         break;
-                    case ItemValueType.ITEM_FLOAT32:
+                    case ItemValueType.Float:
                         Double.TryParse(e.Value.ToString().ReplaceDecimalPoint(), out valueDouble);
                         break;
-                    case ItemValueType.ITEM_STRING:
+                    case ItemValueType.String:
                         valueString = e.Value.ToString();
                         break;
-                    case ItemValueType.ITEM_DOMAIN:
+                    case ItemValueType.Enum:
                         break;
                 }
 
@@ -328,7 +312,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                 {
                     // Mirror of the dosing-unit check: only a request with an SP property and no
                     // dosing property, matching property and index, releases the waiter.
-                    if (mStatusRequest.DosinoProperty == DosinoPropertyEnum.Unknown && mStatusRequest.SPProperty != SP_Properties.SP_UNKNOWN_PROPERTY &&
+                    if (mStatusRequest.DosinoProperty == DosinoPropertyEnum.Unknown && mStatusRequest.SPProperty != SPProperty.Unknown &&
                         mStatusRequest.SPProperty == e.SPProperty && mStatusRequest.Index == e.Index)
                     {
                         Debug.Log(1, "Wait for Status ready - mWait.Set");
@@ -339,16 +323,16 @@ namespace Velvivel.IC.RCNet.Flamingo
 
                 switch (e.SPProperty)
                 {
-                    case SP_Properties.SP_ARM_POSITION:
+                    case SPProperty.ArmPosition:
                         SafeStatusDataObject.FlamingoModuleStatusList[e.Index].ArmPosition = valueInt;
                         break;
-                    case SP_Properties.SP_DIGITAL_INPUT_STATUS:
+                    case SPProperty.Status:
                         SafeStatusDataObject.FlamingoModuleStatusList[e.Index].Status = valueInt;
                         break;
-                    case SP_Properties.SP_LIFT_POSITION:
+                    case SPProperty.LiftPosition:
                         SafeStatusDataObject.FlamingoModuleStatusList[e.Index].LiftPosition = valueInt;
                         break;
-                    case SP_Properties.SP_PERISTALLIC_PUMP_SPEED:
+                    case SPProperty.PeristalticPumpRate:
                         SafeStatusDataObject.FlamingoModuleStatusList[e.Index].PeristalticPumpRate = (int)valueInt;
                         // The signed speed encodes direction: 0 means off, negative means
                         // backward. For example -30 gives rate -30, state "on", direction
@@ -359,50 +343,50 @@ namespace Velvivel.IC.RCNet.Flamingo
                         // reports, or the indexer throws and the update is only logged.
                         peristalticPumpOnList[e.Index] = (valueInt != 0);
                         break;
-                    case SP_Properties.SP_RACK_TYPE:
+                    case SPProperty.RackName:
                         SafeStatusDataObject.FlamingoModuleStatusList[e.Index].RackName = e.Value.ToString();
                         SafeStatusDataObject.FlamingoModuleStatusList[e.Index].RackType = e.Value.ToString();
                         // Receiving the rack type marks the rack as initialised; rackIsInitialized
                         // is signalled before the device error state is raised.
                         rackIsInitialized.Set();
-                        RaiseSetDeviceErrorState(EDeviceErrorStates.UnknownError);
+                        RaiseSetDeviceErrorState(EDeviceErrorStates.Error);
                         break;
-                    case SP_Properties.SP_RACK_POSITION:
+                    case SPProperty.RackPosition:
                         SafeStatusDataObject.FlamingoModuleStatusList[e.Index].RackPosition = valueInt.ToString();
                         break;
-                    case SP_Properties.SP_INPUT_SIGNAL:
+                    case SPProperty.RemoteBoxInputs:
                         SafeStatusDataObject.FlamingoMSBStatusList[e.Index].InputSignal = e.Value.ToString();
                         break;
-                    case SP_Properties.SP_OUTPUT_SIGNAL:
+                    case SPProperty.RemoteBoxOutputs:
                         SafeStatusDataObject.FlamingoMSBStatusList[e.Index].OutputSignal = e.Value.ToString();
                         break;
                     // Same sign convention as the peristaltic pump: 0 is off and a negative speed
                     // runs backward.
-                    case SP_Properties.SP_STIRRER_SPEED:
+                    case SPProperty.TowerStirrerRate:
                         SafeStatusDataObject.FlamingoModuleStatusList[e.Index].StirrerRate = (int)valueInt;
                         SafeStatusDataObject.FlamingoModuleStatusList[e.Index].StirrerState = valueInt == 0 ? "off" : "on";
                         SafeStatusDataObject.FlamingoModuleStatusList[e.Index].StirrerDirection = valueInt >= 0 ? "forward" : "backward";
                         stirrerOnList[e.Index] = (valueInt != 0);
                         break;
-                    case SP_Properties.SP_DOSINO_CYLINDER_VOLUME:
+                    case SPProperty.CylinderVolume:
                         SafeStatusDataObject.FlamingoMSBStatusList[e.Index].CylinderVolume = valueInt.ToString();
                         break;
-                    case SP_Properties.SP_DOSINO_VOLUME:
+                    case SPProperty.DosedVolume:
                         SafeStatusDataObject.FlamingoMSBStatusList[e.Index].DosedVolume = valueDouble;
                         break;
-                    case SP_Properties.SP_DOSINO_DOSING_RATE:
+                    case SPProperty.DosingRate:
                         SafeStatusDataObject.FlamingoMSBStatusList[e.Index].DosingRate = valueDouble;
                         break;
-                    case SP_Properties.SP_DOSINO_STATUS:
+                    case SPProperty.DosinoStatus:
                         SafeStatusDataObject.FlamingoMSBStatusList[e.Index].DosinoStatus = valueInt;
                         break;
-                    case SP_Properties.SP_DOSINO_COCK_POSITION:
+                    case SPProperty.CockPosition:
                         SafeStatusDataObject.FlamingoMSBStatusList[e.Index].CockPosition = valueInt.ToString();
                         break;
-                    case SP_Properties.SP_DOSINO_PISTON_POSITION:
+                    case SPProperty.PistonPosition:
                         SafeStatusDataObject.FlamingoMSBStatusList[e.Index].PistonPosition = valueInt;
                         break;
-                    case SP_Properties.SP_DOSINO_SERIAL_NUMBER:
+                    case SPProperty.DosinoSerialNumber:
                         SafeStatusDataObject.FlamingoMSBStatusList[e.Index].SerialNumber = valueString;
                         break;
                 }

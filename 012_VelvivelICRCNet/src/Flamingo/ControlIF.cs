@@ -11,26 +11,14 @@ using Agilent.RapidControl.ControlInterfaces;
 using Agilent.RapidControl.AutoConfigControlInterfaces;
 using Agilent.RapidControl.SampleExtensionInterfaces;
 using Agilent.RapidControl.Types;
-using Velvivel.IC.RCNet.Const.Autosampler;
 using System.Collections.Concurrent;
-using Agilent.RapidControl.SampleInterfaces;
 using Microsoft.Win32;
 using Velvivel.IC.Configuration;
-using Velvivel.IC.RCNet.Configuration;
-using Velvivel.IC.RCNet.Const;
-using Velvivel.IC.RCNet.Const.Instrument;
-using Velvivel.IC.RCNet.Const.Velvivel730;
-using Velvivel.IC.RCNet.Global;
 using Velvivel.IC.RCNet.Helper;
 using Velvivel.IC.RCNet.LogHelpers;
 using Velvivel.IC.RCNet.PlugIn;
-using Velvivel.IC.Training;
-using Velvivel.IC.RCNet.Const.SampleDetector;
 using Velvivel.IC.RCNet.ResourceProvider;
-using Velvivel.IC.RCNet.Const.ThermoSipper;
 using System.Net.Sockets;
-using Velvivel.IC.RCNet.Flamingo.Enums;
-using Velvivel.IC.RCNet.Flamingo.Dosino;
 
 namespace Velvivel.IC.RCNet.Flamingo {
   public partial class ControlIF :
@@ -205,7 +193,7 @@ namespace Velvivel.IC.RCNet.Flamingo {
     /// <summary>
     /// With no subscriber, the default handler answers false, so the request reads as denied.
     /// </summary>
-    public event CustomDriverRequestEventHandler CustomDriverRequest = delegate { return false; };
+    public event CustomDriverRequestEventHandler CustomDriverRequest = delegate { };
     public event CustomLogErrorEventHandler CustomLogError = delegate { };
     public event CustomConnectionStateEventHandler CustomSetDeviceConnectionState = delegate { };
     public event CustomErrorStateEventHandler CustomSetDeviceErrorState = delegate { };
@@ -426,7 +414,7 @@ namespace Velvivel.IC.RCNet.Flamingo {
           // until the turn-off is signalled as done. The dosing units are stopped after the other
           // components.
           turnOffComponentsPerformed.Reset();
-          TurnOffComponents(enableDetection: true, directCommand: directCommand);
+          TurnOffComponents(abortRun: true, directCommand: directCommand);
           StopDosinos();
           break;
 

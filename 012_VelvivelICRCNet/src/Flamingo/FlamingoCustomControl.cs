@@ -10,13 +10,13 @@ namespace Velvivel.IC.RCNet.Flamingo
         /// <summary>
         /// Stores both references as given; neither argument is checked for null.
         /// </summary>
-        public FlamingoCustomControl(Control control, ErrorProvider erorProvider)
+        public FlamingoCustomControl(System.Windows.Forms.Control control, ErrorProvider erorProvider)
         {
             Control = control;
             ErrorProvider = erorProvider;
         }
 
-        public Control Control { get; set; }
+        public System.Windows.Forms.Control Control { get; set; }
 
         public ErrorProvider ErrorProvider { get; set; }
     }

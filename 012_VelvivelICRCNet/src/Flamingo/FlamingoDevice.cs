@@ -7,8 +7,6 @@ using Agilent.RapidControl.Types;
 using Velvivel.IC.Configuration.Dictionary.Configuration;
 using Velvivel.IC.Configuration.Dictionary.SP;
 using Velvivel.IC.Configuration.Dictionary.SYS;
-using Velvivel.IC.Configuration.XmlSerialization;
-using Velvivel.IC.Configuration.XmlSerialization.DataModel;
 using Velvivel.IC.Control.Interfaces;
 using Velvivel.IC.Method.Instruments.MSBDevices;
 using Velvivel.IC.RCNet.Communication;
@@ -139,7 +137,7 @@ namespace Velvivel.IC.RCNet.Flamingo
 
             // A failed Disconnect is only logged. Shutdown and Dispose still run so resources are
             // released.
-            if (returnState != OEMInterface.ReturnState.Success)
+            if (returnState != OEMInterface.ReturnState.Ok)
             {
                 Debug.LogError(Debug.BitFlags.LOG_FUNC_ENTRY, string.Format("sampleProcessor.Disconnect(0).ReturnState={0}", returnState));
             }
@@ -680,9 +678,9 @@ namespace Velvivel.IC.RCNet.Flamingo
         /// <summary>
         /// Gets the live instrument configuration.
         /// </summary>
-        public Method.Instruments.Instrument GetLiveInstrumentConfiguration(int deviceNumber, string serialNumberHex)
+        public Instrument GetLiveInstrumentConfiguration(int deviceNumber, string serialNumberHex)
         {
-            var instrument = (Method.Instruments.Instrument)null;
+            var instrument = (Instrument)null;
             // The serial number arrives as hex text. For example, "1A2B" parses to 6699, and that
             // decimal value is passed to Open. Convert.ToInt32 throws on non-hex text, and this
             // method does not catch it.
@@ -693,7 +691,7 @@ namespace Velvivel.IC.RCNet.Flamingo
 
             if (b)
             {
-                instrument = new Method.Instruments.Instrument
+                instrument = new Instrument
                 {
                     FirmwareReplyType = FirmwareReplyType,
                     RackCode = RackCode,
@@ -802,7 +800,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                 string stirrerType;
                 var returnValue = flamingoInstrumentControl.SampleProcessor.GetStirrerType(out stirrerType);
 
-                if (returnValue == OEMInterface.ReturnState.Success)
+                if (returnValue == OEMInterface.ReturnState.Ok)
                 {
                     HasStirrer = false;
                 }
@@ -828,14 +826,14 @@ namespace Velvivel.IC.RCNet.Flamingo
         public bool PeristalticPumpOnOff(bool on, int rate)
         {
             Debug.Log(Debug.BitFlags.LOG_FUNC_ENTRY, string.Empty);
-            var returnValue = OEMInterface.ReturnState.NoResponse;
+            var returnValue = OEMInterface.ReturnState.CommError;
             try
             {
                 if (localConnectionState == RunTimeEventsArgs.ConnectionState.Connected)
                 {
                     returnValue = flamingoInstrumentControl.SampleProcessor.PeristalticPumpOnOff(on, rate);
 
-                    if (returnValue != OEMInterface.ReturnState.Success)
+                    if (returnValue != OEMInterface.ReturnState.Ok)
                     {
                         Debug.LogError(Debug.BitFlags.LOG_FUNC_ENTRY, string.Format(
                                            "PeristalticPumpOnOff returned {0}", returnValue));
@@ -850,7 +848,7 @@ namespace Velvivel.IC.RCNet.Flamingo
             {
                 Debug.LogErrorFormat(Debug.BitFlags.LOG_FUNC_ENTRY, "{0}", ex);
             }
-            return returnValue == OEMInterface.ReturnState.Success;
+            return returnValue == OEMInterface.ReturnState.Ok;
         }
 
         /// <summary>
@@ -860,7 +858,7 @@ namespace Velvivel.IC.RCNet.Flamingo
         public OEMInterface.ReturnState PeristalticPumpRate(int rate)
         {
             Debug.Log(Debug.BitFlags.LOG_FUNC_ENTRY, string.Empty);
-            var returnValue = OEMInterface.ReturnState.Failure;
+            var returnValue = OEMInterface.ReturnState.CommError;
             try
             {
                 if (localConnectionState == RunTimeEventsArgs.ConnectionState.Connected)
@@ -892,7 +890,7 @@ namespace Velvivel.IC.RCNet.Flamingo
             var args = new SpStatusChangedEventArgs
             {
                 SPProperty = SPProperty.RackInitialize,
-                Type = ItemValueType.Boolean,
+                Type = ItemValueType.Integer,
                 Value = false,
                 Index = index
             };
@@ -1038,7 +1036,7 @@ namespace Velvivel.IC.RCNet.Flamingo
         /// <param name="directCommand"></param>
         public ReturnState SetPeristalticPumpParams(DirectCommand directCommand, LogExecutionType logExecutionType)
         {
-            var returnState = ReturnState.Failed;
+            var returnState = ReturnState.InvalidAction;
             // Nothing is sent unless the command has parameters and the instrument is connected.
             // The result then stays Failed and nothing is logged.
             if (directCommand.Params != null && directCommand.Params.Count > 0
@@ -1063,9 +1061,9 @@ namespace Velvivel.IC.RCNet.Flamingo
                 }
 
                 //value for the off parameter will be ignored
-                if (flamingoInstrumentControl.SampleProcessor.PeristalticPumpOnOff(onOff, rate) != OEMInterface.ReturnState.Success)
+                if (flamingoInstrumentControl.SampleProcessor.PeristalticPumpOnOff(onOff, rate) != OEMInterface.ReturnState.Ok)
                 {
-                    returnState = ReturnState.Failed;
+                    returnState = ReturnState.InvalidAction;
                     var executionState = ExecutionState.failed;
                     var errorCode = ELogErrorCodes.NotInserted;
                     // The second field holds "1", and the rate is included only when switching the
@@ -1075,14 +1073,14 @@ namespace Velvivel.IC.RCNet.Flamingo
                     var values = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
 
                     var errorMessage = LogHelper.Instance.GetErrorMessage(logExecutionType,
-                        onOff ? LogActionType.SetPeristalticPumpOn : LogActionType.SetPeristalticPumpOff,
+                        onOff ? LogActionType.PeristalticPumpOn : LogActionType.PeristalticPumpOff,
                         executionState, message, values);
 
                     RaiseLogError(errorCode, errorMessage, errorMessage);
                 }
                 else
                 {
-                    returnState = ReturnState.Success;
+                    returnState = ReturnState.Ok;
                     var executionState = ExecutionState.succeeded;
                     var errorCode = ELogErrorCodes.NotImplemented;
                     // Only a successful switch updates the reported rate. The on/off state itself
@@ -1094,7 +1092,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                     var values = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
 
                     var errorMessage = LogHelper.Instance.GetErrorMessage(logExecutionType,
-                        onOff ? LogActionType.SetPeristalticPumpOn : LogActionType.SetPeristalticPumpOff,
+                        onOff ? LogActionType.PeristalticPumpOn : LogActionType.PeristalticPumpOff,
                         executionState, message, values);
 
                     RaiseLogError(errorCode, errorMessage, errorMessage);
@@ -1125,7 +1123,7 @@ namespace Velvivel.IC.RCNet.Flamingo
         /// <param name="directCommand"></param>
         public ReturnState SetStirrerParams(DirectCommand directCommand, LogExecutionType logExecutionType)
         {
-            var returnState = ReturnState.Failed;
+            var returnState = ReturnState.InvalidAction;
             if (directCommand.Params != null && directCommand.Params.Count > 0
                 && localConnectionState == RunTimeEventsArgs.ConnectionState.Connected)
             {
@@ -1152,7 +1150,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                 var executionState = ExecutionState.succeeded;
                 var errorCode = ELogErrorCodes.NotImplemented;
 
-                if (value != OEMInterface.ReturnState.Success)
+                if (value != OEMInterface.ReturnState.Ok)
                 {
                     //something goes wrong
                     errorCode = ELogErrorCodes.Internal;
@@ -1161,7 +1159,7 @@ namespace Velvivel.IC.RCNet.Flamingo
 
                 else
                 {
-                    returnState = ReturnState.Success;
+                    returnState = ReturnState.Ok;
                     RaiseStatusChanged(directCommand.Index, SPProperty.TowerStirrerRate, ItemValueType.Integer, rate);
                 }
 
@@ -1170,7 +1168,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                 var values = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
 
                 var errorMessage = LogHelper.Instance.GetErrorMessage(logExecutionType,
-                    onOff ? LogActionType.SetStirrerOn : LogActionType.SetStirrerOff,
+                    onOff ? LogActionType.StirrerOn : LogActionType.StirrerOff,
                     executionState, message, values);
 
                 RaiseLogError(errorCode, errorMessage, errorMessage);
@@ -1209,7 +1207,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                 if (localConnectionState == RunTimeEventsArgs.ConnectionState.Connected)
                 {
                     var returnValue = flamingoInstrumentControl.SampleProcessor.TowerStirrerOnOff(on, rate);
-                    if (returnValue != OEMInterface.ReturnState.Success)
+                    if (returnValue != OEMInterface.ReturnState.Ok)
                     {
                         errorCode = ELogErrorCodes.Internal;
                         executionState = ExecutionState.failed;
@@ -1235,7 +1233,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                 var values = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
 
                 var errorMessage = LogHelper.Instance.GetErrorMessage(logExecutionType,
-                    on ? LogActionType.SetStirrerOn : LogActionType.SetStirrerOff,
+                    on ? LogActionType.StirrerOn : LogActionType.StirrerOff,
                     executionState, message, values);
 
                 RaiseLogError(errorCode, errorMessage, errorMessage);
@@ -1470,7 +1468,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                 // Failure is only logged here. The instrument-failed status is raised only when an
                 // exception is thrown.
                 var returnState = SetPeristalticPumpParams(directCommand, LogExecutionType.MethodStartParameters);
-                if (returnState != ReturnState.Success)
+                if (returnState != ReturnState.Ok)
                 {
                     Debug.LogError(Debug.BitFlags.LOG_FUNC_ENTRY, string.Format(
                         "SetPeristalticPumpStartParams ({0}) : {1}", onOff, returnState));
@@ -1539,7 +1537,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                 var directCommand = new DirectCommand(Guid.Empty, command, 0, 0, commandParams);
 
                 var returnState = SetStirrerParams(directCommand, LogExecutionType.MethodStartParameters);
-                if (returnState != ReturnState.Success)
+                if (returnState != ReturnState.Ok)
                 {
                     Debug.LogError(Debug.BitFlags.LOG_FUNC_ENTRY, string.Format(
                         "SetStirrerParams ({0}) : {1}", onOff, returnState));

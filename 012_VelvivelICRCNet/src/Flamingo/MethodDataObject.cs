@@ -240,7 +240,7 @@ namespace Velvivel.IC.RCNet.Flamingo
         /// and max optionally narrow the float range. The String type always returns false. The
         /// provider can come back null if no error has been set yet.
         /// </summary>
-        public bool ValidateValueFromGUI(Control control, string propertyName, object value, TypeValue type, out ErrorProvider provider, String min = "", String max = "")
+        public bool ValidateValueFromGUI(System.Windows.Forms.Control control, string propertyName, object value, TypeValue type, out ErrorProvider provider, String min = "", String max = "")
         {
             bool result = false;
             switch (type)
@@ -380,7 +380,7 @@ namespace Velvivel.IC.RCNet.Flamingo
         /// <summary>
         /// Does nothing until SetError has created the provider.
         /// </summary>
-        private void ResetError(Control control)
+        private void ResetError(System.Windows.Forms.Control control)
         {
             if (errorProvider != null)
             {
@@ -392,7 +392,7 @@ namespace Velvivel.IC.RCNet.Flamingo
         /// The ErrorProvider is created on the first error and owned by m_components. BeginInit is
         /// called on it without a matching EndInit.
         /// </summary>
-        private void SetError(Control control, string propertyName, double dMinValue, double dMaxValue)
+        private void SetError(System.Windows.Forms.Control control, string propertyName, double dMinValue, double dMaxValue)
         {
             if (errorProvider == null)
             {

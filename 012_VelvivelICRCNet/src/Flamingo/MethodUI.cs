@@ -115,7 +115,7 @@ namespace Velvivel.IC.RCNet.Flamingo
 
         #region Private Methods
 
-        private void AddCustomControl(Control control, ErrorProvider errorProvider)
+        private void AddCustomControl(System.Windows.Forms.Control control, ErrorProvider errorProvider)
         {
             if (customControlsDictionary == null)
             {
@@ -311,7 +311,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                     Name = msbDevice.Name,
                     Type = msbDevice.Type,
                     Volume = msbDevice.Volume,
-                    ConfigurationType = TTEditor.InstrumentMsbDevice.MsbDeviceType.Invalid
+                    ConfigurationType = TTEditor.InstrumentMsbDevice.MsbDeviceType.Default
                 };
                 msbDevices.Add(newMsbDevice);
             }
@@ -657,7 +657,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                         GradientPumpsCount = 0
                     };
 
-                    timeTableUI1.SetMethodSettings(TimeTableUI.DeviceType.FlexCube, method.TimeTableMethod,
+                    timeTableUI1.SetMethodSettings(TimeTableUI.DeviceType.Flamingo, method.TimeTableMethod,
                         timeTableConfiguration);
                     result = true;
                 }
@@ -676,7 +676,7 @@ namespace Velvivel.IC.RCNet.Flamingo
         /// </summary>
         /// <param name="control">The control.</param>
         /// <param name="text">The text.</param>
-        private bool ValidateValue(Control control, string text)
+        private bool ValidateValue(System.Windows.Forms.Control control, string text)
         {
             bool result = false;
             ErrorProvider errorProvider = null;
@@ -982,7 +982,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                 // Entries are matched by the full type name stored in Function, and flags are only
                 // ever set to true here. Dosino entries must also be of the matching type to
                 // count.
-                MethodBaseTypeTimetable flexCubeMethodTimetable = timeTableUI1.GetTimetable(TimeTableUI.DeviceType.FlexCube, methodDataObject.TimeTableMethod, timeTableUI1.ConfigurationObject);
+                MethodBaseTypeTimetable flexCubeMethodTimetable = timeTableUI1.GetTimetable(TimeTableUI.DeviceType.Flamingo, methodDataObject.TimeTableMethod, timeTableUI1.ConfigurationObject);
                 if (flexCubeMethodTimetable != null && flexCubeMethodTimetable.TimetableEntry.Count > 0)
                 {
                     foreach (var timetableEntry in flexCubeMethodTimetable.TimetableEntry)

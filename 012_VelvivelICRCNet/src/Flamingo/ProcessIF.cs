@@ -100,7 +100,7 @@ namespace Velvivel.IC.RCNet.Flamingo
             // The method report includes the time table and full configuration, while the pretreat
             // report below only uses the device name.
             return
-                ReportingHelper2.CreateReportingXml<MethodDataObject>(TTEditor.TimeTableUI.DeviceType.FlamingoIC, "IC", configDataObject, methodDataObject, methodDataObject.TimeTableMethod);
+                ReportingHelper2.CreateReportingXml<MethodDataObject>(TTEditor.TimeTableUI.DeviceType.Flamingo, "IC", configDataObject, methodDataObject, methodDataObject.TimeTableMethod);
         }
 
         public string FormatPretreatSettingsXML()
@@ -223,7 +223,7 @@ namespace Velvivel.IC.RCNet.Flamingo
 
             // The method audit trail also compares the time tables of both settings, which the
             // pretreat audit trail does not.
-            return AuditTrailHelper.CreateMethodAuditTrailXml(TTEditor.TimeTableUI.DeviceType.FlamingoIC, oldSettings, newSettings, oldSettings.TimeTableMethod, newSettings.TimeTableMethod);
+            return AuditTrailHelper.CreateMethodAuditTrailXml(TTEditor.TimeTableUI.DeviceType.Flamingo, oldSettings, newSettings, oldSettings.TimeTableMethod, newSettings.TimeTableMethod);
         }
 
         public void GetPretreatSettings(out string pretreatSettings)

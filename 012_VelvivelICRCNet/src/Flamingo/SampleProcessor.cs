@@ -11,8 +11,10 @@ using Velvivel.IC.Control.Interfaces;
 using Velvivel.IC.OEMInterface;
 using Velvivel.IC.RCNet.Communication;
 using Velvivel.IC.RCNet.Helper;
-using Velvivel.IC.Control.Global;
 using Velvivel.IC.Control;
+using DeviceState = Velvivel.IC.OEMInterface.DeviceState;
+using FloatExtensions = Velvivel.IC.Method.FloatExtensions;
+using ReturnState = Velvivel.IC.OEMInterface.ReturnState;
 
 namespace Velvivel.IC.RCNet.Flamingo
 {
@@ -112,10 +114,10 @@ namespace Velvivel.IC.RCNet.Flamingo
         private int mLastLiftPosition = -1;
         private int mLastRackPosition = -1;
         /// <summary>
-        /// Written by PollStatus from the timer thread and reset to stDisconnected before each
+        /// Written by PollStatus from the timer thread and reset to StatUndefined before each
         /// WaitForIdle, so a stale idle cannot end the wait early.
         /// </summary>
-        private DeviceState mLastStatus = DeviceState.stDisconnected;
+        private DeviceState mLastStatus = DeviceState.StatUndefined;
 
         public int DeviceCount { get; set; }
 
@@ -185,10 +187,10 @@ namespace Velvivel.IC.RCNet.Flamingo
 
         public ReturnState GetConfiguration(string query, out string response)
         {
-            var result = ReturnState.stCommFailure;
+            var result = ReturnState.CommError;
             string queryResponse = string.Empty;
 
-            // If the lock cannot be taken, result stays stCommFailure and response stays empty.
+            // If the lock cannot be taken, result stays CommError and response stays empty.
             if (!ExecuteAction(() => { result = NativeMethods.Query(ChangerDeviceID, query, ref queryResponse); }, out string action))
             {
                 Debug.LogError(1, "ExecuteAction failed action=" + action);
@@ -196,7 +198,7 @@ namespace Velvivel.IC.RCNet.Flamingo
 
             response = queryResponse;
 
-            if (result != ReturnState.stOK)
+            if (result != ReturnState.Ok)
             {
                 Debug.LogError(1, $"GetDeviceType : {result}");
             }
@@ -216,7 +218,7 @@ namespace Velvivel.IC.RCNet.Flamingo
 
                 // A reply is only used when it has the form key=value; an empty reply or one
                 // without '=' is logged and skipped.
-                if ((NativeMethods.Query(ChangerDeviceID, version, ref serial) == ReturnState.stOK) && (serial != string.Empty) && (serial.Contains("=")))
+                if ((NativeMethods.Query(ChangerDeviceID, version, ref serial) == ReturnState.Ok) && (serial != string.Empty) && (serial.Contains("=")))
                 {
                     string serialno = ExtractReplyValue(serial);
                     serialno = CleanupReply(serialno);
@@ -227,7 +229,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                         serial = string.Empty;
                         version = string.Format("0.SYS.Info.Assembly.DosUnits.{0}.ExV=$Q", indx);
 
-                        if ((NativeMethods.Query(ChangerDeviceID, version, ref serial) == ReturnState.stOK) && (serial != string.Empty) && (serial.Contains("=")))
+                        if ((NativeMethods.Query(ChangerDeviceID, version, ref serial) == ReturnState.Ok) && (serial != string.Empty) && (serial.Contains("=")))
                         {
                             string syrvolume = ExtractReplyValue(serial);
 
@@ -281,7 +283,7 @@ namespace Velvivel.IC.RCNet.Flamingo
 
         public ReturnState GetStirrerType(out string stirrerType)
         {
-            var result = ReturnState.stCommFailure;
+            var result = ReturnState.CommError;
             string localStirrerType = string.Empty;
 
             if (!ExecuteAction(() =>
@@ -298,7 +300,7 @@ namespace Velvivel.IC.RCNet.Flamingo
 
             stirrerType = localStirrerType;
 
-            if (result != ReturnState.stOK)
+            if (result != ReturnState.Ok)
             {
                 Debug.LogError(1, $"result={result}");
             }
@@ -313,14 +315,14 @@ namespace Velvivel.IC.RCNet.Flamingo
         private string GetDeviceType(int deviceID)
         {
             string type = string.Empty;
-            var result = ReturnState.stCommFailure;
+            var result = ReturnState.CommError;
 
             if (!ExecuteAction(() => { result = NativeMethods.GetDeviceType(deviceID, ref type); }, out string action))
             {
                 Debug.LogError(1, "ExecuteAction failed action=" + action);
             }
 
-            if (result != ReturnState.stOK)
+            if (result != ReturnState.Ok)
             {
                 Debug.LogErrorFormat(1, "{0} ({1}): {2}", nameof(GetDeviceType), deviceID, result);
             }
@@ -337,14 +339,14 @@ namespace Velvivel.IC.RCNet.Flamingo
             try
             {
                 string reply = string.Empty;
-                var result = ReturnState.stOK;
+                var result = ReturnState.Ok;
 
                 if (!ExecuteAction(() => { result = NativeMethods.Query(ChangerDeviceID, "0.SYS.Info.Assembly.DeviceType=$Q", ref reply); }, out string action))
                 {
                     Debug.LogError(1, "ExecuteAction failed action=" + action);
                 }
 
-                if (result != ReturnState.stOK)
+                if (result != ReturnState.Ok)
                 {
                     Debug.LogErrorFormat(1, "{0} ({1}): {2}", nameof(NativeMethods.Query), ChangerDeviceID, result);
                 }
@@ -370,14 +372,14 @@ namespace Velvivel.IC.RCNet.Flamingo
         public string GetProgramVersion()
         {
             var programVersion = string.Empty;
-            var result = ReturnState.stOK;
+            var result = ReturnState.Ok;
 
             if (!ExecuteAction(() => { result = NativeMethods.GetProgramVersion(ChangerDeviceID, ref programVersion); }, out string action))
             {
                 Debug.LogError(1, "ExecuteAction failed action=" + action);
             }
 
-            if (result != ReturnState.stOK)
+            if (result != ReturnState.Ok)
             {
                 Debug.LogErrorFormat(1, "{0} ({1}): {2}", nameof(NativeMethods.GetProgramVersion), ChangerDeviceID, result);
             }
@@ -390,14 +392,14 @@ namespace Velvivel.IC.RCNet.Flamingo
             Debug.Log(1, "start");
 
             var code = 0;
-            var result = ReturnState.stCommFailure;
+            var result = ReturnState.CommError;
 
             if (!ExecuteAction(() => { result = NativeMethods.RackCode(ChangerDeviceID, ref code); }, out string action))
             {
                 Debug.LogError(1, "ExecuteAction failed action=" + action);
             }
 
-            if (result != ReturnState.stOK)
+            if (result != ReturnState.Ok)
             {
                 Debug.LogErrorFormat(1, "{0} ({1}): {2}", nameof(NativeMethods.RackCode), ChangerDeviceID, result);
             }
@@ -531,7 +533,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                         // during Init.
                         var state = NativeMethods.RackReset(ChangerDeviceID);
 
-                        if (state == ReturnState.stOK)
+                        if (state == ReturnState.Ok)
                         {
                             Debug.Log(1, "Reset done OK");
 
@@ -551,7 +553,7 @@ namespace Velvivel.IC.RCNet.Flamingo
 
                             state = NativeMethods.InitPos(ChangerDeviceID);
 
-                            if (state == ReturnState.stOK)
+                            if (state == ReturnState.Ok)
                             {
                                 // Dosing units are queried only after the rack has been
                                 // positioned, and before Connected is announced, so listeners see
@@ -616,13 +618,13 @@ namespace Velvivel.IC.RCNet.Flamingo
             Debug.Log(1, "start");
 
             Debug.Log(1, "Initializing Rack Position...");
-            var result = ReturnState.stCommFailure;
+            var result = ReturnState.CommError;
 
             if (!ExecuteAction(() =>
             {
                 result = NativeMethods.InitPos(ChangerDeviceID);
 
-                if (result == ReturnState.stOK)
+                if (result == ReturnState.Ok)
                 {
                     Debug.Log(1, "Initialize Rack Position done and succeeded");
                 }
@@ -652,14 +654,14 @@ namespace Velvivel.IC.RCNet.Flamingo
             Debug.Log(1, "start");
 
             Debug.Log(1, "Resetting...");
-            var result = ReturnState.stCommFailure;
+            var result = ReturnState.CommError;
 
             if (!ExecuteAction(() => { result = NativeMethods.RackReset(ChangerDeviceID); }, out string action))
             {
                 Debug.LogError(1, "ExecuteAction failed action=" + action);
             }
 
-            if (result == ReturnState.stOK)
+            if (result == ReturnState.Ok)
             {
                 Debug.Log(1, "Reset done OK");
 
@@ -678,7 +680,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                     Debug.LogError(1, "ExecuteAction failed action=" + action);
                 }
 
-                if (result == ReturnState.stOK)
+                if (result == ReturnState.Ok)
                 {
                     Debug.Log(1, "wait for idle ...");
                     WaitForSamplerIdle();
@@ -776,11 +778,11 @@ namespace Velvivel.IC.RCNet.Flamingo
                     string initialBitMapString = string.Empty;
                     var result = NativeMethods.GetDigitalOutputs(RemoteBoxDeviceID, index, ref initialBitMapString);
 
-                    if (result == ReturnState.stOK)
+                    if (result == ReturnState.Ok)
                     {
                         result = NativeMethods.SetDigitalOutputs(RemoteBoxDeviceID, mask, level);
 
-                        if (result == ReturnState.stOK)
+                        if (result == ReturnState.Ok)
                         {
                             PollRemoteBoxDigitalOutputs(true);
 
@@ -796,7 +798,7 @@ namespace Velvivel.IC.RCNet.Flamingo
 
                                     result = NativeMethods.SetDigitalOutputs(RemoteBoxDeviceID, mask, (int)value);
 
-                                    if (result == ReturnState.stOK)
+                                    if (result == ReturnState.Ok)
                                     {
                                         PollRemoteBoxDigitalOutputs(true);
                                     }
@@ -838,7 +840,7 @@ namespace Velvivel.IC.RCNet.Flamingo
         {
             Debug.Log(1, string.Empty);
 
-            var result = ReturnState.stCommFailure;
+            var result = ReturnState.CommError;
 
             StopStatusPolling();
             OnConnectionChanged(RunTimeEventsArgs.ConnectionError.NoError, RunTimeEventsArgs.ConnectionState.Disconnected);
@@ -864,7 +866,7 @@ namespace Velvivel.IC.RCNet.Flamingo
             timerEnabled.Set();
             trapErrors.Set();
             // Forces WaitForIdle to see a fresh status from the next poll.
-            mLastStatus = DeviceState.stDisconnected;
+            mLastStatus = DeviceState.StatUndefined;
 
             pollingTimer.Interval = 1;
             pollingTimer.Enabled = true;
@@ -875,7 +877,7 @@ namespace Velvivel.IC.RCNet.Flamingo
         {
             Debug.Log(1, "start");
 
-            mLastStatus = DeviceState.stDisconnected;
+            mLastStatus = DeviceState.StatUndefined;
 
             // Reads the current outputs once so listeners get a starting value before the input
             // scan begins.
@@ -896,7 +898,7 @@ namespace Velvivel.IC.RCNet.Flamingo
             stop.Set();
             var result = StopAllDevices();
 
-            if (result != ReturnState.stOK)
+            if (result != ReturnState.Ok)
             {
                 Debug.LogErrorFormat(1, "{0}({2}): {1}", nameof(NativeMethods.StopDevice), result, ChangerDeviceID);
             }
@@ -961,14 +963,14 @@ namespace Velvivel.IC.RCNet.Flamingo
 
             try
             {
-                var result = ReturnState.stCommFailure;
+                var result = ReturnState.CommError;
 
                 if (!ExecuteAction(() => { result = NativeMethods.GetDeviceSerialNumber(deviceID, ref serialNumber); }, out string action))
                 {
                     Debug.LogError(1, "ExecuteAction failed action=" + action);
                 }
 
-                if (result != ReturnState.stOK)
+                if (result != ReturnState.Ok)
                 {
                     Debug.LogErrorFormat(1, "{0} ({1}): {2}", nameof(NativeMethods.GetDeviceSerialNumber), deviceID, result);
                 }
@@ -1024,7 +1026,7 @@ namespace Velvivel.IC.RCNet.Flamingo
         {
             Debug.Log(1, "start");
 
-            var result = ReturnState.stInvalidParameter;
+            var result = ReturnState.ArgError;
 
             try
             {
@@ -1042,7 +1044,7 @@ namespace Velvivel.IC.RCNet.Flamingo
         }
 
         /// <summary>
-        /// Errors found by GetErrors turn an OK result into stCommFailure; errorOccurred is cleared
+        /// Errors found by GetErrors turn an OK result into CommError; errorOccurred is cleared
         /// by InitializeAction.
         /// </summary>
         private void FinalizeAction(ref ReturnState result)
@@ -1055,7 +1057,7 @@ namespace Velvivel.IC.RCNet.Flamingo
 
             if (errorOccurred.WaitOne(0))
             {
-                result = ReturnState.stCommFailure;
+                result = ReturnState.CommError;
             }
         }
 
@@ -1063,7 +1065,7 @@ namespace Velvivel.IC.RCNet.Flamingo
         {
             Debug.Log(1, "start");
 
-            var result = ReturnState.stCommFailure;
+            var result = ReturnState.CommError;
 
             try
             {
@@ -1090,7 +1092,7 @@ namespace Velvivel.IC.RCNet.Flamingo
         {
             Debug.Log(1, $"rate={rate}, ChangerDeviceID={ChangerDeviceID}");
 
-            var result = ReturnState.stInvalidParameter;
+            var result = ReturnState.ArgError;
 
             try
             {
@@ -1099,7 +1101,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                     Debug.LogError(1, "ExecuteAction failed action=" + action);
                 }
 
-                if (result != ReturnState.stOK)
+                if (result != ReturnState.Ok)
                 {
                     Debug.LogError(1, $"PerPump ({ChangerDeviceID}): {result}");
                 }
@@ -1132,14 +1134,14 @@ namespace Velvivel.IC.RCNet.Flamingo
 
             try
             {
-                var result = ReturnState.stCommFailure;
+                var result = ReturnState.CommError;
 
                 if (!ExecuteAction(() => { result = TowerStirrer(TowerIndex, rate); }, out string action))
                 {
                     Debug.LogError(1, "ExecuteAction failed action=" + action);
                 }
 
-                if (result != ReturnState.stOK)
+                if (result != ReturnState.Ok)
                 {
                     Debug.LogErrorFormat(1, "{0} ({1}): {2}", nameof(TowerStirrer), ChangerDeviceID, result);
                 }
@@ -1171,7 +1173,7 @@ namespace Velvivel.IC.RCNet.Flamingo
             try
             {
                 float pos = 0f;
-                var result = ReturnState.stCommFailure;
+                var result = ReturnState.CommError;
 
                 // On failure pos stays 0 and is still returned as the arm position.
                 if (!ExecuteAction(() => { result = NativeMethods.SwingAngle(ChangerDeviceID, TowerIndex, ref pos); }, out string action))
@@ -1179,7 +1181,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                     Debug.LogError(1, "ExecuteAction failed action=" + action);
                 }
 
-                if (result != ReturnState.stOK)
+                if (result != ReturnState.Ok)
                 {
                     Debug.LogErrorFormat(1, "{0} ({1}): {2}", nameof(RequestArmPosition), ChangerDeviceID, result);
                 }
@@ -1205,14 +1207,14 @@ namespace Velvivel.IC.RCNet.Flamingo
             try
             {
                 float pos = 0;
-                var result = ReturnState.stCommFailure;
+                var result = ReturnState.CommError;
 
                 if (!ExecuteAction(() => { result = NativeMethods.LiftPos(ChangerDeviceID, TowerIndex, ref pos); }, out string action))
                 {
                     Debug.LogError(1, "ExecuteAction failed action=" + action);
                 }
 
-                if (result != ReturnState.stOK)
+                if (result != ReturnState.Ok)
                 {
                     Debug.LogErrorFormat(1, "{0} ({1}): {2}", nameof(RequestLiftPosition), ChangerDeviceID, result);
                 }
@@ -1270,7 +1272,7 @@ namespace Velvivel.IC.RCNet.Flamingo
             try
             {
                 var pos = 0;
-                var result = ReturnState.stCommFailure;
+                var result = ReturnState.CommError;
 
                 if (!ExecuteAction(() =>
                 {
@@ -1281,7 +1283,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                     Debug.LogError(1, "ExecuteAction failed action=" + action);
                 }
 
-                if (result != ReturnState.stOK)
+                if (result != ReturnState.Ok)
                 {
                     Debug.LogErrorFormat(1, "{0} ({1}): {2}", nameof(RequestRackPosition), ChangerDeviceID, result);
                 }
@@ -1310,14 +1312,14 @@ namespace Velvivel.IC.RCNet.Flamingo
             try
             {
                 var bitMapString = string.Empty;
-                var result = ReturnState.stCommFailure;
+                var result = ReturnState.CommError;
 
                 if (!ExecuteAction(() => { result = NativeMethods.GetDigitalInputs(remoteboxDeviceID, ref bitMapString); }, out string action))
                 {
                     Debug.LogError(1, "ExecuteAction failed action=" + action);
                 }
 
-                if (result != ReturnState.stOK)
+                if (result != ReturnState.Ok)
                 {
                     Debug.LogErrorFormat(1, "{0} ({1}): {2}", nameof(bitMapString), remoteboxDeviceID, bitMapString);
                 }
@@ -1348,14 +1350,14 @@ namespace Velvivel.IC.RCNet.Flamingo
             try
             {
                 var bitMapString = string.Empty;
-                var result = ReturnState.stCommFailure;
+                var result = ReturnState.CommError;
 
                 if (!ExecuteAction(() => { result = NativeMethods.GetDigitalOutputs(remoteboxDeviceID, index, ref bitMapString); }, out string action))
                 {
                     Debug.LogError(1, "ExecuteAction failed action=" + action);
                 }
 
-                if (result != ReturnState.stOK)
+                if (result != ReturnState.Ok)
                 {
                     Debug.LogErrorFormat(1, "{0} ({1}): {2}", nameof(bitMapString), remoteboxDeviceID, bitMapString);
                 }
@@ -1383,15 +1385,15 @@ namespace Velvivel.IC.RCNet.Flamingo
 
             try
             {
-                var state = DeviceState.stDisconnected;
-                var result = ReturnState.stCommFailure;
+                var state = DeviceState.StatUndefined;
+                var result = ReturnState.CommError;
 
                 if (!ExecuteAction(() => { result = NativeMethods.StateOfDevice(ChangerDeviceID, ref state); }, out string action))
                 {
                     Debug.LogError(1, "ExecuteAction failed action=" + action);
                 }
 
-                if (result != ReturnState.stOK)
+                if (result != ReturnState.Ok)
                 {
                     Debug.LogErrorFormat(1, "{0} ({1}): {2}", nameof(RequestStatus), ChangerDeviceID, result);
                 }
@@ -1428,7 +1430,7 @@ namespace Velvivel.IC.RCNet.Flamingo
         {
             Debug.Log(1, "start");
 
-            var result = ReturnState.stCommFailure;
+            var result = ReturnState.CommError;
 
             try
             {
@@ -1436,7 +1438,7 @@ namespace Velvivel.IC.RCNet.Flamingo
 
                 result = Lift(TowerIndex, depth, DefaultLiftRate);
 
-                if (result == ReturnState.stOK)
+                if (result == ReturnState.Ok)
                 {
                     // Blocks until the polled status is idle or Stop is called; there is no
                     // timeout.
@@ -1458,7 +1460,7 @@ namespace Velvivel.IC.RCNet.Flamingo
         {
             Debug.Log(1, "start");
 
-            var result = ReturnState.stCommFailure;
+            var result = ReturnState.CommError;
 
             try
             {
@@ -1466,7 +1468,7 @@ namespace Velvivel.IC.RCNet.Flamingo
 
                 result = Move(TowerIndex, rackPosition, DefaultShiftRate, DefaultDirection, DefaultSwingRate);
 
-                if (result == ReturnState.stOK)
+                if (result == ReturnState.Ok)
                 {
                     WaitForIdle($"after Move(TowerIndex={TowerIndex}), (rackPosition={rackPosition}), (DefaultShiftRate={DefaultShiftRate}), (DefaultDirection={DefaultDirection}), (DefaultSwingRate={DefaultSwingRate})");
                     StopMonitor();
@@ -1487,7 +1489,7 @@ namespace Velvivel.IC.RCNet.Flamingo
         {
             Debug.Log(1, $"towerIndex={towerIndex}, rate{rate}");
 
-            var result = ReturnState.stCommFailure;
+            var result = ReturnState.CommError;
 
             try
             {
@@ -1500,7 +1502,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                     Debug.LogError(1, "ExecuteAction failed action=" + action);
                 }
 
-                if (result != ReturnState.stOK)
+                if (result != ReturnState.Ok)
                 {
                     Debug.LogError(1, $"result={result}");
                 }
@@ -1519,7 +1521,7 @@ namespace Velvivel.IC.RCNet.Flamingo
         {
             Debug.Log(1, $"on={on}, rate{rate}");
 
-            var result = ReturnState.stCommFailure;
+            var result = ReturnState.CommError;
 
             try
             {
@@ -1540,7 +1542,7 @@ namespace Velvivel.IC.RCNet.Flamingo
         {
             Debug.Log(1, "start");
 
-            var result = ReturnState.stCommFailure;
+            var result = ReturnState.CommError;
 
             try
             {
@@ -1571,7 +1573,7 @@ namespace Velvivel.IC.RCNet.Flamingo
         {
             Debug.Log(1, $"angle={angle}");
 
-            var result = ReturnState.stCommFailure;
+            var result = ReturnState.CommError;
 
             try
             {
@@ -1593,7 +1595,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                     Debug.LogError(1, "ExecuteAction failed action=" + action);
                 }
 
-                if (result != ReturnState.stOK)
+                if (result != ReturnState.Ok)
                 {
                     Debug.LogErrorFormat(1, "{0} ({1}, {2}): {3}", nameof(NativeMethods.Swing), TowerIndex, TowerIndex, result);
                 }
@@ -1788,14 +1790,14 @@ namespace Velvivel.IC.RCNet.Flamingo
             Debug.Log(1, "start");
             try
             {
-                var result = ReturnState.stCommFailure;
+                var result = ReturnState.CommError;
 
                 if (!ExecuteAction(() => { result = NativeMethods.ConfigReadWrite(ChangerDeviceID); }, out string action))
                 {
                     Debug.LogError(1, "ExecuteAction failed action=" + action);
                 }
 
-                if (result != ReturnState.stOK)
+                if (result != ReturnState.Ok)
                 {
                     Debug.LogErrorFormat(1, "{0} ({1}): {2}", nameof(NativeMethods.ConfigReadWrite), ChangerDeviceID, result);
                 }
@@ -1840,7 +1842,7 @@ namespace Velvivel.IC.RCNet.Flamingo
         {
             Debug.Log(1, "start");
 
-            var result = ReturnState.stCommFailure;
+            var result = ReturnState.CommError;
 
             try
             {
@@ -1849,7 +1851,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                     Debug.LogError(1, "ExecuteAction failed action=" + action);
                 }
 
-                if (result != ReturnState.stOK)
+                if (result != ReturnState.Ok)
                 {
                     Debug.LogErrorFormat(1, "{0} ({1}, {2}): {3}", nameof(NativeMethods.Lift), ChangerDeviceID, towerIndex, result);
                 }
@@ -1932,7 +1934,7 @@ namespace Velvivel.IC.RCNet.Flamingo
         {
             Debug.Log(1, "start");
 
-            var result = ReturnState.stCommFailure;
+            var result = ReturnState.CommError;
 
             try
             {
@@ -1941,7 +1943,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                     Debug.LogError(1, "ExecuteAction failed action=" + action);
                 }
 
-                if (result != ReturnState.stOK)
+                if (result != ReturnState.Ok)
                 {
                     Debug.LogErrorFormat(1, "{0} ({1}, {2}): {3}", nameof(NativeMethods.Move), ChangerDeviceID, towerIndex, result);
                 }
@@ -2157,20 +2159,20 @@ namespace Velvivel.IC.RCNet.Flamingo
 
             try
             {
-                var state = DeviceState.stDisconnected;
-                var result = ReturnState.stCommFailure;
+                var state = DeviceState.StatUndefined;
+                var result = ReturnState.CommError;
 
                 if (!ExecuteAction(() => { result = NativeMethods.StateOfDevice(ChangerDeviceID, ref state); }, out string action))
                 {
                     Debug.LogError(1, "ExecuteAction failed action=" + action);
                 }
 
-                if (result != ReturnState.stOK)
+                if (result != ReturnState.Ok)
                 {
                     Debug.LogErrorFormat(1, "{0} ({1}): {2}", nameof(NativeMethods.StateOfDevice), ChangerDeviceID, result);
                 }
 
-                // Feeds WaitForIdle; on a failed read this stores stDisconnected, so the wait goes
+                // Feeds WaitForIdle; on a failed read this stores StatUndefined, so the wait goes
                 // on.
                 mLastStatus = state;
 
@@ -2201,7 +2203,7 @@ namespace Velvivel.IC.RCNet.Flamingo
 
                     Debug.LogFormat(1, "rackFullPath: {0}", rackFullPath);
 
-                    var result = ReturnState.stCommFailure;
+                    var result = ReturnState.CommError;
 
                     // Passed by ref; the native call may change rackFullPath.
                     if (!ExecuteAction(() => { result = NativeMethods.RackWrite(ChangerDeviceID, ref rackFullPath); }, out string action))
@@ -2209,7 +2211,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                         Debug.LogError(1, "ExecuteAction failed action=" + action);
                     }
 
-                    if (result != ReturnState.stOK)
+                    if (result != ReturnState.Ok)
                     {
                         Debug.LogErrorFormat(1, "{0} ({1}): {2}", nameof(NativeMethods.RackWrite), ChangerDeviceID, result);
                     }
@@ -2280,7 +2282,7 @@ namespace Velvivel.IC.RCNet.Flamingo
             {
                 Index = 0,
                 SPProperty = RunTimeEventsArgs.SPProperty.Status,
-                Value = (int)ItemValueState.SampleBusy,
+                Value = (int)DeviceState.ChgStatBusy,
                 Type = ItemValueType.Integer
             });
         }
@@ -2291,7 +2293,7 @@ namespace Velvivel.IC.RCNet.Flamingo
             {
                 Index = 0,
                 SPProperty = RunTimeEventsArgs.SPProperty.Status,
-                Value = (int)ItemValueState.SampleFinished,
+                Value = (int)DeviceState.ChgStatIdle,
                 Type = ItemValueType.Integer
             });
         }
@@ -2313,14 +2315,14 @@ namespace Velvivel.IC.RCNet.Flamingo
 
                     Debug.Log(1, nameof(NativeMethods.GetGeneralError));
 
-                    var result = ReturnState.stCommFailure;
+                    var result = ReturnState.CommError;
 
                     if (!ExecuteAction(() => { result = NativeMethods.GetGeneralError(ChangerDeviceID, counter, ref error); }, out string action))
                     {
                         Debug.LogError(1, "ExecuteAction failed action=" + action);
                     }
 
-                    if (result == ReturnState.stOK)
+                    if (result == ReturnState.Ok)
                     {
                         if (error.Length > 0)
                         {
@@ -2371,7 +2373,7 @@ namespace Velvivel.IC.RCNet.Flamingo
 
                     Debug.Log(1, nameof(NativeMethods.GetSpecificError));
 
-                    var result = ReturnState.stCommFailure;
+                    var result = ReturnState.CommError;
 
                     if (!ExecuteAction(() => { result = NativeMethods.GetSpecificError(ChangerDeviceID, counter, ref error); }, out string action))
                     {
@@ -2380,7 +2382,7 @@ namespace Velvivel.IC.RCNet.Flamingo
 
                     // A failed read leaves getErrors as it was, so after a success the loop asks
                     // for the same index again.
-                    if (result == ReturnState.stOK)
+                    if (result == ReturnState.Ok)
                     {
                         if (error.Length > 0)
                         {
@@ -2412,7 +2414,7 @@ namespace Velvivel.IC.RCNet.Flamingo
         }
 
         /// <summary>
-        /// Retries only on stCommFailure, every 50 ms with no limit; any other failure returns
+        /// Retries only on CommError, every 50 ms with no limit; any other failure returns
         /// false.
         /// </summary>
         private bool Status()
@@ -2426,21 +2428,21 @@ namespace Velvivel.IC.RCNet.Flamingo
                 while (true)
                 {
                     status = false;
-                    var result = ReturnState.stCommFailure;
+                    var result = ReturnState.CommError;
 
                     if (!ExecuteAction(() => { result = NativeMethods.Status(ChangerDeviceID, ref status); }, out string action))
                     {
                         Debug.LogError(1, "ExecuteAction failed action=" + action);
                     }
 
-                    if (result == ReturnState.stOK)
+                    if (result == ReturnState.Ok)
                     {
                         break;
                     }
 
                     Debug.LogErrorFormat(1, "{0}: {1}", nameof(NativeMethods.Status), result);
 
-                    if (result != ReturnState.stCommFailure)
+                    if (result != ReturnState.CommError)
                     {
                         break;
                     }
@@ -2464,7 +2466,7 @@ namespace Velvivel.IC.RCNet.Flamingo
         {
             Debug.Log(1, "start");
 
-            var result = ReturnState.stCommFailure;
+            var result = ReturnState.CommError;
             var count = 0;
 
             if (!ExecuteAction(() => { count = NativeMethods.GetNumberOfDevices(); }, out string action))
@@ -2498,7 +2500,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                         Debug.LogError(1, "ExecuteAction failed action=" + action);
                     }
 
-                    if (result == ReturnState.stOK)
+                    if (result == ReturnState.Ok)
                     {
                         // For these device types the stirrer is called with the tower index, which
                         // is 0, turning it off; result keeps the value from GetDeviceType.
@@ -2509,7 +2511,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                     }
                 }
 
-                if (result != ReturnState.stOK)
+                if (result != ReturnState.Ok)
                 {
                     Debug.LogErrorFormat(1, "{0}({2}): {1}", nameof(StopAllDevices), result, i);
                 }
@@ -2646,12 +2648,12 @@ namespace Velvivel.IC.RCNet.Flamingo
         {
             Debug.Log(1, "start");
 
-            mLastStatus = DeviceState.stDisconnected;
+            mLastStatus = DeviceState.StatUndefined;
 
             // Non-short-circuit &, so both conditions are checked on every pass. Only the poll
             // timer updates mLastStatus, so StartMonitor must have run or this loop never ends
             // without Stop.
-            while (!(mLastStatus == DeviceState.stIdle) & !IsStopped())
+            while (!(mLastStatus == DeviceState.ChgStatIdle) & !IsStopped())
             {
                 Debug.Log(1, $"Awaiting Idle {actionDescription}, lastStatus: {mLastStatus}");
                 Wait(250);
@@ -2670,17 +2672,17 @@ namespace Velvivel.IC.RCNet.Flamingo
 
             var autoResetEvent = new AutoResetEvent(false);
 
-            var currentState = DeviceState.stDisconnected;
-            while (currentState != DeviceState.stIdle)
+            var currentState = DeviceState.StatUndefined;
+            while (currentState != DeviceState.ChgStatIdle)
             {
-                var result = ReturnState.stCommFailure;
+                var result = ReturnState.CommError;
 
                 if (!ExecuteAction(() => { result = NativeMethods.StateOfDevice(ChangerDeviceID, ref currentState); }, out string action))
                 {
                     Debug.LogError(1, "ExecuteAction failed action=" + action);
                 }
 
-                if (result != ReturnState.stOK)
+                if (result != ReturnState.Ok)
                 {
                     Debug.LogErrorFormat(1, "{0} ({1}): {2}", nameof(NativeMethods.StateOfDevice), ChangerDeviceID, result);
                 }

@@ -173,7 +173,7 @@ namespace Velvivel.IC.RCNet.Flamingo {
                 return;
             }
 
-            HelpProvider.ShowHelp(this);
+            Velvivel.IC.RCNet.HelpProvider.ShowHelp(this);
         }
 
         /// <summary>

@@ -14,7 +14,6 @@ using Agilent.RapidControl.DataInterfaces;
 using Agilent.RapidControl.UI.StatusInterfaces;
 using Velvivel.IC.RCNet.Flamingo.RunTimeEventsArgs;
 using Timer = System.Windows.Forms.Timer;
-using Velvivel.IC.RCNet.Flamingo.Properties;
 using System.Globalization;
 #endregion
 
@@ -231,7 +230,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                 // Replies to other commands are ignored.
                 switch (response.Command.Command)
                 {
-                    case DirectCommandsEnum.GetConnectionState:    // result from query of connection status from another device
+                    case ControlIF.RequestResponseConnectionState:    // result from query of connection status from another device
                         // Any reply other than "Online" counts as not connected. It has an effect
                         // only if the state was Connected before.
                         if (response.Response == "Online")
@@ -282,7 +281,7 @@ namespace Velvivel.IC.RCNet.Flamingo
 
                         break;
 
-                    case DirectCommandsEnum.GetInstrumentSetupAllowed:     // result from query if instrument setup is allowed
+                    case ControlIF.RequestResponseInstrumentSetupAllowed:     // result from query if instrument setup is allowed
                         // Any reply other than "Yes" means setup is not allowed.
                         this.isInstrumentSetupAllowed = response.Response == "Yes";
 
@@ -290,7 +289,7 @@ namespace Velvivel.IC.RCNet.Flamingo
 
                         break;
 
-                    case DirectCommandsEnum.GetDirectControlAllowed:
+                    case ControlIF.RequestResponseDirectControlAllowed:
                         if (response.Response == "Yes")
                         {
                             // Refreshes controls and logs only when the value actually changes.
@@ -473,7 +472,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                 if (this.RequestResponse != null && this.RequestResponse.GetInvocationList() != null && this.RequestResponse.GetInvocationList().Any())
                 {
                     string xmlCommand;
-                    SerializableHelper.GetXml(new DirectCommand(DirectCommandsEnum.GetConnectionState), out xmlCommand);
+                    SerializableHelper.GetXml(new DirectCommand(ControlIF.RequestResponseConnectionState), out xmlCommand);
 
                     foreach (Delegate del in this.RequestResponse.GetInvocationList())
                     {
@@ -658,12 +657,12 @@ namespace Velvivel.IC.RCNet.Flamingo
             // angle
             var paramCommandList = new List<CommandParam> { new CommandParam(505, double.Parse(this.textBoxCurrentPositionAngle.Text, CultureInfo.CurrentCulture), CommandParam.ParamValueType.Float) };
             string xmlRequestAngle;
-            SerializableHelper.GetXml(new DirectCommand(DirectCommandsEnum.Swing, paramCommandList), out xmlRequestAngle);
+            SerializableHelper.GetXml(new DirectCommand(ControlIF.DirectControlCmdSwing, paramCommandList), out xmlRequestAngle);
 
             // depth
             paramCommandList = new List<CommandParam> { new CommandParam(503, int.Parse(this.textBoxCurrentPositionDepth.Text), CommandParam.ParamValueType.Integer) };
             string xmlRequestDepth;
-            SerializableHelper.GetXml(new DirectCommand(DirectCommandsEnum.Lift, paramCommandList), out xmlRequestDepth);
+            SerializableHelper.GetXml(new DirectCommand(ControlIF.DirectControlCmdLift, paramCommandList), out xmlRequestDepth);
 
             // invoke all subscribers that are attending in direct control
             var delegateCounter = 1;
@@ -851,7 +850,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                     { new CommandParam(600, xmlConfigSettings, CommandParam.ParamValueType.String) };
 
                 string xmlRequest;
-                SerializableHelper.GetXml(new DirectCommand(DirectCommandsEnum.SaveConfiguration, paramCommandList), out xmlRequest);
+                SerializableHelper.GetXml(new DirectCommand(ControlIF.DirectSaveConfiguration, paramCommandList), out xmlRequest);
 
                 int delegateCounter = 1;
                 if (this.DirectControl != null && this.DirectControl.GetInvocationList() != null)

@@ -3,6 +3,7 @@ namespace Velvivel.IC.RCNet.Generic
   using System;
   using System.Threading;
   using System.Windows.Forms;
+  using HelpProvider = Velvivel.IC.RCNet.HelpProvider;
 
   /// <summary>
   /// This class is used to replace the original TextBox, only allowed the dot symbols to be entered

@@ -5,6 +5,7 @@ using Velvivel.IC.RCNet.DataHelpers;
 using System.Reflection;
 using Velvivel.IC.Configuration;
 using System.Linq;
+using AuditTrailHelper2 = Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeConfig.AuditTrailHelper;
 namespace Velvivel.IC.RCNet.Helper
 {
     /// <summary>
@@ -119,7 +120,7 @@ namespace Velvivel.IC.RCNet.Helper
                     default:
                         var auditTrailEntry = new AuditTrailEntryType
                         {
-                            Operation = differentEntry.Operation,
+                            Operation = (OperationEnum)differentEntry.Operation,
                             AuditTrailText = string.Format("{0} {1} changed from {2} to {3}",
                                 differentEntry.AuditTrailText, differentEntry.ID, differentEntry.OldObject ?? string.Empty, differentEntry.NewObject ?? string.Empty)
                         };
@@ -134,7 +135,7 @@ namespace Velvivel.IC.RCNet.Helper
                 {
                     AuditTrailEntryType auditTrailEntry = new AuditTrailEntryType
                     {
-                        Operation = entry.Operation,
+                        Operation = (OperationEnum)entry.Operation,
                         AuditTrailText = entry.AuditTrailText
                     };
                     auditTrailEntries.Add(auditTrailEntry);

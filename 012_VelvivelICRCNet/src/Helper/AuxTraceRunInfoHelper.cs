@@ -12,7 +12,7 @@ namespace Velvivel.IC.RCNet.Helper
         /// <summary>
         /// Fixes the trace data type to AuxTrace for the run info.
         /// </summary>
-        public AuxTraceRunInfoHelper():base(Velvivel.IC.Method.TraceBase.TraceDataType.AuxTrace)
+        public AuxTraceRunInfoHelper():base(TraceBase.TraceDataType.AuxTrace)
         {
         }
 

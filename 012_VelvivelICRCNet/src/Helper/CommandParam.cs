@@ -23,6 +23,26 @@ namespace Velvivel.IC.RCNet.Helper
             Object = 105
         }
 
+        /// <summary>
+        /// IDs of the parameters the status panels send with their direct commands; each is the
+        /// property ID the driver's handler looks for (see VirgoDevicePropertySet).
+        /// </summary>
+        public static class ParamId
+        {
+            public const int OnOff = (int)Virgo.VirgoDevicePropertySet.DegasserOnOff;
+            public const int MCSOnOff = (int)Virgo.VirgoDevicePropertySet.MCSOnOff;
+            public const int ChangedState = (int)Virgo.VirgoDevicePropertySet.PeristalticPumpOnOff;
+        }
+
+        /// <summary>
+        /// IDs of the remote box SetLines parameters (see VirgoDevicePropertySet).
+        /// </summary>
+        public static class CommandParamID
+        {
+            public const int Setlines_OutputSignal = (int)Virgo.VirgoDevicePropertySet.RemoteBoxOutputSignal;
+            public const int RemoteBox_PulseLength = (int)Virgo.VirgoDevicePropertySet.RemoteBoxPulseLength;
+        }
+
         public CommandParam()
         {
         }

@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Reflection;
 using Velvivel.IC.Method;
 using Velvivel.IC.RCNet.Attributes;
+using DefaultValueAttribute = Velvivel.IC.RCNet.Attributes.DefaultValueAttribute;
 
 namespace Velvivel.IC.RCNet.Helper
 {

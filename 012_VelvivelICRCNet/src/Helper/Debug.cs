@@ -14,7 +14,7 @@ namespace Velvivel.IC.RCNet.Helper
 	/// <summary>
 	/// Represents debugger functions.
 	/// </summary>
-	internal static class Debug
+	internal static partial class Debug
 	{
 		/// <summary>
 		/// Gets the maximum debug level from the registry.

@@ -299,11 +299,11 @@ namespace Velvivel.IC.RCNet.Helper
                     {
                         #region Common
 
-                        case DeviceProperty.DosingMode: enumType = typeof(DosinoDosingMode); break;
+                        case DeviceProperty.DosinoDosingMode: enumType = typeof(DosinoDosingMode); break;
                         case DeviceProperty.LeakSensor: enumType = typeof(LeakSensorValue); break;
                         case DeviceProperty.LeakSensorActive: enumType = typeof(LeakSensorActiveValue); break;
                         case DeviceProperty.LeakAlarm: enumType = typeof(LeakAlarmValue); break;
-                        case DeviceProperty.PowerSupply: enumType = typeof(PowerSupplyStateValue); break;
+                        case DeviceProperty.PowerSupplyState: enumType = typeof(PowerSupplyStateValue); break;
                         case DeviceProperty.Oven: enumType = typeof(PumpStateValue); break;
                         case DeviceProperty.Status_Motor: enumType = typeof(YesNo); break;
                         case DeviceProperty.Status_Generic: enumType = typeof(YesNo); break;
@@ -320,7 +320,7 @@ namespace Velvivel.IC.RCNet.Helper
                         #region Peristaltic Pump
 
                         case DeviceProperty.PeristalticMSMState: enumType = typeof(PeristalticMSMStateValue); break;
-                        case DeviceProperty.Direction: enumType = typeof(Direction); break;
+                        case DeviceProperty.PeristalticMSMDirection: enumType = typeof(Direction); break;
 
                         #endregion
                         #region MSM
@@ -334,7 +334,7 @@ namespace Velvivel.IC.RCNet.Helper
                         #endregion
                         #region Oven
                         case DeviceProperty.ColumnHeaterState: enumType = typeof(ColumnHeaterStateValue); break;
-                        case DeviceProperty.ColumnHeaterFuseActiv: enumType = typeof(ColumnHeaterFuseValue); break;
+                        case DeviceProperty.ColumnHeaterFuse: enumType = typeof(ColumnHeaterFuseValue); break;
                         case DeviceProperty.ColumnHeaterTolerance: enumType = typeof(ColumnHeaterToleranceValue); break;
 
                         #endregion
@@ -377,7 +377,7 @@ namespace Velvivel.IC.RCNet.Helper
         /// </summary>
         /// <param name="value">The amount to change.</param>
         /// <returns>The changed amount.</returns>
-        internal static string ReplaceDecimalPoint(string value)
+        internal static string ReplaceDecimalPoint(this string value)
         {
             string text = value;
             try

@@ -551,7 +551,7 @@ namespace Velvivel.IC.RCNet.Helper
                     }
                     table.Row = tableRows;
                     break;
-                case AmperometricMeasuringMode.FlexIPAD:
+                case AmperometricMeasuringMode.IPAD:
                     sectionSetting.Name = sectionSetting.ID = "FlexIPAD Settings";
                     var flexIPADSettings = (FlexIPADSettings)propertyInfo.GetValue(objectToReport, null);
                     parameters.Add(new ParameterType { Name = "Start", ID = path + "_Start", Unit = ReportUnit.ms, Value = flexIPADSettings.Start.ToString() });
@@ -821,7 +821,7 @@ namespace Velvivel.IC.RCNet.Helper
                                                     }
                                                     break;
                                                 case "FlexIPADSettings":
-                                                    if (amperometricMeasuringMode == AmperometricMeasuringMode.FlexIPAD)
+                                                    if (amperometricMeasuringMode == AmperometricMeasuringMode.IPAD)
                                                     {
                                                         if (amperometricDetectorCount <= 0)
                                                             continue;

@@ -2,6 +2,7 @@ using System;
 using Velvivel.IC.Control.Devices;
 using Velvivel.IC.Lumen.Data;
 using Velvivel.IC.Method;
+using SpectrumCalcUtils = Velvivel.IC.Lumen.Functions.SpectrumCalcUtils;
 
 namespace Velvivel.IC.RCNet.Helper
 {

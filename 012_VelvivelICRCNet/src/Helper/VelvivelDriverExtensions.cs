@@ -4,6 +4,7 @@ using System.Globalization;
 using System.Reflection;
 using System.Text;
 using Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeConfig;
+using AuditTrailHelper2 = Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeConfig.AuditTrailHelper;
 
 
 #region Extension for Array-Class
@@ -63,7 +64,7 @@ namespace Velvivel.IC.RCNet.Helper
         private static readonly IDictionary<Type, PropertyInfo[]> PropertyCache =
             new Dictionary<Type, PropertyInfo[]>();
 
-        internal static PropertyInfo[] GetPublicInstProperties(Type theType)
+        internal static PropertyInfo[] GetPublicInstProperties(this Type theType)
         {
             PropertyInfo[] result;
             if (PropertyCache.TryGetValue(theType, out result))

@@ -338,7 +338,7 @@ namespace Velvivel.IC.RCNet.Helper
                         break;
 
                     case BindingCompleteState.DataError:
-                        Control control = (sender as Binding)?.Control;
+                        System.Windows.Forms.Control control = (sender as Binding)?.Control;
 
                         // A data error is marked and cancelled only for the focused control;
                         // errors on other fields are ignored and pass through uncancelled.

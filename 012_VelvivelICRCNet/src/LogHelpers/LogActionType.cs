@@ -360,11 +360,46 @@ namespace Velvivel.IC.RCNet.LogHelpers
         StartRegeneration,
 
         /// <summary>
-        /// SetPumpParams and SetGradientPumpParams are the highest values. Append after them to
-        /// keep existing numbers stable.
+        /// SetPumpParams and SetGradientPumpParams came last before the members below. Append at
+        /// the end to keep existing numbers stable.
         /// </summary>
         SetPumpParams,
 
         SetGradientPumpParams,
+
+        /// <summary>
+        /// The actions the drivers log that the list above lacks.
+        /// </summary>
+        MethodMsmOn,
+
+        MethodMsmOff,
+
+        MethodAliasCompressorOn,
+
+        MethodAliasCompressorOff,
+
+        MCSPOSitionExt,
+
+        MCSPOSitionBas,
+
+        ColumnHeaterTurnedOn,
+
+        ColumnHeaterTurnedOff,
+
+        ColumnHeaterProgrammumTurnedOn,
+
+        ColumnHeaterProgrammumTurnedOff,
+
+        ColumnHeaterOnParameters,
+
+        ColumnHeaterOffParameters,
+
+        AliasErrorMessage,
+
+        AliasFilteredErrorMessage,
+
+        AliasChangeCooleraSwitchOn,
+
+        AliasChangeCooleraSwitchOff,
     }
 }

@@ -147,7 +147,7 @@ namespace Velvivel.IC.RCNet.LogHelpers
         /// Returns the given list (if any) followed by a nine-entry list of param0 to param8, which
         /// matches the nine-argument format calls in GetResourcesInfo.
         /// </summary>
-        public IList<IList<string>> GetParamList(IList<string>paramList, string param0="", string param1="",
+        public IList<IList<string>> GetParamList(IList<string>paramList = null, string param0="", string param1="",
             string param2="", string param3="", string param4="", string param5="", string param6="", 
             string param7="", string param8="")
         {

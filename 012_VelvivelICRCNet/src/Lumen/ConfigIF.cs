@@ -7,8 +7,7 @@ namespace Velvivel.IC.RCNet.Lumen
    using Agilent.RapidControl.KeyValueInterfaces;
    using Agilent.RapidControl.Types;
    using Velvivel.IC.RCNet.Helper;
-   using DeviceControl;
-   using DeviceDataModel;
+   using static DeviceControl;
    
    
    // The Velvivel Lumen Config IF here
@@ -35,7 +34,7 @@ namespace Velvivel.IC.RCNet.Lumen
 
       #region [IRCConfigIF]
       // This event should always be declared, even if it is never used.
-      public event DriverRequestEventHandler DriverRequest = delegate(string[] response, out IRCDriverRequest[] request) { request = null; };
+      public event DriverRequestEventHandler DriverRequest = delegate(string[] response, ref IRCDriverRequest[] request) { request = null; };
 
       /// <summary>
       /// A no-op default handler lets the event be raised without a null check even when nobody

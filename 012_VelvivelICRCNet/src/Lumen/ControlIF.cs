@@ -22,20 +22,19 @@ using Velvivel.IC.Configuration;
 using Velvivel.IC.Method;
 using Velvivel.IC.Method.StatusPanel;
 using Velvivel.IC.RCNet.Attributes;
-using Velvivel.IC.RCNet.Collections;
 using Velvivel.IC.RCNet.Helper;
 using Velvivel.IC.RCNet.Lumen.Method;
 using Velvivel.IC.RCNet.LogHelpers;
 using Velvivel.IC.RCNet.PlugIn;
-using Velvivel.IC.RCNet.PlugIn.StatusPlugIn;
+using static Velvivel.IC.RCNet.PlugIn.StatusPlugIn;
 using Velvivel.IC.RCNet.ResourceProvider;
 using Velvivel.IC.RCNet.SignalDataProvider;
-using Velvivel.IC.RCNet.Types;
 using Velvivel.IC.Lumen;
 using Velvivel.IC.Lumen.Data;
 using Velvivel.IC.Lumen.Functions;
 using Velvivel.IC.Lumen.Status;
 using Debug = Velvivel.IC.RCNet.Helper.Debug;
+using Channel = Velvivel.IC.RCNet.Helper.Channel;
 
 #endregion
 
@@ -704,7 +703,7 @@ namespace Velvivel.IC.RCNet.Lumen
             Debug.Log(Debug.Language.Cs, string.Empty);
 
             // eRIdleSetup is requested while monitoring, and RefreshDeviceStatus then asks for a
-            // Monitor spectrum on every status poll.
+            // Intensity spectrum on every status poll.
             RequestRunStateChange(EDeviceRunStates.eRIdleSetup);
             monitoringIntensity.Set();
         }
@@ -735,13 +734,13 @@ namespace Velvivel.IC.RCNet.Lumen
         }
 
         /// <summary>
-        /// Only parameters with the VISLampState id take effect; other parameters are ignored
+        /// Only parameters with the VISLampOnOff id take effect; other parameters are ignored
         /// silently.
         /// </summary>
         private void SwitchVISLamp(DirectCommand directCommand)
         {
             foreach (CommandParam commandParam in directCommand.Params)
-                if (commandParam.ID == (int)LumenDevicePropertySet.VISLampState)
+                if (commandParam.ID == (int)LumenDevicePropertySet.VISLampOnOff)
                 {
                     // The command value is cast straight to WriteParameter, so it must be a
                     // WriteParameter value.
@@ -763,7 +762,7 @@ namespace Velvivel.IC.RCNet.Lumen
         private void SwitchUVLamp(DirectCommand directCommand)
         {
             foreach (CommandParam commandParam in directCommand.Params)
-                if (commandParam.ID == (int)LumenDevicePropertySet.UVLampState)
+                if (commandParam.ID == (int)LumenDevicePropertySet.UVLampOnOff)
                 {
                     uvVisDetector.UVLampOnOff((WriteParameter)commandParam.Value, false);
                     
@@ -793,7 +792,7 @@ namespace Velvivel.IC.RCNet.Lumen
         }
 
         /// <summary>
-        /// Zeroes the baseline, then requests a fresh OnDemandZero spectrum. Later absorbance
+        /// Zeroes the baseline, then requests a fresh Baseline (zero intensity) spectrum. Later absorbance
         /// calculations use that spectrum as their reference.
         /// </summary>
         private void ResetBaseline(DirectCommand directCommand)
@@ -803,7 +802,7 @@ namespace Velvivel.IC.RCNet.Lumen
             uvVisDetector.ResetBaseLine(WaitForInjectionInfoTimeout);
             // The zero spectrum arrives asynchronously through OnDemandSpectrumReceived and
             // replaces LastZeroSpectrum there.
-            uvVisDetector.GetSpectrum(SpectrumType.OnDemandZero, 3);
+            uvVisDetector.GetSpectrum(SpectrumType.Baseline, 3);
 
             var errorMessageList = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", configDataObject.DeviceName, "");
 
@@ -1527,7 +1526,7 @@ namespace Velvivel.IC.RCNet.Lumen
                     Name = msbDevice.Name,
                     Type = msbDevice.Type,
                     Volume = msbDevice.Volume,
-                    ConfigurationType = TTEditor.InstrumentMsbDevice.MsbDeviceType.ePartialReplace
+                    ConfigurationType = TTEditor.InstrumentMsbDevice.MsbDeviceType.Default
                 };
 
                 instrumentMsbDevices.Add(instrumentMsbDevice);
@@ -1688,16 +1687,16 @@ namespace Velvivel.IC.RCNet.Lumen
 
                                 SendConfigSettings();
 
-                                // Briefly starts spectrum measurement to take an OnDemandZero
+                                // Briefly starts spectrum measurement to take a Baseline
                                 // reference across 190 to 900 nm, then returns to idle mode.
-                                uvVisDetector.Measure(StartStopParameter.ActivateMeasurement, MeasureMode.Spectrum, false, true);
+                                uvVisDetector.Measure(StartStopParameter.Start, MeasureMode.ModeDAD, false, true);
 
                                 // Set spectrum range
                                 uvVisDetector.SpectrumFirstWavelength = 190;
                                 uvVisDetector.SpectrumLastWavelength = 900;
-                                uvVisDetector.GetSpectrum(SpectrumType.OnDemandZero, 3);
+                                uvVisDetector.GetSpectrum(SpectrumType.Baseline, 3);
 
-                                uvVisDetector.Measure(StartStopParameter.StopMeasurement, MeasureMode.IdleMode, false, true);
+                                uvVisDetector.Measure(StartStopParameter.Stop, MeasureMode.ModeNone, false, true);
 
                                 // Set last, so RefreshDeviceStatus reads device values only after
                                 // the setup steps have run.
@@ -1823,7 +1822,7 @@ namespace Velvivel.IC.RCNet.Lumen
                 lock (SpectrumAccessLock)
                 {
                     // Update absorbance spectrum
-                    if (e.Spectrum.SpectrumType == SpectrumType.OnDemand)
+                    if (e.Spectrum.SpectrumType == SpectrumType.Intensity)
                         if (null != LastZeroSpectrum)
                         {
                             e.Spectrum.CalculateAbsorbance(LastZeroSpectrum);
@@ -1854,7 +1853,7 @@ namespace Velvivel.IC.RCNet.Lumen
             {
                 // A new zero spectrum replaces the reference for all later absorbance
                 // calculations, both streamed and on-demand.
-                if (e.Spectrum.SpectrumType == SpectrumType.OnDemandZero)
+                if (e.Spectrum.SpectrumType == SpectrumType.Baseline)
                 {
                     lock (SpectrumAccessLock)
                     {
@@ -1874,7 +1873,7 @@ namespace Velvivel.IC.RCNet.Lumen
                     {
                         Debug.Log(Debug.Language.CsVerbose, "acquired lock.");
                         // Update absorbance spectrum
-                        if (e.Spectrum.SpectrumType == SpectrumType.OnDemand)
+                        if (e.Spectrum.SpectrumType == SpectrumType.Intensity)
                         {
                             if (null != LastZeroSpectrum)
                             {
@@ -2388,7 +2387,7 @@ namespace Velvivel.IC.RCNet.Lumen
                         injectInfo.Injectors[0].Injection.SampleID,
                         injectInfo.Injectors[0].Injection.VolumeSpecified));
 
-                    if (injectInfo.Injectors[0].InjectorTypeID != InjectorTypeEnum.EXTERNAL.ToString())
+                    if (injectInfo.Injectors[0].InjectorTypeID != "EXTERNAL")
                     {
                         currentSampleInjectionType = RCInjectionType.CreateNewFrom(injectInfo.Injectors[0].Injection);
                         // Stored at a thousandth of the supplied volume. Example: 20000 becomes
@@ -2409,7 +2408,7 @@ namespace Velvivel.IC.RCNet.Lumen
                         injectInfo.Injectors[0].NextInjection.SampleID,
                         injectInfo.Injectors[0].NextInjection.VolumeSpecified));
 
-                    if (injectInfo.Injectors[0].InjectorTypeID != InjectorTypeEnum.EXTERNAL.ToString())
+                    if (injectInfo.Injectors[0].InjectorTypeID != "EXTERNAL")
                     {
                         nextSampleInjectionType = RCInjectionType.CreateNewFrom(injectInfo.Injectors[0].NextInjection);
                         nextSampleInjectionType.InjectionVolume = nextSampleInjectionType.InjectionVolume / 1000.0;
@@ -2419,7 +2418,7 @@ namespace Velvivel.IC.RCNet.Lumen
 
                 // Requested only when not already starting, so repeated calls do not log the start
                 // more than once.
-                if ((localBasicState.RunState != EDeviceRunStates.eRStarting) && injectInfo.Injectors[0].InjectorTypeID != InjectorTypeEnum.EXTERNAL.ToString())
+                if ((localBasicState.RunState != EDeviceRunStates.eRStarting) && injectInfo.Injectors[0].InjectorTypeID != "EXTERNAL")
                 {
                     RequestRunStateChange(EDeviceRunStates.eRStarting);
 
@@ -3518,7 +3517,7 @@ namespace Velvivel.IC.RCNet.Lumen
 
                         if (monitoringIntensity.WaitOne(0))
                         {
-                            if (!uvVisDetector.GetSpectrum(SpectrumType.Monitor, 1))
+                            if (!uvVisDetector.GetSpectrum(SpectrumType.Intensity, 1))
                             {
                                 Debug.LogError(Debug.Language.Cs, "Failed to get spectrum of type Intensity.");
                             }
@@ -3851,7 +3850,7 @@ namespace Velvivel.IC.RCNet.Lumen
 
                     var tempCommandParam = new List<CommandParam>
                     {
-                        new CommandParam((int)StatusPluginProperty.StatusPlugin, StatusPluginType.All, CommandParam.ParamValueType.Enum)
+                        new CommandParam((int)LumenDevicePropertySet.StatusPluginType, StatusPluginType.All, CommandParam.ParamValueType.Enum)
                     };
 
                     // Guid.Empty with -1 indexes marks a turn-off request that the driver itself
@@ -4277,7 +4276,7 @@ namespace Velvivel.IC.RCNet.Lumen
             {
                 foreach (var commandParam in directCommand.Params)
                 {
-                    if (commandParam.ID == (int)StatusPluginProperty.StatusPlugin)
+                    if (commandParam.ID == (int)LumenDevicePropertySet.StatusPluginType)
                     {
                         // With several StatusPlugin parameters, the last one wins.
                         statusPluginType = (StatusPluginType)commandParam.Value;

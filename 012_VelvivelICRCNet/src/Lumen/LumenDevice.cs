@@ -1,8 +1,5 @@
-using Velvivel.IC.RCNet.Collections;
-using Velvivel.IC.RCNet.Devices.Firmware;
-using Velvivel.IC.RCNet.Functions.Diagnostics;
+using Velvivel.IC.Lumen;
 using Velvivel.IC.RCNet.Helper;
-using Velvivel.IC.RCNet.LoggingServices;
 using Velvivel.IC.RCNet.Lumen.Functions;
 using Velvivel.IC.RCNet.USB;
 using Microsoft.Win32;
@@ -19,7 +16,7 @@ namespace Velvivel.IC.RCNet.Lumen
     /// out on the write pipe, replies come back on the response pipe and measurement data on the
     /// data pipe.
     /// </summary>
-    internal class LumenDevice : IDisposable, IDevice
+    internal partial class LumenDevice : IDisposable, IDevice
     {
         private const string VelvivelRegistryKeyString = @"Software\Waters\Empower\Velvivel IC";
 
@@ -120,7 +117,7 @@ namespace Velvivel.IC.RCNet.Lumen
                     applicationKey?.Close();
                 }
 
-                Debug.LogFormat(LoggingServices.Severity.Debug, "dataPipeBufferSize={0}", bufferSize);
+                Debug.LogFormat(Severity.Debug, "dataPipeBufferSize={0}", bufferSize);
 
                 // Reading this property also updates the field that OnDataPipeReadComplete sizes
                 // its buffer from.
@@ -154,7 +151,7 @@ namespace Velvivel.IC.RCNet.Lumen
                     applicationKey?.Close();
                 }
 
-                Debug.LogFormat(LoggingServices.Severity.Debug, "DataPipeBufferSize={0}", value);
+                Debug.LogFormat(Severity.Debug, "DataPipeBufferSize={0}", value);
             }
         }
 
@@ -204,7 +201,7 @@ namespace Velvivel.IC.RCNet.Lumen
                     applicationKey?.Close();
                 }
 
-                Debug.LogFormat(LoggingServices.Severity.Debug, "DataPipeNumberOfBuffers={0}", value);
+                Debug.LogFormat(Severity.Debug, "DataPipeNumberOfBuffers={0}", value);
             }
         }
 
@@ -427,28 +424,28 @@ namespace Velvivel.IC.RCNet.Lumen
             try
             {
                 Debug.Log(Severity.Debug, "CoFreeUnusedLibraries");
-                SafeNativeMethods.CoFreeUnusedLibraries();
+                if (Environment.OSVersion.Platform == PlatformID.Win32NT) SafeNativeMethods.CoFreeUnusedLibraries();
 
                 if (usbIOResponsePipe != null)
                 {
                     Debug.Log(Severity.Debug, "FinalReleaseComObject(usbIOResponsePipe)");
                     // FinalReleaseComObject drops every reference the runtime callable wrapper
                     // holds. The field is then nulled so later code sees the pipe as gone.
-                    System.Runtime.InteropServices.Marshal.FinalReleaseComObject(usbIOResponsePipe);
+                    if (System.Runtime.InteropServices.Marshal.IsComObject(usbIOResponsePipe)) System.Runtime.InteropServices.Marshal.FinalReleaseComObject(usbIOResponsePipe);
                     usbIOResponsePipe = null;
                 }
 
                 if (usbIODataPipe != null)
                 {
                     Debug.Log(Severity.Debug, "FinalReleaseComObject(usbIODataPipe)");
-                    System.Runtime.InteropServices.Marshal.FinalReleaseComObject(usbIODataPipe);
+                    if (System.Runtime.InteropServices.Marshal.IsComObject(usbIODataPipe)) System.Runtime.InteropServices.Marshal.FinalReleaseComObject(usbIODataPipe);
                     usbIODataPipe = null;
                 }
                 
                 if (usbIOWritePipe != null)
                 {
                     Debug.Log(Severity.Debug, "FinalReleaseComObject(mUsbioWritePipe)");
-                    System.Runtime.InteropServices.Marshal.FinalReleaseComObject(usbIOWritePipe);
+                    if (System.Runtime.InteropServices.Marshal.IsComObject(usbIOWritePipe)) System.Runtime.InteropServices.Marshal.FinalReleaseComObject(usbIOWritePipe);
                     usbIOWritePipe = null;
                 }
 
@@ -456,7 +453,7 @@ namespace Velvivel.IC.RCNet.Lumen
                 if (usbIOInterface != null)
                 {
                     Debug.Log(Severity.Debug, "FinalReleaseComObject(mUsbioDevice)");
-                    System.Runtime.InteropServices.Marshal.FinalReleaseComObject(usbIOInterface);
+                    if (System.Runtime.InteropServices.Marshal.IsComObject(usbIOInterface)) System.Runtime.InteropServices.Marshal.FinalReleaseComObject(usbIOInterface);
                     usbIOInterface = null;
                 }
 
@@ -817,7 +814,7 @@ namespace Velvivel.IC.RCNet.Lumen
                     Debug.LogFormat(Severity.Trace,
                         "ResponsePipe.ReadData: {0} Bytes data received", dataSize);
 
-                    var dataReceivedString = Misc.ConvertByteArrayToHex(dataBuffer, dataSize);
+                    var dataReceivedString = Misc.ConvertByteArrayToHex(dataBuffer, dataSize, 0);
 
                     Debug.LogFormat(Severity.Trace,
                         "ResponsePipe.ReadData [ByteArrayToHex ={0}] ", dataReceivedString);
@@ -973,7 +970,7 @@ namespace Velvivel.IC.RCNet.Lumen
 
                 if (status == StatusSuccess)
                 {
-                    var dataReceivedString = Misc.ConvertByteArrayToHex(dataBuffer, dataSize);
+                    var dataReceivedString = Misc.ConvertByteArrayToHex(dataBuffer, dataSize, 0);
 
                     Debug.LogFormat(Severity.Trace,
                         "DataPipe.ReadData: [Bytes data received = {0}] - [ByteArrayToHex = {1}] ", dataSize, dataReceivedString);

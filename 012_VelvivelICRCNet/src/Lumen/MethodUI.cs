@@ -26,6 +26,8 @@ namespace Velvivel.IC.RCNet.Lumen
     using System.Globalization;
     using System.Linq;
     using System.Windows.Forms;
+    using ConfigurationObject = Velvivel.IC.RCNet.ConfigurationObject;
+    using HelpProvider = Velvivel.IC.RCNet.HelpProvider;
 
     /// <summary>
     /// Method editor panel for the absorbance detector. It holds one MethodDataObject, copies it to

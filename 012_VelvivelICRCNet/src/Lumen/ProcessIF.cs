@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Agilent.RapidControl.AnalyticalResults;
 using Agilent.RapidControl.DataInterfaces;
 using Agilent.RapidControl.GenericInterfaces;
-using Agilent.RapidControl.Helper;
 using Agilent.RapidControl.KeyValueInterfaces;
 using Agilent.RapidControl.ProcessInterfaces;
 using Agilent.RapidControl.ResourceInterfaces;
@@ -12,10 +11,8 @@ using Agilent.RapidControl.Types;
 using Velvivel.IC.RCNet.Helper;
 using Velvivel.IC.RCNet.ResourceProvider;
 using Velvivel.IC.RCNet.Lumen.Method;
-using Velvivel.IC.RCNet.Lumen.Types;
 
 using DeviceType = Velvivel.IC.RCNet.TTEditor.TimeTableUI.DeviceType;
-using RCDebug = Agilent.RapidControl.Helper.RCDebug;
 
 namespace Velvivel.IC.RCNet.Lumen
 {    

@@ -22,7 +22,7 @@ using Velvivel.IC.Control;
 using Velvivel.IC.Lumen.Data;
 using Velvivel.IC.Lumen.Functions;
 using Velvivel.IC.Method;
-using Velvivel.IC.Method.Annotations;
+using JetBrains.Annotations;
 using Velvivel.IC.Method.Instruments.Modules;
 using Velvivel.IC.RCNet.Helper;
 using Velvivel.IC.RCNet.LogHelpers;
@@ -177,7 +177,7 @@ namespace Velvivel.IC.RCNet.Lumen
         /// </summary>
         public void SetConfigSettings(string xmlConfigSettings)
         {
-            Debug.Log(message: xmlConfigSettings);
+            Debug.Log(msg: xmlConfigSettings);
             if (InvokeRequired)
             {
                 Invoke(new Action(() =>
@@ -198,7 +198,7 @@ namespace Velvivel.IC.RCNet.Lumen
         /// </summary>
         public void SetDeviceStatus(string xmlStatus)
         {
-            Debug.Log(message: xmlStatus);
+            Debug.Log(msg: xmlStatus);
             if (InvokeRequired)
             {
                 Invoke(new Action(() =>
@@ -221,12 +221,12 @@ namespace Velvivel.IC.RCNet.Lumen
                 // timestamp differs from 0 draws a chart.
                 if (lastOnDemandSpectrumTimestamp != statusDataObject.LumenStatusList[0].LastOnDemandSpectrum.Timestamp)
                 {
-                    Debug.Log(message: $@"Spectrum timestamp changed. Previously={lastOnDemandSpectrumTimestamp}, Current={statusDataObject.LumenStatusList[0].LastOnDemandSpectrum.Timestamp}, Type={statusDataObject.LumenStatusList[0].LastOnDemandSpectrum.SpectrumType}");
+                    Debug.Log(msg: $@"Spectrum timestamp changed. Previously={lastOnDemandSpectrumTimestamp}, Current={statusDataObject.LumenStatusList[0].LastOnDemandSpectrum.Timestamp}, Type={statusDataObject.LumenStatusList[0].LastOnDemandSpectrum.SpectrumType}");
                     DrawSpectrumChart(statusDataObject.LumenStatusList[0].LastOnDemandSpectrum);
                     lastOnDemandSpectrumTimestamp = statusDataObject.LumenStatusList[0].LastOnDemandSpectrum.Timestamp;
                 }
                 else
-                    Debug.Log(3, message: $@"Spectrum timestamp not changed. Previously={lastOnDemandSpectrumTimestamp}, Current={statusDataObject.LumenStatusList[0].LastOnDemandSpectrum.Timestamp}, Type={statusDataObject.LumenStatusList[0].LastOnDemandSpectrum.SpectrumType}");
+                    Debug.Log(3, msg: $@"Spectrum timestamp not changed. Previously={lastOnDemandSpectrumTimestamp}, Current={statusDataObject.LumenStatusList[0].LastOnDemandSpectrum.Timestamp}, Type={statusDataObject.LumenStatusList[0].LastOnDemandSpectrum.SpectrumType}");
             }
 
             // Runs after the copy so the IsAutoAdjusting value from this status decides the button
@@ -271,7 +271,7 @@ namespace Velvivel.IC.RCNet.Lumen
         /// </summary>
         public void ReturnedRequestResponse(string xmlResponse)
         {
-            Debug.Log(message: xmlResponse);
+            Debug.Log(msg: xmlResponse);
             if (InvokeRequired)
             {
                 Invoke(new Action(() =>
@@ -295,23 +295,23 @@ namespace Velvivel.IC.RCNet.Lumen
                             if (connectionState != ConnectionState.Connected)
                             {
                                 connectionState = ConnectionState.Connected;
-                                Debug.Log(message: $"ConnectionState changed to {connectionState}");
+                                Debug.Log(msg: $"ConnectionState changed to {connectionState}");
                                 // The four permission queries run on pool threads. Each writes its
                                 // volatile flag, and EnableDisableControls marshals back to the UI
                                 // thread with Invoke.
                                 Task task = Task.Factory.StartNew(RequestInstrumentSetupAllowed);
                                 if (task.IsFaulted)
-                                    Debug.LogError(exception: 1, message: task.Exception?.Message);
+                                    Debug.LogError(debugLevel: 1, msg: task.Exception?.Message);
 
                                 task = Task.Factory.StartNew(RequestAutomaticTuningAllowed);
                                 if (task.IsFaulted)
-                                    Debug.LogError(exception: 1, message: task.Exception?.Message);
+                                    Debug.LogError(debugLevel: 1, msg: task.Exception?.Message);
                                 task = Task.Factory.StartNew(RequestManualTuningAllowed);
                                 if (task.IsFaulted)
-                                    Debug.LogError(exception: 1, message: task.Exception?.Message);
+                                    Debug.LogError(debugLevel: 1, msg: task.Exception?.Message);
                                 task = Task.Factory.StartNew(RequestInstrumentAdmin);
                                 if (task.IsFaulted)
-                                    Debug.LogError(exception: 1, message: task.Exception?.Message);
+                                    Debug.LogError(debugLevel: 1, msg: task.Exception?.Message);
 
                                 // Run-state polling runs only while connected. It is stopped again
                                 // on disconnect.
@@ -324,7 +324,7 @@ namespace Velvivel.IC.RCNet.Lumen
                             if (connectionState == ConnectionState.Connected)
                             {
                                 connectionState = ConnectionState.Disconnected;
-                                Debug.Log(message: $"ConnectionState changed to {connectionState}");
+                                Debug.Log(msg: $"ConnectionState changed to {connectionState}");
                                 pollStatusTimer.Stop();
                                 EnableDisableControls();
                             }
@@ -344,7 +344,7 @@ namespace Velvivel.IC.RCNet.Lumen
                             {
                                 isDirectControlAllowed = true;
                                 EnableDisableControls();
-                                Debug.Log(message: $"isDirectControlAllowed changed to {isDirectControlAllowed}");
+                                Debug.Log(msg: $"isDirectControlAllowed changed to {isDirectControlAllowed}");
                             }
                         }
                         else
@@ -353,7 +353,7 @@ namespace Velvivel.IC.RCNet.Lumen
                             {
                                 isDirectControlAllowed = false;
                                 EnableDisableControls();
-                                Debug.Log(message: $"isDirectControlAllowed changed to {isDirectControlAllowed}");
+                                Debug.Log(msg: $"isDirectControlAllowed changed to {isDirectControlAllowed}");
                             }
                         }
                         break;
@@ -361,7 +361,7 @@ namespace Velvivel.IC.RCNet.Lumen
             }
             catch (Exception ex)
             {
-                Debug.LogError(exception: 1, message: ex.Message);
+                Debug.LogError(debugLevel: 1, msg: ex.Message);
             }
         }
 
@@ -374,13 +374,13 @@ namespace Velvivel.IC.RCNet.Lumen
             try
             {
                 if (!RequestDriver(DriverRequestIdentifier.InstrumentSetupAllowed, out bool request))
-                    Debug.LogError(exception: 1, message: "RequestDriver failed");
+                    Debug.LogError(debugLevel: 1, msg: "RequestDriver failed");
                 isInstrumentSetupAllowed = request;
                 EnableDisableControls();
             }
             catch (Exception ex)
             {
-                Debug.LogError(exception: 1, message: ex.Message);
+                Debug.LogError(debugLevel: 1, msg: ex.Message);
             }
         }
 
@@ -390,13 +390,13 @@ namespace Velvivel.IC.RCNet.Lumen
             try
             {
                 if (!RequestDriver(DriverRequestIdentifier.ManualTuningAllowed, out bool request))
-                    Debug.LogError(exception: 1, message: "RequestDriver failed");
+                    Debug.LogError(debugLevel: 1, msg: "RequestDriver failed");
                 isManualTuningAllowed = request;
                 EnableDisableControls();
             }
             catch (Exception ex)
             {
-                Debug.LogError(exception: 1, message: ex.Message);
+                Debug.LogError(debugLevel: 1, msg: ex.Message);
             }
         }
 
@@ -406,13 +406,13 @@ namespace Velvivel.IC.RCNet.Lumen
             try
             {
                 if (!RequestDriver(DriverRequestIdentifier.IsInstrumentAdmin, out bool request))
-                    Debug.LogError(exception: 1, message: "RequestDriver failed");
+                    Debug.LogError(debugLevel: 1, msg: "RequestDriver failed");
                 isInstrumentAdmin = request;
                 EnableDisableControls();
             }
             catch (Exception ex)
             {
-                Debug.LogError(exception: 1, message: ex.Message);
+                Debug.LogError(debugLevel: 1, msg: ex.Message);
             }
         }
 
@@ -422,13 +422,13 @@ namespace Velvivel.IC.RCNet.Lumen
             try
             {
                 if (!RequestDriver(DriverRequestIdentifier.AutoTuningAllowed, out bool request))
-                    Debug.LogError(exception: 1, message: "RequestDriver failed");
+                    Debug.LogError(debugLevel: 1, msg: "RequestDriver failed");
                 isAutomaticTuningAllowed = request;
                 EnableDisableControls();
             }
             catch (Exception ex)
             {
-                Debug.LogError(exception: 1, message: ex.Message);
+                Debug.LogError(debugLevel: 1, msg: ex.Message);
             }
         }
 
@@ -440,7 +440,7 @@ namespace Velvivel.IC.RCNet.Lumen
         /// </summary>
         private bool RequestDriver(DriverRequestIdentifier identifier, out bool result)
         {
-            Debug.Log(message: $"identifier={identifier}");
+            Debug.Log(msg: $"identifier={identifier}");
             bool ok = false;
             result = false;
             try
@@ -459,17 +459,17 @@ namespace Velvivel.IC.RCNet.Lumen
                             ok = true;
                         }
                         else
-                            Debug.LogWarning(exception: 1, message: $"driverRequestList.Length == {request.Length}");
+                            Debug.LogWarning(debugLevel: 1, msg: $"driverRequestList.Length == {request.Length}");
                     }
                     else
-                        Debug.LogWarning(exception: 1, message: "driverRequestList == null");
+                        Debug.LogWarning(debugLevel: 1, msg: "driverRequestList == null");
                 }
                 else
-                    Debug.LogWarning(exception: 1, message: "DriverRequest: no subscribers");
+                    Debug.LogWarning(debugLevel: 1, msg: "DriverRequest: no subscribers");
             }
             catch (Exception ex)
             {
-                Debug.LogError(exception: 1, message: ex.Message);
+                Debug.LogError(debugLevel: 1, msg: ex.Message);
             }
             return ok;
         }
@@ -491,16 +491,16 @@ namespace Velvivel.IC.RCNet.Lumen
                     SerializableHelper.GetXml(new DirectCommand("GetConnectionState"), out string xml);
                     foreach (Delegate del in d)
                     {
-                        Debug.Log(3, message: $"Calling RequestResponse delegate {cnt++}");
+                        Debug.Log(3, msg: $"Calling RequestResponse delegate {cnt++}");
                         del.DynamicInvoke(xml);
                     }
                 }
                 else
-                    Debug.LogWarning(exception: 1, message: "RequestResponse.InvocationList is empty");
+                    Debug.LogWarning(debugLevel: 1, msg: "RequestResponse.InvocationList is empty");
             }
             catch (Exception ex)
             {
-                Debug.LogError(exception: 1, message: ex.Message);
+                Debug.LogError(debugLevel: 1, msg: ex.Message);
             }
         }
 
@@ -512,7 +512,7 @@ namespace Velvivel.IC.RCNet.Lumen
         /// </summary>
         private void EnableDisableControls()
         {
-            Debug.Log(message: $@"connectionState={connectionState}, instrumentSetupAllowed={isInstrumentSetupAllowed}");
+            Debug.Log(msg: $@"connectionState={connectionState}, instrumentSetupAllowed={isInstrumentSetupAllowed}");
             try
             {
                 if (InvokeRequired)
@@ -521,9 +521,9 @@ namespace Velvivel.IC.RCNet.Lumen
                     return;
                 }
 
-                Debug.Log(message: $"isAutomaticTuningAllowed={isAutomaticTuningAllowed}");
-                Debug.Log(message: $"isManualTuningAllowed={isManualTuningAllowed}");
-                Debug.Log(message: $"isInstrumentAdmin={isInstrumentAdmin}");
+                Debug.Log(msg: $"isAutomaticTuningAllowed={isAutomaticTuningAllowed}");
+                Debug.Log(msg: $"isManualTuningAllowed={isManualTuningAllowed}");
+                Debug.Log(msg: $"isInstrumentAdmin={isInstrumentAdmin}");
 
                 Enabled = isInstrumentSetupAllowed && isDirectControlAllowed;
                 bool isIntensityMonitor = checkBoxIntensityMonitor.Checked;
@@ -544,7 +544,7 @@ namespace Velvivel.IC.RCNet.Lumen
             }
             catch (Exception ex)
             {
-                Debug.LogError(exception: 1, message: $"{ex}");
+                Debug.LogError(debugLevel: 1, msg: $"{ex}");
                 throw;
             }
         }
@@ -659,7 +659,7 @@ namespace Velvivel.IC.RCNet.Lumen
             }
             catch (Exception ex)
             {
-                Debug.Log(message: $"{ex}");
+                Debug.Log(msg: $"{ex}");
             }
         }
 
@@ -688,7 +688,7 @@ namespace Velvivel.IC.RCNet.Lumen
                 {
                     foreach (Delegate del in d)
                     {
-                        Debug.Log(message: $"Calling DirectControl subscriber {cnt++}");
+                        Debug.Log(msg: $"Calling DirectControl subscriber {cnt++}");
                         del.DynamicInvoke(xmlCommand);
                         // Set stays disabled until the editor value changes or
                         // EnableDisableControls runs again.
@@ -696,7 +696,7 @@ namespace Velvivel.IC.RCNet.Lumen
                     }
                 }
                 else
-                    Debug.LogWarning(exception: 1, message: "DirectControl.InvocationList is empty");
+                    Debug.LogWarning(debugLevel: 1, msg: "DirectControl.InvocationList is empty");
             }
             catch (Exception ex)
             {
@@ -726,13 +726,13 @@ namespace Velvivel.IC.RCNet.Lumen
                 {
                     foreach (Delegate del in d)
                     {
-                        Debug.Log(message: $"Calling DirectControl subscriber {cnt++}");
+                        Debug.Log(msg: $"Calling DirectControl subscriber {cnt++}");
                         del.DynamicInvoke(xmlCommand);
                         buttonSetIntensityLevel.Enabled = false;
                     }
                 }
                 else
-                    Debug.LogWarning(exception: 1, message: "DirectControl.InvocationList is empty");
+                    Debug.LogWarning(debugLevel: 1, msg: "DirectControl.InvocationList is empty");
             }
             catch (Exception ex)
             {
@@ -751,13 +751,13 @@ namespace Velvivel.IC.RCNet.Lumen
             {
                 foreach (Delegate del in d)
                 {
-                    Debug.Log(message: $"Calling DirectControl subscriber {cnt++}");
+                    Debug.Log(msg: $"Calling DirectControl subscriber {cnt++}");
                     del.DynamicInvoke(xmlCommand);
                     buttonAutoAdjust.Enabled = false;
                 }
             }
             else
-                Debug.LogWarning(exception: 1, message: "DirectControl.InvocationList is empty");
+                Debug.LogWarning(debugLevel: 1, msg: "DirectControl.InvocationList is empty");
         }
 
         /// <summary>
@@ -785,13 +785,13 @@ namespace Velvivel.IC.RCNet.Lumen
             {
                 foreach (Delegate del in d)
                 {
-                    Debug.Log(message: $"Calling DirectControl subscriber {cnt++}");
+                    Debug.Log(msg: $"Calling DirectControl subscriber {cnt++}");
                     del.DynamicInvoke(xmlCommand);
                     buttonAutoAdjust.Enabled = false;
                 }
             }
             else
-                Debug.LogWarning(exception: 1, message: "DirectControl.InvocationList is empty");
+                Debug.LogWarning(debugLevel: 1, msg: "DirectControl.InvocationList is empty");
         }
 
         /// <summary>
@@ -810,13 +810,13 @@ namespace Velvivel.IC.RCNet.Lumen
                 {
                     foreach (Delegate del in d)
                     {
-                        Debug.Log(message: $"Calling DirectControl subscriber {cnt++}");
+                        Debug.Log(msg: $"Calling DirectControl subscriber {cnt++}");
                         del.DynamicInvoke(xmlCommand);
                         buttonAutoAdjust.Enabled = false;
                     }
                 }
                 else
-                    Debug.LogWarning(exception: 1, message: "DirectControl.InvocationList is empty");
+                    Debug.LogWarning(debugLevel: 1, msg: "DirectControl.InvocationList is empty");
             }
             catch (Exception ex)
             {
@@ -846,7 +846,7 @@ namespace Velvivel.IC.RCNet.Lumen
             }
             catch (Exception ex)
             {
-                Debug.LogError(exception: 1, message: ex.Message);
+                Debug.LogError(debugLevel: 1, msg: ex.Message);
                 throw;
             }
         }
@@ -862,13 +862,13 @@ namespace Velvivel.IC.RCNet.Lumen
             try
             {
                 if (!RequestDriver(DriverRequestIdentifier.InstrumentInRun, out bool request))
-                    Debug.LogError(exception: 1, message: "RequestDriver failed");
+                    Debug.LogError(debugLevel: 1, msg: "RequestDriver failed");
                 isDirectControlAllowed = !request;
                 EnableDisableControls();
             }
             catch (Exception ex)
             {
-                Debug.LogError(exception: 1, message: ex.Message);
+                Debug.LogError(debugLevel: 1, msg: ex.Message);
             }
         }
 
@@ -887,7 +887,7 @@ namespace Velvivel.IC.RCNet.Lumen
                 {
                     foreach (Delegate del in d)
                     {
-                        Debug.Log(message: $"Calling DirectControl subscriber {cnt++}");
+                        Debug.Log(msg: $"Calling DirectControl subscriber {cnt++}");
                         del.DynamicInvoke(xmlCommand);
                         buttonAutoAdjust.Enabled = false;
                     }
@@ -917,7 +917,7 @@ namespace Velvivel.IC.RCNet.Lumen
                     RaiseLogError(message, message);
                 }
                 else
-                    Debug.LogWarning(exception: 1, message: "DirectControl.InvocationList is empty");
+                    Debug.LogWarning(debugLevel: 1, msg: "DirectControl.InvocationList is empty");
             }
             catch (Exception ex)
             {
@@ -941,7 +941,7 @@ namespace Velvivel.IC.RCNet.Lumen
                 {
                     foreach (Delegate del in d)
                     {
-                        Debug.Log(message: $"Calling DirectControl subscriber {cnt++}");
+                        Debug.Log(msg: $"Calling DirectControl subscriber {cnt++}");
                         del.DynamicInvoke(xmlCommand);
                         buttonAutoAdjust.Enabled = false;
                     }
@@ -969,7 +969,7 @@ namespace Velvivel.IC.RCNet.Lumen
                     RaiseLogError(message, message);
                 }
                 else
-                    Debug.LogWarning(exception: 1, message: "DirectControl.InvocationList is empty");
+                    Debug.LogWarning(debugLevel: 1, msg: "DirectControl.InvocationList is empty");
             }
             catch (Exception ex)
             {
@@ -987,7 +987,7 @@ namespace Velvivel.IC.RCNet.Lumen
             Debug.Log();
             if (string.IsNullOrEmpty(errorMessageInLocalLanguage) || string.IsNullOrEmpty(errorMessageInEnglish))
                 return;
-            Debug.Log(message: errorMessageInEnglish);
+            Debug.Log(msg: errorMessageInEnglish);
             var logEntry = LogEntry;
             logEntry?.Invoke(errorMessageInLocalLanguage, errorMessageInEnglish);
         }
@@ -1015,12 +1015,12 @@ namespace Velvivel.IC.RCNet.Lumen
                 {
                     foreach (Delegate del in d)
                     {
-                        Debug.Log(message: $"Calling DirectControl subscriber {cnt++}");
+                        Debug.Log(msg: $"Calling DirectControl subscriber {cnt++}");
                         del.DynamicInvoke(xmlCommand);
                     }
                 }
                 else
-                    Debug.LogWarning(exception: 1, message: "DirectControl.InvocationList is empty");
+                    Debug.LogWarning(debugLevel: 1, msg: "DirectControl.InvocationList is empty");
 
                 // Called after sending so the buttons follow the check box immediately, without
                 // waiting for the next poll.

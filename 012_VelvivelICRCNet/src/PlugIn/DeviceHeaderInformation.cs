@@ -53,7 +53,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             }
         }
 
-        private class PluginModuleDescription : ConfigModuleDescription, IRCConfigModuleDescriptionDriverVersion
+        private class PluginModuleDescription : Virgo.ConfigModuleDescription, IRCConfigModuleDescriptionDriverVersion
         {
             private int DeviceId { get; set; }
 

@@ -1,6 +1,5 @@
 using System.Collections.ObjectModel;
 using System;
-using Agilent.RapidControl.UI.AutomationControlFramework;
 using Velvivel.IC.Lumen;
 using Velvivel.IC.Lumen.Data;
 using Velvivel.IC.Lumen.Status;

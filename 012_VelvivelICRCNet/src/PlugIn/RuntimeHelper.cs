@@ -1,13 +1,8 @@
 using System;
 using System.Collections.ObjectModel;
-using Velvivel.IC.Control.GetStatusIF.MCM;
-using Velvivel.IC.Control.GetStatusIF.IC;
 using Velvivel.IC.Lumen;
 using Velvivel.IC.Lumen.Status;
-using Velvivel.IC.RCNet.PlugIn.Vas;
 using System.ComponentModel;
-using Velvivel.IC.RCNet.Runtime.ConfigurationRegister;
-using Velvivel.IC.RCNet.FlamingoBL.Entities;
 using Velvivel.IC.RCNet.Generic.ManualControlUI.DataSource;
 
 namespace Velvivel.IC.RCNet.PlugIn
@@ -143,10 +138,10 @@ namespace Velvivel.IC.RCNet.PlugIn
             // states and the selected channel are set, so only those later assignments are
             // forwarded.
             lumenDefaultDataSource.PropertyChanged += RunTimeLumenModuleStatusPropertyChanged;
-            lumenDefaultDataSource.UVLampState = LampState.undefined;
+            lumenDefaultDataSource.UVLampState = LampState.Off;
             // Channel 1 is selected by default, matching the only channel marked as defined above.
             lumenDefaultDataSource.SelectedDetectorChannel = 1;
-            lumenDefaultDataSource.VISLampState = LampState.undefined;
+            lumenDefaultDataSource.VISLampState = LampState.Off;
             RunTimeLumenModuleStatus.Add(lumenDefaultDataSource);
 
             RunTimeMSBStatusHelper defaultMsbStatus = new RunTimeMSBStatusHelper();

@@ -183,10 +183,10 @@ namespace Velvivel.IC.RCNet.PlugIn
                 new LumenStatusObject()
                 {
                     IsAutoAdjusting = false,
-                    LastOnDemandSpectrum = new Lumen.Data.Spectrum(),
-                    MeasureMode = Lumen.Status.MeasureMode.MT_NONE,
-                    UVLampState = Lumen.Status.LampState.UNDEFINED,
-                    VISLampState = Lumen.Status.LampState.UNDEFINED,
+                    LastOnDemandSpectrum = new Velvivel.IC.Lumen.Data.Spectrum(),
+                    MeasureMode = Velvivel.IC.Lumen.Status.MeasureMode.ModeNone,
+                    UVLampState = Velvivel.IC.Lumen.Status.LampState.Off,
+                    VISLampState = Velvivel.IC.Lumen.Status.LampState.Off,
                     VISLampIsAvailable = true,
                     UVLampIsAvailable = true,
                     UVLampLife = 0,
@@ -316,12 +316,12 @@ namespace Velvivel.IC.RCNet.PlugIn
                 {
                     DosingDevice = "",
                     SensorStatus = 0,
-                    State = RCNet.Logic.RunTime.RunTimeEluentPMStatusHelper.EluentPMState.Idle,
+                    State = RunTimeEluentPMStatusHelper.EluentPMState.Idle,
                     EluentVolume = 0,
                     EjectedVolume = 0,
                     Port = 0,
                     ProductionMode = 0,
-                    MonitoringAction = RCNet.Logic.RunTime.RunTimeEluentPMStatusHelper.EluentPMMonitoringAction.RecordMessage
+                    MonitoringAction = RunTimeEluentPMStatusHelper.EluentPMMonitoringAction.RecordMessage
                 };
 
                 // Add
@@ -381,7 +381,7 @@ namespace Velvivel.IC.RCNet.PlugIn
         public void CopyFrom(StatusDataObject statusObject)
         {
             // Marks entry into the copy in the debug log with an empty message.
-            Helper.Debug.Log(Helper.ErrorType.DripDebug, string.Empty);
+            Helper.Debug.Log(Helper.Debug.Details, string.Empty);
             try
             {
                 #region ICModuleStatusObject
@@ -535,7 +535,7 @@ namespace Velvivel.IC.RCNet.PlugIn
                 LumenStatusList[0].IntegrationDuration = statusObject.LumenStatusList[0].IntegrationDuration;
                 // The spectrum is cloned, not assigned, so this snapshot does not share the
                 // spectrum instance with the source.
-                LumenStatusList[0].LastOnDemandSpectrum = Velvivel.IC.RCNet.Helper.Misc.Clone<Lumen.Data.Spectrum>(statusObject.LumenStatusList[0].LastOnDemandSpectrum);
+                LumenStatusList[0].LastOnDemandSpectrum = Velvivel.IC.RCNet.Helper.Misc.Clone<Velvivel.IC.Lumen.Data.Spectrum>(statusObject.LumenStatusList[0].LastOnDemandSpectrum);
                 LumenStatusList[0].IsAutoAdjusting = statusObject.LumenStatusList[0].IsAutoAdjusting;
                 LumenStatusList[0].UVLampLife = statusObject.LumenStatusList[0].UVLampLife;
                 LumenStatusList[0].VISLampLife = statusObject.LumenStatusList[0].VISLampLife;
@@ -623,7 +623,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 // The exception is logged and rethrown, so a failure partway leaves this object
                 // with only the sections copied before the fault.
-                Helper.Debug.LogError(Helper.ErrorType.DripDebug, String.Format("{0}", exc));
+                Helper.Debug.LogError(Helper.Debug.Details, String.Format("{0}", exc));
                 throw;
             }
         }

@@ -857,9 +857,9 @@ namespace Velvivel.IC.RCNet.PlugIn
 
                     // The device sends booleans, and the runtime view uses ON and OFF enum values
                     // instead.
-                    rt.PumpOnOffState = ic.PumpIsOn ? PumpState.ON : PumpState.OFF;
-                    rt.PeristalticPumpOnOffState = ic.PeristalticPumpIsOn ? PeristalticPumpState.ON : PeristalticPumpState.OFF;
-                    rt.VaDetectorCellOnOffState = ic.VaDetectorCellIsOn ? VaDetectorCellState.ON : VaDetectorCellState.OFF;
+                    rt.PumpOnOffState = ic.PumpIsOn ? PumpState.on : PumpState.off;
+                    rt.PeristalticPumpOnOffState = ic.PeristalticPumpIsOn ? PeristalticPumpState.on : PeristalticPumpState.off;
+                    rt.VaDetectorCellOnOffState = ic.VaDetectorCellIsOn ? VaDetectorCellState.on : VaDetectorCellState.off;
                     rt.VaDetectorCellState = ic.VaDetectorCellState;
                     rt.VaDetectorInfoCharge = ic.VaDetectorInfoCharge;
                     rt.VaDetectorInfoCurrent = ic.VaDetectorInfoCurrent;
@@ -878,13 +878,13 @@ namespace Velvivel.IC.RCNet.PlugIn
                     rt.PeristalticPumpDirection = f.PeristalticPumpDirection;
                     rt.PeristalticPumpRate = f.PeristalticPumpRate;
                     rt.PeristalticPumpState = f.PeristalticPumpState;
-                    rt.PeristalticPumpOnOffState = f.PeristalticPumpIsOn ? PeristalticPumpState.ON : PeristalticPumpState.OFF;
-                    rt.ManualControlState = f.ManualControlIsExecuted ? ManualControlState.ON : ManualControlState.OFF;
+                    rt.PeristalticPumpOnOffState = f.PeristalticPumpIsOn ? PeristalticPumpState.on : PeristalticPumpState.off;
+                    rt.ManualControlState = f.ManualControlIsExecuted ? ManualControlState.Busy : ManualControlState.Idle;
                     rt.RackType = f.RackType;
                     rt.StirrerRate = f.StirrerRate;
                     rt.StirrerDirection = f.StirrerDirection;
                     rt.StirrerState = f.StirrerState;
-                    rt.StirrerOnOffState = f.StirrerIsOn ? StirrerState.ON : StirrerState.OFF;
+                    rt.StirrerOnOffState = f.StirrerIsOn ? StirrerState.on : StirrerState.off;
                     rt.ArmPosition = f.ArmPosition;
                     rt.LiftPosition = f.LiftPosition;
                     rt.RackPosition = f.RackPosition;
@@ -947,7 +947,7 @@ namespace Velvivel.IC.RCNet.PlugIn
                 // hold at least one entry on every update, or the index throws.
                 var alias = this._statusData.AliasModuleStatusList[0].Clone();
                 rtAlias.Status = alias.Status;
-                rtAlias.CompressorIsOn = alias.CompressorIsOn ? CompressorOnOffState.ON : CompressorOnOffState.OFF;
+                rtAlias.CompressorIsOn = alias.CompressorIsOn ? CompressorOnOffState.on : CompressorOnOffState.off;
                 rtAlias.RackLeftType = alias.RackLeftType;
                 rtAlias.CoolingAvailable = alias.CoolingAvailable;
                 rtAlias.WashInProgress = alias.WashInProgress;
@@ -956,12 +956,12 @@ namespace Velvivel.IC.RCNet.PlugIn
                 rtAlias.RackPosition = alias.RackPosition;
                 rtAlias.NeedlePosition = alias.NeedlePosition;
                 rtAlias.SyringePosition = alias.SyringePosition;
-                rtAlias.CoolingState = alias.CoolingIsOn ? CoolingOnOffState.ON : CoolingOnOffState.OFF;
+                rtAlias.CoolingState = alias.CoolingIsOn ? CoolingOnOffState.on : CoolingOnOffState.off;
                 // The cooling temperature comes from the top-level status value, not from the
                 // Alias entry, and the same value is copied to the helper below.
                 rtAlias.CoolingTemperature = this.StatusData.AliasCoolTemperature;
                 rtAlias.CoolingSetPoint = alias.CoolingSetPoint;
-                helper.AliasCoolingOnOffState = alias.CoolingIsOn ? CoolingOnOffState.ON : CoolingOnOffState.OFF;
+                helper.AliasCoolingOnOffState = alias.CoolingIsOn ? CoolingOnOffState.on : CoolingOnOffState.off;
                 helper.RunTimeAliasModuleStatus[0] = rtAlias.Clone();
                 helper.AliasCoolingTemperature = this.StatusData.AliasCoolTemperature;
                 helper.AliasCoolerState = this.StatusData.AliasCoolerState;
@@ -999,7 +999,7 @@ namespace Velvivel.IC.RCNet.PlugIn
                 helper.ColumnHeaterTolerance = this.StatusData.ColumnHeaterTolerance;
                 helper.ColumnHeaterState = this.StatusData.ColumnHeaterState;
                 helper.ColumnHeaterTemperature = this.StatusData.ColumnHeaterTemperature;
-                helper.ColumnHeaterOnOffState = this.StatusData.ColumnHeaterIsOn ? ColumnHeaterOnOffState.ON : ColumnHeaterOnOffState.OFF;
+                helper.ColumnHeaterOnOffState = this.StatusData.ColumnHeaterIsOn ? ColumnHeaterOnOffState.on : ColumnHeaterOnOffState.off;
 
                 // The module name of the running process decides this. Inside the test
                 // application, direct control outside a run is forced on, and the flag stays on

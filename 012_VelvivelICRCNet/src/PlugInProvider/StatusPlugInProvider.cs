@@ -1,7 +1,5 @@
 using Agilent.RapidControl.ComponentProvider;
 using Agilent.RapidControl.DataInterfaces;
-using Agilent.RapidControl.IF;
-using Agilent.RapidControl.IFTypes;
 using Agilent.RapidControl.KeyValueIdentificationInterfaces;
 using Agilent.RapidControl.Types;
 using Agilent.RapidControl.UI.DashboardPlugInInterfaces;

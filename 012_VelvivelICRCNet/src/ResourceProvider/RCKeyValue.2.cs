@@ -4,32 +4,18 @@ using Agilent.RapidControl.GenericInterfaces;
 namespace Velvivel.IC.RCNet.ResourceProvider
 {
     /// <summary>
-    /// Generic storage for the key value kinds; the interfaces are declared on the derived classes.
+    /// Typed setter of the key value kinds (ID and Value are in RCKeyValue.cs).
     /// </summary>
-    internal class RCKeyValue <TValueType>
+    internal partial class RCKeyValue <T>
     {
-        #region IRCKeyValueValue<TValueType> Members
+        #region IRCKeyValueValue<T> Members
 
         /// <summary>
         /// Same effect as assigning Value, kept for the value setter interface.
         /// </summary>
-        public void SetValue(TValueType value) {
+        public void SetValue(T value) {
             Value = value;
         }
-
-        public TValueType Value {
-            get;
-            set;
-        }
-        #endregion
-
-        #region IRCKeyValue Members
-
-        public string ID {
-            get;
-            set;
-        }
-
         #endregion
     }
 }

@@ -5,7 +5,7 @@ namespace Velvivel.IC.RCNet.ResourceProvider {
   /// <summary>
   /// Typed value holder reached through the untyped GetValue and SetValue.
   /// </summary>
-  internal class RCKeyValue<T> : IRCKeyValueEx {
+  internal partial class RCKeyValue<T> : IRCKeyValueEx, IRCKeyValueValue {
 
     #region IRCKeyValue Member
 

@@ -3,8 +3,6 @@ using log4net;
 using System;
 using System.Reflection;
 using System.Xml.Serialization;
-using Velvivel.IC.RCNet.IF;
-using Velvivel.IC.RCNet.ResourceInterfaces.ResourceProvider;
 using Agilent.RapidControl.KeyValueIdentificationInterfaces;
 
 namespace Velvivel.IC.RCNet.ResourceProvider

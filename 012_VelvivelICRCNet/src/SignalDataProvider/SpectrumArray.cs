@@ -2,7 +2,7 @@ namespace Velvivel.IC.RCNet.SignalDataProvider
 {
     using Velvivel.IC.Lumen.Data;
 
-    public class SpectrumArray : Lumen.Data.Spectrum
+    public class SpectrumArray : Spectrum
     {
         /// <summary>
         /// This field is volatile so a reading thread sees the latest flag without a lock.

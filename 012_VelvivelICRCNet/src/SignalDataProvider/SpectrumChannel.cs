@@ -1,17 +1,21 @@
 namespace Velvivel.IC.RCNet.SignalDataProvider
 {
+    using System;
+    using Velvivel.IC.Method;
     using Velvivel.IC.RCNet.Helper;
 
     /// <summary>
     /// Passes every call to its own UVDetectorFeed, so each spectrum channel buffers separately.
     /// </summary>
-    internal class SpectrumChannel : ISpectrumTraceDataFeed
+    public class SpectrumChannel : ISpectrumTraceDataFeed
     {
         private readonly TraceBase.TraceDataType traceDataType;
 
         private readonly int channelNumber;
 
         private readonly ISpectrumFeed feed;
+
+        private readonly object lockObject = new object();
 
         public SpectrumChannel(int traceNumber)
         {
@@ -31,6 +35,14 @@ namespace Velvivel.IC.RCNet.SignalDataProvider
         {
             get { return this.channelNumber; }
         }
+
+        public int DataRate { get; set; }
+
+        public double Frequency { get; set; }
+
+        public int DetectorIndex { get; set; }
+
+        public MeasurementType MeasurementType { get; set; }
 
         public int NumberOfAcquisitionSpectra
         {
@@ -76,11 +88,50 @@ namespace Velvivel.IC.RCNet.SignalDataProvider
         }
 
         /// <summary>
-        /// Does nothing. Buffers are emptied only by StartCollecting, by StopCollecting or by
-        /// reading them out.
+        /// Clears the run bookkeeping (points, end of data, times) like Channel.Reset. Buffers are
+        /// emptied only by StartCollecting, by StopCollecting or by reading them out.
         /// </summary>
         public void Reset()
         {
+            lock (this.lockObject)
+            {
+                this.RuntimeInSecs = 0;
+                this.PointsCollected = 0;
+                this.EndOfData = false;
+                this.TimeOfLastRequest = DateTime.Now;
+                this.ElapsedTimeInSecs = 0;
+                this.CurrentTime = 0;
+            }
+        }
+
+        public double RuntimeInSecs { get; set; }
+
+        public double CurrentTime { get; set; }
+
+        public DateTime TimeOfLastRequest { get; set; }
+
+        public int ElapsedTimeInSecs { get; set; }
+
+        public int PointsCollected { get; private set; }
+
+        public bool EndOfData { get; private set; }
+
+        /// <summary>
+        /// Counts the spectra handed out; the trace ends when the run time is covered, one
+        /// spectrum every Frequency seconds (600 s at 0.5 s gives 1200 spectra).
+        /// </summary>
+        public void UpdatePointsCollected(int amount, int deviceNum, int traceNumber)
+        {
+            lock (this.lockObject)
+            {
+                this.PointsCollected += amount;
+                var totalPointsNeeded = (int)(this.RuntimeInSecs * (1 / this.Frequency));
+                Helper.Debug.Log(1, string.Format("deviceNum={0}, traceNumber={1}, ElapsedTimeInSecs={2}, PointsCollected={3}, TotalPointsNeeded={4}", deviceNum, traceNumber, this.ElapsedTimeInSecs, this.PointsCollected, totalPointsNeeded));
+                if (this.PointsCollected >= totalPointsNeeded)
+                {
+                    this.EndOfData = true;
+                }
+            }
         }
     }
 }

@@ -174,5 +174,9 @@ namespace Velvivel.IC.RCNet.SignalDataProvider
         }
 
         public double Value { get; private set; }
+
+        public int DeviceNumber { get; set; }
+
+        public int TraceNumber { get; set; }
     }
 }

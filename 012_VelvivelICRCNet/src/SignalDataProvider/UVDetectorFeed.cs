@@ -81,7 +81,7 @@ namespace Velvivel.IC.RCNet.SignalDataProvider
             {
                 var timestamp = spectrum.Timestamp;
 
-                var tempSpectrum = Misc.Clone(spectrum);
+                var tempSpectrum = Misc.Clone<SpectrumArray>(spectrum);
 
                 // The event auto-resets, so only the first spectrum after StartCollecting sets the
                 // offset. Later spectra get timestamps relative to it.
@@ -111,7 +111,7 @@ namespace Velvivel.IC.RCNet.SignalDataProvider
                         Debug.LogError(Debug.High, $"Current Timestamp ({timestamp}) smaller than Previous Timestamp ({this.lastTimeStamp})");
                     }
 
-                    var monitorSpectrum = Misc.Clone(spectrum);
+                    var monitorSpectrum = Misc.Clone<SpectrumArray>(spectrum);
 
                     // The injection mark is consumed only when a monitor spectrum is emitted.
                     // Unread earlier monitor spectra are then dropped and times restart at 0.

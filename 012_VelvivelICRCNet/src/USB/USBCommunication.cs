@@ -566,13 +566,13 @@ namespace Velvivel.IC.RCNet.USB
 		/// </summary>
 		private void DisposeDevice()
 		{
-			SafeNativeMethods.CoFreeUnusedLibraries();
+			if (Environment.OSVersion.Platform == PlatformID.Win32NT) SafeNativeMethods.CoFreeUnusedLibraries();
 
 			if (null != this.usbIOInterface)
 			{
 				// This drops every reference count held by the runtime wrapper, not just one. The
 				// field is cleared so it cannot be used afterwards.
-				Marshal.FinalReleaseComObject(this.usbIOInterface);
+				if (Marshal.IsComObject(this.usbIOInterface)) Marshal.FinalReleaseComObject(this.usbIOInterface);
 				this.usbIOInterface = null;
 			}
 

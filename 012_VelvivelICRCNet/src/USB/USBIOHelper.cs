@@ -189,10 +189,10 @@ namespace Velvivel.IC.RCNet.USB
         #region Nested type: USBStringDescriptor
 
         /// <summary>
-        /// CharSet.Auto means Unicode on Windows, so bString is marshaled as up to 255 UTF-16
+        /// CharSet.Unicode marshals bString as up to 255 UTF-16
         /// characters. USB string descriptors are UTF-16LE.
         /// </summary>
-        [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Auto)]
+        [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
         internal struct USBStringDescriptor
         {
             internal byte bLength;

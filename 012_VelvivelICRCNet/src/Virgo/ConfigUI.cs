@@ -6,10 +6,10 @@ using Velvivel.IC.Method.Instruments.MSBDevices;
 using Velvivel.IC.Method.Instruments.Modules;
 using Velvivel.IC.RCNet.DosinoSettings;
 using Velvivel.IC.RCNet.Helper;
-using Velvivel.IC.RCNet.MethodSerializationHelpers;
 using Velvivel.IC.RCNet.Virgo.DoseIn;
 using Velvivel.IC.RCNet.Virgo.Gradient;
 using Velvivel.IC.RCNet.Virgo.Regeneration;
+using Dosino = Velvivel.IC.Method.Instruments.MSBDevices.Dosino;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -870,7 +870,7 @@ namespace Velvivel.IC.RCNet.Virgo
 		/// </summary>
 		private GradientPumpData CreateGradientPumpObject()
 		{
-			var gradient = new Gradient.Gradient
+			var gradient = new Velvivel.IC.Method.Instruments.Modules.Gradient
 			{
 				AllPumps = new List<Pump>(),
 				Description = "Gradient",
@@ -2222,7 +2222,7 @@ namespace Velvivel.IC.RCNet.Virgo
 			}
 
 			// The dialog edits a copy, so Cancel leaves the stored Dosino untouched.
-			var dosinoSettings = new DosinoSettings
+			var dosinoSettings = new DosinoSettings.DosinoSettings
 			{
 				MethodDosino = DeepClone(dosino)
 			};

@@ -14,22 +14,13 @@ using Velvivel.IC.Control.Interfaces;
 using Velvivel.IC.Method.Instruments.MSBDevices;
 using Velvivel.IC.Method.Instruments.Modules;
 using Velvivel.IC.RCNet.Attributes;
-using Velvivel.IC.RCNet.ComponentProvider;
 using Velvivel.IC.RCNet.Communication;
-using Velvivel.IC.RCNet.Configuration;
 using Velvivel.IC.RCNet.Generic;
 using Velvivel.IC.RCNet.Generic.ManualControlUI.DataSource;
 using Velvivel.IC.RCNet.Helper;
 using Velvivel.IC.RCNet.LogHelpers;
-using Velvivel.IC.RCNet.Method.ChannelData;
 using Velvivel.IC.RCNet.ResourceProvider;
-using Velvivel.IC.RCNet.SampleManager;
-using Velvivel.IC.RCNet.Sequence;
-using Velvivel.IC.RCNet.Virgo.Communication;
 using Velvivel.IC.RCNet.Virgo.DoseIn;
-using Velvivel.IC.RCNet.Virgo.Pump.Control;
-using Velvivel.IC.RCNet.VirtualClass.Sequence;
-using Velvivel.IC.Sequence;
 using System.Collections.Concurrent;
 
 namespace Velvivel.IC.RCNet.Virgo
@@ -104,13 +95,13 @@ namespace Velvivel.IC.RCNet.Virgo
             {
                 // Loading marks the device as both connected and initialized in one step; no
                 // intermediate ready states are reported.
-                case DeviceState.Loaded:
+                case DeviceState.IDLE:
                     RaiseSetDeviceConnectionState(EDeviceConnectionStates.Connected);
-                    RaiseSetDeviceReadyState(EDeviceReadyStates.Initialized);
+                    RaiseSetDeviceReadyState(EDeviceReadyStates.eReady);
                     break;
                 // An unplugged automation state is reported as an unknown hardware error with
                 // empty parameters, because no device detail is available.
-                case DeviceState.AutomationUnplugged:
+                case DeviceState.ERROR:
                     //log error
                     IList<IList<string>> logExecution = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
                     IList<IList<string>> logDiagnostic = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
@@ -118,18 +109,18 @@ namespace Velvivel.IC.RCNet.Virgo
 
                     //raise device error
                     RaiseSetDeviceErrorState(EDeviceErrorStates.Error);
-                    RaiseLogError(ELogErrorCodes.HardwareFailed, error, error);
+                    RaiseLogError(ELogErrorCodes.eLogAndAbortCurrentRunOnly, error, error);
                     break;
                 // The event info text is passed as the first log parameter so the module error
                 // message carries the device's own description.
-                case DeviceState.SoftwareError:
+                case DeviceState.MODULE_ERROR:
                     logExecution = LogHelper.Instance.GetParamList(null, e.Info, "", "", "", "", "", "", "", "");
                     logDiagnostic = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
                     error = LogHelper.Instance.GetErrorMessage(LogExecutionType.UpdateState, LogActionType.ModuleError, ExecutionState.failed, logExecution, logDiagnostic);
 
                     //raise device error
                     RaiseSetDeviceErrorState(EDeviceErrorStates.Error);
-                    RaiseLogError(ELogErrorCodes.HardwareFailed, error, error);
+                    RaiseLogError(ELogErrorCodes.eLogAndAbortCurrentRunOnly, error, error);
                     break;
                 default:
                     break;
@@ -147,7 +138,7 @@ namespace Velvivel.IC.RCNet.Virgo
 
             switch (e.State)
             {
-                case DeviceState.DosinoIdle:
+                case DeviceState.DOS_STAT_IDLE:
                     UpdateDosinoState(e);
                     break;
                 case DeviceState.DosinoPumpFlushAct:
@@ -209,7 +200,7 @@ namespace Velvivel.IC.RCNet.Virgo
                     break;
                 // A timeout still updates the stored unit state before the error is raised. The
                 // unit number in the log is 1-based (e.Index + 1).
-                case DeviceState.DosinoTimeout:
+                case DeviceState.DOS_STAT_TIMEOUT:
                     UpdateDosinoState(e);
                     //log error
                     var logExecution = LogHelper.Instance.GetParamList(null, (e.Index + 1).ToString(), configDataObject.DeviceName, "", "", "", "", "", "", "");
@@ -218,14 +209,14 @@ namespace Velvivel.IC.RCNet.Virgo
 
                     //raise device error
                     RaiseSetDeviceErrorState(EDeviceErrorStates.Error);
-                    RaiseLogError(ELogErrorCodes.HardwareFailed, error, error);
+                    RaiseLogError(ELogErrorCodes.eLogAndAbortCurrentRunOnly, error, error);
                     break;
                 // A pump stroking state stops the run after the state is recorded.
                 case DeviceState.DosinoPumpStroking:
                     UpdateDosinoState(e);
-                    RequestRunStateChange(EDeviceRunStates.Stop);
+                    RequestRunStateChange(EDeviceRunStates.eRIdle);
                     break;
-                case DeviceState.AutomationUnplugged:
+                case DeviceState.ERROR:
                     // The error state is raised here and again after the message is built, so the
                     // device is flagged in error before the log text is prepared.
                     RaiseSetDeviceErrorState(EDeviceErrorStates.Error);
@@ -236,13 +227,13 @@ namespace Velvivel.IC.RCNet.Virgo
                     // hardware error with the raw info text.
                     if (e.Info.Contains("Cannot aspirate"))
                     {
-                        errorCode = ELogErrorCodes.BackEndConnectionFault;
+                        errorCode = ELogErrorCodes.eLogAndAbortCurrentRunOnly;
                         errorActionType = LogActionType.DosinoPistonPosition;
                         logExecution = LogHelper.Instance.GetParamList(null, (e.Index + 1).ToString(), "aspirate", configDataObject.DeviceName, "", "", "", "", "", "");
                     }
                     else
                     {
-                        errorCode = ELogErrorCodes.HardwareFailed;
+                        errorCode = ELogErrorCodes.eLogAndAbortCurrentRunOnly;
                         errorActionType = LogActionType.UnknownHardwareError;
                         logExecution = LogHelper.Instance.GetParamList(null, e.Info, "", "", "", "", "", "", "", "");
                     }
@@ -255,18 +246,18 @@ namespace Velvivel.IC.RCNet.Virgo
                     break;
                 // A loaded dosing unit reports the device as connected and initialized, the same
                 // as a loaded main device.
-                case DeviceState.DosinoLoaded:
+                case DeviceState.DOS_STAT_INIT:
                     RaiseSetDeviceConnectionState(EDeviceConnectionStates.Connected);
-                    RaiseSetDeviceReadyState(EDeviceReadyStates.Initialized);
+                    RaiseSetDeviceReadyState(EDeviceReadyStates.eReady);
                     break;
-                case DeviceState.SoftwareError:
+                case DeviceState.MODULE_ERROR:
                     logExecution = LogHelper.Instance.GetParamList(null, e.Info, "", "", "", "", "", "", "", "");
                     logDiagnostic = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
                     error = LogHelper.Instance.GetErrorMessage(LogExecutionType.UpdateState, LogActionType.ModuleError, ExecutionState.failed, logExecution, logDiagnostic);
 
                     //raise device error
                     RaiseSetDeviceErrorState(EDeviceErrorStates.Error);
-                    RaiseLogError(ELogErrorCodes.HardwareFailed, error, error);
+                    RaiseLogError(ELogErrorCodes.eLogAndAbortCurrentRunOnly, error, error);
                     break;
                 default:
                     break;
@@ -346,14 +337,14 @@ namespace Velvivel.IC.RCNet.Virgo
                     // DosinoStatus.
                     switch (e.State)
                     {
-                        case DeviceState.DosinoIdle:
-                        case DeviceState.Idle:
-                            SafeStatusDataObject.ICMSBStatusList[index].DosinoDoseInGradientStatus = (int)DeviceState.Idle;
-                            SafeStatusDataObject.ICMSBStatusList[index].DosinoRegenerationStatus = (int)DeviceState.Idle;
+                        case DeviceState.DOS_STAT_IDLE:
+                        case DeviceState.IDLE:
+                            SafeStatusDataObject.ICMSBStatusList[index].DosinoDoseInGradientStatus = (int)DeviceState.IDLE;
+                            SafeStatusDataObject.ICMSBStatusList[index].DosinoRegenerationStatus = (int)DeviceState.IDLE;
                             break;
-                        case DeviceState.AutomationUnplugged:
-                            SafeStatusDataObject.ICMSBStatusList[index].DosinoDoseInGradientStatus = (int)DeviceState.AutomationUnplugged;
-                            SafeStatusDataObject.ICMSBStatusList[index].DosinoRegenerationStatus = (int)DeviceState.AutomationUnplugged;
+                        case DeviceState.ERROR:
+                            SafeStatusDataObject.ICMSBStatusList[index].DosinoDoseInGradientStatus = (int)DeviceState.ERROR;
+                            SafeStatusDataObject.ICMSBStatusList[index].DosinoRegenerationStatus = (int)DeviceState.ERROR;
                             break;
                     }
                 }
@@ -422,7 +413,7 @@ namespace Velvivel.IC.RCNet.Virgo
             PumpOverPressure = false;
 
             //send notification to resource
-            RaiseSetDeviceErrorState(EDeviceErrorStates.WaitForAssist);
+            RaiseSetDeviceErrorState(EDeviceErrorStates.Error);
         }
 
         /// <summary>
@@ -435,7 +426,7 @@ namespace Velvivel.IC.RCNet.Virgo
             PumpUnderPressure = false;
 
             //send notification to resource
-            RaiseSetDeviceErrorState(EDeviceErrorStates.WaitForAssist);
+            RaiseSetDeviceErrorState(EDeviceErrorStates.Error);
         }
 
         /// <summary>
@@ -457,7 +448,7 @@ namespace Velvivel.IC.RCNet.Virgo
             Debug.Log(Debug.Level.Verbose, string.Empty);
 
             //send notification to resource
-            RaiseSetDeviceErrorState(EDeviceErrorStates.WaitForAssist);
+            RaiseSetDeviceErrorState(EDeviceErrorStates.Error);
         }
 
         /// <summary>

@@ -15,9 +15,7 @@ using Agilent.RapidControl.Types;
 
 using log4net;
 
-using Velvivel.IC.Control.Analog;
 using Velvivel.IC.Method.Instruments.Modules;
-using Velvivel.IC.Method.Instruments.DeviceModules;
 
 
 using Velvivel.IC.RCNet.Helper;
@@ -31,12 +29,8 @@ using Velvivel.IC.RCNet.Virgo.Method;
 using Velvivel.IC.RCNet.Virgo.Regeneration;
 
 #region EluentConditioningImports
-using Velvivel.IC.RCNet.EluentConditioningModule;
-using Velvivel.IC.RCNet.Virgo.EluentConditioningModule.Central;
-using Velvivel.IC.RCNet.Virgo.EluentConditioningModule.ExtensionModules;
 #endregion EluentConditioningImports
 
-using VelvivelInstrumentsDeviceModuleDriverModule;
 
 namespace Velvivel.IC.RCNet.Virgo
 {
@@ -98,7 +92,7 @@ namespace Velvivel.IC.RCNet.Virgo
             Debug.Log(1);
             // The error state is switched before the runtimes and the method are set up, so the
             // device reads as locked while setup is running.
-            RaiseSetDeviceErrorState(EDeviceErrorStates.Ready2Locked);
+            RaiseSetDeviceErrorState(EDeviceErrorStates.NoError);
             UpdateChannelRuntimes();
             SetupMethod();
             // Completion is signalled before the log message is built. Waiters are therefore not
@@ -115,7 +109,7 @@ namespace Velvivel.IC.RCNet.Virgo
 
             // The success text for LoadMethod is sent through the log-error channel with the
             // FatalError code.
-            RaiseLogError(ELogErrorCodes.FatalError, informationText, informationText, false);
+            RaiseLogError(ELogErrorCodes.eLogAndAbortSequence, informationText, informationText, false);
             Debug.Log(1,"end");
         }
 
@@ -312,7 +306,7 @@ namespace Velvivel.IC.RCNet.Virgo
                                      var polarity = 1;
                                     // For conductivity detectors, user is allowed to change polarity of the values in detector-module definition.
                                     // Here we return data using the selected polarity.
-                                    if (chan.MeasurementType == Channel.MeasurementTypeEnum.Conductivity &&
+                                    if (chan.MeasurementType == Velvivel.IC.Method.MeasurementType.Conductivity &&
                                         methodDataObject.ConductivityDetectors[chan.DetectorIndex].Polarity == 1)
                                         polarity = -1;
 
@@ -432,7 +426,7 @@ namespace Velvivel.IC.RCNet.Virgo
                 {
                     PollDeviceStatuses();
                 }
-                if (basicState.RunState == EDeviceRunStates.PostRunning)
+                if (basicState.RunState == EDeviceRunStates.eRPostRun)
                 {
                     var postTime = methodDataObject.PostTime;
                     // The post run is measured in minutes since its UTC start. The remaining time
@@ -601,7 +595,7 @@ namespace Velvivel.IC.RCNet.Virgo
                                         var polarity = 1;
                                         // For conductivity detectors, user is allowed to change polarity of the values in detector-module definition.
                                         // Here we return data using the selected polarity.
-                                        if (chan.MeasurementType == Channel.MeasurementTypeEnum.Conductivity &&
+                                        if (chan.MeasurementType == Velvivel.IC.Method.MeasurementType.Conductivity &&
                                             methodDataObject.ConductivityDetectors[chan.DetectorIndex].Polarity == 1)
                                             polarity = -1;
 
@@ -685,7 +679,7 @@ namespace Velvivel.IC.RCNet.Virgo
                     Name = msbDevice.Name,
                     Type = msbDevice.Type,
                     Volume = msbDevice.Volume,
-                    ConfigurationType = TTEditor.InstrumentMsbDevice.MsbDeviceType.None
+                    ConfigurationType = TTEditor.InstrumentMsbDevice.MsbDeviceType.Default
                 };
 
                 // Regeneration is checked first, so a device used for both regeneration and
@@ -696,7 +690,7 @@ namespace Velvivel.IC.RCNet.Virgo
                 }
                 else if (IsPartOfDoseInGradient(msbDevice.Index))
                 {
-                    device.ConfigurationType = TTEditor.InstrumentMsbDevice.MsbDeviceType.DoseInPump;
+                    device.ConfigurationType = TTEditor.InstrumentMsbDevice.MsbDeviceType.DoseInGradient;
                 }
                 devices.Add(device);
             }
@@ -756,10 +750,10 @@ namespace Velvivel.IC.RCNet.Virgo
                 return false;
             }
             var doseInData = DoseInData.FromXml(configDataObject.Instrument.DoseIn);
-            // Pump numbers are 1-based against the 0-based index.
+            // A dosino takes part when it is the GradientDosino of one of the entries.
             return doseInData.DoseInGradientData != null &&
                    doseInData.DoseInGradientData.Any(
-                       doseInGradientData => Convert.ToInt32(doseInGradientData.Pump) - 1 == index);
+                       doseInGradientData => doseInGradientData.GradientDosino?.Index == index);
         }
 
         /// <summary>

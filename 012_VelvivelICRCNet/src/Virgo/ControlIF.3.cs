@@ -1,4 +1,3 @@
-using Agilent.RapidControl.Controls;
 using Agilent.RapidControl.DataInterfaces;
 using Agilent.RapidControl.ResourceInterfaces;
 using Agilent.RapidControl.Types;
@@ -10,6 +9,7 @@ using Velvivel.IC.RCNet.Virgo.Method;
 using System;
 using System.Collections.Generic;
 using System.Threading;
+using Channel = Velvivel.IC.RCNet.Helper.Channel;
 
 namespace Velvivel.IC.RCNet.Virgo
 {
@@ -105,7 +105,7 @@ namespace Velvivel.IC.RCNet.Virgo
       IList<IList<string>> paramList;
       IList<IList<string>> solutionParamList;
 
-      Debug.Log(Channel.Global, string.Format("DeviceNum={0}", DeviceNum));
+      Debug.Log(Debug.Information, string.Format("DeviceNum={0}", DeviceNum));
 
       try
       {
@@ -121,18 +121,18 @@ namespace Velvivel.IC.RCNet.Virgo
 
         string deviceDescription = configDataObject.DeviceName + " " + configDataObject.SerialNumber;
 
-        RaiseSetDeviceConnectionState(EDeviceConnectionStates.DeviceConnection_Connected);
-        RaiseSetDeviceReadyState(EDeviceReadyStates.DeviceReady_Not_Ready);
-        RaiseSetDeviceRunState(EDeviceRunStates.DeviceRun_NoRun);
-        RaiseSetDeviceErrorState(EDeviceErrorStates.DeviceError_None);
+        RaiseSetDeviceConnectionState(EDeviceConnectionStates.Connected);
+        RaiseSetDeviceReadyState(EDeviceReadyStates.eNotReady);
+        RaiseSetDeviceRunState(EDeviceRunStates.eRIdle);
+        RaiseSetDeviceErrorState(EDeviceErrorStates.NoError);
 
-        paramList = LogHelper.Instance.GetParamList(deviceName: deviceDescription);
+        paramList = LogHelper.Instance.GetParamList(param0: deviceDescription);
         solutionParamList = LogHelper.Instance.GetParamList();
         errorMessages = new List<string>
         {
           LogHelper.Instance.GetErrorMessage(LogExecutionType.InstrumentInitialization, LogActionType.DeviceInitializing, ExecutionState.succeeded, paramList, solutionParamList)
         };
-        RaiseLogError(ELogErrorCodes.Error_Informational, errorMessages[0], errorMessages[0]);
+        RaiseLogError(ELogErrorCodes.eLogInformationMessage, errorMessages[0], errorMessages[0]);
 
         // The connection attempt runs on a pool thread, so this method returns before the device
         // is connected; Initialized becomes true only at the end of a successful attempt, and
@@ -158,7 +158,7 @@ namespace Velvivel.IC.RCNet.Virgo
 
             errorMessages.Clear();
             bool connected = this.virgoControlDevice.InitializeDevice(out errorMessages);
-            RaiseSetDeviceConnectionState(connected ? EDeviceConnectionStates.DeviceConnection_Connected : EDeviceConnectionStates.DeviceConnection_Disconnected);
+            RaiseSetDeviceConnectionState(connected ? EDeviceConnectionStates.Connected : EDeviceConnectionStates.Disconnected);
 
             if (connected)
             {
@@ -166,8 +166,8 @@ namespace Velvivel.IC.RCNet.Virgo
               // these steps run on a device already marked initialized.
               ReportInitialized();
               SetupIdleMode();
-              RaiseSetDeviceReadyState(EDeviceReadyStates.DeviceReady_Ready);
-              RaiseSetDeviceErrorState(EDeviceErrorStates.DeviceError_None);
+              RaiseSetDeviceReadyState(EDeviceReadyStates.eReady);
+              RaiseSetDeviceErrorState(EDeviceErrorStates.NoError);
               SetupIdleMode();
               // The firmware and serial refresh runs only after a successful connect, because it
               // reads values from the live device.
@@ -180,7 +180,7 @@ namespace Velvivel.IC.RCNet.Virgo
             }
             else
             {
-              RaiseSetDeviceErrorState(EDeviceErrorStates.DeviceError_Error);
+              RaiseSetDeviceErrorState(EDeviceErrorStates.Error);
 
               // The device may fail without returning any message; a generic connection-failed
               // message is added so the user still sees one entry.
@@ -196,7 +196,7 @@ namespace Velvivel.IC.RCNet.Virgo
               // messages give "a\r\nb\r\n".
               foreach (string message in errorMessages)
               {
-                RaiseErrorMessageState(EDeviceErrorStates.DeviceError_Error, message);
+                RaiseErrorMessageState(EDeviceErrorStates.Error, message);
                 fatalMessage = fatalMessage + message + "\r\n";
               }
               // Throwing here ends the work item. The catch below only logs, so the failure
@@ -207,7 +207,7 @@ namespace Velvivel.IC.RCNet.Virgo
           }
           catch (Exception ex)
           {
-            Debug.LogErrorFormat(Channel.Global, "{0}", ex);
+            Debug.LogErrorFormat(Debug.Information, "{0}", ex);
           }
         });
       }
@@ -222,7 +222,7 @@ namespace Velvivel.IC.RCNet.Virgo
     /// </summary>
     private void UpdateConfigurationFromInstrument()
     {
-      Debug.Log(Channel.Global, string.Empty);
+      Debug.Log(Debug.Information, string.Empty);
 
       bool firmwareChanged;
       bool serialChanged = false;
@@ -263,18 +263,18 @@ namespace Velvivel.IC.RCNet.Virgo
 
     private void VirgoControlDevice_ConnectionChangedEvent(object sender, Velvivel.IC.Method.ConnectionChangedEventArgs e)
     {
-      Debug.Log(Channel.Global, string.Format("e.Instrument={0}, e.Error={1}", e.InstrumentId, e.Error));
+      Debug.Log(Debug.Information, string.Format("e.Instrument={0}, e.Error={1}", e.InstrumentId, e.Error));
 
       // The lost-connection message is issued only once until the handle is reset again, so
       // repeated error events do not flood the log. An event with error 0 is ignored here.
       if (e.Error != 0 && !disconnectionMessageIssued.WaitOne(0))
       {
-        RaiseSetDeviceConnectionState(EDeviceConnectionStates.DeviceConnection_Disconnected);
+        RaiseSetDeviceConnectionState(EDeviceConnectionStates.Disconnected);
 
         IList<IList<string>> paramList = LogHelper.Instance.GetParamList(null, configDataObject.DeviceName, configDataObject.TypeId, configDataObject.SerialNumber, "", "", "", "", "", "");
         IList<IList<string>> solutionParamList = LogHelper.Instance.GetParamList();
         string errorMsg = LogHelper.Instance.GetErrorMessage(LogExecutionType.UpdateState, LogActionType.InstrumentConnectionLost, ExecutionState.failed, paramList, solutionParamList);
-        RaiseLogError(ELogErrorCodes.Error_NeedUserAttention, errorMsg, errorMsg);
+        RaiseLogError(ELogErrorCodes.eLogWarningMessage, errorMsg, errorMsg);
 
         disconnectionMessageIssued.Set();
       }
@@ -282,7 +282,7 @@ namespace Velvivel.IC.RCNet.Virgo
 
     public void InitializeDeviceForPostSequencePhase()
     {
-      Debug.Log(Channel.Global, string.Empty);
+      Debug.Log(Debug.Information, string.Empty);
 
       lock (DataObjectLock)
       {
@@ -302,7 +302,7 @@ namespace Velvivel.IC.RCNet.Virgo
 
     public void InitializeDeviceForPreSequencePhase()
     {
-      Debug.Log(Channel.Global, string.Empty);
+      Debug.Log(Debug.Information, string.Empty);
 
       lock (DataObjectLock)
       {
@@ -330,7 +330,7 @@ namespace Velvivel.IC.RCNet.Virgo
     /// </summary>
     public void InitializeDeviceForRun(IRCInitializeDeviceFlags flags)
     {
-      Debug.Log(Channel.Global, string.Format("DeviceNum={0}, flags.BaselineCheck={1}, flags.Preview={2}, flags.Shutdown={3}", DeviceNum, flags.BaselineCheck, flags.Preview, flags.Shutdown));
+      Debug.Log(Debug.Information, string.Format("DeviceNum={0}, flags.BaselineCheck={1}, flags.Preview={2}, flags.Shutdown={3}", DeviceNum, flags.BaselineCheck, flags.Preview, flags.Shutdown));
 
       try
       {
@@ -339,7 +339,7 @@ namespace Velvivel.IC.RCNet.Virgo
 
         // Run setup happens only when the leak alarm is off. With a leak, the user is told and the
         // run state stays unchanged, with no exception.
-        if (leakAlarmValue == Velvivel.IC.Control.Interfaces.LeakAlarmValue.AlarmOff)
+        if (leakAlarmValue == Velvivel.IC.Control.Interfaces.LeakAlarmValue.Off)
         {
           // Initializing run flags
           runStarted = false;
@@ -397,24 +397,24 @@ namespace Velvivel.IC.RCNet.Virgo
           this.InitializeAuxChannels();
 
           this.isPostTimeComplete = false;
-          RaiseSetDeviceErrorState(EDeviceErrorStates.DeviceError_None);
-          RaiseSetDeviceReadyState(EDeviceReadyStates.DeviceReady_Not_Ready);
+          RaiseSetDeviceErrorState(EDeviceErrorStates.NoError);
+          RaiseSetDeviceReadyState(EDeviceReadyStates.eNotReady);
 
           // The move to pre-run comes last; IsDeviceInitializedForRun reports ready only in that
           // state.
-          this.RequestRunStateChange(EDeviceRunStates.DeviceRun_InPreRun);
+          this.RequestRunStateChange(EDeviceRunStates.eRPrerun);
         }
         else
         {
-          IList<IList<string>> paramList = LogHelper.Instance.GetParamList(deviceName: configDataObject.DeviceName);
+          IList<IList<string>> paramList = LogHelper.Instance.GetParamList(param0: configDataObject.DeviceName);
           IList<IList<string>> solutionParamList = LogHelper.Instance.GetParamList();
           string errorMsg = LogHelper.Instance.GetErrorMessage(LogExecutionType.RunningEngine, LogActionType.LeakDetected, ExecutionState.failed, paramList, solutionParamList);
-          RaiseLogError(ELogErrorCodes.Error_NeedUserAttention, errorMsg, errorMsg);
+          RaiseLogError(ELogErrorCodes.eLogWarningMessage, errorMsg, errorMsg);
         }
       }
       catch (Exception ex)
       {
-        Debug.LogError(Channel.Global, string.Format("{0}", ex));
+        Debug.LogError(Debug.Information, string.Format("{0}", ex));
         throw;
       }
     }
@@ -423,7 +423,7 @@ namespace Velvivel.IC.RCNet.Virgo
 
     public void InjectorFill(int injectorsCount, int deviceID, int index, LogExecutionType logExecutionType)
     {
-      Debug.Log(Channel.Global, string.Empty);
+      Debug.Log(Debug.Information, string.Empty);
       if (this.virgoControlDevice != null)
       {
         this.virgoControlDevice.InjectorFill(injectorsCount, deviceID, index);
@@ -434,12 +434,12 @@ namespace Velvivel.IC.RCNet.Virgo
       IList<IList<string>> paramList = LogHelper.Instance.GetParamList(null, (index + 1).ToString(), "Fill", "", "", "", "", "", this.configDataObject.DeviceName, "");
       IList<IList<string>> solutionParamList = LogHelper.Instance.GetParamList();
       string errorMsg = LogHelper.Instance.GetErrorMessage(logExecutionType, LogActionType.InjectorSwitch, ExecutionState.succeeded, paramList, solutionParamList);
-      RaiseLogError(ELogErrorCodes.Error_Informational, errorMsg, errorMsg);
+      RaiseLogError(ELogErrorCodes.eLogInformationMessage, errorMsg, errorMsg);
     }
 
     public void InjectorInject(int injectorsCount, int deviceID, int index, LogExecutionType logExecutionType)
     {
-      Debug.Log(Channel.Global, string.Empty);
+      Debug.Log(Debug.Information, string.Empty);
       if (this.virgoControlDevice != null)
       {
         this.virgoControlDevice.InjectorInject(injectorsCount, deviceID, index);
@@ -449,7 +449,7 @@ namespace Velvivel.IC.RCNet.Virgo
       IList<IList<string>> paramList = logHelper.GetParamList(null, (index + 1).ToString(), "Inject", "", "", "", "", "", this.configDataObject.DeviceName, "");
       IList<IList<string>> solutionParamList = LogHelper.Instance.GetParamList();
       string errorMsg = LogHelper.Instance.GetErrorMessage(logExecutionType, LogActionType.InjectorSwitch, ExecutionState.succeeded, paramList, solutionParamList);
-      RaiseLogError(ELogErrorCodes.Error_Informational, errorMsg, errorMsg);
+      RaiseLogError(ELogErrorCodes.eLogInformationMessage, errorMsg, errorMsg);
     }
 
     #endregion Injector Fill/Inject Position switch implementation
@@ -460,7 +460,7 @@ namespace Velvivel.IC.RCNet.Virgo
 
     public bool IsAutoConfigResolutionNeeded(string[] deviceId, string[] autoConfigSettings)
     {
-      Debug.Log(Channel.Global, string.Empty);
+      Debug.Log(Debug.Information, string.Empty);
 
       // Virgo has no autoconfig; autoconfig is done in templates
       return false;
@@ -468,7 +468,7 @@ namespace Velvivel.IC.RCNet.Virgo
 
     public bool IsDeviceInitializedForPostSequencePhase()
     {
-      Debug.Log(Channel.Global, string.Empty);
+      Debug.Log(Debug.Information, string.Empty);
 
       //#14987
       bool result;
@@ -476,20 +476,20 @@ namespace Velvivel.IC.RCNet.Virgo
       {
         result = (postSequencePhase == SequencePhase.Initialized);
       }
-      Debug.Log(Channel.Global, string.Format("DeviceNum={0}, {1}", DeviceNum, result));
+      Debug.Log(Debug.Information, string.Format("DeviceNum={0}, {1}", DeviceNum, result));
       return result;
     }
 
     public bool IsDeviceInitializedForPreSequencePhase()
     {
-      Debug.Log(Channel.Global, string.Empty);
+      Debug.Log(Debug.Information, string.Empty);
 
       bool result;
       lock (DataObjectLock)
       {
         result = (preSequencePhase == SequencePhase.Initialized);
       }
-      Debug.Log(Channel.Global, string.Format("DeviceNum={0}, {1}", DeviceNum, result));
+      Debug.Log(Debug.Information, string.Format("DeviceNum={0}, {1}", DeviceNum, result));
       return result;
     }
 
@@ -498,7 +498,7 @@ namespace Velvivel.IC.RCNet.Virgo
     /// </summary>
     public bool IsDeviceInitializedForRun()
     {
-      Debug.Log(Channel.Global, string.Empty);
+      Debug.Log(Debug.Information, string.Empty);
 
       bool result = false;
 
@@ -515,19 +515,19 @@ namespace Velvivel.IC.RCNet.Virgo
           localRunStarted = this.runStarted;
           localAborted = this.aborted;
         }
-        result = !localRunStarted && !localAborted && (localBasicState.RunState == EDeviceRunStates.DeviceRun_InPreRun);
-        Debug.Log(Channel.Global, string.Format("localRunStarted={0}, localAborted={1}, localBasicState.RunState={2}", localRunStarted, localAborted, localBasicState.RunState));
+        result = !localRunStarted && !localAborted && (localBasicState.RunState == EDeviceRunStates.eRPrerun);
+        Debug.Log(Debug.Information, string.Format("localRunStarted={0}, localAborted={1}, localBasicState.RunState={2}", localRunStarted, localAborted, localBasicState.RunState));
 
         if (result == true)
         {
-          this.RaiseSetDeviceReadyState(EDeviceReadyStates.DeviceReady_Ready);
+          this.RaiseSetDeviceReadyState(EDeviceReadyStates.eReady);
         }
       }
       catch (Exception)
       {
       }
 
-      Debug.Log(Channel.Global, string.Format("DeviceNum={0}, {1}", DeviceNum, result));
+      Debug.Log(Debug.Information, string.Format("DeviceNum={0}, {1}", DeviceNum, result));
       return result;
     }
 
@@ -539,16 +539,16 @@ namespace Velvivel.IC.RCNet.Virgo
       // completed, whatever the device itself reports.
       if (this.downloadSettingsComplete.WaitOne(0) == false)
       {
-        result = EDeviceReadyForInjection.DeviceNotReadyForInjection;
+        result = EDeviceReadyForInjection.eDeviceNotReady;
       }
 
-      Debug.Log(Channel.Global, string.Format("result={0}", result));
+      Debug.Log(Debug.Information, string.Format("result={0}", result));
       return result;
     }
 
     public bool IsDeviceRunComplete()
     {
-      Debug.Log(Channel.Global, string.Empty);
+      Debug.Log(Debug.Information, string.Empty);
 
       bool result;
 
@@ -567,7 +567,7 @@ namespace Velvivel.IC.RCNet.Virgo
       // post time when post time is used. No-run and any unknown state count as complete.
       switch (localBasicState.RunState)
       {
-        case EDeviceRunStates.DeviceRun_InPostRun:
+        case EDeviceRunStates.eRPostRun:
           localIsPostTimeComplete = this.IsPostRunComplete();
           result = localIsPostTimeComplete;
 
@@ -577,16 +577,16 @@ namespace Velvivel.IC.RCNet.Virgo
           }
           break;
 
-        case EDeviceRunStates.DeviceRun_NoRun:
+        case EDeviceRunStates.eRIdle:
           result = true;
           break;
 
-        case EDeviceRunStates.DeviceRun_InPreRun:
-        case EDeviceRunStates.DeviceRun_InjectSample:
+        case EDeviceRunStates.eRPrerun:
+        case EDeviceRunStates.eRInjecting:
           result = localAborted;
           break;
 
-        case EDeviceRunStates.DeviceRun_Run:
+        case EDeviceRunStates.eRRun:
           result = localAborted;
           if (!result && localMethodDataObject.UsePostTime)
           {
@@ -613,20 +613,20 @@ namespace Velvivel.IC.RCNet.Virgo
         // then log the "source_completed" message
         if (!localAborted)
         {
-          IList<IList<string>> paramList = LogHelper.Instance.GetParamList(deviceName: configDataObject.DeviceName);
+          IList<IList<string>> paramList = LogHelper.Instance.GetParamList(param0: configDataObject.DeviceName);
           IList<IList<string>> solutionParamList = LogHelper.Instance.GetParamList();
           string errorMsg = LogHelper.Instance.GetErrorMessage(LogExecutionType.RunningEngine, LogActionType.RunComplete, ExecutionState.succeeded, paramList, solutionParamList);
-          RaiseLogError(ELogErrorCodes.Error_Informational, errorMsg, errorMsg);
+          RaiseLogError(ELogErrorCodes.eLogInformationMessage, errorMsg, errorMsg);
         }
       }
 
-      Debug.Log(Channel.Global, string.Format("DeviceNum={0}, {1}", DeviceNum, result));
+      Debug.Log(Debug.Information, string.Format("DeviceNum={0}, {1}", DeviceNum, result));
       return result;
     }
 
     public bool IsPostSequencePhaseComplete()
     {
-      Debug.Log(Channel.Global, string.Empty);
+      Debug.Log(Debug.Information, string.Empty);
 
 
       bool result;
@@ -639,7 +639,7 @@ namespace Velvivel.IC.RCNet.Virgo
 
     public bool IsPreSequencePhaseComplete()
     {
-      Debug.Log(Channel.Global, string.Empty);
+      Debug.Log(Debug.Information, string.Empty);
 
       bool result;
       lock (DataObjectLock)
@@ -651,14 +651,14 @@ namespace Velvivel.IC.RCNet.Virgo
 
     public bool IsPresetInjectionInfoComplete()
     {
-      Debug.Log(Channel.Global, string.Empty);
+      Debug.Log(Debug.Information, string.Empty);
 
       return false;
     }
 
     public void PerformInjection(IRCInjectionInfo injectInfo)
     {
-      Debug.Log(Channel.Global, string.Empty);
+      Debug.Log(Debug.Information, string.Empty);
 
       try
       {
@@ -678,13 +678,13 @@ namespace Velvivel.IC.RCNet.Virgo
           IList<IList<string>> paramList = LogHelper.Instance.GetParamList();
           IList<IList<string>> solutionParamList = LogHelper.Instance.GetParamList();
           string errorMsg = LogHelper.Instance.GetErrorMessage(LogExecutionType.RunningEngine, LogActionType.MultipleInjectorsNotSupported, ExecutionState.failed, paramList, solutionParamList);
-          RaiseLogError(ELogErrorCodes.Error_NeedUserAttention, errorMsg, errorMsg);
+          RaiseLogError(ELogErrorCodes.eLogWarningMessage, errorMsg, errorMsg);
         }
 
         // #23458
         if (injectInfo.Injectors[0].Injection != null)
         {
-          Debug.Log(Channel.Global, string.Format("Current Injection: InjectorTypeID={0}, InjectionVial={1}, InjectionVolume={2}, OnSampleIDMismatch={3}, SampleID={4}, VolumeSpecified={5}",
+          Debug.Log(Debug.Information, string.Format("Current Injection: InjectorTypeID={0}, InjectionVial={1}, InjectionVolume={2}, OnSampleIDMismatch={3}, SampleID={4}, VolumeSpecified={5}",
            injectInfo.Injectors[0].InjectorTypeID,
            injectInfo.Injectors[0].Injection.InjectionVial,
            injectInfo.Injectors[0].Injection.InjectionVolume,
@@ -715,14 +715,14 @@ namespace Velvivel.IC.RCNet.Virgo
             }
             else
             {
-              RaiseLogError(ELogErrorCodes.Error_UnableToAchieveConcentration, errMsg, errMsg);
+              RaiseLogError(ELogErrorCodes.eLogWarningMessage, errMsg, errMsg);
             }
           }
         }
 
         if (injectInfo.Injectors[0].NextInjection != null)
         {
-          Debug.Log(Channel.Global, string.Format("Next    Injection: InjectorTypeID={0}, InjectionVial={1}, InjectionVolume={2}, OnSampleIDMismatch={3}, SampleID={4}, VolumeSpecified={5}",
+          Debug.Log(Debug.Information, string.Format("Next    Injection: InjectorTypeID={0}, InjectionVial={1}, InjectionVolume={2}, OnSampleIDMismatch={3}, SampleID={4}, VolumeSpecified={5}",
            injectInfo.Injectors[0].InjectorTypeID,
            injectInfo.Injectors[0].NextInjection.InjectionVial,
            injectInfo.Injectors[0].NextInjection.InjectionVolume,
@@ -742,28 +742,28 @@ namespace Velvivel.IC.RCNet.Virgo
 
         // The change to the inject state is requested only once per run, and never for an external
         // injector.
-        if (localBasicState.RunState != EDeviceRunStates.DeviceRun_InjectSample &&
+        if (localBasicState.RunState != EDeviceRunStates.eRInjecting &&
           injectInfo.Injectors[0].InjectorTypeID != "EXTERNAL")
         {
-          RequestRunStateChange(EDeviceRunStates.DeviceRun_InjectSample);
+          RequestRunStateChange(EDeviceRunStates.eRInjecting);
 
           if (!localAborted)
           {
             // create log message
-            IList<IList<string>> paramList = LogHelper.Instance.GetParamList(deviceName: configDataObject.DeviceName);
+            IList<IList<string>> paramList = LogHelper.Instance.GetParamList(param0: configDataObject.DeviceName);
             IList<IList<string>> solutionParamList = LogHelper.Instance.GetParamList();
             string errorMsg = LogHelper.Instance.GetErrorMessage(LogExecutionType.RunningEngine, LogActionType.InjectionStarted, ExecutionState.succeeded, paramList, solutionParamList);
-            RaiseLogError(ELogErrorCodes.Error_Informational, errorMsg, errorMsg);
+            RaiseLogError(ELogErrorCodes.eLogInformationMessage, errorMsg, errorMsg);
           }
         }
       }
       catch (Exception ex)
       {
-        Debug.LogError(Channel.Global, string.Format("{0}", ex));
+        Debug.LogError(Debug.Information, string.Format("{0}", ex));
         throw;
       }
 
-      Debug.Log(Channel.Global, "end");
+      Debug.Log(Debug.Information, "end");
     }
     #endregion
     #endregion

@@ -55,7 +55,7 @@ namespace Velvivel.IC.RCNet.Virgo {
 							// DoseVial1 takes its volume from the current injection and DoseVial2
 							// from the next one, so each needs that injection with
 							// VolumeSpecified.
-							case TTEditor.UserControls.TimeTable.UserControls.Dosino.TTDosinoVolumeInput.DoseVial1:
+							case TTEditor.UserControls.TimeTable.UserControls.Dosino.TTDosinoVolumeInput.InjectionVolume:
 								if (currentSampleInjectionType != null && currentSampleInjectionType.VolumeSpecified) {
 									break;
 								}
@@ -63,7 +63,7 @@ namespace Velvivel.IC.RCNet.Virgo {
 								IList<IList<string>> nullParamList = LogHelpers.LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
 								errorMessage = LogHelpers.LogHelper.Instance.GetErrorMessage(LogHelpers.LogExecutionType.LoadMethod, LogHelpers.LogActionType.TimeProgramMissingInformationVolume, LogHelpers.ExecutionState.failed, paramList, nullParamList);
 								return false;
-							case TTEditor.UserControls.TimeTable.UserControls.Dosino.TTDosinoVolumeInput.DoseVial2:
+							case TTEditor.UserControls.TimeTable.UserControls.Dosino.TTDosinoVolumeInput.InjectionVolumeNextSample:
 								if (nextSampleInjectionType != null && nextSampleInjectionType.VolumeSpecified) {
 									break;
 								}
@@ -81,7 +81,7 @@ namespace Velvivel.IC.RCNet.Virgo {
 						}
 						switch ((TTEditor.UserControls.TimeTable.UserControls.Dosino.TTDosinoVolumeInput)Enum.Parse(typeof(TTEditor.UserControls.TimeTable.UserControls.Dosino.TTDosinoVolumeInput), aspirate.VolumeInput.ToString()))
 						{
-							case TTEditor.UserControls.TimeTable.UserControls.Dosino.TTDosinoVolumeInput.DoseVial1:
+							case TTEditor.UserControls.TimeTable.UserControls.Dosino.TTDosinoVolumeInput.InjectionVolume:
 								// Same rule as for dosing: the referenced injection must exist and
 								// carry a volume.
 								if (null == currentSampleInjectionType || !currentSampleInjectionType.VolumeSpecified) {
@@ -92,7 +92,7 @@ namespace Velvivel.IC.RCNet.Virgo {
 								}
 
 								break;
-							case TTEditor.UserControls.TimeTable.UserControls.Dosino.TTDosinoVolumeInput.DoseVial2:
+							case TTEditor.UserControls.TimeTable.UserControls.Dosino.TTDosinoVolumeInput.InjectionVolumeNextSample:
 								if (null == nextSampleInjectionType || !nextSampleInjectionType.VolumeSpecified) {
 									IList<IList<string>> paramList = LogHelpers.LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", configDataObject.DeviceName, "");
 									IList<IList<string>> nullParamList = LogHelpers.LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
@@ -155,7 +155,7 @@ namespace Velvivel.IC.RCNet.Virgo {
 
 		public void PerformPretreatInjection(IRCInjectionInfo injectInfo) {
 			Debug.Log((int) Debug.Area.COMMON, string.Empty);
-			RequestRunStateChange(Types.EDeviceRunStates.PreTreatStarted);
+			RequestRunStateChange(Types.EDeviceRunStates.eRInjecting);
 		}
 
 		/// <summary>
@@ -173,24 +173,24 @@ namespace Velvivel.IC.RCNet.Virgo {
 		/// reflects the request even when no device is connected. The index must lie within
 		/// peristalticPumpOnList or an exception is thrown.
 		/// </summary>
-		public void PeristalticMsmOnOff(int index, Control.Interfaces.OnOff onOff, int rate) {
-			if (Control.Interfaces.OnOff.Off == onOff) {
+		public void PeristalticMsmOnOff(int index, Velvivel.IC.Control.Interfaces.OnOff onOff, int rate) {
+			if (Velvivel.IC.Control.Interfaces.OnOff.Off == onOff) {
 				peristalticPumpOnList[index] = false;
 			}
-			else if (Control.Interfaces.OnOff.On == onOff) {
+			else if (Velvivel.IC.Control.Interfaces.OnOff.On == onOff) {
 				peristalticPumpOnList[index] = true;
 			}
 			PeristalticMsmOnOff(0, index, onOff, rate);
 		}
 
-		public void PeristalticMsmOnOff(int deviceID, int index, Control.Interfaces.OnOff onOff, int rate) {
+		public void PeristalticMsmOnOff(int deviceID, int index, Velvivel.IC.Control.Interfaces.OnOff onOff, int rate) {
 			if (virgoControlDevice == null) {
 				return;
 			}
 			// The rate is sent only when switching returned OK, so a failed switch leaves the
 			// previous rate untouched.
-			Control.Interfaces.ReturnState rs = virgoControlDevice.PeristalticMsmOnOff(deviceID, index, onOff);
-			if (Control.Interfaces.ReturnState.OK == rs) {
+			Velvivel.IC.Control.Interfaces.ReturnState rs = virgoControlDevice.PeristalticMsmOnOff(deviceID, index, onOff);
+			if (Velvivel.IC.Control.Interfaces.ReturnState.Ok == rs) {
 				virgoControlDevice.PeristalticMsmRate(deviceID, index, rate);
 			}
 		}
@@ -294,9 +294,9 @@ namespace Velvivel.IC.RCNet.Virgo {
 			ELogErrorCodes errorCode;
 			// A cancelled scan is logged with the success code and the state "stopped", whatever
 			// the device returned, so a user stop is not reported as a fault.
-			if (Control.Interfaces.ReturnState.OK == res || cancellationToken.IsCancellationRequested) {
+			if (Velvivel.IC.Control.Interfaces.ReturnState.Ok == res || cancellationToken.IsCancellationRequested) {
 				errorCode = RemoteBoxSuccessErrorCode;
-				logState = cancellationToken.IsCancellationRequested ? LogHelpers.ExecutionState.stopped : LogHelpers.ExecutionState.passed;
+				logState = cancellationToken.IsCancellationRequested ? LogHelpers.ExecutionState.cancelled : LogHelpers.ExecutionState.succeeded;
 			}
 			else {
 				errorCode = RemoteBoxIssueErrorCode;
@@ -309,9 +309,9 @@ namespace Velvivel.IC.RCNet.Virgo {
 			RaiseLogError(errorCode, errorMessage, errorMessage, false);
 		}
 
-		public Control.Interfaces.ReturnState RemoteBoxSetLines(LogHelpers.LogExecutionType logExecutionType, int index, string outputSignal, int pulseLength) {
+		public Velvivel.IC.Control.Interfaces.ReturnState RemoteBoxSetLines(LogHelpers.LogExecutionType logExecutionType, int index, string outputSignal, int pulseLength) {
 			Debug.Log((int) Debug.Area.COMMON, string.Empty);
-			Control.Interfaces.ReturnState returnState = Control.Interfaces.ReturnState.ERROR;
+			Velvivel.IC.Control.Interfaces.ReturnState returnState = Velvivel.IC.Control.Interfaces.ReturnState.CommunicationError;
 			int pulseTimeWidth = 0;
 			// An empty output signal returns ERROR without touching the device or writing a log
 			// entry.
@@ -354,16 +354,16 @@ namespace Velvivel.IC.RCNet.Virgo {
 			Debug.LogFormat((int) Debug.Area.COMMON, string.Format("Index = {0} - mask = {1} - level = {2})", index, intMask, level));
 			ELogErrorCodes errorCode = RemoteBoxSuccessErrorCode;
 			returnState = virgoControlDevice.RemoteBoxSetLines(index, intMask, level, pulseTimeWidth);
-			if (Control.Interfaces.ReturnState.OK != returnState) {
+			if (Velvivel.IC.Control.Interfaces.ReturnState.Ok != returnState) {
 				errorCode = RemoteBoxIssueErrorCode;
 				Debug.LogError((int) Debug.Area.COMMON, string.Format("Index = {0} - mask = {1} - level = {2} - result = {3})", index, intMask, level, returnState));
 			}
-			LogHelpers.ExecutionState logState = Control.Interfaces.ReturnState.OK == returnState ? LogHelpers.ExecutionState.passed : LogHelpers.ExecutionState.failed;
+			LogHelpers.ExecutionState logState = Velvivel.IC.Control.Interfaces.ReturnState.Ok == returnState ? LogHelpers.ExecutionState.succeeded : LogHelpers.ExecutionState.failed;
 			IList<IList<string>> paramList = LogHelpers.LogHelper.Instance.GetParamList(null, (index + 1).ToString(), outputSignal, "", "", "", "", "", configDataObject.DeviceName, "");
 			IList<IList<string>> nullParamList = LogHelpers.LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
 			// The action type follows the caller: direct control and time program entries are
 			// logged under different actions.
-			string errorMessage = LogHelpers.LogHelper.Instance.GetErrorMessage(logExecutionType, LogHelpers.LogExecutionType.DirectControl == logExecutionType ? LogHelpers.LogActionType.DirectControlRemoteBoxSetLines : LogHelpers.LogActionType.TimeProgramRemoteBoxSetLines, logState, paramList, nullParamList);
+			string errorMessage = LogHelpers.LogHelper.Instance.GetErrorMessage(logExecutionType, LogHelpers.LogExecutionType.DirectControl == logExecutionType ? LogHelpers.LogActionType.RemoteBoxSetLines : LogHelpers.LogActionType.TimeProgramRemoteBoxSetLines, logState, paramList, nullParamList);
 
 			RaiseLogError(errorCode, errorMessage, errorMessage, false);
 			return returnState;
@@ -379,7 +379,7 @@ namespace Velvivel.IC.RCNet.Virgo {
 				startRun = runStarted;
 			}
 			if (startRun == false) {
-				if (bs.RunState == Types.EDeviceRunStates.ReadyToStartRun) {
+				if (bs.RunState == Types.EDeviceRunStates.eRInjecting) {
 					StartRun();
 				}
 			}
@@ -408,7 +408,7 @@ namespace Velvivel.IC.RCNet.Virgo {
 				resourceProviders["config"].Register(configDataObject);
 				staticInstrumentConfiguration = Helper.InstrumentConfigurationsHelper.GetInstrumentByFirmwareReplyType(configDataObject.Instrument.FirmwareReplyType);
 			}
-			RaiseDeviceNotification(Types.EDeviceNotification.ConfigDataChanged, xmlConfigSettings);
+			RaiseDeviceNotification(Types.EDeviceNotification.eConfigChanged, xmlConfigSettings);
 		}
 
 		public void SetConnectionInfo(IRCConnectionInfo connectionInfo) {
@@ -455,7 +455,7 @@ namespace Velvivel.IC.RCNet.Virgo {
 			lock (methodDataObjectLock) {
 				for (int iDosinu = 0; iDosinu < methodDataObject.DoseIn?.DoseInData.DoseInGradientData?.Count; iDosinu++) {
 					if (methodDataObject.DoseIn?.DoseInData.DoseInGradientData[iDosinu].GradientDosino?.Index == timeProgramEntry.Index) {
-						return methodDataObject.DoseIn?.DoseInData.DoseInGradientData[iDosinu].Clone();
+						return methodDataObject.DoseIn?.DoseInData.DoseInGradientData[iDosinu].Clone<DoseInGradientData>();
 					}
 				}
 
@@ -469,13 +469,13 @@ namespace Velvivel.IC.RCNet.Virgo {
 				Debug.Log((int) Debug.Area.COMMON, "end");
 				return;
 			}
-			System.ComponentModel.BindingList<Gradient.GradientLine> gradient = null;
+			System.ComponentModel.BindingList<Velvivel.IC.Method.TimeProgram.TimeProgramData.Gradient.GradientLine> gradient = null;
 			// The gradient table is cloned under the lock and sent to the device after releasing
 			// it, so a slow device call does not block method updates.
 			lock (methodDataObjectLock) {
 				// Only an active gradient pump starts a gradient; otherwise the call does nothing.
 				if (null != methodDataObject.GradientPump && methodDataObject.GradientPump.Active) {
-					gradient = methodDataObject?.GradientPump?.GradientData?.TimeTable.Clone<System.ComponentModel.BindingList<Gradient.GradientLine>>();
+					gradient = methodDataObject?.GradientPump?.GradientData?.TimeTable.Clone<System.ComponentModel.BindingList<Velvivel.IC.Method.TimeProgram.TimeProgramData.Gradient.GradientLine>>();
 				}
 			}
 			if (gradient != null) {
@@ -501,7 +501,7 @@ namespace Velvivel.IC.RCNet.Virgo {
 						virgoControlDevice.StartDoseInGradient(timeProgramEntry, doseInGradientData, LogHelpers.LogExecutionType.TimeProgram, ref state);
 					}
 					if (null != doseInGradientData.GradientDosino) {
-						if (state == LogHelpers.ExecutionState.passed) {
+						if (state == LogHelpers.ExecutionState.succeeded) {
 							// Status 33 is written only when the device reported the gradient
 							// start as passed.
 							SafeStatusDataObject.ICMSBStatusList[doseInGradientData.GradientDosino.Index].DosinoDoseInGradientStatus = 33;

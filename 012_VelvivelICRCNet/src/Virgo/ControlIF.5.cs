@@ -3,15 +3,11 @@ using Agilent.RapidControl.AnalyticalResults;
 using Agilent.RapidControl.AutoConfigControlInterfaces;
 using Agilent.RapidControl.ControlInterfaces;
 using Agilent.RapidControl.DataInterfaces;
-using Agilent.RapidControl.Exceptions;
 using Agilent.RapidControl.ResourceInterfaces;
-using Agilent.RapidControl.Schema.Method;
-using Agilent.RapidControl.Schema.MethodOverview;
 using Agilent.RapidControl.SampleExtensionInterfaces;
 using Agilent.RapidControl.Types;
 using log4net;
 using Velvivel.IC.Control;
-using Velvivel.IC.Control.DeviceInfo;
 using Velvivel.IC.Control.Interfaces;
 using Velvivel.IC.Method;
 using Velvivel.IC.RCNet;
@@ -20,8 +16,6 @@ using Velvivel.IC.RCNet.Helper;
 using Velvivel.IC.RCNet.LogHelpers;
 using Velvivel.IC.RCNet.PlugIn;
 using Velvivel.IC.RCNet.TTEditor;
-using Velvivel.IC.RCNet.TTEditor.ViewModels;
-using Velvivel.IC.RCNet.Virgo.Helper;
 using Velvivel.IC.RCNet.Virgo.Method;
 using System;
 using System.Collections.Generic;
@@ -187,7 +181,7 @@ namespace Velvivel.IC.RCNet.Virgo
                     runStarted = true;
                 }
 
-                RequestRunStateChange(EDeviceRunStates.Run);
+                RequestRunStateChange(EDeviceRunStates.eRRun);
 
                 // An aborted device still switches to Run, but it writes no RunStarted log entry.
                 if (!wasAborted)
@@ -254,10 +248,10 @@ namespace Velvivel.IC.RCNet.Virgo
 
             // These states are always reported, even when no device exists, so the host sees a
             // disconnected and idle device.
-            RaiseSetDeviceReadyState(EDeviceReadyStates.NotReady);
+            RaiseSetDeviceReadyState(EDeviceReadyStates.eNotReady);
             RaiseSetDeviceErrorState(EDeviceErrorStates.Unknown);
             RaiseSetDeviceConnectionState(EDeviceConnectionStates.Disconnected);
-            RaiseSetDeviceRunState(EDeviceRunStates.Idle);
+            RaiseSetDeviceRunState(EDeviceRunStates.eRIdle);
 
             var paramList = LogHelper.Instance.GetParamList(null, configDataObject.DeviceName, "", "", "", "", "", "", "", "");
             var emptyParamList = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
@@ -366,11 +360,11 @@ namespace Velvivel.IC.RCNet.Virgo
                 case "ConnectionState":
                     switch (tmpBasicState.ConnectionState)
                     {
-                        case EDeviceConnectionStates.Initializing:
+                        case EDeviceConnectionStates.Connecting:
                             break;
                         case EDeviceConnectionStates.Connected:
                             break;
-                        case EDeviceConnectionStates.Error:
+                        case EDeviceConnectionStates.Unknown:
                             break;
                         case EDeviceConnectionStates.Disconnected:
                             break;
@@ -390,14 +384,14 @@ namespace Velvivel.IC.RCNet.Virgo
 
         #region Helper functions
         /// <summary>
-        /// Returns DEVICE_ERR when there is no device or when the call throws; exceptions are
+        /// Returns CommunicationError when there is no device or when the call throws; exceptions are
         /// logged and never passed to the caller.
         /// </summary>
         private ReturnState ColumnHeaterOnOff(Velvivel.IC.RCNet.Helper.DirectCommand directCommand, LogExecutionType logExecutionType)
         {
             Debug.Log((int)Category.Info, "start");
 
-            ReturnState returnState = ReturnState.DEVICE_ERR;
+            ReturnState returnState = ReturnState.CommunicationError;
 
             try
             {
@@ -419,7 +413,7 @@ namespace Velvivel.IC.RCNet.Virgo
         {
             Debug.Log((int)Category.Info, "start");
 
-            ReturnState returnState = ReturnState.DEVICE_ERR;
+            ReturnState returnState = ReturnState.CommunicationError;
 
             try
             {
@@ -483,7 +477,7 @@ namespace Velvivel.IC.RCNet.Virgo
             Debug.Log((int)Category.Info, string.Empty);
 
             SerializableHelper.GetXml((ConfigurationObject)ConfigDataObject, out string xmlConfig);
-            RaiseDeviceNotification(EDeviceNotification.ConfigChanged, xmlConfig);
+            RaiseDeviceNotification(EDeviceNotification.eConfigChanged, xmlConfig);
         }
 
         private void CloseDevice()

@@ -8,25 +8,22 @@ namespace Velvivel.IC.RCNet.Virgo {
 	using Agilent.RapidControl.ControlInterfaces;
 	using Agilent.RapidControl.SampleExtensionInterfaces;
 	using Agilent.RapidControl.Types;
-	using Velvivel.IC.Communication;
 	using Velvivel.IC.Control.Interfaces;
 	using Velvivel.IC.Method;
 	using Velvivel.IC.Method.Instruments;
 	using Velvivel.IC.Method.Instruments.Modules;
-	using Velvivel.IC.Method.Methods;
-	using Velvivel.IC.Method.Plotting.SerializableClasses;
 	using Velvivel.IC.RCNet.Communication;
-	using Velvivel.IC.RCNet.Exceptions;
 	using Velvivel.IC.RCNet.Generic.ManualControlUI.DataSource;
 	using Velvivel.IC.RCNet.Helper;
 	using Velvivel.IC.RCNet.LogHelpers;
 	using Velvivel.IC.RCNet.PlugIn;
-	using Velvivel.IC.RCNet.Resources;
 	using Velvivel.IC.RCNet.TTEditor;
 	using Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable;
 	using Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Dosino;
 	using Velvivel.IC.RCNet.Virgo.Gradient;
 	using Velvivel.IC.RCNet.Virgo.Regeneration;
+	using InstrumentDetector = Velvivel.IC.RCNet.InstrumentDetector;
+	using InstrumentMsbDevice = Velvivel.IC.RCNet.InstrumentMsbDevice;
 
 	/// <summary>
 	/// This class implements the interface between the virtual control and the device control
@@ -309,7 +306,7 @@ namespace Velvivel.IC.RCNet.Virgo {
 			// that this test only passes when a dosino or SP property was set last; a column,
 			// heater, MSM or module request left last skips the wait entirely.
 			if ((mStatusRequest.DosinoProperty != DosinoPropertyEnum.Unknown)
-				|| (mStatusRequest.SPProperty != SPPropertyEnum.Unknown)) {
+				|| (mStatusRequest.SPProperty != Flamingo.RunTimeEventsArgs.SPProperty.Unknown)) {
 				this.mStatusRequest = null;
 				// The field gets a fresh copy, so the local request object used for bookkeeping
 				// above is never shared with the reply handler that compares against this field.
@@ -407,8 +404,8 @@ namespace Velvivel.IC.RCNet.Virgo {
 			if (volumeSelectionParam != null && volumeParam != null) {
 				TTDosinoVolumeInput volumeSel =
 					(TTDosinoVolumeInput)Enum.Parse(typeof(TTDosinoVolumeInput), volumeSelectionParam.Value.ToString());
-				if (volumeSel == TTDosinoVolumeInput.FromCurrSample ||
-					volumeSel == TTDosinoVolumeInput.FromNextSampleTable) {
+				if (volumeSel == TTDosinoVolumeInput.InjectionVolume ||
+					volumeSel == TTDosinoVolumeInput.InjectionVolumeNextSample) {
 					// Blocks for at most WaitForInjectionInfoTimeout until the injection
 					// information arrives; on timeout the method still goes on and reports missing
 					// volume if none is set.
@@ -416,9 +413,9 @@ namespace Velvivel.IC.RCNet.Virgo {
 				}
 
 				switch (volumeSel) {
-					case TTDosinoVolumeInput.FromCommandParameter:
+					case TTDosinoVolumeInput.FromMethod:
 						break;
-					case TTDosinoVolumeInput.FromCurrSample:
+					case TTDosinoVolumeInput.InjectionVolume:
 						if (currentSampleInjectionType != null && currentSampleInjectionType.VolumeSpecified) {
 							// The volume is written with the invariant culture, so 2.5 becomes
 							// "2.5" and never "2,5" on a German system.
@@ -435,7 +432,7 @@ namespace Velvivel.IC.RCNet.Virgo {
 							success = false;
 						}
 						break;
-					case TTDosinoVolumeInput.FromNextSampleTable:
+					case TTDosinoVolumeInput.InjectionVolumeNextSample:
 						if (nextSampleInjectionType != null && nextSampleInjectionType.VolumeSpecified) {
 							volumeParam.Value = nextSampleInjectionType.InjectionVolume.ToString(CultureInfo.InvariantCulture);
 							Debug.Log(1, String.Format("Volume set to {0}", volumeParam.Value));
@@ -465,7 +462,7 @@ namespace Velvivel.IC.RCNet.Virgo {
 		private void DosinoEject(DirectCommand directCommand) {
 			Debug.Log(1);
 			string message = string.Empty;
-			ELogErrorCodes logErrorCode = ELogErrorCodes.ControlUnknownError;
+			ELogErrorCodes logErrorCode = ELogErrorCodes.eLogWarningMessage;
 			// The control mode is updated before the device command, so the status shows Eject
 			// even while the command is running or if it fails.
 			UpdateDosinoControlModeState(directCommand.Index, DosinoDataSource.ControlModeEnum.Eject);
@@ -481,7 +478,7 @@ namespace Velvivel.IC.RCNet.Virgo {
 		private void DosinoEmpty(DirectCommand directCommand) {
 			Debug.Log(1);
 			string message = string.Empty;
-			ELogErrorCodes logErrorCode = ELogErrorCodes.ControlUnknownError;
+			ELogErrorCodes logErrorCode = ELogErrorCodes.eLogWarningMessage;
 			UpdateDosinoControlModeState(directCommand.Index, DosinoDataSource.ControlModeEnum.Empty);
 			virgoControlDevice?.DosinoEmpty(directCommand, LogExecutionType.DirectControl, LogActionType.DosinoEmpty, ref logErrorCode, ref message);
 			RaiseLogError(logErrorCode, message, message);
@@ -495,7 +492,7 @@ namespace Velvivel.IC.RCNet.Virgo {
 		private void DosinoFill(DirectCommand directCommand) {
 			Debug.Log(1);
 			string message = string.Empty;
-			ELogErrorCodes logErrorCode = ELogErrorCodes.ControlUnknownError;
+			ELogErrorCodes logErrorCode = ELogErrorCodes.eLogWarningMessage;
 			UpdateDosinoControlModeState(directCommand.Index, DosinoDataSource.ControlModeEnum.Fill);
 			virgoControlDevice?.DosinoFill(directCommand, LogExecutionType.DirectControl, LogActionType.DosinoFill, ref logErrorCode, ref message);
 			RaiseLogError(logErrorCode, message, message);
@@ -509,7 +506,7 @@ namespace Velvivel.IC.RCNet.Virgo {
 		private void DosinoMoveToExchangePosition(DirectCommand directCommand) {
 			Debug.Log(1);
 			string message = string.Empty;
-			ELogErrorCodes logErrorCode = ELogErrorCodes.ControlUnknownError;
+			ELogErrorCodes logErrorCode = ELogErrorCodes.eLogWarningMessage;
 			UpdateDosinoControlModeState(directCommand.Index, DosinoDataSource.ControlModeEnum.MoveToExchangePosition);
 			virgoControlDevice?.DosinoMoveToExchangePosition(directCommand, LogExecutionType.DirectControl, LogActionType.DosinoMoveToExchangePosition, ref logErrorCode, ref message);
 			RaiseLogError(logErrorCode, message, message);
@@ -524,7 +521,7 @@ namespace Velvivel.IC.RCNet.Virgo {
 		private void DosinoPrepare(DirectCommand directCommand) {
 			Debug.Log(1);
 			string message = string.Empty;
-			ELogErrorCodes logErrorCode = ELogErrorCodes.ControlUnknownError;
+			ELogErrorCodes logErrorCode = ELogErrorCodes.eLogWarningMessage;
 			UpdateDosinoControlModeState(directCommand.Index, DosinoDataSource.ControlModeEnum.Prepare);
 			virgoControlDevice?.DosinoPrepare(directCommand, LogExecutionType.DirectControl, LogActionType.DosinoPrepare, ref logErrorCode, ref message);
 			RaiseLogError(logErrorCode, message, message);
@@ -558,15 +555,15 @@ namespace Velvivel.IC.RCNet.Virgo {
 					}
 
 					virgoControlDevice?.StopDosinoGradient();
-					SafeStatusDataObject.ICMSBStatusList[directCommand.Index].DosinoRegenerationStatus = DosinoStatus.NOTDEFINED;
+					SafeStatusDataObject.ICMSBStatusList[directCommand.Index].DosinoRegenerationStatus = (int)DeviceState.DOS_STAT_UNDEFINED;
 				}
 				else if (IsPartOfDoseInGradient(directCommand.Index)) {
 					virgoControlDevice?.StopDosinoGradient();
-					SafeStatusDataObject.ICMSBStatusList[directCommand.Index].DosinoDoseInGradientStatus = DosinoStatus.NOTDEFINED;
+					SafeStatusDataObject.ICMSBStatusList[directCommand.Index].DosinoDoseInGradientStatus = (int)DeviceState.DOS_STAT_UNDEFINED;
 				}
 
 				string message = string.Empty;
-				ELogErrorCodes logErrorCode = ELogErrorCodes.ControlUnknownError;
+				ELogErrorCodes logErrorCode = ELogErrorCodes.eLogWarningMessage;
 				UpdateDosinoControlModeState(directCommand.Index, DosinoDataSource.ControlModeEnum.Stop);
 				virgoControlDevice?.DosinoStop(directCommand, LogExecutionType.DirectControl, ref message);
 				RaiseLogError(logErrorCode, message, message);
@@ -596,7 +593,7 @@ namespace Velvivel.IC.RCNet.Virgo {
 				IList<IList<string>> analyticalResultsParameters = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
 				string errorMessage = LogHelper.Instance.GetErrorMessage(LogExecutionType.RunningEngine, LogActionType.TimeProgramNotFinish, ExecutionState.failed, timeProgramParameters, analyticalResultsParameters);
 
-				RaiseLogError(ELogErrorCodes.RunFatalError, errorMessage, errorMessage);
+				RaiseLogError(ELogErrorCodes.eLogAndAbortSequence, errorMessage, errorMessage);
 				Debug.LogError(1, errorMessage);
 				return;
 			}
@@ -608,7 +605,7 @@ namespace Velvivel.IC.RCNet.Virgo {
 				IList<IList<string>> analyticalResultsParameters = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
 				string errorMessage = LogHelper.Instance.GetErrorMessage(LogExecutionType.RunningEngine, LogActionType.PostRunComplete, ExecutionState.failed, timeProgramParameters, analyticalResultsParameters);
 
-				RaiseLogError(ELogErrorCodes.ControlUnknownError, errorMessage, errorMessage);
+				RaiseLogError(ELogErrorCodes.eLogWarningMessage, errorMessage, errorMessage);
 			}
 
 			SetupIdleMode();

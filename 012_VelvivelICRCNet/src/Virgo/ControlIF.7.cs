@@ -3,8 +3,8 @@ using Agilent.RapidControl;
 using Agilent.RapidControl.AutoConfigControlInterfaces;
 using Agilent.RapidControl.SampleExtensionInterfaces;
 using Velvivel.IC.OEMInterface;
-using ICustomControl = Velvivel.IC.RCNet.PlugIn.ICustomControl;
-using ICustomEvents = Velvivel.IC.RCNet.PlugIn.ICustomEvents;
+using ICustomControl = Velvivel.IC.RCNet.ICustomControl;
+using ICustomEvents = Velvivel.IC.RCNet.ICustomEvents;
 using StatusDataObject = Velvivel.IC.RCNet.PlugIn.StatusDataObject;
 using BasicState = Velvivel.IC.RCNet.PlugIn.BasicState;
 
@@ -21,7 +21,6 @@ namespace Velvivel.IC.RCNet.Virgo
     using LogHelpers;
     using Velvivel.IC.Control.Interfaces;
     using Method;
-    using OEM;
 
     /// <summary>
     /// Public Control Interface for Virgo RapidControl Module
@@ -218,8 +217,8 @@ namespace Velvivel.IC.RCNet.Virgo
             // ready.
             var retVal = (temp.ConnectionState == EDeviceConnectionStates.Connected) &&
                          !inSequence &&
-                         (temp.RunState == EDeviceRunStates.Idle) &&
-                         (temp.ReadyState == EDeviceReadyStates.Ready);
+                         (temp.RunState == EDeviceRunStates.eRIdle) &&
+                         (temp.ReadyState == EDeviceReadyStates.eReady);
             Debug.Log(1, string.Format("{0}", retVal));
             return retVal;
         }
@@ -231,10 +230,10 @@ namespace Velvivel.IC.RCNet.Virgo
         private bool IsInSequencePhase()
         {
             Debug.Log(1, string.Empty);
-            // Sequence phase is the window between leaving pre-sequence Idle and reaching
+            // Sequence phase is the window between leaving pre-sequence Unused and reaching
             // post-sequence Completed. For example, pre = Running and post = Completed counts as
             // not in sequence.
-            var retVal = ((preSequencePhase != SequencePhase.Idle) &&
+            var retVal = ((preSequencePhase != SequencePhase.Unused) &&
                          (postSequencePhase != SequencePhase.Completed));
             Debug.Log(1, string.Format("DeviceNum={0}, {1}", DeviceNum, retVal));
             return retVal;
@@ -250,7 +249,7 @@ namespace Velvivel.IC.RCNet.Virgo
             var dataObject = MethodDataObject;
 
             // Only need to check run progress if the device is in the Post Run state!
-            if (BasicState.RunState != EDeviceRunStates.PostRun)
+            if (BasicState.RunState != EDeviceRunStates.eRPostRun)
             {
                 Debug.Log(1, string.Format("DeviceNum={0}, true", DeviceNum));
                 return true;
@@ -294,13 +293,13 @@ namespace Velvivel.IC.RCNet.Virgo
             // The whole method object is serialised so that the MethodUpdated notification carries
             // the current method as XML.
             SerializableHelper.GetXml(data, out xml);
-            RaiseDeviceNotification(EDeviceNotification.MethodUpdated, xml);
+            RaiseDeviceNotification(EDeviceNotification.eMethodChanged, xml);
         }
 
         private ReturnState MSMAutoStepInterval(DirectCommand directCommand)
         {
             Debug.Log(1, "start");
-            ReturnState returnState = ReturnState.Error;
+            ReturnState returnState = ReturnState.CommunicationError;
             try
             {
                 // If no device is attached, the result stays Error, and so does the result when
@@ -323,7 +322,7 @@ namespace Velvivel.IC.RCNet.Virgo
         private ReturnState MSMAutoStepOff(DirectCommand directCommand)
         {
             Debug.Log(1, "start");
-            ReturnState returnState = ReturnState.Error;
+            ReturnState returnState = ReturnState.CommunicationError;
             try
             {
                 if (virgoControlDevice != null)
@@ -345,7 +344,7 @@ namespace Velvivel.IC.RCNet.Virgo
                                                  LogExecutionType logExecutionType)
         {
             Debug.Log(1, "start");
-            ReturnState returnState = ReturnState.Error;
+            ReturnState returnState = ReturnState.CommunicationError;
             try
             {
                 if (virgoControlDevice != null)
@@ -366,7 +365,7 @@ namespace Velvivel.IC.RCNet.Virgo
                                           LogExecutionType logExecutionType)
         {
             Debug.Log(1, "start");
-            ReturnState returnState = ReturnState.Error;
+            ReturnState returnState = ReturnState.CommunicationError;
             try
             {
                 if (virgoControlDevice != null)
@@ -388,7 +387,7 @@ namespace Velvivel.IC.RCNet.Virgo
                                      LogExecutionType logExecutionType)
         {
             Debug.Log(1, "start");
-            ReturnState returnState = ReturnState.Error;
+            ReturnState returnState = ReturnState.CommunicationError;
             try
             {
                 if (virgoControlDevice != null)
@@ -418,7 +417,7 @@ namespace Velvivel.IC.RCNet.Virgo
             while (true)
             {
                 var stopProcessStateThread = false;
-                var runState = EDeviceRunStates.RunStateUnknown;
+                var runState = EDeviceRunStates.eUnknown;
  
                 lock (ThreadStateUpdateLock)
                 {
@@ -445,7 +444,7 @@ namespace Velvivel.IC.RCNet.Virgo
         private ReturnState PumpOnOff(LogExecutionType logExecutionType, DirectCommand directCommand)
         {
             Debug.Log(1, "start");
-            ReturnState returnState = ReturnState.Error;
+            ReturnState returnState = ReturnState.CommunicationError;
             try
             {
                 if (virgoControlDevice != null)
@@ -508,7 +507,7 @@ namespace Velvivel.IC.RCNet.Virgo
                 // at the end of the method.
                 case unchecked((ELogErrorCodes)0x8A001001):
                     Debug.LogError(1, message);
-                    RaiseSetDeviceErrorState(EDeviceErrorStates.ModuleError);
+                    RaiseSetDeviceErrorState(EDeviceErrorStates.Error);
                     var fatalparamList = LogHelper.Instance.GetParamList(null, configDataObject.DeviceName, "", "", "", "", "", "", "", "");
                     var errorList = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
                     string falatlogMessage = LogHelper.Instance.GetErrorMessage(LogExecutionType.InstrumentInitialization, LogActionType.RunAborting, ExecutionState.succeeded, fatalparamList, errorList);
@@ -521,7 +520,7 @@ namespace Velvivel.IC.RCNet.Virgo
                     // every status plugin type.
                     DirectCommand directCommand = new DirectCommand(new Guid(), DirectControlCmdRequestTurnOffComponents, -1, -1, new List<CommandParam>()
                     {
-                        new CommandParam((int)DirectCommandParamIds.Purpose, PlugIn.StatusPlugIn.StatusPluginType.All, CommandParam.ParamValueType.Enum),
+                        new CommandParam((int)VirgoDevicePropertySet.StatusPluginType, PlugIn.StatusPlugIn.StatusPluginType.All, CommandParam.ParamValueType.Enum),
                     });
                     RequestTurnOffComponents(directCommand);
                     break;
@@ -529,7 +528,7 @@ namespace Velvivel.IC.RCNet.Virgo
                 #region Error
                 case unchecked((ELogErrorCodes)0x8A001002):
                     Debug.LogError(1, message);
-                    RaiseSetDeviceErrorState(EDeviceErrorStates.ModuleError);
+                    RaiseSetDeviceErrorState(EDeviceErrorStates.Error);
                     break;
                 #endregion
                 #region Warning
@@ -559,7 +558,7 @@ namespace Velvivel.IC.RCNet.Virgo
                 #endregion
                 #region None
 
-                case ELogErrorCodes.LOG_MSG_NONE_NONE:
+                case ELogErrorCodes.LOG_ERR_NONE:
                     break;
 
                 #endregion

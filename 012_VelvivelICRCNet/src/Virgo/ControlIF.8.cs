@@ -11,18 +11,10 @@ using Velvivel.IC.Control;
 using Velvivel.IC.Control.Interfaces;
 using Velvivel.IC.OEMInterface;
 using Velvivel.IC.RCNet.PlugIn;
-using Velvivel.IC.RCNet.Autosampler;
-using Velvivel.IC.RCNet.CustomGUI;
 using Velvivel.IC.RCNet.Helper;
 using Velvivel.IC.RCNet.LogHelpers;
 using Velvivel.IC.RCNet.Virgo.Method;
-using Velvivel.IC.RCNet.VolumeCheck;
-using VolumeCheckEngine = Velvivel.IC.RCNet.VolumeCheck.VolumeCheckEngine;
-using Velvivel.IC.Information;
-using Velvivel.IC.Log4Net;
-using VolumeCheckModeState = Velvivel.IC.RCNet.VolumeCheck.VolumeCheckModeState;
-using static Velvivel.IC.RCNet.RCNetHelper;
-using Velvivel.IC.RCNet.Virgo.Oem;
+using ReturnState = Velvivel.IC.Control.Interfaces.ReturnState;
 
 namespace Velvivel.IC.RCNet.Virgo {
     public partial class ControlIF : IRCControlAutosampler
@@ -312,7 +304,7 @@ namespace Velvivel.IC.RCNet.Virgo {
                         if (IsPartOfGradient(i)) {
                             directCommand.Index = i;
                             var result = PumpOnOff(logExecutionType, directCommand);
-                            if (result == ReturnState.ReturnCodeOk) {
+                            if (result == ReturnState.Ok) {
                                 // The local on/off record is only updated when the device confirms
                                 // the change, so a failed switch leaves pumpOnList unchanged.
                                 pumpOnList[directCommand.Index] = false;
@@ -321,7 +313,7 @@ namespace Velvivel.IC.RCNet.Virgo {
                     }
                 } else {
                     var result = PumpOnOff(logExecutionType, directCommand);
-                    if (result == ReturnState.ReturnCodeOk) {
+                    if (result == ReturnState.Ok) {
                         pumpOnList[directCommand.Index] = false;
                     }
                 }
@@ -333,7 +325,7 @@ namespace Velvivel.IC.RCNet.Virgo {
 
             lock (DataObjectLock) {
                 var result = PumpOnOff(logExecutionType, directCommand);
-                if (result == ReturnState.ReturnCodeOk) {
+                if (result == ReturnState.Ok) {
                     pumpOnList[directCommand.Index] = true;
                 }
             }
@@ -359,7 +351,7 @@ namespace Velvivel.IC.RCNet.Virgo {
             Debug.Log(Debug.Level.Debug, $"skipMSM={skipMSM}");
             // Idle-mode commands are only sent while connected. The run state above still changes
             // to idle even when disconnected.
-            if (BasicState.ConnectionState == EDeviceConnectionStates.eCSConnected)
+            if (BasicState.ConnectionState == EDeviceConnectionStates.Connected)
             {
                 virgoControlDevice.SetupIdleMode(skipMSM);
             }
@@ -424,7 +416,7 @@ namespace Velvivel.IC.RCNet.Virgo {
                     var returnMessage = LogHelper.Instance.GetErrorMessage(LogExecutionType.RunningEngine,
                         LogActionType.TimeProgramNotFinish,
                         ExecutionState.failed, paramListPost, paramListPre);
-                    RaiseLogError(ELogErrorCodes.eLCEError, returnMessage, returnMessage, false);
+                    RaiseLogError(ELogErrorCodes.eLogWarningMessage, returnMessage, returnMessage, false);
                     Debug.LogError(Debug.Level.Debug, returnMessage);
                     return;
                 }
@@ -439,7 +431,7 @@ namespace Velvivel.IC.RCNet.Virgo {
                     var returnMessage = LogHelper.Instance.GetErrorMessage(LogExecutionType.RunningEngine,
                         LogActionType.PostRunStarted,
                         ExecutionState.succeeded, paramListPost, paramListPre);
-                    RaiseLogError(ELogErrorCodes.eLCEInfo, returnMessage, returnMessage, false);
+                    RaiseLogError(ELogErrorCodes.eLogInformationMessage, returnMessage, returnMessage, false);
                 }
                 SetupIdleMode();
             }
@@ -459,12 +451,12 @@ namespace Velvivel.IC.RCNet.Virgo {
                         ELogErrorCodes errorCode;
                         // Each degasser's result is logged separately, so one failure does not
                         // stop the remaining degassers from being switched off.
-                        if (virgoControlDevice.DegasserOnOff(0, i, OnOff.Off) == ReturnState.ReturnCodeOk) {
+                        if (virgoControlDevice.DegasserOnOff(0, i, OnOff.Off) == ReturnState.Ok) {
                             resultState = ExecutionState.succeeded;
-                            errorCode = ELogErrorCodes.eLCEInfo;
+                            errorCode = ELogErrorCodes.eLogInformationMessage;
                         } else {
                             resultState = ExecutionState.failed;
-                            errorCode = ELogErrorCodes.eLCEError;
+                            errorCode = ELogErrorCodes.eLogWarningMessage;
                         }
 
                         var paramListPost = LogHelper.Instance.GetParamList(null, (i + 1).ToString(), "off", "", "", "", "", "", configDataObject.DeviceName,
@@ -489,7 +481,7 @@ namespace Velvivel.IC.RCNet.Virgo {
 
             // The message filled in by StopDosinos is raised as info even when it stays empty, for
             // example when the device is null.
-            RaiseLogError(ELogErrorCodes.eLCEInfo, message, message, false);
+            RaiseLogError(ELogErrorCodes.eLogInformationMessage, message, message, false);
 
             Debug.Log(Debug.Level.Debug, "end");
         }
@@ -503,14 +495,14 @@ namespace Velvivel.IC.RCNet.Virgo {
                     if (virgoControlDevice != null) {
                         ExecutionState resultState;
                         ELogErrorCodes errorCode;
-                        if (virgoControlDevice.MCSOnOff(0, i, OnOff.Off) == ReturnState.ReturnCodeOk) {
+                        if (virgoControlDevice.MCSOnOff(0, i, OnOff.Off) == ReturnState.Ok) {
                             resultState = ExecutionState.succeeded;
-                            errorCode = ELogErrorCodes.eLCEInfo;
+                            errorCode = ELogErrorCodes.eLogInformationMessage;
                         } else {
                             resultState = ExecutionState.failed;
                             // A failed suppressor switch-off is logged only as a warning, whereas
                             // a failed degasser switch-off is logged as an error.
-                            errorCode = ELogErrorCodes.eLCEWarning;
+                            errorCode = ELogErrorCodes.eLogWarningMessage;
                         }
 
                         var paramListPost = LogHelper.Instance.GetParamList(null, (i + 1).ToString(), "off", "", "", "", "", "", configDataObject.DeviceName,
@@ -592,7 +584,7 @@ namespace Velvivel.IC.RCNet.Virgo {
             StatusPlugIn.StatusPluginType statusPluginType = StatusPlugIn.StatusPluginType.All;
             // When the device is not connected, nothing is stopped and the event is left
             // untouched.
-            if (localStatus.ConnectionState == EDeviceConnectionStates.eCSConnected)
+            if (localStatus.ConnectionState == EDeviceConnectionStates.Connected)
             {
                 // The event is set before any component is stopped, so a later SetupIdleMode can
                 // see that a turn-off has happened. Nothing shown here resets it.

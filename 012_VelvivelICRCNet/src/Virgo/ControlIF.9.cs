@@ -10,15 +10,11 @@ using Velvivel.IC.Method;
 using Velvivel.IC.Method.ChannelData;
 using Velvivel.IC.RCNet.Communication;
 using Velvivel.IC.RCNet.Helper;
-using Velvivel.IC.RCNet.Virgo.Helper;
 using Velvivel.IC.RCNet.Virgo.Method;
 using Channel = Velvivel.IC.RCNet.Helper.Channel;
 using Timer = System.Timers.Timer;
-using Agilent.RapidControl.Core.Interfaces;
 using Velvivel.IC.Control.Interfaces;
-using ChromDataEventArgs = Agilent.RapidControl.Types.ChromDataEventArgs;
 using Velvivel.IC.RCNet.SignalDataProvider;
-using ChannelType = Velvivel.IC.RCNet.Helper.ChannelType;
 using Velvivel.IC.RCNet.LogHelpers;
 using Velvivel.IC.RCNet.PlugIn;
 
@@ -46,12 +42,12 @@ namespace Velvivel.IC.RCNet.Virgo
 
                 switch (e.Type)
                 {
-                    case ItemValueType.Int:
+                    case ItemValueType.Integer:
                         // The result of TryParse is ignored on purpose. A value that cannot be
                         // parsed leaves intVal at 0, and the item cases below store that 0.
                         int.TryParse(e.Value.ToString().ReplaceDecimalPoint(), out intVal);
                         break;
-                    case ItemValueType.Double:
+                    case ItemValueType.Float:
                         double.TryParse(e.Value.ToString().ReplaceDecimalPoint(), out doubleVal);
                         break;
                     case ItemValueType.String:
@@ -136,7 +132,7 @@ namespace Velvivel.IC.RCNet.Virgo
             {
                 // For Enum items, enumValue holds the name from Misc.GetDevicePropertyEnumType.
                 // For String items it holds the text itself. Comparisons such as "Yes" or
-                // PumpStateValue.Off below depend on this.
+                // PumpStateValue.STOP below depend on this.
                 string enumValue = string.Empty;
                 int intValue = 0;
                 var doubleValue = 0.0d;
@@ -146,10 +142,10 @@ namespace Velvivel.IC.RCNet.Virgo
                     case ItemValueType.Enum:
                         enumValue = Misc.GetDevicePropertyEnumType(e.ItemId, e.Value);
                         break;
-                    case ItemValueType.Int:
+                    case ItemValueType.Integer:
                         int.TryParse(e.Value.ToString().ReplaceDecimalPoint(), out intValue);
                         break;
-                    case ItemValueType.Double:
+                    case ItemValueType.Float:
                         double.TryParse(e.Value.ToString().ReplaceDecimalPoint(), out doubleValue);
                         break;
                     case ItemValueType.String:
@@ -188,7 +184,7 @@ namespace Velvivel.IC.RCNet.Virgo
                     case DeviceProperty.PumpState:
                         // Any pump state other than Off, including unknown text or an empty
                         // string, counts as running.
-                        if (enumValue ==PumpStateValue.Off.ToString())
+                        if (enumValue ==PumpStateValue.STOP.ToString())
                         {
                             pumpOnList[e.Index] = false;
                         }
@@ -437,12 +433,12 @@ namespace Velvivel.IC.RCNet.Virgo
                         var dirVal = "backward";
                         switch (direction)
                         {
-                            case Direction.Backward:
+                            case Direction.BACKWARD:
                                 {
                                     dirVal = "backward";
                                     break;
                                 }
-                            case Direction.Forward:
+                            case Direction.FORWARD:
                                 {
                                     dirVal = "forward";
                                     break;
@@ -535,7 +531,7 @@ namespace Velvivel.IC.RCNet.Virgo
                     case DeviceProperty.MSBMessage:
                         // Regeneration start is reported only when the message text equals the
                         // Regenerate mode name.
-                        if (enumValue == DosinoDosingMode.Regenerate.ToString())
+                        if (enumValue == DosinoDosingMode.Regeneration.ToString())
                         {
                             ReportStartOfRegeneration(e.Index);
                         }
@@ -548,9 +544,9 @@ namespace Velvivel.IC.RCNet.Virgo
                             SafeStatusDataObject.ICMSBStatusList[e.Index].DosedVolume = curNextVolume;
 
                             if (Math.Round(curNextVolume,3) >= Math.Round(DoseInGradientTotalVolume[e.Index],3) &&  
-                                SafeStatusDataObject.ICMSBStatusList[e.Index].DosinoDoseInGradientStatus != (int)DosinoDoseInGradientState.DosingFinshed)
+                                SafeStatusDataObject.ICMSBStatusList[e.Index].DosinoDoseInGradientStatus != (int)DeviceState.DOS_STAT_IDLE)
                             {
-                                SafeStatusDataObject.ICMSBStatusList[e.Index].DosinoDoseInGradientStatus = (int)DosinoDoseInGradientState.DosingFinshed;
+                                SafeStatusDataObject.ICMSBStatusList[e.Index].DosinoDoseInGradientStatus = (int)DeviceState.DOS_STAT_IDLE;
                                 SafeStatusDataObject.ICMSBStatusList[e.Index].DosingRate = 0.0;
                                 ReportEndOfDoseInGradient(e.Index);
                             }
@@ -573,21 +569,21 @@ namespace Velvivel.IC.RCNet.Virgo
                         }
                         break;
                     case DeviceProperty.MSBStartDoseInGradient:
-                        SafeStatusDataObject.ICMSBStatusList[e.Index].DosinoDoseInGradientStatus = (int)DosinoDoseInGradientState.DosingPart;
+                        SafeStatusDataObject.ICMSBStatusList[e.Index].DosinoDoseInGradientStatus = (int)DeviceState.DOS_STAT_BUSY;
                         break;
                     case DeviceProperty.MSBRegenerateClear:
-                        SafeStatusDataObject.ICMSBStatusList[e.Index].DosinoRegenerationStatus = (int)DosinoRegenerationState.DosingPart;
+                        SafeStatusDataObject.ICMSBStatusList[e.Index].DosinoRegenerationStatus = (int)DeviceState.DOS_STAT_BUSY;
                         SafeStatusDataObject.ICMSBStatusList[e.Index].DosedVolume = doubleValue;
                         break;
                     case DeviceProperty.MSBRestartRegenerate:
-                        SafeStatusDataObject.ICMSBStatusList[e.Index].DosinoRegenerationStatus = (int)DosinoRegenerationState.DosingFinished;
+                        SafeStatusDataObject.ICMSBStatusList[e.Index].DosinoRegenerationStatus = (int)DeviceState.DOS_STAT_IDLE;
                         break;
                     case DeviceProperty.MSBUnknown0x1A:
-                        SafeStatusDataObject.ICMSBStatusList[e.Index].DosinoRegenerationStatus = (int)DosinoRegenerationState.DosingFinished;
+                        SafeStatusDataObject.ICMSBStatusList[e.Index].DosinoRegenerationStatus = (int)DeviceState.DOS_STAT_IDLE;
                         break;
                     case DeviceProperty.MSBUnknown0x1D:
                         // This status code is set as a raw number rather than a
-                        // DosinoRegenerationState member.
+                        // DeviceState member.
                         SafeStatusDataObject.ICMSBStatusList[e.Index].DosinoRegenerationStatus = 35;
                         break;
                     case DeviceProperty.MSBUnknown0x15:
@@ -597,7 +593,7 @@ namespace Velvivel.IC.RCNet.Virgo
                     case DeviceProperty.MSBUnknown0x19:
                     case DeviceProperty.MSBUnknown0x1B:
                     case DeviceProperty.MSBUnknown0x1C:
-                        SafeStatusDataObject.ICMSBStatusList[e.Index].DosinoRegenerationStatus = (int)DosinoRegenerationState.DosingPart;
+                        SafeStatusDataObject.ICMSBStatusList[e.Index].DosinoRegenerationStatus = (int)DeviceState.DOS_STAT_BUSY;
                         break;
                     case DeviceProperty.MSBUnknown0x08:
                         //Unbekannt. Kommt bei der Wartung der Pumpe vor.
@@ -641,7 +637,7 @@ namespace Velvivel.IC.RCNet.Virgo
                     // The device number in the log is one-based. Index 0 appears as "1".
                     IList<IList<string>> instrumentParamList = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
                     string msg = LogHelper.Instance.GetErrorMessage(LogExecutionType.UpdateState, LogActionType.ColumnChipDataCorrupt, ExecutionState.failed, executionParamList, instrumentParamList);
-                    RaiseLogError(ELogErrorCodes.DeviceSpecificErrorMessage, msg, msg, false);
+                    RaiseLogError(ELogErrorCodes.eLogAndAbortCurrentRunOnly, msg, msg, false);
                 }
             }
         }

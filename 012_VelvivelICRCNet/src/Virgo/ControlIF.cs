@@ -3,24 +3,18 @@ using Agilent.RapidControl.AnalyticalResults;
 using Agilent.RapidControl.AutoConfigControlInterfaces;
 using Agilent.RapidControl.ControlInterfaces;
 using Agilent.RapidControl.DataInterfaces;
-using Agilent.RapidControl.DriverConfigCommon.Shared;
 using Agilent.RapidControl.GenericInterfaces;
-using Agilent.RapidControl.Interfaces;
 using Agilent.RapidControl.ResourceInterfaces;
 using Agilent.RapidControl.SampleExtensionInterfaces;
 using Agilent.RapidControl.SequenceInterfaces;
-using Agilent.RapidControl.SequenceInterfaceTypes;
 using Agilent.RapidControl.Types;
 using Velvivel.IC.Configuration;
 using Velvivel.IC.RCNet.Helper;
 using Velvivel.IC.RCNet.LogHelpers;
 using Velvivel.IC.RCNet.PlugIn;
 using Velvivel.IC.RCNet.ResourceProvider;
-using Velvivel.IC.RCNet.Virgo.Communication;
-using Velvivel.IC.RCNet.Virgo.Configuration;
 using Velvivel.IC.RCNet.Virgo.Gradient;
 using Velvivel.IC.RCNet.Virgo.Method;
-using Velvivel.IC.Syringe;
 using System;
 using System.Collections.Generic;
 using System.Security.Permissions;
@@ -157,7 +151,7 @@ namespace Velvivel.IC.RCNet.Virgo
         /// subscribes.
         /// </summary>
         public event CustomDeviceNotificationEventHandler CustomDeviceNotification = (c, d, e) => { };
-        public event CustomDriverRequestEventHandler CustomDriverRequest = (c, d, e) => { };
+        public event CustomDriverRequestEventHandler CustomDriverRequest = delegate { };
         public event CustomLogErrorEventHandler CustomLogError = (c, d, e, f, i) => { };
         public event CustomConnectionStateEventHandler CustomSetDeviceConnectionState = (c, d) => { };
         public event CustomErrorStateEventHandler CustomSetDeviceErrorState = (c, d) => { };
@@ -325,7 +319,7 @@ namespace Velvivel.IC.RCNet.Virgo
             switch (directCommand.Command)
             {
                 case DirectControlCmdPumpOff:
-                    SetPumpOff(directCommand, LogExecutionType.DirectControl);
+                    SetPumpOff(directCommand, LogExecutionType.DirectControl, false);
                     break;
 
                 case DirectControlCmdPumpOn:

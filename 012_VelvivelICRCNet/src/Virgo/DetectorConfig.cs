@@ -111,7 +111,7 @@ namespace Velvivel.IC.RCNet.Virgo
             Thermostat = thermostatSelection[key];
         }
 
-        private void AddCustomControl(Control control, ErrorProvider errorProvider)
+        private void AddCustomControl(System.Windows.Forms.Control control, ErrorProvider errorProvider)
         {
             if (customControlsDictionary == null)
             {

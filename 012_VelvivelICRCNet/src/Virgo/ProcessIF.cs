@@ -6,7 +6,6 @@ namespace Velvivel.IC.RCNet.Virgo
     using System.Windows.Forms;
 
     using Agilent.RapidControl;
-    using Agilent.RapidControl.Process;
     using Agilent.RapidControl.ProcessInterfaces;
     using Agilent.RapidControl.ResourceInterfaces;
 
@@ -25,6 +24,7 @@ namespace Velvivel.IC.RCNet.Virgo
     using Agilent.RapidControl.AnalyticalResults;
 
     using Debug = Velvivel.IC.RCNet.Helper.Debug;
+    using ConfigurationObject = Velvivel.IC.RCNet.ConfigurationObject;
 
     #endregion
 
@@ -481,11 +481,11 @@ namespace Velvivel.IC.RCNet.Virgo
                 // and the dose-in gradient configuration is marked InRegeneration only.
                 if (IsPartOfRegeneration(device.Index))
                 {
-                    instrumentMsbDevice.ConfigurationType = TTEditor.InstrumentMsbDevice.MsbDeviceType.InRegeneration;
+                    instrumentMsbDevice.ConfigurationType = TTEditor.InstrumentMsbDevice.MsbDeviceType.Regeneration;
                 }
                 else if (IsPartOfDoseInGradient(device.Index))
                 {
-                    instrumentMsbDevice.ConfigurationType = TTEditor.InstrumentMsbDevice.MsbDeviceType.InDoseInGradient;
+                    instrumentMsbDevice.ConfigurationType = TTEditor.InstrumentMsbDevice.MsbDeviceType.DoseInGradient;
                 }
 
                 msbDevices.Add(instrumentMsbDevice);
@@ -546,7 +546,7 @@ namespace Velvivel.IC.RCNet.Virgo
             // Modules come from the instrument definition selected by the firmware reply type, not
             // from the configured devices. Names are compared exactly and case-sensitively, so
             // only "Injector" counts.
-            InstrumentsInstrumentModulesModule[] modules =
+            List<InstrumentsInstrumentModulesModule> modules =
                 InstrumentConfigurationsHelper.GetInstrumentByFirmwareReplyType(configDataObject.Instrument.FirmwareReplyType).Modules.Module;
             foreach (InstrumentsInstrumentModulesModule module in modules)
             {
@@ -563,7 +563,7 @@ namespace Velvivel.IC.RCNet.Virgo
             int count = 0;
             // Counts modules named exactly "PerPump" in the instrument definition for this
             // firmware reply type.
-            InstrumentsInstrumentModulesModule[] modules =
+            List<InstrumentsInstrumentModulesModule> modules =
                 InstrumentConfigurationsHelper.GetInstrumentByFirmwareReplyType(configDataObject.Instrument.FirmwareReplyType).Modules.Module;
             foreach (var module in modules)
             {
@@ -579,7 +579,7 @@ namespace Velvivel.IC.RCNet.Virgo
         {
             int count = 0;
             // MSM modules are counted by the module name "Suppressor".
-            InstrumentsInstrumentModulesModule[] modules =
+            List<InstrumentsInstrumentModulesModule> modules =
                 InstrumentConfigurationsHelper.GetInstrumentByFirmwareReplyType(configDataObject.Instrument.FirmwareReplyType).Modules.Module;
             foreach (var module in modules)
             {
@@ -613,10 +613,10 @@ namespace Velvivel.IC.RCNet.Virgo
             Debug.Log(1, string.Format("resultNumber={0}", resultNumber));
             // The same run-info result is returned for every resultNumber.
             resultRunInfo = new AnalyticalResultRunInfo(
-                ResultID: "ADVANCED_RUN_INFORMATION",
-                Open: true,
-                ResultName: "Run Info",
-                ResultDescription: "Run Info Description");
+                id: "ADVANCED_RUN_INFORMATION",
+                acquire: true,
+                name: "Run Info",
+                description: "Run Info Description");
         }
     }
 }

@@ -11,12 +11,12 @@ namespace Velvivel.IC.RCNet.Virgo
     /// </summary>
     public class CustomControl
     {
-        public CustomControl(Control control, ErrorProvider errorProvider)
+        public CustomControl(System.Windows.Forms.Control control, ErrorProvider errorProvider)
         {
             Control = control;
             ErrorProvider = errorProvider;
         }
-        public Control Control { get; set; }
+        public System.Windows.Forms.Control Control { get; set; }
         public ErrorProvider ErrorProvider { get; set; }
     }
     public partial class VADetectorConfig : Form

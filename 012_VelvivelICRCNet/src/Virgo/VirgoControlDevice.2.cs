@@ -1,15 +1,9 @@
-using Agilent.RapidControl.Attributes;
-using Agilent.RapidControl.Enumerations;
 using Agilent.RapidControl.Types;
 using Velvivel.IC.Control.Interfaces;
-using Velvivel.IC.RCNet.CatalogSystem;
 using Velvivel.IC.RCNet.Communication;
-using Velvivel.IC.RCNet.Config.Xml;
-using Velvivel.IC.RCNet.ECD;
 using Velvivel.IC.RCNet.Generic;
 using Velvivel.IC.RCNet.Helper;
 using Velvivel.IC.RCNet.LogHelpers;
-using Velvivel.IC.RCNet.SCMA;
 using Velvivel.IC.RCNet.Virgo.Control;
 using Velvivel.IC.RCNet.Virgo.Method;
 using System;
@@ -22,6 +16,9 @@ namespace Velvivel.IC.RCNet.Virgo
 {
     public partial class VirgoControlDevice : IDisposable
     {
+        // Level the methods of this piece log with (scale of Helper/DebugLevels.cs).
+        private const int MyName = Debug.Information;
+
         #region Methods
 
         #region InstrumentRequests
@@ -44,7 +41,7 @@ namespace Velvivel.IC.RCNet.Virgo
                 var args = new DosinoStatusChangedEventArgs
                 {
                     Index = dosino.Index,
-                    Type = ItemValueType.Double,
+                    Type = ItemValueType.Float,
                     DeviceId = dosino.DeviceID,
                     Value = value,
                     ItemId = DosinoPropertyEnum.Volume
@@ -105,7 +102,7 @@ namespace Velvivel.IC.RCNet.Virgo
         public ReturnState InjectorFill(int injectorsCount, int deviceID, int index)
         {
             Debug.Log(MyName, $"DeviceNum={this.DeviceNum}");
-            ReturnState result = ReturnState.ErrorInternal;
+            ReturnState result = ReturnState.CommunicationError;
             try
             {
                 if (this.icControl?.MainControl != null)
@@ -147,7 +144,7 @@ namespace Velvivel.IC.RCNet.Virgo
         public ReturnState InjectorInject(int injectorsCount, int deviceID, int index)
         {
             Debug.Log(MyName, $"DeviceNum={this.DeviceNum}");
-            ReturnState result = ReturnState.ErrorInternal;
+            ReturnState result = ReturnState.CommunicationError;
             try
             {
                 if (this.icControl?.MainControl != null)
@@ -167,7 +164,7 @@ namespace Velvivel.IC.RCNet.Virgo
                         }
                     }
                     result = this.icControl.MainControl.InjectorInject(deviceID, tmpIndex);
-                    if (result == ReturnState.NoError)
+                    if (result == ReturnState.Ok)
                     {
                         // 增加注射次数
                         result = this.IncreaseInjectCount(deviceID, index, 1);
@@ -194,14 +191,14 @@ namespace Velvivel.IC.RCNet.Virgo
         /// </returns>
         public EDeviceReadyForInjection IsDeviceReadyForInjection()
         {
-            var result = EDeviceReadyForInjection.device_ready_for_injection;
+            var result = EDeviceReadyForInjection.eDeviceReady;
             lock (LockReadyMonitorList)
             {
                 // A single monitor that is not ready makes the whole device not ready; an empty
                 // monitor list counts as ready.
                 if (this.readyMonitorList.Any(readyStateMonitor => readyStateMonitor.Ready() == false))
                 {
-                    result = EDeviceReadyForInjection.device_not_ready_for_injection;
+                    result = EDeviceReadyForInjection.eDeviceNotReady;
                 }
             }
 
@@ -238,7 +235,7 @@ namespace Velvivel.IC.RCNet.Virgo
         public ReturnState MCSOnOff(int deviceID, int index, OnOff value)
         {
             Debug.Log(MyName, string.Empty);
-            ReturnState result = ReturnState.ErrorInternal;
+            ReturnState result = ReturnState.CommunicationError;
             try
             {
                 if (this.icControl?.MainControl != null)
@@ -250,7 +247,7 @@ namespace Velvivel.IC.RCNet.Virgo
 
                     // A failed switch raises the instrument failure event as well as returning the
                     // error code.
-                    if (result != ReturnState.NoError)
+                    if (result != ReturnState.Ok)
                     {
                         Debug.LogErrorFormat(MyName, "MCSOnOff failed (result = {0})", result);
                         RaiseInstrumentFailed();
@@ -275,7 +272,7 @@ namespace Velvivel.IC.RCNet.Virgo
         public ReturnState MsmStep(int deviceID, int index, bool executionCondition, double regenerationTime)
         {
             Debug.Log(MyName, $"deviceID={deviceID}, index={index}, executionCondition={executionCondition}, regenerationTime={regenerationTime}");
-            ReturnState result = ReturnState.ErrorInternal;
+            ReturnState result = ReturnState.CommunicationError;
             var logFlag = false;
             var executionState = ExecutionState.succeeded;
             IList<IList<string>> paramList = new List<IList<string>>(); ;
@@ -290,13 +287,13 @@ namespace Velvivel.IC.RCNet.Virgo
                     Debug.LogFormat(MyName, "minRegenerationValueInSeconds: {0}, currentRegenerationTime: {1}", minRegenerationValueInSeconds, currentRegenerationTime);
                     // With the execution condition set, the step only runs once the module has
                     // regenerated for at least the requested time; otherwise nothing is stepped or
-                    // logged and the method returns ErrorInternal.
+                    // logged and the method returns CommunicationError.
                     if (minRegenerationValueInSeconds <= currentRegenerationTime)
                     {
                         paramList = LogHelper.Instance.GetParamList(null, (index + 1).ToString(), "Yes", regenerationTime.ToString(CultureInfo.InvariantCulture), "", "", "", "", this.configDataObject.DeviceName, "");
                         result = this.icControl.MainControl.MSMStep(0, index);
                         logFlag = true;
-                        executionState = result == ReturnState.NoError ? ExecutionState.succeeded : ExecutionState.failed;
+                        executionState = result == ReturnState.Ok ? ExecutionState.succeeded : ExecutionState.failed;
                     }
                 }
                 else
@@ -304,7 +301,7 @@ namespace Velvivel.IC.RCNet.Virgo
                     paramList = LogHelper.Instance.GetParamList(null, (index + 1).ToString(), "No", regenerationTime.ToString(CultureInfo.InvariantCulture), "", "", "", "", this.configDataObject.DeviceName, "");
                     result = this.icControl.MainControl.MSMStep(0, index);
                     logFlag = true;
-                    executionState = result == ReturnState.NoError ? ExecutionState.succeeded : ExecutionState.failed;
+                    executionState = result == ReturnState.Ok ? ExecutionState.succeeded : ExecutionState.failed;
                 }
 
                 if (logFlag)
@@ -313,8 +310,8 @@ namespace Velvivel.IC.RCNet.Virgo
                     // succeeded or failed.
                     var eventLocalesList = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
                     var eventFormatMessage = LogHelper.Instance.GetErrorMessage(LogExecutionType.TimeProgram, LogActionType.TimeProgramMSMStep, executionState, paramList, eventLocalesList);
-                    RaiseLogError(ELogErrorCodes.InvalidOperation, eventFormatMessage, eventFormatMessage, false);
-                    if (result != ReturnState.NoError)
+                    RaiseLogError(ELogErrorCodes.eLogWarningMessage, eventFormatMessage, eventFormatMessage, false);
+                    if (result != ReturnState.Ok)
                     {
                         Debug.LogError(MyName, eventFormatMessage);
                     }
@@ -341,18 +338,18 @@ namespace Velvivel.IC.RCNet.Virgo
         public ReturnState MSMStepManual(DirectCommand directCommand, LogExecutionType logExecutionType)
         {
             Debug.Log(MyName, string.Empty);
-            ReturnState result = ReturnState.ErrorInternal;
+            ReturnState result = ReturnState.CommunicationError;
             try
             {
                 // The MSM step runs without checking that the main control exists; a missing
                 // control ends in the catch and raises the instrument failure.
                 result = result = this.icControl.MainControl.MSMStep(0, directCommand.Index);
-                var executionState = result == ReturnState.NoError ? ExecutionState.succeeded : ExecutionState.failed;
+                var executionState = result == ReturnState.Ok ? ExecutionState.succeeded : ExecutionState.failed;
                 var paramList = LogHelper.Instance.GetParamList(null, (directCommand.Index + 1).ToString(), "", "", "", "", "", "", this.configDataObject.DeviceName, "");
                 var eventLocalesList = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
                 var eventFormatMessage = LogHelper.Instance.GetErrorMessage(logExecutionType, LogActionType.MSMStep, executionState, paramList, eventLocalesList);
-                RaiseLogError(ELogErrorCodes.InvalidOperation, eventFormatMessage, eventFormatMessage, false);
-                if (result != ReturnState.NoError)
+                RaiseLogError(ELogErrorCodes.eLogWarningMessage, eventFormatMessage, eventFormatMessage, false);
+                if (result != ReturnState.Ok)
                 {
                     Debug.LogError(MyName, eventFormatMessage);
                 }
@@ -391,12 +388,12 @@ namespace Velvivel.IC.RCNet.Virgo
 
                 // The cell call gives back no result, so the change is always logged as succeeded.
                 var executionState = ExecutionState.succeeded;
-                var type = ELogErrorCodes.InvalidOperation;
+                var type = ELogErrorCodes.eLogWarningMessage;
                 // Switching the cell off as a method start parameter is logged under a different
                 // code than every other cell change.
                 if (logExecutionType == LogExecutionType.MethodStartParameters && cellState == CellState.Off)
                 {
-                    type = ELogErrorCodes.SimulationModeActive;
+                    type = ELogErrorCodes.eLogWarningMessage;
                 }
                 var paramList = LogHelper.Instance.GetParamList(null, $"{index + 1}", "", "", "", "", "", "", this.configDataObject.DeviceName, "");
                 var eventLocalesList = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
@@ -417,7 +414,7 @@ namespace Velvivel.IC.RCNet.Virgo
         public ReturnState PeristalticMsmOnOff(int deviceID, int index, OnOff value)
         {
             Debug.Log(MyName, string.Empty);
-            ReturnState result = ReturnState.ErrorInternal;
+            ReturnState result = ReturnState.CommunicationError;
             try
             {
                 if (this.icControl?.MainControl != null)
@@ -425,7 +422,7 @@ namespace Velvivel.IC.RCNet.Virgo
                     result = this.icControl.MainControl.PeristalticMSMOnOff(deviceID, index, value);
                     var msg = $"PeristalticMSMOnOff({index}) = {value} : {result}";
                     Debug.Log(MyName, msg);
-                    if (result != ReturnState.NoError)
+                    if (result != ReturnState.Ok)
                     {
                         Debug.LogErrorFormat(MyName, "PeristalticMSMOnOff failed (result = {0})", result);
                         RaiseInstrumentFailed();
@@ -450,18 +447,18 @@ namespace Velvivel.IC.RCNet.Virgo
         public ReturnState PeristalticMsmRate(int deviceID, int index, int rate)
         {
             Debug.Log(MyName, "start");
-            ReturnState result = ReturnState.ErrorInternal;
+            ReturnState result = ReturnState.CommunicationError;
             try
             {
                 if (this.icControl?.MainControl != null)
                 {
                     // Sign picks direction and magnitude minus one is the speed: rate 5 gives
-                    // speed 4 counter-clockwise, rate -3 gives speed 2 clockwise. Rate 0 gives
-                    // speed -1, clockwise, passed on unchecked.
-                    var dir = rate > 0 ? Direction.CounterClockWise : Direction.ClockWise;
+                    // speed 4 forward, rate -3 gives speed 2 backward. Rate 0 gives
+                    // speed -1, backward, passed on unchecked.
+                    var dir = rate > 0 ? Direction.FORWARD : Direction.BACKWARD;
                     var speed = Math.Abs(rate) - 1;
                     result = this.icControl.MainControl.PeristalticMSMSetRate(deviceID, index, speed, dir);
-                    if (result != ReturnState.NoError)
+                    if (result != ReturnState.Ok)
                     {
                         Debug.LogErrorFormat(MyName, "PeristalticMSMOnOff failed (result = {0})", result);
                         RaiseInstrumentFailed();
@@ -485,7 +482,7 @@ namespace Velvivel.IC.RCNet.Virgo
         public ReturnState RemoteBoxScanLines(int index, string level, int timeOut)
         {
             Debug.Log(MyName, string.Empty);
-            ReturnState result = ReturnState.ErrorInternal;
+            ReturnState result = ReturnState.CommunicationError;
             try
             {
                 if (this.icControl?.MainControl != null)
@@ -512,7 +509,7 @@ namespace Velvivel.IC.RCNet.Virgo
         public ReturnState RemoteBoxSetLines(int index, int mask, int level, int pulse)
         {
             Debug.Log(MyName, string.Empty);
-            ReturnState result = ReturnState.ErrorInternal;
+            ReturnState result = ReturnState.CommunicationError;
             try
             {
                 if (this.icControl?.MainControl != null)
@@ -521,7 +518,7 @@ namespace Velvivel.IC.RCNet.Virgo
                     result = this.icControl.MainControl.RemoteBoxSetLines(-1, index, mask, level, pulse);
                     var msg = $"index={index}, mask={mask}, level={level}, pulse={pulse}, result={result}";
                     Debug.Log(MyName, msg);
-                    if (result != ReturnState.NoError)
+                    if (result != ReturnState.Ok)
                     {
                         Debug.LogErrorFormat(MyName, "RemoteBoxSetLines failed (result = {0})", result);
                         RaiseInstrumentFailed();
@@ -566,7 +563,7 @@ namespace Velvivel.IC.RCNet.Virgo
                 {
                     if (this.icControl?.MainControl != null)
                     {
-                        var result = ReturnState.ErrorInternal;
+                        var result = ReturnState.CommunicationError;
                         string consoleMessage = string.Empty;
                         object value = null;
                         ItemValueType type = ItemValueType.Unknown;
@@ -578,13 +575,13 @@ namespace Velvivel.IC.RCNet.Virgo
                             result = this.icControl.MainControl.GetPropertyValue(deviceId, index, propertyId, out value, out type);
                             consoleMessage = $"{propertyId}[{index}] ({type})= {value} : {result}";
                             Debug.LogFormat(MyName, consoleMessage);
-                            if (result == ReturnState.NoError)
+                            if (result == ReturnState.Ok)
                             {
                                 break;
                             }
                             Thread.Sleep(100);
                         }
-                        if (result != ReturnState.NoError)
+                        if (result != ReturnState.Ok)
                         {
                             Debug.LogError(MyName, consoleMessage);
                             RaiseInstrumentFailed();
@@ -627,11 +624,11 @@ namespace Velvivel.IC.RCNet.Virgo
                         switch (propertyId)
                         {
                             case DeviceProperty.ECDetectorCurrentValue:
-                                type = ItemValueType.Double;
+                                type = ItemValueType.Float;
                                 value = this.GetVoltage();
                                 break;
                             case DeviceProperty.CellOnOff:
-                                type = ItemValueType.Boolean;
+                                type = ItemValueType.Enum;
                                 value = this.GetCellState() ? OnOff.On : OnOff.Off;
                                 break;
                         }
@@ -679,7 +676,7 @@ namespace Velvivel.IC.RCNet.Virgo
         public ReturnState SetColumnHeaterTemperature(DirectCommand directCommand, bool columnHeaterOn, LogExecutionType logExecutionType)
         {
             Debug.Log(MyName, string.Empty);
-            var result = ReturnState.ErrorInternal;
+            var result = ReturnState.CommunicationError;
             try
             {
                 if(directCommand.Params?.Count > 0)
@@ -696,22 +693,22 @@ namespace Velvivel.IC.RCNet.Virgo
                             if (!columnHeaterOn)
                             {
                                 result = this.ColumnHeaterOnOff(0, index, OnOff.On, value.ToString(CultureInfo.InvariantCulture), logExecutionType);
-                                if (result != ReturnState.NoError)
+                                if (result != ReturnState.Ok)
                                 {
                                     Debug.LogError(MyName, $"ColumnHeaterTemperatureSet ({value}) : {result}");
                                     return result;
                                 }
                             }
-                            result =  this.SetDeviceProperty(index, DeviceProperty.ThermostatSetPoint, value, ItemValueType.Double);
-                            var executionState = (result == ReturnState.NoError) ? ExecutionState.succeeded : ExecutionState.failed;
+                            result =  this.SetDeviceProperty(index, DeviceProperty.ThermostatSetPoint, value, ItemValueType.Float);
+                            var executionState = (result == ReturnState.Ok) ? ExecutionState.succeeded : ExecutionState.failed;
                             // The log category depends on the outcome: a failed write is logged
                             // under a different code than a success.
-                            var type = (result == ReturnState.NoError) ? ELogErrorCodes.InvalidOperation : ELogErrorCodes.CieCcyCodeInvalid;
+                            var type = (result == ReturnState.Ok) ? ELogErrorCodes.eLogWarningMessage : ELogErrorCodes.eLogWarningMessage;
                             var paramList = LogHelper.Instance.GetParamList(null, (index + 1).ToString(), value.ToString(CultureInfo.InvariantCulture), "", "", "", "", "", this.configDataObject.DeviceName, "");
                             var eventLocalesList = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
                             var eventFormatMessage = LogHelper.Instance.GetErrorMessage(logExecutionType, LogActionType.ThermostatTemperature, executionState, paramList, eventLocalesList);
                             RaiseLogError(type, eventFormatMessage, eventFormatMessage, false);
-                            if (result != ReturnState.NoError)
+                            if (result != ReturnState.Ok)
                             {
                                 Debug.LogError(MyName, eventFormatMessage);
                             }
@@ -740,7 +737,7 @@ namespace Velvivel.IC.RCNet.Virgo
         public ReturnState SetColumnOvenParams(DirectCommand directCommand, LogExecutionType logExecutionType)
         {
             Debug.Log(MyName, "start");
-            ReturnState result = ReturnState.ErrorInternal;
+            ReturnState result = ReturnState.CommunicationError;
             try
             {
                 if (directCommand.Params?.Count > 0)

@@ -4,12 +4,12 @@ using Velvivel.IC.Method;
 using Velvivel.IC.RCNet.Helper;
 using Velvivel.IC.RCNet.PlugIn;
 using Velvivel.IC.RCNet.Virgo.Gradient;
+using Velvivel.IC.Method.TimeProgram.TimeProgramData.Gradient;
 using Velvivel.IC.RCNet.Virgo.Method;
 using Velvivel.IC.RCNet.LogHelpers;
 using System;
 using System.ComponentModel;
 using System.Threading;
-using Velvivel.IC.Method.BufferedData;
 using System.Linq;
 using Agilent.RapidControl.Types;
 using System.Globalization;
@@ -29,9 +29,9 @@ namespace Velvivel.IC.RCNet.Virgo
         {
             Debug.Log(1, String.Empty);
 
-            // commError is returned when there are no parameters, no item with ID 500, or the
+            // CommunicationError is returned when there are no parameters, no item with ID 500, or the
             // interval cannot be parsed.
-            var returnValue = ReturnState.commError;
+            var returnValue = ReturnState.CommunicationError;
 
             try
             {
@@ -50,7 +50,7 @@ namespace Velvivel.IC.RCNet.Virgo
 
                             // The decimal separator is normalised before parsing. A value that
                             // does not parse is skipped silently, and the result then stays
-                            // commError.
+                            // CommunicationError.
                             if (float.TryParse(Misc.ReplaceDecimalPoint(item.Value.ToString()), out timeIntervalMin))
                             {
                                 // Minutes are converted to whole seconds and the fraction is
@@ -58,16 +58,16 @@ namespace Velvivel.IC.RCNet.Virgo
                                 // 0.01 min (0.6 s) gives 0.
                                 int timeInterval = (int)TimeSpan.FromMinutes(timeIntervalMin).TotalSeconds;
 
-                                returnValue = SetDeviceProperty(msmIndex, DeviceProperty.msmTimeIntervalSeconds, timeInterval, ItemValueType.Int32);
+                                returnValue = SetDeviceProperty(msmIndex, DeviceProperty.msmTimeIntervalSeconds, timeInterval, ItemValueType.Integer);
 
-                                if (returnValue == ReturnState.ok)
+                                if (returnValue == ReturnState.Ok)
                                 {
                                     // Auto stepping is switched on only after the device accepted
                                     // the interval.
-                                    returnValue = icControl.MainControl.MSMAutoStep(0, msmIndex, OnOff.on);
+                                    returnValue = icControl.MainControl.MSMAutoStep(0, msmIndex, OnOff.On);
                                 }
 
-                                if (returnValue == ReturnState.ok)
+                                if (returnValue == ReturnState.Ok)
                                 {
                                     // This asks the device again for the regeneration state so the
                                     // displayed status follows the change.
@@ -77,14 +77,14 @@ namespace Velvivel.IC.RCNet.Virgo
                                     var firstParam = LogHelper.Instance.GetParamList(null, (msmIndex + 1).ToString(), timeIntervalMin.ToString(CultureInfo.CurrentCulture), "on", "", "", "", "", configDataObject.DeviceName, "");
                                     var secondParam = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
                                     var infoMessage = LogHelper.Instance.GetErrorMessage(LogExecutionType.DirectControl, LogActionType.MethodMsm, ExecutionState.succeeded, firstParam, secondParam);
-                                    RaiseLogError(ELogErrorCodes.eWriteLogEntry, infoMessage, infoMessage);
+                                    RaiseLogError(ELogErrorCodes.eLogInformationMessage, infoMessage, infoMessage);
                                 }
                                 else
                                 {
                                     var firstParam = LogHelper.Instance.GetParamList(null, (msmIndex + 1).ToString(), timeInterval.ToString(), "", "", "", "", "", configDataObject.DeviceName, "");
                                     var secondParam = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
                                     var logMessage = LogHelper.Instance.GetErrorMessage(LogExecutionType.DirectControl, LogActionType.MSMRegenerationTime, ExecutionState.failed, firstParam, secondParam);
-                                    RaiseLogError(ELogErrorCodes.eRsncUnknown, logMessage, logMessage);
+                                    RaiseLogError(ELogErrorCodes.eLogWarningMessage, logMessage, logMessage);
                                     Debug.LogError(1, logMessage);
                                 }
                             }
@@ -110,28 +110,28 @@ namespace Velvivel.IC.RCNet.Virgo
         {
             Debug.Log(1, String.Empty);
 
-            var returnValue = ReturnState.commError;
+            var returnValue = ReturnState.CommunicationError;
 
             try
             {
                 // No interval is needed to switch off, so the log entry below shows N/A for it.
-                returnValue = icControl.MainControl.MSMAutoStep(0, index, OnOff.off);
+                returnValue = icControl.MainControl.MSMAutoStep(0, index, OnOff.Off);
 
-                if (returnValue == ReturnState.ok)
+                if (returnValue == ReturnState.Ok)
                 {
                     RequestPropertyValue(icControl.InstrumentID, 0, index, DeviceProperty.msmRegenerationOn);
 
                     var firstParam = LogHelper.Instance.GetParamList(null, (index + 1).ToString(), "N/A", "off", "", "", "", "", configDataObject.DeviceName, "");
                     var secondParam = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
                     var infoMessage = LogHelper.Instance.GetErrorMessage(LogExecutionType.DirectControl, LogActionType.MethodMsm, ExecutionState.succeeded, firstParam, secondParam);
-                    RaiseLogError(ELogErrorCodes.eWriteLogEntry, infoMessage, infoMessage);
+                    RaiseLogError(ELogErrorCodes.eLogInformationMessage, infoMessage, infoMessage);
                 }
                 else
                 {
                     var firstParam = LogHelper.Instance.GetParamList(null, (index + 1).ToString(), "", "", "", "", "", "", configDataObject.DeviceName, "");
                     var secondParam = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
                     var logMessage = LogHelper.Instance.GetErrorMessage(LogExecutionType.DirectControl, LogActionType.MSMStep, ExecutionState.failed, firstParam, secondParam);
-                    RaiseLogError(ELogErrorCodes.eRsncUnknown, logMessage, logMessage);
+                    RaiseLogError(ELogErrorCodes.eLogWarningMessage, logMessage, logMessage);
                     Debug.LogError(1, logMessage);
                 }
             }
@@ -159,7 +159,7 @@ namespace Velvivel.IC.RCNet.Virgo
                     foreach (var msm in msmDictionary)
                     {
                         // Pausing always sends off for each MSM known in the dictionary.
-                        OnOff onOff = OnOff.off;
+                        OnOff onOff = OnOff.Off;
 
                         // Without a main control, each MSM is skipped without logging.
                         if (icControl?.MainControl != null)
@@ -171,7 +171,7 @@ namespace Velvivel.IC.RCNet.Virgo
                             // MSM.
                             ReturnState? result = icControl?.MainControl.MSMAutoStep(0, msm.Key, onOff);
 
-                            if (result != ReturnState.ok)
+                            if (result != ReturnState.Ok)
                             {
                                 Debug.LogError(1, string.Format("AutoStepOn ({0}, {1}) : {2}", onOff, onOff.ToString(), result));
                             }
@@ -200,7 +200,7 @@ namespace Velvivel.IC.RCNet.Virgo
         {
             Debug.Log(1, "start");
 
-            var returnValue = ReturnState.commError;
+            var returnValue = ReturnState.CommunicationError;
 
             try
             {
@@ -209,7 +209,7 @@ namespace Velvivel.IC.RCNet.Virgo
                     int deviceID = directCommand.DeviceID;
                     int index = directCommand.Index;
                     // If the items omit them, the pump is switched off and the rate sent is 0.
-                    OnOff pumpOnOff = OnOff.off;
+                    OnOff pumpOnOff = OnOff.Off;
                     int rateIntx10 = 0;
 
                     foreach (var item in directCommand.Params)
@@ -230,23 +230,23 @@ namespace Velvivel.IC.RCNet.Virgo
                     // Schedule Pump On/Off task for execution on the device
                     returnValue = PeristalticMsmOnOff(deviceID, index, pumpOnOff);
 
-                    if (returnValue == ReturnState.ok)
+                    if (returnValue == ReturnState.Ok)
                     {
                         // Schedule Pump Rate change task for execution on the device
                         returnValue = PeristalticMsmRate(deviceID, index, rateIntx10);
                     }
 
                     var statusExecution = ExecutionState.succeeded;
-                    var errorCode = ELogErrorCodes.eWriteLogEntry;
+                    var errorCode = ELogErrorCodes.eLogInformationMessage;
 
-                    if (returnValue != ReturnState.ok)
+                    if (returnValue != ReturnState.Ok)
                     {
                         statusExecution = ExecutionState.failed;
-                        errorCode = ELogErrorCodes.eRsncUnknown;
+                        errorCode = ELogErrorCodes.eLogWarningMessage;
                     }
 
                     // The rate appears in the log only when the pump is switched on.
-                    var firstParam = pumpOnOff == OnOff.on ? LogHelper.Instance.GetParamList(null, (index + 1).ToString(), rateIntx10.ToString(), "", "", "", "", "", configDataObject.DeviceName, "") :
+                    var firstParam = pumpOnOff == OnOff.On ? LogHelper.Instance.GetParamList(null, (index + 1).ToString(), rateIntx10.ToString(), "", "", "", "", "", configDataObject.DeviceName, "") :
                         LogHelper.Instance.GetParamList(null, (index + 1).ToString(), "", "", "", "", "", "", configDataObject.DeviceName, "");
                     var secondParam = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
                     // A state with the numeric value 0 selects the off action for the log entry.
@@ -263,7 +263,7 @@ namespace Velvivel.IC.RCNet.Virgo
             catch (Exception ex)
             {
                 // Exceptions are logged only. The method then returns the last state reached,
-                // commError if nothing was sent.
+                // CommunicationError if nothing was sent.
                 Debug.LogErrorFormat(1, "{0}", ex);
             }
 
@@ -281,7 +281,7 @@ namespace Velvivel.IC.RCNet.Virgo
         {
             Debug.Log(1, "start");
 
-            var returnValue = ReturnState.commError;
+            var returnValue = ReturnState.CommunicationError;
 
             try
             {
@@ -290,7 +290,7 @@ namespace Velvivel.IC.RCNet.Virgo
                     int deviceID = directCommand.DeviceID;
                     int index = directCommand.Index;
                     // Without an item with ID 600, the degasser is switched off.
-                    OnOff degasserOnOff = OnOff.off;
+                    OnOff degasserOnOff = OnOff.Off;
 
                     foreach (var item in directCommand.Params)
                     {
@@ -303,16 +303,16 @@ namespace Velvivel.IC.RCNet.Virgo
                     // Schedule Degasser On/Off task for execution on the device
                     returnValue = DegasserOnOff(deviceID, index, degasserOnOff);
                     var statusExecution = ExecutionState.succeeded;
-                    var errorCode = ELogErrorCodes.eWriteLogEntry;
+                    var errorCode = ELogErrorCodes.eLogInformationMessage;
 
-                    if (returnValue != ReturnState.ok)
+                    if (returnValue != ReturnState.Ok)
                     {
                         statusExecution = ExecutionState.failed;
                         // Degasser failures are logged with eDecoUnknown, unlike the MSM commands.
-                        errorCode = ELogErrorCodes.eDecoUnknown;
+                        errorCode = ELogErrorCodes.eLogWarningMessage;
                     }
 
-                    var firstParam = degasserOnOff == OnOff.on ? LogHelper.Instance.GetParamList(null, (index + 1).ToString(), "on", "", "", "", "", "", configDataObject.DeviceName, "") :
+                    var firstParam = degasserOnOff == OnOff.On ? LogHelper.Instance.GetParamList(null, (index + 1).ToString(), "on", "", "", "", "", "", configDataObject.DeviceName, "") :
                         LogHelper.Instance.GetParamList(null, (index + 1).ToString(), "off", "", "", "", "", "", configDataObject.DeviceName, "");
                     var secondParam = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
                     var logMessage = LogHelper.Instance.GetErrorMessage(logExecutionType, LogActionType.MethodDegasserOnOff, statusExecution, firstParam, secondParam);
@@ -343,7 +343,7 @@ namespace Velvivel.IC.RCNet.Virgo
         {
             Debug.Log(1, "start");
 
-            var returnValue = ReturnState.commError;
+            var returnValue = ReturnState.CommunicationError;
 
             try
             {
@@ -352,7 +352,7 @@ namespace Velvivel.IC.RCNet.Virgo
                     int deviceID = directCommand.DeviceID;
                     int index = directCommand.Index;
                     // Without an item with ID 700, MCS is switched off.
-                    OnOff mcsOnOff = OnOff.off;
+                    OnOff mcsOnOff = OnOff.Off;
 
                     foreach (var item in directCommand.Params)
                     {
@@ -365,15 +365,15 @@ namespace Velvivel.IC.RCNet.Virgo
                     // Schedule MCS On/Off task for execution on the device
                     returnValue = MCSOnOff(deviceID, index, mcsOnOff);
                     var statusExecution = ExecutionState.succeeded;
-                    var errorCode = ELogErrorCodes.eWriteLogEntry;
+                    var errorCode = ELogErrorCodes.eLogInformationMessage;
 
-                    if (returnValue != ReturnState.ok)
+                    if (returnValue != ReturnState.Ok)
                     {
                         statusExecution = ExecutionState.failed;
-                        errorCode = ELogErrorCodes.eRsncUnknown;
+                        errorCode = ELogErrorCodes.eLogWarningMessage;
                     }
 
-                    var firstParam = mcsOnOff == OnOff.on ? LogHelper.Instance.GetParamList(null, (index + 1).ToString(), "on", "", "", "", "", "", configDataObject.DeviceName, "") :
+                    var firstParam = mcsOnOff == OnOff.On ? LogHelper.Instance.GetParamList(null, (index + 1).ToString(), "on", "", "", "", "", "", configDataObject.DeviceName, "") :
                         LogHelper.Instance.GetParamList(null, (index + 1).ToString(), "off", "", "", "", "", "", configDataObject.DeviceName, "");
                     var secondParam = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
                     var logMessage = LogHelper.Instance.GetErrorMessage(logExecutionType, LogActionType.MethodMcsOnOff, statusExecution, firstParam, secondParam);
@@ -405,18 +405,18 @@ namespace Velvivel.IC.RCNet.Virgo
         {
             Debug.Log(1, "start");
 
-            var returnValue = ReturnState.commError;
+            var returnValue = ReturnState.CommunicationError;
 
             try
             {
                 // More than four parameters (at least five) are required. With fewer, nothing is
-                // sent and commError is returned.
+                // sent and CommunicationError is returned.
                 if (directCommand.Params != null && directCommand.Params.Count > 4)
                 {
                     int deviceID = directCommand.DeviceID;
                     int index = directCommand.Index;
                     double flow = 0d;
-                    OnOff pumpOnOff = OnOff.off;
+                    OnOff pumpOnOff = OnOff.Off;
                     int startUpTime = 0;
                     double pMin = 0;
                     // pMax defaults to 350 when no PumpPressureMax item is supplied. The other
@@ -454,14 +454,14 @@ namespace Velvivel.IC.RCNet.Virgo
                     double maxPressure = statusDataObject.ICModuleStatusList[index].ColumnIDMaximumPressureBar;
 
                     // A minimum pressure above the column limit is rejected only while that limit
-                    // is not above pMax. In that case the failure is logged and commError is
+                    // is not above pMax. In that case the failure is logged and CommunicationError is
                     // returned before anything is written to the device.
                     if (pMin > maxPressure && maxPressure <= pMax)
                     {
                         var firstParam = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
                         var secondParam = LogHelper.Instance.GetParamList(null, index.ToString(), pMin.ToString(CultureInfo.InvariantCulture), maxPressure.ToString(CultureInfo.InvariantCulture), "", "", "", "", configDataObject.DeviceName, "");
                         var logMessage = LogHelper.Instance.GetErrorMessage(logExecutionType, LogActionType.SetPumpParams, ExecutionState.failed, secondParam, firstParam);
-                        RaiseLogError(ELogErrorCodes.eDecoUnknown, logMessage, logMessage);
+                        RaiseLogError(ELogErrorCodes.eLogWarningMessage, logMessage, logMessage);
 
                         return returnValue;
                     }
@@ -471,25 +471,25 @@ namespace Velvivel.IC.RCNet.Virgo
                     }
 
                     // Schedule MinPress change task for execution on the device
-                    returnValue = this.SetDeviceProperty(index, DeviceProperty.MinPressure, pMin, ItemValueType.Double);
+                    returnValue = this.SetDeviceProperty(index, DeviceProperty.MinPressure, pMin, ItemValueType.Float);
 
-                    if (returnValue == ReturnState.ok)
+                    if (returnValue == ReturnState.Ok)
                     {
                         // The cached minimum is updated only after the device accepted it, so the
                         // cache never holds a value the device refused.
                         pumpPMinBar[index] = pMin;
                         // Schedule MaxPress change task for execution on the device
-                        returnValue = this.SetDeviceProperty(index, DeviceProperty.MaxPressure, pMax, ItemValueType.Double);
+                        returnValue = this.SetDeviceProperty(index, DeviceProperty.MaxPressure, pMax, ItemValueType.Float);
 
-                        if (returnValue == ReturnState.ok)
+                        if (returnValue == ReturnState.Ok)
                         {
                             // The cached maximum holds the possibly clamped pMax that was actually
                             // sent, not the requested value.
                             pumpPMaxBar[index] = pMax;
                             // Schedule Flow change task for execution on the device
-                            returnValue = this.SetDeviceProperty(index, DeviceProperty.Flow, flow, ItemValueType.Double);
+                            returnValue = this.SetDeviceProperty(index, DeviceProperty.Flow, flow, ItemValueType.Float);
 
-                            if (returnValue == ReturnState.ok)
+                            if (returnValue == ReturnState.Ok)
                             {
                                 // Schedule Pump On/Off task for execution on the device
                                 returnValue = PumpOnOff(logExecutionType, deviceID, index, pumpOnOff, flow, startUpTime, pMin, pMax);

@@ -3,38 +3,21 @@ using Velvivel.IC.Configuration;
 using Velvivel.IC.Configuration.Dictionary.Configuration;
 using Velvivel.IC.Configuration.Dictionary.IC;
 using Velvivel.IC.Configuration.Dictionary.SYS;
-using Velvivel.IC.Configuration.Dictionary.UI;
 using Velvivel.IC.Control;
 using Velvivel.IC.Control.Interfaces;
-using Velvivel.IC.Control.Methodology;
-using Velvivel.IC.Control.Timetable;
 using Velvivel.IC.Control.VADetector.Components;
-using Velvivel.IC.EluentProductionModule.Components;
-using Velvivel.IC.Extensions.CListExtension;
-using Velvivel.IC.Extensions.StringExtensions;
-using Velvivel.IC.Lumen.IO;
-using Velvivel.IC.Lumen.IO.Models;
 using Velvivel.IC.Method;
 using Velvivel.IC.Method.ChannelData;
-using Velvivel.IC.Method.EluentProductionModule;
-using Velvivel.IC.Method.Timetable;
 using Velvivel.IC.RCNet.Communication;
-using Velvivel.IC.RCNet.Communication.RapidControl;
-using Velvivel.IC.RCNet.Devices.Ovens;
-using Velvivel.IC.RCNet.Devices.Ovens.Helpers;
-using Velvivel.IC.RCNet.Devices.Virgo.Report.Model;
-using Velvivel.IC.RCNet.EluentProduction;
 using Velvivel.IC.RCNet.Helper;
-using Velvivel.IC.RCNet.Ipc;
 using Velvivel.IC.RCNet.LogHelpers;
-using Velvivel.IC.RCNet.Monitors;
-using Velvivel.IC.RCNet.Notifications;
-using Velvivel.IC.RCNet.Sample;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using IcDictionary = Velvivel.IC.Configuration.Dictionary.IC.IC;
+using Debug = Velvivel.IC.RCNet.Helper.Debug;
+using OnOff = Velvivel.IC.Control.Interfaces.OnOff;
 
 namespace Velvivel.IC.RCNet.Virgo
 {
@@ -103,7 +86,7 @@ namespace Velvivel.IC.RCNet.Virgo
             Debug.Log(1, "start");
             // This value is returned unchanged when icControl or MainControl is null or the call
             // throws. In those cases no log entry is written.
-            var result = ReturnState.UnhandledException;
+            var result = ReturnState.CommunicationError;
             try
             {
                 if (icControl?.MainControl != null)
@@ -113,11 +96,11 @@ namespace Velvivel.IC.RCNet.Virgo
                     string log = $"ColumnHeaterOnOff({index}) = {onOff} : {result}";
                     Debug.Log(1, log);
                     ExecutionState executionState = ExecutionState.succeeded;
-                    ELogErrorCodes logErrorCode = ELogErrorCodes.ColumnTemperatureWaitLogDesc;
-                    if (result != ReturnState.Success)
+                    ELogErrorCodes logErrorCode = ELogErrorCodes.eLogInformationMessage;
+                    if (result != ReturnState.Ok)
                     {
                         executionState = ExecutionState.failed;
-                        logErrorCode = ELogErrorCodes.ColumnTemperatureWaitForDeviceFunctionFailedLogDesc;
+                        logErrorCode = ELogErrorCodes.eLogWarningMessage;
                         Debug.LogErrorFormat(1, "ColumnHeaterOnOff failed (result = {0})", result);
                         // A failed switch marks the instrument as failed, but the log entry below
                         // is still written with the failure code.

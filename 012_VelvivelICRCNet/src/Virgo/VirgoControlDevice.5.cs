@@ -7,7 +7,6 @@ using Velvivel.IC.Control.Interfaces;
 using Velvivel.IC.Method.Instruments;
 using Velvivel.IC.Method.Instruments.MSBDevices;
 using Velvivel.IC.RCNet.Communication;
-using Velvivel.IC.RCNet.Device;
 using Velvivel.IC.RCNet.Helper;
 using Velvivel.IC.RCNet.LogHelpers;
 using Velvivel.IC.RCNet.Virgo.Control;
@@ -15,6 +14,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using Debug = Velvivel.IC.RCNet.Helper.Debug;
 
 namespace Velvivel.IC.RCNet.Virgo
 {
@@ -685,7 +685,7 @@ namespace Velvivel.IC.RCNet.Virgo
 
                     switch (valueType)
                     {
-                        case ItemValueType.Bool:
+                        case ItemValueType.Enum:
                             // The cast unboxes, so T must match the boxed type exactly. For
                             // example, an Integer read as float throws InvalidCastException, which
                             // is caught and returns default(T).

@@ -49,7 +49,7 @@ namespace Velvivel.IC.RCNet.Virgo
                         var funcLevel = icControl.MainControl.GetModuleError(deviceID, counter, out moduleIndex, out errorCode);
                         // A failed read ends the loop. This is the normal way the walk stops once
                         // the stack has been read past its last entry.
-                        if (funcLevel != ReturnState.RETURN_STATE_SUCCESS)
+                        if (funcLevel != ReturnState.Ok)
                         {
                             Debug.LogWarning(Debug.CLASS_MEMBER_LEVEL, "returnValue=" + funcLevel);
                             proceed = false;
@@ -200,7 +200,7 @@ namespace Velvivel.IC.RCNet.Virgo
                     for (var i = 0; i < 10; i++) // 10 is the length of the array error
                     {
                         string errorCode;
-                        if (icControl.MainControl.GetGeneralError(deviceID, i, out errorCode) != ReturnState.RETURN_STATE_SUCCESS)
+                        if (icControl.MainControl.GetGeneralError(deviceID, i, out errorCode) != ReturnState.Ok)
                         {
                             break;
                         }
@@ -226,7 +226,7 @@ namespace Velvivel.IC.RCNet.Virgo
                     for (var i = 0; i < 10; i++) // 10 is the length of the array error
                     {
                         string errorCode;
-                        if (icControl.MainControl.GetSpecificError(deviceID, i, out errorCode) != ReturnState.RETURN_STATE_SUCCESS)
+                        if (icControl.MainControl.GetSpecificError(deviceID, i, out errorCode) != ReturnState.Ok)
                         {
                             break;
                         }
@@ -320,9 +320,9 @@ namespace Velvivel.IC.RCNet.Virgo
         /// Copies the gradient field by field into the method-side gradient model. A new field in
         /// either type has to be added here by hand.
         /// </summary>
-        private Velvivel.IC.Method.Instruments.Modules.Gradient GetICGradientData(Velvivel.IC.RCNet.Virgo.Gradient.Gradient gradient)
+        private Velvivel.IC.Method.Instruments.Modules.Gradient GetICGradientData(Velvivel.IC.Method.Instruments.Modules.Gradient gradient)
         {
-            return new Method.Instruments.Modules.Gradient()
+            return new Velvivel.IC.Method.Instruments.Modules.Gradient()
             {
                 Active = gradient.Active,
                 AllPumps = gradient.AllPumps,
@@ -358,7 +358,7 @@ namespace Velvivel.IC.RCNet.Virgo
         /// </summary>
         /// <param name="gradient"></param>
         /// <returns></returns>
-        private int GradientPumpsCount(Velvivel.IC.RCNet.Virgo.Gradient.Gradient gradient)
+        private int GradientPumpsCount(Velvivel.IC.Method.Instruments.Modules.Gradient gradient)
         {
             if (gradient==null)
             {
@@ -409,7 +409,7 @@ namespace Velvivel.IC.RCNet.Virgo
                         DosinoConfig = configurationObject.Dosinos.Find(dos => dos.Index == msbDevice.Index),
                         Index = msbDevice.Index,
                         DeviceId = msbDevice.DeviceID,
-                        Dosinos = new List<Method.Instruments.MSBDevices.Dosino>()
+                        Dosinos = new List<Velvivel.IC.Method.Instruments.MSBDevices.Dosino>()
                         {
                             configDosino
                         }
@@ -550,7 +550,7 @@ namespace Velvivel.IC.RCNet.Virgo
             Debug.Log(Debug.METHOD_LEVEL, "end");
         }
 
-        private void OnConnectionChanged(object sender, Method.ConnectionChangedEventArgs e)
+        private void OnConnectionChanged(object sender, Velvivel.IC.Method.ConnectionChangedEventArgs e)
         {
             Debug.Log(Debug.CLASS_MEMBER_LEVEL, string.Format("start DeviceNum={0}", DeviceNum));
             try
@@ -609,11 +609,11 @@ namespace Velvivel.IC.RCNet.Virgo
                     {
                         // Info is filled in before the event is raised, so subscribers receive the
                         // error text together with the state.
-                        if (e.State == DeviceState.DEVICE_STATE_SPECIFIED_ERROR_OCCURRED)
+                        if (e.State == DeviceState.ERROR)
                         {
                             e.Info = GetSpecifiedErrors(e.DeviceId);
                         }
-                        if (e.State == DeviceState.DEVICE_STATE_SPECIFIED_MODULE_ERROR_OCCURRED)
+                        if (e.State == DeviceState.MODULE_ERROR)
                         {
                             e.Info = GetModuleErrors(e.DeviceId, e.Index);
                         }
@@ -651,11 +651,11 @@ namespace Velvivel.IC.RCNet.Virgo
                     {
                         return;
                     }
-                    if (e.State == DeviceState.DEVICE_STATE_SPECIFIED_ERROR_OCCURRED)
+                    if (e.State == DeviceState.ERROR)
                     {
                         e.Info = GetSpecifiedErrors(e.DeviceId);
                     }
-                    if (e.State == DeviceState.DEVICE_STATE_SPECIFIED_MODULE_ERROR_OCCURRED)
+                    if (e.State == DeviceState.MODULE_ERROR)
                     {
                         e.Info = GetModuleErrors(e.DeviceId, e.Index);
                     }
@@ -690,7 +690,7 @@ namespace Velvivel.IC.RCNet.Virgo
                     var value = 0;
                     switch (e.Type)
                     {
-                        case ItemValueType.ITEM_VALUE_TYPE_INT:
+                        case ItemValueType.Integer:
                             // This cast needs e.Value to hold a boxed int. Any other boxed type
                             // throws, and the event is then not passed on.
                             value = (int)e.Value;
@@ -718,14 +718,14 @@ namespace Velvivel.IC.RCNet.Virgo
                                 case DeviceProperty.PUMP_PROPERTY_OVER_PRESSURE:
                                     switch ((YesNo)e.Value)
                                     {
-                                        case YesNo.YesNo_No:
+                                        case YesNo.No:
                                             PumpOverPressureResetToIdle("Pump", e.Index);
                                             break;
                                         // The maximum flow and maximum pressure are written to the
                                         // pump before the over-pressure is reported. The reported
                                         // limit is the stored value times 0.1. For example, a
                                         // stored 4000 is reported as "400".
-                                        case YesNo.YesNo_Yes:
+                                        case YesNo.Yes:
                                             WritePumpMaxFlow(e.DeviceId, e.Index);
                                             WritePumpMaxPressure(e.DeviceId, e.Index);
                                             ReportOverPressure("Pump", e.Index, (pumpPMaxBar[e.Index] * .1).ToString(CultureInfo.InvariantCulture));
@@ -738,10 +738,10 @@ namespace Velvivel.IC.RCNet.Virgo
                                 case DeviceProperty.PUMP_PROPERTY_UNDER_PRESSURE:
                                     switch ((YesNo)e.Value)
                                     {
-                                        case YesNo.YesNo_No:
+                                        case YesNo.No:
                                             PumpUnderPressureResetToIdle("Pump", e.Index);
                                             break;
-                                        case YesNo.YesNo_Yes:
+                                        case YesNo.Yes:
                                             // The reported limit is the stored minimum times 0.1,
                                             // formatted with the invariant culture.
                                             ReportUnderPressure("Pump", e.Index, (pumpPMinBar[e.Index] * .1).ToString(CultureInfo.InvariantCulture));
@@ -754,11 +754,11 @@ namespace Velvivel.IC.RCNet.Virgo
                                 case DeviceProperty.LEAK_PROPERTY_STATE_CHANGED:
                                     switch ((LeakAlarmValue)e.Value)
                                     {
-                                        case LeakAlarmValue.LeakAlarmOk:
+                                        case LeakAlarmValue.Off:
                                             // An "OK" leak state raises no report of its own, but
                                             // the event is still passed on below.
                                             break;
-                                        case LeakAlarmValue.LeakAlarmDetected:
+                                        case LeakAlarmValue.On:
                                             ReportLeakAlarm();
                                             break;
 
@@ -768,7 +768,7 @@ namespace Velvivel.IC.RCNet.Virgo
                                     break;
                             }
                             break;
-                        case ItemValueType.ITEM_VALUE_TYPE_FLOAT:
+                        case ItemValueType.Float:
                             switch (e.ItemId)
                             {
                                 case DeviceProperty.PUMP_PROPERTY_MAX_FLOW: // 109
@@ -800,9 +800,9 @@ namespace Velvivel.IC.RCNet.Virgo
                                     break;
                             }
                             break;
-                        case ItemValueType.ITEM_VALUE_TYPE_STRING:
+                        case ItemValueType.String:
                             break;
-                        case ItemValueType.ITEM_VALUE_TYPE_ERROR:
+                        case ItemValueType.Action:
                             switch (e.ItemId)
                             {
                                 // An instrument reset is reported as an instrument failure, and
@@ -812,7 +812,7 @@ namespace Velvivel.IC.RCNet.Virgo
                                     break;
                             }
                             break;
-                        case ItemValueType.ITEM_VALUE_TYPE_BOOL:
+                        case ItemValueType.Enum:
                             break;
 
                         // Unknown value types are only logged, and the event is still passed on.

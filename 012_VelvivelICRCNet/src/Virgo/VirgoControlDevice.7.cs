@@ -6,13 +6,10 @@ using System.Xml.Serialization;
 using Agilent.RapidControl.Types;
 using Infragistics.Win;
 using Velvivel.IC.Method.Instruments;
-using Velvivel.IC.Method.Instruments.Chromatographic;
 using Velvivel.IC.Method.Instruments.Modules;
-using Velvivel.IC.OEM.Interface.Config;
 using Velvivel.IC.Control.Interfaces;
 using Velvivel.IC.RCNet;
 using Velvivel.IC.RCNet.Communication;
-using Velvivel.IC.RCNet.Config;
 using Velvivel.IC.RCNet.Helper;
 using Velvivel.IC.RCNet.LogHelpers;
 using Velvivel.IC.RCNet.PlugIn;
@@ -20,11 +17,6 @@ using Velvivel.IC.RCNet.Virgo;
 using Velvivel.IC.RCNet.Virgo.Gradient;
 using DeviceState = Velvivel.IC.Control.Interfaces.DeviceState;
 using LeakAlarmValue = Velvivel.IC.Control.Interfaces.LeakAlarmValue;
-using ModuleType = Velvivel.IC.Control.Interfaces.ModuleType;
-using Source = Agilent.RapidControl.Types.Source;
-using Unit = Velvivel.IC.Control.Interfaces.Unit;
-using Valve = Velvivel.IC.RCNet.Virgo.Valve.Valve;
-using ValveComponent = Velvivel.IC.RCNet.Virgo.Valve.ValveComponent;
 
 namespace Velvivel.IC.RCNet.Virgo
 {
@@ -53,7 +45,7 @@ namespace Velvivel.IC.RCNet.Virgo
             double pMaxBar)
         {
             Debug.Log();
-            var result = ReturnState.General_Error;
+            var result = ReturnState.CommunicationError;
             try
             {
                 if (icControl?.MainControl != null)
@@ -97,10 +89,10 @@ namespace Velvivel.IC.RCNet.Virgo
                     Debug.Log(message);
 
                     var executionState = ExecutionState.succeeded;
-                    ELogErrorCodes errorType = ELogErrorCodes.Error;
-                    if (result != ReturnState.OK)
+                    ELogErrorCodes errorType = ELogErrorCodes.eLogWarningMessage;
+                    if (result != ReturnState.Ok)
                     {
-                        errorType = ELogErrorCodes.Warning;
+                        errorType = ELogErrorCodes.eLogWarningMessage;
                         executionState = ExecutionState.failed;
                         Debug.LogError("PumpOnOff failed. " + message);
                         RaiseInstrumentFailed();
@@ -153,7 +145,7 @@ namespace Velvivel.IC.RCNet.Virgo
             }
             catch (Exception ex)
             {
-                // Exceptions are swallowed here. The caller gets General_Error unless the
+                // Exceptions are swallowed here. The caller gets CommunicationError unless the
                 // instrument call already returned a result.
                 Debug.LogErrorFormat("{0}", ex);
             }
@@ -177,7 +169,7 @@ namespace Velvivel.IC.RCNet.Virgo
                 out object currentValue,
                 out ItemValueType itemValueType);
 
-            if (result == ReturnState.OK && !string.IsNullOrEmpty(currentValue.ToString()))
+            if (result == ReturnState.Ok && !string.IsNullOrEmpty(currentValue.ToString()))
             {
                 // If the value does not parse as an integer, the OK result from the read is
                 // returned and the count is not changed.
@@ -192,7 +184,7 @@ namespace Velvivel.IC.RCNet.Virgo
                 Debug.Log($"new     injectCount={injectCount}");
 
                 result = icControl.MainControl.SetPropertyValue(deviceID, index, DeviceProperty.General_Injection_Count, injectCount, itemValueType);
-                if (result != ReturnState.OK)
+                if (result != ReturnState.Ok)
                 {
                     Debug.LogError($"SetPropertyValue failed. result={result}");
                 }
@@ -220,10 +212,10 @@ namespace Velvivel.IC.RCNet.Virgo
                 out object currentValue,
                 out ItemValueType itemValueType);
 
-            if (result == ReturnState.OK && !string.IsNullOrEmpty(currentValue.ToString()))
+            if (result == ReturnState.Ok && !string.IsNullOrEmpty(currentValue.ToString()))
             {
                 Debug.Log($"index={index}, current operatingHours={currentValue}, itemValueType={itemValueType}");
-                if (itemValueType == ItemValueType.Double)
+                if (itemValueType == ItemValueType.Float)
                 {
                     // The decimal point is normalised before parsing, so the instrument's text
                     // parses the same under any current culture.
@@ -239,7 +231,7 @@ namespace Velvivel.IC.RCNet.Virgo
                             DeviceProperty.General_Column_Operating_Time,
                             operatingHours,
                             itemValueType);
-                        if (result == ReturnState.OK)
+                        if (result == ReturnState.Ok)
                         {
                             // The counter is reset only after the instrument accepted the new
                             // total. If the write fails, the time stays in the counter and is
@@ -279,10 +271,10 @@ namespace Velvivel.IC.RCNet.Virgo
         private void WritePumpMaxPressure(int deviceID, int index)
         {
             var result = icControl.MainControl.GetPropertyValue(deviceID, index, DeviceProperty.General_Pump_Max_Pressure, out object currentValue, out ItemValueType itemValueType);
-            if (result == ReturnState.OK && !string.IsNullOrEmpty(currentValue.ToString()))
+            if (result == ReturnState.Ok && !string.IsNullOrEmpty(currentValue.ToString()))
             {
                 Debug.Log($"index={index}, current maxPressure={currentValue}, itemValueType={itemValueType}");
-                if (itemValueType == ItemValueType.Double)
+                if (itemValueType == ItemValueType.Float)
                 {
                     if (double.TryParse(Misc.ReplaceDecimalPoint(currentValue.ToString()), out var maxPressure))
                     {
@@ -294,7 +286,7 @@ namespace Velvivel.IC.RCNet.Virgo
                             maxPressure = pumpMonitors[index].MaxPressure;
                             Debug.Log($"index={index}, new     maxPressure={maxPressure}");
                             result = icControl.MainControl.SetPropertyValue(deviceID, index, DeviceProperty.General_Pump_Max_Pressure, maxPressure, itemValueType);
-                            if (result != ReturnState.OK)
+                            if (result != ReturnState.Ok)
                             {
                                 Debug.LogError($"SetPropertyValue failed. result={result}");
                                 return;
@@ -327,10 +319,10 @@ namespace Velvivel.IC.RCNet.Virgo
         private void WritePumpMaxFlow(int deviceID, int index)
         {
             var result = icControl.MainControl.GetPropertyValue(deviceID, index, DeviceProperty.General_Pump_Max_Flow, out object currentValue, out ItemValueType itemValueType);
-            if (result == ReturnState.OK && !string.IsNullOrEmpty(currentValue.ToString()))
+            if (result == ReturnState.Ok && !string.IsNullOrEmpty(currentValue.ToString()))
             {
                 Debug.Log($"index={index}, current maxFlow={currentValue}, itemValueType={itemValueType}");
-                if (itemValueType == ItemValueType.Double)
+                if (itemValueType == ItemValueType.Float)
                 {
                     if (double.TryParse(Misc.ReplaceDecimalPoint(currentValue.ToString()), out var maxFlow))
                     {
@@ -341,7 +333,7 @@ namespace Velvivel.IC.RCNet.Virgo
                             maxFlow = pumpMonitors[index].MaxFlow;
                             Debug.Log($"index={index}, new     maxFlow={maxFlow}");
                             result = icControl.MainControl.SetPropertyValue(deviceID, index, DeviceProperty.General_Pump_Max_Flow, maxFlow, itemValueType);
-                            if (result != ReturnState.OK)
+                            if (result != ReturnState.Ok)
                             {
                                 Debug.LogError($"SetPropertyValue failed. result={result}");
                                 return;
@@ -376,7 +368,7 @@ namespace Velvivel.IC.RCNet.Virgo
             IList<IList<string>> par = LogHelper.Instance.GetParamList(null, moduleName, (index + 1).ToString(), "", "", "", "", "", configDataObject.DeviceName, "");
             IList<IList<string>> addErr = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
             string message = LogHelper.Instance.GetErrorMessage(LogExecutionType.RunningEngine, LogActionType.PumpPressureWithinLimits, ExecutionState.succeeded, par, addErr);
-            RaiseLogError(ELogErrorCodes.Error, message, message);
+            RaiseLogError(ELogErrorCodes.eLogWarningMessage, message, message);
         }
 
         /// <summary>
@@ -387,27 +379,27 @@ namespace Velvivel.IC.RCNet.Virgo
             IList<IList<string>> par = LogHelper.Instance.GetParamList(null, moduleName, (index + 1).ToString(), "", "", "", "", "", configDataObject.DeviceName, "");
             IList<IList<string>> addErr = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
             string message = LogHelper.Instance.GetErrorMessage(LogExecutionType.RunningEngine, LogActionType.PumpPressureWithinLimits, ExecutionState.succeeded, par, addErr);
-            RaiseLogError(ELogErrorCodes.Error, message, message);
+            RaiseLogError(ELogErrorCodes.eLogWarningMessage, message, message);
         }
 
         /// <summary>
-        /// Raises a state changed event with state <see cref="DeviceState.Failed"/> to notify other objects.
+        /// Raises a state changed event with state <see cref="DeviceState.ERROR"/> to notify other objects.
         /// </summary>
         private void RaiseInstrumentFailed()
         {
             Debug.Log($"DeviceNum={DeviceNum}");
             // Listeners learn of the failure only through this state change. The method itself
             // changes nothing else.
-            RaiseStateChanged(new IcStateChangedEventArgs { State = DeviceState.Failed });
+            RaiseStateChanged(new IcStateChangedEventArgs { State = DeviceState.ERROR });
         }
 
         /// <summary>
-        /// Raises a state changed event with state <see cref="DeviceState.Idle"/> to notify other objects.
+        /// Raises a state changed event with state <see cref="DeviceState.IDLE"/> to notify other objects.
         /// </summary>
         private void RaiseInstrumentIdle()
         {
             Debug.Log($"DeviceNum={DeviceNum}");
-            RaiseStateChanged(new IcStateChangedEventArgs { State = DeviceState.Idle });
+            RaiseStateChanged(new IcStateChangedEventArgs { State = DeviceState.IDLE });
         }
 
         /// <summary>
@@ -512,7 +504,7 @@ namespace Velvivel.IC.RCNet.Virgo
             IList<IList<string>> par = LogHelper.Instance.GetParamList(null, configDataObject.DeviceName, "", "", "", "", "", "", "", "");
             IList<IList<string>> addErr = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
             string message = LogHelper.Instance.GetErrorMessage(LogExecutionType.RunningEngine, LogActionType.LeakDetected, ExecutionState.failed, par, addErr);
-            RaiseLogError(ELogErrorCodes.Severe, message, message);
+            RaiseLogError(ELogErrorCodes.eLogAndAbortSequence, message, message);
         }
 
         /// <summary>
@@ -526,7 +518,7 @@ namespace Velvivel.IC.RCNet.Virgo
             IList<IList<string>> par = LogHelper.Instance.GetParamList(null, moduleName, (index + 1).ToString(), pMaxMPa, "", "", "", "", configDataObject.DeviceName);
             IList<IList<string>> addErr = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
             string message = LogHelper.Instance.GetErrorMessage(LogExecutionType.RunningEngine, LogActionType.PressureMaxExceeded, ExecutionState.failed, par, addErr);
-            RaiseLogError(ELogErrorCodes.Severe, message, message);
+            RaiseLogError(ELogErrorCodes.eLogAndAbortSequence, message, message);
         }
 
         /// <summary>
@@ -540,7 +532,7 @@ namespace Velvivel.IC.RCNet.Virgo
             IList<IList<string>> par = LogHelper.Instance.GetParamList(null, moduleName, (index + 1).ToString(), pMinMPa, "", "", "", "", configDataObject.DeviceName);
             IList<IList<string>> addErr = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
             string message = LogHelper.Instance.GetErrorMessage(LogExecutionType.RunningEngine, LogActionType.PressureMinExceeded, ExecutionState.failed, par, addErr);
-            RaiseLogError(ELogErrorCodes.Severe, message, message);
+            RaiseLogError(ELogErrorCodes.eLogAndAbortSequence, message, message);
         }
 
         /// <summary>
@@ -614,7 +606,7 @@ namespace Velvivel.IC.RCNet.Virgo
         /// <summary>
         /// Sends gradient method start parameters to IC.
         /// </summary>
-        private void SetGradientStartParams(StatusDataObject statusDataObject, Gradient.Gradient gradient, OnOff onOff)
+        private void SetGradientStartParams(StatusDataObject statusDataObject, Velvivel.IC.Method.Instruments.Modules.Gradient gradient, OnOff onOff)
         {
             Debug.Log("start");
             try
@@ -680,7 +672,7 @@ namespace Velvivel.IC.RCNet.Virgo
                                     configDataObject.DeviceName);
                                 var EMessage_Prt = LogHelper.Instance.GetErrorMessage(LogExecutionType.MethodStartParameters, LogActionType.SetGradientPumpParams,
                                     ExecutionState.failed, addErrorMessage_Prt, paramsValues_Prt);
-                                RaiseLogError(ELogErrorCodes.Severe, EMessage_Prt, EMessage_Prt);
+                                RaiseLogError(ELogErrorCodes.eLogAndAbortSequence, EMessage_Prt, EMessage_Prt);
                                 return;
                             }
 
@@ -717,14 +709,14 @@ namespace Velvivel.IC.RCNet.Virgo
 
                             // The start parameters go out under the gradient's device ID. A
                             // failure marks the instrument failed, but the parameter log below is
-                            // still written, as Severe.
+                            // still written, as eLogAndAbortSequence.
                             var r = icControl.MainControl.SetGradientStartParameters(gradient.DeviceID, icGradient);
                             ExecutionState state = ExecutionState.succeeded;
-                            ELogErrorCodes eventType = ELogErrorCodes.Error;
-                            if (r != ReturnState.OK)
+                            ELogErrorCodes eventType = ELogErrorCodes.eLogWarningMessage;
+                            if (r != ReturnState.Ok)
                             {
                                 state = ExecutionState.failed;
-                                eventType = ELogErrorCodes.Severe;
+                                eventType = ELogErrorCodes.eLogAndAbortSequence;
                                 RaiseInstrumentFailed();
                             }
 

@@ -5,30 +5,18 @@ using System.Linq;
 using System.Threading;
 using System.Xml.Serialization;
 using Agilent.RapidControl.Types;
-using Velvivel.IC.Communication.VADriver.DataObject;
-using Velvivel.IC.Communication.VADriver.VACalibration;
-using Velvivel.IC.Configuration.Service;
 using Velvivel.IC.Control.ErrorResource;
 using Velvivel.IC.Control.Interfaces;
-using Velvivel.IC.DataExchange.ICF;
 using Velvivel.IC.Method.Instruments;
 using Velvivel.IC.Method.Instruments.Modules;
-using Velvivel.IC.Method.Instruments.Peak;
-using Velvivel.IC.Method.Lumen;
-using Velvivel.IC.Method.Timetable.BCSolutions;
-using Velvivel.IC.Method.Timetable.Commands;
 using Velvivel.IC.RCNet.Communication;
-using Velvivel.IC.RCNet.DeviceControl;
-using Velvivel.IC.RCNet.DeviceInterface.Interface;
-using Velvivel.IC.RCNet.DeviceInterface.Interface.Sequence;
+using static Velvivel.IC.RCNet.DeviceControl;
+using InjectorPositionEnum = Velvivel.IC.RCNet.Alias.BaseDataObject.InjectorPositionEnum;
 using Velvivel.IC.RCNet.Helper;
 using Velvivel.IC.RCNet.LogHelpers;
-using Velvivel.IC.RCNet.Virgo.Control.Event;
 using Velvivel.IC.RCNet.Virgo.Gradient;
 using Velvivel.IC.RCNet.Virgo.Method;
 using Velvivel.IC.RCNet.Virgo.Regeneration;
-using Agilent.RapidControl.Components;
-using IInstrumentControlDevice = RapidControlIF.IInstrumentControlDevice;
 
 namespace Velvivel.IC.RCNet.Virgo
 {
@@ -39,7 +27,7 @@ namespace Velvivel.IC.RCNet.Virgo
         /// parameters are applied. Every pump gets the gradient's shared flow, start-up time and
         /// pressure limits. Any exception marks the instrument failed.
         /// </summary>
-        private void StopGradientPumps(Gradient.Gradient gradient)
+        private void StopGradientPumps(Velvivel.IC.Method.Instruments.Modules.Gradient gradient)
         {
             Debug.Log(DebugCategory.Method, "start");
             try
@@ -54,7 +42,7 @@ namespace Velvivel.IC.RCNet.Virgo
                         LogExecutionType.MethodStartParameters,
                         gradient.PumpA.DeviceID,
                         gradient.PumpA.Index,
-                        OnOff.OnOff_Off,
+                        OnOff.Off,
                         flow,
                         startUpTime,
                         pMin,
@@ -67,7 +55,7 @@ namespace Velvivel.IC.RCNet.Virgo
                         LogExecutionType.MethodStartParameters,
                         gradient.PumpB.DeviceID,
                         gradient.PumpB.Index,
-                        OnOff.OnOff_Off,
+                        OnOff.Off,
                         flow,
                         startUpTime,
                         pMin,
@@ -85,7 +73,7 @@ namespace Velvivel.IC.RCNet.Virgo
                             LogExecutionType.MethodStartParameters,
                             gradient.PumpC.DeviceID,
                             gradient.PumpC.Index,
-                            OnOff.OnOff_Off,
+                            OnOff.Off,
                             flow,
                             startUpTime,
                             pMin,
@@ -98,7 +86,7 @@ namespace Velvivel.IC.RCNet.Virgo
                             LogExecutionType.MethodStartParameters,
                             gradient.PumpD.DeviceID,
                             gradient.PumpD.Index,
-                            OnOff.OnOff_Off,
+                            OnOff.Off,
                             flow,
                             startUpTime,
                             pMin,
@@ -131,13 +119,13 @@ namespace Velvivel.IC.RCNet.Virgo
                     // pump command take effect. The delay blocks the calling thread.
                     Thread.Sleep(500);
                     var pumpState = GetIcProperty<PumpStateValue>(pump.Index, DeviceProperty.Pump_State);
-                    if (PumpStateValue.PumpStateValue_Pumping != pumpState)
+                    if (PumpStateValue.GO != pumpState)
                     {
                         var monitor = new ReadyStateMonitor
                         {
                             Index = pump.Index,
                             Id = DeviceProperty.Pump_State,
-                            DesiredState = (int)PumpStateValue.PumpStateValue_Pumping,
+                            DesiredState = (int)PumpStateValue.GO,
                             CurrentState = (int)pumpState,
                         };
 
@@ -163,12 +151,12 @@ namespace Velvivel.IC.RCNet.Virgo
             try
             {
                 var onOff = methodDataObject.Thermostat.ColumnHeaterOn
-                    ? OnOff.OnOff_On
-                    : OnOff.OnOff_Off;
+                    ? OnOff.On
+                    : OnOff.Off;
                 // The arrival monitor is registered before the heater is switched, and only when
                 // it is switched on and the method asks to wait for a stable temperature.
                 // Otherwise readiness does not depend on the heater.
-                if (OnOff.OnOff_On == onOff &&
+                if (OnOff.On == onOff &&
                     methodDataObject.Thermostat.ColumnHeaterWaitForStableTemp)
                 {
                     var state =
@@ -180,34 +168,34 @@ namespace Velvivel.IC.RCNet.Virgo
                         Index = 0,
                         Id = DeviceProperty.ColumnHeater_Arrival,
                         DesiredState =
-                            (int)ColumnHeaterToleranceValue.ColumnHeaterToleranceValue_On,
+                            (int)ColumnHeaterToleranceValue.STABLE,
                         CurrentState = (int)state,
                     };
                     ReadyMonitorAdd(monitor);
                 }
 
                 ReturnState returnResult = icControl.MainControl.ColumnHeaterOnOff(0, 0, onOff);
-                if (returnResult == ReturnState.ReturnState_Ok)
+                if (returnResult == ReturnState.Ok)
                 {
                     returnResult = SetDeviceProperty(
                         0,
                         DeviceProperty.ColumnHeater_Temperature,
                         methodDataObject.Thermostat.ColumnHeaterTemp,
-                        ItemValueType.ItemValueType_Float);
+                        ItemValueType.Float);
                 }
 
                 ExecutionState executionState = ExecutionState.succeeded;
-                ELogErrorCodes eLogErrorCode = ELogErrorCodes.ecRCOk;
-                if (returnResult != ReturnState.ReturnState_Ok)
+                ELogErrorCodes eLogErrorCode = ELogErrorCodes.eLogInformationMessage;
+                if (returnResult != ReturnState.Ok)
                 {
                     executionState = ExecutionState.failed;
-                    eLogErrorCode = ELogErrorCodes.ecIOError;
+                    eLogErrorCode = ELogErrorCodes.eLogWarningMessage;
                 }
 
                 // Temperature and the wait flag are logged only for "on". For "off" the parameter
                 // slots stay empty, and only the device name is filled.
                 var logParameters =
-                    onOff == OnOff.OnOff_On
+                    onOff == OnOff.On
                         ? LogHelper.Instance.GetParamList(
                             null,
                             methodDataObject.Thermostat.ColumnHeaterTemp.ToString(CultureInfo.InvariantCulture),
@@ -233,15 +221,14 @@ namespace Velvivel.IC.RCNet.Virgo
                 IList<IList<string>> emptyParameters = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
                 string message = LogHelper.Instance.GetErrorMessage(
                     LogExecutionType.MethodStartParameters,
-                    (onOff == OnOff.OnOff_On)
+                    (onOff == OnOff.On)
                         ? LogActionType.ColumnHeaterOnParameters
                         : LogActionType.ColumnHeaterOffParameters,
                     executionState,
                     logParameters,
                     emptyParameters);
-                // RaiseLogError is called for success and failure alike. Success goes with ecRCOk,
-                // and the failure code depends on the module (IOError here, ValidationError for
-                // detectors and suppressors).
+                // RaiseLogError is called for success and failure alike. Success goes with eLogInformationMessage,
+                // failure with eLogWarningMessage.
                 RaiseLogError(eLogErrorCode, message, message, false);
                 if (executionState == ExecutionState.failed)
                 {
@@ -288,14 +275,14 @@ namespace Velvivel.IC.RCNet.Virgo
                     conductivityDetector.Index,
                     DeviceProperty.ConductivityDetector_TempCompCoefficient,
                     tempCoefficients,
-                    ItemValueType.ItemValueType_Integer);
+                    ItemValueType.Integer);
 
                 ExecutionState executionState = ExecutionState.succeeded;
-                ELogErrorCodes eLogErrorCode = ELogErrorCodes.ecRCOk;
-                if (returnResult != ReturnState.ReturnState_Ok)
+                ELogErrorCodes eLogErrorCode = ELogErrorCodes.eLogInformationMessage;
+                if (returnResult != ReturnState.Ok)
                 {
                     executionState = ExecutionState.failed;
-                    eLogErrorCode = ELogErrorCodes.ecValidationError;
+                    eLogErrorCode = ELogErrorCodes.eLogWarningMessage;
                 }
                 IList<IList<string>> paramList = LogHelper.Instance.GetParamList(
                     null,
@@ -346,22 +333,22 @@ namespace Velvivel.IC.RCNet.Virgo
                     return;
                 }
                 var onOff = methodDataObject.Degassers[degasser.Index].DegasserOn
-                                ? OnOff.OnOff_On
-                                : OnOff.OnOff_Off;
+                                ? OnOff.On
+                                : OnOff.Off;
                 ReturnState returnResult = icControl.MainControl.DegasserOnOff(0, degasser.Index, onOff);
 
                 ExecutionState executionState = ExecutionState.succeeded;
-                ELogErrorCodes eLogErrorCode = ELogErrorCodes.ecRCOk;
-                if (returnResult != ReturnState.ReturnState_Ok)
+                ELogErrorCodes eLogErrorCode = ELogErrorCodes.eLogInformationMessage;
+                if (returnResult != ReturnState.Ok)
                 {
                     executionState = ExecutionState.failed;
-                    eLogErrorCode = ELogErrorCodes.ecIOError;
+                    eLogErrorCode = ELogErrorCodes.eLogWarningMessage;
                 }
 
                 IList<IList<string>> paramList = LogHelper.Instance.GetParamList(
                     null,
                     (degasser.Index + 1).ToString(),
-                    onOff == OnOff.OnOff_On ? "on" : "off",
+                    onOff == OnOff.On ? "on" : "off",
                     "",
                     "",
                     "",
@@ -404,7 +391,7 @@ namespace Velvivel.IC.RCNet.Virgo
             Debug.Log(DebugCategory.Method, "start");
             // Starts as OperationAlreadyPending, so when icControl or MainControl is null no write
             // is attempted and the caller gets that value back instead of Ok.
-            ReturnState returnResult = ReturnState.ReturnState_OperationAlreadyPending;
+            ReturnState returnResult = ReturnState.CommunicationError;
             try
             {
                 if (icControl?.MainControl != null)
@@ -415,7 +402,7 @@ namespace Velvivel.IC.RCNet.Virgo
                     {
                         returnResult = icControl.MainControl.SetPropertyValue(0, index, property, value, valueType);
                         var log = $"{property}[{index}] ({valueType}) = {value} : {returnResult}";
-                        if (ReturnState.ReturnState_Ok == returnResult)
+                        if (ReturnState.Ok == returnResult)
                         {
                             succeeded = true;
                             break;
@@ -477,7 +464,7 @@ namespace Velvivel.IC.RCNet.Virgo
             {
                 case InjectorPositionEnum.Inject:
                     executionState =
-                        InjectorInject(injectorsCount, 0, injector.Index) == ReturnState.ReturnState_Ok
+                        InjectorInject(injectorsCount, 0, injector.Index) == ReturnState.Ok
                             ? ExecutionState.succeeded
                             : ExecutionState.failed;
                     position = "Inject";
@@ -501,14 +488,14 @@ namespace Velvivel.IC.RCNet.Virgo
                         executionState,
                         paramListInject,
                         emptyParametersInject);
-                    // The log code is always ecRCOk here. Failure shows up only through
+                    // The log code is always eLogInformationMessage here. Failure shows up only through
                     // executionState inside the message, and there is no debug error entry.
-                    RaiseLogError(ELogErrorCodes.ecRCOk, messageInject, messageInject, false);
+                    RaiseLogError(ELogErrorCodes.eLogInformationMessage, messageInject, messageInject, false);
                     break;
 
                 case InjectorPositionEnum.Fill:
                     executionState =
-                        InjectorFill(injectorsCount, 0, injector.Index) == ReturnState.ReturnState_Ok
+                        InjectorFill(injectorsCount, 0, injector.Index) == ReturnState.Ok
                             ? ExecutionState.succeeded
                             : ExecutionState.failed;
                     position = "Fill";
@@ -532,7 +519,7 @@ namespace Velvivel.IC.RCNet.Virgo
                         executionState,
                         paramListFill,
                         emptyParametersFill);
-                    RaiseLogError(ELogErrorCodes.ecRCOk, messageFill, messageFill, false);
+                    RaiseLogError(ELogErrorCodes.eLogInformationMessage, messageFill, messageFill, false);
                     break;
             }
         }
@@ -552,22 +539,22 @@ namespace Velvivel.IC.RCNet.Virgo
                     return;
                 }
                 var onOff = methodDataObject.Co2Suppressors[mcs.Index].MCSOn
-                                ? OnOff.OnOff_On
-                                : OnOff.OnOff_Off;
+                                ? OnOff.On
+                                : OnOff.Off;
                 ReturnState returnResult = icControl.MainControl.MCSOnOff(0, mcs.Index, onOff);
 
                 ExecutionState executionState = ExecutionState.succeeded;
-                ELogErrorCodes eLogErrorCode = ELogErrorCodes.ecRCOk;
-                if (returnResult != ReturnState.ReturnState_Ok)
+                ELogErrorCodes eLogErrorCode = ELogErrorCodes.eLogInformationMessage;
+                if (returnResult != ReturnState.Ok)
                 {
                     executionState = ExecutionState.failed;
-                    eLogErrorCode = ELogErrorCodes.ecValidationError;
+                    eLogErrorCode = ELogErrorCodes.eLogWarningMessage;
                 }
 
                 IList<IList<string>> paramList = LogHelper.Instance.GetParamList(
                     null,
                     (mcs.Index + 1).ToString(),
-                    onOff == OnOff.OnOff_On ? "on" : "off",
+                    onOff == OnOff.On ? "on" : "off",
                     "",
                     "",
                     "",
@@ -609,12 +596,12 @@ namespace Velvivel.IC.RCNet.Virgo
                 {
                     foreach (KeyValuePair<int, bool> msm in msmDictionary)
                     {
-                        var onOff = msm.Value ? OnOff.OnOff_On : OnOff.OnOff_Off;
+                        var onOff = msm.Value ? OnOff.On : OnOff.Off;
                         if (icControl?.MainControl != null)
                         {
                             Debug.Log(DebugCategory.Method, $"{nameof(icControl.MainControl.MSMAutoStep)}(msm.Key={msm.Key}, {nameof(onOff)}={onOff})");
                             var returnResult = icControl?.MainControl.MSMAutoStep(0, msm.Key, onOff);
-                            if (returnResult != ReturnState.ReturnState_Ok)
+                            if (returnResult != ReturnState.Ok)
                             {
                                 Debug.LogError(
                                     DebugCategory.Method,
@@ -652,8 +639,8 @@ namespace Velvivel.IC.RCNet.Virgo
                     return;
                 }
                 OnOff auto = methodDataObject.Suppressors[msm.Index].MSMAutoStep
-                                 ? OnOff.OnOff_On
-                                 : OnOff.OnOff_Off;
+                                 ? OnOff.On
+                                 : OnOff.Off;
 
                 // The auto-step interval is in minutes and is truncated to whole seconds: for
                 // example 1.5 becomes 90 and 0.01 becomes 0.
@@ -676,7 +663,7 @@ namespace Velvivel.IC.RCNet.Virgo
                 {
                     Debug.Log(DebugCategory.Method, $"{nameof(icControl.MainControl.MSMAutoStep)}(msm.Index={msm.Index}, onOff={auto})");
                     var returnResult = icControl.MainControl.MSMAutoStep(0, msm.Index, auto);
-                    if (returnResult != ReturnState.ReturnState_Ok)
+                    if (returnResult != ReturnState.Ok)
                     {
                         Debug.LogError(DebugCategory.Method, $"MSMAutoStep ({auto}) : {returnResult}");
                     }
@@ -686,7 +673,7 @@ namespace Velvivel.IC.RCNet.Virgo
                     msm.Index,
                     DeviceProperty.Msm_RegenerationTime,
                     secondsCount,
-                    ItemValueType.ItemValueType_Integer);
+                    ItemValueType.Integer);
                 // When a dosing device with at least one active solution exists, the dosing
                 // program result replaces the regeneration time result. A failed time write is
                 // then hidden if the dosing call succeeds.
@@ -699,7 +686,7 @@ namespace Velvivel.IC.RCNet.Virgo
                 }
                 // A failed step produces two entries, one for the regeneration time and one for
                 // the summary MSM log below. Both use the same result.
-                if (returnStateTime != ReturnState.ReturnState_Ok)
+                if (returnStateTime != ReturnState.Ok)
                 {
                     IList<IList<string>> paramListTime = LogHelper.Instance.GetParamList(
                         null,
@@ -719,16 +706,16 @@ namespace Velvivel.IC.RCNet.Virgo
                         ExecutionState.failed,
                         paramListTime,
                         emptyParametersTime);
-                    RaiseLogError(ELogErrorCodes.ecValidationError, messageTime, messageTime, false);
+                    RaiseLogError(ELogErrorCodes.eLogWarningMessage, messageTime, messageTime, false);
                     Debug.LogError(DebugCategory.Method, messageTime);
                 }
 
                 ExecutionState executionState = ExecutionState.succeeded;
-                ELogErrorCodes eLogErrorCode = ELogErrorCodes.ecRCOk;
-                if (returnStateTime != ReturnState.ReturnState_Ok)
+                ELogErrorCodes eLogErrorCode = ELogErrorCodes.eLogInformationMessage;
+                if (returnStateTime != ReturnState.Ok)
                 {
                     executionState = ExecutionState.failed;
-                    eLogErrorCode = ELogErrorCodes.ecValidationError;
+                    eLogErrorCode = ELogErrorCodes.eLogWarningMessage;
                 }
 
                 // This logs the interval in minutes as configured, not the converted seconds sent
@@ -737,7 +724,7 @@ namespace Velvivel.IC.RCNet.Virgo
                     null,
                     (msm.Index + 1).ToString(),
                     methodDataObject.Suppressors[msm.Index].MSMAutoStepInterval.ToString(),                    
-                    auto == OnOff.OnOff_On ? "on" : "off",
+                    auto == OnOff.On ? "on" : "off",
                     "",
                     "",
                     "",
@@ -781,8 +768,8 @@ namespace Velvivel.IC.RCNet.Virgo
                     return;
                 }
                 var onOff = methodDataObject.PeristalticPumps[peristalticPump.Index].PerPumpOn
-                                ? OnOff.OnOff_On
-                                : OnOff.OnOff_Off;
+                                ? OnOff.On
+                                : OnOff.Off;
                 int pumpRate = methodDataObject.PeristalticPumps[peristalticPump.Index].PerPumpRate;
                 var commandParams = new List<CommandParam>
                 {
@@ -796,7 +783,7 @@ namespace Velvivel.IC.RCNet.Virgo
                         CommandParam.ParamValueType.Enum)
                 };
                 string command = "SetPeristalticPumpOff";
-                if (onOff == OnOff.OnOff_On)
+                if (onOff == OnOff.On)
                 {
                     command = "SetPeristalticPumpOn";
                 }

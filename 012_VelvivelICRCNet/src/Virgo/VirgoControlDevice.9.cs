@@ -1,27 +1,17 @@
 using Agilent.RapidControl.Types;
-using Velvivel.IC.Configuration.Erc800;
-using Velvivel.IC.Control.basedefines;
 using Velvivel.IC.Control.Interfaces;
 using Velvivel.IC.Control.VADetector;
-using Velvivel.IC.MethodParams.AutoExpert;
-using Velvivel.IC.RCNet.AdvancedMethod;
 using Velvivel.IC.RCNet.Communication;
-using Velvivel.IC.RCNet.Dialog;
-using Velvivel.IC.RCNet.Events;
 using Velvivel.IC.RCNet.Helper;
 using Velvivel.IC.RCNet.LogHelpers;
-using Velvivel.IC.RCNet.LogHelpers.ScreenLogRaising;
 using Velvivel.IC.RCNet.PlugIn;
 using Velvivel.IC.RCNet.Virgo.DoseIn;
 using Velvivel.IC.RCNet.Virgo.Method;
-using Velvivel.MMS.UsbIo;
-using Controls.ErrorResource;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Threading.Tasks;
-using PlugInParameters = Velvivel.IC.RCNet.PlugIn.PlugInParameters;
 namespace Velvivel.IC.RCNet.Virgo
 {
     /// <summary>
@@ -82,7 +72,7 @@ namespace Velvivel.IC.RCNet.Virgo
              StatusDataObject statusDataObject, int index)
         {
             // Set pump pressure limits and idle flow
-            var powerPumpOffOn = pumpDataObject.PumpOn ? OnOff.ON : OnOff.OFF;
+            var powerPumpOffOn = pumpDataObject.PumpOn ? OnOff.On : OnOff.Off;
             var pumpFlow = pumpDataObject.PumpFlow;                 // [ml/min]
             var pumpPMinMPa = pumpDataObject.PumpPMinMPa;  // [MPa]
             var pumpPMaxMPa = pumpDataObject.PumpPMaxMPa;  // [MPa]
@@ -96,15 +86,15 @@ namespace Velvivel.IC.RCNet.Virgo
             // Setup start parameters.
             var parameters = new List<CommandParam>
             {
-                new CommandParam((int)VirgoCommandParam.PUMP_FLOW, pumpFlow,
+                new CommandParam((int)VirgoDevicePropertySet.PumpFlow, pumpFlow,
                       CommandParam.ParamValueType.Float),
-                new CommandParam((int)VirgoCommandParam.PUMP_SET_ON, powerPumpOffOn,
+                new CommandParam((int)VirgoDevicePropertySet.PumpOnOff, powerPumpOffOn,
                       CommandParam.ParamValueType.Enum),
-                new CommandParam((int)VirgoCommandParam.PUMP_P_MIN, pumpPMin,
+                new CommandParam((int)VirgoDevicePropertySet.PumpPressureMin, pumpPMin,
                       CommandParam.ParamValueType.Float),
-                new CommandParam((int)VirgoCommandParam.PUMP_P_MAX, pumpPMax,
+                new CommandParam((int)VirgoDevicePropertySet.PumpPressureMax, pumpPMax,
                       CommandParam.ParamValueType.Float),
-                new CommandParam((int)VirgoCommandParam.PUMP_START_UP_TIME, startUpTime,
+                new CommandParam((int)VirgoDevicePropertySet.PumpStartUpTime, startUpTime,
                     CommandParam.ParamValueType.Integer)
             };
 
@@ -125,18 +115,18 @@ namespace Velvivel.IC.RCNet.Virgo
             // send command params
             var return_state = SetPumpParams(LogExecutionType.MethodStartParameters, cmd, statusDataObject);
 
-            if (return_state == ReturnState.RS_OK)
+            if (return_state == ReturnState.Ok)
             {
                 // Only a pump switched on with a positive start-up time needs to be watched; a
                 // pump switched off, or one with a start-up time of zero, gets no monitor.
-                if (!(powerPumpOffOn == OnOff.ON && startUpTime > 0))
+                if (!(powerPumpOffOn == OnOff.On && startUpTime > 0))
                 {
                     return;
                 }
-                // A pump already past READY whose flow is within 0.01 ml/min of the new flow is
+                // A pump already past STOP whose flow is within 0.01 ml/min of the new flow is
                 // treated as already running, so no start-up wait is registered (e.g. running at
                 // 1.000 and set to 1.005).
-                if (pumpState > PumpStateValue.READY && Math.Abs(currentPumpFlow - pumpFlow) < 0.01f)
+                if (pumpState > PumpStateValue.STOP && Math.Abs(currentPumpFlow - pumpFlow) < 0.01f)
                 {
                     return;
                 }
@@ -147,8 +137,8 @@ namespace Velvivel.IC.RCNet.Virgo
                 {
                     Index = index,
                     Id = DeviceProperty.STATE,
-                    DesiredState = (int)PumpStateValue.RUNNING,
-                    CurrentState = (int)PumpStateValue.STARTING
+                    DesiredState = (int)PumpStateValue.GO,
+                    CurrentState = (int)PumpStateValue.RAMP
                 };
 
                 ReadyMonitorAdd(monitor);
@@ -303,7 +293,7 @@ namespace Velvivel.IC.RCNet.Virgo
                     {
                         // The state defaults to failed, so if no program is sent the method
                         // reports ES_ERROR.
-                        var returnState = ReturnState.RS_FAILED;
+                        var returnState = ReturnState.CommunicationError;
 
                         // A fresh time table is built, and the steps are copied into it one by
                         // one, so the program that is sent does not share step objects with the
@@ -339,10 +329,10 @@ namespace Velvivel.IC.RCNet.Virgo
                                 gradientData.GradientDosino.DeviceID, gradientData.GradientDosino.Index, gradientData);
                         }
                         //check error return
-                        var errorCode = returnState == ReturnState.RS_OK ? ELogErrorCodes.LOG_ERR_DOSIN_START_GRADIENT_CMD_PARAMETER_FAILED : ELogErrorCodes.LOG_ERR_DOSIN_START_GRADIENT_FAILED;
+                        var errorCode = returnState == ReturnState.Ok ? ELogErrorCodes.eLogWarningMessage : ELogErrorCodes.eLogWarningMessage;
 
                         // Update ExecState based on ReturnState
-                        state = returnState == ReturnState.RS_OK ? ExecutionState.ES_OK : ExecutionState.ES_ERROR;
+                        state = returnState == ReturnState.Ok ? ExecutionState.succeeded : ExecutionState.failed;
                         // Log entries number program lines from 1, while the entry index starts at
                         // 0.
                         var paramList = LogHelper.Instance.GetParamList(null, ( timeProgramEntry.Index + 1 ).ToString(), "", "", "", "", "", "", "", "");

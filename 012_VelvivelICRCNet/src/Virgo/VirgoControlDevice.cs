@@ -1,11 +1,9 @@
 using System;
 using Agilent.RapidControl.Types;
 using Velvivel.IC.Control;
-using Velvivel.IC.Control.Components;
 using Velvivel.IC.Control.Interfaces;
 using Velvivel.IC.Control.VADetector.Components;
 using Velvivel.IC.Method.Instruments.Modules;
-using Velvivel.IC.Method.OEMInterface;
 using Velvivel.IC.RCNet.Communication;
 using Velvivel.IC.RCNet.Helper;
 using Velvivel.IC.RCNet.LogHelpers;
@@ -16,10 +14,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Globalization;
 using Velvivel.IC.RCNet.Virgo.Monitors;
-using PipeFilter = Velvivel.IC.RCNet.Virgo.Pipes.Filter;
-using PipeSource = Velvivel.IC.RCNet.Virgo.Pipes.Source;
 using File = System.IO.File;
 using DeviceProperty = Velvivel.IC.Control.Interfaces.DeviceProperty;
+using OnOff = Velvivel.IC.Control.Interfaces.OnOff;
 using Velvivel.IC.Method.Instruments.MSBDevices;
 
 namespace Velvivel.IC.RCNet.Virgo
@@ -138,13 +135,13 @@ namespace Velvivel.IC.RCNet.Virgo
             if (module.MonitorTemperatureStability)
             {
               VaDetectorHeaterTolerance state = GetIcProperty<VaDetectorHeaterTolerance>(module.Index, DeviceProperty.VADetectorHeaterTolerance);
-              var monitor = new ReadyStateMonitor { Index = module.Index, Id = DeviceProperty.VADetectorHeaterTolerance, DesiredState = (int)VaDetectorHeaterTolerance.Ok, CurrentState = (int)state };
+              var monitor = new ReadyStateMonitor { Index = module.Index, Id = DeviceProperty.VADetectorHeaterTolerance, DesiredState = (int)VaDetectorHeaterTolerance.Stable, CurrentState = (int)state };
               ReadyMonitorAdd(monitor);
             }
 
             // The temperature is narrowed from the module's value to float for the instrument
             // call. If setting it fails, the profile is not uploaded.
-            if (icControl.MainControl.VaDetectorCellTemperature(module.DeviceID, module.Index, (float)module.Temperature) != ReturnState.ok)
+            if (icControl.MainControl.VaDetectorCellTemperature(module.DeviceID, module.Index, (float)module.Temperature) != ReturnState.Ok)
             {
               executionState = ExecutionState.failed;
               errorCode = ELogErrorCodes.icCellTemperatureInvalid;
@@ -203,7 +200,7 @@ namespace Velvivel.IC.RCNet.Virgo
         ExecutionState executionState = ExecutionState.succeeded;
         ELogErrorCodes errorCode = ELogErrorCodes.icCellTemperatureFailed;
 
-        if (this.icControl.MainControl.VaDetectorCellTemperature(deviceID, module.Index, temperature) != ReturnState.ok)
+        if (this.icControl.MainControl.VaDetectorCellTemperature(deviceID, module.Index, temperature) != ReturnState.Ok)
         {
           executionState = ExecutionState.failed;
           errorCode = ELogErrorCodes.icCellTemperatureInvalid;
@@ -227,13 +224,13 @@ namespace Velvivel.IC.RCNet.Virgo
     #region Degasser Methods
 
     /// <summary>
-    /// Returns remoteCommandFailed when no main control is connected or when the call throws.
+    /// Returns CommunicationError when no main control is connected or when the call throws.
     /// Instrument-failed is raised only for a non-ok answer the instrument actually gave.
     /// </summary>
     public ReturnState DegasserOnOff(int deviceID, int index, OnOff value)
     {
       Debug.Log(1, string.Empty);
-      var result = ReturnState.remoteCommandFailed;
+      var result = ReturnState.CommunicationError;
 
       try
       {
@@ -244,7 +241,7 @@ namespace Velvivel.IC.RCNet.Virgo
           string message = $"{nameof(DegasserOnOff)}({index}) = {value} : {result}";
           Debug.Log(1, message);
 
-          if (result != ReturnState.ok)
+          if (result != ReturnState.Ok)
           {
             // The message is an interpolated string whose doubled braces leave a literal {0},
             // which the format call then fills with the result.
@@ -401,7 +398,7 @@ namespace Velvivel.IC.RCNet.Virgo
 
         var e = new DosinoStatusChangedEventArgs {
           Index = dosino.Index,
-          Type = ItemValueType.Int,
+          Type = ItemValueType.Integer,
           DeviceId = dosino.DeviceID,
           Value = result,
           ItemId = DosinoPropertyEnum.CylinderVolume
@@ -566,7 +563,7 @@ namespace Velvivel.IC.RCNet.Virgo
 
         var e = new DosinoStatusChangedEventArgs {
           Index = dosino.Index,
-          Type = ItemValueType.Int,
+          Type = ItemValueType.Integer,
           DeviceId = dosino.DeviceID,
           Value = result,
           ItemId = DosinoPropertyEnum.CockPosition
@@ -595,7 +592,7 @@ namespace Velvivel.IC.RCNet.Virgo
 
         var e = new DosinoStatusChangedEventArgs {
           Index = dosino.Index,
-          Type = ItemValueType.Int,
+          Type = ItemValueType.Integer,
           DeviceId = dosino.DeviceID,
           Value = result,
           ItemId = DosinoPropertyEnum.PistonPosition
@@ -678,7 +675,7 @@ namespace Velvivel.IC.RCNet.Virgo
 
         var e = new DosinoStatusChangedEventArgs {
           Index = dosino.Index,
-          Type = ItemValueType.Byte,
+          Type = ItemValueType.Integer,
           DeviceId = dosino.DeviceID,
           Value = result,
           ItemId = DosinoPropertyEnum.Status

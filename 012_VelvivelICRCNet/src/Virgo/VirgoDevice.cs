@@ -40,6 +40,9 @@ namespace Velvivel.IC.RCNet.Virgo
         //-----------------------------------------------------------------------------
         private const int ConfigurationIndex = 0;
         private const int InterfaceIndex = 0;
+        private const int DataPipeNumberOfBuffers = 2;
+        private const int MaxErrorCount = 5;
+        private const int MaxTransferSize = 4096;
 
         //-----------------------------------------------------------------------------
         //|   externals
@@ -72,6 +75,189 @@ namespace Velvivel.IC.RCNet.Virgo
         public VirgoDevice(USBIOInterfaceClass usbIOInterface)
         {
             this.usbIOInterface = usbIOInterface;
+        }
+
+        /// <summary>
+        /// Opens and acquires the device with the given number on the shared USBIO interface,
+        /// configures it, binds the response, data and write pipes and starts reading the two read
+        /// pipes. The write pipe is started by the first write. On failure everything is closed
+        /// again and false is returned.
+        /// </summary>
+        public bool Open(int deviceNumber)
+        {
+            Debug.Log(1, string.Format("deviceNumber={0}", deviceNumber));
+            var status = 0;
+            try
+            {
+                if (!isDeviceOpened.WaitOne(0))
+                {
+                    usbIOInterface.OpenDevice(deviceNumber, out status);
+                    if (status != 0)
+                    {
+                        Debug.LogError(1, "usbIOInterface.OpenDevice failed. " + usbIOInterface.ErrorText(status));
+                        return false;
+                    }
+                    isDeviceOpened.Set();
+                    Debug.Log(1, "usbIOInterface.OpenDevice succeeded");
+                }
+
+                AcquireDevice(out status);
+                if (isDeviceAcquired.WaitOne(0))
+                {
+                    usbIOInterface.AddInterface(InterfaceIndex, 0, MaxTransferSize, out status);
+                    if (status == 0)
+                    {
+                        usbIOInterface.SetConfiguration(ConfigurationIndex, out status);
+                    }
+
+                    if (status == 0)
+                    {
+                        usbIOResponsePipe = new USBIOInterfaceClass();
+                        usbIOResponsePipe.ReadComplete += OnResponsePipeReadComplete;
+                        usbIOResponsePipe.Bind(deviceNumber, ResponsePipeAddress, out status);
+                    }
+
+                    if (status == 0)
+                    {
+                        // The getter also refreshes the cached size OnResponsePipeReadComplete
+                        // sizes its buffers with.
+                        usbIOResponsePipe.StartReading(ResponsePipeBufferSize, ResponsePipeNumberOfBuffers, MaxErrorCount, out status);
+                    }
+
+                    if (status == 0)
+                    {
+                        usbIODataPipe = new USBIOInterfaceClass();
+                        usbIODataPipe.ReadComplete += DataPipeReadComplete;
+                        usbIODataPipe.Bind(deviceNumber, DataPipeAddress, out status);
+                    }
+
+                    if (status == 0)
+                    {
+                        usbIODataPipe.StartReading(DataPipeBufferSize, DataPipeNumberOfBuffers, MaxErrorCount, out status);
+                    }
+
+                    if (status == 0)
+                    {
+                        usbIOWritePipe = new USBIOInterfaceClass();
+                        usbIOWritePipe.WriteComplete += OnWriteComplete;
+                        usbIOWritePipe.WriteStatusAvailable += OnDeviceWriteStatusAvailable;
+                        usbIOWritePipe.Bind(deviceNumber, WritePipeAddress, out status);
+                    }
+
+                    if (status != 0)
+                    {
+                        Debug.LogError(1, "Setting up the pipes failed. " + usbIOInterface.ErrorText(status));
+                    }
+                }
+                else
+                {
+                    Debug.LogError(1, "usbIOInterface.AcquireDevice failed. " + usbIOInterface.ErrorText(status));
+                }
+            }
+            catch (Exception e)
+            {
+                Debug.LogError(1, string.Format("{0}", e));
+                status = -1;
+            }
+
+            var result = status == 0 && isDeviceAcquired.WaitOne(0);
+            if (!result)
+            {
+                Close(true);
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Stops writing, releases and closes the device. With unbindPipes the read pipes are
+        /// stopped, all three pipes are unbound and released, so the next Open binds new ones.
+        /// Calling it again, or on a device never opened, does nothing more.
+        /// </summary>
+        public void Close(bool unbindPipes)
+        {
+            Debug.Log(1, string.Format("unbindPipes={0}", unbindPipes));
+            StopWriting();
+            if (unbindPipes)
+            {
+                if (usbIOWritePipe != null)
+                {
+                    usbIOWritePipe.Unbind();
+                    usbIOWritePipe.WriteComplete -= OnWriteComplete;
+                    usbIOWritePipe.WriteStatusAvailable -= OnDeviceWriteStatusAvailable;
+                }
+                if (usbIOResponsePipe != null)
+                {
+                    usbIOResponsePipe.StopReading();
+                    usbIOResponsePipe.Unbind();
+                    usbIOResponsePipe.ReadComplete -= OnResponsePipeReadComplete;
+                }
+                if (usbIODataPipe != null)
+                {
+                    usbIODataPipe.StopReading();
+                    usbIODataPipe.Unbind();
+                    usbIODataPipe.ReadComplete -= DataPipeReadComplete;
+                }
+                DisposeDevice();
+            }
+            ReleaseAndCloseDevice();
+        }
+
+        /// <summary>
+        /// Reads what is built into the instrument with the given device number: the firmware
+        /// reply type once the system is idle, then the MSB devices, detectors and extension
+        /// modules. A probe that times out is logged and what it found is kept. Returns null when
+        /// the device cannot be opened, does not become idle or gives no firmware reply type. The
+        /// device is closed again in any case; the serial number is only logged.
+        /// </summary>
+        public Instrument GetLiveInstrumentConfiguration(int deviceNumber, string serialNumber)
+        {
+            Debug.Log(1, string.Format("deviceNumber={0}, serialNumber={1}", deviceNumber, serialNumber));
+            Instrument liveInstrumentConfiguration = null;
+            try
+            {
+                if (Open(deviceNumber))
+                {
+                    string errorMessage;
+                    string firmwareReplyType;
+                    if (!WaitForIdle(out errorMessage))
+                    {
+                        Debug.LogError(1, errorMessage);
+                    }
+                    else if (GetFirmwareReplyType(out firmwareReplyType))
+                    {
+                        liveInstrumentConfiguration = new Instrument
+                        {
+                            FirmwareReplyType = firmwareReplyType,
+                            MsbDevices = new List<InstrumentMsbDevice>(),
+                            Detectors = new List<InstrumentDetector>(),
+                            ExtensionModules = new List<InstrumentExtensionModule>()
+                        };
+                        if (!AddMSBDevices(liveInstrumentConfiguration))
+                        {
+                            Debug.LogError(1, "Reading the MSB devices failed.");
+                        }
+                        if (!AddDetectors(liveInstrumentConfiguration))
+                        {
+                            Debug.LogError(1, "Reading the detectors failed.");
+                        }
+                        if (!AddExtensionModules(liveInstrumentConfiguration))
+                        {
+                            Debug.LogError(1, "Reading the extension modules failed.");
+                        }
+                        Debug.Log(1, "FirmwareReplyType=" + firmwareReplyType);
+                    }
+                }
+            }
+            catch (Exception e)
+            {
+                Debug.LogError(1, string.Format("{0}", e));
+                liveInstrumentConfiguration = null;
+            }
+            finally
+            {
+                Close(true);
+            }
+            return liveInstrumentConfiguration;
         }
         #endregion
 
@@ -999,21 +1185,21 @@ namespace Velvivel.IC.RCNet.Virgo
         {
 
             //CAS-6267: let the instrument clean up the resources by itselfs. otherwise the device seems to have some timeout issues after a lot of cycles.
-            SafeNativeMethods.CoFreeUnusedLibraries();
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT) SafeNativeMethods.CoFreeUnusedLibraries();
 
             if (usbIODataPipe != null)
             {
-                Marshal.FinalReleaseComObject(usbIODataPipe);
+                if (Marshal.IsComObject(usbIODataPipe)) Marshal.FinalReleaseComObject(usbIODataPipe);
                 usbIODataPipe = null;
             }
             if (usbIOResponsePipe != null)
             {
-                Marshal.FinalReleaseComObject(usbIOResponsePipe);
+                if (Marshal.IsComObject(usbIOResponsePipe)) Marshal.FinalReleaseComObject(usbIOResponsePipe);
                 usbIOResponsePipe = null;
             }
             if (usbIOWritePipe != null)
             {
-                Marshal.FinalReleaseComObject(usbIOWritePipe);
+                if (Marshal.IsComObject(usbIOWritePipe)) Marshal.FinalReleaseComObject(usbIOWritePipe);
                 usbIOWritePipe = null;
             }
 

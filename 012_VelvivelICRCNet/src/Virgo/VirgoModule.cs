@@ -1,5 +1,5 @@
 using log4net;
-using RapidControlIF;
+using Velvivel.IC.RCNet.Helper;
 
 namespace Velvivel.IC.RCNet.Virgo
 {

@@ -14,8 +14,8 @@ namespace Velvivel.IC.RCNet.Alias.DataBinding
         /// </summary>
         public AliasTrayDataSource()
         {
-            this.LeftRack = new TraySelection(RackType.UnknownRack);
-            this.RightRack = new TraySelection(RackType.UnknownRack);
+            this.LeftRack = new TraySelection(RackType.None);
+            this.RightRack = new TraySelection(RackType.None);
         }
 
         #endregion Constructors

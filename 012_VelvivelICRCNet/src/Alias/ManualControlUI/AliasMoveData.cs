@@ -29,7 +29,7 @@ namespace Velvivel.IC.RCNet.Alias.ManualControlUI
         {
             get
             {
-                return (this.LeftRackType != RackType.NotDefined);
+                return (this.LeftRackType != RackType.None);
             }
         }
 
@@ -46,7 +46,7 @@ namespace Velvivel.IC.RCNet.Alias.ManualControlUI
                 if (this.leftRackType != value)
                 {
                     this.leftRackType = value;
-                    if (this.leftRackType != RackType.NotDefined)
+                    if (this.leftRackType != RackType.None)
                     {
                         // MaxRow and MaxColumn are shared by both racks, so the rack type set last
                         // decides the limits.
@@ -91,7 +91,7 @@ namespace Velvivel.IC.RCNet.Alias.ManualControlUI
         {
             get
             {
-                return (this.RightRackType != RackType.NotDefined);
+                return (this.RightRackType != RackType.None);
             }
         }
 
@@ -107,7 +107,7 @@ namespace Velvivel.IC.RCNet.Alias.ManualControlUI
                 if (this.rightRackType != value)
                 {
                     this.rightRackType = value;
-                    if (this.rightRackType != RackType.NotDefined)
+                    if (this.rightRackType != RackType.None)
                     {
                         this.MaxRow = AliasRackHelper.GetMaxRow(this.rightRackType);
                         this.MaxColumn = AliasRackHelper.GetMaxInColumn(this.rightRackType);

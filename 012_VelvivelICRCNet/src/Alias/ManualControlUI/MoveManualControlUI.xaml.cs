@@ -258,9 +258,7 @@ namespace Velvivel.IC.RCNet.Alias.ManualControlUI
         }
 
         /// <summary>
-        /// Gets the maximum vials supported.
-        /// Exceptional:
-        ///     BottleBoyRack_8x100mL maps value 7, which is exceeded the ReadCapability of RackType.
+        /// Gets the maximum vials supported in one row of the rack.
         /// </summary>
         /// <param name="trayType">Type of the tray.</param>
         /// <returns>
@@ -276,13 +274,11 @@ namespace Velvivel.IC.RCNet.Alias.ManualControlUI
             {
                 switch (rackType)
                 {
-                    case RackType.FlexPlate_10x100mL: maxVial = 0; break;
-                    case RackType.FlexPlate_4x250mL: maxVial = 4; break;
-                    case RackType.FlexPlate_8x75mL: maxVial = 8; break;
-                    case RackType.FlexPlate_12x50mL: maxVial = 12; break;
-                    case RackType.FlexPlate_24x12_5mL: maxVial = 24; break;
-                    // This case adds nothing, so it also returns 0.
-                    case RackType.BottleBoyRack_8x100mL: break;
+                    case RackType.None: maxVial = 0; break;
+                    case RackType.Vials12: maxVial = 4; break;
+                    case RackType.Vials48: maxVial = 8; break;
+                    case RackType.Well96Low: case RackType.Well96High: maxVial = 12; break;
+                    case RackType.Well384Low: maxVial = 24; break;
                 }
             }
 

@@ -86,14 +86,14 @@ namespace Velvivel.IC.RCNet.Alias.ManualControlUI
                 return new ObservableCollection<string>
                 {
                 SyringeSpeed.Fast.ToString(),
+                SyringeSpeed.Normal.ToString(),
                 SyringeSpeed.Slow.ToString(),
-                SyringeSpeed.Slower.ToString(),
                 };
             }
         }
 
         /// <summary>
-        /// Rinse is the only port that enables the speed box, in EnabledControls and in
+        /// Wash is the only port that enables the speed box, in EnabledControls and in
         /// SyringePortSelectionChanged.
         /// </summary>
         private static ObservableCollection<string> SyringePorts
@@ -102,9 +102,9 @@ namespace Velvivel.IC.RCNet.Alias.ManualControlUI
             {
                 return new ObservableCollection<string>
                 {
-                 SyringePort.Rinse.ToString(),
-                 SyringePort.Load.ToString(),
-                 SyringePort.Inject.ToString(),
+                 SyringePort.Wash.ToString(),
+                 SyringePort.Needle.ToString(),
+                 SyringePort.Waste.ToString(),
                 };
             }
         }
@@ -246,8 +246,8 @@ namespace Velvivel.IC.RCNet.Alias.ManualControlUI
             if (this.SyringeData == null) return;
             this.textBox_Volume.IsEnabled = enabled;
             this.ComboBox_Port.IsEnabled = enabled;
-            // The speed box is enabled only when control is allowed and the port text is Rinse.
-            this.ComboBox_Speed.IsEnabled = enabled & (this.ComboBox_Port.Text == SyringePort.Rinse.ToString());
+            // The speed box is enabled only when control is allowed and the port text is Wash.
+            this.ComboBox_Speed.IsEnabled = enabled & (this.ComboBox_Port.Text == SyringePort.Wash.ToString());
         }
 
         /// <summary>
@@ -266,7 +266,7 @@ namespace Velvivel.IC.RCNet.Alias.ManualControlUI
         {
             if (e.AddedItems.Count == 1)
             {
-                this.ComboBox_Speed.IsEnabled = (e.AddedItems[0].ToString() == SyringePort.Rinse.ToString());
+                this.ComboBox_Speed.IsEnabled = (e.AddedItems[0].ToString() == SyringePort.Wash.ToString());
             }
         }
 

@@ -76,12 +76,12 @@ namespace Velvivel.IC.RCNet.Alias.ManualControlUI
             {
                 return new List<TraySelection>()
                 {
-                    new TraySelection(RackType.UnknownRack),
-                    new TraySelection(RackType.SmallVialRack),
-                    new TraySelection(RackType.NmrTubeRack),
-                    new TraySelection(RackType.SmallVialAndNmr),
-                    new TraySelection(RackType.LargeVialRack),
-                    new TraySelection(RackType.VialsIn86RackPitch),
+                    new TraySelection(RackType.None),
+                    new TraySelection(RackType.Vials12),
+                    new TraySelection(RackType.Vials48),
+                    new TraySelection(RackType.Well96Low),
+                    new TraySelection(RackType.Well96High),
+                    new TraySelection(RackType.Well384Low),
                 };
             }
         }
@@ -199,21 +199,21 @@ namespace Velvivel.IC.RCNet.Alias.ManualControlUI
 
         /// <summary>
         /// Accepts a selection when both sides hold the same known type, or when exactly one side
-        /// is UnknownRack. It rejects two different known types (both marked) and both sides
-        /// Unknown (right marked). The second inner check for Unknown on the left can never be
+        /// is None. It rejects two different known types (both marked) and both sides
+        /// None (right marked). The second inner check for None on the left can never be
         /// true, so the left mark is never set on its own.
         /// </summary>
         private void ValidateSelections()
         {
             bool rightError = false;
             bool leftError = false;
-            if (TrayData.LeftRack.AliasRackType == TrayData.RightRack.AliasRackType && TrayData.LeftRack.AliasRackType != RackType.UnknownRack && TrayData.RightRack.AliasRackType != RackType.UnknownRack)
+            if (TrayData.LeftRack.AliasRackType == TrayData.RightRack.AliasRackType && TrayData.LeftRack.AliasRackType != RackType.None && TrayData.RightRack.AliasRackType != RackType.None)
             {
                 this.validSelection = true;
             }
-            else if (TrayData.LeftRack.AliasRackType == RackType.UnknownRack)
+            else if (TrayData.LeftRack.AliasRackType == RackType.None)
             {
-                if (TrayData.RightRack.AliasRackType == RackType.UnknownRack)
+                if (TrayData.RightRack.AliasRackType == RackType.None)
                 {
                     this.validSelection = false;
                     rightError = true;
@@ -223,9 +223,9 @@ namespace Velvivel.IC.RCNet.Alias.ManualControlUI
                     this.validSelection = true;
                 }
             }
-            else if (TrayData.RightRack.AliasRackType == RackType.UnknownRack)
+            else if (TrayData.RightRack.AliasRackType == RackType.None)
             {
-                if (TrayData.LeftRack.AliasRackType == RackType.UnknownRack)
+                if (TrayData.LeftRack.AliasRackType == RackType.None)
                 {
                     this.validSelection = false;
                     leftError = true;

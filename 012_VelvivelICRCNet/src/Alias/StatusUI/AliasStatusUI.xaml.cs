@@ -272,9 +272,9 @@ namespace Velvivel.IC.RCNet.Alias.StatusUI
 				if (Enum.TryParse(helper.RunTimeAliasModuleStatus[0].InjectorPosition, out outPos))
 				{
 					var currentPosition = (InjectorStartPosition)Enum.Parse(typeof(InjectorStartPosition), helper.RunTimeAliasModuleStatus[0].InjectorPosition);
-					// Between is not drawn, so the last end position stays on screen during
+					// MaintainCurrent (between positions) is not drawn, so the last end position stays on screen during
 					// switching.
-					if (currentPosition != InjectorStartPosition.Between)
+					if (currentPosition != InjectorStartPosition.MaintainCurrent)
 					{
 						ShowInjectorPosition(currentPosition);
 					}
@@ -359,28 +359,28 @@ namespace Velvivel.IC.RCNet.Alias.StatusUI
 			else if (e.Command == CommandLibrary.CommandAliasReset)
 			{
 				// Reset is sent with 0 as its last argument, not ModuleIndex.
-				var command = new DirectCommand(Guid.Empty, "Reset", 0, 0);
+				var command = new DirectCommand(Guid.Empty, "Reset", 0, 0, null);
 				statusPlugIn.TurnModuleOnOff(command);
 			}
 			else if (e.Command == CommandLibrary.CommandAliasWashStart)
 			{
-				this.Wash(OnOff.on);
+				this.Wash(OnOff.On);
 			}
 			else if (e.Command == CommandLibrary.CommandAliasWashStop)
 			{
-				this.Wash(OnOff.off);
+				this.Wash(OnOff.Off);
 			}
 			else if (e.Command == CommandLibrary.CommandAliasCompressorOn)
 			{
-				this.Compressor(OnOff.on);
+				this.Compressor(OnOff.On);
 			}
 			else if (e.Command == CommandLibrary.CommandAliasCompressorOff)
 			{
-				this.Compressor(OnOff.off);
+				this.Compressor(OnOff.Off);
 			}
 			else if (e.Command == CommandLibrary.CommandAliasInjectorFill)
 			{
-				this.Injector(InjectorStartPosition.Load);
+				this.Injector(InjectorStartPosition.Fill);
 			}
 			else if (e.Command == CommandLibrary.CommandAliasInjectorInject)
 			{
@@ -428,11 +428,11 @@ namespace Velvivel.IC.RCNet.Alias.StatusUI
 			}
 			else if (e.Command == CommandLibrary.CommandAliasCoolingOn)
 			{
-				this.CoolingOnOff(OnOff.on);
+				this.CoolingOnOff(OnOff.On);
 			}
 			else if (e.Command == CommandLibrary.CommandAliasCoolingOff)
 			{
-				this.CoolingOnOff(OnOff.off);
+				this.CoolingOnOff(OnOff.Off);
 			}
 			else if (e.Command == CommandLibrary.CommandAliasAssignWellPlates)
 			{
@@ -528,7 +528,7 @@ namespace Velvivel.IC.RCNet.Alias.StatusUI
 
 			// All direct commands go through TurnModuleOnOff. The command name string selects the
 			// device action.
-			var command = new DirectCommand(Guid.Empty, onOff == OnOff.on ? "SetCompressorOn" : "SetCompressorOff", 0, this.ModuleIndex);
+			var command = new DirectCommand(Guid.Empty, onOff == OnOff.On ? "SetCompressorOn" : "SetCompressorOff", 0, this.ModuleIndex, null);
 			statusPlugIn.TurnModuleOnOff(command);
 		}
 
@@ -543,7 +543,7 @@ namespace Velvivel.IC.RCNet.Alias.StatusUI
 				return;
 			}
 
-			var command = new DirectCommand(Guid.Empty, onOff == OnOff.on ? "SetCoolingOn" : "SetCoolingOff", 0, this.ModuleIndex);
+			var command = new DirectCommand(Guid.Empty, onOff == OnOff.On ? "SetCoolingOn" : "SetCoolingOff", 0, this.ModuleIndex, null);
 			statusPlugIn.TurnModuleOnOff(command);
 		}
 
@@ -695,8 +695,8 @@ namespace Velvivel.IC.RCNet.Alias.StatusUI
 				return;
 			}
 
-			// Load sends fill, and every other position sends inject.
-			var command = new DirectCommand(Guid.Empty, position == InjectorStartPosition.Load ? "SetInjectorFill" : "SetInjectorInject", 0, this.ModuleIndex);
+			// Fill sends fill, and every other position sends inject.
+			var command = new DirectCommand(Guid.Empty, position == InjectorStartPosition.Fill ? "SetInjectorFill" : "SetInjectorInject", 0, this.ModuleIndex, null);
 			statusPlugIn.TurnModuleOnOff(command);
 		}
 
@@ -711,7 +711,7 @@ namespace Velvivel.IC.RCNet.Alias.StatusUI
 				return;
 			}
 
-			var command = new DirectCommand(Guid.Empty, "NeedleToNeedleExchange", 0, this.ModuleIndex);
+			var command = new DirectCommand(Guid.Empty, "NeedleToNeedleExchange", 0, this.ModuleIndex, null);
 			statusPlugIn.TurnModuleOnOff(command);
 		}
 
@@ -726,7 +726,7 @@ namespace Velvivel.IC.RCNet.Alias.StatusUI
 				return;
 			}
 
-			var command = new DirectCommand(Guid.Empty, "RackExchange", 0, this.ModuleIndex);
+			var command = new DirectCommand(Guid.Empty, "RackExchange", 0, this.ModuleIndex, null);
 			statusPlugIn.TurnModuleOnOff(command);
 		}
 
@@ -741,7 +741,7 @@ namespace Velvivel.IC.RCNet.Alias.StatusUI
 				return;
 			}
 
-			var command = new DirectCommand(Guid.Empty, "Home", 0, this.ModuleIndex);
+			var command = new DirectCommand(Guid.Empty, "Home", 0, this.ModuleIndex, null);
 			statusPlugIn.TurnModuleOnOff(command);
 		}
 
@@ -756,7 +756,7 @@ namespace Velvivel.IC.RCNet.Alias.StatusUI
 				return;
 			}
 
-			var command = new DirectCommand(Guid.Empty, "RackToNeedleExchange", 0, this.ModuleIndex);
+			var command = new DirectCommand(Guid.Empty, "RackToNeedleExchange", 0, this.ModuleIndex, null);
 			statusPlugIn.TurnModuleOnOff(command);
 		}
 
@@ -790,29 +790,29 @@ namespace Velvivel.IC.RCNet.Alias.StatusUI
 				{
 					switch (currentTrayType)
 					{
-						case RackType.Empty:
+						case RackType.None:
 						{
 							LeftAliasEmptyBoard.Visibility = Visibility.Visible;
 							return;
 						}
-						case RackType.Well12:
+						case RackType.Vials12:
 						{
 							LeftAlias12Board.Visibility = Visibility.Visible;
 							return;
 						}
-						case RackType.Well48:
+						case RackType.Vials48:
 						{
 							LeftAlias48Board.Visibility = Visibility.Visible;
 							return;
 						}
-						// Deep-well 96 plates share the 96-well drawing.
-						case RackType.Well96dw:
-						case RackType.Well96:
+						// High 96-well plates share the 96-well drawing.
+						case RackType.Well96High:
+						case RackType.Well96Low:
 						{
 							LeftAlias96Board.Visibility = Visibility.Visible;
 							return;
 						}
-						case RackType.Well384:
+						case RackType.Well384Low:
 						{
 							LeftAlias384Board.Visibility = Visibility.Visible;
 							return;
@@ -826,28 +826,28 @@ namespace Velvivel.IC.RCNet.Alias.StatusUI
 				{
 					switch (currentTrayType)
 					{
-						case RackType.Empty:
+						case RackType.None:
 						{
 							RightAliasEmptyBoard.Visibility = Visibility.Visible;
 							return;
 						}
-						case RackType.Well12:
+						case RackType.Vials12:
 						{
 							RightAlias12Board.Visibility = Visibility.Visible;
 							return;
 						}
-						case RackType.Well48:
+						case RackType.Vials48:
 						{
 							RightAlias48Board.Visibility = Visibility.Visible;
 							return;
 						}
-						case RackType.Well96dw:
-						case RackType.Well96:
+						case RackType.Well96High:
+						case RackType.Well96Low:
 						{
 							RightAlias96Board.Visibility = Visibility.Visible;
 							return;
 						}
-						case RackType.Well384:
+						case RackType.Well384Low:
 						{
 							RightAlias384Board.Visibility = Visibility.Visible;
 							return;
@@ -912,7 +912,7 @@ namespace Velvivel.IC.RCNet.Alias.StatusUI
 		{
 			switch (pos)
 			{
-				// Inject shows the vertical-bar icon and offers only Fill. Load shows the
+				// Inject shows the vertical-bar icon and offers only Fill. Fill shows the
 				// horizontal bar and offers only Inject.
 				case InjectorStartPosition.Inject:
 				{
@@ -923,7 +923,7 @@ namespace Velvivel.IC.RCNet.Alias.StatusUI
 					MenuItemInjectorFill.Visibility = Visibility.Visible;
 					break;
 				}
-				case InjectorStartPosition.Load:
+				case InjectorStartPosition.Fill:
 				{
 					Injector_1_pos2.Visibility = Visibility.Visible;
 					Injector_1_pos1.Visibility = Visibility.Hidden;
@@ -1005,7 +1005,7 @@ namespace Velvivel.IC.RCNet.Alias.StatusUI
 			}
 
 			// Menu switches at once. The next requery then resets it from WashInProgress.
-			if (onOff == OnOff.on)
+			if (onOff == OnOff.On)
 			{
 				MenuItemWashStart.Visibility = Visibility.Collapsed;
 				MenuItemWashStop.Visibility = Visibility.Visible;
@@ -1016,7 +1016,7 @@ namespace Velvivel.IC.RCNet.Alias.StatusUI
 				MenuItemWashStart.Visibility = Visibility.Visible;
 			}
 
-			var paramList = new System.Collections.Generic.List<CommandParam> { new CommandParam(CommandParamType.WaschState, onOff, CommandParam.ParamValueType.Enum) };
+			var paramList = new System.Collections.Generic.List<CommandParam> { new CommandParam((int)AliasDevicePropertySet.Wash, onOff, CommandParam.ParamValueType.Enum) };
 
 			var command = new DirectCommand(Guid.Empty, "Wash", 0, this.ModuleIndex, paramList);
 			statusPlugIn.TurnModuleOnOff(command);

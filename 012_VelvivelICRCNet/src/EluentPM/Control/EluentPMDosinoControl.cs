@@ -5,6 +5,7 @@ using System.Linq;
 using System.Threading;
 using Agilent.RapidControl.Types;
 using IC.SampleCenter;
+using Velvivel.IC.Method;
 using Velvivel.IC.Method.Instruments.MSBDevices;
 using Velvivel.IC.RCNet.Communication;
 using Velvivel.IC.RCNet.Constants;
@@ -75,9 +76,9 @@ namespace Velvivel.IC.RCNet.EluentPM.Control
 
         /// <summary>
         /// Status value that means "not yet reported". WaitForIdle resets to it so that only a
-        /// fresh sIdle poll ends the wait.
+        /// fresh DOS_STAT_IDLE poll ends the wait.
         /// </summary>
-        private int mLastStatus = 22; // DeviceState.sNotInitialised = 22
+        private int mLastStatus = 22; // DeviceState.DOS_STAT_UNDEFINED = 22
         private float mLastVolume;
 
         #endregion Fields
@@ -164,14 +165,14 @@ namespace Velvivel.IC.RCNet.EluentPM.Control
 
                 // A failed command leaves errorCode unchanged, and the panel status stays busy.
                 var executionState = ExecutionState.failed;
-                if (result == ReturnState.sStateSucceeded)
+                if (result == ReturnState.Ok)
                 {
                     executionState = ExecutionState.succeeded;
                     errorCode = ELogErrorCodes.LOG_ERR_NONE;
                     // Sets an event that no shown code waits on. StopMonitor resets it again.
                     mGetErrors.Set();
                     // After a successful command the device gets 500 ms to leave idle before the
-                    // idle wait, so a stale sIdle from before the move cannot end the wait early.
+                    // idle wait, so a stale DOS_STAT_IDLE from before the move cannot end the wait early.
                     Wait(500);
                     WaitForIdle();
                     // Polling is stopped only after idle is reached, so the control panel gets the
@@ -224,7 +225,7 @@ namespace Velvivel.IC.RCNet.EluentPM.Control
                 var result = IcChangePort(entry, port, DosinoConfig);
 
                 var executionState = ExecutionState.failed;
-                if (result == ReturnState.sStateSucceeded)
+                if (result == ReturnState.Ok)
                 {
                     executionState = ExecutionState.succeeded;
                     errorCode = ELogErrorCodes.LOG_ERR_NONE;
@@ -287,7 +288,7 @@ namespace Velvivel.IC.RCNet.EluentPM.Control
                 int port;
                 GetCompensateParams(entry, out port);
                 var result = IcCompensate(entry, port, DosinoConfig);
-                if (result == ReturnState.sStateSucceeded)
+                if (result == ReturnState.Ok)
                 {
                     mGetErrors.Set();
                     Wait(500);
@@ -353,7 +354,7 @@ namespace Velvivel.IC.RCNet.EluentPM.Control
                 var result = IcDosing(entry, port, volume, fillingRate, dosingRate, DosinoConfig);
 
                 var executionState = ExecutionState.failed;
-                if (result == ReturnState.sStateSucceeded)
+                if (result == ReturnState.Ok)
                 {
                     executionState = ExecutionState.succeeded;
                     errorCode = ELogErrorCodes.LOG_ERR_NONE;
@@ -406,7 +407,7 @@ namespace Velvivel.IC.RCNet.EluentPM.Control
                 var result = IcEjectToEnd(entry, port, rate, DosinoConfig);
 
                 var executionState = ExecutionState.failed;
-                if (result == ReturnState.sStateSucceeded)
+                if (result == ReturnState.Ok)
                 {
                     executionState = ExecutionState.succeeded;
                     errorCode = ELogErrorCodes.LOG_ERR_NONE;
@@ -449,7 +450,7 @@ namespace Velvivel.IC.RCNet.EluentPM.Control
                 var result = IcEmpty(DosinoConfig, entry);
 
                 var executionState = ExecutionState.failed;
-                if (result == ReturnState.sStateSucceeded)
+                if (result == ReturnState.Ok)
                 {
                     executionState = ExecutionState.succeeded;
                     errorCode = ELogErrorCodes.LOG_ERR_NONE;
@@ -500,7 +501,7 @@ namespace Velvivel.IC.RCNet.EluentPM.Control
                 var result = IcExchangePosition(entry, port, rate);
 
                 var executionState = ExecutionState.failed;
-                if (result == ReturnState.sStateSucceeded)
+                if (result == ReturnState.Ok)
                 {
                     executionState = ExecutionState.succeeded;
                     errorCode = ELogErrorCodes.LOG_ERR_NONE;
@@ -546,7 +547,7 @@ namespace Velvivel.IC.RCNet.EluentPM.Control
                 var result = IcFill(entry, port, rate, DosinoConfig);
 
                 var executionState = ExecutionState.failed;
-                if (result == ReturnState.sStateSucceeded)
+                if (result == ReturnState.Ok)
                 {
                     executionState = ExecutionState.succeeded;
                     errorCode = ELogErrorCodes.LOG_ERR_NONE;
@@ -617,7 +618,7 @@ namespace Velvivel.IC.RCNet.EluentPM.Control
                 var result = IcPrepare(DosinoConfig, entry);
 
                 var executionState = ExecutionState.failed;
-                if (result == ReturnState.sStateSucceeded)
+                if (result == ReturnState.Ok)
                 {
                     executionState = ExecutionState.succeeded;
                     errorCode = ELogErrorCodes.LOG_ERR_NONE;
@@ -654,8 +655,8 @@ namespace Velvivel.IC.RCNet.EluentPM.Control
             // Sets the signal before enabling the timer so the first tick keeps polling.
             mTimerEnabled.Set();
             // Resets the cached status so that a WaitForIdle already running does not stop on an
-            // old sIdle.
-            mLastStatus = 22; // DeviceState.sNotInitialised = 22
+            // old DOS_STAT_IDLE.
+            mLastStatus = 22; // DeviceState.DOS_STAT_UNDEFINED = 22
             mPollingTimer.Interval = 10;
             mPollingTimer.Enabled = true;
             Debug.Log(DebugLevel.Enter, Constant.End);
@@ -919,25 +920,25 @@ namespace Velvivel.IC.RCNet.EluentPM.Control
         /// <returns></returns>
         private static CockMove GetIcValveRotation(Dosino dosinoParams)
         {
-            var rotationValue = CockMove.sValvePoti1;
+            var rotationValue = CockMove.CK_MV_Auto;
             // Maps the method's direction to the device's valve move. Any value not listed,
-            // including ShortestWay, maps to sValvePoti1.
+            // including ShortestWay, maps to CK_MV_Auto.
             switch (dosinoParams.ValveRotatingDirection)
             {
-                case Method.Instruments.MSBDevices.CockMove.Clockwise:
-                    rotationValue = CockMove.sValveRot1;
+                case Method.Instruments.MSBDevices.CockMove.ClockWise:
+                    rotationValue = CockMove.CK_MV_Asc;
                     break;
 
                 case Method.Instruments.MSBDevices.CockMove.CounterClockWise:
-                    rotationValue = CockMove.sValvePoti0;
+                    rotationValue = CockMove.CK_MV_Desc;
                     break;
 
                 case Method.Instruments.MSBDevices.CockMove.ShortestWay:
-                    rotationValue = CockMove.sValvePoti1;
+                    rotationValue = CockMove.CK_MV_Auto;
                     break;
 
-                case Method.Instruments.MSBDevices.CockMove.PurgePosition:
-                    rotationValue = CockMove.sValvePurgePos;
+                case Method.Instruments.MSBDevices.CockMove.ONNONEIGHBOURPOS:
+                    rotationValue = CockMove.CK_MV_NotOver;
                     break;
             }
 
@@ -951,20 +952,20 @@ namespace Velvivel.IC.RCNet.EluentPM.Control
         /// <returns></returns>
         private static OEMInterface.CockMove GetSpValveRotation(Dosino dosinoParams)
         {
-            // Has no ShortestWay case, so both ShortestWay and unlisted values fall to ValvePoti1.
-            var rotationValue = OEMInterface.CockMove.ValvePoti1;
+            // Has no ShortestWay case, so both ShortestWay and unlisted values fall to Auto.
+            var rotationValue = OEMInterface.CockMove.Auto;
             switch (dosinoParams.ValveRotatingDirection)
             {
-                case Method.Instruments.MSBDevices.CockMove.Clockwise:
-                    rotationValue = OEMInterface.CockMove.ValveRot1;
+                case Method.Instruments.MSBDevices.CockMove.ClockWise:
+                    rotationValue = OEMInterface.CockMove.Ascending;
                     break;
 
                 case Method.Instruments.MSBDevices.CockMove.CounterClockWise:
-                    rotationValue = OEMInterface.CockMove.ValvePoti0;
+                    rotationValue = OEMInterface.CockMove.Descending;
                     break;
 
-                case Method.Instruments.MSBDevices.CockMove.PurgePosition:
-                    rotationValue = OEMInterface.CockMove.ValvePurgePos;
+                case Method.Instruments.MSBDevices.CockMove.ONNONEIGHBOURPOS:
+                    rotationValue = OEMInterface.CockMove.NotOverSpecifiedPort;
                     break;
             }
 
@@ -1145,7 +1146,7 @@ namespace Velvivel.IC.RCNet.EluentPM.Control
 
             Debug.LogFormat(DebugLevel.Enter, "port: {0}, volume: {1}, rate: {2}", port, volume, rate);
 
-            ReturnState result = ReturnState.sPiD2UnknownError;
+            ReturnState result = ReturnState.InvalidAction;
 
             // The valve is not moved and no step is made when the requested volume exceeds what
             // the current piston position allows. The result then stays sPiD2UnknownError, and the
@@ -1155,22 +1156,22 @@ namespace Velvivel.IC.RCNet.EluentPM.Control
                 CockMove valveRotationValue = GetIcValveRotation(dosinoParams);
                 Debug.LogFormat(DebugLevel.Enter, string.Format("DU_Cock(deviceID={0}, port={1}, rot={2}, ValveNotOverPort={3})", DeviceId, port, valveRotationValue, (int)dosinoParams.ValveNotOverPort));
                 result = InstrumentControl.EluentProductionModuleControl.DU_Cock(DeviceId, entry.Index, port, valveRotationValue, (int)dosinoParams.ValveNotOverPort);
-                if (result != ReturnState.sStateSucceeded)
+                if (result != ReturnState.Ok)
                 {
                     Debug.LogErrorFormat(DebugLevel.Enter, "{0}: {1}", "DU_Cock", result);
                 }
                 else
                 {
                     // Monitoring starts only after the valve command is accepted, so WaitForIdle
-                    // can see the timer report sIdle before the piston step is sent.
+                    // can see the timer report DOS_STAT_IDLE before the piston step is sent.
                     StartMonitor();
 
                     Wait(500);
                     WaitForIdle();
 
                     Debug.Log(DebugLevel.Enter, "DU_MakeStep");
-                    result = InstrumentControl.EluentProductionModuleControl.DU_MakeStep(DeviceId, entry.Index, port, volume, Direction.DOSINGPUMP, DosinoTubingId, rate);
-                    if (result != ReturnState.sStateSucceeded)
+                    result = InstrumentControl.EluentProductionModuleControl.DU_MakeStep(DeviceId, entry.Index, port, volume, Direction.BACKWARD, DosinoTubingId, rate);
+                    if (result != ReturnState.Ok)
                     {
                         Debug.LogErrorFormat(DebugLevel.Enter, "{0}: {1}", "DU_MakeStep", result);
                         // Polling stops on a failed step, because the public caller runs
@@ -1198,7 +1199,7 @@ namespace Velvivel.IC.RCNet.EluentPM.Control
             CockMove valveRotationValue = GetIcValveRotation(dosinoParams);
             Debug.LogFormat(DebugLevel.Enter, string.Format("DU_Cock(deviceID={0}, port={1}, rot={2}, ValveNotOverPort={3})", DeviceId, port, valveRotationValue, (int)dosinoParams.ValveNotOverPort));
             ReturnState result = InstrumentControl.EluentProductionModuleControl.DU_Cock(DeviceId, entry.Index, port, valveRotationValue, (int)dosinoParams.ValveNotOverPort);
-            if (result != ReturnState.sStateSucceeded)
+            if (result != ReturnState.Ok)
             {
                 Debug.LogErrorFormat(DebugLevel.Enter, "{0}: {1}", "DU_Cock", result);
             }
@@ -1235,7 +1236,7 @@ namespace Velvivel.IC.RCNet.EluentPM.Control
             // Returns the position value whatever the call result, so a failed query yields
             // whatever the device call left in the out value.
             returnState = InstrumentControl.EluentProductionModuleControl.CockPos(deviceID, index, out var position);
-            if (returnState != ReturnState.sStateSucceeded)
+            if (returnState != ReturnState.Ok)
             {
                 Debug.LogErrorFormat(DebugLevel.Enter, "{0}: {1}", "PistonPos", returnState);
             }
@@ -1251,8 +1252,8 @@ namespace Velvivel.IC.RCNet.EluentPM.Control
             Debug.Log(DebugLevel.Enter, "DU_MakeStep");
             // Makes a zero-volume dosing step before the valve move. Its port differs from the one
             // used by the later DU_Cock only if the device interprets them differently.
-            ReturnState result = InstrumentControl.EluentProductionModuleControl.DU_MakeStep(DeviceId, entry.Index, port, 0, Direction.DOSING, DosinoTubingId, MinDosinoRate);
-            if (result != ReturnState.sStateSucceeded)
+            ReturnState result = InstrumentControl.EluentProductionModuleControl.DU_MakeStep(DeviceId, entry.Index, port, 0, Direction.FORWARD, DosinoTubingId, MinDosinoRate);
+            if (result != ReturnState.Ok)
             {
                 Debug.LogErrorFormat(DebugLevel.Enter, "{0}: {1}", "DU_MakeStep", result);
             }
@@ -1267,7 +1268,7 @@ namespace Velvivel.IC.RCNet.EluentPM.Control
 
                 Debug.LogFormat(DebugLevel.Enter, string.Format("DU_Cock(deviceID={0}, port={1}, rot={2}, ValveNotOverPort={3})", DeviceId, port, valveRotationValue, (int)dosinoParams.ValveNotOverPort));
                 result = InstrumentControl.EluentProductionModuleControl.DU_Cock(DeviceId, entry.Index, port, valveRotationValue, (int)dosinoParams.ValveNotOverPort);
-                if (result != ReturnState.sStateSucceeded)
+                if (result != ReturnState.Ok)
                 {
                     Debug.LogErrorFormat(DebugLevel.Enter, "{0}: {1}", "DU_Cock", result);
                     StopMonitor();
@@ -1288,7 +1289,7 @@ namespace Velvivel.IC.RCNet.EluentPM.Control
             CockMove valveRotationValue = GetIcValveRotation(dosinoParams);
             Debug.LogFormat(DebugLevel.Enter, string.Format("DU_Cock(deviceID={0}, port={1}, rot={2}, ValveNotOverPort={3})", DeviceId, port, valveRotationValue, (int)dosinoParams.ValveNotOverPort));
             ReturnState result = InstrumentControl.EluentProductionModuleControl.DU_Cock(DeviceId, entry.Index, port, valveRotationValue, (int)dosinoParams.ValveNotOverPort);
-            if (result != ReturnState.sStateSucceeded)
+            if (result != ReturnState.Ok)
             {
                 Debug.LogErrorFormat(DebugLevel.Enter, "{0}: {1}", "DU_Cock", result);
             }
@@ -1301,12 +1302,12 @@ namespace Velvivel.IC.RCNet.EluentPM.Control
 
                 Debug.Log(DebugLevel.Enter, "DU_MakeStep");
                 Debug.LogFormat(DebugLevel.Enter, "DU_MakeStep({0}, {1}, {2}, {3}, {4}, {5})", DeviceId, (int)dosinoParams.TubingFillPort.Port,
-                                volume, Direction.DOSING, dosingRate, fillingRate);
+                                volume, Direction.FORWARD, dosingRate, fillingRate);
                 // Sends the configured fill-port tubing port rather than the port argument, and
                 // passes dosingRate and fillingRate in the tubing and rate positions.
                 result = InstrumentControl.EluentProductionModuleControl.DU_MakeStep(DeviceId, entry.Index, (int)dosinoParams.TubingFillPort.Port,
-                                volume, Direction.DOSING, dosingRate, fillingRate);
-                if (result != ReturnState.sStateSucceeded)
+                                volume, Direction.FORWARD, dosingRate, fillingRate);
+                if (result != ReturnState.Ok)
                 {
                     Debug.LogErrorFormat(DebugLevel.Enter, "{0}: {1}", "DU_MakeStep", result);
                     StopMonitor();
@@ -1329,7 +1330,7 @@ namespace Velvivel.IC.RCNet.EluentPM.Control
             Debug.Log(DebugLevel.Enter, "DU_Cock");
             Debug.LogFormat(DebugLevel.Enter, string.Format("DU_Cock(deviceID={0}, port={1}, rot={2}, ValveNotOverPort={3})", DeviceId, port, InstapRot, (int)dosinoParams.ValveNotOverPort));
             ReturnState result = InstrumentControl.EluentProductionModuleControl.DU_Cock(DeviceId, entry.Index, port, InstapRot, (int)dosinoParams.ValveNotOverPort);
-            if (result != ReturnState.sStateSucceeded)
+            if (result != ReturnState.Ok)
             {
                 Debug.LogErrorFormat(DebugLevel.Enter, "{0}: {1}", "DU_Cock", result);
             }
@@ -1343,7 +1344,7 @@ namespace Velvivel.IC.RCNet.EluentPM.Control
                 Debug.Log(DebugLevel.Enter, "GoPos");
                 // Drives the piston to full travel at the given rate.
                 result = InstrumentControl.EluentProductionModuleControl.GoPos(DeviceId, entry.Index, MaxDosinoPistonPosition, rate);
-                if (result != ReturnState.sStateSucceeded)
+                if (result != ReturnState.Ok)
                 {
                     Debug.LogErrorFormat(DebugLevel.Enter, "{0}: {1}", "GoPos", result);
                     StopMonitor();
@@ -1366,7 +1367,7 @@ namespace Velvivel.IC.RCNet.EluentPM.Control
             Debug.Log(DebugLevel.Enter, "DU_Cock");
             Debug.LogFormat(DebugLevel.Enter, string.Format("DU_Cock(deviceID={0}, port={1}, rot={2}, ValveNotOverPort={3})", DeviceId, port, InstapRot, (int)dosinoParams.ValveNotOverPort));
             ReturnState result = InstrumentControl.EluentProductionModuleControl.DU_Cock(DeviceId, entry.Index, port, InstapRot, (int)dosinoParams.ValveNotOverPort);
-            if (result != ReturnState.sStateSucceeded)
+            if (result != ReturnState.Ok)
             {
                 Debug.LogErrorFormat(DebugLevel.Enter, "{0}: {1}", "DU_Cock", result);
             }
@@ -1379,7 +1380,7 @@ namespace Velvivel.IC.RCNet.EluentPM.Control
 
                 Debug.Log(DebugLevel.Enter, "DU_ToEnd");
                 result = InstrumentControl.EluentProductionModuleControl.DU_ToEnd(DeviceId, entry.Index, rate);
-                if (result != ReturnState.sStateSucceeded)
+                if (result != ReturnState.Ok)
                 {
                     Debug.LogErrorFormat(DebugLevel.Enter, "{0}: {1}", "DU_ToEnd", result);
                     StopMonitor();
@@ -1419,7 +1420,7 @@ namespace Velvivel.IC.RCNet.EluentPM.Control
             Debug.Log(DebugLevel.Enter, string.Format("DU_Cock(deviceID={0}, outPort={1}, rot={2}, ValveNotOverPort={3})", DeviceId, outPort, valveRotationValue, (int)dosinoParams.ValveNotOverPort));
             // Switches the valve to the first dosing port before the empty command is sent.
             ReturnState result = InstrumentControl.EluentProductionModuleControl.DU_Cock(DeviceId, entry.Index, outPort, valveRotationValue, (int)dosinoParams.ValveNotOverPort);
-            if (result != ReturnState.sStateSucceeded)
+            if (result != ReturnState.Ok)
             {
                 Debug.LogErrorFormat(DebugLevel.Enter, "{0}: {1}", "DU_Cock", result);
             }
@@ -1435,7 +1436,7 @@ namespace Velvivel.IC.RCNet.EluentPM.Control
                     inPort, inVolume, inRate,
                     outPort, outVolume, outRate,
                     specPort, specVolume, specRate);
-                if (result != ReturnState.sStateSucceeded)
+                if (result != ReturnState.Ok)
                 {
                     Debug.LogErrorFormat(DebugLevel.Enter, "{0}: {1}", "Empty", result);
                     StopMonitor();
@@ -1455,7 +1456,7 @@ namespace Velvivel.IC.RCNet.EluentPM.Control
 
             Debug.Log(DebugLevel.Enter, "DU_Exchange");
             ReturnState result = InstrumentControl.EluentProductionModuleControl.DU_Exchange(DeviceId, entry.Index, port, rate);
-            if (result != ReturnState.sStateSucceeded)
+            if (result != ReturnState.Ok)
             {
                 Debug.LogErrorFormat(DebugLevel.Enter, "{0}: {1}", "DU_Exchange", result);
             }
@@ -1481,7 +1482,7 @@ namespace Velvivel.IC.RCNet.EluentPM.Control
             Debug.Log(DebugLevel.Enter, "DU_Cock");
             Debug.LogFormat(DebugLevel.Enter, string.Format("DU_Cock(deviceID={0}, port={1}, rot={2}, ValveNotOverPort={3})", DeviceId, port, InstapRot, (int)dosinoParams.ValveNotOverPort));
             ReturnState result = InstrumentControl.EluentProductionModuleControl.DU_Cock(DeviceId, entry.Index, port, InstapRot, (int)dosinoParams.ValveNotOverPort);
-            if (result != ReturnState.sStateSucceeded)
+            if (result != ReturnState.Ok)
             {
                 Debug.LogErrorFormat(DebugLevel.Enter, "{0}: {1}", "DU_Cock", result);
             }
@@ -1494,7 +1495,7 @@ namespace Velvivel.IC.RCNet.EluentPM.Control
 
                 Debug.Log(DebugLevel.Enter, "DU_Fill");
                 result = InstrumentControl.EluentProductionModuleControl.DU_Fill(DeviceId, entry.Index, port, rate);
-                if (result != ReturnState.sStateSucceeded)
+                if (result != ReturnState.Ok)
                 {
                     Debug.LogErrorFormat(DebugLevel.Enter, "{0}: {1}", "DU_Fill", result);
                     StopMonitor();
@@ -1512,7 +1513,7 @@ namespace Velvivel.IC.RCNet.EluentPM.Control
 
             Debug.Log(DebugLevel.Enter, "PistonPos");
             var returnState = InstrumentControl.EluentProductionModuleControl.CockPos(DeviceId, entry.Index, out var position);
-            if (returnState != ReturnState.sStateSucceeded)
+            if (returnState != ReturnState.Ok)
             {
                 Debug.LogErrorFormat(DebugLevel.Enter, "{0}: {1}", "PistonPos", returnState);
             }
@@ -1527,7 +1528,7 @@ namespace Velvivel.IC.RCNet.EluentPM.Control
             Debug.Log(DebugLevel.Enter, Constant.Start);
 
             var returnState = InstrumentControl.EluentProductionModuleControl.GetCylVolume(device, index, out var volume);
-            if (returnState != ReturnState.sStateSucceeded)
+            if (returnState != ReturnState.Ok)
             {
                 Debug.LogErrorFormat(DebugLevel.Enter, "{0} ({1}): {2}", "GetCylVolume", device, returnState);
             }
@@ -1545,7 +1546,7 @@ namespace Velvivel.IC.RCNet.EluentPM.Control
             ReturnState returnState;
 
             returnState = InstrumentControl.EluentProductionModuleControl.PistonPos(deviceID, index, out var position);
-            if (returnState != ReturnState.sStateSucceeded)
+            if (returnState != ReturnState.Ok)
             {
                 Debug.LogErrorFormat(DebugLevel.Enter, "{0}: {1}", "PistonPosition", returnState);
             }
@@ -1560,7 +1561,7 @@ namespace Velvivel.IC.RCNet.EluentPM.Control
 
             Debug.Log(DebugLevel.Enter, "PistonPos");
             var returnState = InstrumentControl.EluentProductionModuleControl.PistonPos(DeviceId, entry.Index, out var position);
-            if (returnState != ReturnState.sStateSucceeded)
+            if (returnState != ReturnState.Ok)
             {
                 Debug.LogErrorFormat(DebugLevel.Enter, "{0}: {1}", "PistonPos", returnState);
             }
@@ -1594,7 +1595,7 @@ namespace Velvivel.IC.RCNet.EluentPM.Control
             Debug.Log(DebugLevel.Enter, "DU_Cock");
             Debug.LogFormat(DebugLevel.Enter, string.Format("DU_Cock(deviceID={0}, port={1}, rot={2}, ValveNotOverPort={3})", DeviceId, outPort, valveRotationValue, (int)dosinoParams.ValveNotOverPort));
             ReturnState result = InstrumentControl.EluentProductionModuleControl.DU_Cock(DeviceId, entry.Index, outPort, valveRotationValue, (int)dosinoParams.ValveNotOverPort);
-            if (result != ReturnState.sStateSucceeded)
+            if (result != ReturnState.Ok)
             {
                 Debug.LogErrorFormat(DebugLevel.Enter, "{0}: {1}", "DU_Cock", result);
             }
@@ -1611,7 +1612,7 @@ namespace Velvivel.IC.RCNet.EluentPM.Control
                     inPort, inVolume, inRate,
                     outPort, outVolume, outRate,
                     specPort, specVolume, specRate);
-                if (result != ReturnState.sStateSucceeded)
+                if (result != ReturnState.Ok)
                 {
                     Debug.LogErrorFormat(DebugLevel.Enter, "{0}: {1}", "DU_Prep", result);
                     StopMonitor();
@@ -1627,13 +1628,13 @@ namespace Velvivel.IC.RCNet.EluentPM.Control
         {
             Debug.Log(DebugLevel.Enter, Constant.Start);
 
-            // Returns sNotInitialised when no module control is present or the query fails. A
+            // Returns DOS_STAT_UNDEFINED when no module control is present or the query fails. A
             // state-changed event is raised only on a successful query.
-            DeviceState state = DeviceState.sNotInitialised;
+            DeviceState state = DeviceState.DOS_STAT_UNDEFINED;
             if (InstrumentControl.EluentProductionModuleControl != null)
             {
                 var result = InstrumentControl.EluentProductionModuleControl.StateOfDevice(DeviceId, out state);
-                if (result != ReturnState.sStateSucceeded)
+                if (result != ReturnState.Ok)
                 {
                     Debug.LogErrorFormat(DebugLevel.Enter, "{0}: {1}", "StateOfDevice", result);
                 }
@@ -1665,7 +1666,7 @@ namespace Velvivel.IC.RCNet.EluentPM.Control
             ReturnState returnState = InstrumentControl.EluentProductionModuleControl.Stop(deviceID);
 
             var executionState = ExecutionState.succeeded;
-            if (returnState != ReturnState.sStateSucceeded)
+            if (returnState != ReturnState.Ok)
             {
                 executionState = ExecutionState.failed;
                 Debug.LogErrorFormat(DebugLevel.Enter, "{0}: {1}", "Stop", returnState);
@@ -1693,7 +1694,7 @@ namespace Velvivel.IC.RCNet.EluentPM.Control
                 {
                     Debug.Log(DebugLevel.Enter, "GetGeneralError");
                     var result = InstrumentControl.EluentProductionModuleControl.GetGeneralError(deviceId, index, out var error);
-                    if (result == ReturnState.sStateSucceeded)
+                    if (result == ReturnState.Ok)
                     {
                         if (error.Length > 0)
                         {
@@ -1741,7 +1742,7 @@ namespace Velvivel.IC.RCNet.EluentPM.Control
                 {
                     Debug.Log(DebugLevel.Enter, "GetSpecificError");
                     var result = InstrumentControl.EluentProductionModuleControl.GetSpecificError(deviceId, index, out var error);
-                    if (result == ReturnState.sStateSucceeded)
+                    if (result == ReturnState.Ok)
                     {
                         if (error.Length > 0)
                         {
@@ -1781,7 +1782,7 @@ namespace Velvivel.IC.RCNet.EluentPM.Control
 
             // A failure is only logged. The out value is returned anyway.
             var returnState = InstrumentControl.EluentProductionModuleControl.Volume(deviceID, index, out var volume);
-            if (returnState != ReturnState.sStateSucceeded)
+            if (returnState != ReturnState.Ok)
             {
                 Debug.LogErrorFormat(DebugLevel.Enter, "{0}: {1}", "Volume", returnState);
             }
@@ -1899,7 +1900,7 @@ namespace Velvivel.IC.RCNet.EluentPM.Control
             // control's DeviceId and Index instead.
             RaiseStateChanged(new IcStateChangedEventArgs
             {
-                State = DeviceState.sDosinoFailed,
+                State = DeviceState.ERROR,
                 InstrumentId = InstrumentControl.InstrumentID,
                 DeviceId = InstrumentControl.DeviceID,
                 Info = msg
@@ -1912,7 +1913,7 @@ namespace Velvivel.IC.RCNet.EluentPM.Control
                 DeviceID = DeviceId,
                 Index = Index,
                 Property = DosinoPropertyEnum.Status,
-                Value = (int)DeviceState.sDosinoFailed,
+                Value = (int)DeviceState.ERROR,
                 Type = ItemValueType.Integer
             });
         }
@@ -1937,7 +1938,7 @@ namespace Velvivel.IC.RCNet.EluentPM.Control
                 DeviceID = entry.DeviceID,
                 Index = entry.Index,
                 Property = DosinoPropertyEnum.Status,
-                Value = (int)DeviceState.sRunning,
+                Value = (int)DeviceState.DOS_STAT_BUSY,
                 Type = ItemValueType.Integer
             });
         }
@@ -1951,7 +1952,7 @@ namespace Velvivel.IC.RCNet.EluentPM.Control
                 DeviceID = DeviceId,
                 Index = entry.Index,
                 Property = DosinoPropertyEnum.Status,
-                Value = (int)DeviceState.sIdle,
+                Value = (int)DeviceState.DOS_STAT_IDLE,
                 Type = ItemValueType.Integer
             });
         }
@@ -2011,13 +2012,13 @@ namespace Velvivel.IC.RCNet.EluentPM.Control
         {
             Debug.Log(DebugLevel.Enter, Constant.Start);
 
-            // Resets the cached status so that an sIdle status left over from an earlier poll
+            // Resets the cached status so that an DOS_STAT_IDLE status left over from an earlier poll
             // cannot end the wait before the device has reported its current state.
-            mLastStatus = 22; // DeviceState.sNotInitialised = 22
-            // Loops until the polling timer has stored sIdle in mLastStatus or Stop has been
+            mLastStatus = 22; // DeviceState.DOS_STAT_UNDEFINED = 22
+            // Loops until the polling timer has stored DOS_STAT_IDLE in mLastStatus or Stop has been
             // called. Without StartMonitor the timer never updates mLastStatus, so this loop ends
             // only through Stop. The non-short-circuit '&' evaluates both sides on every pass.
-            while ((mLastStatus != (int)DeviceState.sIdle) & !IsStopped())
+            while ((mLastStatus != (int)DeviceState.DOS_STAT_IDLE) & !IsStopped())
             {
                 Debug.LogFormat(DebugLevel.Enter, "lastStatus: {0}", (OEMInterface.DeviceState)mLastStatus);
                 Wait(100);

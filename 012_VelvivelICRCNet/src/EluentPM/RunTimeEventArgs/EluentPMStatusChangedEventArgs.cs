@@ -1,7 +1,7 @@
 using System;
 using Velvivel.IC.Configuration.Dictionary.Configuration;
 using Velvivel.IC.Control.Interfaces;
-using Velvivel.IC.Method.Instruments.Modules.EluentLevelSensor;
+using static Velvivel.IC.Method.Instruments.Modules.EluentLevelSensor;
 
 namespace Velvivel.IC.RCNet.EluentPM.RunTimeEventArgs
 {

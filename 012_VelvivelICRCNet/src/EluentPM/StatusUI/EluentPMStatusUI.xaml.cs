@@ -6,7 +6,6 @@ using System.Linq;
 using System.IO;
 using System.Resources;
 using Agilent.RapidControl.Types;
-using Agilent.RapidControl.Utility;
 using Agilent.RapidControl.UI.StatusInterfaces;
 using Velvivel.IC.Control;
 using System.Windows;
@@ -900,8 +899,8 @@ namespace Velvivel.IC.RCNet.EluentPM.StatusUI
 
         /// <summary>
         /// Works out whether the dosing unit counts as busy for the menu. Unlisted states and fault
-        /// or waiting states such as PressureMissing or Paused count as not busy, so manual
-        /// commands stay available. As a side effect it updates the fill and dose overlays: Filling
+        /// or waiting states such as DOS_STAT_TIMEOUT or DOS_STAT_HOLD_DOS count as not busy, so manual
+        /// commands stay available. As a side effect it updates the fill and dose overlays: DOS_STAT_BUSY
         /// shows them by control mode, every not-busy state resets them to idle.
         /// </summary>
         private bool IsDosinoBusy(int index, DeviceState deviceState, DosinoDataSource.ControlModeEnum dosinoControlMode)
@@ -909,94 +908,80 @@ namespace Velvivel.IC.RCNet.EluentPM.StatusUI
             bool isDosinoBusy = false;
             switch (deviceState)
             {
-                case DeviceState.Idle:
+                case DeviceState.DOS_STAT_IDLE:
                     break;
-                case DeviceState.Initializing:
+                case DeviceState.DOS_STAT_INIT:
                     break;
-                case DeviceState.Moving:
+                case DeviceState.DOS_STAT_POSITION:
                     isDosinoBusy = true;
                     break;
-                case DeviceState.Degassing:
-                    break;
-                case DeviceState.Running:
+                case DeviceState.BUSY:
                     isDosinoBusy = true;
                     break;
-                case DeviceState.ProductionIdle:
+                case DeviceState.IDLE:
                     break;
-                case DeviceState.Aspirating:
+                case DeviceState.DOS_STAT_FILL:
                     isDosinoBusy = true;
                     break;
-                case DeviceState.Ejecting:
+                case DeviceState.DOS_STAT_EMPTY:
                     isDosinoBusy = true;
                     break;
-                case DeviceState.Emptying:
+                case DeviceState.DOS_STAT_TOENDDOS:
                     isDosinoBusy = true;
                     break;
-                case DeviceState.Filling:
-                    ShowDosinoState(index, DeviceState.Filling, dosinoControlMode);
+                case DeviceState.DOS_STAT_BUSY:
+                    ShowDosinoState(index, DeviceState.DOS_STAT_BUSY, dosinoControlMode);
                     isDosinoBusy = true;
                     break;
-                case DeviceState.Preparing:
+                case DeviceState.DOS_STAT_PREPAR:
                     isDosinoBusy = true;
                     break;
-                case DeviceState.Dosing:
+                case DeviceState.DOS_STAT_DOS:
                     isDosinoBusy = true;
                     break;
-                case DeviceState.Purging:
+                case DeviceState.DOS_STAT_EXCHANGE:
                     isDosinoBusy = true;
                     break;
-                case DeviceState.Degasing:
+                case DeviceState.DOS_STAT_COCK:
                     isDosinoBusy = true;
                     break;
-                case DeviceState.StandBy:
+                case DeviceState.DOS_STAT_ZEROADJUST:
                     isDosinoBusy = true;
                     break;
-                case DeviceState.ContinuousRefill:
+                case DeviceState.DOS_STAT_ADJUST:
                     isDosinoBusy = true;
                     break;
-                case DeviceState.Locked:
+                case DeviceState.INIT:
                     isDosinoBusy = true;
                     break;
-                case DeviceState.Disable:
+                case DeviceState.ERROR:
                     break;
-                case DeviceState.PressureMissing:
+                case DeviceState.DOS_STAT_TIMEOUT:
                     break;
-                case DeviceState.RefillStandBy:
+                case DeviceState.HOLD:
                     break;
-                case DeviceState.HolderMissing:
+                case DeviceState.MODULE_ERROR:
                     break;
-                case DeviceState.Paused:
+                case DeviceState.DOS_STAT_HOLD_DOS:
                     break;
-                case DeviceState.MoveToExchangePosition:
+                case DeviceState.DOS_STAT_HOLD_EXCHANGE:
                     break;
-                case DeviceState.ReplacePartPreparation:
+                case DeviceState.DOS_STAT_HOLD_PREPAR:
                     break;
-                case DeviceState.DevicesBusy:
+                case DeviceState.DOS_STAT_HOLD_FILL:
                     break;
-                case DeviceState.CylinderNotInit:
+                case DeviceState.DOS_STAT_UNDEFINED:
                     break;
-                case DeviceState.MovingToExchangePosition:
+                case DeviceState.DOS_STAT_HOLD_POSITION:
                     break;
-                case DeviceState.Pattern:
+                case DeviceState.UNDEFINED:
                     break;
-                case DeviceState.Validation:
-                    break;
-                case DeviceState.Conditioning:
-                    isDosinoBusy = true;
-                    break;
-                case DeviceState.PumpParametersWarn:
-                    isDosinoBusy = true;
-                    break;
-                case DeviceState.DtmState:
-                    isDosinoBusy = true;
-                    break;
-                case DeviceState.RtmState:
-                    isDosinoBusy = true;
+                case DeviceState.TIMEOUT:
                     break;
             }
 
             if (!isDosinoBusy)
-                ShowDosinoState(index, DeviceState.Idle, dosinoControlMode);
+                ShowDosinoState(index, DeviceState.DOS_STAT_IDLE, dosinoControlMode);
 
             return isDosinoBusy;
         }
@@ -1080,11 +1065,11 @@ namespace Velvivel.IC.RCNet.EluentPM.StatusUI
             var doseVisibility = Visibility.Hidden;
             switch (dosinoControlMode)
             {
-                // In Dose mode the dose overlay is shown during Filling; Fill, Empty and Prepare
+                // In Dose mode the dose overlay is shown during DOS_STAT_BUSY; Fill, Empty and Prepare
                 // show the fill overlay. Other modes keep both hidden.
                 case DosinoDataSource.ControlModeEnum.Dose:
                     {
-                        if (deviceState == DeviceState.Filling)
+                        if (deviceState == DeviceState.DOS_STAT_BUSY)
                             doseVisibility = Visibility.Visible;
                         break;
                     }
@@ -1092,7 +1077,7 @@ namespace Velvivel.IC.RCNet.EluentPM.StatusUI
                 case DosinoDataSource.ControlModeEnum.Empty:
                 case DosinoDataSource.ControlModeEnum.Prepare:
                     {
-                        if (deviceState == DeviceState.Filling)
+                        if (deviceState == DeviceState.DOS_STAT_BUSY)
                             fillVisibility = Visibility.Visible;
                         break;
                     }

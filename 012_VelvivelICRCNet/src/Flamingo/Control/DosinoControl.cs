@@ -20,6 +20,7 @@ namespace Velvivel.IC.RCNet.Flamingo.Control
     using Direction = Velvivel.IC.OEMInterface.Direction;
     using OemDeviceState = Velvivel.IC.OEMInterface.DeviceState;
     using OemReturnState = Velvivel.IC.OEMInterface.ReturnState;
+    using static Velvivel.IC.Method.FloatExtensions;
     using ReturnState = Velvivel.IC.Control.Interfaces.ReturnState;
 
     /// <summary>
@@ -57,7 +58,7 @@ namespace Velvivel.IC.RCNet.Flamingo.Control
         /// Last device state read by PollStatus on the timer thread; WaitForIdle spins until it
         /// reads stIdle.
         /// </summary>
-        private int mLastStatus = (int)OemDeviceState.stNone;
+        private int mLastStatus = (int)OemDeviceState.StatUndefined;
 
         private float mLastVolume;
 
@@ -115,7 +116,7 @@ namespace Velvivel.IC.RCNet.Flamingo.Control
                 ReturnState stateOfSpAspirate = this.SpAspirate(port, volume, rate, this.DosinoConfig);
 
                 ExecutionState executionState = ExecutionState.failed;
-                if (stateOfSpAspirate == ReturnState.T_OK)
+                if (stateOfSpAspirate == ReturnState.Ok)
                 {
                     executionState = ExecutionState.succeeded;
                     errorCode = ELogErrorCodes.ControlBase_NoError;
@@ -200,7 +201,7 @@ namespace Velvivel.IC.RCNet.Flamingo.Control
                 GetChangePortParams(entry, out port);
                 var spChangePortState = this.SpChangePort(port, this.DosinoConfig);
                 var executionState = ExecutionState.failed;
-                if (spChangePortState == ReturnState.T_OK)
+                if (spChangePortState == ReturnState.Ok)
                 {
                     executionState = ExecutionState.succeeded;
                     errorCode = ELogErrorCodes.ControlBase_NoError;
@@ -256,7 +257,7 @@ namespace Velvivel.IC.RCNet.Flamingo.Control
                 int port;
                 GetCompensateParams(entry, out port);
                 var stateOfSpCompensate = this.SpCompensate(port, this.DosinoConfig);
-                if (stateOfSpCompensate == ReturnState.T_OK)
+                if (stateOfSpCompensate == ReturnState.Ok)
                 {
                     this.mGetErrors.Set();
                     this.Wait(500);
@@ -328,7 +329,7 @@ namespace Velvivel.IC.RCNet.Flamingo.Control
                 this.GetDosingParams(entry, out port, out volume, out fillRate, out dosingRate, out volumeInput);
                 var spDosingState = this.SpDosing(port, volume, fillRate, dosingRate, this.DosinoConfig);
                 ExecutionState executionState = ExecutionState.failed;
-                if (spDosingState == ReturnState.T_OK)
+                if (spDosingState == ReturnState.Ok)
                 {
                     executionState = ExecutionState.succeeded;
                     errorCode = ELogErrorCodes.ControlBase_NoError;
@@ -402,7 +403,7 @@ namespace Velvivel.IC.RCNet.Flamingo.Control
                 this.GetEjectToEndParams(entry, out port, out rate);
                 ReturnState stateOfSpDosing = this.SpEjectToEnd(port, rate, this.DosinoConfig);
                 ExecutionState executionState = ExecutionState.failed;
-                if (stateOfSpDosing == ReturnState.T_OK)
+                if (stateOfSpDosing == ReturnState.Ok)
                 {
                     executionState = ExecutionState.succeeded;
                     errorCode = ELogErrorCodes.ControlBase_NoError;
@@ -459,7 +460,7 @@ namespace Velvivel.IC.RCNet.Flamingo.Control
                 float rate;
                 this.GetEjectToStopParams(entry, out port, out rate);
                 var spEjectToStopState = this.SpEjectToStop(port, rate, this.DosinoConfig);
-                if (spEjectToStopState == ReturnState.T_OK)
+                if (spEjectToStopState == ReturnState.Ok)
                 {
                     this.mGetErrors.Set();
                     this.Wait(500);
@@ -489,7 +490,7 @@ namespace Velvivel.IC.RCNet.Flamingo.Control
                 this.mStop.Reset();
                 var spEmptyState = this.SpEmpty(this.DosinoConfig);
                 ExecutionState executionState = ExecutionState.failed;
-                if (spEmptyState == ReturnState.T_OK)
+                if (spEmptyState == ReturnState.Ok)
                 {
                     executionState = ExecutionState.succeeded;
                     errorCode = ELogErrorCodes.ControlBase_NoError;
@@ -561,7 +562,7 @@ namespace Velvivel.IC.RCNet.Flamingo.Control
                 this.GetExchangePositionParams(entry, out port, out rate);
                 var stateOfSpExchange = this.SpExchangePosition(port, rate);
                 ExecutionState executionState = ExecutionState.failed;
-                if (stateOfSpExchange == ReturnState.T_OK)
+                if (stateOfSpExchange == ReturnState.Ok)
                 {
                     executionState = ExecutionState.succeeded;
                     errorCode = ELogErrorCodes.ControlBase_NoError;
@@ -636,7 +637,7 @@ namespace Velvivel.IC.RCNet.Flamingo.Control
 
                 ReturnState stateOfSpFill = this.SpFill(port, rate, this.DosinoConfig);
                 ExecutionState executionState = ExecutionState.failed;
-                if (stateOfSpFill == ReturnState.T_OK)
+                if (stateOfSpFill == ReturnState.Ok)
                 {
                     executionState = ExecutionState.succeeded;
                     errorCode = ELogErrorCodes.ControlBase_NoError;
@@ -706,7 +707,7 @@ namespace Velvivel.IC.RCNet.Flamingo.Control
                 this.mStop.Reset();
                 var spPrepareState = this.SpPrepare(this.DosinoConfig);
                 ExecutionState executionState = ExecutionState.failed;
-                if (spPrepareState == ReturnState.T_OK)
+                if (spPrepareState == ReturnState.Ok)
                 {
                     executionState = ExecutionState.succeeded;
                     errorCode = ELogErrorCodes.ControlBase_NoError;
@@ -771,7 +772,7 @@ namespace Velvivel.IC.RCNet.Flamingo.Control
         {
             Debug.Log(1, "start");
             this.mTimerEnabled.Set();
-            this.mLastStatus = (int)OemDeviceState.stNone;
+            this.mLastStatus = (int)OemDeviceState.StatUndefined;
             this.mPollingTimer.Interval = 1;
             this.mPollingTimer.Enabled = true;
             Debug.Log(1, "end");
@@ -779,7 +780,7 @@ namespace Velvivel.IC.RCNet.Flamingo.Control
 
         /// <summary>
         /// Returns -1 when SpState throws. SpState itself retries without limit while the driver
-        /// returns T_IceDriver_Unknown.
+        /// returns CommError.
         /// </summary>
         public int Status()
         {
@@ -988,7 +989,7 @@ namespace Velvivel.IC.RCNet.Flamingo.Control
                 Index = entry.Index,
                 Property = DosinoPropertyEnum.PistonPosition,
                 Value = pistonPosition,
-                Type = ItemValueType.Int
+                Type = ItemValueType.Integer
             };
 
             this.RaiseDosinoStatusChanged(info);
@@ -1056,24 +1057,24 @@ namespace Velvivel.IC.RCNet.Flamingo.Control
 
         /// <summary>
         /// Maps the configured direction to the driver's CockMove; any other value gives
-        /// CockMove.Nothing.
+        /// CockMove.Auto.
         /// </summary>
         private static CockMove GetSpValveRotation(Dosino dosinoParams)
         {
-            CockMove dosinoRotaion = CockMove.Nothing;
+            CockMove dosinoRotaion = CockMove.Auto;
 
             switch (dosinoParams.ValveRotatingDirection)
             {
-                case Velvivel.IC.Method.Instruments.MSBDevices.CockMove.Left:
-                    dosinoRotaion = CockMove.Left;
+                case Velvivel.IC.Method.Instruments.MSBDevices.CockMove.ClockWise:
+                    dosinoRotaion = CockMove.Ascending;
                     break;
 
-                case Velvivel.IC.Method.Instruments.MSBDevices.CockMove.Right:
-                    dosinoRotaion = CockMove.Right;
+                case Velvivel.IC.Method.Instruments.MSBDevices.CockMove.CounterClockWise:
+                    dosinoRotaion = CockMove.Descending;
                     break;
 
-                case Velvivel.IC.Method.Instruments.MSBDevices.CockMove.Short:
-                    dosinoRotaion = CockMove.Short;
+                case Velvivel.IC.Method.Instruments.MSBDevices.CockMove.ShortestWay:
+                    dosinoRotaion = CockMove.Auto;
                     break;
             }
 
@@ -1294,7 +1295,7 @@ namespace Velvivel.IC.RCNet.Flamingo.Control
                     Index = dosino.Index,
                     Property = DosinoPropertyEnum.CockPosition,
                     Value = currentPosition,
-                    Type = ItemValueType.Int
+                    Type = ItemValueType.Integer
                 };
 
                 this.RaiseDosinoStatusChanged(info);
@@ -1361,7 +1362,7 @@ namespace Velvivel.IC.RCNet.Flamingo.Control
             this.RaiseStateChanged(
                 new IcStateChangedEventArgs
                 {
-                    State = DeviceState.stFailedDosino,
+                    State = DeviceState.ERROR,
                     InstrumentId = InstrumentControl.InstrumentID,
                     DeviceId = InstrumentControl.DeviceID,
                     Index = Index,
@@ -1388,8 +1389,8 @@ namespace Velvivel.IC.RCNet.Flamingo.Control
                 DeviceID = this.DeviceId,
                 Index = entry.Index,
                 Property = DosinoPropertyEnum.Status,
-                Value = (int)DeviceState.stBusy,
-                Type = ItemValueType.Int
+                Value = (int)DeviceState.DOS_STAT_BUSY,
+                Type = ItemValueType.Integer
             };
 
             this.RaiseDosinoStatusChanged(info);
@@ -1403,28 +1404,28 @@ namespace Velvivel.IC.RCNet.Flamingo.Control
                 DeviceID = this.DeviceId,
                 Index = entry.Index,
                 Property = DosinoPropertyEnum.Status,
-                Value = (int)DeviceState.stIdle,
-                Type = ItemValueType.Int
+                Value = (int)DeviceState.DOS_STAT_IDLE,
+                Type = ItemValueType.Integer
             };
 
             this.RaiseDosinoStatusChanged(info);
         }
 
         /// <summary>
-        /// If the volume check fails, no device command is sent and T_IceDriver_Unknown is
+        /// If the volume check fails, no device command is sent and CommError is
         /// returned, so the caller records an access failure.
         /// </summary>
         private ReturnState SpAspirate(int port, float volume, float rate, Dosino dosinoParams)
         {
             Debug.Log(1, "start");
             Debug.LogFormat(1, "port: {0}, volume: {1}, rate: {2}", port, volume, rate);
-            var result = OemReturnState.T_IceDriver_Unknown;
+            var result = OemReturnState.CommError;
             if (this.SpCheckAspirateVolume(volume))
             {
                 var rot = GetSpValveRotation(dosinoParams);
                 string actionDescription;
                 // If ExecuteAction fails, the lambda does not run and result stays
-                // T_IceDriver_Unknown, which is handled as a failure.
+                // CommError, which is handled as a failure.
                 if (!this.InstrumentControl.SampleProcessor.ExecuteAction(() =>
                 {
                     Debug.LogFormat(1, $"{nameof(OEMInterface.DU_Cock)}({nameof(this.DeviceId)}={this.DeviceId}, {nameof(port)}={port}, {nameof(rot)}={rot}, {nameof(dosinoParams.ValveNotOverPort)}={(int)dosinoParams.ValveNotOverPort})");
@@ -1434,7 +1435,7 @@ namespace Velvivel.IC.RCNet.Flamingo.Control
                     Debug.LogError(1, "ExecuteAction failed action=" + actionDescription);
                 }
 
-                if (result != OemReturnState.T_OK)
+                if (result != OemReturnState.Ok)
                 {
                     Debug.LogErrorFormat(1, "{0}: {1}", nameof(OEMInterface.DU_Cock), result);
                 }
@@ -1456,7 +1457,7 @@ namespace Velvivel.IC.RCNet.Flamingo.Control
                         Debug.LogError(1, "ExecuteAction failed action=" + actionDescription);
                     }
 
-                    if (result != OemReturnState.T_OK)
+                    if (result != OemReturnState.Ok)
                     {
                         Debug.LogErrorFormat(1, "{0}: {1}", nameof(OEMInterface.DU_MakeStep), result);
                         // The monitor is stopped only when the second command fails; when it
@@ -1479,7 +1480,7 @@ namespace Velvivel.IC.RCNet.Flamingo.Control
             Debug.Log(1, "start");
             Debug.LogFormat(1, "port: {0}", port);
             var spValveRotation = GetSpValveRotation(dosinoParams);
-            var result = OemReturnState.T_IceDriver_Unknown;
+            var result = OemReturnState.CommError;
             string actionDescription;
             if (!this.InstrumentControl.SampleProcessor.ExecuteAction(() =>
             {
@@ -1490,7 +1491,7 @@ namespace Velvivel.IC.RCNet.Flamingo.Control
                 Debug.LogError(1, "ExecuteAction failed action=" + actionDescription);
             }
 
-            if (result != OemReturnState.T_OK)
+            if (result != OemReturnState.Ok)
             {
                 Debug.LogErrorFormat(1, "{0}: {1}", nameof(OEMInterface.DU_Cock), result);
             }
@@ -1516,21 +1517,21 @@ namespace Velvivel.IC.RCNet.Flamingo.Control
         private ReturnState SpCompensate(int port, Dosino dosinoParams)
         {
             Debug.Log(1, "start");
-            OemReturnState result = OemReturnState.T_IceDriver_Unknown;
+            OemReturnState result = OemReturnState.CommError;
 
             string actionDescription;
             if (!InstrumentControl.SampleProcessor.ExecuteAction(() =>
             {
                 // Moves zero volume backward with both rates at 0.1, then turns the valve after
                 // idle.
-                Debug.LogFormat(1, $"{nameof(this.NativeMethods.DU_MakeStep)}({nameof(this.DeviceId)}={this.DeviceId}, Port={port}, volume={0.0f}, Forward={Direction.Backward}, dosingRate={0.1f}, fillingRate{0.1f})");
-                result = this.NativeMethods.DU_MakeStep(this.DeviceId, port, 0.0f, Direction.Backward, 0.1f, 0.1f);
+                Debug.LogFormat(1, $"{nameof(this.NativeMethods.DU_MakeStep)}({nameof(this.DeviceId)}={this.DeviceId}, Port={port}, volume={0.0f}, Forward={Direction.Reverse}, dosingRate={0.1f}, fillingRate{0.1f})");
+                result = this.NativeMethods.DU_MakeStep(this.DeviceId, port, 0.0f, Direction.Reverse, 0.1f, 0.1f);
             }, out actionDescription))
             {
                 Debug.LogError(1, "ExecuteAction failed action=" + actionDescription);
             }
 
-            if (result != OemReturnState.T_OK)
+            if (result != OemReturnState.Ok)
             {
                 Debug.LogErrorFormat(1, "{0}: {1}", nameof(OEMInterface.DU_MakeStep), result);
             }
@@ -1550,7 +1551,7 @@ namespace Velvivel.IC.RCNet.Flamingo.Control
                     Debug.LogError(1, "ExecuteAction failed action=" + actionDescription);
                 }
 
-                if (result != OemReturnState.T_OK)
+                if (result != OemReturnState.Ok)
                 {
                     Debug.LogErrorFormat(1, "{0}: {1}", nameof(OEMInterface.DU_Cock), result);
                     this.StopMonitor();
@@ -1565,7 +1566,7 @@ namespace Velvivel.IC.RCNet.Flamingo.Control
         {
             Debug.Log(1, "start");
             Debug.LogFormat(1, "port: {0}, volume: {1}, fillingRate: {2}, dosingRate: {3}", port, volume, fillingRate, dosingRate);
-            OemReturnState result = OemReturnState.T_IceDriver_Unknown;
+            OemReturnState result = OemReturnState.CommError;
 
             var rot = GetSpValveRotation(dosinoParams);
             string actionDescription;
@@ -1578,7 +1579,7 @@ namespace Velvivel.IC.RCNet.Flamingo.Control
                 Debug.LogError(1, "ExecuteAction failed action=" + actionDescription);
             }
 
-            if (result != OemReturnState.T_OK)
+            if (result != OemReturnState.Ok)
             {
                 Debug.LogErrorFormat(1, "{0}: {1}", nameof(OEMInterface.DU_Cock), result);
             }
@@ -1593,14 +1594,14 @@ namespace Velvivel.IC.RCNet.Flamingo.Control
                     // The step uses the configured fill port, not the port parameter, which was
                     // only used to set the valve.
                     var aspirate = (int)dosinoParams.TubingFillPort.Port;
-                    Debug.LogFormat(1, $"{nameof(this.NativeMethods.DU_MakeStep)}({nameof(this.DeviceId)}={this.DeviceId}, Port={aspirate}, {nameof(volume)}={volume}, Forward={Direction.Backward}, {nameof(dosingRate)}={dosingRate}, {nameof(fillingRate)}{fillingRate})");
-                    result = this.NativeMethods.DU_MakeStep(this.DeviceId, aspirate, volume, Direction.Backward, dosingRate, fillingRate);
+                    Debug.LogFormat(1, $"{nameof(this.NativeMethods.DU_MakeStep)}({nameof(this.DeviceId)}={this.DeviceId}, Port={aspirate}, {nameof(volume)}={volume}, Forward={Direction.Reverse}, {nameof(dosingRate)}={dosingRate}, {nameof(fillingRate)}{fillingRate})");
+                    result = this.NativeMethods.DU_MakeStep(this.DeviceId, aspirate, volume, Direction.Reverse, dosingRate, fillingRate);
                 }, out actionDescription))
                 {
                     Debug.LogError(1, "ExecuteAction failed action=" + actionDescription);
                 }
 
-                if (result != OemReturnState.T_OK)
+                if (result != OemReturnState.Ok)
                 {
                     Debug.LogErrorFormat(1, "{0}: {1}", nameof(OEMInterface.DU_MakeStep), result);
                     this.StopMonitor();
@@ -1616,7 +1617,7 @@ namespace Velvivel.IC.RCNet.Flamingo.Control
             Debug.Log(1, "start");
             Debug.LogFormat(1, "port: {0}, rate: {1}", port, rate);
             var rot = GetSpValveRotation(dosinoParams);
-            OemReturnState result = OemReturnState.T_IceDriver_Unknown;
+            OemReturnState result = OemReturnState.CommError;
 
             string actionDescription;
             if (!InstrumentControl.SampleProcessor.ExecuteAction(() =>
@@ -1628,7 +1629,7 @@ namespace Velvivel.IC.RCNet.Flamingo.Control
                 Debug.LogError(1, "ExecuteAction failed action=" + actionDescription);
             }
 
-            if (result != OemReturnState.T_OK)
+            if (result != OemReturnState.Ok)
             {
                 Debug.LogErrorFormat(1, "{0}: {1}", nameof(OEMInterface.DU_Cock), result);
             }
@@ -1649,7 +1650,7 @@ namespace Velvivel.IC.RCNet.Flamingo.Control
                     Debug.LogError(1, "ExecuteAction failed action=" + actionDescription);
                 }
 
-                if (result != OemReturnState.T_OK)
+                if (result != OemReturnState.Ok)
                 {
                     Debug.LogErrorFormat(1, "{0}: {1}", nameof(OEMInterface.GoPos), result);
                     this.StopMonitor();
@@ -1665,7 +1666,7 @@ namespace Velvivel.IC.RCNet.Flamingo.Control
             Debug.Log(1, "start");
             Debug.LogFormat(1, "port: {0}, rate: {1}", port, rate);
             var rot = GetSpValveRotation(dosinoParams);
-            var result = OemReturnState.T_IceDriver_Unknown;
+            var result = OemReturnState.CommError;
 
             string actionDescription;
             if (!InstrumentControl.SampleProcessor.ExecuteAction(() =>
@@ -1677,7 +1678,7 @@ namespace Velvivel.IC.RCNet.Flamingo.Control
                 Debug.LogError(1, "ExecuteAction failed action=" + actionDescription);
             }
 
-            if (result != OemReturnState.T_OK)
+            if (result != OemReturnState.Ok)
             {
                 Debug.LogErrorFormat(1, "{0}: {1}", nameof(OEMInterface.DU_Cock), result);
             }
@@ -1696,7 +1697,7 @@ namespace Velvivel.IC.RCNet.Flamingo.Control
                     Debug.LogError(1, "ExecuteAction failed action=" + actionDescription);
                 }
 
-                if (result != OemReturnState.T_OK)
+                if (result != OemReturnState.Ok)
                 {
                     Debug.LogErrorFormat(1, "{0}: {1}", nameof(OEMInterface.DU_ToEnd), result);
                     this.StopMonitor();
@@ -1722,7 +1723,7 @@ namespace Velvivel.IC.RCNet.Flamingo.Control
             Debug.LogFormat(1, "inPort: {0}, inVolume: {1}, inRate: {2}", inPort, inVol, inRate);
             Debug.LogFormat(1, "outPort: {0}, outVolume: {1}, outRate: {2}", outPort, outVol, outRate);
             Debug.LogFormat(1, "specPort: {0}, specVolume: {1}, specRate: {2}", specPort, specVol, specRate);
-            var result = OemReturnState.T_IceDriver_Unknown;
+            var result = OemReturnState.CommError;
             var rot = GetSpValveRotation(dosinoParams);
 
             string actionDescription;
@@ -1736,7 +1737,7 @@ namespace Velvivel.IC.RCNet.Flamingo.Control
                 Debug.LogError(1, "ExecuteAction failed action=" + actionDescription);
             }
 
-            if (result != OemReturnState.T_OK)
+            if (result != OemReturnState.Ok)
             {
                 Debug.LogErrorFormat(1, "{0}: {1}", nameof(OEMInterface.DU_Cock), result);
             }
@@ -1755,7 +1756,7 @@ namespace Velvivel.IC.RCNet.Flamingo.Control
                     Debug.LogError(1, "ExecuteAction failed action=" + actionDescription);
                 }
 
-                if (result != OemReturnState.T_OK)
+                if (result != OemReturnState.Ok)
                 {
                     Debug.LogErrorFormat(1, "{0}: {1}", nameof(OEMInterface.DU_Empty), result);
                     this.StopMonitor();
@@ -1770,7 +1771,7 @@ namespace Velvivel.IC.RCNet.Flamingo.Control
         {
             Debug.Log(1, "start");
             Debug.LogFormat(1, "port: {0}, rate: {1}", port, rate);
-            var result = OemReturnState.T_IceDriver_Unknown;
+            var result = OemReturnState.CommError;
 
             string actionDescription;
             if (!InstrumentControl.SampleProcessor.ExecuteAction(() =>
@@ -1782,7 +1783,7 @@ namespace Velvivel.IC.RCNet.Flamingo.Control
                 Debug.LogError(1, "ExecuteAction failed action=" + actionDescription);
             }
 
-            if (result != OemReturnState.T_OK)
+            if (result != OemReturnState.Ok)
             {
                 Debug.LogErrorFormat(1, "{0}: {1}", nameof(OEMInterface.DU_Exchange), result);
             }
@@ -1799,7 +1800,7 @@ namespace Velvivel.IC.RCNet.Flamingo.Control
         {
             Debug.Log(1, "start");
             Debug.LogFormat(1, "port: {0}, rate: {1}", port, rate);
-            var result = OemReturnState.T_IceDriver_Unknown;
+            var result = OemReturnState.CommError;
 
             var rot = GetSpValveRotation(dosinoParams);
             string actionDescription;
@@ -1812,7 +1813,7 @@ namespace Velvivel.IC.RCNet.Flamingo.Control
                 Debug.LogError(1, "ExecuteAction failed action=" + actionDescription);
             }
 
-            if (result != OemReturnState.T_OK)
+            if (result != OemReturnState.Ok)
             {
                 Debug.LogErrorFormat(1, "{0}: {1}", nameof(OEMInterface.DU_Cock), result);
             }
@@ -1831,7 +1832,7 @@ namespace Velvivel.IC.RCNet.Flamingo.Control
                     Debug.LogError(1, "ExecuteAction failed action=" + actionDescription);
                 }
 
-                if (result != OemReturnState.T_OK)
+                if (result != OemReturnState.Ok)
                 {
                     Debug.LogErrorFormat(1, "{0}: {1}", nameof(OEMInterface.DU_Fill), result);
                     this.StopMonitor();
@@ -1849,7 +1850,7 @@ namespace Velvivel.IC.RCNet.Flamingo.Control
             // volumes of 0 or less.
             var vol = 0;
             Debug.LogFormat(1, "device: {0}", device);
-            var result = OemReturnState.T_IceDriver_Unknown;
+            var result = OemReturnState.CommError;
 
             string actionDescription;
             if (!InstrumentControl.SampleProcessor.ExecuteAction(() =>
@@ -1861,7 +1862,7 @@ namespace Velvivel.IC.RCNet.Flamingo.Control
                 Debug.LogError(1, "ExecuteAction failed action=" + actionDescription);
             }
 
-            if (result != OemReturnState.T_OK)
+            if (result != OemReturnState.Ok)
             {
                 Debug.LogErrorFormat(1, "{0} ({1}): {2}", nameof(OEMInterface.GetCylVolume), device, result);
             }
@@ -1873,7 +1874,7 @@ namespace Velvivel.IC.RCNet.Flamingo.Control
         private int SpGetPistonPosition(int deviceID)
         {
             Debug.Log(1, "start");
-            var result = OemReturnState.T_IceDriver_Unknown;
+            var result = OemReturnState.CommError;
             // The position stays 0 when the read fails; callers cannot tell this apart from a real
             // 0.
             int position = 0;
@@ -1887,7 +1888,7 @@ namespace Velvivel.IC.RCNet.Flamingo.Control
                 Debug.LogError(1, "ExecuteAction failed action=" + actionDescription);
             }
 
-            if (result != OemReturnState.T_OK)
+            if (result != OemReturnState.Ok)
             {
                 Debug.LogErrorFormat(1, "{0}: {1}", nameof(OEMInterface.PistonPos), result);
             }
@@ -1911,7 +1912,7 @@ namespace Velvivel.IC.RCNet.Flamingo.Control
             Debug.LogFormat(1, "inPort: {0}, inVolume: {1}, inRate: {2}", inPort, inVol, inRate);
             Debug.LogFormat(1, "outPort: {0}, outVolume: {1}, outRate: {2}", outPort, outVol, outRate);
             Debug.LogFormat(1, "specPort: {0}, specVolume: {1}, specRate: {2}", specPort, specVol, specRate);
-            var result = OemReturnState.T_IceDriver_Unknown;
+            var result = OemReturnState.CommError;
             var rot = GetSpValveRotation(dosinoParams);
 
             string actionDescription;
@@ -1923,7 +1924,7 @@ namespace Velvivel.IC.RCNet.Flamingo.Control
             {
                 Debug.LogError(1, "ExecuteAction failed action=" + actionDescription);
             }
-            if (result != OemReturnState.T_OK)
+            if (result != OemReturnState.Ok)
             {
                 Debug.LogErrorFormat(1, "{0}: {1}", nameof(OEMInterface.DU_Cock), result);
             }
@@ -1942,7 +1943,7 @@ namespace Velvivel.IC.RCNet.Flamingo.Control
                     Debug.LogError(1, "ExecuteAction failed action=" + actionDescription);
                 }
 
-                if (result != OemReturnState.T_OK)
+                if (result != OemReturnState.Ok)
                 {
                     Debug.LogErrorFormat(1, "{0}: {1}", nameof(OEMInterface.DU_Prep), result);
                     this.StopMonitor();
@@ -1954,7 +1955,7 @@ namespace Velvivel.IC.RCNet.Flamingo.Control
         }
 
         /// <summary>
-        /// Retries every 50 ms with no limit while the driver returns T_IceDriver_Unknown, so a
+        /// Retries every 50 ms with no limit while the driver returns CommError, so a
         /// device that keeps returning it blocks the caller. Any other failure returns stUnknown.
         /// </summary>
         private int SpState()
@@ -1964,28 +1965,28 @@ namespace Velvivel.IC.RCNet.Flamingo.Control
             Debug.Log(1, "start");
             do
             {
-                state = OemDeviceState.stUnknown;
-                result = OemReturnState.T_Unknown;
+                state = OemDeviceState.StatUndefined;
+                result = OemReturnState.NvAction;
 
                 string actionDescription;
                 if (!InstrumentControl.SampleProcessor.ExecuteAction(() =>
                 {
                     Debug.LogFormat(1, $"{nameof(this.NativeMethods.StateOfDevice)}({nameof(this.DeviceId)}={this.DeviceId})");
-                    state = OemDeviceState.stUnknown;
+                    state = OemDeviceState.StatUndefined;
                     result = NativeMethods.StateOfDevice(this.DeviceId, ref state);
                 }, out actionDescription))
                 {
                     Debug.LogError(1, "ExecuteAction failed action=" + actionDescription);
                 }
 
-                if (result == OemReturnState.T_OK)
+                if (result == OemReturnState.Ok)
                 {
                     break;
                 }
                 else
                 {
                     Debug.LogErrorFormat(1, "{0}: {1}", nameof(OEMInterface.StateOfDevice), result);
-                    if (result != OemReturnState.T_IceDriver_Unknown)
+                    if (result != OemReturnState.CommError)
                     {
                         break;
                     }
@@ -2015,7 +2016,7 @@ namespace Velvivel.IC.RCNet.Flamingo.Control
             do
             {
                 status = false;
-                result = OemReturnState.T_IceDriver_Unknown;
+                result = OemReturnState.CommError;
 
                 string actionDescription;
                 if (!InstrumentControl.SampleProcessor.ExecuteAction(() =>
@@ -2028,7 +2029,7 @@ namespace Velvivel.IC.RCNet.Flamingo.Control
                     Debug.LogError(1, "ExecuteAction failed action=" + actionDescription);
                 }
 
-                if (result == OemReturnState.T_OK)
+                if (result == OemReturnState.Ok)
                 {
                     break;
                 }
@@ -2036,7 +2037,7 @@ namespace Velvivel.IC.RCNet.Flamingo.Control
                 {
                     Debug.LogErrorFormat(1, "{0}: {1}", nameof(OEMInterface.Status), result);
 
-                    if (result != OemReturnState.T_IceDriver_Unknown)
+                    if (result != OemReturnState.CommError)
                     {
                         break;
                     }
@@ -2063,7 +2064,7 @@ namespace Velvivel.IC.RCNet.Flamingo.Control
         {
             Debug.Log(1, "start");
 
-            OemReturnState result = OemReturnState.T_IceDriver_Unknown;
+            OemReturnState result = OemReturnState.CommError;
             ExecutionState MSBStopState = ExecutionState.succeeded;
 
             string actionDescription;
@@ -2076,7 +2077,7 @@ namespace Velvivel.IC.RCNet.Flamingo.Control
                 Debug.LogError(1, "ExecuteAction failed action=" + actionDescription);
             }
 
-            if (result != OemReturnState.T_OK)
+            if (result != OemReturnState.Ok)
             {
                 MSBStopState = ExecutionState.failed;
                 Debug.LogError(1, $"StopDevice failed: deviceID={deviceID}, result={result}");
@@ -2106,7 +2107,7 @@ namespace Velvivel.IC.RCNet.Flamingo.Control
         }
 
         /// <summary>
-        /// Reads general errors until an empty string; each one raises stFailedDosino. The lambda
+        /// Reads general errors until an empty string; each one raises ERROR. The lambda
         /// sets the index to 0 on every read, so every call asks for entry 0 while the logged index
         /// still goes up. A failed read ends the loop because moreErrors stays false.
         /// </summary>
@@ -2123,7 +2124,7 @@ namespace Velvivel.IC.RCNet.Flamingo.Control
                 {
                     string errorGeneral = string.Empty;
                     Debug.Log(1, $"{nameof(this.NativeMethods.GetGeneralError)}");
-                    OemReturnState result = OemReturnState.T_IceDriver_Unknown;
+                    OemReturnState result = OemReturnState.CommError;
                     string actionDescription;
                     if (!InstrumentControl.SampleProcessor.ExecuteAction(() =>
                     {
@@ -2135,7 +2136,7 @@ namespace Velvivel.IC.RCNet.Flamingo.Control
                         Debug.LogError(1, "ExecuteAction failed action=" + actionDescription);
                     }
 
-                    if (result == OemReturnState.T_OK)
+                    if (result == OemReturnState.Ok)
                     {
                         if (errorGeneral.Length > 0)
                         {
@@ -2183,7 +2184,7 @@ namespace Velvivel.IC.RCNet.Flamingo.Control
                 {
                     string errorSpecific = string.Empty;
                     Debug.Log(1, $"{nameof(this.NativeMethods.GetSpecificError)}");
-                    OemReturnState result = OemReturnState.T_IceDriver_Unknown;
+                    OemReturnState result = OemReturnState.CommError;
                     string actionDescription;
                     if (!InstrumentControl.SampleProcessor.ExecuteAction(() =>
                     {
@@ -2195,7 +2196,7 @@ namespace Velvivel.IC.RCNet.Flamingo.Control
                         Debug.LogError(1, "ExecuteAction failed action=" + actionDescription);
                     }
 
-                    if (result == OemReturnState.T_OK)
+                    if (result == OemReturnState.Ok)
                     {
                         if (errorSpecific.Length > 0)
                         {
@@ -2234,7 +2235,7 @@ namespace Velvivel.IC.RCNet.Flamingo.Control
             Debug.Log(1, "start");
             var volume = 0.0f;
 
-            OemReturnState result = OemReturnState.T_IceDriver_Unknown;
+            OemReturnState result = OemReturnState.CommError;
             string actionDescription;
             if (!InstrumentControl.SampleProcessor.ExecuteAction(() =>
             {
@@ -2312,9 +2313,9 @@ namespace Velvivel.IC.RCNet.Flamingo.Control
         {
             Debug.Log(1, "start");
 
-            this.mLastStatus = (int)OemDeviceState.stNone;
+            this.mLastStatus = (int)OemDeviceState.StatUndefined;
 
-            while (this.mLastStatus != (int)OemDeviceState.stIdle && !this.IsStopped())
+            while (this.mLastStatus != (int)OemDeviceState.DosStatIdle && !this.IsStopped())
             {
                 // Enum.Parse accepts a number that is not defined, so a -1 status from a failed
                 // Status call is shown as a number.
@@ -2367,7 +2368,7 @@ namespace Velvivel.IC.RCNet.Flamingo.Control
             var cockPosition = 0;
             Debug.Log(1, $"{nameof(this.NativeMethods.PistonPos)}");
             var result = this.NativeMethods.CockPos(deviceID, ref cockPosition);
-            if (result != OemReturnState.T_OK)
+            if (result != OemReturnState.Ok)
             {
                 Debug.LogWarningFormat(1, "{0}: {1}", nameof(CockPosition), result);
             }

@@ -164,7 +164,7 @@ namespace Velvivel.IC.RCNet.Flamingo.ManualControlUI
                 {
                     // Applying always switches the pump on; this dialog has no path that sends
                     // off.
-                    OnOff onOff = OnOff._On;
+                    OnOff onOff = OnOff.On;
                     int moduleIndex = module.Index;
 
                     var commandParamList = new System.Collections.Generic.List<CommandParam>

@@ -9,16 +9,12 @@ using System.Windows.Media;
 using System.Diagnostics;
 using System.ComponentModel;
 
-using Agilent.RapidControl.UI.Control;
 using Agilent.RapidControl.UI.StatusInterfaces;
-using Agilent.RapidControl.Helpers;
 using Agilent.RapidControl.Types;
 
 using Velvivel.IC.RCNet.Helper;
 using Velvivel.IC.RCNet.PlugIn;
-using Velvivel.IC.RCNet.Util;
 using ic = Velvivel.IC.Control.Interfaces;
-using Velvivel.IC.RCNet.Generic.CommonData;
 using Velvivel.IC.RCNet.Generic.ManualControlUI;
 
 namespace Velvivel.IC.RCNet.Flamingo.ManualControlUI

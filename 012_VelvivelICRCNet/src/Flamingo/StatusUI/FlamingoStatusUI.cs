@@ -302,7 +302,7 @@ namespace Velvivel.IC.RCNet.Flamingo.StatusUI
 
             if (e.Command == CommandLibrary.CommandPeristalticPumpOff)
             {
-                this.PeristalticPumpOnOff(Control.Interfaces.OnOff.Off);
+                this.PeristalticPumpOnOff(Velvivel.IC.Control.Interfaces.OnOff.Off);
                 return;
             }
             #endregion CommandPeristalticPumpOn
@@ -341,7 +341,7 @@ namespace Velvivel.IC.RCNet.Flamingo.StatusUI
 
             if (e.Command == CommandLibrary.CommandStirrerOff)
             {
-                this.StirrerOnOff(Control.Interfaces.OnOff.Off);
+                this.StirrerOnOff(Velvivel.IC.Control.Interfaces.OnOff.Off);
                 return;
             }
             #endregion CommandStirrerOn
@@ -511,7 +511,7 @@ namespace Velvivel.IC.RCNet.Flamingo.StatusUI
             this.Stirrer_1_rate.Visibility = Visibility.Collapsed;
         }
 
-        private void PeristalticPumpOnOff(Control.Interfaces.OnOff onOff)
+        private void PeristalticPumpOnOff(Velvivel.IC.Control.Interfaces.OnOff onOff)
         {
             StatusPlugIn statusPlugIn = this.DataContext as StatusPlugIn;
             if (statusPlugIn == null)
@@ -527,7 +527,7 @@ namespace Velvivel.IC.RCNet.Flamingo.StatusUI
                 };
 
                 string message = "SetPeristalticPumpOff";
-                if (onOff == Control.Interfaces.OnOff.On)
+                if (onOff == Velvivel.IC.Control.Interfaces.OnOff.On)
                 {
                     message = "SetPeristalticPumpOn";
                 }
@@ -594,7 +594,7 @@ namespace Velvivel.IC.RCNet.Flamingo.StatusUI
             }
         }
 
-        private void StirrerOnOff(Control.Interfaces.OnOff onOff)
+        private void StirrerOnOff(Velvivel.IC.Control.Interfaces.OnOff onOff)
         {
             StatusPlugIn statusPlugIn = this.DataContext as StatusPlugIn;
             if (statusPlugIn == null)
@@ -610,7 +610,7 @@ namespace Velvivel.IC.RCNet.Flamingo.StatusUI
                 };
 
                 string message = "SetStirrerOff";
-                if (onOff == Control.Interfaces.OnOff.On)
+                if (onOff == Velvivel.IC.Control.Interfaces.OnOff.On)
                 {
                     message = "SetStirrerOn";
                 }

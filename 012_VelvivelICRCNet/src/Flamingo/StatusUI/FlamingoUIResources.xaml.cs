@@ -4,7 +4,6 @@ using System.Windows.Markup;
 
 using Velvivel.IC.RCNet.Flamingo.DataBinding;
 using Velvivel.IC.RCNet.PlugIn;
-using Velvivel.IC.RCNet.Views;
 
 namespace Velvivel.IC.RCNet.Flamingo.StatusUI
 {

@@ -14,13 +14,11 @@ using System.Windows.Input;
 using Agilent.RapidControl.Types;
 using Agilent.RapidControl.UI.StatusInterfaces;
 
-using Velvivel.IC.Control.VA_Interface;
 
 using Velvivel.IC.RCNet.Generic.ManualControlUI.DataSource;
 using Velvivel.IC.RCNet.Helper;
 using Velvivel.IC.RCNet.PlugIn;
 using Velvivel.IC.RCNet.PlugIn.DataBinding;
-using Velvivel.IC.RCNet.PlugIn.DeviceDriver;
 using Velvivel.IC.RCNet.Properties;
 
 namespace Velvivel.IC.RCNet.Generic.ManualControlUI

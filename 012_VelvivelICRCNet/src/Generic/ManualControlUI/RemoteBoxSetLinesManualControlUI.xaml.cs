@@ -150,11 +150,11 @@ namespace Velvivel.IC.RCNet.Generic.ManualControlUI
             var parameters = new List<CommandParam>
             {
                 new CommandParam(
-                    CommandParam.CommandParamID.Setlines_OutputSignal,
+                    (int)Virgo.VirgoDevicePropertySet.RemoteBoxOutputSignal,
                     outputSignal,
                     CommandParam.ParamValueType.String),
                 new CommandParam(
-                    CommandParam.CommandParamID.RemoteBox_PulseLength,
+                    (int)Virgo.VirgoDevicePropertySet.RemoteBoxPulseLength,
                     pulseLength,
                     CommandParam.ParamValueType.Integer),
             };

@@ -256,7 +256,7 @@ namespace Velvivel.IC.RCNet.Generic.StatusUI
                                 // The Flamingo status has no gradient or regeneration states, so
                                 // Idle is passed for both. IsDosinoBusy then decides only on the
                                 // unit's own device state.
-                                isDosinoBusy[index] = IsDosinoBusy(index, dosinoStatus, DeviceState.Idle, DeviceState.Idle, controlMode);
+                                isDosinoBusy[index] = IsDosinoBusy(index, dosinoStatus, DeviceState.DOS_STAT_IDLE, DeviceState.DOS_STAT_IDLE, controlMode);
                                 if (dosinoManualControlUI != null)
                                 {
                                     // An open manual dialog for this unit is told when its busy
@@ -720,8 +720,8 @@ namespace Velvivel.IC.RCNet.Generic.StatusUI
 
         /// <summary>
         /// Derives a unit's busy flag from its own device state first. Only an idle-type state then
-        /// checks the gradient and regeneration states. PumpRunning also updates the running
-        /// indicator. Indicators are reset through ShowDosinoState with Unknown only on the
+        /// checks the gradient and regeneration states. DOS_STAT_BUSY also updates the running
+        /// indicator. Indicators are reset through ShowDosinoState with DOS_STAT_UNDEFINED only on the
         /// not-busy path.
         /// </summary>
         private bool IsDosinoBusy(int index, DeviceState deviceState, DeviceState dosinoDoseInGradientStatus, DeviceState dosinoRegenerationStatus, DosinoDataSource.ControlModeEnum dosinoControlMode)
@@ -729,58 +729,47 @@ namespace Velvivel.IC.RCNet.Generic.StatusUI
             var isBusy = false;
             switch (deviceState)
             {
-                case DeviceState.IgnoringActionLevelDriver:
-                case DeviceState.NotInitialized:
-                case DeviceState.IdlePrepared:
-                case DeviceState.RunningPurgedetectBaseLocation:
-                case DeviceState.RunningPurgedetectCheckLift:
-                case DeviceState.RunningPurgedetectTestAspiration:
-                case DeviceState.RunningPurgedetectVolumeExtra:
-                case DeviceState.RunningPurgedetectVolumeDosed:
-                case DeviceState.RunningPurgedetect:
-                case DeviceState.DeviceDisconnected:
+                case DeviceState.DOS_STAT_FILL:
+                case DeviceState.DOS_STAT_EXCHANGE:
+                case DeviceState.DOS_STAT_POSITION:
+                case DeviceState.DOS_STAT_ZEROADJUST:
+                case DeviceState.DOS_STAT_ADJUST:
+                case DeviceState.DOS_STAT_COCK:
+                case DeviceState.DOS_STAT_TOENDDOS:
+                case DeviceState.DOS_STAT_DOS:
+                case DeviceState.DOS_STAT_PREPAR:
+                case DeviceState.DOS_STAT_EMPTY:
                     {
                         isBusy = true;
                     }
                     break;
-                case DeviceState.PumpRunning:
+                case DeviceState.DOS_STAT_BUSY:
                     {
                         ShowDosinoState(index, deviceState, dosinoControlMode);
                         isBusy = true;
                     }
                     break;
-                case DeviceState.Startup:
-                case DeviceState.Initialize:
-                case DeviceState.ZeroingDetector:
-                case DeviceState.Aspirating:
-                case DeviceState.Dosing:
-                case DeviceState.RunningPrepareDosino:
-                case DeviceState.RunningPrepareLoadingPosition:
-                case DeviceState.RunningPrepareExchangePosition:
-                case DeviceState.RunningPrepareSequence:
-                case DeviceState.RunningPurgedetectTransfertTest:
-                case DeviceState.Running:
-                case DeviceState.RunningPreparing:
-                case DeviceState.IBDFailure100:
-                case DeviceState.IBDFailure101:
+                case DeviceState.DOS_STAT_INIT:
+                case DeviceState.INIT:
+                case DeviceState.BUSY:
                     {
                         isBusy = true;
                     }
                     break;
-                case DeviceState.Unknown:
-                case DeviceState.ActionLevelDriver:
-                case DeviceState.Idle:
-                case DeviceState.Error:
-                case DeviceState.Ready:
-                case DeviceState.Offline:
-                case DeviceState.Online:
-                case DeviceState.IdleReady:
-                case DeviceState.ReadyAspirated:
-                case DeviceState.ReadyLoadingPosition:
-                case DeviceState.ReadyExchangePosition:
-                case DeviceState.NoReplyReceived:
-                case DeviceState.UnexpectedPacketReceived:
-                case DeviceState.IncorrectBufferSize:
+                case DeviceState.DOS_STAT_UNDEFINED:
+                case DeviceState.UNDEFINED:
+                case DeviceState.DOS_STAT_IDLE:
+                case DeviceState.ERROR:
+                case DeviceState.IDLE:
+                case DeviceState.MODULE_ERROR:
+                case DeviceState.HOLD:
+                case DeviceState.DOS_STAT_HOLD_FILL:
+                case DeviceState.DOS_STAT_HOLD_EXCHANGE:
+                case DeviceState.DOS_STAT_HOLD_POSITION:
+                case DeviceState.DOS_STAT_HOLD_ZEROADJUST:
+                case DeviceState.DOS_STAT_TIMEOUT:
+                case DeviceState.TIMEOUT:
+                case DeviceState.DOS_STAT_HOLD_ADJUST:
                     {
                     }
                     break;
@@ -789,15 +778,15 @@ namespace Velvivel.IC.RCNet.Generic.StatusUI
             // running. Regeneration counts only when the unit is not in a gradient.
             if (!isBusy)
             {
-                if (dosinoDoseInGradientStatus == DeviceState.Running && IsPartOfDoseInGradient(index))
+                if (dosinoDoseInGradientStatus == DeviceState.DOS_STAT_BUSY && IsPartOfDoseInGradient(index))
                 {
                     return true;
                 }
-                if (dosinoRegenerationStatus == DeviceState.Running && !IsPartOfDoseInGradient(index))
+                if (dosinoRegenerationStatus == DeviceState.DOS_STAT_BUSY && !IsPartOfDoseInGradient(index))
                 {
                     return true;
                 }
-                ShowDosinoState(index, DeviceState.Unknown, dosinoControlMode);
+                ShowDosinoState(index, DeviceState.DOS_STAT_UNDEFINED, dosinoControlMode);
             }
             return isBusy;
         }
@@ -1120,7 +1109,7 @@ namespace Velvivel.IC.RCNet.Generic.StatusUI
         /// <summary>
         /// Updates the fill and dose indicators only when the state differs from the last one
         /// recorded for this unit, so repeated requeries do not reset visibility. Dose mode shows
-        /// the dose indicator and Fill or Eject the fill indicator, only while PumpRunning.
+        /// the dose indicator and Fill or Eject the fill indicator, only while DOS_STAT_BUSY.
         /// </summary>
         private void ShowDosinoState(int index, DeviceState deviceState, DosinoDataSource.ControlModeEnum dosinoControlMode)
         {
@@ -1131,7 +1120,7 @@ namespace Velvivel.IC.RCNet.Generic.StatusUI
             var doseVisibility = Visibility.Hidden;
             if (dosinoControlMode == DosinoDataSource.ControlModeEnum.Dose)
             {
-                if (deviceState == DeviceState.PumpRunning)
+                if (deviceState == DeviceState.DOS_STAT_BUSY)
                 {
                     doseVisibility = Visibility.Visible;
                 }
@@ -1143,7 +1132,7 @@ namespace Velvivel.IC.RCNet.Generic.StatusUI
                     case DosinoDataSource.ControlModeEnum.Fill:
                     case DosinoDataSource.ControlModeEnum.Eject:
                     {
-                        if (deviceState == DeviceState.PumpRunning)
+                        if (deviceState == DeviceState.DOS_STAT_BUSY)
                         {
                             fillVisibility = Visibility.Visible;
                         }

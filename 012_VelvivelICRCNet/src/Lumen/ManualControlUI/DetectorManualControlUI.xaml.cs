@@ -15,11 +15,11 @@ namespace Velvivel.IC.RCNet.Lumen.ManualControlUI
     public partial class DetectorManualControlUI : UserControl, IRCUIStatusBaseEvents, ICommandBinding
     {
         /// <summary>
-        /// No-op default so raising the event without subscribers never throws; the out parameter
+        /// No-op default so raising the event without subscribers never throws; the ref parameter
         /// is still set to null.
         /// </summary>
         public event DriverRequestEventHandler DriverRequest =
-            delegate(string[] sendingRequest, out Agilent.RapidControl.DataInterfaces.IRCDriverRequest[] returningRequest) { returningRequest = null; };
+            delegate(string[] sendingRequest, ref Agilent.RapidControl.DataInterfaces.IRCDriverRequest[] returningRequest) { returningRequest = null; };
 
         /// <summary>
         /// Empty default delegate lets the event be raised without a null check.

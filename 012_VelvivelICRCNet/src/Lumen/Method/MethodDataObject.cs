@@ -15,6 +15,7 @@ namespace Velvivel.IC.RCNet.Lumen.Method
     using Velvivel.IC.RCNet.TTEditor.UserControls.Method;
     using Helper;
     using DefaultValueAttribute = Velvivel.IC.RCNet.Attributes.DefaultValueAttribute;
+    using AttributeHelper = Velvivel.IC.RCNet.Attributes.AttributeHelper;
 
     [Description("Method Data")]
     [XmlRoot("MethodDataObject")]
@@ -288,7 +289,7 @@ namespace Velvivel.IC.RCNet.Lumen.Method
             var acquire = false;
             // Channel from the signal ID is compared with the timetable entry channel; the middle
             // value is not used.
-            ConfigurationObject.GetInfoFromSignalID(signalID, out MeasurementType measuementType, out int _, out int channel);
+            Velvivel.IC.RCNet.ConfigurationObject.GetInfoFromSignalID(signalID, out MeasurementType measuementType, out int _, out int channel);
 
             MethodBaseTypeTimetable mTypeTimetable =
                 new TimeTableUI().GetTimetable(TimeTableUI.DeviceType.Lumen, this.TimeTableMethod, ttEditorConfigurationObject);

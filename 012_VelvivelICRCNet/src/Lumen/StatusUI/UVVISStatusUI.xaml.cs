@@ -545,8 +545,8 @@ namespace Velvivel.IC.RCNet.Lumen.StatusUI
 					break;
 				}
 
-				// Warmup is drawn like On. UV Off stays disabled during warmup.
-				case LampState.Warmup:
+				// TurnOn (warmup) is drawn like On. UV Off stays disabled during warmup.
+				case LampState.TurnOn:
 				case LampState.On:
 				{
 					this.UvLamp.UV_Lightray1.Visibility = Visibility.Visible;
@@ -560,7 +560,7 @@ namespace Velvivel.IC.RCNet.Lumen.StatusUI
 
 					this.MenuItemUvOn.IsEnabled = false;
 					// The off item is enabled only in the On state.
-					this.MenuItemUvOff.IsEnabled = uvLampState != LampState.Warmup;
+					this.MenuItemUvOff.IsEnabled = uvLampState != LampState.TurnOn;
 					break;
 				}
 			}
@@ -587,7 +587,7 @@ namespace Velvivel.IC.RCNet.Lumen.StatusUI
 					break;
 				}
 
-				case LampState.Warmup:
+				case LampState.TurnOn:
 				case LampState.On:
 				{
 					this.VisLamp.Viz_Lightray1.Visibility = Visibility.Visible;

@@ -8,7 +8,6 @@ using Velvivel.IC.Control;
 using Velvivel.IC.Control.Interfaces;
 using Velvivel.IC.Method.Instruments.MSBDevices;
 using Velvivel.IC.RCNet.Communication;
-using Velvivel.IC.RCNet.DataTypes;
 using Velvivel.IC.RCNet.Helper;
 using Velvivel.IC.RCNet.LogHelpers;
 using Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Dosino;
@@ -31,7 +30,7 @@ namespace Velvivel.IC.RCNet.Virgo.Control
         /// These units are polled on every timer tick and each one is stopped by Stop.
         /// GetDosinoParams looks up a unit here by serial number.
         /// </summary>
-        public List<Method.Instruments.MSBDevices.Dosino> Dosinos { get; set; }
+        public List<Velvivel.IC.Method.Instruments.MSBDevices.Dosino> Dosinos { get; set; }
 
         public InstrumentControl InstrumentControl { get; set; }
 
@@ -40,7 +39,7 @@ namespace Velvivel.IC.RCNet.Virgo.Control
         /// ports and lengths and the prepare rates for every action. It must be set before any
         /// action runs.
         /// </summary>
-        public Method.Instruments.MSBDevices.Dosino DosinoConfig { get; set; }
+        public Velvivel.IC.Method.Instruments.MSBDevices.Dosino DosinoConfig { get; set; }
 
         /// <summary>
         /// Used as the Index in state and failure events. The device commands themselves take
@@ -91,7 +90,7 @@ namespace Velvivel.IC.RCNet.Virgo.Control
         /// <summary>
         /// Holds last IC status
         /// </summary>
-        private int mLastStatus = (int)DeviceState.OneUnknownState;
+        private int mLastStatus = (int)DeviceState.DOS_STAT_UNDEFINED;
         /// <summary>
         /// Compared with the polled volume by exact float equality, so any difference at all raises
         /// a Volume event.
@@ -168,7 +167,7 @@ namespace Velvivel.IC.RCNet.Virgo.Control
                 var state = ExecutionState.failed;
                 // errorCode is written only on success. On failure it keeps whatever value the
                 // caller supplied.
-                if (returnState == ReturnState.gOK)
+                if (returnState == ReturnState.Ok)
                 {
                     state = ExecutionState.succeeded;
                     errorCode = ELogErrorCodes.SUCCESS;
@@ -224,7 +223,7 @@ namespace Velvivel.IC.RCNet.Virgo.Control
                 // here.
                 var returnState = IcChangePort(entry, portValue, DosinoConfig);
                 var state = ExecutionState.failed;
-                if (returnState == ReturnState.gOK)
+                if (returnState == ReturnState.Ok)
                 {
                     state = ExecutionState.succeeded;
                     errorCode = ELogErrorCodes.SUCCESS;
@@ -286,7 +285,7 @@ namespace Velvivel.IC.RCNet.Virgo.Control
                 var returnState = IcCompensate(entry, portValue, DosinoConfig);
                 // Compensate returns no result and builds no log message. Failure is visible only
                 // through the debug log.
-                if (returnState == ReturnState.gOK)
+                if (returnState == ReturnState.Ok)
                 {
                     mGetErrors.Set();
                     Wait(500);
@@ -346,7 +345,7 @@ namespace Velvivel.IC.RCNet.Virgo.Control
                 var returnState = IcDosing(entry, portValue, volumeValue, fillingRateValue, dosingRateValue, DosinoConfig);
 
                 var state = ExecutionState.failed;
-                if (returnState == ReturnState.gOK)
+                if (returnState == ReturnState.Ok)
                 {
                     state = ExecutionState.succeeded;
                     errorCode = ELogErrorCodes.SUCCESS;
@@ -392,7 +391,7 @@ namespace Velvivel.IC.RCNet.Virgo.Control
 
                 var returnState = IcEjectToEnd(entry, portValue, rateValue, DosinoConfig);
                 var state = ExecutionState.failed;
-                if (returnState == ReturnState.gOK)
+                if (returnState == ReturnState.Ok)
                 {
                     state = ExecutionState.succeeded;
                     errorCode = ELogErrorCodes.SUCCESS;
@@ -430,7 +429,7 @@ namespace Velvivel.IC.RCNet.Virgo.Control
                 // Empty takes its ports, volumes and rates from DosinoConfig, not from the entry.
                 var returnState = IcEmpty(DosinoConfig, entry);
                 var state = ExecutionState.failed;
-                if (returnState == ReturnState.gOK)
+                if (returnState == ReturnState.Ok)
                 {
                     state = ExecutionState.succeeded;
                     errorCode = ELogErrorCodes.SUCCESS;
@@ -474,7 +473,7 @@ namespace Velvivel.IC.RCNet.Virgo.Control
                 // applies to it.
                 var returnState = IcExchangePosition(entry, portValue, rateValue);
                 var state = ExecutionState.failed;
-                if (returnState == ReturnState.gOK)
+                if (returnState == ReturnState.Ok)
                 {
                     state = ExecutionState.succeeded;
                     errorCode = ELogErrorCodes.SUCCESS;
@@ -513,7 +512,7 @@ namespace Velvivel.IC.RCNet.Virgo.Control
 
                 var returnState = IcFill(entry, portValue, rateValue, DosinoConfig);
                 var state = ExecutionState.failed;
-                if (returnState == ReturnState.gOK)
+                if (returnState == ReturnState.Ok)
                 {
                     state = ExecutionState.succeeded;
                     errorCode = ELogErrorCodes.SUCCESS;
@@ -572,7 +571,7 @@ namespace Velvivel.IC.RCNet.Virgo.Control
                 // Prepare uses the same configuration-derived ports, volumes and rates as Empty.
                 var returnState = IcPrepare(DosinoConfig, entry);
                 var state = ExecutionState.failed;
-                if (returnState == ReturnState.gOK)
+                if (returnState == ReturnState.Ok)
                 {
                     state = ExecutionState.succeeded;
                     errorCode = ELogErrorCodes.SUCCESS;
@@ -609,7 +608,7 @@ namespace Velvivel.IC.RCNet.Virgo.Control
             mTimerEnabled.Set();
 
             // Reset so that a status from a previous action cannot satisfy WaitForIdle.
-            mLastStatus = (int)DeviceState.OneUnknownState;
+            mLastStatus = (int)DeviceState.DOS_STAT_UNDEFINED;
 
             // A 10 ms first tick makes the first poll happen almost immediately. TimerElapsed then
             // switches to 250 ms.
@@ -853,45 +852,45 @@ namespace Velvivel.IC.RCNet.Virgo.Control
         }
 
         /// <summary>
-        /// Any direction not listed maps to cmStop.
+        /// Any direction not listed maps to CK_MV_Auto.
         /// </summary>
-        private static Velvivel.IC.Control.Interfaces.CockMove GetIcValveRotation(Method.Instruments.MSBDevices.Dosino dosinoParams)
+        private static Velvivel.IC.Control.Interfaces.CockMove GetIcValveRotation(Velvivel.IC.Method.Instruments.MSBDevices.Dosino dosinoParams)
         {
-            var rotation = Velvivel.IC.Control.Interfaces.CockMove.cmStop;
+            var rotation = Velvivel.IC.Control.Interfaces.CockMove.CK_MV_Auto;
             switch (dosinoParams.ValveRotatingDirection)
             {
-                case Method.Instruments.MSBDevices.CockMove.cmClockwise:
-                    rotation = Velvivel.IC.Control.Interfaces.CockMove.cmClockwise;
+                case Velvivel.IC.Method.Instruments.MSBDevices.CockMove.ClockWise:
+                    rotation = Velvivel.IC.Control.Interfaces.CockMove.CK_MV_Asc;
                     break;
-                case Method.Instruments.MSBDevices.CockMove.cmCounterClockwise:
-                    rotation = Velvivel.IC.Control.Interfaces.CockMove.cmCounterClockwise;
+                case Velvivel.IC.Method.Instruments.MSBDevices.CockMove.CounterClockWise:
+                    rotation = Velvivel.IC.Control.Interfaces.CockMove.CK_MV_Desc;
                     break;
-                case Method.Instruments.MSBDevices.CockMove.cmShortestPath:
-                    rotation = Velvivel.IC.Control.Interfaces.CockMove.cmShortestPath;
+                case Velvivel.IC.Method.Instruments.MSBDevices.CockMove.ShortestWay:
+                    rotation = Velvivel.IC.Control.Interfaces.CockMove.CK_MV_Auto;
                     break;
-                case Method.Instruments.MSBDevices.CockMove.cmNoMove:
-                    rotation = Velvivel.IC.Control.Interfaces.CockMove.cmNoMove;
+                case Velvivel.IC.Method.Instruments.MSBDevices.CockMove.ONNONEIGHBOURPOS:
+                    rotation = Velvivel.IC.Control.Interfaces.CockMove.CK_MV_NotOver;
                     break;
             }
             return rotation;
         }
 
         /// <summary>
-        /// This mapping has no shortest-path case, so cmShortestPath maps to cmStop here.
+        /// This mapping has no shortest-path case, so ShortestWay maps to Auto here.
         /// </summary>
-        private static Velvivel.IC.OEMInterface.CockMove GetSpValveRotation(Method.Instruments.MSBDevices.Dosino dosinoParams)
+        private static Velvivel.IC.OEMInterface.CockMove GetSpValveRotation(Velvivel.IC.Method.Instruments.MSBDevices.Dosino dosinoParams)
         {
-            var rotation = Velvivel.IC.OEMInterface.CockMove.cmStop;
+            var rotation = Velvivel.IC.OEMInterface.CockMove.Auto;
             switch (dosinoParams.ValveRotatingDirection)
             {
-                case Method.Instruments.MSBDevices.CockMove.cmClockwise:
-                    rotation = Velvivel.IC.OEMInterface.CockMove.cmClockwise;
+                case Velvivel.IC.Method.Instruments.MSBDevices.CockMove.ClockWise:
+                    rotation = Velvivel.IC.OEMInterface.CockMove.Ascending;
                     break;
-                case Method.Instruments.MSBDevices.CockMove.cmCounterClockwise:
-                    rotation = Velvivel.IC.OEMInterface.CockMove.cmCounterClockwise;
+                case Velvivel.IC.Method.Instruments.MSBDevices.CockMove.CounterClockWise:
+                    rotation = Velvivel.IC.OEMInterface.CockMove.Descending;
                     break;
-                case Method.Instruments.MSBDevices.CockMove.cmNoMove:
-                    rotation = Velvivel.IC.OEMInterface.CockMove.cmNoMove;
+                case Velvivel.IC.Method.Instruments.MSBDevices.CockMove.ONNONEIGHBOURPOS:
+                    rotation = Velvivel.IC.OEMInterface.CockMove.NotOverSpecifiedPort;
                     break;
             }
             return rotation;
@@ -985,7 +984,7 @@ namespace Velvivel.IC.RCNet.Virgo.Control
         /// Returns null if no unit has this serial number. SerialNumber must not be null on any
         /// unit.
         /// </summary>
-        private Method.Instruments.MSBDevices.Dosino GetDosinoParams(string serial)
+        private Velvivel.IC.Method.Instruments.MSBDevices.Dosino GetDosinoParams(string serial)
         {
       
             foreach (var dosObj in Dosinos)
@@ -1057,13 +1056,13 @@ namespace Velvivel.IC.RCNet.Virgo.Control
         /// <param name="rate"></param>
         /// <param name="dosinoParams"></param>
         /// <returns></returns>
-        private ReturnState IcAspirate(TimeProgramEntry entry, int port, float volume, float rate, Method.Instruments.MSBDevices.Dosino dosinoParams)
+        private ReturnState IcAspirate(TimeProgramEntry entry, int port, float volume, float rate, Velvivel.IC.Method.Instruments.MSBDevices.Dosino dosinoParams)
         {
             Debug.Log(1, "start");
             Debug.LogFormat(1, "port: {0}, volume: {1}, rate: {2}", port, volume, rate);
-            // Starts at gCOM_ERR, so a rejected volume is reported as a failure without any device
+            // Starts at CommunicationError, so a rejected volume is reported as a failure without any device
             // command being sent.
-            ReturnState state = ReturnState.gCOM_ERR;
+            ReturnState state = ReturnState.CommunicationError;
 
             // This reads the current piston position and cylinder volume from the device before
             // anything moves.
@@ -1087,7 +1086,7 @@ namespace Velvivel.IC.RCNet.Virgo.Control
                     Debug.Log(1, "DU_MakeStep");
                     // A failed step stops polling here, because the caller does not wait for Idle
                     // on failure.
-                    state = InstrumentControl.MainControl.DU_MakeStep(DeviceId, entry.Index, port, volume, Direction.Backword, 0.1f, rate);
+                    state = InstrumentControl.MainControl.DU_MakeStep(DeviceId, entry.Index, port, volume, Direction.BACKWARD, 0.1f, rate);
                     if (state != 0)
                     {
                         Debug.LogErrorFormat(1, "{0}: {1}", "DU_MakeStep", state);
@@ -1111,7 +1110,7 @@ namespace Velvivel.IC.RCNet.Virgo.Control
         /// <param name="port"></param>
         /// <param name="dosinoParams"></param>
         /// <returns></returns>
-        private ReturnState IcChangePort(TimeProgramEntry entry, int port, Method.Instruments.MSBDevices.Dosino dosinoParams)
+        private ReturnState IcChangePort(TimeProgramEntry entry, int port, Velvivel.IC.Method.Instruments.MSBDevices.Dosino dosinoParams)
         {
             Debug.Log(1, "start");
             Debug.LogFormat(1, "port: {0}", port);
@@ -1180,14 +1179,14 @@ namespace Velvivel.IC.RCNet.Virgo.Control
         /// <param name="port"></param>
         /// <param name="dosinoParams"></param>
         /// <returns></returns>
-        private ReturnState IcCompensate(TimeProgramEntry entry, int port, Method.Instruments.MSBDevices.Dosino dosinoParams)
+        private ReturnState IcCompensate(TimeProgramEntry entry, int port, Velvivel.IC.Method.Instruments.MSBDevices.Dosino dosinoParams)
         {
             Debug.Log(1, "start");
 
             Debug.Log(1, "DU_MakeStep");
             // The step uses volume 0, with port and rates of 0.1 each. The valve is turned only
             // after that step has finished.
-            var state = InstrumentControl.MainControl.DU_MakeStep(DeviceId, entry.Index, port, 0, Direction.Aspirate, 0.1f, 0.1f);
+            var state = InstrumentControl.MainControl.DU_MakeStep(DeviceId, entry.Index, port, 0, Direction.FORWARD, 0.1f, 0.1f);
             if (state != 0)
             {
                 Debug.LogErrorFormat(1, "{0}: {1}", "DU_MakeStep", state);
@@ -1216,7 +1215,7 @@ namespace Velvivel.IC.RCNet.Virgo.Control
         /// <summary>
         /// Dosing
         /// </summary>
-        private ReturnState IcDosing(TimeProgramEntry entry, int port, float volume, float fillingRate, float dosingRate, Method.Instruments.MSBDevices.Dosino dosinoParams)
+        private ReturnState IcDosing(TimeProgramEntry entry, int port, float volume, float fillingRate, float dosingRate, Velvivel.IC.Method.Instruments.MSBDevices.Dosino dosinoParams)
         {
             Debug.Log(1, "start");
             Debug.LogFormat(1, "port: {0}, volume: {1}, fillingRate: {2}, dosingRate: {3}", port, volume, fillingRate, dosingRate);
@@ -1234,10 +1233,10 @@ namespace Velvivel.IC.RCNet.Virgo.Control
                 Wait(500);
                 WaitForIdle();
                 Debug.Log(1, "DU_MakeStep");
-                Debug.LogFormat(1, "DU_MakeStep({0}, {1}, {2}, {3}, {4}, {5})", DeviceId, (int)dosinoParams.TubingFillPort.Port, volume, Direction.Aspirate, dosingRate, fillingRate);
+                Debug.LogFormat(1, "DU_MakeStep({0}, {1}, {2}, {3}, {4}, {5})", DeviceId, (int)dosinoParams.TubingFillPort.Port, volume, Direction.FORWARD, dosingRate, fillingRate);
                 // The piston step uses the configured TubingFillPort, not the port from the entry.
                 // The entry port is used only for the valve move.
-                state = InstrumentControl.MainControl.DU_MakeStep(DeviceId, entry.Index, (int)dosinoParams.TubingFillPort.Port, volume, Direction.Aspirate, dosingRate, fillingRate);
+                state = InstrumentControl.MainControl.DU_MakeStep(DeviceId, entry.Index, (int)dosinoParams.TubingFillPort.Port, volume, Direction.FORWARD, dosingRate, fillingRate);
                 if (state != 0)
                 {
                     Debug.LogErrorFormat(1, "{0}: {1}", "DU_MakeStep", state);
@@ -1257,7 +1256,7 @@ namespace Velvivel.IC.RCNet.Virgo.Control
         /// <param name="rate"></param>
         /// <param name="dosinoParams"></param>
         /// <returns></returns>
-        private ReturnState IcEjectToEnd(TimeProgramEntry entry, int port, float rate, Method.Instruments.MSBDevices.Dosino dosinoParams)
+        private ReturnState IcEjectToEnd(TimeProgramEntry entry, int port, float rate, Velvivel.IC.Method.Instruments.MSBDevices.Dosino dosinoParams)
         {
             Debug.Log(1, "start");
             Debug.LogFormat(1, "port: {0}, rate: {1}", port, rate);
@@ -1292,7 +1291,7 @@ namespace Velvivel.IC.RCNet.Virgo.Control
         /// <summary>
         /// Same sequence as IcEjectToEnd, but it finishes with DU_ToEnd instead of GoPos.
         /// </summary>
-        private ReturnState IcEjectToStop(TimeProgramEntry entry, int port, float rate, Method.Instruments.MSBDevices.Dosino dosinoParams)
+        private ReturnState IcEjectToStop(TimeProgramEntry entry, int port, float rate, Velvivel.IC.Method.Instruments.MSBDevices.Dosino dosinoParams)
         {
             Debug.Log(1, "start");
             Debug.LogFormat(1, "port: {0}, rate: {1}", port, rate);
@@ -1328,7 +1327,7 @@ namespace Velvivel.IC.RCNet.Virgo.Control
         /// <param name="dosinoParams"></param>
         /// <param name="entry"></param>
         /// <returns></returns>
-        private ReturnState IcEmpty(Method.Instruments.MSBDevices.Dosino dosinoParams, TimeProgramEntry entry)
+        private ReturnState IcEmpty(Velvivel.IC.Method.Instruments.MSBDevices.Dosino dosinoParams, TimeProgramEntry entry)
         {
             Debug.Log(1, "start");
 
@@ -1417,7 +1416,7 @@ namespace Velvivel.IC.RCNet.Virgo.Control
         /// <param name="rate"></param>
         /// <param name="dosinoParams"></param>
         /// <returns></returns>
-        private ReturnState IcFill(TimeProgramEntry entry, int port, float rate, Method.Instruments.MSBDevices.Dosino dosinoParams)
+        private ReturnState IcFill(TimeProgramEntry entry, int port, float rate, Velvivel.IC.Method.Instruments.MSBDevices.Dosino dosinoParams)
         {
             Debug.Log(1, "start");
             Debug.LogFormat(1, "port: {0}, rate: {1}", port, rate);
@@ -1532,7 +1531,7 @@ namespace Velvivel.IC.RCNet.Virgo.Control
         /// <param name="dosinoParams"></param>
         /// <param name="entry"></param>
         /// <returns></returns>
-        private ReturnState IcPrepare(Method.Instruments.MSBDevices.Dosino dosinoParams, TimeProgramEntry entry)
+        private ReturnState IcPrepare(Velvivel.IC.Method.Instruments.MSBDevices.Dosino dosinoParams, TimeProgramEntry entry)
         {
             Debug.Log(1, "start");
 
@@ -1590,12 +1589,12 @@ namespace Velvivel.IC.RCNet.Virgo.Control
         private int IcState()
         {
             Debug.Log(1, "start");
-            DeviceState state = DeviceState.OneUnknownState;
+            DeviceState state = DeviceState.DOS_STAT_UNDEFINED;
             // Without MainControl the unknown state is returned and no event is raised.
             if (InstrumentControl.MainControl != null)
             {
                 ReturnState retVal = InstrumentControl.MainControl.StateOfDevice(DeviceId, out state);
-                if (retVal != ReturnState.gOK)
+                if (retVal != ReturnState.Ok)
                 {
                     Debug.LogErrorFormat(1, "{0}: {1}", "StateOfDevice", retVal);
                 }
@@ -1660,7 +1659,7 @@ namespace Velvivel.IC.RCNet.Virgo.Control
                     String errorString;
                     // The device id is passed in rather than taken from DeviceId.
                     retVal = InstrumentControl.MainControl.GetGeneralError(deviceId, errorIndex, out errorString);
-                    if (retVal == ReturnState.gOK)
+                    if (retVal == ReturnState.Ok)
                     {
                         if (errorString.Length > 0)
                         {
@@ -1708,7 +1707,7 @@ namespace Velvivel.IC.RCNet.Virgo.Control
                     ReturnState retVal;
                     String errorString;
                     retVal = InstrumentControl.MainControl.GetSpecificError(deviceId, errorIndex, out errorString);
-                    if (retVal == ReturnState.gOK)
+                    if (retVal == ReturnState.Ok)
                     {
                         if (errorString.Length > 0)
                         {
@@ -1788,7 +1787,7 @@ namespace Velvivel.IC.RCNet.Virgo.Control
                         Index = dosinoId.Index,
                         Property = DosinoPropertyEnum.Volume,
                         Value = volume,
-                        Type = ItemValueType.Double
+                        Type = ItemValueType.Float
                     });
                 }
 
@@ -1847,7 +1846,7 @@ namespace Velvivel.IC.RCNet.Virgo.Control
                 Index = entry.Index,
                 Property = DosinoPropertyEnum.DosingRate,
                 Value = rate,
-                Type = ItemValueType.Double
+                Type = ItemValueType.Float
             });
         }
 
@@ -1877,7 +1876,7 @@ namespace Velvivel.IC.RCNet.Virgo.Control
             // this unit's DeviceId.
             RaiseStateChanged(new IcStateChangedEventArgs()
             {
-                State = DeviceState.AllFailure,
+                State = DeviceState.ERROR,
                 InstrumentId = InstrumentControl.InstrumentID,
                 DeviceId = InstrumentControl.DeviceID,
                 Info = msg
@@ -1889,7 +1888,7 @@ namespace Velvivel.IC.RCNet.Virgo.Control
                 DeviceID = DeviceId,
                 Index = Index,
                 Property = DosinoPropertyEnum.Status,
-                Value = (int)DeviceState.AllFailure,
+                Value = (int)DeviceState.ERROR,
                 Type = ItemValueType.Integer
             });
         }
@@ -1918,7 +1917,7 @@ namespace Velvivel.IC.RCNet.Virgo.Control
                 DeviceID = entry.DeviceID,
                 Index = entry.Index,
                 Property = DosinoPropertyEnum.Status,
-                Value = (int)DeviceState.DusyNow,
+                Value = (int)DeviceState.DOS_STAT_BUSY,
                 Type = ItemValueType.Integer
             });
         }
@@ -1931,7 +1930,7 @@ namespace Velvivel.IC.RCNet.Virgo.Control
                 DeviceID = DeviceId,
                 Index = entry.Index,
                 Property = DosinoPropertyEnum.Status,
-                Value = (int)DeviceState.Idle,
+                Value = (int)DeviceState.DOS_STAT_IDLE,
                 Type = ItemValueType.Integer
             });
         }
@@ -1989,10 +1988,10 @@ namespace Velvivel.IC.RCNet.Virgo.Control
             Debug.Log(1, "start");
 
             // Reset so that only an Idle status polled after this point ends the wait.
-            mLastStatus = (int)DeviceState.OneUnknownState;
+            mLastStatus = (int)DeviceState.DOS_STAT_UNDEFINED;
             // The loop ends only when the polled status is Idle or Stop is set. If polling is not
             // running, only Stop ends it.
-            while (mLastStatus != (int)DeviceState.Idle & !IsStopped())
+            while (mLastStatus != (int)DeviceState.DOS_STAT_IDLE & !IsStopped())
             {
                 Debug.LogFormat(1, "lastStatus: {0}", (Velvivel.IC.OEMInterface.DeviceState)mLastStatus);
                 Wait(100);

@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Reflection;
 using System.Xml.Serialization;
 using Velvivel.IC.Method.Instruments.MSBDevices;
+using Velvivel.IC.Method.TimeProgram.TimeProgramData.Dosino;
 using Velvivel.IC.RCNet.Helper;
 
 namespace Velvivel.IC.RCNet.Virgo.DoseIn

@@ -7,12 +7,15 @@ namespace Velvivel.IC.RCNet.Virgo.DoseIn
     using System.Linq;
     using System.Windows.Forms;
     using System.Windows.Forms.DataVisualization.Charting;
+    using JetBrains.Annotations;
     using Velvivel.IC.Method;
-    using Velvivel.IC.Method.Annotations;
     using Velvivel.IC.Method.Instruments.MSBDevices;
+    using Velvivel.IC.Method.TimeProgram.TimeProgramData.Dosino;
     using Velvivel.IC.RCNet.Helper;
     using Velvivel.IC.RCNet.Virgo.Gradient;
     using Velvivel.IC.RCNet.Virgo.Method;
+    using DoseInCurve = Velvivel.IC.Method.TimeProgram.TimeProgramData.Dosino.Curve;
+    using HelpProvider = Velvivel.IC.RCNet.HelpProvider;
 
     public class DosinoGradient : DialogFormBase
     {
@@ -395,7 +398,7 @@ namespace Velvivel.IC.RCNet.Virgo.DoseIn
                 case EditMode.New:
                     // New mode always replaces any table passed in with a fresh one holding a
                     // single start step at 0 min and 0 %.
-                    this.DosinoGradientTimeTableData = Velvivel.IC.RCNet.Virgo.DoseIn.DosinoGradientTimeTableData.CreateNew(dosinos, this.SerialNumber, this.MaxTime);
+                    this.DosinoGradientTimeTableData = Velvivel.IC.Method.TimeProgram.TimeProgramData.Dosino.DosinoGradientTimeTableData.CreateNew(dosinos, this.SerialNumber, this.MaxTime);
                     var gradientStep = new GradientStep
                     {
                         MaxTime = this.MaxTime,
@@ -408,7 +411,7 @@ namespace Velvivel.IC.RCNet.Virgo.DoseIn
                 case EditMode.Edit:
                     if (this.DosinoGradientTimeTableData == null)
                     {
-                        this.DosinoGradientTimeTableData = Velvivel.IC.RCNet.Virgo.DoseIn.DosinoGradientTimeTableData.CreateNew(dosinos, this.SerialNumber, this.MaxTime);
+                        this.DosinoGradientTimeTableData = Velvivel.IC.Method.TimeProgram.TimeProgramData.Dosino.DosinoGradientTimeTableData.CreateNew(dosinos, this.SerialNumber, this.MaxTime);
                         gradientStep = new GradientStep
                         {
                             MaxTime = this.MaxTime, Time = 0f, Ratio = 0f, Curve = DoseInCurve.Linear

@@ -4,6 +4,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using Velvivel.IC.Method;
 using Velvivel.IC.RCNet.Helper;
+using DoseInCurve = Velvivel.IC.Method.TimeProgram.TimeProgramData.Dosino.Curve;
 
 namespace Velvivel.IC.RCNet.Virgo.DoseIn
 {

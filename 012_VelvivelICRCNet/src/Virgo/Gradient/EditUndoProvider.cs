@@ -50,12 +50,12 @@ namespace Velvivel.IC.RCNet.Virgo.Gradient
         [Category("Behavior")]
         [Description("Allows Undo when Esc key is pressed")]
         [DefaultValue(false)]
-        public bool GetUndoOnEsc(Control c)
+        public bool GetUndoOnEsc(System.Windows.Forms.Control c)
         {
             return EnsurePropertiesExists(c).UndoOnEsc;
         }
 
-        public void SetUndoOnEsc(Control control, bool value)
+        public void SetUndoOnEsc(System.Windows.Forms.Control control, bool value)
         {
             EnsurePropertiesExists(control).UndoOnEsc = value;
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Velvivel.IC.RCNet.Attributes;
+using GradientPumpSerializer = Velvivel.IC.Configuration.Dictionary.Serializer;
 
 namespace Velvivel.IC.RCNet.Virgo.Gradient
 {

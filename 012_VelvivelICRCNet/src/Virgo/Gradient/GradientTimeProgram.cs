@@ -5,11 +5,14 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using Velvivel.IC.Method.ReadOnlyCollection;
+using Velvivel.IC.Method.TimeProgram.TimeProgramData.Gradient;
 using Velvivel.IC.RCNet.Helper;
-using Velvivel.IC.RCNet.RCNetResources.Tools;
 using Velvivel.IC.RCNet.Virgo.Method;
 
 namespace Velvivel.IC.RCNet.Virgo.Gradient {
+    using Gradient = Velvivel.IC.Method.Instruments.Modules.Gradient;
+    using Curve = Velvivel.IC.Method.TimeProgram.TimeProgramData.Dosino.Curve;
+
     internal partial class GradientTimeProgram : DialogFormBase {
         #region Constants
 
@@ -89,23 +92,23 @@ namespace Velvivel.IC.RCNet.Virgo.Gradient {
         /// </summary>
         private static Double CalculateFlowCurve(Double timeStep, GradientLine startLine, GradientLine endLine) {
             switch (endLine.Curve) {
-                case Curve.Convex1:
+                case Curve.Convex9:
                     return FlowConvex(timeStep, 0.75F, startLine, endLine);
-                case Curve.Convex2:
+                case Curve.Convex13:
                     return FlowConvex(timeStep, 0.50F, startLine, endLine);
-                case Curve.Convex3:
+                case Curve.Convex17:
                     return FlowConvex(timeStep, 0.25F, startLine, endLine);
-                case Curve.Convex4:
+                case Curve.Convex20:
                     return FlowConvex(timeStep, 0.00F, startLine, endLine);
                 case Curve.Linear:
                     return FlowConvex(timeStep, 1.00F, startLine, endLine);
                 case Curve.Concave1:
                     return FlowConcave(timeStep, 0.75F, startLine, endLine);
-                case Curve.Concave2:
-                    return FlowConcave(timeStep, 0.50F, startLine, endLine);
-                case Curve.Concave3:
-                    return FlowConcave(timeStep, 0.25F, startLine, endLine);
                 case Curve.Concave4:
+                    return FlowConcave(timeStep, 0.50F, startLine, endLine);
+                case Curve.Concave13:
+                    return FlowConcave(timeStep, 0.25F, startLine, endLine);
+                case Curve.Concave22:
                     return FlowConcave(timeStep, 0.00F, startLine, endLine);
                 default:
                     return 0;
@@ -119,16 +122,16 @@ namespace Velvivel.IC.RCNet.Virgo.Gradient {
         private static Double CalculatePercentageCurve(Double timeStep, Curve curve, Double startTime, Double endTime,
             Int32 startPercentageEluent, Int32 endPercentageEluent) {
             switch (curve) {
-                case Curve.Convex1:
+                case Curve.Convex9:
                     return PercentageConvex(timeStep, 0.75F, startTime, endTime, startPercentageEluent,
                         endPercentageEluent);
-                case Curve.Convex2:
+                case Curve.Convex13:
                     return PercentageConvex(timeStep, 0.50F, startTime, endTime, startPercentageEluent,
                         endPercentageEluent);
-                case Curve.Convex3:
+                case Curve.Convex17:
                     return PercentageConvex(timeStep, 0.25F, startTime, endTime, startPercentageEluent,
                         endPercentageEluent);
-                case Curve.Convex4:
+                case Curve.Convex20:
                     return PercentageConvex(timeStep, 0.00F, startTime, endTime, startPercentageEluent,
                         endPercentageEluent);
                 case Curve.Linear:
@@ -137,13 +140,13 @@ namespace Velvivel.IC.RCNet.Virgo.Gradient {
                 case Curve.Concave1:
                     return PercentageConcave(timeStep, 0.75F, startTime, endTime, startPercentageEluent,
                         endPercentageEluent);
-                case Curve.Concave2:
+                case Curve.Concave4:
                     return PercentageConcave(timeStep, 0.50F, startTime, endTime, startPercentageEluent,
                         endPercentageEluent);
-                case Curve.Concave3:
+                case Curve.Concave13:
                     return PercentageConcave(timeStep, 0.25F, startTime, endTime, startPercentageEluent,
                         endPercentageEluent);
-                case Curve.Concave4:
+                case Curve.Concave22:
                     return PercentageConcave(timeStep, 0.00F, startTime, endTime, startPercentageEluent,
                         endPercentageEluent);
                 default:
@@ -368,7 +371,7 @@ namespace Velvivel.IC.RCNet.Virgo.Gradient {
         private String GetControlName(Object sender) {
             String tParentControlName = String.Empty;
 
-            Control tParent = ((Control) sender).Parent;
+            System.Windows.Forms.Control tParent = ((System.Windows.Forms.Control) sender).Parent;
 
             if (tParent != null) {
                 tParentControlName = tParent.GetType().FullName;

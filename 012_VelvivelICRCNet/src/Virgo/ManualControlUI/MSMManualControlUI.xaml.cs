@@ -12,10 +12,7 @@ namespace Velvivel.IC.RCNet.Virgo.ManualControlUI
     using System.Windows.Threading;
 
 
-    using Agilent.RapidControl.Addins.MVC;
-    using Agilent.RapidControl.Addins.MVC.ViewModels;
     using Agilent.RapidControl.DataInterfaces;
-    using Agilent.RapidControl.DataInterfaces.DataObjects;
     using Agilent.RapidControl.UI.StatusInterfaces;
     using Agilent.RapidControl.Types;
     using Velvivel.IC.RCNet.PlugIn;

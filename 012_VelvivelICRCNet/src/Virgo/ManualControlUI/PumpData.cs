@@ -2,8 +2,6 @@ using System.Windows;
 using Velvivel.IC.RCNet.Virgo.ManualControlUI;
 using Agilent.RapidControl.UI.StatusInterfaces;
 using Velvivel.IC.RCNet.Helper;
-using Agilent.RapidControl.Addins.MVC.ViewModels;
-using Agilent.RapidControl.Addins.MVC;
 using Velvivel.IC.RCNet.PlugIn;
 using Velvivel.IC.Control.Interfaces;
 

@@ -17,7 +17,6 @@ using Agilent.RapidControl.UI.StatusInterfaces;
 using Velvivel.IC.RCNet.PlugIn;
 using Velvivel.IC.RCNet.PlugIn.DataBinding;
 using Velvivel.IC.RCNet.Helper;
-using Velvivel.IC.RCNet.Configurations;
 using Velvivel.IC.Control.Interfaces;
 using Debug = Velvivel.IC.RCNet.Helper.Debug;
 

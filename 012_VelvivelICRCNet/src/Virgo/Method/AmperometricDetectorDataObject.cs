@@ -121,9 +121,9 @@ namespace Velvivel.IC.RCNet.Virgo.Method
 				MonitorTemperatureStability = AmperometricDetectorWaitForStableTemp,
 				Temperature = AmperometricDetectorTemp,
 				Mode = (AmperometricMeasuringMode)AmperometricDetectorMeasuringMode,
-				FlexIPADSettings = Misc.Clone(FlexIPADSettings),
-				PADSettings = Misc.Clone(this.PADSettings),
-				DCSettings = Misc.Clone(this.DCSettings)
+				FlexIPADSettings = Misc.Clone<FlexIPADSettings>(FlexIPADSettings),
+				PADSettings = Misc.Clone<PADSettings>(this.PADSettings),
+				DCSettings = Misc.Clone<DCSettings>(this.DCSettings)
 			};
 			return am;
 		}
@@ -157,9 +157,9 @@ namespace Velvivel.IC.RCNet.Virgo.Method
 			this.AmperometricDetectorWaitForStableTemp = dataObject.AmperometricDetectorWaitForStableTemp;
 			this.AmperometricDetectorMeasuringMode = dataObject.AmperometricDetectorMeasuringMode;
 			this.AmperometricCellState = dataObject.AmperometricCellState;
-			this.DCSettings = Misc.Clone(dataObject.DCSettings);
-			this.PADSettings = Misc.Clone(dataObject.PADSettings);
-			this.FlexIPADSettings = Misc.Clone(dataObject.FlexIPADSettings);
+			this.DCSettings = Misc.Clone<DCSettings>(dataObject.DCSettings);
+			this.PADSettings = Misc.Clone<PADSettings>(dataObject.PADSettings);
+			this.FlexIPADSettings = Misc.Clone<FlexIPADSettings>(dataObject.FlexIPADSettings);
 
 		}
 	}

@@ -183,7 +183,7 @@ namespace Velvivel.IC.RCNet.Virgo.Method
 		/// <param name="type"> Data type to which the value corresponds </param>
         /// <param name="provider">Error provider for display error</param>
         /// <returns>True if validation has been passed, False otherwise</returns>
-		public bool ValidateValueFromGUI(Control control, string propertyName, object value, TypeValue type, out ErrorProvider provider,
+		public bool ValidateValueFromGUI(System.Windows.Forms.Control control, string propertyName, object value, TypeValue type, out ErrorProvider provider,
             string min = "",string max = "",double deltaMin = 0,double deltaMax = 0)
 		{
             //default value

@@ -39,7 +39,7 @@ namespace Velvivel.IC.RCNet.Virgo.Method
             {
                 // The snapshot is taken before the bindings are attached, because they write edits
                 // straight into DCSettings. Cloning keeps the snapshot unaffected by those edits.
-                myOldDCSettings = Misc.Clone(myAmperometricDetector.DCSettings);
+                myOldDCSettings = Misc.Clone<DCSettings>(myAmperometricDetector.DCSettings);
             }
 
             // The controls must exist before InitializeUserControl binds them.
@@ -77,7 +77,7 @@ namespace Velvivel.IC.RCNet.Virgo.Method
             // Bound edits are already in DCSettings, so Cancel (or Escape, since this is the
             // CancelButton) replaces it with a fresh copy of the snapshot. The snapshot itself
             // stays untouched. OK leaves the edits in place.
-            myAmperometricDetector.DCSettings = Misc.Clone(myOldDCSettings);
+            myAmperometricDetector.DCSettings = Misc.Clone<DCSettings>(myOldDCSettings);
         }
 
         #endregion Private Methods

@@ -5,7 +5,6 @@ using System.Xml.Serialization;
 using System.Reflection;
 using Velvivel.IC.Method;
 using Velvivel.IC.RCNet.Attributes;
-using Velvivel.IC.RCNet.DataAccess.IC;
 using Velvivel.IC.RCNet.Helper;
 using Velvivel.IC.RCNet.Virgo.Gradient;
 

@@ -2,43 +2,18 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using Agilent.RapidControl.Framework.Helper;
-using Agilent.RapidControl.Helper.Discovery;
-using Agilent.RapidControl.UI.ControlInterfaces;
 using Agilent.RapidControl.UI.MethodInterfaces;
-using ILogger;
 using Infragistics.Win.UltraWinEditors;
 using Velvivel.IC.Control.VADetector;
-using Velvivel.IC.EluentProductionModule.BusinessObject.Sql;
-using Velvivel.IC.Lumen.Helper;
-using Velvivel.IC.LumenAdapter.EmModel;
 using Velvivel.IC.Method;
 using Velvivel.IC.Method.Instruments.Modules;
-using Velvivel.IC.Method.Instruments.Modules.Autosamplers;
-using Velvivel.IC.Method.Instruments.Modules.Detectors;
-using Velvivel.IC.Method.Instruments.Modules.Others;
 using Velvivel.IC.Method.ReadOnlyCollection;
-using Velvivel.IC.RCNet.ChemstationMacroBuilder;
 using Velvivel.IC.RCNet.Helper;
 using Velvivel.IC.RCNet.LogHelpers;
-using Velvivel.IC.RCNet.MachineProtection;
 using Velvivel.IC.RCNet.TTEditor;
-using Velvivel.IC.RCNet.Virgo.Configuration.ConfigurationSettings;
-using Velvivel.IC.RCNet.Virgo.Configuration.ConfigurationSettings.Injector;
 using Velvivel.IC.RCNet.Virgo.DoseIn;
-using Velvivel.IC.RCNet.Virgo.Experiment;
-using Velvivel.IC.RCNet.Virgo.Method.AmperometricDetectorMethod;
-using Velvivel.IC.RCNet.Virgo.Method.ColumnHeaterMethod;
-using Velvivel.IC.RCNet.Virgo.Method.ConductivityDetectorMethod;
-using Velvivel.IC.RCNet.Virgo.Method.DegasserMethod;
-using Velvivel.IC.RCNet.Virgo.Method.GradientPumpMethod;
-using Velvivel.IC.RCNet.Virgo.Method.InjectorMethod;
-using Velvivel.IC.RCNet.Virgo.Method.MCSMethod;
-using Velvivel.IC.RCNet.Virgo.Method.MSMMethod;
-using Velvivel.IC.RCNet.Virgo.Method.OpticalUnitMethod;
-using Velvivel.IC.RCNet.Virgo.Method.PumpMethod;
 using Velvivel.IC.RCNet.Virgo.Regeneration;
-using static Velvivel.IC.RCNet.Virgo.Method.AmperometricDetectorMethod.AmperometricDetectorDataObject;
+using static Velvivel.IC.RCNet.Virgo.Method.AmperometricDetectorDataObject;
 
 namespace Velvivel.IC.RCNet.Virgo.Method
 {
@@ -176,7 +151,7 @@ namespace Velvivel.IC.RCNet.Virgo.Method
         /// </summary>
         /// <param name="control">The control.</param>
         /// <param name="errorProvider">The error provider.</param>
-        private void AddCustomControl(Control control, ErrorProvider errorProvider)
+        private void AddCustomControl(System.Windows.Forms.Control control, ErrorProvider errorProvider)
         {
             // The dictionary is created lazily because ClearProviders sets it to null.
             if (customControlsDictionary == null) {
@@ -205,7 +180,7 @@ namespace Velvivel.IC.RCNet.Virgo.Method
                 DialogFormBase dlg;
                 // A clone of the detector data and the dirty flag are kept so that a cancelled
                 // dialog can undo every change the dialog made live through PropertyChanged.
-                AmperometricDetectorDataObject restoreAmpDetectorData = Misc.Clone(methodDataObject.AmperometricDetector);
+                AmperometricDetectorDataObject restoreAmpDetectorData = Misc.Clone<AmperometricDetectorDataObject>(methodDataObject.AmperometricDetector);
                 bool restoreDirty = isDirty;
 
                 // The combo index is turned into an enum by its number, so the combo items must
@@ -215,15 +190,15 @@ namespace Velvivel.IC.RCNet.Virgo.Method
 
                 if (item is AmperometricMeasuringMode) {
                     switch ((AmperometricMeasuringMode)item) {
-                        case AmperometricMeasuringMode.Dc:
+                        case AmperometricMeasuringMode.DC:
                             dlg = new DialogFormAmperometricDCSettings(methodDataObject.AmperometricDetector);
                             dlg.PropertyChanged += ProfileSettingChanged;
                             break;
-                        case AmperometricMeasuringMode.Pad:
+                        case AmperometricMeasuringMode.PAD:
                             dlg = new DialogFormAmperometricPADSettings(methodDataObject.AmperometricDetector);
                             dlg.PropertyChanged += ProfileSettingChanged;
                             break;
-                        case AmperometricMeasuringMode.FlexiPad:
+                        case AmperometricMeasuringMode.IPAD:
                             dlg = new DialogFormAmperometricFlexiPADSettings(methodDataObject.AmperometricDetector);
                             dlg.PropertyChanged += ProfileSettingChanged;
                             break;
@@ -336,8 +311,8 @@ namespace Velvivel.IC.RCNet.Virgo.Method
 
                 methodDataObject.VersionNumber = 1;
 
-                IList<IList<string>> commonParams = LogHelper.Instance.GetParamList(method: "");
-                IList<IList<string>> logParams = LogHelper.Instance.GetParamList(instrumentType: configDataObject.DeviceName);
+                IList<IList<string>> commonParams = LogHelper.Instance.GetParamList(param0: "");
+                IList<IList<string>> logParams = LogHelper.Instance.GetParamList(param0: configDataObject.DeviceName);
 
                 string errorMessage = LogHelper.Instance.GetErrorMessage(LogExecutionType.Method, LogActionType.MethodIsCreatedInOlderDriverVersion, ExecutionState.succeeded,
                          commonParams, logParams);
@@ -670,15 +645,15 @@ namespace Velvivel.IC.RCNet.Virgo.Method
                     Name = msbDevice.Name,
                     Type = msbDevice.Type,
                     Volume = msbDevice.Volume,
-                    ConfigurationType = TTEditor.InstrumentMsbDevice.MsbDeviceType.FULL_LOGICAL_DEVICE,
+                    ConfigurationType = TTEditor.InstrumentMsbDevice.MsbDeviceType.Default,
                 };
 
                 // Regeneration is tested first, so a module listed in both regeneration and a
                 // dose-in gradient is marked as regeneration only.
                 if (IsPartOfRegeneration(msbDevice.Index)) {
-                    aMsbDevice.ConfigurationType = TTEditor.InstrumentMsbDevice.MsbDeviceType.REGENERATION_LOGICAL_DEVICE;
+                    aMsbDevice.ConfigurationType = TTEditor.InstrumentMsbDevice.MsbDeviceType.Regeneration;
                 } else if (IsPartOfDoseInGradient(msbDevice.Index)) {
-                    aMsbDevice.ConfigurationType = TTEditor.InstrumentMsbDevice.MsbDeviceType.DOSEIN_GRADIENT_DEVICE;
+                    aMsbDevice.ConfigurationType = TTEditor.InstrumentMsbDevice.MsbDeviceType.DoseInGradient;
                 }
 
                 tempMsbDevices.Add(aMsbDevice);
@@ -725,7 +700,7 @@ namespace Velvivel.IC.RCNet.Virgo.Method
             DoseInData doseInData = DoseInData.FromXml(configDataObject.Instrument.DoseIn);
 
             return doseInData.DoseInGradientData != null &&
-                    doseInData.DoseInGradientData.Any(gradient => gradient.MsmModules.Any(msm => msm.Index == index));
+                    doseInData.DoseInGradientData.Any(gradient => gradient.GradientDosino?.Index == index);
         }
 
         /// <summary>

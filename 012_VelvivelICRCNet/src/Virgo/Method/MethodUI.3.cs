@@ -12,7 +12,8 @@ using Infragistics.Win.UltraWinExplorerBar;
 using Infragistics.Win.UltraWinTabControl;
 
 using Velvivel.IC.Method.Instruments.Modules;
-using Velvivel.IC.Method.Instruments.Modules.Msm;
+using static Velvivel.IC.Method.Instruments.Modules.Msm;
+using InjectorPositionEnum = Velvivel.IC.RCNet.Alias.BaseDataObject.InjectorPositionEnum;
 using Velvivel.IC.Method.ReadOnlyCollection;
 using Velvivel.IC.RCNet.Generic;
 using Velvivel.IC.RCNet.Helper;
@@ -26,83 +27,6 @@ namespace Velvivel.IC.RCNet.Virgo.Method
 {
     public partial class MethodUI : Helper.WinFormsControlBase, IRCUIMethodModifyState
     {
-        #region Fields
-
-        bool isMethodValid;
-
-        MethodDataObject methodDataObject = new MethodDataObject();
-        InstrumentsInstrument staticInstrumentConfiguration = null;
-        private TableLayoutPanel tableLayoutPanelMSM;
-        private Infragistics.Win.Misc.UltraGroupBox ultraGroupBoxMSM2;
-        private System.Windows.Forms.TableLayoutPanel tableLayoutPanelPumps;
-        private System.Windows.Forms.GroupBox groupBoxPump2;
-        private Generic.NumericWindowsTextBox textBoxPump2PMax;
-        private Generic.NumericWindowsTextBox textBoxPump2PMin;
-        private Generic.NumericWindowsTextBox textBoxPump2StartTime;
-        private Generic.NumericWindowsTextBox textBoxPump2Flow;
-        private GroupBox groupBoxPump1;
-        private Generic.NumericWindowsTextBox textBoxPump1PMax;
-        private Generic.NumericWindowsTextBox textBoxPump1PMin;
-        private Generic.NumericWindowsTextBox textBoxPump1StartTime;
-        private Generic.NumericWindowsTextBox textBoxPump1Flow;
-        private Infragistics.Win.UltraWinExplorerBar.UltraExplorerBar ultraExplorerBarContainerControlTT;
-        private System.Windows.Forms.CheckBox checkBoxPump2On;
-        private System.Windows.Forms.CheckBox checkBoxPump1On;
-        private System.Windows.Forms.TableLayoutPanel tableLayoutPanelInjectors;
-        private System.Windows.Forms.GroupBox groupBoxInjector2;
-        private System.Windows.Forms.TableLayoutPanel tableLayoutPanelMCS;
-        private System.Windows.Forms.GroupBox groupBoxMCS2;
-        private System.Windows.Forms.TableLayoutPanel tableLayoutPanelDegasser;
-        private System.Windows.Forms.GroupBox groupBoxDegasser2;
-        private System.Windows.Forms.TableLayoutPanel tableLayoutPanelPerPump;
-        private System.Windows.Forms.GroupBox groupBoxPerPump2;
-        private System.Windows.Forms.CheckBox checkBoxPerPump2On;
-        private System.Windows.Forms.CheckBox checkBoxPerPump1On;
-        private System.Windows.Forms.TableLayoutPanel tableLayoutPanelCondDetector;
-        private System.Windows.Forms.GroupBox groupBoxCondDetector2;
-        private System.Windows.Forms.TableLayoutPanel tableLayoutPanelColumnHeater;
-        private System.Windows.Forms.GroupBox groupBoxPump4;
-        private System.Windows.Forms.CheckBox checkBoxPump4On;
-        private System.Windows.Forms.GroupBox groupBoxPump3;
-        private System.Windows.Forms.CheckBox checkBoxPump3On;
-        private System.Windows.Forms.GroupBox groupBoxInjector4;
-        private System.Windows.Forms.GroupBox groupBoxInjector3;
-        private System.Windows.Forms.GroupBox groupBoxMCS4;
-        private System.Windows.Forms.GroupBox groupBoxMCS3;
-        private System.Windows.Forms.GroupBox groupBoxDegasser4;
-        private System.Windows.Forms.GroupBox groupBoxDegasser3;
-        private System.Windows.Forms.GroupBox groupBoxPerPump4;
-        private System.Windows.Forms.CheckBox checkBoxPerPump4On;
-        private System.Windows.Forms.GroupBox groupBoxPerPump3;
-        private System.Windows.Forms.CheckBox checkBoxPerPump3On;
-        private TimeTableUI timeTableUI1;
-        private Generic.NumericWindowsTextBox textBoxPerPump2Rate;
-        private Generic.NumericWindowsTextBox textBoxPerPump1Rate;
-        private Generic.NumericWindowsTextBox textBoxPump4PMax;
-        private Generic.NumericWindowsTextBox textBoxPump4PMin;
-        private Generic.NumericWindowsTextBox textBoxPump4StartTime;
-        private Generic.NumericWindowsTextBox textBoxPump4Flow;
-        private Generic.NumericWindowsTextBox textBoxPump3PMax;
-        private Generic.NumericWindowsTextBox textBoxPump3PMin;
-        private Generic.NumericWindowsTextBox textBoxPump3StartTime;
-        private Generic.NumericWindowsTextBox textBoxPump3Flow;
-        private Generic.NumericWindowsTextBox textBoxPerPump4Rate;
-        private Generic.NumericWindowsTextBox textBoxPerPump3Rate;
-        private GroupBox groupBoxGradientPump;
-        private ComboBox comboBoxFillPortSolution2MSM2;
-        private CheckBox checkBoxSolution2ActiveMSM2;
-        private ComboBox comboBoxDosingPortSolution2MSM2;
-        private TextBox textBoxDosingRateSolution2MSM2;
-        private TextBox textBoxDosingTimeSolution2MSM2;
-        private TextBox textBoxDosingVolumeSolution2MSM2;
-        private ComboBox comboBoxFillPortSolution1MSM2;
-        private ComboBox comboBoxDosingPortSolution1MSM2;
-        private TextBox textBoxDosingRateSolution1MSM2;
-        private TextBox textBoxDosingTimeSolution1MSM2;
-        private TextBox textBoxDosingVolumeSolution1MSM2;
-        private ConfigurationObject configDataObject;
-        private bool[] pumpsVisible;
-        #endregion
         #region Internal Methods
         /// <summary>
         /// Copies the second suppressor's regeneration settings from the form into the method.
@@ -329,7 +253,7 @@ namespace Velvivel.IC.RCNet.Virgo.Method
         /// <summary>
         /// Builds the visible layout from the static instrument configuration plus any extension
         /// modules. Each module of a known type adds one column to its panel. Nothing happens when
-        /// there is no static configuration, and pumpsVisible then stays null.
+        /// there is no static configuration, and pumpsVisible then keeps its flags.
         /// </summary>
         void InitializeGUI()
         {

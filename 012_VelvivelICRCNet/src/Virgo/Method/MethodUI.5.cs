@@ -1,22 +1,16 @@
-using Agilent.RapidControl.MethodData.MethodEditors;
 using Agilent.RapidControl.UI.MethodInterfaces;
-using Agilent.RapidControl.UI.MethodInterfaces.EventArgs;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinEditors;
-using Velvivel.C4EU;
 using Velvivel.IC.Method;
 using Velvivel.IC.Method.Instruments.Modules;
-using Velvivel.IC.RCNet.Compatibility;
 using Velvivel.IC.RCNet.Helper;
 using Velvivel.IC.RCNet.Lumen;
-using Velvivel.IC.RCNet.Lumen.BoardControls;
-using Velvivel.IC.RCNet.OEMInterface.Data.EventArgs;
 using Velvivel.IC.RCNet.Properties;
 using Velvivel.IC.RCNet.TTEditor;
 using Velvivel.IC.RCNet.Virgo.DoseIn;
 using Velvivel.IC.RCNet.Virgo.Gradient;
-using RCIF = Agilent.RapidControl.IF;
-using MethExt = Velvivel.IC.Method.MethodExtensions;
+using Velvivel.IC.Method.TimeProgram.TimeProgramData.Dosino;
+using Velvivel.IC.Method.TimeProgram.TimeProgramData.Gradient;
 using RCNet_Misc = Velvivel.IC.RCNet.Helper.Misc;
 using RCNet_TimeTableUI = Velvivel.IC.RCNet.TTEditor.TimeTableUI;
 using RCNet_TimeTableUI_DeviceType = Velvivel.IC.RCNet.TTEditor.TimeTableUI.DeviceType;
@@ -118,9 +112,9 @@ namespace Velvivel.IC.RCNet.Virgo.Method
         /// </summary>
         private void SetTimeTableSettings(MethodDataObject method)
         {
-            var CreateConfigurationObject = new Func<ConfigurationObject>(() =>
+            var CreateConfigurationObject = new Func<TTEditor.ConfigurationObject>(() =>
             {
-                ConfigurationObject data = new ConfigurationObject();
+                TTEditor.ConfigurationObject data = new TTEditor.ConfigurationObject();
                 // MaxVial is always passed as zero for this device type.
                 data.MaxVial = 0;
                 data.MsbDevices = GetMsbDevices();
@@ -133,7 +127,7 @@ namespace Velvivel.IC.RCNet.Virgo.Method
                 return data;
             });
 
-            timeTableUI1.SetMethodSettings(RCNet_TimeTableUI_DeviceType.Velvivel_IC_Flex, method.TimeTableMethod,
+            timeTableUI1.SetMethodSettings(RCNet_TimeTableUI_DeviceType.Virgo, method.TimeTableMethod,
                 CreateConfigurationObject());
         }
 
@@ -176,7 +170,7 @@ namespace Velvivel.IC.RCNet.Virgo.Method
                 EditMode editMode = EditMode.Edit;
                 // The dialog edits a clone, so the stored gradient is only replaced after the
                 // dialog returns.
-                DoseInGradientData doseInData = Misc.Clone(methodDataObject.DoseIn.DoseInData.DoseInGradientData[selectedGradientIndex]);
+                DoseInGradientData doseInData = Misc.Clone<DoseInGradientData>(methodDataObject.DoseIn.DoseInData.DoseInGradientData[selectedGradientIndex]);
                 // An empty or missing time table opens the dialog in New mode rather than Edit
                 // mode.
                 if ((doseInData.TimeTable == null) || (doseInData.TimeTable.Count == 0))
@@ -241,7 +235,7 @@ namespace Velvivel.IC.RCNet.Virgo.Method
                 SetMethodValid(false);
                 // The pump settings are cloned before gradient data may be created below, so
                 // Cancel also discards data created only for this dialog.
-                GradientPumpDataObject gradientPump = Misc.Clone(methodDataObject.GradientPump);
+                GradientPumpDataObject gradientPump = Misc.Clone<GradientPumpDataObject>(methodDataObject.GradientPump);
                 bool oldDirty = isDirty;
                 if (methodDataObject.GradientPump.GradientData == null)
                 {

@@ -5,49 +5,23 @@ using System.Xml.Serialization;
 using System.Windows;
 using Agilent.RapidControl.UI.MethodInterfaces;
 using Agilent.RapidControl.UI;
-using Velvivel.IC.RCNet.UiXmlConverter;
-using Velvivel.IC.RCNet.Virgo.Autostart;
 using Infragistics.Win.UltraWinEditors;
 using System.Collections;
-using Velvivel.IC.Method.Instruments.Device;
-using Velvivel.IC.Method.Method;
 using Velvivel.IC.Method.Instruments.Modules;
-using Velvivel.IC.RCNet.Virgo.Text;
 using Infragistics.Win.UltraWinExplorerBar;
-using IC.SampleCenter.Interface;
-using Velvivel.IC.RCNet.Virgo.Sequence;
-using Velvivel.IC.RCNet.Virgo.Fraction;
-using Velvivel.IC.RCNet.Virgo.Prepare;
 using Velvivel.IC.RCNet.Helper;
 using Velvivel.IC.RCNet.TTEditor.UserControls.Method;
-using Velvivel.IC.RCNet.TTEditor.TableHelper;
 using Velvivel.IC.RCNet.LogHelpers;
 using Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.RemoteBox;
 using Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Dosino;
-using Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Sequence.Dosino;
-using Velvivel.IC.OEMInterface.SequenceDevice;
-using Velvivel.IC.RCNet.DeviceControl.CCDevice.IColumnDevice;
 using Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Virgo.Injector;
 using Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Virgo.PeristalticPump;
 using Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Virgo.ConductivityDetector;
 using Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Virgo.Pump;
 using Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Virgo.MSM;
 using Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Virgo.Gradient;
-using Velvivel.IC.RCNet.DeviceControl;
+using static Velvivel.IC.RCNet.DeviceControl;
 using Velvivel.IC.RCNet.TTEditor;
-using Velvivel.IC.RCCE.Config;
-using Velvivel.IC.RCCE.Method;
-using Velvivel.IC.RCNet.UiXmlConverter.Interface;
-using Velvivel.IC.ProjProp.Project.Interfaces;
-using Velvivel.IC.Configuration.Methode_Konfiguration;
-using Velvivel.IC.RCNet.Virgo.Configuration;
-using Velvivel.IC.RCNet.MsbCommands.Dosino;
-using Velvivel.IC.RCNet.DeviceHandler;
-using Velvivel.IC.RCNet.TransmitReceiveQueue;
-using Velvivel.IC.Method.Instruments.Device.Msb.Dosino;
-using Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Dosino.Peristaltic;
-using Velvivel.IC.OEMInterface.Device;
-using Velvivel.IC.RCNet.LogHelpers.HTML;
 
 namespace Velvivel.IC.RCNet.Virgo.Method
 {
@@ -289,7 +263,7 @@ namespace Velvivel.IC.RCNet.Virgo.Method
                 {
                     if (pmp.IsPartOfGradient != IsPumpPartOfGradient(pmp.Index))
                     {
-                        var timetable = timeTableUI1.GetTimetable(TimeTableUI.DeviceType.ModulesBase, methodDataObject.TimeTableMethod, timeTableUI1.ConfigurationObject);
+                        var timetable = timeTableUI1.GetTimetable(TimeTableUI.DeviceType.Virgo, methodDataObject.TimeTableMethod, timeTableUI1.ConfigurationObject);
                         if (timetable != null && timetable.TimetableEntry.Count > 0)
                         {
                             foreach (TimeTableEntryBaseType entry in timetable.TimetableEntry)
@@ -308,7 +282,7 @@ namespace Velvivel.IC.RCNet.Virgo.Method
                                         // right away. The next mismatched pump then re-reads it
                                         // and, if no StartGradient entry is left, removes nothing
                                         // more.
-                                        methodDataObject.TimeTableMethod = timeTableUI1.GetMethodSettings(update: true);
+                                        methodDataObject.TimeTableMethod = timeTableUI1.GetMethodSettings(force: true);
                                         stop = true;
                                         break;
                                 }
@@ -383,7 +357,7 @@ namespace Velvivel.IC.RCNet.Virgo.Method
                                 // that produced an error remove the DoseInGradient step.
                                 continue;
                             }
-                            var timetable = timeTableUI1.GetTimetable(TimeTableUI.DeviceType.ModulesBase, methodDataObject.TimeTableMethod, timeTableUI1.ConfigurationObject);
+                            var timetable = timeTableUI1.GetTimetable(TimeTableUI.DeviceType.Virgo, methodDataObject.TimeTableMethod, timeTableUI1.ConfigurationObject);
                             if (timetable != null && timetable.TimetableEntry.Count > 0)
                             {
                                 foreach (TimeTableEntryBaseType entry in timetable.TimetableEntry)
@@ -397,7 +371,7 @@ namespace Velvivel.IC.RCNet.Virgo.Method
                                             // each failing pair, and the result is stored back
                                             // into the method before the next pair is checked.
                                             timetable.TimetableEntry.Remove(entry);
-                                            methodDataObject.TimeTableMethod = timeTableUI1.GetMethodSettings(update: true);
+                                            methodDataObject.TimeTableMethod = timeTableUI1.GetMethodSettings(force: true);
                                             stop = true;
                                             break;
                                     }
@@ -740,7 +714,7 @@ namespace Velvivel.IC.RCNet.Virgo.Method
             {
                 // Each time-program step marks its module as active and part of the time program.
                 // Modules are never switched off here.
-                TTEditor.UserControls.Method.MethodBaseTypeTimetable timetable = timeTableUI1.GetTimetable(TimeTableUI.DeviceType.ModulesBase, methodDataObject.TimeTableMethod, timeTableUI1.ConfigurationObject);
+                TTEditor.UserControls.Method.MethodBaseTypeTimetable timetable = timeTableUI1.GetTimetable(TimeTableUI.DeviceType.Virgo, methodDataObject.TimeTableMethod, timeTableUI1.ConfigurationObject);
                 if (timetable != null && timetable.TimetableEntry.Count > 0)
                 {
                     foreach (TimeTableEntryBaseType entry in timetable.TimetableEntry)

@@ -1,38 +1,26 @@
 using System;
 using System.Collections.Generic;
-using Agilent.RapidControl.UI.MethodLayout;
 using Velvivel.IC.RCNet.Helper;
 using Agilent.RapidControl.UI.MethodInterfaces;
 using System.Windows;
 using System.ComponentModel;
-using Velvivel.IC.RCNet.Virgo.Method.UCNavigation;
-using Velvivel.IC.RCNet.Contracts;
-using Velvivel.IC.RCNet.Virgo.Method.UCNavigation.PressNStoreRegisters;
 using System.Linq;
 using System.Windows.Controls;
 using System.Xml.XPath;
-using Velvivel.IC.RCNet.Virgo.Method.UCNavigation.Other;
 
-using Velvivel.IC.RCNet.Virgo.Method.UserAccount;
-using Velvivel.IC.RCNet.Virgo.Method.UCNavigation.Components;
 
-using Velvivel.IC.RCNet.Virgo.Method.UserAccess;
-using RapidControlIF;
-using Velvivel.IC.RCNet.HidDevices;
 
 namespace Velvivel.IC.RCNet.Virgo.Method
 {
     using Velvivel.IC.Method.Instruments.MSBDevices;
     using Velvivel.IC.Method.Instruments.Modules;
     using Velvivel.IC.RCNet.Helper;
-    using Velvivel.IC.RCNet.IO;
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;
     using System.Windows.Forms;
     using System.Linq;
     using System.Windows;
-    using IO.USB;
     using System.Xml.Serialization;
 
     /// <summary>

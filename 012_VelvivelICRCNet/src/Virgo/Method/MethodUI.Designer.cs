@@ -2,13 +2,8 @@ namespace Velvivel.IC.RCNet.Virgo.Method
 {
     using Infragistics.Win;
     using Infragistics.Win.UltraWinExplorerBar;
-    using Velvivel.IC.RCNet.Device.CondDetector;
-    using Velvivel.IC.RCNet.Device.UVDetector;
     using Velvivel.IC.RCNet.Generic;
     using Velvivel.IC.RCNet.Helper;
-    using Velvivel.IC.RCNet.Result;
-    using Velvivel.IC.RCNet.Validators;
-    using Velvivel.IC.RCNet.Virgo.Helper;
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;

@@ -6,7 +6,6 @@ using Agilent.RapidControl;
 using Agilent.RapidControl.UI.MethodInterfaces;
 using Velvivel.IC.RCNet.Generic;
 using Velvivel.IC.RCNet.LogHelpers;
-using Velvivel.IC.RCNet.DeviceConfig;
 using Velvivel.IC.RCNet.Helper;
 
 namespace Velvivel.IC.RCNet.Virgo.Method
@@ -18,7 +17,7 @@ namespace Velvivel.IC.RCNet.Virgo.Method
         /// returned error provider to the control when the value fails. Names not listed fall to
         /// the default case and are reported invalid.
         /// </summary>
-        private bool ValidateValue(Control control, string text)
+        private bool ValidateValue(System.Windows.Forms.Control control, string text)
         {
             bool valid = false;
             ErrorProvider errorProvider = null;

@@ -1,10 +1,7 @@
 using System.ComponentModel;
 using System.Xml.Serialization;
 using Velvivel.IC.RCNet.Attributes;
-using Velvivel.IC.RCNet.Devices;
 using Velvivel.IC.RCNet.Helper;
-using Velvivel.IC.RCNet.Method;
-using Velvivel.IC.RCNet.Method.Condition;
 using Velvivel.IC.RCNet.Virgo.Regeneration;
 
 namespace Velvivel.IC.RCNet.Virgo.Method

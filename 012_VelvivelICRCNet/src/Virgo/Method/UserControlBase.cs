@@ -43,7 +43,7 @@ namespace Velvivel.IC.RCNet.Virgo.Method
     public virtual object DataSourceObject { get; set; }
 
     public TreeNode SelectedTreeNode { get; set; }
-    public Control ValidationControl { get; set; }
+    public System.Windows.Forms.Control ValidationControl { get; set; }
     public Dictionary<string, string> SerialNumbers { get; set; }
 
     /// <summary>

@@ -1,4 +1,5 @@
 using System;
+using Velvivel.IC.RCNet.Flamingo.RunTimeEventsArgs;
 
 namespace Velvivel.IC.RCNet.Virgo.RunTimeEventArgs
 {

@@ -332,22 +332,22 @@ namespace Velvivel.IC.RCNet.Virgo.StatusUI
       //Degasser On
       if (e.Command == CommandLibrary.CommandDegasserOn)
       {
-        DegasserOnOff(OnOff.on);
+        DegasserOnOff(OnOff.On);
       }
       //Degasser Off
       if (e.Command == CommandLibrary.CommandDegasserOff)
       {
-        DegasserOnOff(OnOff.off);
+        DegasserOnOff(OnOff.Off);
       }
       //MCS On
       if (e.Command == CommandLibrary.CommandMCSOn)
       {
-        MCSOnOff(OnOff.on);
+        MCSOnOff(OnOff.On);
       }
       //MCS Off
       if (e.Command == CommandLibrary.CommandMCSOff)
       {
-        MCSOnOff(OnOff.off);
+        MCSOnOff(OnOff.Off);
       }
     }
 
@@ -710,7 +710,7 @@ namespace Velvivel.IC.RCNet.Virgo.StatusUI
         return;
       }
       // The on or off value travels as an enum parameter of the degasser command.
-      var paramList = new List<CommandParam> { new CommandParam(CommandParam.ParamId.OnOff, onOff, CommandParam.ParamValueType.Enum) };
+      var paramList = new List<CommandParam> { new CommandParam((int)VirgoDevicePropertySet.DegasserOnOff, onOff, CommandParam.ParamValueType.Enum) };
 
       var command = new DirectCommand(
                                       Guid.Empty, "SetDegasserOnOff", 0, ModuleIndex,
@@ -725,7 +725,7 @@ namespace Velvivel.IC.RCNet.Virgo.StatusUI
       {
         return;
       }
-      var paramList = new List<CommandParam> { new CommandParam(CommandParam.ParamId.MCSOnOff, onOff, CommandParam.ParamValueType.Enum) };
+      var paramList = new List<CommandParam> { new CommandParam((int)VirgoDevicePropertySet.MCSOnOff, onOff, CommandParam.ParamValueType.Enum) };
 
       var command = new DirectCommand(
                                       Guid.Empty, "SetMCSOnOff", 0, ModuleIndex,
@@ -744,7 +744,7 @@ namespace Velvivel.IC.RCNet.Virgo.StatusUI
         return;
       }
       // Pump-off is sent with a ChangedState parameter fixed to off.
-      var paramList = new List<CommandParam> { new CommandParam(CommandParam.ParamId.ChangedState, OnOff.off, CommandParam.ParamValueType.Enum) };
+      var paramList = new List<CommandParam> { new CommandParam((int)VirgoDevicePropertySet.PeristalticPumpOnOff, OnOff.Off, CommandParam.ParamValueType.Enum) };
 
       var command = new DirectCommand(
                                       Guid.Empty, "SetPeristalticPumpOff", 0, ModuleIndex,

@@ -14,8 +14,6 @@ using Velvivel.IC.RCNet.Generic.ManualControlUI;
 using Velvivel.IC.RCNet.Generic.StatusUI;
 using Velvivel.IC.RCNet.PlugIn;
 using Velvivel.IC.RCNet.Virgo.ManualControlUI;
-using Velvivel.IC.RCNet.Virgo.ResidualFileUI;
-using Velvivel.IC.RCNet.Virgo.SamplingDeviceUI;
 using Agilent.RapidControl;
 using Velvivel.IC.RCNet.Helper;
 
@@ -192,7 +190,7 @@ namespace Velvivel.IC.RCNet.Virgo.StatusUI
                 // it, so the two must agree.
                 var paramList = new List<CommandParam> { new CommandParam(201, columnHeaterOffOn, CommandParam.ParamValueType.Enum) };
                 string commandName = "SetColumnHeaterOff";
-                if (columnHeaterOffOn == OnOff.on) commandName = "SetColumnHeaterOn";
+                if (columnHeaterOffOn == OnOff.On) commandName = "SetColumnHeaterOn";
                 var command = new DirectCommand(Guid.Empty, commandName, DeviceID, 0, paramList);
 
                 statusPlugIn.TurnModuleOnOff(command);
@@ -263,11 +261,11 @@ namespace Velvivel.IC.RCNet.Virgo.StatusUI
         {
             if (e.Command == CommandLibrary.CommandColumnHeaterOn)
             {
-                ColumnHeaterOnOff(OnOff.on);
+                ColumnHeaterOnOff(OnOff.On);
             }
             else if (e.Command == CommandLibrary.CommandColumnHeaterOff)
             {
-                ColumnHeaterOnOff(OnOff.off);
+                ColumnHeaterOnOff(OnOff.Off);
             }
             else if (e.Command == CommandLibrary.CommandColumnHeaterSetTemp)
             {

@@ -245,8 +245,8 @@ namespace Velvivel.IC.RCNet.Virgo.StatusUI
             DirectCommand comm = new DirectCommand(
                 Guid.Empty,
                 commandName,
-                deviceId: DeviceID,
-                devicePosition: 0,
+                deviceID: DeviceID,
+                index: 0,
                 commandParams
             );
 

@@ -1,0 +1,608 @@
+// Stands in for the chromatography data system that loads the Velvivel IC drivers (the host of the RapidControl
+// API). Like the host's driver registration it creates the driver classes by name from Velvivel.IC.RCNet.dll
+// (UnifiedControlIF, AutoConfigIF, <Device>.ConfigIF/ProcessIF/ConfigUI/MethodUI, StatusPlugInProvider), talks
+// to them only through the host API (Agilent.RapidControl.*), answers their driver requests, prints every event
+// they raise and everything they return, and drives them in the host's order from typed commands: one command
+// per argument, or one per line on standard input when there are no arguments ("help" lists them). Its files are
+// config and method XML; the instruments are those of the device stand-ins' lists (e.g. USBIOCOMLIB_DEVICES).
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using Agilent.RapidControl.AutoConfigControlInterfaces;
+using Agilent.RapidControl.ConfigInterfaces;
+using Agilent.RapidControl.DataInterfaces;
+using Agilent.RapidControl.ProcessInterfaces;
+using Agilent.RapidControl.Types;
+using Agilent.RapidControl.UI.AutoConfigInterfaces;
+using Agilent.RapidControl.UI.ConfigInterfaces;
+using Agilent.RapidControl.UI.MethodInterfaces;
+using Agilent.RapidControl.UI.PlugInProviderInterfaces;
+using Agilent.RapidControl.UnifiedControlInterfaces;
+
+namespace RapidControlHost
+{
+    internal static class Program
+    {
+        private const string Help = @"commands:
+  autoconfig                         find the instruments (AutoConfigUI + AutoConfigIF), number them 1..n
+  config <devnum> <file|default:<Virgo|Flamingo|Alias|Lumen|EluentPM>>   a device's configuration XML
+  init                               SetConfigSettings, SetConnectionInfo, SetInstrumentInfo, InitializeDevice
+  wait <seconds>                     let the drivers work and print their events
+  status                             GetDeviceStatus and the basic states of every device
+  direct <devnum> <xml|file|Command [device=n] [index=n] [<param id>=<value>...]>   DoDirectControl
+  download <devnum> <file|default>   the method XML the next run downloads
+  run [seconds] [vial] [volume]      one run; seconds default to the methods' run time
+  configui <devnum> [close after s]  show the ConfigUI, take its settings on close
+  methodui <devnum> [close after s]  show the MethodUI, take its settings on close
+  terminate                          TerminateDevice
+  quit";
+
+        /// <summary>The driver registration: device type, device ID, method UI class (in Velvivel.IC.RCNet).</summary>
+        private static readonly string[][] Drivers =
+        {
+            new[] { "Virgo", "0456BB76-84CE-4C24-A33A-A8CE99F9595F", "Virgo.Method.MethodUI" },
+            new[] { "Flamingo", "27C61BC6-86DC-4800-A796-E0DD5B603F7B", "Flamingo.MethodUI" },
+            new[] { "Alias", "2DABD1D5-BFE6-4227-81A9-27802547EE3E", "Alias.MethodUI" },
+            new[] { "Lumen", "1FB9AF1F-1689-4C13-9C86-86CD486E59AB", "Lumen.MethodUI" },
+            new[] { "EluentPM", "7FF04027-0A02-428A-90F9-945FCCC460E5", "EluentPM.MethodUI" },
+        };
+
+        private const int PollSeconds = 120;
+        private static readonly Stopwatch Clock = Stopwatch.StartNew();
+        private static readonly SortedDictionary<int, Device> Devices = new SortedDictionary<int, Device>();
+        private static Assembly drivers;
+        private static IRCUnifiedControlRun control;
+        private static IRCStatusDashboardPlugInProviderBase statusProvider;
+        private static bool online, inRun;
+
+        private sealed class Device
+        {
+            public int Num;
+            public string Type, Config, Method;
+            public IRCConfigIFBase ConfigIF;
+            public IRCProcessIFBase ProcessIF;
+        }
+
+        [STAThread]
+        private static int Main(string[] args)
+        {
+            AppDomain.CurrentDomain.UnhandledException += (s, e) => Say("unhandled: " + e.ExceptionObject);
+            TaskScheduler.UnobservedTaskException += (s, e) => { Say("unobserved task: " + Describe(e.Exception)); e.SetObserved(); };
+            IEnumerable<string> lines = args.Length > 0 ? args : ReadLines();
+            foreach (string line in lines.Select(l => l.Trim()).Where(l => l.Length > 0 && !l.StartsWith("#")))
+            {
+                Say("> " + line);
+                string[] w = Regex.Split(line, @"\s+");
+                try
+                {
+                    if (w[0] == "quit") break;
+                    Execute(w, Regex.Match(line, @"^\S+\s+\S+\s+(.*)$").Groups[1].Value);
+                }
+                catch (Exception ex)
+                {
+                    Say("error: " + Describe(ex));
+                }
+            }
+            try { if (control != null) Terminate(); }
+            catch (Exception ex) { Say("error: " + Describe(ex)); }
+            return 0;
+        }
+
+        private static IEnumerable<string> ReadLines()
+        {
+            string line;
+            while ((line = Console.ReadLine()) != null) yield return line;
+        }
+
+        private static void Execute(string[] w, string rest)
+        {
+            if (control == null && new[] { "status", "direct", "run", "terminate" }.Contains(w[0]))
+                throw new InvalidOperationException("no drivers initialized: init first");
+            switch (w[0])
+            {
+                case "autoconfig": AutoConfig(); break;
+                case "config": Configure(int.Parse(w[1]), w[2]); break;
+                case "init": Init(); break;
+                case "wait": Thread.Sleep(TimeSpan.FromSeconds(double.Parse(w[1], CultureInfo.InvariantCulture))); break;
+                case "status": Status(); break;
+                case "direct": Direct(int.Parse(w[1]), rest); break;
+                case "download": Download(Dev(w[1]), w[2]); break;
+                case "run":
+                    Run(w.Length > 1 ? double.Parse(w[1], CultureInfo.InvariantCulture) : 0, w.Length > 2 ? w[2] : "1",
+                        w.Length > 3 ? double.Parse(w[3], CultureInfo.InvariantCulture) : 10);
+                    break;
+                case "configui": ConfigUi(Dev(w[1]), w.Length > 2 ? int.Parse(w[2]) : 0); break;
+                case "methodui": MethodUi(Dev(w[1]), w.Length > 2 ? int.Parse(w[2]) : 0); break;
+                case "terminate": Terminate(); break;
+                default: Console.WriteLine(Help); break;
+            }
+        }
+
+        // ---- configuration ----
+
+        private static void AutoConfig()
+        {
+            var ui = Create<IRCUIAutoConfig>("AutoConfigUI");
+            ui.GetAutoConfigInfo(out string info);
+            ui.GetConnectionInfo(out IRCConnectionInfo connection);
+            ((Control)ui).Dispose();
+            var autoConfig = Create<IRCSilentAutoConfig>("AutoConfigIF");
+            autoConfig.driverRequest += Answer;
+            autoConfig.SetAutoConfigInfo(info);
+            autoConfig.SetConnectionInfo(connection);
+            autoConfig.GetDeviceInformation(out string[] ids, out string[] settings);
+            Say($"GetDeviceInformation: {ids.Length} device(s)");
+            Devices.Clear();
+            for (int i = 0; i < ids.Length; i++)
+            {
+                string type = TypeOf(ids[i]);
+                Say($"device ID {ids[i]} ({type ?? "no driver"}): {settings[i]}");
+                if (type == null) continue;
+                var config = Create<IRCConfigIFBase>(type + ".ConfigIF");
+                ((IRCConfigIFAutoCFGBase)config).SetAutoConfigSettings(settings[i]);
+                ((IRCConfigIFAutoCFGBase)config).GetConfigSettings(out string xml);
+                AddDevice(Devices.Count + 1, type, xml, config);
+            }
+        }
+
+        private static void Configure(int num, string source)
+        {
+            string type, xml;
+            IRCConfigIFBase config;
+            if (source.StartsWith("default:"))
+            {
+                type = source.Substring(8);
+                string id = Drivers.First(d => d[0] == type)[1];
+                config = Create<IRCConfigIFBase>(type + ".ConfigIF");
+                config.GetDefaultConfigSettings(out xml);
+                // The default names no device ID; the host fills in the one the driver is registered under.
+                XDocument doc = XDocument.Parse(xml);
+                doc.Root.Elements("DeviceID").Remove();
+                doc.Root.AddFirst(new XElement("DeviceID", id));
+                xml = doc.ToString(SaveOptions.DisableFormatting);
+            }
+            else
+            {
+                xml = File.ReadAllText(source);
+                type = TypeOf((string)XDocument.Parse(xml).Root.Element("DeviceID"))
+                    ?? throw new InvalidDataException(source + ": its DeviceID names no driver");
+                config = Create<IRCConfigIFBase>(type + ".ConfigIF");
+            }
+            config.SetConfigSettings(xml);
+            AddDevice(num, type, xml, config);
+        }
+
+        private static void AddDevice(int num, string type, string xml, IRCConfigIFBase config)
+        {
+            config.DriverRequest += Answer;
+            config.LogEntry += (m, en) => Say($"event LogEntry (ConfigIF {num}): {m}");
+            var process = Create<IRCProcessIFBase>(type + ".ProcessIF");
+            process.DriverRequest += Answer;
+            process.LogEntry += (m, en) => Say($"event LogEntry (ProcessIF {num}): {m}");
+            process.SetConfigSettings(xml);
+            Devices[num] = new Device { Num = num, Type = type, Config = xml, ConfigIF = config, ProcessIF = process };
+            Say($"device {num}: {type}, config {xml}");
+            foreach (Trace t in TracesOf(Devices[num])) Say($"device {num} {t.Kind} trace {t.Number}: {t.Name}");
+        }
+
+        // ---- control ----
+
+        private static void Init()
+        {
+            if (control != null) Terminate();
+            control = Create<IRCUnifiedControlRun>("UnifiedControlIF");
+            Subscribe(control);
+            foreach (Device d in Devices.Values)
+            {
+                control.SetConfigSettings(d.Num, d.Config);
+                d.ConfigIF.GetConnectionInfo(out IRCConnectionInfo connection);
+                control.SetConnectionInfo(d.Num, connection);
+            }
+            control.SetInstrumentInfo(Path.GetTempPath(), "RapidControlHost");
+            try { StartStatusProvider(); }
+            catch (Exception ex) { Say("status provider: " + Describe(ex)); }
+            control.InitializeDevice();
+            online = true;
+        }
+
+        private static void Subscribe(IRCUnifiedControlRun c)
+        {
+            c.LogError += (n, code, m, en) => Say($"event LogError device {n}: {code} {m}");
+            c.DeviceNotification += (n, id, xml) => Say($"event DeviceNotification device {n}: {id} {xml}");
+            c.DriverRequest += Answer;
+            c.SetDeviceConnectionState += (n, s) => Say($"event SetDeviceConnectionState device {n}: {s}");
+            c.SetDeviceErrorState += (n, s) => Say($"event SetDeviceErrorState device {n}: {s}");
+            c.SetDeviceReadyState += (n, s) => Say($"event SetDeviceReadyState device {n}: {s}");
+            c.SetDeviceRunState += (n, s) => Say($"event SetDeviceRunState device {n}: {s}");
+            if (c is IRCUnifiedControlBasicStateInfoEvents infos)
+                infos.StateInfoChanged += (n, i) => Say($"event StateInfoChanged device {n}: {Infos(i)}");
+            if (c is IRCUnifiedControlFullSequenceDownloadEvents sequence)
+                sequence.sequenceLock += (n, l) => Say($"event sequenceLock device {n}: line {l}");
+            if (c is IRCUnifiedDirectDeviceCommunication direct)
+                direct.Callback += (n, data) => Say($"event Callback device {n}: {data}");
+            if (c is IRCUnifiedControlSampleContainerDeviceEvents containers)
+                containers.SampleContainerDeviceChanged += (s, n, e) => Say($"event SampleContainerDeviceChanged device {n}");
+        }
+
+        private static void StartStatusProvider()
+        {
+            var p = Create<IRCStatusDashboardPlugInProviderBase>("PlugInProvider.StatusPlugInProvider");
+            p.DriverRequest += Answer;
+            p.LogEntry += (m, en) => Say("event LogEntry (status provider): " + m);
+            if (p is IRCStatusDashboardPlugInProviderEvents events)
+            {
+                events.UnifiedDirectControl += (n, xml) => { Say($"event UnifiedDirectControl device {n}: {xml}"); Direct(n, xml); };
+                events.UnifiedRequestResponse += (n, xml) => Say($"event UnifiedRequestResponse device {n}: {xml}");
+            }
+            if (p is IRCStatusDashboardPlugInsRuntimeChanged runtime)
+                runtime.RuntimeChangedEvent += (s, e) => Say($"event RuntimeChanged: {e.RuntimeState} {e.ElapsedRuntime:0}/{e.Runtime:0} s {e.Tooltip}");
+            p.BeginConfiguration();
+            foreach (Device d in Devices.Values)
+            {
+                try { p.SetConfigSettings(d.Num, d.Config); }
+                catch (Exception ex) { Say($"status provider, device {d.Num}: {Describe(ex)}"); }
+            }
+            p.EndConfiguration();
+            if (p is IRCStatusDashboardPlugInProviderPlugInAccess access) Say($"status plug-ins: {access.GetPlugIns().Length}");
+            statusProvider = p;
+        }
+
+        private static void Status()
+        {
+            foreach (Device d in Devices.Values)
+            {
+                ((IRCUnifiedControlDeviceStatus)control).GetDeviceStatus(d.Num, out string xml);
+                Say($"device {d.Num} status: {xml}");
+                IRCBasicStates s = ((IRCUnifiedControlBasicStates)control).GetBasicStates(d.Num);
+                if (s != null) Say($"device {d.Num} states: {s.ConnectionState} {s.ErrorState} {s.ReadyState} {s.RunState}");
+                Say($"device {d.Num} state infos: {Infos(((IRCUnifiedControlBasicStates)control).GetBasicStateInfos(d.Num))}");
+                try { statusProvider?.SetDeviceStatus(d.Num, xml); }
+                catch (Exception ex) { Say($"status provider, device {d.Num}: {Describe(ex)}"); }
+            }
+        }
+
+        private static void Direct(int num, string command)
+        {
+            string xml = command.StartsWith("<") ? command : File.Exists(command) ? File.ReadAllText(command) : DirectCommand(command);
+            Say($"DoDirectControl device {num}: {xml}");
+            ((IRCUnifiedControlDeviceControl)control).DoDirectControl(num, xml);
+        }
+
+        /// <summary>The direct command as the status panels send it: Command, DeviceID, Index and typed Params.</summary>
+        private static string DirectCommand(string words)
+        {
+            XNamespace xsi = "http://www.w3.org/2001/XMLSchema-instance", xsd = "http://www.w3.org/2001/XMLSchema";
+            string[] w = Regex.Split(words.Trim(), @"\s+");
+            Dictionary<string, string> named = w.Skip(1).Select(p => p.Split('=')).ToDictionary(p => p[0], p => p[1]);
+            var parameters = new XElement("Params");
+            foreach (var p in named.Where(p => int.TryParse(p.Key, out _)))
+            {
+                bool isInt = int.TryParse(p.Value, out _);
+                bool isFloat = double.TryParse(p.Value, NumberStyles.Float, CultureInfo.InvariantCulture, out _);
+                parameters.Add(new XElement("CommandParam", new XElement("ID", p.Key),
+                    new XElement("Value", new XAttribute(xsi + "type", isInt ? "xsd:int" : isFloat ? "xsd:double" : "xsd:string"), p.Value),
+                    new XElement("ValueType", isInt ? "Integer" : isFloat ? "Float" : "String")));
+            }
+            return new XElement("DirectCommand", new XAttribute(XNamespace.Xmlns + "xsi", xsi), new XAttribute(XNamespace.Xmlns + "xsd", xsd),
+                new XElement("Command", w[0]), new XElement("CommandId", Guid.NewGuid()),
+                new XElement("DeviceID", named.TryGetValue("device", out string dev) ? dev : "0"),
+                new XElement("Index", named.TryGetValue("index", out string index) ? index : "0"), parameters).ToString(SaveOptions.DisableFormatting);
+        }
+
+        private static void Download(Device d, string source)
+        {
+            var method = (IRCProcessIFMethod)d.ProcessIF;
+            string xml;
+            if (source == "default") method.GetDefaultMethodSettings(out xml);
+            else xml = File.ReadAllText(source);
+            method.SetMethodSettings(xml);
+            Say($"device {d.Num} method: valid {method.ValidateEntireMethod()}, {method.IsConsistentMethod(xml, out string inconsistencies)} {inconsistencies}");
+            d.Method = xml;
+            Say($"device {d.Num} method: {xml}");
+        }
+
+        private static void Terminate()
+        {
+            online = false;
+            control.TerminateDevice();
+            try { (control as IDisposable)?.Dispose(); }
+            catch (Exception ex) { Say("Dispose: " + Describe(ex)); }
+            control = null;
+            statusProvider = null;
+        }
+
+        // ---- run ----
+
+        private sealed class Trace
+        {
+            public int Device, Number, Points;
+            public string Kind, Name;
+            public bool Ended;
+        }
+
+        private static void Run(double seconds, string vial, double volume)
+        {
+            inRun = true;
+            try
+            {
+                var info = new RunInfo(vial, volume, Devices.Values.Select(d => d.ConfigIF).OfType<IRCConfigIFInjector>());
+                control.InitializeDeviceForRun(info);
+                if (!Poll("IsDeviceInitializedForRun", () => control.IsDeviceInitializedForRun())) return;
+                double runtime = 0;
+                foreach (Device d in Devices.Values.Where(d => d.Method != null))
+                {
+                    ((IRCProcessIFMethod)d.ProcessIF).SetMethodSettings(d.Method);
+                    control.DownloadSettings(d.Num, d.Method, info);
+                    if (d.ProcessIF is IRCProcessDeviceGroupRuntime group)
+                    {
+                        group.GetDeviceRuntime(out double deviceRuntime, out string groupId);
+                        Say($"device {d.Num} run time {deviceRuntime} s (group {groupId})");
+                        ((IRCUnifiedControlDeviceGroupRuntime)control).SetDeviceRuntime(d.Num, deviceRuntime);
+                        runtime = Math.Max(runtime, deviceRuntime);
+                    }
+                }
+                if (seconds > 0) runtime = seconds;
+                List<Trace> traces = Devices.Values.SelectMany(TracesOf).ToList();
+                foreach (Trace t in traces.Where(t => t.Kind == "aux"))
+                    ((IRCUnifiedControlAuxTraces)control).SetCollectAuxTraceInfo(t.Device, t.Number, runtime / 60);
+                EDeviceReadyForInjection ready = EDeviceReadyForInjection.eNotInitialized;
+                if (!Poll("IsDeviceReadyForInjection", () => (ready = control.IsDeviceReadyForInjection()) == EDeviceReadyForInjection.eDeviceReady
+                    || ready == EDeviceReadyForInjection.eDeviceNotReadyButInjectable || ready == EDeviceReadyForInjection.DEVICE_READY_FOR_INJECTION
+                    || ready == EDeviceReadyForInjection.EDeviceDEVICENOTSPECIFICALLYREADYFORINJECTION || ready == EDeviceReadyForInjection.eReady
+                    || ready == EDeviceReadyForInjection.Ready)) return;
+                Say("IsDeviceReadyForInjection: " + ready);
+                control.SystemIsReadyForRun();
+                Say($"PerformInjection: {info.InjectionLocation}, vial {vial}, {volume} uL");
+                ((IRCUnifiedControlAutosampler)control).PerformInjection(info);
+                control.StartRun();
+                control.RunHasBeenTriggered();
+                Say($"run started, {runtime} s");
+                var start = Stopwatch.StartNew();
+                while (start.Elapsed.TotalSeconds < runtime && !traces.All(t => t.Ended)) PollTraces(traces);
+                control.AcquisitionIsComplete();
+                Say("AcquisitionIsComplete");
+                bool complete = false;
+                for (var wait = Stopwatch.StartNew(); wait.Elapsed.TotalSeconds < PollSeconds && !(complete && traces.All(t => t.Ended));)
+                {
+                    PollTraces(traces);
+                    complete = control.IsDeviceRunComplete();
+                }
+                Say($"IsDeviceRunComplete: {complete}; " + string.Join(", ", traces.Select(t =>
+                    $"device {t.Device} {t.Kind} {t.Number}: {t.Points} points{(t.Ended ? "" : ", no end of data")}")));
+            }
+            catch
+            {
+                Say("AbortRun");
+                control.AbortRun();
+                throw;
+            }
+            finally
+            {
+                inRun = false;
+            }
+        }
+
+        private static bool Poll(string what, Func<bool> done)
+        {
+            for (var wait = Stopwatch.StartNew(); wait.Elapsed.TotalSeconds < PollSeconds; Thread.Sleep(500))
+            {
+                if (done()) return true;
+            }
+            Say($"{what}: not after {PollSeconds} s, AbortRun");
+            control.AbortRun();
+            return false;
+        }
+
+        private static IEnumerable<Trace> TracesOf(Device d)
+        {
+            if (d.ConfigIF is IRCConfigIFChromTrace chrom)
+                for (int i = 1; i <= chrom.GetTotalNumberOfChromTraces(); i++)
+                {
+                    chrom.GetChromTraceInfo(i, out IRCChromTraceInfo info);
+                    yield return new Trace { Device = d.Num, Number = i, Kind = "chrom", Name = info?.TraceName };
+                }
+            if (d.ConfigIF is IRCConfigIFAuxTrace aux)
+                for (int i = 1; i <= aux.GetTotalNumberOfAuxTraces(); i++)
+                {
+                    aux.GetAuxTraceInfo(i, out IRCAuxTraceInfo info);
+                    yield return new Trace { Device = d.Num, Number = i, Kind = "aux", Name = info?.TraceName };
+                }
+        }
+
+        private static void PollTraces(List<Trace> traces)
+        {
+            Thread.Sleep(1000);
+            foreach (Trace t in traces.Where(t => !t.Ended))
+            {
+                double[] time, data;
+                if (t.Kind == "aux")
+                {
+                    ((IRCUnifiedControlAuxTraces)control).GetAuxTraceData(t.Device, t.Number, out time, out data, out IRCAuxTraceDataInfo info);
+                    t.Ended = info?.EndOfData == true;
+                }
+                else
+                {
+                    ((IRCUnifiedControlChromTraces)control).GetChromTraceData(t.Device, t.Number, out time, out data, out IRCChromTraceDataInfo info);
+                    t.Ended = info?.EndOfData == true;
+                }
+                t.Points += time.Length;
+                if (time.Length > 0 || t.Ended)
+                    Say($"device {t.Device} {t.Kind} {t.Number} {t.Name}: {time.Length} points"
+                        + (time.Length > 0 ? $" ({time[0]:0.###}, {data[0]:G6}) .. ({time[time.Length - 1]:0.###}, {data[data.Length - 1]:G6})" : "")
+                        + (t.Ended ? ", end of data" : ""));
+            }
+        }
+
+        /// <summary>Initialize flags, download and injection information of one run (one injection, no next injection).</summary>
+        private sealed class RunInfo : IRCInitializeDeviceFlags, IRCDownloadInfo, IRCInjectionInfo
+        {
+            public RunInfo(string vial, double volume, IEnumerable<IRCConfigIFInjector> injectors)
+            {
+                IRCInjectLocationType location = null;
+                foreach (IRCConfigIFInjector i in injectors)
+                {
+                    i.GetInjectorInfo(out IRCInjectorInfo info);
+                    location = location ?? info?.InjectLocation?.FirstOrDefault();
+                }
+                InjectionLocation = location?.LocationID ?? "EXTERNAL";
+                Injectors = (location?.InjectorDescriptions?.Select(d => d.ID) ?? new[] { "EXTERNAL" })
+                    .Select(id => (IRCInjectorType)new Injector { InjectorTypeID = id, InjectionVial = vial, InjectionVolume = volume }).ToArray();
+            }
+
+            public bool BaselineCheck => false;
+            public bool Preview => false;
+            public bool Shutdown => false;
+            public bool DownloadOnly => false;
+            public string InjectionLocation { get; }
+            public IRCInjectorType[] Injectors { get; }
+        }
+
+        private sealed class Injector : IRCInjectorType, IRCInjectionType
+        {
+            public string InjectorTypeID { get; set; }
+            public IRCInjectionType Injection => this;
+            public IRCInjectionType NextInjection => null;
+            public string InjectionVial { get; set; }
+            public double InjectionVolume { get; set; }
+            public bool VolumeSpecified => true;
+            public string SampleID => "Sample 1";
+            public string OnSampleIDMismatch => string.Empty;
+        }
+
+        // ---- user interfaces ----
+
+        private static void ConfigUi(Device d, int closeAfter)
+        {
+            var ui = Create<IRCUIConfigBase>(d.Type + ".ConfigUI");
+            ui.DriverRequest += Answer;
+            ui.LogEntry += (m, en) => Say($"event LogEntry (ConfigUI {d.Num}): {m}");
+            if (ui is IRCUIConfigControl c)
+            {
+                c.DirectControl += xml => Direct(d.Num, xml);
+                c.RequestResponse += xml => c.ReturnedRequestResponse(RequestResponse(d.Num, xml));
+            }
+            if (ui is IRCUIConfigModifyState dirty) dirty.DirtyEvent += () => Say($"event DirtyEvent (ConfigUI {d.Num})");
+            ui.SetConfigSettings(d.Config);
+            d.ConfigIF.GetConnectionInfo(out IRCConnectionInfo connection);
+            ui.SetConnectionInfo(connection);
+            Show((Control)ui, $"ConfigUI device {d.Num}", closeAfter, () =>
+            {
+                bool valid = ui.ValidateConfigSettings();
+                ui.GetConfigSettings(out string xml);
+                Say($"ConfigUI device {d.Num}: valid {valid}, config {xml}");
+                if (!valid) return;
+                d.ConfigIF.SetConfigSettings(xml);
+                d.ProcessIF.SetConfigSettings(xml);
+                d.Config = xml;
+            });
+        }
+
+        private static void MethodUi(Device d, int closeAfter)
+        {
+            var ui = Create<IRCUIMethodBase>(Drivers.First(r => r[0] == d.Type)[2]);
+            ui.DriverRequest += Answer;
+            ui.LogEntry += (m, en) => Say($"event LogEntry (MethodUI {d.Num}): {m}");
+            ui.UpdateExpectedTrace += (n, t, y) => Say($"event UpdateExpectedTrace (MethodUI {d.Num}): trace {n}, {t.Length} points");
+            if (ui is IRCUIMethodControl c)
+            {
+                c.DirectControl += xml => Direct(d.Num, xml);
+                c.RequestResponse += xml => c.ReturnedRequestResponse(RequestResponse(d.Num, xml));
+            }
+            if (ui is IRCUIMethodModifyState dirty) dirty.DirtyEvent += () => Say($"event DirtyEvent (MethodUI {d.Num})");
+            string method = d.Method;
+            if (method == null) ((IRCProcessIFMethod)d.ProcessIF).GetDefaultMethodSettings(out method);
+            ui.SetConfigSettings(d.Config);
+            ui.SetMethodSettings(method);
+            Show((Control)ui, $"MethodUI device {d.Num}", closeAfter, () =>
+            {
+                bool valid = ui.ValidateMethodSettings();
+                ui.GetMethodSettings(out string xml);
+                Say($"MethodUI device {d.Num}: valid {valid}, method {xml}");
+                if (valid) d.Method = xml;
+            });
+        }
+
+        private static string RequestResponse(int num, string xml)
+        {
+            ((IRCUnifiedControlDeviceControl)control).DoRequestResponse(num, xml, out string response);
+            Say($"DoRequestResponse device {num}: {xml} -> {response}");
+            return response;
+        }
+
+        private static void Show(Control ui, string title, int closeAfter, Action closed)
+        {
+            using (var form = new Form { Text = title, Width = 1024, Height = 768 })
+            using (var timer = new System.Windows.Forms.Timer { Interval = Math.Max(1, closeAfter) * 1000 })
+            {
+                ui.Dock = DockStyle.Fill;
+                form.Controls.Add(ui);
+                timer.Tick += (s, e) => { timer.Stop(); form.Close(); };
+                if (closeAfter > 0) form.Shown += (s, e) => timer.Start();
+                form.ShowDialog();
+                closed();
+            }
+        }
+
+        // ---- host services ----
+
+        /// <summary>The host's answers to driver requests, by the host API's request identifiers.</summary>
+        private static void Answer(string[] identifiers, ref IRCDriverRequest[] requests)
+        {
+            requests = identifiers.Select(id =>
+            {
+                int.TryParse(id, out int n);
+                // 1 instrument online, 2 in run, 3 setup allowed, 4 method calibration allowed, 5 direct control
+                // allowed outside a run, 6 at any time, 7 system administrator, 8 instrument administrator.
+                bool? value = n == 1 ? online : n == 2 ? inRun : n == 3 ? !inRun : n == 4 || n == 5 || n == 7 || n == 8 ? true
+                    : n == 6 ? false : (bool?)null;
+                return (IRCDriverRequest)new DriverRequest { Identifier = id, RequestValue = value == true,
+                    ReturnValue = value.HasValue ? EDriverRequestReturnValue.eSuccess : EDriverRequestReturnValue.eNotSupported };
+            }).ToArray();
+            Say("event DriverRequest: " + string.Join(", ", requests.Cast<DriverRequest>().Select(r =>
+                r.Identifier + "=" + (r.ReturnValue == EDriverRequestReturnValue.eSuccess ? r.RequestValue.ToString() : r.ReturnValue.ToString()))));
+        }
+
+        private sealed class DriverRequest : IRCDriverRequestBoolean
+        {
+            public string Identifier { get; set; }
+            public EDriverRequestReturnValue ReturnValue { get; set; }
+            public bool RequestValue { get; set; }
+        }
+
+        private static T Create<T>(string className)
+        {
+            drivers = drivers ?? Assembly.Load("Velvivel.IC.RCNet");
+            return (T)Activator.CreateInstance(drivers.GetType("Velvivel.IC.RCNet." + className, true), true);
+        }
+
+        private static string TypeOf(string deviceId) =>
+            Guid.TryParse(deviceId, out Guid id) ? Drivers.FirstOrDefault(d => new Guid(d[1]) == id)?[0] : null;
+
+        private static Device Dev(string num) =>
+            Devices.TryGetValue(int.Parse(num), out Device d) ? d : throw new ArgumentException("no device " + num);
+
+        private static string Infos(IRCBasicStateInfos i) => i == null ? "none"
+            : $"error [{string.Join("; ", i.ErrorInfo ?? new string[0])}] not ready [{string.Join("; ", i.NotReadyInfo ?? new string[0])}]"
+              + $" offline [{string.Join("; ", i.OfflineInfo ?? new string[0])}]";
+
+        private static string Describe(Exception ex)
+        {
+            var parts = new List<string>();
+            for (; ex != null; ex = ex.InnerException)
+                if (!(ex is TargetInvocationException) && !(ex is AggregateException && ex.InnerException != null))
+                    parts.Add($"{ex.GetType().Name}: {ex.Message}");
+            return string.Join(" <- ", parts);
+        }
+
+        private static void Say(string text) => Console.WriteLine("{0,7:0.0}s {1}", Clock.Elapsed.TotalSeconds, text);
+    }
+}
