@@ -55,7 +55,11 @@ namespace Velvivel.IC.Control.Interfaces
         /// </summary>
         I2CERROR = 0,
         READY    = 1,
-        BUSY     = 2
+        BUSY     = 2,
+        // switch state of the heater
+        On       = 3,
+        Off      = 4,
+        Standby  = 5
     }
 
 
@@ -122,9 +126,9 @@ namespace Velvivel.IC.Control.Interfaces
     /// <summary>
     /// These values are identifiers sent through the property calls, so they must never be
     /// renumbered. Each device family has its own range: 1xx pump, 2xx injector, 3xx degasser, 4xx
-    /// peristaltic, 5xx MSM, 6xx MCS, 7xx heater, 8xx column, 9xx conductivity, 1000 burette, 5000
-    /// eluent, 5500 to 7000 Dosino, 8000 and up remote box and gradient, 11000 + n and 100000 + n
-    /// detector.
+    /// peristaltic, 5xx MSM, 6xx MCS, 7xx heater, 8xx column, 9xx conductivity, 1000 burette, 2000
+    /// instrument, 2100 configuration, 5000 eluent, 5500 to 7000 Dosino, 8000 and up remote box and
+    /// gradient, 11000 + n and 100000 + n detector.
     /// </summary>
     [Guid("D308B00F-1E93-470C-AA7A-D32DDB06AF72"), ComVisible(true)]
     public enum DeviceProperty
@@ -167,12 +171,17 @@ namespace Velvivel.IC.Control.Interfaces
         Status_Motor = 9,
         Status_Generic = 10,
 
+        /// <summary>
+        /// The instrument was reset (an action, reported as such)
+        /// </summary>
+        DEVICE_PROPERTY_RESET_INSTR = 11,
+
 
         #region Pump
 
         /// <summary>
-        /// The pump block starts at 101 and continues up to PumpPressLowDelay = 121. New pump
-        /// properties should take numbers above 121 and below 200.
+        /// The pump block starts at 101 and continues up to PumpStrikesCount = 126. New pump
+        /// properties should take numbers above 126 and below 200.
         /// </summary>
         PumpType = 101,
         PumpOrderNumber = 102,
@@ -204,6 +213,11 @@ namespace Velvivel.IC.Control.Interfaces
         /// (1 delay = 50ms default=10)
         /// </summary>
         PumpPressLowDelay = 121,
+        PumpDosingModePressure = 122,
+        PumpFillingPressure = 123,
+        PumpFlounder = 124,
+        PumpSamplingMode = 125,
+        PumpStrikesCount = 126,
         #endregion
 
 
@@ -212,6 +226,7 @@ namespace Velvivel.IC.Control.Interfaces
         InjectorStartPosition = 202,
         InjectorStartPositionSet = 203,
         InjectorIdentState = 204,
+        InjectorInjectionType = 205,
         #endregion Pump.Injector
 
 
@@ -230,6 +245,7 @@ namespace Velvivel.IC.Control.Interfaces
         PeristalticMSMRate = 404,
         PeristalticMSMRateSet = 405,
         PeristalticMSMIdentState = 406,
+        Speed = 407,
         #endregion
 
 
@@ -241,6 +257,15 @@ namespace Velvivel.IC.Control.Interfaces
         MSMAutoStepState = 505,
         MSMIdentState = 506,
         Vacuum = 507,
+        SuppressorRunType = 508,
+        SuppressorRunMode = 509,
+        MicroBalanceVariance = 510,
+        MsmMsbMsmplusCockModuleIndex = 511,
+        MsmMsbMsmplusCockInletValve = 512,
+        MSM_PROPERTY_UNIT_CURRENT = 513,
+        SuppressionState = 514,
+        SuppressionStateAfterRunStart = 515,
+        SuppressorBlockDelay = 516,
         #endregion
 
 
@@ -249,6 +274,7 @@ namespace Velvivel.IC.Control.Interfaces
         MCSRate = 602,
         MCSOperationTime = 603,
         MCSIdentState = 604,
+        CO2SuppressorActualVolumn = 605,
         #endregion
 
         #region Temperatur module
@@ -257,6 +283,8 @@ namespace Velvivel.IC.Control.Interfaces
         ColumnHeaterTemperatureActual = 703,
         ColumnHeaterFuse = 704,
         ColumnHeaterTolerance = 705,
+        ColumnHeaterControlMode = 706,
+        ColumnHeaterSetValvePosition = 707,
         #endregion
 
 
@@ -278,6 +306,14 @@ namespace Velvivel.IC.Control.Interfaces
         ColumnIDMonitoringMaxOperationTime = 814,
         ColumnIDInfoMaxFlow = 815,
         ColumnIDInfoMaxPressure = 816,
+        ColumnplusQRcodeIDColumnIndex = 817,
+        ColumnIDColumnInitializationDone = 818,
+        ColumnIDPR_Guard = 819,
+        ColumnIDVendor = 820,
+        ColumnStatus = 821,
+        ColumnIDColumn_within_time_table = 822,
+        ColumnIDceck_if_the_loaded_column_has_been_fully_initialized = 823,
+        ColumnIDColumnDataComplete = 824,
         #endregion
 
 
@@ -310,6 +346,41 @@ namespace Velvivel.IC.Control.Interfaces
         BuretPistonPos = 1000,
         BuretActualVolume = 1001,
         BuretCockPos = 1002,
+        #endregion
+
+
+        #region Instrument
+        Instrument_ExperimentTime = 2000,
+        Instrument_RemainingTime = 2001,
+        Instrument_MeasuredTimeFromStart = 2002,
+        Instrument_RunCountValue = 2003,
+        Instrument_EventStatus = 2004,
+        Instrument_ProfilingState = 2005,
+        PostRun_Info = 2006,
+        Instrument_State = 2007,
+        PreRun_Info = 2008,
+        MeasurementState = 2009,
+        SSV_Countdown = 2010,
+        Method_Limits = 2011,
+        AutomaticRun_Info = 2012,
+        SampleCenter_Status = 2013,
+        SystemMode = 2014,
+        #endregion
+
+
+        #region Configuration
+        Configuration_ChargeWashState = 2100,
+        Configuration_EluentProductionModuleState = 2101,
+        Configuration_ExternalBackPressureState = 2102,
+        Configuration_JacketTemperatureThermostatState = 2103,
+        Configuration_MSDetectorState = 2104,
+        Configuration_OverlapProtectionState = 2105,
+        Configuration_SamplerPositionState = 2106,
+        Configuration_SamplerProtectionState = 2107,
+        Configuration_SamplerSyringeState = 2108,
+        Configuration_SamplingPumpState = 2109,
+        Configuration_RDE_State = 2110,
+        Configuration_RESTORE_STATE = 2111,
         #endregion
 
 
@@ -404,6 +475,12 @@ namespace Velvivel.IC.Control.Interfaces
         /// remote box available
         /// </summary>
         RemoteBoxAvailable = 8009,
+
+        /// <summary>
+        /// gradient program state
+        /// </summary>
+        Gradient_Executed = 8010,
+        Gradient_ELC = 8011,
         
         /// <summary>
         /// Interpolation value for gradient
@@ -523,6 +600,12 @@ namespace Velvivel.IC.Control.Interfaces
         VaDetectorDiagActStatusData = 100000 + 352,
 
         /// <summary>
+        /// Virtual properties (RequestVirtualPropertyValue); VADetectorStatus continues at 100000 + 402
+        /// </summary>
+        VADetectorPrRange = 100000 + 400,
+        VADetectorSampleRate = 100000 + 401,
+
+        /// <summary>
         /// Status flags for VA 3.033
         /// </summary>
         VaDetectorInfoStatus = 0x300000,
@@ -611,7 +694,29 @@ namespace Velvivel.IC.Control.Interfaces
         /// The hold counterpart of DOS_STAT_INIT. It follows it directly as 100 + 1 and does not
         /// fall in the 12 to 20 hold range.
         /// </summary>
-        DOS_STAT_HOLD_INIT = 101
+        DOS_STAT_HOLD_INIT = 101,
+
+        // Dosino sequence states, after the 100 range
+        DosinoPumpFlushAct = 102,
+        DosinoPumpFlushCompleted = 103,
+        DosinoDoseInAct = 104,
+        DosinoDoseInCompleted = 105,
+        DosinoPumpAspirateAct = 106,
+        DosinoPumpAspirateCompleted = 107,
+        DosinoDilutorTransferAct = 108,
+        DosinoDilutorTransferCompleted = 109,
+        DosinoEluentTransferAct = 110,
+        DosinoEluentTransferCompleted = 111,
+        DosinoPumpRegeneratActive = 112,
+        DosinoPumpRegeneratCompleted = 113,
+        DosinoDEDosing = 114,
+        DosinoDEWaiting = 115,
+        DosinoDEDilutorTransferAct = 116,
+        DosinoDEDilutorTransferCompleted = 117,
+        DosinoDEEluentTransferAct = 118,
+        DosinoDEEluentTransferCompleted = 119,
+        DosinoDECompleted = 120,
+        DosinoPumpStroking = 121
     }
 
 

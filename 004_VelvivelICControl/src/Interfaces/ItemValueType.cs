@@ -5,7 +5,8 @@ namespace Velvivel.IC.Control.Interfaces
     /// <summary>
     /// How an item value is read from its answer text (CommonDecl.GetItemValue): Integer and Enum
     /// as int, Float as double, the others as the text itself. Action marks items that are
-    /// executed rather than read; Memory marks binary (memory protocol) items.
+    /// executed rather than read; Memory marks binary (memory protocol) items; Unknown is the type
+    /// before a value has been read.
     /// </summary>
     [ComVisible(true)]
     public enum ItemValueType
@@ -15,6 +16,7 @@ namespace Velvivel.IC.Control.Interfaces
         String,
         Enum,
         Action,
-        Memory
+        Memory,
+        Unknown
     }
 }

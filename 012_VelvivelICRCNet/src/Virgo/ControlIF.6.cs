@@ -42,8 +42,8 @@ namespace Velvivel.IC.RCNet.Virgo {
 
 			RequestPropertyValue(1, 0, 0, DeviceProperty.ColumnHeaterControlMode);
 			RequestPropertyValue(1, 0, 0, DeviceProperty.ColumnHeaterSetValvePosition);
-			RequestPropertyValue(1, 0, 0, DeviceProperty.ColumnHeaterTargetTemperature);
-			RequestPropertyValue(1, 0, 0, DeviceProperty.ColumnHeaterTemperatureDifference);
+			RequestPropertyValue(1, 0, 0, DeviceProperty.ColumnHeaterTemperatureSet);
+			RequestPropertyValue(1, 0, 0, DeviceProperty.ColumnHeaterTolerance);
 		}
 
 		/// <summary>
@@ -54,13 +54,13 @@ namespace Velvivel.IC.RCNet.Virgo {
 
 			RequestPropertyValue(1, 0, index, DeviceProperty.ColumnplusQRcodeIDColumnIndex);
 			RequestPropertyValue(1, 0, index, DeviceProperty.ColumnIDColumnInitializationDone);
-			RequestPropertyValue(1, 0, index, DeviceProperty.ColumnID);
+			RequestPropertyValue(1, 0, index, DeviceProperty.ColumnIDName);
 			RequestPropertyValue(1, 0, index, DeviceProperty.ColumnIDPR_Guard);
 
-			RequestPropertyValue(1, 0, index, DeviceProperty.ColumnIDStationary_phase);
+			RequestPropertyValue(1, 0, index, DeviceProperty.ColumnIDType);
 			RequestPropertyValue(1, 0, index, DeviceProperty.ColumnIDLength);
 			RequestPropertyValue(1, 0, index, DeviceProperty.ColumnIDVendor);
-			RequestPropertyValue(1, 0, index, DeviceProperty.ColumnIDSerial_number);
+			RequestPropertyValue(1, 0, index, DeviceProperty.ColumnIDSerial);
 
 			// ColumnStatus is only requested during the initial status pass; later calls, after a
 			// method load, leave the cached status untouched.
@@ -68,7 +68,7 @@ namespace Velvivel.IC.RCNet.Virgo {
 				RequestPropertyValue(1, 0, index, DeviceProperty.ColumnStatus);
 			}
 
-			RequestPropertyValue(1, 0, index, DeviceProperty.ColumnIDDiameter);
+			RequestPropertyValue(1, 0, index, DeviceProperty.ColumnIDInnerDiameter);
 			RequestPropertyValue(1, 0, index, DeviceProperty.ColumnIDColumn_within_time_table);
 			RequestPropertyValue(1, 0, index, DeviceProperty.ColumnIDceck_if_the_loaded_column_has_been_fully_initialized);
 			RequestPropertyValue(1, 0, index, DeviceProperty.ColumnIDColumnDataComplete);
@@ -200,7 +200,7 @@ namespace Velvivel.IC.RCNet.Virgo {
 				GetColumnHeaterStatus();
 				mStatusRequest.DosinoProperty = DosinoPropertyEnum.Unknown;
 				mStatusRequest.Index = 0;
-				mStatusRequest.DeviceProperty = DeviceProperty.ColumnHeaterTemperatureDifference;
+				mStatusRequest.DeviceProperty = DeviceProperty.ColumnHeaterTolerance;
 			}
 
 			// Each column index 0 to MaxColumn - 1 is requested; the tracked request ends up on

@@ -45,8 +45,8 @@ namespace Velvivel.IC.RCNet.Virgo
                     // All properties of one module are requested under the same offset. The
                     // per-type offset is then advanced, so the second Pump module uses offset 1,
                     // the third offset 2, and so on.
-                    RequestPropertyValue(1, 0, offsets.Pump, DeviceProperty.PumpDeviceStatus);
-                    RequestPropertyValue(1, 0, offsets.Pump, DeviceProperty.PumpPressure);
+                    RequestPropertyValue(1, 0, offsets.Pump, DeviceProperty.PumpState);
+                    RequestPropertyValue(1, 0, offsets.Pump, DeviceProperty.PumpPressureActual);
                     RequestPropertyValue(1, 0, offsets.Pump, DeviceProperty.PumpDosingModePressure);
                     RequestPropertyValue(1, 0, offsets.Pump, DeviceProperty.PumpFillingPressure);
                     RequestPropertyValue(1, 0, offsets.Pump, DeviceProperty.PumpFlounder);
@@ -63,7 +63,7 @@ namespace Velvivel.IC.RCNet.Virgo
                 }
                 if (module.Name == "Injector")
                 { //Check  Module is Injector or not
-                    RequestPropertyValue(1, 0, offsets.Injector, DeviceProperty.InjectorDeviceStatus);
+                    RequestPropertyValue(1, 0, offsets.Injector, DeviceProperty.InjectorState);
                     RequestPropertyValue(1, 0, offsets.Injector, DeviceProperty.InjectorInjectionType);
                     index = offsets.Injector;
                     deviceProperty = DeviceProperty.InjectorInjectionType;
@@ -71,23 +71,23 @@ namespace Velvivel.IC.RCNet.Virgo
                 }
                 if (module.Name == "Degasser")
                 {
-                    RequestPropertyValue(1, 0, offsets.Degasser, DeviceProperty.DegasserDeviceStatus);
+                    RequestPropertyValue(1, 0, offsets.Degasser, DeviceProperty.DegasserState);
                     index = offsets.Degasser;
-                    deviceProperty = DeviceProperty.DegasserDeviceStatus;
+                    deviceProperty = DeviceProperty.DegasserState;
                     offsets.Degasser++;
                 }
                 if (module.Name == "PerPump")
                 {
-                    RequestPropertyValue(1, 0, offsets.PeristalticPump, DeviceProperty.PerPumpDeviceStatus);
+                    RequestPropertyValue(1, 0, offsets.PeristalticPump, DeviceProperty.PeristalticMSMState);
                     RequestPropertyValue(1, 0, offsets.PeristalticPump, DeviceProperty.Speed);
-                    RequestPropertyValue(1, 0, offsets.PeristalticPump, DeviceProperty.Rate);
+                    RequestPropertyValue(1, 0, offsets.PeristalticPump, DeviceProperty.PeristalticMSMRate);
                     index = offsets.PeristalticPump;
-                    deviceProperty = DeviceProperty.Rate;
+                    deviceProperty = DeviceProperty.PeristalticMSMRate;
                     offsets.PeristalticPump++;
                 }
                 if (module.Name == "Suppressor")
                 { //Check Module is Suppressor or not
-                    RequestPropertyValue(1, 0, offsets.Suppressor, DeviceProperty.SuppressorDeviceStatus);
+                    RequestPropertyValue(1, 0, offsets.Suppressor, DeviceProperty.MSMState);
                     RequestPropertyValue(1, 0, offsets.Suppressor, DeviceProperty.SuppressorRunType);
                     RequestPropertyValue(1, 0, offsets.Suppressor, DeviceProperty.SuppressorRunMode);
                     RequestPropertyValue(1, 0, offsets.Suppressor, DeviceProperty.MicroBalanceVariance);
@@ -97,7 +97,7 @@ namespace Velvivel.IC.RCNet.Virgo
                 }
 				if (module.Name == "Co2Suppressor")
 				{ //Check Module is Co2Suppressor or not
-					RequestPropertyValue(1, 0, offsets.Co2Suppressor, DeviceProperty.CO2SuppressorDeviceStatus);
+					RequestPropertyValue(1, 0, offsets.Co2Suppressor, DeviceProperty.MCSState);
 					RequestPropertyValue(1, 0, offsets.Co2Suppressor, DeviceProperty.CO2SuppressorActualVolumn);
 					index = offsets.Co2Suppressor;
 					deviceProperty = DeviceProperty.CO2SuppressorActualVolumn;
@@ -105,16 +105,16 @@ namespace Velvivel.IC.RCNet.Virgo
 				}
 				if (module.Name == "Detector")
                 { //Check Module is Detector or not
-                    RequestPropertyValue(1, 0, offsets.ConductivityDetector, DeviceProperty.DetectorDeviceStatus);
+                    RequestPropertyValue(1, 0, offsets.ConductivityDetector, DeviceProperty.ConductivityDetectorState);
                     index = offsets.ConductivityDetector;
-                    deviceProperty = DeviceProperty.DetectorDeviceStatus;
+                    deviceProperty = DeviceProperty.ConductivityDetectorState;
                     offsets.ConductivityDetector++;
                 }
 				if(module.Name == "VADetector")
 				{
-					RequestPropertyValue(1, 0, offsets.VADetector, DeviceProperty.VADetectorStatus);
-					RequestPropertyValue(1, 0, offsets.VADetector, DeviceProperty.VADetectorStatus2);
-					RequestPropertyValue(1, 0, offsets.VADetector, DeviceProperty.VADetectorDeviceStatus);
+					RequestPropertyValue(1, 0, offsets.VADetector, DeviceProperty.VaDetectorDiagActStatus);
+					RequestPropertyValue(1, 0, offsets.VADetector, DeviceProperty.VaDetectorDiagActStatusData);
+					RequestPropertyValue(1, 0, offsets.VADetector, DeviceProperty.VaDetectorInfoStatus);
 					// DetailError and Detectorchecksum are VADetectorStatus values cast to
 					// DeviceProperty. They go through RequestVirtualPropertyValue, not
 					// RequestPropertyValue.

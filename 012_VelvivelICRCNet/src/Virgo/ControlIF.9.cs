@@ -193,19 +193,19 @@ namespace Velvivel.IC.RCNet.Virgo
                             pumpOnList[e.Index] = true;
                         }
                         break;
-                    case DeviceProperty.PumpPMinBar:
+                    case DeviceProperty.PumpPressureMin:
                         SafeStatusDataObject.ICModuleStatusList[e.Index].PumpPMinBar = (double)e.Value;
                         break;
-                    case DeviceProperty.PumpPMaxBar:
+                    case DeviceProperty.PumpPressureMax:
                         SafeStatusDataObject.ICModuleStatusList[e.Index].PumpPMaxBar = (double)e.Value;
                         break;
-                    case DeviceProperty.PumpSetFlow:
+                    case DeviceProperty.PumpFlowSet:
                         SafeStatusDataObject.ICModuleStatusList[e.Index].PumpFlow = (double)e.Value;
                         // The gradient flow shown is always stored on module 0, whichever pump
                         // reported the flow, and it is recomputed on every flow change.
                         SafeStatusDataObject.ICModuleStatusList[0].PumpGradientInfoFlow = GetGradientFlow();
                         break;
-                    case DeviceProperty.PumpPMain:
+                    case DeviceProperty.PumpPressureActual:
                         SafeStatusDataObject.ICModuleStatusList[e.Index].PumpPressureBar = (double)e.Value;
                         break;
                     case DeviceProperty.PumpOverPressure:
@@ -233,7 +233,7 @@ namespace Velvivel.IC.RCNet.Virgo
                             PumpUnderPressureResetToIdle();
                         }
                         break;
-                    case DeviceProperty.Injector1State:
+                    case DeviceProperty.InjectorState:
                         var injectorState = "fill";
                         // Only 1 means inject. Every other value, including unknown codes, is
                         // shown as fill.
@@ -280,7 +280,7 @@ namespace Velvivel.IC.RCNet.Virgo
                         }
                         SafeStatusDataObject.ICModuleStatusList[e.Index].MSMState = enabled;
                         break;
-                    case DeviceProperty.DegasSwitchState:
+                    case DeviceProperty.DegasserState:
                         var switchState = "off";
                         // Codes other than 0, 1 and 2 keep the initial "off".
                         switch ((int)e.Value)
@@ -331,7 +331,7 @@ namespace Velvivel.IC.RCNet.Virgo
                         }
                         SafeStatusDataObject.ColumnHeaterState = cHeaterState;
                         break;
-                    case DeviceProperty.ColumnHeaterTempC:
+                    case DeviceProperty.ColumnHeaterTemperatureActual:
                         var cHeaterTemp = 0.0d;
                         // The temperature is updated only when parsing succeeds. An unparsable
                         // reading keeps the last temperature shown.
@@ -351,7 +351,7 @@ namespace Velvivel.IC.RCNet.Virgo
                     case DeviceProperty.ColumnIDType:
                         SafeStatusDataObject.ICModuleStatusList[e.Index].ColumnIDType = e.Value.ToString().ReplaceAllWithChar("ÿ", "-");
                         break;
-                    case DeviceProperty.ColumnIDColumnCatNo:
+                    case DeviceProperty.ColumnIDCatNo:
                         SafeStatusDataObject.ICModuleStatusList[e.Index].ColumnIDCatNo = e.Value.ToString().ReplaceAllWithChar("ÿ", "-");
                         break;
                     case DeviceProperty.ColumnIDSerial:
@@ -360,13 +360,13 @@ namespace Velvivel.IC.RCNet.Virgo
                         CheckColumnChipData(e);
                         SafeStatusDataObject.ICModuleStatusList[e.Index].ColumnIDSerial = e.Value.ToString().ReplaceAllWithChar("ÿ", "-");
                         break;
-                    case DeviceProperty.ColumnIDInnenDM:
+                    case DeviceProperty.ColumnIDInnerDiameter:
                         SafeStatusDataObject.ICModuleStatusList[e.Index].ColumnIDInnenDM = e.Value.ToString().ReplaceAllWithChar("ÿ", "-");
                         break;
                     case DeviceProperty.ColumnIDLength:
                         SafeStatusDataObject.ICModuleStatusList[e.Index].ColumnIDLength = e.Value.ToString().ReplaceAllWithChar("ÿ", "-");
                         break;
-                    case DeviceProperty.ColumnIDMaximalPressure:
+                    case DeviceProperty.ColumnIDMaximumPressure:
                         double columnIDMaximumPressureBar;
                         if (double.TryParse(e.Value.ToString().ReplaceDecimalPoint(), out columnIDMaximumPressureBar))
                         {
@@ -381,10 +381,10 @@ namespace Velvivel.IC.RCNet.Virgo
                             GetColumnIDStatus(e.Index);
                         }                                    
                         break;
-                    case DeviceProperty.ColumnIDInjectCount:
+                    case DeviceProperty.ColumnIDMonitoringInjectCount:
                         SafeStatusDataObject.ICModuleStatusList[e.Index].ColumnIDInjectCount = e.Value.ToString().ReplaceAllWithChar("ÿ", "-");
                         break;
-                    case DeviceProperty.ColumnIDOperationTime:
+                    case DeviceProperty.ColumnIDMonitoringOperationTime:
                         double columnIDOperationTime;
                         if (double.TryParse(e.Value.ToString().ReplaceDecimalPoint(), out columnIDOperationTime))
                         {
@@ -399,7 +399,7 @@ namespace Velvivel.IC.RCNet.Virgo
                             Debug.LogWarning(1, $"Unable to parse {e.ItemId}. Value = {e.Value}");
                         }
                         break;
-                    case DeviceProperty.ColumnIDParticelFrit:
+                    case DeviceProperty.ColumnIDParticleSize:
                         SafeStatusDataObject.ICModuleStatusList[e.Index].ColumnIDParticel = e.Value.ToString().ReplaceAllWithChar("ÿ", "-");
                         break;
                     case DeviceProperty.ConductivityDetectorConductivity:
@@ -424,10 +424,10 @@ namespace Velvivel.IC.RCNet.Virgo
                             SafeStatusDataObject.ICModuleStatusList[e.Index].ConductivityDetectorConductivity = cond * pol;
                             break;
                         }
-                    case DeviceProperty.PeristalticPumpMSMRate:
+                    case DeviceProperty.PeristalticMSMRate:
                         SafeStatusDataObject.ICModuleStatusList[e.Index].PeristalticMSMRate = (int) e.Value;
                         break;
-                    case DeviceProperty.PeristalticPumpMSMDirection:
+                    case DeviceProperty.PeristalticMSMDirection:
                         var direction = (Direction) e.Value;
                         // An unknown direction is shown as "backward".
                         var dirVal = "backward";
@@ -446,7 +446,7 @@ namespace Velvivel.IC.RCNet.Virgo
                         }
                         SafeStatusDataObject.ICModuleStatusList[e.Index].PeristalticMSMDirection = dirVal;
                         break;
-                    case DeviceProperty.PeristalticPumpMSMState:
+                    case DeviceProperty.PeristalticMSMState:
                         var peristalticMSMState = (PeristalticMSMStateValue)e.Value;
                         var state = "off";
                         switch (peristalticMSMState)
@@ -484,7 +484,7 @@ namespace Velvivel.IC.RCNet.Virgo
                         double lastSteppingInMin = SecToMin((int)e.Value);
                         SafeStatusDataObject.ICModuleStatusList[e.Index].MSMLastStepping = lastSteppingInMin;
                         break;
-                    case DeviceProperty.VaDetectorCellOnOff:
+                    case DeviceProperty.VaDetectorCellState:
                         // Enum.Parse throws on text that is not an OnOff name, and that leads to
                         // the fatal path.
                         OnOff onOff = (OnOff) Enum.Parse(typeof (OnOff), e.Value.ToString());
@@ -501,34 +501,34 @@ namespace Velvivel.IC.RCNet.Virgo
                         SafeStatusDataObject.ICModuleStatusList[e.Index].VaDetectorCellState = vaCellState;
                         SafeStatusDataObject.ICModuleStatusList[e.Index].VaDetectorCellIsOn = onOff == OnOff.On;
                         break;
-                    case DeviceProperty.VaDetectorBatteryVoltage:
+                    case DeviceProperty.VaDetectorInfoCharge:
                         SafeStatusDataObject.ICModuleStatusList[e.Index].VaDetectorInfoCharge = (double)e.Value;
                         break;
-                    case DeviceProperty.VaDetectorCurrent:
+                    case DeviceProperty.VaDetectorInfoCurrent:
                         SafeStatusDataObject.ICModuleStatusList[e.Index].VaDetectorInfoCurrent = (double)e.Value;
                         break;
-                    case DeviceProperty.VaDetectorPotential:
+                    case DeviceProperty.VaDetectorInfoPotential:
                         SafeStatusDataObject.ICModuleStatusList[e.Index].VaDetectorInfoPotential = (double)e.Value;
                         break;
-                    case DeviceProperty.VaDetectorTemperatureC:
+                    case DeviceProperty.VaDetectorInfoTemp:
                         SafeStatusDataObject.ICModuleStatusList[e.Index].VaDetectorInfoTemp = (double)e.Value;
                         break;
-                    case DeviceProperty.MSBMSBInput:
+                    case DeviceProperty.RemoteBoxInputs:
                         SafeStatusDataObject.ICMSBStatusList[e.Index].InputSignal= e.Value.ToString();
                         break;
-                    case DeviceProperty.MSBMSBOutput:
+                    case DeviceProperty.RemoteBoxOutputs:
                         SafeStatusDataObject.ICMSBStatusList[e.Index].OutputSignal = e.Value.ToString();
                         break;
-                    case DeviceProperty.MSBPosition:
+                    case DeviceProperty.DosinoGradientPort:
                         SafeStatusDataObject.ICMSBStatusList[e.Index].CockPosition = intValue.ToString();
                         break;
-                    case DeviceProperty.MSBVolume:
+                    case DeviceProperty.BuretActualVolume:
                         SafeStatusDataObject.ICMSBStatusList[e.Index].DosedVolume = doubleValue;
                         break;
-                    case DeviceProperty.MSBPistonPosition:
+                    case DeviceProperty.BuretPistonPos:
                         SafeStatusDataObject.ICMSBStatusList[e.Index].PistonPosition = intValue;
                         break;
-                    case DeviceProperty.MSBMessage:
+                    case DeviceProperty.DosinoDosingMode:
                         // Regeneration start is reported only when the message text equals the
                         // Regenerate mode name.
                         if (enumValue == DosinoDosingMode.Regeneration.ToString())
@@ -536,7 +536,7 @@ namespace Velvivel.IC.RCNet.Virgo
                             ReportStartOfRegeneration(e.Index);
                         }
                         break;
-                    case DeviceProperty.MSBNextVolume:
+                    case DeviceProperty.DosinoGradientVolume:
                         double curNextVolume = doubleValue;
                         // the first reading of NextVolume is the ActualVolume !
                         if (curNextVolume >= 0)
@@ -552,7 +552,7 @@ namespace Velvivel.IC.RCNet.Virgo
                             }
                         }
                         break;
-                    case DeviceProperty.MSBCockPosition:
+                    case DeviceProperty.BuretCockPos:
                         // A cock position of 0 or less is ignored, so the last valid position
                         // stays shown.
                         if (intValue > 0)
@@ -560,7 +560,7 @@ namespace Velvivel.IC.RCNet.Virgo
                             SafeStatusDataObject.ICMSBStatusList[e.Index].CockPosition = intValue.ToString();
                         }
                         break;
-                    case DeviceProperty.MSBDosingRate:
+                    case DeviceProperty.DosinoGradientFlow:
                         //DosingRate is not reseted to 0 after last dosing.
                         //DosinoRegenerationStatus acts as a write lock for the DosingRate
                         if (IsPartOfRegeneration(e.Index) || IsPartOfDoseInGradient(e.Index))
@@ -568,34 +568,34 @@ namespace Velvivel.IC.RCNet.Virgo
                             SafeStatusDataObject.ICMSBStatusList[e.Index].DosingRate = doubleValue;
                         }
                         break;
-                    case DeviceProperty.MSBStartDoseInGradient:
+                    case DeviceProperty.DosinoGradientRatio:
                         SafeStatusDataObject.ICMSBStatusList[e.Index].DosinoDoseInGradientStatus = (int)DeviceState.DOS_STAT_BUSY;
                         break;
-                    case DeviceProperty.MSBRegenerateClear:
+                    case DeviceProperty.DosinoRegenerationVolume:
                         SafeStatusDataObject.ICMSBStatusList[e.Index].DosinoRegenerationStatus = (int)DeviceState.DOS_STAT_BUSY;
                         SafeStatusDataObject.ICMSBStatusList[e.Index].DosedVolume = doubleValue;
                         break;
-                    case DeviceProperty.MSBRestartRegenerate:
+                    case DeviceProperty.DosinoRegenerationIdle:
                         SafeStatusDataObject.ICMSBStatusList[e.Index].DosinoRegenerationStatus = (int)DeviceState.DOS_STAT_IDLE;
                         break;
-                    case DeviceProperty.MSBUnknown0x1A:
+                    case DeviceProperty.DosinoRegenerationStopDosing:
                         SafeStatusDataObject.ICMSBStatusList[e.Index].DosinoRegenerationStatus = (int)DeviceState.DOS_STAT_IDLE;
                         break;
-                    case DeviceProperty.MSBUnknown0x1D:
+                    case DeviceProperty.DosinoRegenerationError:
                         // This status code is set as a raw number rather than a
                         // DeviceState member.
                         SafeStatusDataObject.ICMSBStatusList[e.Index].DosinoRegenerationStatus = 35;
                         break;
-                    case DeviceProperty.MSBUnknown0x15:
-                    case DeviceProperty.MSBUnknown0x16:
-                    case DeviceProperty.MSBUnknown0x17:
-                    case DeviceProperty.MSBUnknown0x18:
-                    case DeviceProperty.MSBUnknown0x19:
-                    case DeviceProperty.MSBUnknown0x1B:
-                    case DeviceProperty.MSBUnknown0x1C:
+                    case DeviceProperty.DosinoRegenerationMoveToEndVol:
+                    case DeviceProperty.DosinoRegenerationMoveToSolutionPos:
+                    case DeviceProperty.DosinoRegenerationAspirateSolution:
+                    case DeviceProperty.DosinoRegenerationMoveToDosePos:
+                    case DeviceProperty.DosinoRegenerationDoseSolution:
+                    case DeviceProperty.DosinoRegenerationStopGoPos:
+                    case DeviceProperty.DosinoRegenerationStopMakeStep:
                         SafeStatusDataObject.ICMSBStatusList[e.Index].DosinoRegenerationStatus = (int)DeviceState.DOS_STAT_BUSY;
                         break;
-                    case DeviceProperty.MSBUnknown0x08:
+                    case DeviceProperty.DosinoGradientStateError:
                         //Unbekannt. Kommt bei der Wartung der Pumpe vor.
                         break;
                 }              

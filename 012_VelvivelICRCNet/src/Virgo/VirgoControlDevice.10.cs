@@ -96,7 +96,7 @@ namespace Velvivel.IC.RCNet.Virgo
                     case DeviceProperty.Configuration_RESTORE_STATE:
                         // No specific state values assigned
                         break;
-                    case DeviceProperty.Configuration_PumpState:
+                    case DeviceProperty.PumpState:
                         // Enum.Parse accepts the number as text. A value with no matching member
                         // comes back as its digits, so a state such as 7 still prints "7" instead
                         // of failing.

@@ -283,7 +283,7 @@ namespace Velvivel.IC.RCNet.Virgo
                     // Regeneration time arrives in minutes and the instrument reports seconds, so
                     // 2.5 minutes becomes 150 seconds for the comparison.
                     var minRegenerationValueInSeconds = regenerationTime * 60;
-                    var currentRegenerationTime = this.GetIcPropertyInt(index, DeviceProperty.MsmRegenerationTimeSeconds);
+                    var currentRegenerationTime = this.GetIcPropertyInt(index, DeviceProperty.MSMStepTime);
                     Debug.LogFormat(MyName, "minRegenerationValueInSeconds: {0}, currentRegenerationTime: {1}", minRegenerationValueInSeconds, currentRegenerationTime);
                     // With the execution condition set, the step only runs once the module has
                     // regenerated for at least the requested time; otherwise nothing is stepped or
@@ -623,11 +623,11 @@ namespace Velvivel.IC.RCNet.Virgo
                         // property is broadcast with a null value and Unknown type.
                         switch (propertyId)
                         {
-                            case DeviceProperty.ECDetectorCurrentValue:
+                            case DeviceProperty.VaDetectorInfoPotential:
                                 type = ItemValueType.Float;
                                 value = this.GetVoltage();
                                 break;
-                            case DeviceProperty.CellOnOff:
+                            case DeviceProperty.VaDetectorCellState:
                                 type = ItemValueType.Enum;
                                 value = this.GetCellState() ? OnOff.On : OnOff.Off;
                                 break;
@@ -654,7 +654,7 @@ namespace Velvivel.IC.RCNet.Virgo
         public void SetCellConstant(int index, double cellConstant)
         {
             Debug.Log(MyName, $"index={index}, cellConstant={cellConstant}");
-            var currentCellConstant = this.GetIcPropertyInt(index, DeviceProperty.ConductivityCellConstant);
+            var currentCellConstant = this.GetIcPropertyInt(index, DeviceProperty.ConductivityDetectorCellConstant);
             Debug.LogFormat(MyName, "currentCellConstant: {0}", currentCellConstant);
             // The instrument holds the cell constant in tenths as an integer, so 0.83 becomes 8
             // after rounding; the write is skipped when that integer already matches.
@@ -662,7 +662,7 @@ namespace Velvivel.IC.RCNet.Virgo
             if (cellConstantInt != currentCellConstant)
             {
                 Debug.LogFormat(MyName, "new cellConstantInt: {0}", cellConstantInt);
-                this.SetDeviceProperty(index, DeviceProperty.ConductivityCellConstant, cellConstantInt, ItemValueType.Integer);
+                this.SetDeviceProperty(index, DeviceProperty.ConductivityDetectorCellConstant, cellConstantInt, ItemValueType.Integer);
             }
         }
 
@@ -699,7 +699,7 @@ namespace Velvivel.IC.RCNet.Virgo
                                     return result;
                                 }
                             }
-                            result =  this.SetDeviceProperty(index, DeviceProperty.ThermostatSetPoint, value, ItemValueType.Float);
+                            result =  this.SetDeviceProperty(index, DeviceProperty.ColumnHeaterTemperatureSet, value, ItemValueType.Float);
                             var executionState = (result == ReturnState.Ok) ? ExecutionState.succeeded : ExecutionState.failed;
                             // The log category depends on the outcome: a failed write is logged
                             // under a different code than a success.
@@ -773,14 +773,14 @@ namespace Velvivel.IC.RCNet.Virgo
         public void SetDetectorThermostat(int index, int temperatureSelection)
         {
             Debug.Log(MyName, $"index={index}, temperatureSelection={temperatureSelection}");
-            var currentSelection = this.GetIcPropertyInt(index, DeviceProperty.ConductivityTemperatureCompensationSelectionTypeHPCdand15CmbcCm);
+            var currentSelection = this.GetIcPropertyInt(index, DeviceProperty.ConductivityDetectorThermostat);
             Debug.Log(MyName, $"currentSelection: {currentSelection}");
             // The property is written only when the selection differs from what the instrument
             // reports, which avoids a needless write.
             if (temperatureSelection != currentSelection)
             {
                 Debug.LogFormat(MyName, "new temperature: {0}", temperatureSelection);
-                this.SetDeviceProperty(index, DeviceProperty.ConductivityTemperatureCompensationSelectionTypeHPCdand15CmbcCm, temperatureSelection, ItemValueType.Integer);
+                this.SetDeviceProperty(index, DeviceProperty.ConductivityDetectorThermostat, temperatureSelection, ItemValueType.Integer);
             }
         }
         #endregion ASPropertyRequests

@@ -58,7 +58,7 @@ namespace Velvivel.IC.RCNet.Virgo
                                 // 0.01 min (0.6 s) gives 0.
                                 int timeInterval = (int)TimeSpan.FromMinutes(timeIntervalMin).TotalSeconds;
 
-                                returnValue = SetDeviceProperty(msmIndex, DeviceProperty.msmTimeIntervalSeconds, timeInterval, ItemValueType.Integer);
+                                returnValue = SetDeviceProperty(msmIndex, DeviceProperty.MSMStepTimeSet, timeInterval, ItemValueType.Integer);
 
                                 if (returnValue == ReturnState.Ok)
                                 {
@@ -71,7 +71,7 @@ namespace Velvivel.IC.RCNet.Virgo
                                 {
                                     // This asks the device again for the regeneration state so the
                                     // displayed status follows the change.
-                                    RequestPropertyValue(icControl.InstrumentID, 0, msmIndex, DeviceProperty.msmRegenerationOn);
+                                    RequestPropertyValue(icControl.InstrumentID, 0, msmIndex, DeviceProperty.MSMAutoStepState);
                                     // The success entry logs the interval in minutes in the
                                     // current culture. The failure entry below logs it in seconds.
                                     var firstParam = LogHelper.Instance.GetParamList(null, (msmIndex + 1).ToString(), timeIntervalMin.ToString(CultureInfo.CurrentCulture), "on", "", "", "", "", configDataObject.DeviceName, "");
@@ -119,7 +119,7 @@ namespace Velvivel.IC.RCNet.Virgo
 
                 if (returnValue == ReturnState.Ok)
                 {
-                    RequestPropertyValue(icControl.InstrumentID, 0, index, DeviceProperty.msmRegenerationOn);
+                    RequestPropertyValue(icControl.InstrumentID, 0, index, DeviceProperty.MSMAutoStepState);
 
                     var firstParam = LogHelper.Instance.GetParamList(null, (index + 1).ToString(), "N/A", "off", "", "", "", "", configDataObject.DeviceName, "");
                     var secondParam = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
@@ -471,7 +471,7 @@ namespace Velvivel.IC.RCNet.Virgo
                     }
 
                     // Schedule MinPress change task for execution on the device
-                    returnValue = this.SetDeviceProperty(index, DeviceProperty.MinPressure, pMin, ItemValueType.Float);
+                    returnValue = this.SetDeviceProperty(index, DeviceProperty.PumpPressureMin, pMin, ItemValueType.Float);
 
                     if (returnValue == ReturnState.Ok)
                     {
@@ -479,7 +479,7 @@ namespace Velvivel.IC.RCNet.Virgo
                         // cache never holds a value the device refused.
                         pumpPMinBar[index] = pMin;
                         // Schedule MaxPress change task for execution on the device
-                        returnValue = this.SetDeviceProperty(index, DeviceProperty.MaxPressure, pMax, ItemValueType.Float);
+                        returnValue = this.SetDeviceProperty(index, DeviceProperty.PumpPressureMax, pMax, ItemValueType.Float);
 
                         if (returnValue == ReturnState.Ok)
                         {
@@ -487,7 +487,7 @@ namespace Velvivel.IC.RCNet.Virgo
                             // sent, not the requested value.
                             pumpPMaxBar[index] = pMax;
                             // Schedule Flow change task for execution on the device
-                            returnValue = this.SetDeviceProperty(index, DeviceProperty.Flow, flow, ItemValueType.Float);
+                            returnValue = this.SetDeviceProperty(index, DeviceProperty.PumpFlowSet, flow, ItemValueType.Float);
 
                             if (returnValue == ReturnState.Ok)
                             {

@@ -109,7 +109,7 @@ namespace Velvivel.IC.RCNet.Virgo
                 return;
 
             // The change is skipped when the ready monitor for this index is not active.
-            if (!ReadyMonitorActive(e.Index, DeviceProperty.ReadyMonitor))
+            if (!ReadyMonitorActive(e.Index, DeviceProperty.PumpState))
                 return;
 
             // method finished
@@ -544,17 +544,17 @@ namespace Velvivel.IC.RCNet.Virgo
             // column in that slot, so the result can hold 0 to 4 entries.
             for (int i = 0; i < 4; ++i)
             {
-                string type = GetIcPropertyString(i, DeviceProperty.SeparationColumnType);
+                string type = GetIcPropertyString(i, DeviceProperty.ColumnIDType);
                 if(!string.IsNullOrEmpty(type))
                 {
                     var column = new Column
                     {
                         Type = type,
-                        SerialNumber = GetIcPropertyString(i, DeviceProperty.SeparationColumnSerial),
-                        OrderNumber = GetIcPropertyString(i, DeviceProperty.SeparationColumnNr),
-                        ParticleSize = GetIcPropertyFloat(i, DeviceProperty.SeparationColumnPartSize),
-                        Length = GetIcPropertyInt(i, DeviceProperty.SeparationColumnLen),
-                        InnerDiameter = GetIcPropertyFloat(i, DeviceProperty.SeparationColumnDiam),
+                        SerialNumber = GetIcPropertyString(i, DeviceProperty.ColumnIDSerial),
+                        OrderNumber = GetIcPropertyString(i, DeviceProperty.ColumnIDCatNo),
+                        ParticleSize = GetIcPropertyFloat(i, DeviceProperty.ColumnIDParticleSize),
+                        Length = GetIcPropertyInt(i, DeviceProperty.ColumnIDLength),
+                        InnerDiameter = GetIcPropertyFloat(i, DeviceProperty.ColumnIDInnerDiameter),
                     };
 
                     result.Add(column);
@@ -565,7 +565,7 @@ namespace Velvivel.IC.RCNet.Virgo
 
         internal string GetCellType(int index)
         {
-            return GetIcPropertyString(index, DeviceProperty.DetCellType);
+            return GetIcPropertyString(index, DeviceProperty.VaDetectorCellIdIdentType);
         }
 
         internal bool GetCellState()

@@ -111,54 +111,54 @@ namespace Velvivel.IC.RCNet.Virgo
         {
             Debug.Log(Debug.CLASS_MEMBER_LEVEL, "");
             bool returnValue;
-            if (moduleIndex > -1 && property != DeviceProperty.DEVICE_PROPERTY_UNKNOWN)
+            if (moduleIndex > -1 && property != DeviceProperty.Unknown)
             {
                 string type = "an unknown";
                 var hasProperty = true;
                 switch (property)
                 {
-                    case DeviceProperty.DEGASS_PROPERTY_PRESSURE:
-                    case DeviceProperty.DEGASS_PROPERTY_OVER_PRESSURE:
+                    case DeviceProperty.DegasserState:
+                    case DeviceProperty.DegasserIdentState:
                         type = "the degasser";
                         break;
-                    case DeviceProperty.INJ_PROPERTY_PRESSURE:
-                    case DeviceProperty.INJ_PROPERTY_OVER_PRESSURE:
+                    case DeviceProperty.InjectorState:
+                    case DeviceProperty.InjectorIdentState:
                         type = "the injector";
                         break;
-                    case DeviceProperty.MCS_PROPERTY_PRESSURE:
-                    case DeviceProperty.MCS_PROPERTY_OVER_PRESSURE:
+                    case DeviceProperty.MCSState:
+                    case DeviceProperty.MCSIdentState:
                         type = "the MCS";
                         break;
-                    case DeviceProperty.MSM_PROPERTY_STATE:
-                    case DeviceProperty.MSM_PROPERTY_OUT_OF_RANGE:
+                    case DeviceProperty.MSMState:
+                    case DeviceProperty.MSMIdentState:
                         type = "the MSM";
                         break;
-                    case DeviceProperty.PERI_PROPERTY_FLOW:
-                    case DeviceProperty.PERI_PROPERTY_OVER_FLOW:
+                    case DeviceProperty.PeristalticMSMState:
+                    case DeviceProperty.PeristalticMSMIdentState:
                         type = "the peristaltic pump";
                         break;
-                    case DeviceProperty.PUMP_PROPERTY_FLOW:
-                    case DeviceProperty.PUMP_PROPERTY_PRESSURE:
-                    case DeviceProperty.PUMP_PROPERTY_PRESSURE_ERROR:
+                    case DeviceProperty.PumpState:
+                    case DeviceProperty.PumpPressureLimits:
+                    case DeviceProperty.PumpHeadState:
                         type = "the pump";
                         break;
-                    case DeviceProperty.GRAD_PROPERTY_CONCENTRATION_A:
-                    case DeviceProperty.GRAD_PROPERTY_CONCENTRATION_B:
-                    case DeviceProperty.GRAD_PROPERTY_STATUS:
-                    case DeviceProperty.GRAD_PROPERTY_OVER_PRESSURE:
+                    case DeviceProperty.PumpGradientHighVT:
+                    case DeviceProperty.PumpGradientHighK:
+                    case DeviceProperty.PumpGradientInfoState:
+                    case DeviceProperty.PumpGradientInfoFlow:
                         type = "the gradient pump";
                         break;
-                    case DeviceProperty.COND_PROPERTY_VALUE:
-                    case DeviceProperty.COND_PROPERTY_PRESSURE:
+                    case DeviceProperty.ConductivityDetectorState:
+                    case DeviceProperty.ConductivityDetectorState1:
                         type = "the conductivity detector";
                         break;
-                    case DeviceProperty.DET_PROPERTY_MEASURED_VALUE:
-                    case DeviceProperty.DET_PROPERTY_PRESSURE:
-                    case DeviceProperty.DET_PROPERTY_GAS_PRESSURE:
-                    case DeviceProperty.DET_PROPERTY_NBS_TEMPERATURE:
-                    case DeviceProperty.DET_ERROR_PRESSURE:
-                    case DeviceProperty.DET_PROPERTY_B_VOLTAGE:
-                    case DeviceProperty.IZ_DET_VOLTAGE_1:
+                    case DeviceProperty.VaDetectorInfoCurrent:
+                    case DeviceProperty.VaDetectorInfoRaw:
+                    case DeviceProperty.VaDetectorErrorValue:
+                    case DeviceProperty.VaDetectorInfoTemp:
+                    case DeviceProperty.VaDetectorInfoStatus:
+                    case DeviceProperty.VaDetectorInfoPotential:
+                    case DeviceProperty.VaDetectorDiagActStatus:
                         type = "the amperometric detector";
                         break;
                     // Any property not listed above keeps the text "an unknown" and falls back to
@@ -173,7 +173,7 @@ namespace Velvivel.IC.RCNet.Virgo
                 // A leak always gives the fixed leak text, whatever the module type. Otherwise a
                 // known property gives the short message, and an unknown one gives the message
                 // that includes the property.
-                message = property == DeviceProperty.LEAK_PROPERTY_STATE_CHANGED ? "A leak was detected" : hasProperty ? msg : msg1;
+                message = property == DeviceProperty.LeakAlarm ? "A leak was detected" : hasProperty ? msg : msg1;
                 Debug.LogErrorFormat(Debug.CLASS_MEMBER_LEVEL, message);
                 returnValue = true;
                 counter++;
@@ -696,26 +696,26 @@ namespace Velvivel.IC.RCNet.Virgo
                             value = (int)e.Value;
                             switch (e.ItemId)
                             {
-                                case DeviceProperty.MSM_PROPERTY_STATE: //  501 // MSMs don't automatically activate and connect to the MSB after connecting the IC. To force the activation the connection state of every cable in the IC must be updated.                        
+                                case DeviceProperty.MSMState: //  501 // MSMs don't automatically activate and connect to the MSB after connecting the IC. To force the activation the connection state of every cable in the IC must be updated.                        
                                     MsmStateChanged(e.Index, e.Value);
                                     break;
 
-                                case DeviceProperty.COND_PROPERTY_PUMP_STATE: //11573
+                                case DeviceProperty.VaDetectorHeaterInfoTolerance: //11573
                                     ReadyMonitorUpdate(e.Index, e.ItemId, value);
                                     break;
                                 // The flow value is corrected before the ready monitor is updated,
                                 // so the monitor works with the corrected value.
-                                case DeviceProperty.PUMP_PROPERTY_FLOW:     // 113 A method can not go to Ready if the current flow is wrong.
+                                case DeviceProperty.PumpState:     // 113 A method can not go to Ready if the current flow is wrong.
                                     CorrectPumpFlowIncrement(e);
                                     ReadyMonitorUpdate(e.Index, e.ItemId, value);
                                     break;
-                                case DeviceProperty.GRAD_PROPERTY_STATUS: // 11147 
+                                case DeviceProperty.PumpGradientInfoState: // 11147 
                                     ReadyMonitorUpdate(e.Index, e.ItemId, value);
                                     break;
-                                case DeviceProperty.INJ_PROPERTY_STATUS: // 705
+                                case DeviceProperty.ColumnHeaterTolerance: // 705
                                     ReadyMonitorUpdate(e.Index, e.ItemId, value);
                                     break;
-                                case DeviceProperty.PUMP_PROPERTY_OVER_PRESSURE:
+                                case DeviceProperty.PumpOverPressure:
                                     switch ((YesNo)e.Value)
                                     {
                                         case YesNo.No:
@@ -735,7 +735,7 @@ namespace Velvivel.IC.RCNet.Virgo
                                             throw new ArgumentOutOfRangeException("over");
                                     }
                                     break;
-                                case DeviceProperty.PUMP_PROPERTY_UNDER_PRESSURE:
+                                case DeviceProperty.PumpUnderPressure:
                                     switch ((YesNo)e.Value)
                                     {
                                         case YesNo.No:
@@ -751,7 +751,7 @@ namespace Velvivel.IC.RCNet.Virgo
                                             throw new ArgumentOutOfRangeException("under");
                                     }
                                     break;
-                                case DeviceProperty.LEAK_PROPERTY_STATE_CHANGED:
+                                case DeviceProperty.LeakAlarm:
                                     switch ((LeakAlarmValue)e.Value)
                                     {
                                         case LeakAlarmValue.Off:
@@ -771,7 +771,7 @@ namespace Velvivel.IC.RCNet.Virgo
                         case ItemValueType.Float:
                             switch (e.ItemId)
                             {
-                                case DeviceProperty.PUMP_PROPERTY_MAX_FLOW: // 109
+                                case DeviceProperty.PumpFlowActual: // 109
                                     double d;
                                     // The decimal separator is replaced before the parse, so the
                                     // value parses under the current culture. If the parse fails,
@@ -787,7 +787,7 @@ namespace Velvivel.IC.RCNet.Virgo
                                     }
                                     break;
 
-                                case DeviceProperty.PUMP_PROPERTY_MAX_PRESSURE: // 110
+                                case DeviceProperty.PumpPressureActual: // 110
                                     double d1;
                                     if (double.TryParse(Misc.ReplaceDecimalPoint(e.Value.ToString()), out d1))
                                     {

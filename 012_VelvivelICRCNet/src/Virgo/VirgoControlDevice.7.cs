@@ -63,7 +63,7 @@ namespace Velvivel.IC.RCNet.Virgo
                         {
                             flow = 0.0;
                         }
-                        SetDeviceProperty(index, DeviceProperty.General_Backup_Flow, flow, ItemValueType.Float);
+                        SetDeviceProperty(index, DeviceProperty.PumpFlowSet, flow, ItemValueType.Float);
                         flow = -1.0;
                         startUpTime = -1;
                     }
@@ -165,7 +165,7 @@ namespace Velvivel.IC.RCNet.Virgo
             var result = icControl.MainControl.GetPropertyValue(
                 deviceID,
                 index,
-                DeviceProperty.General_Injection_Count,
+                DeviceProperty.ColumnIDMonitoringInjectCount,
                 out object currentValue,
                 out ItemValueType itemValueType);
 
@@ -183,7 +183,7 @@ namespace Velvivel.IC.RCNet.Virgo
                 injectCount += increaseBy;
                 Debug.Log($"new     injectCount={injectCount}");
 
-                result = icControl.MainControl.SetPropertyValue(deviceID, index, DeviceProperty.General_Injection_Count, injectCount, itemValueType);
+                result = icControl.MainControl.SetPropertyValue(deviceID, index, DeviceProperty.ColumnIDMonitoringInjectCount, injectCount, itemValueType);
                 if (result != ReturnState.Ok)
                 {
                     Debug.LogError($"SetPropertyValue failed. result={result}");
@@ -208,7 +208,7 @@ namespace Velvivel.IC.RCNet.Virgo
             var result = icControl.MainControl.GetPropertyValue(
                 deviceID,
                 index,
-                DeviceProperty.General_Column_Operating_Time,
+                DeviceProperty.ColumnIDMonitoringOperationTime,
                 out object currentValue,
                 out ItemValueType itemValueType);
 
@@ -228,7 +228,7 @@ namespace Velvivel.IC.RCNet.Virgo
                         result = icControl.MainControl.SetPropertyValue(
                             deviceID,
                             index,
-                            DeviceProperty.General_Column_Operating_Time,
+                            DeviceProperty.ColumnIDMonitoringOperationTime,
                             operatingHours,
                             itemValueType);
                         if (result == ReturnState.Ok)
@@ -240,7 +240,7 @@ namespace Velvivel.IC.RCNet.Virgo
                             columnOperatingHoursCounters[index].Reset();
                             // Asks the instrument for the property again so the cached value
                             // matches what was written.
-                            RequestPropertyValue(icControl.InstrumentID, deviceID, index, DeviceProperty.General_Column_Operating_Time);
+                            RequestPropertyValue(icControl.InstrumentID, deviceID, index, DeviceProperty.ColumnIDMonitoringOperationTime);
                         }
                         else
                         {
@@ -270,7 +270,7 @@ namespace Velvivel.IC.RCNet.Virgo
         /// <param name="index"></param>
         private void WritePumpMaxPressure(int deviceID, int index)
         {
-            var result = icControl.MainControl.GetPropertyValue(deviceID, index, DeviceProperty.General_Pump_Max_Pressure, out object currentValue, out ItemValueType itemValueType);
+            var result = icControl.MainControl.GetPropertyValue(deviceID, index, DeviceProperty.PumpPressureMax, out object currentValue, out ItemValueType itemValueType);
             if (result == ReturnState.Ok && !string.IsNullOrEmpty(currentValue.ToString()))
             {
                 Debug.Log($"index={index}, current maxPressure={currentValue}, itemValueType={itemValueType}");
@@ -285,7 +285,7 @@ namespace Velvivel.IC.RCNet.Virgo
                         {
                             maxPressure = pumpMonitors[index].MaxPressure;
                             Debug.Log($"index={index}, new     maxPressure={maxPressure}");
-                            result = icControl.MainControl.SetPropertyValue(deviceID, index, DeviceProperty.General_Pump_Max_Pressure, maxPressure, itemValueType);
+                            result = icControl.MainControl.SetPropertyValue(deviceID, index, DeviceProperty.PumpPressureMax, maxPressure, itemValueType);
                             if (result != ReturnState.Ok)
                             {
                                 Debug.LogError($"SetPropertyValue failed. result={result}");
@@ -318,7 +318,7 @@ namespace Velvivel.IC.RCNet.Virgo
         /// <param name="index"></param>
         private void WritePumpMaxFlow(int deviceID, int index)
         {
-            var result = icControl.MainControl.GetPropertyValue(deviceID, index, DeviceProperty.General_Pump_Max_Flow, out object currentValue, out ItemValueType itemValueType);
+            var result = icControl.MainControl.GetPropertyValue(deviceID, index, DeviceProperty.PumpFlowRangeMax, out object currentValue, out ItemValueType itemValueType);
             if (result == ReturnState.Ok && !string.IsNullOrEmpty(currentValue.ToString()))
             {
                 Debug.Log($"index={index}, current maxFlow={currentValue}, itemValueType={itemValueType}");
@@ -332,7 +332,7 @@ namespace Velvivel.IC.RCNet.Virgo
                         {
                             maxFlow = pumpMonitors[index].MaxFlow;
                             Debug.Log($"index={index}, new     maxFlow={maxFlow}");
-                            result = icControl.MainControl.SetPropertyValue(deviceID, index, DeviceProperty.General_Pump_Max_Flow, maxFlow, itemValueType);
+                            result = icControl.MainControl.SetPropertyValue(deviceID, index, DeviceProperty.PumpFlowRangeMax, maxFlow, itemValueType);
                             if (result != ReturnState.Ok)
                             {
                                 Debug.LogError($"SetPropertyValue failed. result={result}");
@@ -451,7 +451,7 @@ namespace Velvivel.IC.RCNet.Virgo
                     Debug.LogFormat(string.Format("updating to {0}, desired: {1}", current, item.DesiredState));
                     // States above 1 only appear for pumps outside a gradient. Those monitors are
                     // marked satisfied at once, whatever state was desired.
-                    if (item.Id == DeviceProperty.General_Pump_Control_State && current > 1 && !IsPartOfGradient(index)) // some pumps went to flow or Pressure...
+                    if (item.Id == DeviceProperty.PumpState && current > 1 && !IsPartOfGradient(index)) // some pumps went to flow or Pressure...
                     {
                         // Workaround to fix pumps syringe drive circle not stopping:
                         // pumps go to Stop state and then to Pressure or Flow state
@@ -592,7 +592,7 @@ namespace Velvivel.IC.RCNet.Virgo
             {
                 // The leak alarm is read from index 0, as one value for the whole instrument. Read
                 // errors are logged and passed on to the caller.
-                ret = GetIcProperty<LeakAlarmValue>(0, DeviceProperty.General_Leak_Alarm);
+                ret = GetIcProperty<LeakAlarmValue>(0, DeviceProperty.LeakAlarm);
             }
             catch (Exception ex)
             {

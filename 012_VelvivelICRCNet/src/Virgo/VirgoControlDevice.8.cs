@@ -118,13 +118,13 @@ namespace Velvivel.IC.RCNet.Virgo
                     // Waits half a second before reading the state, presumably to let a preceding
                     // pump command take effect. The delay blocks the calling thread.
                     Thread.Sleep(500);
-                    var pumpState = GetIcProperty<PumpStateValue>(pump.Index, DeviceProperty.Pump_State);
+                    var pumpState = GetIcProperty<PumpStateValue>(pump.Index, DeviceProperty.PumpState);
                     if (PumpStateValue.GO != pumpState)
                     {
                         var monitor = new ReadyStateMonitor
                         {
                             Index = pump.Index,
-                            Id = DeviceProperty.Pump_State,
+                            Id = DeviceProperty.PumpState,
                             DesiredState = (int)PumpStateValue.GO,
                             CurrentState = (int)pumpState,
                         };
@@ -162,11 +162,11 @@ namespace Velvivel.IC.RCNet.Virgo
                     var state =
                         GetIcProperty<ColumnHeaterToleranceValue>(
                             0,
-                            DeviceProperty.ColumnHeater_Arrival);
+                            DeviceProperty.ColumnHeaterTolerance);
                     var monitor = new ReadyStateMonitor
                     {
                         Index = 0,
-                        Id = DeviceProperty.ColumnHeater_Arrival,
+                        Id = DeviceProperty.ColumnHeaterTolerance,
                         DesiredState =
                             (int)ColumnHeaterToleranceValue.STABLE,
                         CurrentState = (int)state,
@@ -179,7 +179,7 @@ namespace Velvivel.IC.RCNet.Virgo
                 {
                     returnResult = SetDeviceProperty(
                         0,
-                        DeviceProperty.ColumnHeater_Temperature,
+                        DeviceProperty.ColumnHeaterTemperatureSet,
                         methodDataObject.Thermostat.ColumnHeaterTemp,
                         ItemValueType.Float);
                 }
@@ -273,7 +273,7 @@ namespace Velvivel.IC.RCNet.Virgo
                 ReturnState returnResult = icControl.MainControl.SetPropertyValue(
                     0,
                     conductivityDetector.Index,
-                    DeviceProperty.ConductivityDetector_TempCompCoefficient,
+                    DeviceProperty.ConductivityDetectorTemperatureCoefficient,
                     tempCoefficients,
                     ItemValueType.Integer);
 
@@ -671,7 +671,7 @@ namespace Velvivel.IC.RCNet.Virgo
 
                 ReturnState returnStateTime = SetDeviceProperty(
                     msm.Index,
-                    DeviceProperty.Msm_RegenerationTime,
+                    DeviceProperty.MSMStepTimeSet,
                     secondsCount,
                     ItemValueType.Integer);
                 // When a dosing device with at least one active solution exists, the dosing
@@ -774,11 +774,11 @@ namespace Velvivel.IC.RCNet.Virgo
                 var commandParams = new List<CommandParam>
                 {
                     new CommandParam(
-                        (int)DeviceProperty.PerPump_PumpRate,
+                        (int)VirgoDevicePropertySet.PeristalticPumpRate,
                         pumpRate,
                         CommandParam.ParamValueType.Integer),
                     new CommandParam(
-                        (int)DeviceProperty.PerPump_PumpSwitch,
+                        (int)VirgoDevicePropertySet.PeristalticPumpOnOff,
                         onOff,
                         CommandParam.ParamValueType.Enum)
                 };

@@ -107,8 +107,8 @@ namespace Velvivel.IC.RCNet.Virgo
             pumpStartParamsList[index].StartUpTime = startUpTime;
 
             // Set pump On
-            var pumpState = GetIcProperty<PumpStateValue>(index, DeviceProperty.STATE);
-            var currentPumpFlow = GetIcProperty<double>(index, DeviceProperty.FLOW);
+            var pumpState = GetIcProperty<PumpStateValue>(index, DeviceProperty.PumpState);
+            var currentPumpFlow = GetIcProperty<double>(index, DeviceProperty.PumpFlowActual);
 
 
             var cmd = new RCNet.Helper.DirectCommand(Guid.Empty, "SetPumpOn", 0, (int)index, parameters);
@@ -136,7 +136,7 @@ namespace Velvivel.IC.RCNet.Virgo
                 var monitor = new ReadyStateMonitor
                 {
                     Index = index,
-                    Id = DeviceProperty.STATE,
+                    Id = DeviceProperty.PumpState,
                     DesiredState = (int)PumpStateValue.GO,
                     CurrentState = (int)PumpStateValue.RAMP
                 };

@@ -134,8 +134,8 @@ namespace Velvivel.IC.RCNet.Virgo
             // ready check can compare it with the Ok state it has to reach.
             if (module.MonitorTemperatureStability)
             {
-              VaDetectorHeaterTolerance state = GetIcProperty<VaDetectorHeaterTolerance>(module.Index, DeviceProperty.VADetectorHeaterTolerance);
-              var monitor = new ReadyStateMonitor { Index = module.Index, Id = DeviceProperty.VADetectorHeaterTolerance, DesiredState = (int)VaDetectorHeaterTolerance.Stable, CurrentState = (int)state };
+              VaDetectorHeaterTolerance state = GetIcProperty<VaDetectorHeaterTolerance>(module.Index, DeviceProperty.VaDetectorHeaterInfoTolerance);
+              var monitor = new ReadyStateMonitor { Index = module.Index, Id = DeviceProperty.VaDetectorHeaterInfoTolerance, DesiredState = (int)VaDetectorHeaterTolerance.Stable, CurrentState = (int)state };
               ReadyMonitorAdd(monitor);
             }
 

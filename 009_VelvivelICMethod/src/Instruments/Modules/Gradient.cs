@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Globalization;
-using System.Linq;
 using System.Xml;
 using System.Xml.Serialization;
 
@@ -49,13 +48,22 @@ namespace Velvivel.IC.Method.Instruments.Modules
         public Pump PumpD { get; set; }
 
         /// <summary>
-        /// The pumps A to D that are set, in that order.
+        /// All pumps of the instrument in pump order, those in the gradient (IsPartOfGradient) and
+        /// the others; position i is bit i of the pump control list.
         /// </summary>
-        [XmlIgnore]
-        public List<Pump> AllPumps
-        {
-            get { return new[] { PumpA, PumpB, PumpC, PumpD }.Where(pump => pump != null).ToList(); }
-        }
+        [XmlArrayItem(typeof(Pump))]
+        public List<Pump> AllPumps { get; set; } = new List<Pump>();
+
+        /// <summary>
+        /// Names of the eluents A to D.
+        /// </summary>
+        public string EluentA { get; set; }
+
+        public string EluentB { get; set; }
+
+        public string EluentC { get; set; }
+
+        public string EluentD { get; set; }
 
         public int EluentAStartPercentage { get; set; }
 
@@ -73,7 +81,7 @@ namespace Velvivel.IC.Method.Instruments.Modules
 
         public bool UseStartUpTime { get; set; }
 
-        public float StartUpTime { get; set; }
+        public int StartUpTime { get; set; }
 
         internal void ToEmpowerXml(XmlElement parent)
         {
@@ -81,7 +89,7 @@ namespace Velvivel.IC.Method.Instruments.Modules
             EmpowerXml.AppendFieldNameType(parent, "Active", Active ? "Yes" : "No", ReportValueType.String, "");
             EmpowerXml.AppendFieldNameTypeUnit(parent, "Flow", Flow.ToString(CultureInfo.CurrentCulture), ReportValueType.Float, ReportUnit.mlPerMin);
             var shares = new[] { EluentAStartPercentage, EluentBStartPercentage, EluentCStartPercentage, EluentDStartPercentage };
-            for (var i = 0; i < AllPumps.Count && i < shares.Length; i++)
+            for (var i = 0; i < NumberOfPumps && i < shares.Length; i++)
             {
                 EmpowerXml.AppendFieldNameTypeUnit(parent, "Eluent " + (char)('A' + i), shares[i].ToString(CultureInfo.CurrentCulture), ReportValueType.Float, ReportUnit.percentage);
             }

@@ -13,6 +13,7 @@ using Velvivel.IC.RCNet.LogHelpers;
 using Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Dosino;
 using Agilent.RapidControl.Types;
 using Velvivel.IC.Control.ErrorResource;
+using static Velvivel.IC.Method.FloatExtensions;
 
 namespace Velvivel.IC.RCNet.Virgo.Control
 {

@@ -187,6 +187,22 @@ namespace Velvivel.IC.Method.TimeProgram.TimeProgramData.Gradient
 
         public Gradient Gradient { get; set; }
 
+        /// <summary>
+        /// The eluent line (1 = A to 4 = D) this step switches to when the gradient is simulated
+        /// without a gradient pump; 0 is none (see GradientDataTimeTableChanger).
+        /// </summary>
+        public int Line { get; set; }
+
+        /// <summary>
+        /// End of the step in min.
+        /// </summary>
+        public float TimeTo { get; set; }
+
+        /// <summary>
+        /// Duration of the step's command in s.
+        /// </summary>
+        public float CommandDuration { get; set; }
+
         public float Time
         {
             get { return myTime; }
