@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Xml;
 using System.Windows;
+using System.Runtime.CompilerServices;
 using System.Xml.Serialization;
 
 namespace Velvivel.IC.RCNet
@@ -42,7 +43,7 @@ namespace Velvivel.IC.RCNet
             }
             catch (Exception e)
             {
-                MessageBox.Show(String.Format("Get XML failed for type {0}. Exception ({1}) {2}", typeof(T), e.GetType(), e));
+                ShowMessage(String.Format("Get XML failed for type {0}. Exception ({1}) {2}", typeof(T), e.GetType(), e));
                 // On failure the out string is always String.Empty, so callers that ignore the
                 // return value still get a non-null string.
                 xml = String.Empty;
@@ -76,9 +77,23 @@ namespace Velvivel.IC.RCNet
             catch (Exception e)
             {
                 // The message includes the input XML, which helps locate the malformed text.
-                MessageBox.Show(String.Format("Set XML failed for type {0}. Exception ({1}) {2}:{3}{4}.", typeof(T), e.GetType(), e, Environment.NewLine, xml));
+                ShowMessage(String.Format("Set XML failed for type {0}. Exception ({1}) {2}:{3}{4}.", typeof(T), e.GetType(), e, Environment.NewLine, xml));
                 return false;
             }
+        }
+
+        // WPF's MessageBox stands in its own method, so that PresentationFramework is loaded only when a message is
+        // shown; where WPF is missing (Mono) the message goes to the log.
+        private static void ShowMessage(string text)
+        {
+            try { ShowMessageBox(text); }
+            catch (FileNotFoundException) { Helper.Debug.LogError(1, text); }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static void ShowMessageBox(string text)
+        {
+            MessageBox.Show(text);
         }
     }
 }

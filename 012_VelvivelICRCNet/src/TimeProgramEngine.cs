@@ -1045,7 +1045,7 @@ namespace Velvivel.IC.RCNet
             {
                 // The name only labels the pool thread in the debugger and logs while the handler
                 // runs.
-                Thread.CurrentThread.Name = "NotifyTimeprogramEngineStateChange";
+                if (Thread.CurrentThread.Name == null) Thread.CurrentThread.Name = "NotifyTimeprogramEngineStateChange";
                 handler(this, new TimeProgramEngineEventHandlerArgs { State = newState, DeviceNumber = deviceNumber });
             });
         }

@@ -1466,6 +1466,10 @@ namespace Velvivel.IC.RCNet
                         }
 
                         Debug.Log(1, "deviceControlDictionary.TryAdd succeeded");
+                        if (device is IRCControlBasicStateInfoEvents stateInfoEvents)
+                        {
+                            stateInfoEvents.StateInfoChanged += stateInfos => StateInfoChanged(deviceNum, stateInfos);
+                        }
                     }
                 }
             }

@@ -17,15 +17,21 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using System.Xml.Linq;
+using Agilent.RapidControl.AnalyticalResults;
 using Agilent.RapidControl.AutoConfigControlInterfaces;
 using Agilent.RapidControl.ConfigInterfaces;
 using Agilent.RapidControl.DataInterfaces;
+using Agilent.RapidControl.KeyValueIdentificationInterfaces;
+using Agilent.RapidControl.KeyValueInterfaces;
 using Agilent.RapidControl.ProcessInterfaces;
+using Agilent.RapidControl.ResourceInterfaces;
+using Agilent.RapidControl.SampleExtensionInterfaces;
 using Agilent.RapidControl.Types;
 using Agilent.RapidControl.UI.AutoConfigInterfaces;
 using Agilent.RapidControl.UI.ConfigInterfaces;
 using Agilent.RapidControl.UI.MethodInterfaces;
 using Agilent.RapidControl.UI.PlugInProviderInterfaces;
+using Agilent.RapidControl.UI.StatusInterfaces;
 using Agilent.RapidControl.UnifiedControlInterfaces;
 
 namespace RapidControlHost
@@ -33,13 +39,22 @@ namespace RapidControlHost
     internal static class Program
     {
         private const string Help = @"commands:
+  samplecenter                       plug in the Alias sample center stand-in (stubs/alias_sc): its port into VELVIVEL_SC_PORT
   autoconfig                         find the instruments (AutoConfigUI + AutoConfigIF), number them 1..n
   config <devnum> <file|default:<Virgo|Flamingo|Alias|Lumen|EluentPM>>   a device's configuration XML
   init                               SetConfigSettings, SetConnectionInfo, SetInstrumentInfo, InitializeDevice
   wait <seconds>                     let the drivers work and print their events
   status                             GetDeviceStatus and the basic states of every device
   direct <devnum> <xml|file|Command [device=n] [index=n] [<param id>=<value>...]>   DoDirectControl
+  request <devnum> <xml|file|Command [device=n] [index=n] ...>   DoRequestResponse
+  statusui <devnum> [close after s]  show the device's StatusPanelUI, fed with GetDeviceStatus every second
+  resource <devnum> <key> [id...]    GetResourceInterface and the values of the named resource properties
+  containers <devnum>                upload the sample container device and a container, SetSampleContainer, download
+  extension <devnum> [id=value...]   the sample extensions the configuration offers; validate and set the values
+  analytical <devnum>                GetAnalyticalResultData of result 1
   download <devnum> <file|default>   the method XML the next run downloads
+  method <devnum>                    ProcessIF: resolve, report (FormatMethodSettingsXML), audit trail default -> method
+  pretreat <devnum> <file|default>   ProcessIF pretreat settings, DownloadPretreatSettings, UploadPretreatSettings
   run [seconds] [vial] [volume]      one run; seconds default to the methods' run time
   configui <devnum> [close after s]  show the ConfigUI, take its settings on close
   methodui <devnum> [close after s]  show the MethodUI, take its settings on close
@@ -63,6 +78,7 @@ namespace RapidControlHost
         private static IRCUnifiedControlRun control;
         private static IRCStatusDashboardPlugInProviderBase statusProvider;
         private static bool online, inRun;
+        private static StandIns.AliasSampleCenterStandIn sampleCenter;
 
         private sealed class Device
         {
@@ -94,6 +110,7 @@ namespace RapidControlHost
             }
             try { if (control != null) Terminate(); }
             catch (Exception ex) { Say("error: " + Describe(ex)); }
+            sampleCenter?.Dispose();
             return 0;
         }
 
@@ -105,17 +122,26 @@ namespace RapidControlHost
 
         private static void Execute(string[] w, string rest)
         {
-            if (control == null && new[] { "status", "direct", "run", "terminate" }.Contains(w[0]))
+            if (control == null && new[] { "status", "direct", "run", "terminate", "pretreat", "request", "statusui", "resource", "containers", "extension", "analytical" }.Contains(w[0]))
                 throw new InvalidOperationException("no drivers initialized: init first");
             switch (w[0])
             {
+                case "samplecenter": SampleCenter(); break;
                 case "autoconfig": AutoConfig(); break;
                 case "config": Configure(int.Parse(w[1]), w[2]); break;
                 case "init": Init(); break;
                 case "wait": Thread.Sleep(TimeSpan.FromSeconds(double.Parse(w[1], CultureInfo.InvariantCulture))); break;
                 case "status": Status(); break;
                 case "direct": Direct(int.Parse(w[1]), rest); break;
+                case "request": RequestResponse(int.Parse(w[1]), rest.StartsWith("<") ? rest : File.Exists(rest) ? File.ReadAllText(rest) : DirectCommand(rest)); break;
+                case "statusui": StatusUi(Dev(w[1]), w.Length > 2 ? int.Parse(w[2]) : 0); break;
+                case "resource": Resource(int.Parse(w[1]), w[2], w.Skip(3)); break;
+                case "containers": Containers(int.Parse(w[1])); break;
+                case "extension": Extension(Dev(w[1]), w.Skip(2)); break;
+                case "analytical": Analytical(int.Parse(w[1])); break;
                 case "download": Download(Dev(w[1]), w[2]); break;
+                case "method": Method(Dev(w[1])); break;
+                case "pretreat": Pretreat(Dev(w[1]), w[2]); break;
                 case "run":
                     Run(w.Length > 1 ? double.Parse(w[1], CultureInfo.InvariantCulture) : 0, w.Length > 2 ? w[2] : "1",
                         w.Length > 3 ? double.Parse(w[3], CultureInfo.InvariantCulture) : 10);
@@ -128,6 +154,13 @@ namespace RapidControlHost
         }
 
         // ---- configuration ----
+
+        private static void SampleCenter()
+        {
+            sampleCenter = sampleCenter ?? StandIns.AliasSampleCenterStandIn.Start();
+            Environment.SetEnvironmentVariable("VELVIVEL_SC_PORT", sampleCenter.Port);
+            Say("Alias sample center stand-in on " + sampleCenter.Port);
+        }
 
         private static void AutoConfig()
         {
@@ -308,6 +341,31 @@ namespace RapidControlHost
             Say($"device {d.Num} method: valid {method.ValidateEntireMethod()}, {method.IsConsistentMethod(xml, out string inconsistencies)} {inconsistencies}");
             d.Method = xml;
             Say($"device {d.Num} method: {xml}");
+        }
+
+        private static void Method(Device d)
+        {
+            var method = (IRCProcessIFMethod)d.ProcessIF;
+            method.GetDefaultMethodSettings(out string defaults);
+            ((IRCProcessIFMethodResolution)d.ProcessIF).AutomaticallyResolveMethod(d.Method ?? defaults, out string resolved);
+            method.SetMethodSettings(resolved);
+            Say($"device {d.Num} resolved method: {resolved}");
+            Say($"device {d.Num} FormatMethodSettingsXML: {((IRCProcessIFFormatMethodSettingsXML)d.ProcessIF).FormatMethodSettingsXML()}");
+            Say($"device {d.Num} method audit trail: {((IRCProcessIFMethodSettingsAuditTrailXML)d.ProcessIF).GetMethodSettingsAuditTrailXML(defaults, resolved)}");
+        }
+
+        private static void Pretreat(Device d, string source)
+        {
+            var pretreat = (IRCProcessIFPretreat)d.ProcessIF;
+            string xml;
+            if (source == "default") pretreat.GetDefaultPretreatSettings(out xml);
+            else xml = File.ReadAllText(source);
+            pretreat.SetPretreatSettings(xml);
+            Say($"device {d.Num} pretreat: {pretreat.IsConsistentPretreat(xml, out string inconsistencies)} {inconsistencies}, "
+                + ((IRCProcessIFFormatPretreatSettingsXML)d.ProcessIF).FormatPretreatSettingsXML());
+            ((IRCUnifiedControlAutosampler)control).DownloadPretreatSettings(d.Num, xml);
+            ((IRCUnifiedControlPretreatUpload)control).UploadPretreatSettings(d.Num, out string uploaded);
+            Say($"device {d.Num} UploadPretreatSettings: {uploaded ?? "null"}");
         }
 
         private static void Terminate()
@@ -530,6 +588,84 @@ namespace RapidControlHost
                 if (valid) d.Method = xml;
             });
         }
+
+        private static void StatusUi(Device d, int closeAfter)
+        {
+            var ui = Create<IRCUIStatusControl>(d.Type + ".StatusPanelUI");
+            ui.DriverRequest += Answer;
+            ui.LogEntry += (m, en) => Say($"event LogEntry (StatusPanelUI {d.Num}): {m}");
+            ui.DirectControl += xml => Direct(d.Num, xml);
+            ui.RequestResponse += xml => ui.ReturnedRequestResponse(RequestResponse(d.Num, xml));
+            ui.SetConfigSettings(d.Config);
+            using (var poll = new System.Windows.Forms.Timer { Interval = 1000 })
+            {
+                poll.Tick += (s, e) =>
+                {
+                    ((IRCUnifiedControlDeviceStatus)control).GetDeviceStatus(d.Num, out string xml);
+                    ui.SetDeviceStatus(xml);
+                };
+                poll.Start();
+                Show((Control)ui, $"StatusPanelUI device {d.Num}", closeAfter, () => Say($"StatusPanelUI device {d.Num} closed"));
+            }
+        }
+
+        // ---- resources, sample containers, sample extensions, analytical results ----
+
+        private static void Resource(int num, string key, IEnumerable<string> ids)
+        {
+            ((IRCUnifiedControlResourcesProvider)control).GetResourceInterface(num, key, out IRCResources resources);
+            Say($"GetResourceInterface device {num} \"{key}\": {(resources == null ? "rejected (null)" : resources.GetType().Name)}");
+            foreach (string id in resources == null ? new string[0] : ids)
+            {
+                IRCResourceResult result = resources.GetResourceProperty(id, out IRCKeyValue value);
+                Say($"  {id}: {result.ResourceResult} {KeyValueText(value)}");
+            }
+        }
+
+        private static void Containers(int num)
+        {
+            var c = (IRCUnifiedControlSampleContainerDevice)control;
+            Say($"UploadSampleContainerDevice device {num}: {c.UploadSampleContainerDevice(num)}");
+            string container = c.UploadSampleContainer(num, "1");
+            Say($"UploadSampleContainer device {num} \"1\": {container}");
+            c.SetSampleContainer(num, "1/0", new ContainerDescription { ContainerID = "1" });
+            c.DownloadSampleContainers(num, new[] { container });
+            Say($"SetSampleContainer device {num} \"1/0\", DownloadSampleContainers device {num}: done");
+        }
+
+        private sealed class ContainerDescription : IRCSampleContainerDesciption
+        {
+            public string ContainerID { get; set; }
+        }
+
+        private static void Extension(Device d, IEnumerable<string> values)
+        {
+            foreach (IRCKeyIdentification k in (d.ConfigIF as IRCConfigIFSampleExtension)?.GetSampleExtensions() ?? new IRCKeyIdentification[0])
+                Say($"device {d.Num} sample extension: {k.ID} \"{k.Name}\"");
+            IRCKeyValue[] set = values.Select(v => v.Split('=')).Select(v => (IRCKeyValue)new DoubleValue
+                { ID = v[0], Value = double.Parse(v[1], CultureInfo.InvariantCulture) }).ToArray();
+            if (set.Length == 0) return;
+            (d.ProcessIF as IRCProcessIFSampleExtension)?.ValidateSampleExtensionValues(set, out IRCSampleExtensionValidationResult[] results);
+            ((IRCUnifiedControlIFSampleExtension)control).SetSampleExtensionValues(d.Num, set);
+            Say($"SetSampleExtensionValues device {d.Num}: " + string.Join(", ", set.Select(KeyValueText)));
+        }
+
+        private sealed class DoubleValue : IRCKeyValueDouble
+        {
+            public string ID { get; set; }
+            public double Value { get; set; }
+            public override string ToString() => Value.ToString(CultureInfo.InvariantCulture);
+        }
+
+        private static void Analytical(int num)
+        {
+            ((IRCUnifiedControlAnalyticalResults)control).GetAnalyticalResultData(num, 1, out IRCAnalyticalResultData[] data, out IRCAnalyticalResultDataInfo info);
+            Say($"GetAnalyticalResultData device {num}: end of data {info?.EndOfData}; "
+                + string.Join("; ", (data ?? new IRCAnalyticalResultData[0]).SelectMany(r => r.Values).Where(v => v != null).Select(KeyValueText)));
+        }
+
+        private static string KeyValueText(IRCKeyValue v) => v == null ? "null" : v.ID + "=" + ((v as IRCKeyValueString)?.Value
+            ?? (v as IRCKeyValueDouble)?.Value.ToString(CultureInfo.InvariantCulture) ?? (v as IRCKeyValueInt)?.Value.ToString() ?? (v as IRCKeyValueBool)?.Value.ToString());
 
         private static string RequestResponse(int num, string xml)
         {

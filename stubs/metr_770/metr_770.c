@@ -84,11 +84,12 @@ static void attach(device *d, int pid, const char *serial, char *rest) {
     }
   }
   char dtype[16];
-  snprintf(dtype, sizeof dtype, "%d", pid == 0x13 ? 858 : pid == 0x06 ? 814 : pid == 0x07 ? 815 : pid);
+  int type = pid == 0x13 ? 858 : pid == 0x06 ? 814 : pid == 0x07 ? 815 : pid;
+  snprintf(dtype, sizeof dtype, "%04d.0010", type); /* type and version, as the catalogue's firmware reply types */
   set(d, "0.SYS.Info.Status", READY);
   set(d, "0.SYS.Setup.Aux.InstrId", serial);
   set(d, "0.SYS.Info.Assembly.DeviceType", dtype);
-  char prog[24]; snprintf(prog, sizeof prog, "5.%s.0001", dtype);
+  char prog[24]; snprintf(prog, sizeof prog, "5.%d.0001", type);
   set(d, "0.SYS.Info.Assembly.Prog", prog);
   for (int p = 0; p < 4; p++) {
     int m = d->msb[p]; char sub[32];

@@ -28,7 +28,7 @@ namespace Velvivel.IC.RCNet.Alias
             IRCConfigIFConfigAuditTrailXML,
             IRCConfigIFSequenceProcessModes,
             IRCConfigIFAnalyticalResult,
-            IRCConfigRecoverableErrors
+            IRCConfigRecoverableErrors, Agilent.RapidControl.SampleExtensionInterfaces.IRCConfigIFSampleExtension
     {
         /// <summary>
         /// A default no-op handler that returns an empty request array, so raising the event

@@ -201,7 +201,7 @@ namespace Velvivel.IC.RCNet.Alias {
 			// The command runs on a pool thread so this call returns without waiting. Any
 			// exception it throws is only logged and never reaches the caller.
 			ThreadPool.QueueUserWorkItem(delegate {
-				Thread.CurrentThread.Name = $"ExecuteDirectCommand DeviceNum={DeviceNum}";
+				if (Thread.CurrentThread.Name == null) Thread.CurrentThread.Name = $"ExecuteDirectCommand DeviceNum={DeviceNum}";
 				try {
 					ExecuteDirectCommand(command, xmlDirectInfo);
 				} catch (Exception ex) {
@@ -357,7 +357,7 @@ namespace Velvivel.IC.RCNet.Alias {
 				var errorMessage = LogHelper.Instance.GetErrorMessage(LogExecutionType.InstrumentInitialization, LogActionType.DeviceInitializing, ExecutionState.succeeded, paramList, solutionParamList);
 				RaiseLogError(ELogErrorCodes.UserHaltEvent, errorMessage, errorMessage, false);
 				ThreadPool.QueueUserWorkItem(delegate {
-					Thread.CurrentThread.Name = $"AttemptConnect DeviceNum={DeviceNum}";
+					if (Thread.CurrentThread.Name == null) Thread.CurrentThread.Name = $"AttemptConnect DeviceNum={DeviceNum}";
 					try {
 						// The device is created only once, under the configuration lock. Later
 						// initializations reuse it, so its handlers are never added twice.

@@ -17,7 +17,7 @@ namespace Velvivel.IC.RCNet.EluentPM
    /// Configuration interface of the eluent production module: the host reads module details,
    /// traces, injector and tab options from it, and stores or restores its settings as XML.
    /// </summary>
-   public class ConfigIF : IRCConfigIFChromTrace
+   public class ConfigIF : IRCConfigIFChromTrace, IRCConfigIFFormatConfigSettingsXML, IRCConfigIFModuleDescription, IRCConfigIFConfigAuditTrailXML, IRCConfigIFAutoCFGBase, IRCConfigIFAuxTrace, IRCConfigIFMonitorTrace, IRCConfigIFInjector, IRCConfigIFSequenceProcessModes, IRCConfigIFAnalyticalResult, IRCConfigRecoverableErrors, IRCConfigIFExpectedTrace, Agilent.RapidControl.SampleExtensionInterfaces.IRCConfigIFSampleExtension
    {
       #region member
 

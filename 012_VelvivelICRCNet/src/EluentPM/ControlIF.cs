@@ -483,7 +483,7 @@ namespace Velvivel.IC.RCNet.EluentPM
         // Its failures are only logged and are never rethrown to the host.
         ThreadPool.QueueUserWorkItem(delegate
         {
-          Thread.CurrentThread.Name = $"AttemptConnect DeviceNum={DeviceNum}";
+          if (Thread.CurrentThread.Name == null) Thread.CurrentThread.Name = $"AttemptConnect DeviceNum={DeviceNum}";
           try
           {
             // The control device and its event subscriptions are created once only. A repeated
@@ -618,7 +618,7 @@ namespace Velvivel.IC.RCNet.EluentPM
 
       ThreadPool.QueueUserWorkItem(delegate
       {
-        Thread.CurrentThread.Name = $"ExecuteDirectCommand DeviceNum={DeviceNum}";
+        if (Thread.CurrentThread.Name == null) Thread.CurrentThread.Name = $"ExecuteDirectCommand DeviceNum={DeviceNum}";
         try
         {
           ExecuteDirectCommand(directCommand, xmlDirectInfo);
@@ -1293,7 +1293,7 @@ namespace Velvivel.IC.RCNet.EluentPM
       // status lock.
       ThreadPool.QueueUserWorkItem(delegate
       {
-        Thread.CurrentThread.Name = $"EluentPMControlDevice_DosinoStatusChangedEvent DeviceNum={DeviceNum}";
+        if (Thread.CurrentThread.Name == null) Thread.CurrentThread.Name = $"EluentPMControlDevice_DosinoStatusChangedEvent DeviceNum={DeviceNum}";
         try
         {
           UpdateDosinoStatusData(e);
@@ -1328,7 +1328,7 @@ namespace Velvivel.IC.RCNet.EluentPM
       Debug.Log(3, string.Empty);
       ThreadPool.QueueUserWorkItem(delegate
       {
-        Thread.CurrentThread.Name = $"EluentPMControlDevice_StatusChangedEvent DeviceNum={DeviceNum}";
+        if (Thread.CurrentThread.Name == null) Thread.CurrentThread.Name = $"EluentPMControlDevice_StatusChangedEvent DeviceNum={DeviceNum}";
         try
         {
           UpdateStatusData(e);
@@ -2472,7 +2472,7 @@ namespace Velvivel.IC.RCNet.EluentPM
       Debug.Log(1, string.Empty);
       ThreadPool.QueueUserWorkItem(delegate
       {
-        Thread.CurrentThread.Name = "UpdateDosinoControlModeState";
+        if (Thread.CurrentThread.Name == null) Thread.CurrentThread.Name = "UpdateDosinoControlModeState";
         try
         {
           // Queued on the pool, so the mode is set some time after the command starts. An index
@@ -2495,7 +2495,7 @@ namespace Velvivel.IC.RCNet.EluentPM
       Debug.Log(1, string.Empty);
       ThreadPool.QueueUserWorkItem(delegate
       {
-        Thread.CurrentThread.Name = "UpdateDosinoState";
+        if (Thread.CurrentThread.Name == null) Thread.CurrentThread.Name = "UpdateDosinoState";
         try
         {
           int index = e.Index;
@@ -3294,7 +3294,7 @@ namespace Velvivel.IC.RCNet.EluentPM
       Debug.LogFormat(1, $"[index={index}, PropertyId={propertyId}]");
       ThreadPool.QueueUserWorkItem(delegate
       {
-        Thread.CurrentThread.Name = "OnDosinoRequestGetPropertyValue";
+        if (Thread.CurrentThread.Name == null) Thread.CurrentThread.Name = "OnDosinoRequestGetPropertyValue";
         try
         {
           // Each property request only triggers the query. The value comes back later through
@@ -3338,7 +3338,7 @@ namespace Velvivel.IC.RCNet.EluentPM
       Debug.Log(1, "start");
       ThreadPool.QueueUserWorkItem(delegate
       {
-        Thread.CurrentThread.Name = "RequestPropertyValue";
+        if (Thread.CurrentThread.Name == null) Thread.CurrentThread.Name = "RequestPropertyValue";
         try
         {
           eluentPMControlDevice?.RequestPropertyValue(instrumentID, deviceId, index, propertyId);

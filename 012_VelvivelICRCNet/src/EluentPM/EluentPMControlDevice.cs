@@ -342,7 +342,7 @@ namespace Velvivel.IC.RCNet.EluentPM
             ThreadPool.QueueUserWorkItem(
                 delegate
                 {
-                    Thread.CurrentThread.Name = "RequestPropertyValue";
+                    if (Thread.CurrentThread.Name == null) Thread.CurrentThread.Name = "RequestPropertyValue";
 
                     try
                     {
@@ -1561,7 +1561,7 @@ namespace Velvivel.IC.RCNet.EluentPM
                 ThreadPool.QueueUserWorkItem(
                     delegate
                     {
-                        Thread.CurrentThread.Name = "OnDosinoRequestGetPropertyValue";
+                        if (Thread.CurrentThread.Name == null) Thread.CurrentThread.Name = "OnDosinoRequestGetPropertyValue";
 
                         try
                         {
@@ -1601,7 +1601,7 @@ namespace Velvivel.IC.RCNet.EluentPM
             ThreadPool.QueueUserWorkItem(
                 delegate
                 {
-                    Thread.CurrentThread.Name = "EluentPMRequestGetPropertyValue";
+                    if (Thread.CurrentThread.Name == null) Thread.CurrentThread.Name = "EluentPMRequestGetPropertyValue";
 
                     try
                     {
@@ -2301,7 +2301,7 @@ namespace Velvivel.IC.RCNet.EluentPM
             ThreadPool.QueueUserWorkItem(
                 delegate
                 {
-                    Thread.CurrentThread.Name = $"OnDosinoStateChanged DeviceNum={DeviceNum}";
+                    if (Thread.CurrentThread.Name == null) Thread.CurrentThread.Name = $"OnDosinoStateChanged DeviceNum={DeviceNum}";
                     try
                     {
                         Debug.LogFormat(1, "instrumentID={0}, deviceID={1}, index={2} state={3}", e.InstrumentId, e.DeviceId, e.Index, e.State);
@@ -2365,7 +2365,7 @@ namespace Velvivel.IC.RCNet.EluentPM
             ThreadPool.QueueUserWorkItem(
                 delegate
                 {
-                    Thread.CurrentThread.Name = $"OnStateChanged DeviceNum={DeviceNum}";
+                    if (Thread.CurrentThread.Name == null) Thread.CurrentThread.Name = $"OnStateChanged DeviceNum={DeviceNum}";
                     try
                     {
                         Debug.LogFormat(1, "instrumentID={0}, deviceID={1}, index={2} state={3}", e.InstrumentId, e.DeviceId, e.Index, e.State);

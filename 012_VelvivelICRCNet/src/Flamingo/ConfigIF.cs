@@ -19,7 +19,7 @@ namespace Velvivel.IC.RCNet.Flamingo
 	/// Configuration interface of the Flamingo driver: all answers are derived from
 	/// configDataObject, which SetConfigSettings and SetAutoConfigSettings replace or fill.
 	/// </summary>
-	public class ConfigIF : IRCConfigIFChromTrace, IRCConfigIFBase, IRCConfigIFBaseEvents, IRCIFBase, IRCConfigIFFormatConfigSettingsXML, IRCConfigIFModuleDescription, IRCConfigIFConfigAuditTrailXML, IRCConfigIFAutoCFGBase, IRCConfigIFAuxTrace, IRCConfigIFMonitorTrace, IRCConfigIFInjector, IRCConfigIFSequenceProcessModes, IRCConfigIFAnalyticalResult, IRCConfigRecoverableErrors, IRCConfigIFExpectedTrace
+	public class ConfigIF : IRCConfigIFChromTrace, IRCConfigIFBase, IRCConfigIFBaseEvents, IRCIFBase, IRCConfigIFFormatConfigSettingsXML, IRCConfigIFModuleDescription, IRCConfigIFConfigAuditTrailXML, IRCConfigIFAutoCFGBase, IRCConfigIFAuxTrace, IRCConfigIFMonitorTrace, IRCConfigIFInjector, IRCConfigIFSequenceProcessModes, IRCConfigIFAnalyticalResult, IRCConfigRecoverableErrors, IRCConfigIFExpectedTrace, Agilent.RapidControl.SampleExtensionInterfaces.IRCConfigIFSampleExtension
 	{
 		#region Constructors
 

@@ -369,7 +369,7 @@ namespace Velvivel.IC.RCNet.Flamingo
 				// exceptions inside are logged and never rethrown.
 				ThreadPool.QueueUserWorkItem(c =>
 				{
-					Thread.CurrentThread.Name = $"AttemptConnect DeviceNum={this.DeviceNum}";
+					if (Thread.CurrentThread.Name == null) Thread.CurrentThread.Name = $"AttemptConnect DeviceNum={this.DeviceNum}";
 
 					try
 					{

@@ -575,7 +575,7 @@ namespace Velvivel.IC.RCNet.Flamingo
             System.Threading.ThreadPool.QueueUserWorkItem(
                 delegate(object data)
                     {
-                        System.Threading.Thread.CurrentThread.Name = string.Format(
+                        if (System.Threading.Thread.CurrentThread.Name == null) System.Threading.Thread.CurrentThread.Name = string.Format(
                             "FlamingoDevice_DosinoStatusChangedEvent DeviceNum={0}", DeviceNum);
 
                         try
@@ -800,7 +800,7 @@ namespace Velvivel.IC.RCNet.Flamingo
             System.Threading.ThreadPool.QueueUserWorkItem(
                 delegate
                     {
-                        System.Threading.Thread.CurrentThread.Name = "UpdateDosinoState";
+                        if (System.Threading.Thread.CurrentThread.Name == null) System.Threading.Thread.CurrentThread.Name = "UpdateDosinoState";
 
                         try
                         {
@@ -841,7 +841,7 @@ namespace Velvivel.IC.RCNet.Flamingo
             System.Threading.ThreadPool.QueueUserWorkItem(
                 delegate
                 {
-                    System.Threading.Thread.CurrentThread.Name = "UpdateDosinoControlModeState";
+                    if (System.Threading.Thread.CurrentThread.Name == null) System.Threading.Thread.CurrentThread.Name = "UpdateDosinoControlModeState";
 
                     try
                     {

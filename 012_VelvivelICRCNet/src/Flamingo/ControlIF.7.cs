@@ -797,7 +797,7 @@ namespace Velvivel.IC.RCNet.Flamingo
             ThreadPool.QueueUserWorkItem(c =>
             {
                 // The name is set on a pooled thread and stays on it after this work item ends.
-                Thread.CurrentThread.Name = "OnDosinoRequestGetPropertyValue";
+                if (Thread.CurrentThread.Name == null) Thread.CurrentThread.Name = "OnDosinoRequestGetPropertyValue";
                 try
                 {
                     // Property IDs without a case here are silently ignored.

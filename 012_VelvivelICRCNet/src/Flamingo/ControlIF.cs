@@ -324,7 +324,7 @@ namespace Velvivel.IC.RCNet.Flamingo {
       // logged. They never reach the caller of DoDirectControl.
       ThreadPool.QueueUserWorkItem(
         o => {
-          Thread.CurrentThread.Name = $"ExecuteDirectCommand DeviceNum={DeviceNum}";
+          if (Thread.CurrentThread.Name == null) Thread.CurrentThread.Name = $"ExecuteDirectCommand DeviceNum={DeviceNum}";
           try {
             ExecuteDirectCommand(directCommand, xmlDirectInfo);
           } catch (Exception e) {

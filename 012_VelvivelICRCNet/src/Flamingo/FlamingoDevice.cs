@@ -1954,7 +1954,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                 // The pool thread is named for log output. The name stays with whichever work item
                 // first set it, and a later name assignment on that thread throws, which the catch
                 // logs.
-                Thread.CurrentThread.Name = String.Format("OnDosinoStateChanged DeviceNum={0}", DeviceNum);
+                if (Thread.CurrentThread.Name == null) Thread.CurrentThread.Name = String.Format("OnDosinoStateChanged DeviceNum={0}", DeviceNum);
                 try
                 {
                     Debug.LogFormat(Debug.BitFlags.LOG_FUNC_ENTRY, "instrumentID={0}, deviceID={1}, state={2}",
@@ -2016,7 +2016,7 @@ namespace Velvivel.IC.RCNet.Flamingo
             // sample processor's event thread.
             ThreadPool.QueueUserWorkItem(c =>
             {
-                Thread.CurrentThread.Name = String.Format("OnStateChanged DeviceNum={0}", DeviceNum);
+                if (Thread.CurrentThread.Name == null) Thread.CurrentThread.Name = String.Format("OnStateChanged DeviceNum={0}", DeviceNum);
                 try
                 {
                     Debug.LogFormat(Debug.BitFlags.LOG_FUNC_ENTRY, string.Format(

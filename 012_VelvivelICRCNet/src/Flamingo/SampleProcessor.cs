@@ -417,7 +417,7 @@ namespace Velvivel.IC.RCNet.Flamingo
             // or WaitForConnect, not from the return of this method.
             ThreadPool.QueueUserWorkItem(delegate
             {
-                Thread.CurrentThread.Name = "InitSP";
+                if (Thread.CurrentThread.Name == null) Thread.CurrentThread.Name = "InitSP";
                 OnConnectionChanged(RunTimeEventsArgs.ConnectionError.NoError, RunTimeEventsArgs.ConnectionState.Connecting);
 
                 Debug.Log(1, "start");

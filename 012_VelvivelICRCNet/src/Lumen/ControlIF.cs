@@ -615,7 +615,7 @@ namespace Velvivel.IC.RCNet.Lumen
             ThreadPool.QueueUserWorkItem(
                 c =>
                 {
-                    Thread.CurrentThread.Name = string.Format("ExecuteDirectCommand DeviceNum={0}", DeviceNum);
+                    if (Thread.CurrentThread.Name == null) Thread.CurrentThread.Name = string.Format("ExecuteDirectCommand DeviceNum={0}", DeviceNum);
 
                     try
                     {
@@ -1646,7 +1646,7 @@ namespace Velvivel.IC.RCNet.Lumen
                 ThreadPool.QueueUserWorkItem(
                     c =>
                     {
-                        Thread.CurrentThread.Name = string.Format("AttemptConnect DeviceNum={0}", DeviceNum);
+                        if (Thread.CurrentThread.Name == null) Thread.CurrentThread.Name = string.Format("AttemptConnect DeviceNum={0}", DeviceNum);
                         try
                         {
                             // Handlers are attached only when the detector is first created.
@@ -1954,7 +1954,7 @@ namespace Velvivel.IC.RCNet.Lumen
                 ThreadPool.QueueUserWorkItem(
                     c =>
                     {
-                        Thread.CurrentThread.Name = "ShutdownUVVUSDetector";
+                        if (Thread.CurrentThread.Name == null) Thread.CurrentThread.Name = "ShutdownUVVUSDetector";
                         try
                         {
                             uvVisDetector?.Shutdown(WaitForInjectionInfoTimeout);

@@ -17,7 +17,8 @@ namespace Velvivel.IC.RCNet.PlugInProvider
     /// control to them, and merges their run times and status bar states into one result for the
     /// dashboard.
     /// </summary>
-    public class StatusPlugInProvider : IRCStatusDashboardPlugInProviderBase, IInternalPlugInProvider
+    public class StatusPlugInProvider : IRCStatusDashboardPlugInProviderBase, IRCStatusDashboardPlugInProviderPlugInAccess,
+        IRCStatusDashboardPlugInProviderControl, IRCStatusDashboardPlugInsRuntimeChanged, IInternalPlugInProvider
 
     {
         private readonly AggregatedStatusInformation aggregatedStatusInformation = new AggregatedStatusInformation();

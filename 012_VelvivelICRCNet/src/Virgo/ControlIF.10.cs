@@ -276,7 +276,7 @@ namespace Velvivel.IC.RCNet.Virgo
             // exception here can only be logged, because nothing waits for the work item.
             ThreadPool.QueueUserWorkItem(memento =>
             {
-                Thread.CurrentThread.Name = string.Format("VirgoControlDevice_StatusChangedEvent DeviceNum={0}", DeviceNum);
+                if (Thread.CurrentThread.Name == null) Thread.CurrentThread.Name = string.Format("VirgoControlDevice_StatusChangedEvent DeviceNum={0}", DeviceNum);
                 try
                 {
                     UpdateDosinoStatusData(e);
@@ -300,7 +300,7 @@ namespace Velvivel.IC.RCNet.Virgo
             // a failed update leaves the previous status in place.
             ThreadPool.QueueUserWorkItem(memento =>
             {
-                Thread.CurrentThread.Name = string.Format("VirgoControlDevice_StatusChangedEvent DeviceNum={0}", DeviceNum);
+                if (Thread.CurrentThread.Name == null) Thread.CurrentThread.Name = string.Format("VirgoControlDevice_StatusChangedEvent DeviceNum={0}", DeviceNum);
                 try
                 {
                     UpdateStatusData(e);
@@ -324,7 +324,7 @@ namespace Velvivel.IC.RCNet.Virgo
             // applied out of sequence.
             ThreadPool.QueueUserWorkItem(memento =>
             {
-                Thread.CurrentThread.Name = "UpdateDosinoState";
+                if (Thread.CurrentThread.Name == null) Thread.CurrentThread.Name = "UpdateDosinoState";
                 try
                 {
                     var index = e.Index;
@@ -382,7 +382,7 @@ namespace Velvivel.IC.RCNet.Virgo
             // InitializeDosinoControlModeState may complete in any order.
             ThreadPool.QueueUserWorkItem(memento =>
             {
-                Thread.CurrentThread.Name = "UpdateDosinoControlModeState";
+                if (Thread.CurrentThread.Name == null) Thread.CurrentThread.Name = "UpdateDosinoControlModeState";
                 try
                 {
                     SafeStatusDataObject.ICMSBStatusList[index].DosinoControlMode = state;

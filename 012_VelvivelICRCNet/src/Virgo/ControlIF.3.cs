@@ -139,7 +139,7 @@ namespace Velvivel.IC.RCNet.Virgo
         // callers must not treat a return from here as a finished connection.
         ThreadPool.QueueUserWorkItem(state =>
         {
-          Thread.CurrentThread.Name = string.Format("AttemptConnect DeviceNum={0}", DeviceNum);
+          if (Thread.CurrentThread.Name == null) Thread.CurrentThread.Name = string.Format("AttemptConnect DeviceNum={0}", DeviceNum);
           try
           {
             // The device object and its event subscriptions are created only once. A later call to

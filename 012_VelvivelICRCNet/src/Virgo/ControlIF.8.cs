@@ -27,7 +27,7 @@ namespace Velvivel.IC.RCNet.Virgo {
             ThreadPool.QueueUserWorkItem(c => {
                 // Pool threads are reused, so this name stays on the thread after the work item
                 // finishes.
-                Thread.CurrentThread.Name = "OnDosinoRequestGetPropertyValue";
+                if (Thread.CurrentThread.Name == null) Thread.CurrentThread.Name = "OnDosinoRequestGetPropertyValue";
                 try {
                     switch (propertyId) {
                     case Communication.DosinoPropertyEnum.CylinderVolume:
@@ -60,7 +60,7 @@ namespace Velvivel.IC.RCNet.Virgo {
         {
             Debug.Log(Debug.Level.Debug, "start");
             ThreadPool.QueueUserWorkItem(c => {
-                    Thread.CurrentThread.Name = "RequestPropertyValue";
+                    if (Thread.CurrentThread.Name == null) Thread.CurrentThread.Name = "RequestPropertyValue";
                 try {
                     virgoControlDevice?.RequestPropertyValue(instrumentID, deviceId, index, propertyId);
                 }
@@ -75,7 +75,7 @@ namespace Velvivel.IC.RCNet.Virgo {
         {
             Debug.Log(Debug.Level.Debug, "start");
             ThreadPool.QueueUserWorkItem(c => {
-                Thread.CurrentThread.Name = "RequestVirtualPropertyValue";
+                if (Thread.CurrentThread.Name == null) Thread.CurrentThread.Name = "RequestVirtualPropertyValue";
                 try {
                     virgoControlDevice?.RequestVirtualPropertyValue(instrumentID, deviceId, index, propertyId);
                 }

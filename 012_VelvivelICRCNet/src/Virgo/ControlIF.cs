@@ -296,7 +296,7 @@ namespace Velvivel.IC.RCNet.Virgo
             // a thread-pool thread would end the whole process.
             ThreadPool.QueueUserWorkItem(delegate (object c)
             {
-                Thread.CurrentThread.Name = string.Format("ExecuteDirectCommand DeviceNum={0}", DeviceNum);
+                if (Thread.CurrentThread.Name == null) Thread.CurrentThread.Name = string.Format("ExecuteDirectCommand DeviceNum={0}", DeviceNum);
 
                 try
                 {

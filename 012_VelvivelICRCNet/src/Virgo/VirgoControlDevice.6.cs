@@ -601,7 +601,7 @@ namespace Velvivel.IC.RCNet.Virgo
             Debug.Log(Debug.METHOD_LEVEL, "start");
             ThreadPool.QueueUserWorkItem(c =>
             {
-                Thread.CurrentThread.Name = string.Format("OnDosinoStateChanged DeviceNum={0}", DeviceNum);
+                if (Thread.CurrentThread.Name == null) Thread.CurrentThread.Name = string.Format("OnDosinoStateChanged DeviceNum={0}", DeviceNum);
                 try
                 {
                     Debug.LogFormat(Debug.CLASS_MEMBER_LEVEL, "instrumentID={0}, deviceID={1}, index={2} state={3}", e.InstrumentId, e.DeviceId, e.Index, e.State);
@@ -643,7 +643,7 @@ namespace Velvivel.IC.RCNet.Virgo
             Debug.Log(Debug.METHOD_LEVEL, "start");
             ThreadPool.QueueUserWorkItem(c =>
             {
-                Thread.CurrentThread.Name = string.Format("OnStateChanged DeviceNum={0}", DeviceNum);
+                if (Thread.CurrentThread.Name == null) Thread.CurrentThread.Name = string.Format("OnStateChanged DeviceNum={0}", DeviceNum);
                 try
                 {
                     Debug.LogFormat(Debug.CLASS_MEMBER_LEVEL, "instrumentID={0}, deviceID={1}, index={2} state={3}", e.InstrumentId, e.DeviceId, e.Index, e.State);
@@ -679,7 +679,7 @@ namespace Velvivel.IC.RCNet.Virgo
             Debug.Log(Debug.METHOD_LEVEL, "start");
             ThreadPool.QueueUserWorkItem(c =>
             {
-                Thread.CurrentThread.Name = string.Format("OnStatusChanged DeviceNum={0}, index={1}, itemId={2}, type={3}", DeviceNum, e.Index, e.ItemId, e.Type);
+                if (Thread.CurrentThread.Name == null) Thread.CurrentThread.Name = string.Format("OnStatusChanged DeviceNum={0}, index={1}, itemId={2}, type={3}", DeviceNum, e.Index, e.ItemId, e.Type);
                 try
                 {
                     // Values of MSM_PROPERTY_UNIT_CURRENT are not logged here.

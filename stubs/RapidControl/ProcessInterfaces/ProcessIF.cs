@@ -45,7 +45,8 @@ namespace Agilent.RapidControl.ProcessInterfaces
         void SetDeviceRuntime(double deviceRuntime);
     }
 
-    public interface IRCProcessIFMethod
+    // Every driver's ProcessIF offers the base through its method interface (Flamingo's and EluentPM's name no other).
+    public interface IRCProcessIFMethod : IRCProcessIFBase
     {
         void GetDefaultMethodSettings(out string xmlMethodSettings);
 

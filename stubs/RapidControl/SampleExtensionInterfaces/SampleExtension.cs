@@ -1,5 +1,6 @@
 // Stand-in for the host's RapidControl API (Agilent.RapidControl.SampleExtensionInterfaces): per-sample extension
-// values (for example a dilution factor) that the host passes to the drivers and has them validate.
+// values (for example a dilution factor) that the drivers' configuration offers, the host passes to the drivers and has them validate.
+using Agilent.RapidControl.KeyValueIdentificationInterfaces;
 using Agilent.RapidControl.KeyValueInterfaces;
 
 namespace Agilent.RapidControl.SampleExtensionInterfaces
@@ -11,6 +12,11 @@ namespace Agilent.RapidControl.SampleExtensionInterfaces
     public interface IRCControlIFSampleExtension
     {
         void SetSampleExtensionValues(IRCKeyValue[] sampleExtensionValues);
+    }
+
+    public interface IRCConfigIFSampleExtension
+    {
+        IRCKeyIdentification[] GetSampleExtensions();
     }
 
     public interface IRCProcessIFSampleExtension

@@ -1,0 +1,135 @@
+using System;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using Agilent.RapidControl.ProcessInterfaces;
+using Agilent.RapidControl.UI.MethodInterfaces;
+using Agilent.RapidControl.UnifiedControlInterfaces;
+using Velvivel.IC.RCNet;
+using Xunit;
+using VirgoMethodUI = Velvivel.IC.RCNet.Virgo.Method.MethodUI;
+
+namespace Velvivel.IC.Tests
+{
+    /// <summary>
+    /// The method jobs as the host drives them: a Virgo method edited in its MethodUI (timetable and pump flow),
+    /// processed by its ProcessIF (report), refused when out of range, and the pretreat settings
+    /// downloaded to and uploaded from the driver through UnifiedControlIF.
+    /// </summary>
+    public class MethodJobsTests
+    {
+        private const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+        private static readonly XNamespace Xsi = "http://www.w3.org/2001/XMLSchema-instance";
+
+        /// <summary>The Virgo configuration the host hands in: a 930 IC, the instrument type set as autoconfig does.</summary>
+        private static string VirgoConfig()
+        {
+            var config = new ConfigurationObject("config", DeviceControl.DeviceTypeEnum.Virgo) { DeviceID = "0456BB76-84CE-4C24-A33A-A8CE99F9595F" };
+            config.Instrument.FirmwareReplyType = "0930.1100";
+            SerializableHelper.GetXml(config, out string xml);
+            return xml;
+        }
+
+        private static string Entry(string type, double time, string field, object value) => string.Format(CultureInfo.InvariantCulture,
+            "<TimetableEntry xsi:type=\"{0}\"><Time>{1}</Time><Parallel>false</Parallel><{2}>{3}</{2}></TimetableEntry>", type, time, field, value);
+
+        /// <summary>The ProcessIF's default method with a timetable of three entries.</summary>
+        private static string VirgoMethod(IRCProcessIFMethod process)
+        {
+            process.GetDefaultMethodSettings(out string xml);
+            XDocument method = XDocument.Parse(xml);
+            method.Root.Element("TimeTableMethod").Value =
+                "<FlexCubeMethod ModuleType=\"G4227A\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\"><Timetable>"
+                + Entry("Wait", 1, "WaitTime", 5) + Entry("EventSet", 2, "Name", "Start") + Entry("Wait", 3.5, "WaitTime", 7.25)
+                + "</Timetable><Pump><Flow>1000</Flow><HighPressureLimit>60</HighPressureLimit><LowPressureLimit>0</LowPressureLimit></Pump></FlexCubeMethod>";
+            return method.ToString();
+        }
+
+        private static T Field<T>(object owner, string name) => (T)owner.GetType().GetField(name, Any).GetValue(owner);
+
+        private static string[] Entries(string methodXml) => XDocument.Parse((string)XDocument.Parse(methodXml).Root.Element("TimeTableMethod"))
+            .Descendants("TimetableEntry").Select(e => (string)e.Attribute(Xsi + "type") + "|" + (string)e.Element("Time")).ToArray();
+
+        [Fact]
+        public void VirgoMethodEditedInMethodUIComesBackWithItsTimetable()
+        {
+            var process = new Velvivel.IC.RCNet.Virgo.ProcessIF();
+            process.SetConfigSettings(VirgoConfig());
+            string method = VirgoMethod(process);
+            using (var ui = new VirgoMethodUI())
+            {
+                ((IRCUIMethodBase)ui).SetConfigSettings(VirgoConfig());
+                ((IRCUIMethodBase)ui).SetMethodSettings(method);
+
+                // The user changes pump 1's flow.
+                Field<TextBox>(ui, "textBoxPump1Flow").Text = 0.8.ToString(CultureInfo.CurrentCulture);
+
+                Assert.True(((IRCUIMethodBase)ui).ValidateMethodSettings());
+                ((IRCUIMethodBase)ui).GetMethodSettings(out string edited);
+
+                Assert.Equal(new[] { "Wait|1", "EventSet|2", "Wait|3.5" }, Entries(edited));
+                Assert.Equal("0.8", (string)XDocument.Parse(edited).Root.Element("Pumps").Elements().First().Element("PumpFlow"));
+
+                process.SetMethodSettings(edited);
+                process.GetMethodSettings(out string stored);
+                Assert.Equal(Entries(edited), Entries(stored));
+                Assert.Contains("<ReportType", process.FormatMethodSettingsXML());
+            }
+        }
+
+        [Fact]
+        public void PostTimeOutOfRangeIsRefusedWithTheCodesMessage()
+        {
+            var process = new Velvivel.IC.RCNet.Virgo.ProcessIF();
+            using (var ui = new VirgoMethodUI())
+            using (var timer = new Timer { Interval = 200 })
+            {
+                ((IRCUIMethodBase)ui).SetConfigSettings(VirgoConfig());
+                ((IRCUIMethodBase)ui).SetMethodSettings(VirgoMethod(process));
+                Field<TextBox>(ui, "textBoxPostTime").Text = "100000";
+
+                // The refusal is a message box; it is read and closed as the user would.
+                string shown = null;
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                    {
+                        shown = (string)box.GetType().GetField("msgbox_text", Any).GetValue(box);
+                        box.Close();
+                    }
+                };
+                timer.Start();
+
+                Assert.False(((IRCUIMethodBase)ui).ValidateMethodSettings());
+                Assert.Equal("Please enter positive time for \"Post time\" in \"Post time\" data windows", shown);
+            }
+        }
+
+        [Fact]
+        public void PretreatDownloadedToTheDriverIsUploadedAsTheDriverKeepsIt()
+        {
+            Type type = typeof(ConfigurationObject).Assembly.GetType("Velvivel.IC.RCNet.UnifiedControlIF", true);
+            var control = Activator.CreateInstance(type, true);
+            try
+            {
+                ((IRCUnifiedControlRun)control).SetConfigSettings(1, VirgoConfig());
+                var process = new Velvivel.IC.RCNet.Virgo.ProcessIF();
+                process.GetDefaultPretreatSettings(out string pretreat);
+
+                ((IRCUnifiedControlAutosampler)control).DownloadPretreatSettings(1, pretreat);
+                ((IRCUnifiedControlPretreatUpload)control).UploadPretreatSettings(1, out string uploaded);
+
+                // The Virgo driver keeps its own default pretreatment: what comes back is a pretreat the ProcessIF takes.
+                Assert.Equal("MethodDataObject", XDocument.Parse(uploaded).Root.Name.LocalName);
+                process.SetPretreatSettings(uploaded);
+                Assert.Equal(EConsistentPretreat.cpConsistent, process.IsConsistentPretreat(uploaded, out _));
+            }
+            finally
+            {
+                (control as IDisposable)?.Dispose();
+            }
+        }
+    }
+}
