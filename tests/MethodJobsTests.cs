@@ -7,6 +7,7 @@ using System.Xml.Linq;
 using Agilent.RapidControl.ProcessInterfaces;
 using Agilent.RapidControl.UI.MethodInterfaces;
 using Agilent.RapidControl.UnifiedControlInterfaces;
+using Infragistics.Win.UltraWinGrid;
 using Velvivel.IC.RCNet;
 using Xunit;
 using VirgoMethodUI = Velvivel.IC.RCNet.Virgo.Method.MethodUI;
@@ -79,8 +80,10 @@ namespace Velvivel.IC.Tests
             }
         }
 
-        [Fact]
-        public void PostTimeOutOfRangeIsRefusedWithTheCodesMessage()
+        [Theory]
+        [InlineData("textBoxPostTime", "100000", "Please enter positive time for \"Post time\" in \"Post time\" data windows")]
+        [InlineData("textBoxPump1Flow", "25", "Please enter a value between 0~2 mL/min  for 'Flow' in 'Pump 1' zone")]
+        public void OutOfRangeValueIsRefusedWithTheCodesMessage(string textBox, string value, string message)
         {
             var process = new Velvivel.IC.RCNet.Virgo.ProcessIF();
             using (var ui = new VirgoMethodUI())
@@ -88,7 +91,7 @@ namespace Velvivel.IC.Tests
             {
                 ((IRCUIMethodBase)ui).SetConfigSettings(VirgoConfig());
                 ((IRCUIMethodBase)ui).SetMethodSettings(VirgoMethod(process));
-                Field<TextBox>(ui, "textBoxPostTime").Text = "100000";
+                Field<TextBox>(ui, textBox).Text = value;
 
                 // The refusal is a message box; it is read and closed as the user would.
                 string shown = null;
@@ -103,7 +106,41 @@ namespace Velvivel.IC.Tests
                 timer.Start();
 
                 Assert.False(((IRCUIMethodBase)ui).ValidateMethodSettings());
-                Assert.Equal("Please enter positive time for \"Post time\" in \"Post time\" data windows", shown);
+                Assert.Equal(message, shown);
+            }
+        }
+
+        [Fact]
+        public void TimetableEntriesAddedChangedAndDeletedInTheGridReachTheSavedMethodAndItsAuditTrail()
+        {
+            var process = new Velvivel.IC.RCNet.Virgo.ProcessIF();
+            process.SetConfigSettings(VirgoConfig());
+            string method = VirgoMethod(process);
+            using (var ui = new VirgoMethodUI())
+            {
+                ((IRCUIMethodBase)ui).SetConfigSettings(VirgoConfig());
+                ((IRCUIMethodBase)ui).SetMethodSettings(method);
+                var editor = Field<UserControl>(Field<UserControl>(ui, "timeTableUI1"), "timeTableUserCtrl1");
+                var grid = Field<UltraGrid>(editor, "timeTableUltraGrid");
+                var view = (DataGridView)typeof(UltraGrid).GetProperty("View", Any).GetValue(grid);
+
+                // Add: a new row (an empty field) becomes the active row; its function is changed to Wait in the
+                // Function cell's list.
+                editor.GetType().GetMethod("AddRow", Any).Invoke(editor, null);
+                grid.ActiveCell = grid.ActiveRow.Cells["Function"];
+                view.BeginEdit(true);
+                ((ComboBox)view.EditingControl).SelectedValue = "Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.General.Wait";
+                view.EndEdit();
+
+                // Delete: the EventSet row.
+                grid.ActiveRow = grid.Rows[1];
+                editor.GetType().GetMethod("RemoveRow", Any).Invoke(editor, null);
+
+                ((IRCUIMethodBase)ui).GetMethodSettings(out string edited);
+                Assert.Equal(new[] { "Wait|1", "Wait|2", "Wait|3" }, Entries(edited));
+
+                string audit = process.GetMethodSettingsAuditTrailXML(method, edited);
+                Assert.Contains("<Operation>Added</Operation><AuditTrailText>Added new Wait", audit);
             }
         }
 

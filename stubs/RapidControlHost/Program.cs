@@ -56,7 +56,8 @@ namespace RapidControlHost
   method <devnum>                    ProcessIF: resolve, report (FormatMethodSettingsXML), audit trail default -> method
   pretreat <devnum> <file|default>   ProcessIF pretreat settings, DownloadPretreatSettings, UploadPretreatSettings
   run [seconds] [vial] [volume]      one run; seconds default to the methods' run time
-  configui <devnum> [close after s]  show the ConfigUI, take its settings on close
+  configui <devnum> [close after s] [<control>=<value>...]   show the ConfigUI, type the values into the named
+                                     controls, take its settings on close (audit trail and report when valid)
   methodui <devnum> [close after s]  show the MethodUI, take its settings on close
   terminate                          TerminateDevice
   quit";
@@ -146,7 +147,7 @@ namespace RapidControlHost
                     Run(w.Length > 1 ? double.Parse(w[1], CultureInfo.InvariantCulture) : 0, w.Length > 2 ? w[2] : "1",
                         w.Length > 3 ? double.Parse(w[3], CultureInfo.InvariantCulture) : 10);
                     break;
-                case "configui": ConfigUi(Dev(w[1]), w.Length > 2 ? int.Parse(w[2]) : 0); break;
+                case "configui": ConfigUi(Dev(w[1]), w.Length > 2 ? int.Parse(w[2]) : 0, w.Skip(3)); break;
                 case "methodui": MethodUi(Dev(w[1]), w.Length > 2 ? int.Parse(w[2]) : 0); break;
                 case "terminate": Terminate(); break;
                 default: Console.WriteLine(Help); break;
@@ -201,6 +202,10 @@ namespace RapidControlHost
                 XDocument doc = XDocument.Parse(xml);
                 doc.Root.Elements("DeviceID").Remove();
                 doc.Root.AddFirst(new XElement("DeviceID", id));
+                // The default names no instrument; the host picks the catalogue's first of the driver, as a user does in the ConfigUI.
+                XElement instrument = XDocument.Parse(new System.Resources.ResourceManager("Velvivel.IC.RCNet.XmlResources", drivers).GetString("StaticInstrumentConfigurations"))
+                    .Root.Elements("Instrument").First(i => (string)i.Attribute("AutoConfigId") == "{" + id + "}");
+                doc.Root.Element("Instrument")?.SetAttributeValue("FirmwareReplyType", (string)instrument.Attribute("FirmwareReplyType"));
                 xml = doc.ToString(SaveOptions.DisableFormatting);
             }
             else
@@ -225,6 +230,9 @@ namespace RapidControlHost
             Devices[num] = new Device { Num = num, Type = type, Config = xml, ConfigIF = config, ProcessIF = process };
             Say($"device {num}: {type}, config {xml}");
             foreach (Trace t in TracesOf(Devices[num])) Say($"device {num} {t.Kind} trace {t.Number}: {t.Name}");
+            if (config is IRCConfigIFModuleDescription m && m.ModuleDescription is IRCConfigModuleDescription md)
+                Say($"device {num} module: {md.ModuleDisplayName} ({md.ModuleID}), {md.Vendor}, serial {md.SerialNumber}, firmware {md.FirmwareRevision}"
+                    + string.Concat((m.SubModuleDescriptions ?? new IRCConfigModuleDescription[0]).Select(sub => $"; {sub.ModuleDisplayName} serial {sub.SerialNumber}")));
         }
 
         // ---- control ----
@@ -300,6 +308,12 @@ namespace RapidControlHost
                 Say($"device {d.Num} state infos: {Infos(((IRCUnifiedControlBasicStates)control).GetBasicStateInfos(d.Num))}");
                 try { statusProvider?.SetDeviceStatus(d.Num, xml); }
                 catch (Exception ex) { Say($"status provider, device {d.Num}: {Describe(ex)}"); }
+                foreach (var p in (statusProvider as IRCStatusDashboardPlugInProviderPlugInAccess)?.GetPlugIns().Where(p => p.DeviceNumber == d.Num)
+                    ?? Enumerable.Empty<Agilent.RapidControl.UI.DashboardPlugInInterfaces.IRCStatusDashboardPlugIn>())
+                {
+                    IRCBasicStates b = p.StatusBarInformation.DeviceStates;
+                    Say($"device {d.Num} status plug-in {p.DeviceHeaderInformation.ModuleDescription?.ModuleDisplayName}: {b.ConnectionState} {b.ErrorState} {b.ReadyState} {b.RunState} {p.StatusBarInformation.AdditionalText}");
+                }
             }
         }
 
@@ -538,7 +552,7 @@ namespace RapidControlHost
 
         // ---- user interfaces ----
 
-        private static void ConfigUi(Device d, int closeAfter)
+        private static void ConfigUi(Device d, int closeAfter, IEnumerable<string> edits)
         {
             var ui = Create<IRCUIConfigBase>(d.Type + ".ConfigUI");
             ui.DriverRequest += Answer;
@@ -558,10 +572,27 @@ namespace RapidControlHost
                 ui.GetConfigSettings(out string xml);
                 Say($"ConfigUI device {d.Num}: valid {valid}, config {xml}");
                 if (!valid) return;
+                if (d.ConfigIF is IRCConfigIFConfigAuditTrailXML audit)
+                    Say($"device {d.Num} config audit trail: {audit.GetConfigAuditTrailXML(d.Config, xml)}");
                 d.ConfigIF.SetConfigSettings(xml);
                 d.ProcessIF.SetConfigSettings(xml);
                 d.Config = xml;
-            });
+                if (d.ConfigIF is IRCConfigIFFormatConfigSettingsXML report)
+                    Say($"device {d.Num} FormatConfigSettingsXML: {report.FormatConfigSettingsXML()}");
+            }, () => Type((Control)ui, edits));
+        }
+
+        /// <summary>What the user types: the text of each named control (a check box takes true or false).</summary>
+        private static void Type(Control ui, IEnumerable<string> edits)
+        {
+            foreach (string[] e in edits.Select(e => e.Split(new[] { '=' }, 2)))
+            {
+                Control c = ui.Controls.Find(e[0], true).FirstOrDefault();
+                if (c == null) Say("no control " + e[0]);
+                else if (c is CheckBox box) box.Checked = bool.Parse(e[1]);
+                else c.Text = e[1];
+                if (c != null) Say($"typed {e[0]}: {e[1]}");
+            }
         }
 
         private static void MethodUi(Device d, int closeAfter)
@@ -674,7 +705,7 @@ namespace RapidControlHost
             return response;
         }
 
-        private static void Show(Control ui, string title, int closeAfter, Action closed)
+        private static void Show(Control ui, string title, int closeAfter, Action closed, Action shown = null)
         {
             using (var form = new Form { Text = title, Width = 1024, Height = 768 })
             using (var timer = new System.Windows.Forms.Timer { Interval = Math.Max(1, closeAfter) * 1000 })
@@ -683,6 +714,7 @@ namespace RapidControlHost
                 form.Controls.Add(ui);
                 timer.Tick += (s, e) => { timer.Stop(); form.Close(); };
                 if (closeAfter > 0) form.Shown += (s, e) => timer.Start();
+                if (shown != null) form.Shown += (s, e) => shown();
                 form.ShowDialog();
                 closed();
             }

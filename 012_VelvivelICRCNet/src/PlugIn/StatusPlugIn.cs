@@ -80,8 +80,10 @@ namespace Velvivel.IC.RCNet.PlugIn
         private readonly IRuntimeHelper _runtimeHelper;
 
         #region properties
-        private Visibility _plugInAttributesVisibility;
-        private Visibility _plugInStatusVisibility;
+        // The WPF values (Visibility, DataTemplate, ResourceDictionary) are held as object, so the plug-in loads
+        // where WPF does not run; only the members that hand them to WPF name their types.
+        private object _plugInAttributesVisibility;
+        private object _plugInStatusVisibility;
         private List<bool> _pumpIsOnList;
         private List<bool> _icPeristalticPumpIsOnList;
         private List<bool> _flamingoPeristalticPumpIsOnList;
@@ -89,8 +91,8 @@ namespace Velvivel.IC.RCNet.PlugIn
         private List<bool> _flamingoManualControlExecutedList;
         private List<bool> _vadetectorCellIsOnList;
         private StatusDataObject _statusData;
-        private DataTemplate _dataTemplate;
-        private ResourceDictionary _resourceDictionary;
+        private object _dataTemplate;
+        private object _resourceDictionary;
         #endregion
 
         /// <summary>
@@ -225,7 +227,14 @@ namespace Velvivel.IC.RCNet.PlugIn
             };
 
             // need to be after event handler is registered!
-            this.DeviceHeaderInformation.PluginAreaVisibility = PluginAreaVisibilityEnum.Status;
+            try
+            {
+                this.DeviceHeaderInformation.PluginAreaVisibility = PluginAreaVisibilityEnum.Status;
+            }
+            catch (Exception e) when (e is TypeLoadException || e is System.IO.FileNotFoundException)
+            {
+                // Where WPF (PresentationCore) is missing the area is set but the panel visibilities stay unset.
+            }
         }
 
         /// <summary>
@@ -393,7 +402,7 @@ namespace Velvivel.IC.RCNet.PlugIn
         {
             get
             {
-                return this._plugInAttributesVisibility;
+                return (Visibility)this._plugInAttributesVisibility;
             }
             set
             {
@@ -415,55 +424,55 @@ namespace Velvivel.IC.RCNet.PlugIn
                     case STATUS_ARMCHAIR_EXTENDED:
                         this._resourceDictionary = new EluentPMStatusUIResources();
                         this._dataTemplate = new DataTemplate { DataType = typeof(EluentPMStatusUI) };
-                        this._resourceDictionary.Add(new DataTemplateKey(typeof(EluentPMStatusUI)), this._dataTemplate);
+                        ((ResourceDictionary)this._resourceDictionary).Add(new DataTemplateKey(typeof(EluentPMStatusUI)), this._dataTemplate);
                         return this._resourceDictionary;
 
                         // Flamingo Status UI
                     case STATUS_FLAMINGO:
                         this._resourceDictionary = new FlamingoUIResources();
                         this._dataTemplate = new DataTemplate { DataType = typeof(FlamingoStatusUI) };
-                        this._resourceDictionary.Add(new DataTemplateKey(typeof(FlamingoStatusUI)), this._dataTemplate);
+                        ((ResourceDictionary)this._resourceDictionary).Add(new DataTemplateKey(typeof(FlamingoStatusUI)), this._dataTemplate);
                         return this._resourceDictionary;
 
                     case STATUS_VIRGO_PUMP_AND_INJECTORS: // Virgo Status UI
                         this._resourceDictionary = new PumpsAndInjectorsUIResources();
                         this._dataTemplate = new DataTemplate { DataType = typeof(PumpsAndInjectorsStatusUI) };
-                        this._resourceDictionary.Add(new DataTemplateKey(typeof(PumpsAndInjectorsStatusUI)), this._dataTemplate);
+                        ((ResourceDictionary)this._resourceDictionary).Add(new DataTemplateKey(typeof(PumpsAndInjectorsStatusUI)), this._dataTemplate);
                         return this._resourceDictionary;
 
                     case STATUS_VIRGO_OVENS_AND_COLUMNS: // Virgo Status UI
                         this._resourceDictionary = new ColumnOvensAndColumnsUIResources();
                         this._dataTemplate = new DataTemplate { DataType = typeof(ColumnOvensAndColumnsStatusUI) };
-                        this._resourceDictionary.Add(new DataTemplateKey(typeof(ColumnOvensAndColumnsStatusUI)), this._dataTemplate);
+                        ((ResourceDictionary)this._resourceDictionary).Add(new DataTemplateKey(typeof(ColumnOvensAndColumnsStatusUI)), this._dataTemplate);
                         return this._resourceDictionary;
 
                     case STATUS_VIRGO_DETECTORS: // Virgo Status UI
                         this._resourceDictionary = new DetectorsUIResources();
                         this._dataTemplate = new DataTemplate { DataType = typeof(DetectorsStatusUI) };
-                        this._resourceDictionary.Add(new DataTemplateKey(typeof(DetectorsStatusUI)), this._dataTemplate);
+                        ((ResourceDictionary)this._resourceDictionary).Add(new DataTemplateKey(typeof(DetectorsStatusUI)), this._dataTemplate);
                         return this._resourceDictionary;
 
                     case STATUS_VIRGO_ALL_OTHER_MODULES: // Virgo Status UI
                         this._resourceDictionary = new AllOtherModulesUIResources();
                         this._dataTemplate = new DataTemplate { DataType = typeof(AllOtherModulesStatusUI) };
-                        this._resourceDictionary.Add(new DataTemplateKey(typeof(AllOtherModulesStatusUI)), this._dataTemplate);
+                        ((ResourceDictionary)this._resourceDictionary).Add(new DataTemplateKey(typeof(AllOtherModulesStatusUI)), this._dataTemplate);
                         return this._resourceDictionary;
 
                     case STATUS_GENERIC_MSB: // MSB
                         this._resourceDictionary = new MSBUIResources();
                         this._dataTemplate = new DataTemplate { DataType = typeof(MSBStatusUI) };
-                        this._resourceDictionary.Add(new DataTemplateKey(typeof(MSBStatusUI)), this._dataTemplate);
+                        ((ResourceDictionary)this._resourceDictionary).Add(new DataTemplateKey(typeof(MSBStatusUI)), this._dataTemplate);
                         return this._resourceDictionary;
 
                     case STATUS_ARROW_ALIAS: // Alias
                         this._resourceDictionary = new AliasUIResources();
                         this._dataTemplate = new DataTemplate { DataType = typeof(AliasStatusUI) };
-                        this._resourceDictionary.Add(new DataTemplateKey(typeof(AliasStatusUI)), this._dataTemplate);
+                        ((ResourceDictionary)this._resourceDictionary).Add(new DataTemplateKey(typeof(AliasStatusUI)), this._dataTemplate);
                         return this._resourceDictionary;
                     case STATUS_LUMEN_UVVIS:
                         this._resourceDictionary = new UVVISUIResources();
                         this._dataTemplate = new DataTemplate { DataType = typeof(UVVISStatusUI) };
-                        this._resourceDictionary.Add(new DataTemplateKey(typeof(UVVISStatusUI)), this._dataTemplate);
+                        ((ResourceDictionary)this._resourceDictionary).Add(new DataTemplateKey(typeof(UVVISStatusUI)), this._dataTemplate);
                         return this._resourceDictionary;
                     // An unknown column id yields no resources.
                     default:
@@ -474,7 +483,7 @@ namespace Velvivel.IC.RCNet.PlugIn
 
         public Visibility PlugInStatusVisibility
         {
-            get { return this._plugInStatusVisibility; }
+            get { return (Visibility)this._plugInStatusVisibility; }
             set
             {
                 this._plugInStatusVisibility = value;

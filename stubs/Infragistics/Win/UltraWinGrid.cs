@@ -934,6 +934,13 @@ namespace Infragistics.Win.UltraWinGrid
             DataGridViewRow row = this.ViewRow(rowIndex);
             if (row != null && column != null && column.DataGridView == this.View)
             {
+                // Mono's currency manager may keep a position past the end of a list that got shorter
+                // (a new list behind the binding source); leaving it would make the move throw.
+                if (this.View.BindingContext[this.dataSource] is CurrencyManager manager && manager.Position >= manager.Count)
+                {
+                    typeof(CurrencyManager).GetField("listposition", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(manager, manager.Count - 1);
+                }
+
                 this.View.CurrentCell = row.Cells[column.Index];
             }
         }

@@ -497,7 +497,7 @@ namespace Velvivel.IC.RCNet.Virgo.Method
         private bool ValidatePumps()
         {
             double minVal = 0, maxVal = 0;
-            if (MethodDataObject.GetLimit<double>("Pump1Flow", ref minVal, ref maxVal))
+            if (MethodDataObject.GetLimit<double>("PumpFlow", ref minVal, ref maxVal))
             {
                 if ((double.Parse(textBoxPump1Flow.Text) > maxVal) || (double.Parse(textBoxPump1Flow.Text) < minVal))
                 {
@@ -506,7 +506,7 @@ namespace Velvivel.IC.RCNet.Virgo.Method
                     return false;
                 }
             }
-            if (MethodDataObject.GetLimit<double>("Pump2Flow", ref minVal, ref maxVal))
+            if (MethodDataObject.GetLimit<double>("PumpFlow", ref minVal, ref maxVal))
             {
                 if ((double.Parse(textBoxPump2Flow.Text) > maxVal) || (double.Parse(textBoxPump2Flow.Text) < minVal))
                 {
@@ -515,7 +515,7 @@ namespace Velvivel.IC.RCNet.Virgo.Method
                     return false;
                 }
             }
-            if (MethodDataObject.GetLimit<double>("Pump3Flow", ref minVal, ref maxVal))
+            if (MethodDataObject.GetLimit<double>("PumpFlow", ref minVal, ref maxVal))
             {
                 if ((double.Parse(textBoxPump3Flow.Text) > maxVal) || (double.Parse(textBoxPump3Flow.Text) < minVal))
                 {
@@ -524,7 +524,7 @@ namespace Velvivel.IC.RCNet.Virgo.Method
                     return false;
                 }
             }
-            if (MethodDataObject.GetLimit<double>("Pump4Flow", ref minVal, ref maxVal))
+            if (MethodDataObject.GetLimit<double>("PumpFlow", ref minVal, ref maxVal))
             {
                 if ((double.Parse(textBoxPump4Flow.Text) > maxVal) || (double.Parse(textBoxPump4Flow.Text) < minVal))
                 {
@@ -537,7 +537,7 @@ namespace Velvivel.IC.RCNet.Virgo.Method
             // Start times are whole numbers, so a value such as "1.5" makes int.Parse throw
             // instead of failing the range check.
             int minStart = 0, maxStart = 0;
-            if (MethodDataObject.GetLimit<int>("Pump1StartTime", ref minStart, ref maxStart))
+            if (MethodDataObject.GetLimit<int>("PumpStartTime", ref minStart, ref maxStart))
             {
                 if ((int.Parse(textBoxPump1StartTime.Text) > maxStart) || (int.Parse(textBoxPump1StartTime.Text) < minStart))
                 {
@@ -546,7 +546,7 @@ namespace Velvivel.IC.RCNet.Virgo.Method
                     return false;
                 }
             }
-            if (MethodDataObject.GetLimit<int>("Pump2StartTime", ref minStart, ref maxStart))
+            if (MethodDataObject.GetLimit<int>("PumpStartTime", ref minStart, ref maxStart))
             {
                 if ((int.Parse(textBoxPump2StartTime.Text) > maxStart) || (int.Parse(textBoxPump2StartTime.Text) < minStart))
                 {
@@ -555,7 +555,7 @@ namespace Velvivel.IC.RCNet.Virgo.Method
                     return false;
                 }
             }
-            if (MethodDataObject.GetLimit<int>("Pump3StartTime", ref minStart, ref maxStart))
+            if (MethodDataObject.GetLimit<int>("PumpStartTime", ref minStart, ref maxStart))
             {
                 if ((int.Parse(textBoxPump3StartTime.Text) > maxStart) || (int.Parse(textBoxPump3StartTime.Text) < minStart))
                 {
@@ -564,7 +564,7 @@ namespace Velvivel.IC.RCNet.Virgo.Method
                     return false;
                 }
             }
-            if (MethodDataObject.GetLimit<int>("Pump4StartTime", ref minStart, ref maxStart))
+            if (MethodDataObject.GetLimit<int>("PumpStartTime", ref minStart, ref maxStart))
             {
                 if ((int.Parse(textBoxPump4StartTime.Text) > maxStart) || (int.Parse(textBoxPump4StartTime.Text) < minStart))
                 {
@@ -575,7 +575,7 @@ namespace Velvivel.IC.RCNet.Virgo.Method
             }
 
             double minPMin = 0, maxPMin = 0;
-            if (MethodDataObject.GetLimit<double>("Pump1PMin", ref minPMin, ref maxPMin))
+            if (MethodDataObject.GetLimit<double>("PumpPMinMPa", ref minPMin, ref maxPMin))
             {
                 if ((double.Parse(textBoxPump1PMin.Text) > maxPMin) || (double.Parse(textBoxPump1PMin.Text) < minPMin))
                 {
@@ -584,7 +584,7 @@ namespace Velvivel.IC.RCNet.Virgo.Method
                     return false;
                 }
             }
-            if (MethodDataObject.GetLimit<double>("Pump2PMin", ref minPMin, ref maxPMin))
+            if (MethodDataObject.GetLimit<double>("PumpPMinMPa", ref minPMin, ref maxPMin))
             {
                 if ((double.Parse(textBoxPump2PMin.Text) > maxPMin) || (double.Parse(textBoxPump2PMin.Text) < minPMin))
                 {
@@ -593,7 +593,7 @@ namespace Velvivel.IC.RCNet.Virgo.Method
                     return false;
                 }
             }
-            if (MethodDataObject.GetLimit<double>("Pump3PMin", ref minPMin, ref maxPMin))
+            if (MethodDataObject.GetLimit<double>("PumpPMinMPa", ref minPMin, ref maxPMin))
             {
                 if ((double.Parse(textBoxPump3PMin.Text) > maxPMin) || (double.Parse(textBoxPump3PMin.Text) < minPMin))
                 {
@@ -602,7 +602,7 @@ namespace Velvivel.IC.RCNet.Virgo.Method
                     return false;
                 }
             }
-            if (MethodDataObject.GetLimit<double>("Pump4PMin", ref minPMin, ref maxPMin))
+            if (MethodDataObject.GetLimit<double>("PumpPMinMPa", ref minPMin, ref maxPMin))
             {
                 if ((double.Parse(textBoxPump4PMin.Text) > maxPMin) || (double.Parse(textBoxPump4PMin.Text) < minPMin))
                 {
@@ -613,7 +613,7 @@ namespace Velvivel.IC.RCNet.Virgo.Method
             }
 
             double minPMax = 0, maxPMax = 0;
-            if (MethodDataObject.GetLimit<double>("Pump1PMax", ref minPMax, ref maxPMax))
+            if (MethodDataObject.GetLimit<double>("PumpPMaxMPa", ref minPMax, ref maxPMax))
             {
                 if ((double.Parse(textBoxPump1PMax.Text) > maxPMax) || (double.Parse(textBoxPump1PMax.Text) < minPMax))
                 {
@@ -622,7 +622,7 @@ namespace Velvivel.IC.RCNet.Virgo.Method
                     return false;
                 }
             }
-            if (MethodDataObject.GetLimit<double>("Pump2PMax", ref minPMax, ref maxPMax))
+            if (MethodDataObject.GetLimit<double>("PumpPMaxMPa", ref minPMax, ref maxPMax))
             {
                 if ((double.Parse(textBoxPump2PMax.Text) > maxPMax) || (double.Parse(textBoxPump2PMax.Text) < minPMax))
                 {
@@ -631,7 +631,7 @@ namespace Velvivel.IC.RCNet.Virgo.Method
                     return false;
                 }
             }
-            if (MethodDataObject.GetLimit<double>("Pump3PMax", ref minPMax, ref maxPMax))
+            if (MethodDataObject.GetLimit<double>("PumpPMaxMPa", ref minPMax, ref maxPMax))
             {
                 if ((double.Parse(textBoxPump3PMax.Text) > maxPMax) || (double.Parse(textBoxPump3PMax.Text) < minPMax))
                 {
@@ -640,7 +640,7 @@ namespace Velvivel.IC.RCNet.Virgo.Method
                     return false;
                 }
             }
-            if (MethodDataObject.GetLimit<double>("Pump4PMax", ref minPMax, ref maxPMax))
+            if (MethodDataObject.GetLimit<double>("PumpPMaxMPa", ref minPMax, ref maxPMax))
             {
                 if ((double.Parse(textBoxPump4PMax.Text) > maxPMax) || (double.Parse(textBoxPump4PMax.Text) < minPMax))
                 {
@@ -659,7 +659,7 @@ namespace Velvivel.IC.RCNet.Virgo.Method
         private bool ValidateGradientPumps()
         {
             double minVal = 0, maxVal = 0;
-            if (MethodDataObject.GetLimit<double>("Pump1Flow", ref minVal, ref maxVal))
+            if (MethodDataObject.GetLimit<double>("PumpFlow", ref minVal, ref maxVal))
             {
                 if ((double.Parse(textBoxGradientPumpFlow.Text) > maxVal) || (double.Parse(textBoxGradientPumpFlow.Text) < minVal))
                 {
@@ -670,7 +670,7 @@ namespace Velvivel.IC.RCNet.Virgo.Method
             }
 
             int minStart = 0, maxStart = 0;
-            if (MethodDataObject.GetLimit<int>("Pump1StartTime", ref minStart, ref maxStart))
+            if (MethodDataObject.GetLimit<int>("PumpStartTime", ref minStart, ref maxStart))
             {
                 if ((int.Parse(textBoxGradientPumpStartTime.Text) > maxStart) || (int.Parse(textBoxGradientPumpStartTime.Text) < minStart))
                 {
@@ -681,7 +681,7 @@ namespace Velvivel.IC.RCNet.Virgo.Method
             }
 
             double minPMin = 0, maxPMin = 0;
-            if (MethodDataObject.GetLimit<double>("Pump1PMin", ref minPMin, ref maxPMin))
+            if (MethodDataObject.GetLimit<double>("PumpPMinMPa", ref minPMin, ref maxPMin))
             {
                 if ((double.Parse(textBoxGradientPumpPMin.Text) > maxPMin) || (double.Parse(textBoxGradientPumpPMin.Text) < minPMin))
                 {
@@ -692,7 +692,7 @@ namespace Velvivel.IC.RCNet.Virgo.Method
             }
 
             double minPMax = 0, maxPMax = 0;
-            if (MethodDataObject.GetLimit<double>("Pump1PMax", ref minPMax, ref maxPMax))
+            if (MethodDataObject.GetLimit<double>("PumpPMaxMPa", ref minPMax, ref maxPMax))
             {
                 if ((double.Parse(textBoxGradientPumpPMax.Text) > maxPMax) || (double.Parse(textBoxGradientPumpPMax.Text) < minPMax))
                 {

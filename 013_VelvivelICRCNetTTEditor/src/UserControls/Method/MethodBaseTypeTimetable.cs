@@ -147,7 +147,8 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.Method
 
         /// <summary>
         /// Creates a new entry of the given type, not yet added to the timetable. An entry of a
-        /// method the user edits starts with the values of the full default entry of that type.
+        /// method the user edits starts with the values of the full default entry of that type,
+        /// under an ObjectID of its own (the grid and the audit trail find entries by it).
         /// </summary>
         public TimeTableEntryBaseType CreateInstruction(Type type)
         {
@@ -157,6 +158,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.Method
             {
                 entry.CopyFrom(fullDefault);
             }
+            entry.ObjectID = Guid.NewGuid().ToString();
             return entry;
         }
 
@@ -241,7 +243,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.Method
 
         /// <summary>
         /// Replaces the entries by those of the serializer object; entries of a type this
-        /// timetable does not know are left out.
+        /// timetable does not know are left out. An entry saved without ObjectID gets a new one.
         /// </summary>
         protected override void OnCopyFromSerializer(object serObj)
         {
@@ -265,6 +267,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.Method
                 }
                 TimeTableEntryBaseType entry = CreateEntry(t);
                 entry.FromSerializer(serEntry);
+                entry.ObjectID = entry.ObjectID ?? Guid.NewGuid().ToString();
                 m_entries.Add(entry);
             }
         }

@@ -1,0 +1,151 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Agilent.RapidControl.KeyValueInterfaces;
+using Agilent.RapidControl.ResourceInterfaces;
+using Agilent.RapidControl.Types;
+using Agilent.RapidControl.UI.DashboardPlugInInterfaces;
+using Agilent.RapidControl.UI.PlugInProviderInterfaces;
+using Agilent.RapidControl.UnifiedControlInterfaces;
+using Velvivel.IC.RCNet;
+using Velvivel.IC.RCNet.Helper;
+using Velvivel.IC.RCNet.PlugIn;
+using Velvivel.IC.RCNet.PlugInProvider;
+using Xunit;
+
+namespace Velvivel.IC.Tests
+{
+    /// <summary>
+    /// The status jobs as the host drives them, on the driver classes the host creates (UnifiedControlIF with a
+    /// Virgo and an Alias driver, StatusPlugInProvider): state infos, the dashboard plug-ins, the resources,
+    /// the sample containers, and the drivers' errors for an unknown direct command or request.
+    /// </summary>
+    public class StatusJobsTests
+    {
+        private const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+
+        /// <summary>A configuration as the host hands it in: a 930 IC with a conductivity detector and a Dosino.</summary>
+        private static string Config(DeviceControl.DeviceTypeEnum type, string deviceId)
+        {
+            var config = new ConfigurationObject("config", type) { DeviceID = deviceId, DeviceName = "930 IC" };
+            config.Instrument.FirmwareReplyType = "0930.1100";
+            config.Instrument.Detectors.Add(new InstrumentDetector { Name = "Detector", Type = "18509010", Index = 0 });
+            config.Instrument.MsbDevices.Add(new InstrumentMsbDevice { Name = "DosUnits", Type = "800", Index = 0, DeviceId = 1 });
+            SerializableHelper.GetXml(config, out string xml);
+            return xml;
+        }
+
+        private static string VirgoConfig() => Config(DeviceControl.DeviceTypeEnum.Virgo, "0456BB76-84CE-4C24-A33A-A8CE99F9595F");
+
+        private static void WithUnifiedControl(Action<object> job)
+        {
+            Type type = typeof(ConfigurationObject).Assembly.GetType("Velvivel.IC.RCNet.UnifiedControlIF", true);
+            var control = Activator.CreateInstance(type, true);
+            try
+            {
+                ((IRCUnifiedControlRun)control).SetConfigSettings(1, VirgoConfig());
+                job(control);
+            }
+            finally
+            {
+                (control as IDisposable)?.Dispose();
+            }
+        }
+
+        private static object Driver(object control, int deviceNum) =>
+            control.GetType().GetMethod("GetInstrumentControl", Any).Invoke(control, new object[] { deviceNum });
+
+        [Fact]
+        public void DriverStateInfoReachesTheHostAsEventAndBasicStateInfos()
+        {
+            WithUnifiedControl(control =>
+            {
+                var changes = new List<string>();
+                ((IRCUnifiedControlBasicStateInfoEvents)control).StateInfoChanged +=
+                    (n, infos) => changes.Add(n + ": " + string.Join(", ", infos.ErrorInfo));
+                object driver = Driver(control, 1);
+
+                ((BasicStateInfos)driver.GetType().GetField("basicStateInfos", Any).GetValue(driver)).AddErrorInfo("Pump 1 overpressure");
+
+                Assert.Contains("1: Pump 1 overpressure", changes);
+                Assert.Equal(new[] { "Pump 1 overpressure" }, ((IRCUnifiedControlBasicStates)control).GetBasicStateInfos(1).ErrorInfo);
+            });
+        }
+
+        [Fact]
+        public void DashboardBuildsPlugInsForTheModulesAndTheStatusFeedsThem()
+        {
+            var provider = new StatusPlugInProvider();
+            provider.BeginConfiguration();
+            provider.SetConfigSettings(1, VirgoConfig());
+            provider.EndConfiguration();
+            // The host reaches the plug-ins through the access interface.
+            IRCStatusDashboardPlugIn[] plugIns = ((IRCStatusDashboardPlugInProviderPlugInAccess)(object)provider).GetPlugIns();
+
+            SerializableHelper.GetXml(new StatusDataObject(true) { ConnectionState = EDeviceConnectionStates.Connecting }, out string status);
+            provider.SetDeviceStatus(1, status);
+
+            // pumps and injectors, column ovens and columns, detectors, all other modules, MSB devices
+            Assert.Equal(5, plugIns.Length);
+            Assert.All(plugIns, p => Assert.Equal(1, p.DeviceNumber));
+            Assert.All(plugIns, p => Assert.Equal(EDeviceConnectionStates.Connecting, p.StatusBarInformation.DeviceStates.ConnectionState));
+            Assert.All(plugIns, p => Assert.Equal("Connecting...", p.StatusBarInformation.AdditionalText));
+        }
+
+        [Fact]
+        public void ResourceProviderAnswersConfigMethodAndControlingAndRejectsAnUnknownKey()
+        {
+            WithUnifiedControl(control =>
+            {
+                var provider = (IRCUnifiedControlResourcesProvider)control;
+                provider.GetResourceInterface(1, "config", out IRCResources config);
+                provider.GetResourceInterface(1, "method", out IRCResources method);
+                provider.GetResourceInterface(1, "controling", out IRCResources controling);
+                provider.GetResourceInterface(1, "calibration", out IRCResources unknown);
+
+                Assert.Equal(EResourceResult.eOK, config.GetResourceProperty("DeviceName", out IRCKeyValue name).ResourceResult);
+                Assert.Equal("930 IC", ((IRCKeyValueString)name).Value);
+                Assert.Equal(EResourceResult.eOK, method.GetResourceProperty("RecordingTime", out IRCKeyValue time).ResourceResult);
+                Assert.NotNull(controling);
+                Assert.Null(unknown);
+            });
+        }
+
+        [Fact]
+        public void UnknownDirectCommandAndRequestGetTheDriversError()
+        {
+            WithUnifiedControl(control =>
+            {
+                const string command = "<DirectCommand><Command>NoSuchCommand</Command></DirectCommand>";
+                var request = Assert.Throws<RCFatalException>(() => ((IRCUnifiedControlDeviceControl)control).DoRequestResponse(1, command, out _));
+                Assert.Equal("unknown request response command 'NoSuchCommand'", request.Message);
+
+                // DoDirectControl hands the command to a pool thread, whose catch logs what the dispatch throws.
+                object driver = Driver(control, 1);
+                SerializableHelper.SetXml(out DirectCommand parsed, command);
+                var direct = Assert.Throws<TargetInvocationException>(() =>
+                    driver.GetType().GetMethod("ExecuteDirectCommand", Any).Invoke(driver, new object[] { parsed, command }));
+                Assert.IsType<RCFatalException>(direct.InnerException);
+                Assert.StartsWith("unknown direct control command '<DirectCommand>", direct.InnerException.Message);
+            });
+        }
+
+        [Fact]
+        public void SampleContainersComeFromTheAliasDriver()
+        {
+            WithUnifiedControl(control =>
+            {
+                ((IRCUnifiedControlRun)control).SetConfigSettings(2, Config(DeviceControl.DeviceTypeEnum.Alias, "2DABD1D5-BFE6-4227-81A9-27802547EE3E"));
+                var containers = (IRCUnifiedControlSampleContainerDevice)control;
+
+                string container = containers.UploadSampleContainer(2, "1");
+                string device = containers.UploadSampleContainerDevice(2);
+
+                Assert.Contains("**10Vials**", container);
+                Assert.Contains("SampleContainerDevice", device);
+                Assert.Null(containers.UploadSampleContainer(1, "1"));
+            });
+        }
+    }
+}
