@@ -132,6 +132,30 @@ namespace Velvivel.IC.Tests
         }
 
         [Fact]
+        public void DosinoErrorReachesTheHostAsLogErrorWithTheCatalogueText()
+        {
+            WithUnifiedControl(control =>
+            {
+                ((IRCUnifiedControlRun)control).SetConfigSettings(2, Config(DeviceControl.DeviceTypeEnum.Flamingo, "27C61BC6-86DC-4800-A796-E0DD5B603F7B"));
+                var logged = new List<string>();
+                ((IRCUnifiedControlRun)control).LogError += (n, code, message, english) => logged.Add(message);
+                // The error the metr_770 stand-in reports for a Dosino command on a port without one (5-2), as DosinoControl words it.
+                string text = Velvivel.IC.Control.ErrorResource.CMain.GetErrorDescription("005-002-2-1", out _);
+                var error = new Velvivel.IC.RCNet.Communication.IcStateChangedEventArgs
+                    { State = Velvivel.IC.Control.Interfaces.DeviceState.ERROR, Info = $"General error (0): {text} (005-002-2-1)" };
+
+                object driver = Driver(control, 2);
+                // Hooked up as the host's InitializeDevice does (CheckAndWaitForUSBDevices).
+                EventInfo customLogError = driver.GetType().GetEvent("CustomLogError");
+                customLogError.AddEventHandler(driver, Delegate.CreateDelegate(customLogError.EventHandlerType, control, "ControlInterface_LogError"));
+                driver.GetType().GetMethod("FlamingoDevice_DosinoStateChangedEvent", Any).Invoke(driver, new object[] { null, error });
+
+                Assert.Contains(logged, m => m.StartsWith("Unknown hardware error (instrument state) failed.") &&
+                    m.Contains("An error occurred in service Buret (node 3.BURET.Info.Error): Error, Exchange unit missing"));
+            });
+        }
+
+        [Fact]
         public void SampleContainersComeFromTheAliasDriver()
         {
             WithUnifiedControl(control =>

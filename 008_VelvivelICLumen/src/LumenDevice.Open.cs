@@ -48,7 +48,9 @@ namespace Velvivel.IC.Lumen
                     }
 
                     string foundSerialNumber = string.Empty;
-                    if (this.IsTargetedDevice(ref foundSerialNumber) && foundSerialNumber == serialNumber)
+                    // The configuration holds the descriptor's hex serial in decimal (as 012's GetUSBDevices gives it).
+                    if (this.IsTargetedDevice(ref foundSerialNumber) && (foundSerialNumber == serialNumber
+                        || (int.TryParse(foundSerialNumber, System.Globalization.NumberStyles.HexNumber, null, out int hexSerial) && hexSerial.ToString() == serialNumber)))
                     {
                         this.GetVersion();
                         this.GetDeviceOptions();

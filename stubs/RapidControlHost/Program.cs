@@ -94,6 +94,9 @@ namespace RapidControlHost
         {
             AppDomain.CurrentDomain.UnhandledException += (s, e) => Say("unhandled: " + e.ExceptionObject);
             TaskScheduler.UnobservedTaskException += (s, e) => { Say("unobserved task: " + Describe(e.Exception)); e.SetObserved(); };
+            // The drivers keep copies of instrument configurations in c:\temp\Velvivel\Log (012 InstrumentControl);
+            // as Windows has that drive, the host's working folder has it here (under MONO_IOMAP Mono looks for it as c:/temp/...).
+            Directory.CreateDirectory("c:/temp/Velvivel/Log");
             IEnumerable<string> lines = args.Length > 0 ? args : ReadLines();
             foreach (string line in lines.Select(l => l.Trim()).Where(l => l.Length > 0 && !l.StartsWith("#")))
             {

@@ -18,7 +18,10 @@
 
 enum { OK = 0, NOSUCHDEVICE = 1, TIMEOUT = 2 };
 #define READY "285212672" /* status word 0x11000000: global 1 (ready), sequence 1, code 0 */
-#define ERR_UNKNOWN 0x1CFE0001 /* ERROR, group GENERAL, no index: node unknown or not possible */
+/* An error code as 011 decodes it ("group-code-class-index", group 0..15 in bits 24-27, code in bits 0-15, class
+ * in bits 28-31, index-1 in bits 16-23) to look it up in 005's catalogue: class 2 is an error. */
+#define ERR(g, c) (0x20000000 | (g) << 24 | (c))
+#define ERR_UNKNOWN ERR(0, 2) /* System: the command is not possible in this configuration */
 #define MAXE 320
 
 typedef struct { char k[80], v[48]; } entry;
@@ -58,7 +61,8 @@ static void reply(device *d, const char *fmt_, ...) {
   va_list a; va_start(a, fmt_); vsnprintf(d->out, sizeof d->out, fmt_, a); va_end(a);
   d->olen = (int)strlen(d->out) + 1; d->opos = 0;
 }
-static int fail(device *d) { if (d->nerr < 8) d->err[d->nerr++] = ERR_UNKNOWN; return -1; }
+static int fail_with(device *d, int code) { if (d->nerr < 8) d->err[d->nerr++] = code; return -1; }
+static int fail(device *d) { return fail_with(d, ERR_UNKNOWN); }
 static int is_stirrer(int t) { return t == 722 || (t >= 801 && t <= 804); }
 static int is_changer(int pid) { return pid == 0x06 || pid == 0x07 || pid == 0x13; }
 
@@ -148,7 +152,7 @@ static dosino *buret(device *d, int proc, int *unit) {
 
 static int buret_action(device *d, int proc, const char *node) {
   int u; dosino *b = buret(d, proc, &u);
-  if (!b) return fail(d);
+  if (!b) return fail_with(d, ERR(5, 2)); /* Buret: no exchange unit on that port */
   if (!strcmp(node, "buret.fill") || !strcmp(node, "buret.prep") || !strcmp(node, "buret.exchange") || !strcmp(node, "buret.zeroadjust")) {
     b->content = b->exv; b->dosed = 0; /* piston back to zero, cylinder full */
   }
@@ -186,7 +190,7 @@ static int changer_move(device *d) {
   int t = atoi(get(d, "1.Changer.Assembly.Move.Target") ?: "1");
   if (!type) return fail(d);
   if (!strcasecmp(type, "pos")) {
-    if (t < 1 || t > d->towers) return fail(d);
+    if (t < 1 || t > d->towers) return fail_with(d, ERR(6, 3)); /* Sample Processor: tower rotation */
     setf(d, get(d, "1.Changer.Assembly.Move.Position") ?: "1", "1.Changer.Info.Tower.%d.Lift.ActPos", t);
     return 0;
   }
@@ -203,7 +207,7 @@ static int changer_lift(device *d) {
   int t = atoi(get(d, "1.Changer.Assembly.Lift.Station") ?: "0");
   double h = num(get(d, "1.Changer.Assembly.Lift.Position"));
   const char *type = get(d, "1.Changer.Assembly.Lift.Type");
-  if (t < 1 || t > d->towers || !type || strcasecmp(type, "pos") || h < 0 || h > 325) return fail(d);
+  if (t < 1 || t > d->towers || !type || strcasecmp(type, "pos") || h < 0 || h > 325) return fail_with(d, ERR(6, 2)); /* lift */
   setf(d, fmt(h), "1.Changer.Info.Tower.%d.Lift.Height", t);
   return 0;
 }
@@ -247,7 +251,7 @@ static int action(device *d, int proc, const char *key, const char *node, char w
   if (!proc && (!strcmp(node, "sys.assembly.beep"))) return 0;
   if (!proc && !strcmp(node, "sys.setup.aux.poweron")) { power_on(d); return 0; }
   if (!proc && sscanf(node, "sys.assembly.rembox.%d%n", &i, &len) == 1 && !node[len]) {
-    if (i < 0 || i > 3 || d->msb[i] != 770) return fail(d);
+    if (i < 0 || i > 3 || d->msb[i] != 770) return fail_with(d, ERR(7, 1)); /* Remote line */
     int mask = atoi(get(d, "0.Sys.Assembly.RemBox.%d.mask", i) ?: "0"), level = atoi(get(d, "0.Sys.Assembly.RemBox.%d.level", i) ?: "0");
     int out = atoi(get(d, "0.SYS.Info.Assembly.RemBox.%d.Outputs", i));
     char v[16]; snprintf(v, sizeof v, "%d", (out & ~mask) | (level & mask));

@@ -691,6 +691,7 @@ namespace Velvivel.IC.RCNet.Virgo
                     switch (e.Type)
                     {
                         case ItemValueType.Integer:
+                        case ItemValueType.Enum: // the states below come as Enum (004 CommonDecl)
                             // This cast needs e.Value to hold a boxed int. Any other boxed type
                             // throws, and the event is then not passed on.
                             value = (int)e.Value;
@@ -812,9 +813,6 @@ namespace Velvivel.IC.RCNet.Virgo
                                     break;
                             }
                             break;
-                        case ItemValueType.Enum:
-                            break;
-
                         // Unknown value types are only logged, and the event is still passed on.
                         default:
                             Debug.LogErrorFormat(Debug.CLASS_MEMBER_LEVEL, string.Format("Unknown type: {0}", e.Type));
