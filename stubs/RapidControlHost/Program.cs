@@ -56,7 +56,7 @@ namespace RapidControlHost
   method <devnum>                    ProcessIF: resolve, report (FormatMethodSettingsXML), audit trail default -> method
   pretreat <devnum> <file|default>   ProcessIF pretreat settings, DownloadPretreatSettings, UploadPretreatSettings
   run [seconds] [vial] [volume]      one run; seconds default to the methods' run time
-  configui <devnum> [close after s] [<control>=<value>...]   show the ConfigUI, type the values into the named
+  configui <devnum> [close after s] [<class>] [<control>=<value>...]   show the ConfigUI, type the values into the named
                                      controls, take its settings on close (audit trail and report when valid)
   methodui <devnum> [close after s]  show the MethodUI, take its settings on close
   terminate                          TerminateDevice
@@ -80,6 +80,8 @@ namespace RapidControlHost
         private static IRCStatusDashboardPlugInProviderBase statusProvider;
         private static bool online, inRun;
         private static StandIns.AliasSampleCenterStandIn sampleCenter;
+        private static string autoConfigInfo;
+        private static string[] autoConfigIds, autoConfigSettings; // the last autoconfig's result
 
         private sealed class Device
         {
@@ -177,6 +179,7 @@ namespace RapidControlHost
             autoConfig.SetAutoConfigInfo(info);
             autoConfig.SetConnectionInfo(connection);
             autoConfig.GetDeviceInformation(out string[] ids, out string[] settings);
+            autoConfigInfo = info; autoConfigIds = ids; autoConfigSettings = settings;
             Say($"GetDeviceInformation: {ids.Length} device(s)");
             Devices.Clear();
             for (int i = 0; i < ids.Length; i++)
@@ -252,10 +255,22 @@ namespace RapidControlHost
                 control.SetConnectionInfo(d.Num, connection);
             }
             control.SetInstrumentInfo(Path.GetTempPath(), "RapidControlHost");
+            if (autoConfigIds != null) PostAutoConfig();
             try { StartStatusProvider(); }
             catch (Exception ex) { Say("status provider: " + Describe(ex)); }
             control.InitializeDevice();
             online = true;
+        }
+
+        /// <summary>After an auto-configuration the host asks the control driver whether the result needs resolving, and
+        /// hands it the auto-configuration info; the driver passes both on to its devices.</summary>
+        private static void PostAutoConfig()
+        {
+            Say("IsAutoConfigResolutionNeeded: " + ((IRCPostAutoConfigIF)control).IsAutoConfigResolutionNeeded(autoConfigIds, autoConfigSettings));
+            var auto = (IRCAutoConfigControlIF)control;
+            auto.SetAutoConfigInfo(autoConfigInfo);
+            auto.GetDeviceInformation(out string[] deviceIds, out string[] deviceSettings);
+            Say($"control GetDeviceInformation: {deviceIds.Length} device(s)" + string.Concat(deviceIds.Zip(deviceSettings, (i, x) => $"; {i}: {x}")));
         }
 
         private static void Subscribe(IRCUnifiedControlRun c)
@@ -557,7 +572,8 @@ namespace RapidControlHost
 
         private static void ConfigUi(Device d, int closeAfter, IEnumerable<string> edits)
         {
-            var ui = Create<IRCUIConfigBase>(d.Type + ".ConfigUI");
+            // An argument without '=' names another configuration class of the driver (Flamingo's SoftConfigUI).
+            var ui = Create<IRCUIConfigBase>(d.Type + "." + (edits.FirstOrDefault(e => !e.Contains("=")) ?? "ConfigUI"));
             ui.DriverRequest += Answer;
             ui.LogEntry += (m, en) => Say($"event LogEntry (ConfigUI {d.Num}): {m}");
             if (ui is IRCUIConfigControl c)
@@ -588,7 +604,7 @@ namespace RapidControlHost
         /// <summary>What the user types: the text of each named control (a check box takes true or false).</summary>
         private static void Type(Control ui, IEnumerable<string> edits)
         {
-            foreach (string[] e in edits.Select(e => e.Split(new[] { '=' }, 2)))
+            foreach (string[] e in edits.Where(e => e.Contains("=")).Select(e => e.Split(new[] { '=' }, 2)))
             {
                 Control c = ui.Controls.Find(e[0], true).FirstOrDefault();
                 if (c == null) Say("no control " + e[0]);

@@ -264,9 +264,9 @@ namespace USBIOCOMLib
             {
                 Dose(key.P, key.N, t);
             }
-            else if (key.N == 11065 || key.N == 11247 || key.N == 11415 || key.N == 11384)
+            else if (key.N == 11065 || key.N == 11247 || key.N == 11415 || key.N == 11384 || key.N == 11169)
             {
-                // pump on/off, conductivity detector start/stop, degasser and CO2 suppressor (MCS) on/off
+                // pump on/off, conductivity detector start/stop, degasser and CO2 suppressor (MCS) on/off, MSM step/stop
                 if (action == Go)
                 {
                     on[slot] = t;
@@ -353,9 +353,10 @@ namespace USBIOCOMLib
                     case 11107: return F(Pressure(i, t));
                     case 11112: return I(Pressure(i, t) > Float(new Key(1, 8, 11073, i)) ? 1 : 0);
                     case 11109: case 11257: case 11561: return I((int)((t - On(key.N == 11109 ? 11065 : key.N == 11257 ? 11247 : 0, i, t)) * 1000));
-                    case 11198: return I(injectorDone > 0 ? 1 : 0);
+                    case 11172: return I(on.ContainsKey(11169 * 16 + i) ? 1 : 0);
                     case 11425: return I(on.ContainsKey(11415 * 16 + i) ? 1 : 0);
                     case 11394: return I(on.ContainsKey(11384 * 16 + i) ? 1 : 0);
+                    case 11198: // as the driver's status reads it: 1 inject, 0 fill (004 acts only on 2, error)
                     case 11199: return I(injectorDone > 0 ? 1 - Int(new Key(1, 8, 11193, i)) : Int(new Key(1, 8, 11193, i)));
                     case 11254: return I(!detectorFitted ? 0 : on.ContainsKey(11247 * 16 + i) ? 3 : 2);
                     case 11255: return F(on.ContainsKey(11247 * 16 + i) ? Conductivity(t) : 0);

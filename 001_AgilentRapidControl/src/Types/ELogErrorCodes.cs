@@ -80,7 +80,7 @@ namespace Agilent.RapidControl.Types
         SUCCESS = 32,
         SYST_CRITICAL_INTERNAL_ERROR = 33,
         USERCONTROL_INPUT_OUT_OF_RANGE = 34,
-        UserHaltEvent = 35,
+        UserHaltEvent = eLogInformationMessage, // the Alias driver logs its information messages under this name
         ValueNotValidInformationMustCloseManualControlUI = 36
     }
 }

@@ -56,9 +56,9 @@ namespace Velvivel.IC.Control.Interfaces
         I2CERROR = 0,
         READY    = 1,
         BUSY     = 2,
-        // switch state of the heater
-        On       = 3,
-        Off      = 4,
+        // switch state of the heater: item 11351 reads BUSY while on and READY while off (ColumnHeaterOnOff's post-condition)
+        On       = BUSY,
+        Off      = READY,
         Standby  = 5
     }
 

@@ -349,7 +349,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                         // Receiving the rack type marks the rack as initialised; rackIsInitialized
                         // is signalled before the device error state is raised.
                         rackIsInitialized.Set();
-                        RaiseSetDeviceErrorState(EDeviceErrorStates.Error);
+                        RaiseSetDeviceErrorState(EDeviceErrorStates.Unknown);
                         break;
                     case SPProperty.RackPosition:
                         SafeStatusDataObject.FlamingoModuleStatusList[e.Index].RackPosition = valueInt.ToString();

@@ -164,7 +164,9 @@ namespace Velvivel.IC.RCNet.Lumen
                     {
                         FirmwareReplyType = firmwareReplyType,
                         UVLamp = GetIsUVLampAvailable(),
-                        VISLamp = GetIsVISLampAvailable()
+                        VISLamp = GetIsVISLampAvailable(),
+                        // A Lumen has its one absorbance detector, as the ConfigUI sets it.
+                        Detectors = { new InstrumentDetector { Description = "Absorbance Detector", Name = "AbsDetector", Index = 0, Type = "38509999" } }
                     };
                     Debug.Log(Severity.Debug, "FirmwareReplyType=" + firmwareReplyType);
                 }
