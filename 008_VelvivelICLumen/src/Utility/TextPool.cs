@@ -22,7 +22,8 @@ namespace Velvivel.IC.Lumen.Utility
                 case "DGEN_P_UTC":
                     var originalCultureInfo = new CultureInfo("en-US");
                     DateTime utcTime = DateTime.UtcNow;
-                    DateTime switzerlandTime = TimeZoneInfo.ConvertTimeBySystemTimeZoneId(utcTime, "W. Europe Standard Time");
+                    // Mono on Linux knows the zone by its IANA name only.
+                    DateTime switzerlandTime = TimeZoneInfo.ConvertTimeBySystemTimeZoneId(utcTime, Environment.OSVersion.Platform == PlatformID.Win32NT ? "W. Europe Standard Time" : "Europe/Zurich");
                     // Returns the current UTC time formatted with the invariant culture; the
                     // converted local time above is not used.
                     Result = utcTime.ToString(CultureInfo.InvariantCulture);
