@@ -352,6 +352,7 @@ namespace USBIOCOMLib
                     case 11103: return F(Flow(i, t));
                     case 11107: return F(Pressure(i, t));
                     case 11112: return I(Pressure(i, t) > Float(new Key(1, 8, 11073, i)) ? 1 : 0);
+                    case 11113: return I(on.ContainsKey(11065 * 16 + i) && Pressure(i, t) < Float(new Key(1, 8, 11070, i)) ? 1 : 0);
                     case 11109: case 11257: case 11561: return I((int)((t - On(key.N == 11109 ? 11065 : key.N == 11257 ? 11247 : 0, i, t)) * 1000));
                     case 11172: return I(on.ContainsKey(11169 * 16 + i) ? 1 : 0);
                     case 11425: return I(on.ContainsKey(11415 * 16 + i) ? 1 : 0);

@@ -56,8 +56,8 @@ namespace Agilent.RapidControl.Types
         eUnspecError = 8,
         eUnspecWarning = 9,
         GUIValidationFailed = 10,
-        icCellTemperatureFailed = 11,
-        icCellTemperatureInvalid = 12,
+        icCellTemperatureFailed = eLogInformationMessage, // the Virgo driver logs a VA cell temperature set under this name
+        icCellTemperatureInvalid = eLogWarningMessage, // ... and one that failed under this name
         Internal = 13,
         LOG_DEBUG_INFO = 14,
         LOG_DEBUG_VERBOSE = 15,
@@ -76,7 +76,7 @@ namespace Agilent.RapidControl.Types
         RCCONTROLDEVICELOGERRORCODE_STATUS = 28,
         RCCONTROLDEVICELOGERRORCODE_UNKNOWN = 29,
         RCCONTROLDEVICELOGERRORCODE_WARNING = 30,
-        rcLogsInfo = 31,
+        rcLogsInfo = eLogInformationMessage, // the Virgo driver logs run start, abort and acquisition end under this name
         SUCCESS = 32,
         SYST_CRITICAL_INTERNAL_ERROR = 33,
         USERCONTROL_INPUT_OUT_OF_RANGE = 34,

@@ -563,6 +563,34 @@ namespace Velvivel.IC.Control.Communication
                     case DeviceProperty.VaDetectorInfoStatus: itemID = 3145728; break;
                     case DeviceProperty.VaDetectorIdentSerial: itemID = 100326; break;
                     #endregion
+
+                    #region Newer module properties
+
+                    // The drivers' status pass reads these; their item numbers are assumed (11690 on).
+                    case DeviceProperty.PumpDosingModePressure: itemID = 11690; break;
+                    case DeviceProperty.PumpFillingPressure: itemID = 11691; break;
+                    case DeviceProperty.PumpFlounder: itemID = 11692; break;
+                    case DeviceProperty.PumpSamplingMode: itemID = 11693; break;
+                    case DeviceProperty.PumpStrikesCount: itemID = 11694; break;
+                    case DeviceProperty.InjectorInjectionType: itemID = 11695; break;
+                    case DeviceProperty.Speed: itemID = 11696; break;
+                    case DeviceProperty.SuppressorRunType: itemID = 11697; break;
+                    case DeviceProperty.SuppressorRunMode: itemID = 11698; break;
+                    case DeviceProperty.MicroBalanceVariance: itemID = 11699; break;
+                    case DeviceProperty.MsmMsbMsmplusCockModuleIndex: itemID = 11700; break;
+                    case DeviceProperty.MsmMsbMsmplusCockInletValve: itemID = 11701; break;
+                    case DeviceProperty.CO2SuppressorActualVolumn: itemID = 11702; break;
+                    case DeviceProperty.ColumnHeaterControlMode: itemID = 11703; break;
+                    case DeviceProperty.ColumnHeaterSetValvePosition: itemID = 11704; break;
+                    case DeviceProperty.ColumnplusQRcodeIDColumnIndex: itemID = 11705; break;
+                    case DeviceProperty.ColumnIDColumnInitializationDone: itemID = 11706; break;
+                    case DeviceProperty.ColumnIDPR_Guard: itemID = 11707; break;
+                    case DeviceProperty.ColumnIDVendor: itemID = 11708; break;
+                    case DeviceProperty.ColumnStatus: itemID = 11709; break;
+                    case DeviceProperty.ColumnIDColumn_within_time_table: itemID = 11710; break;
+                    case DeviceProperty.ColumnIDceck_if_the_loaded_column_has_been_fully_initialized: itemID = 11711; break;
+                    case DeviceProperty.ColumnIDColumnDataComplete: itemID = 11712; break;
+                    #endregion
                 }
             }
             catch (Exception ex)
