@@ -31,17 +31,17 @@ namespace Velvivel.IC.Tests
                 // the 858 and what its scan found on the MSB ports
                 Assert.Equal(new[] { "858", "800", "801", "770" }, Types(oem));
 
-                Assert.Equal(ReturnState.Ok, oem.Move(0, 1, 7, 10, 0, 20));
-                Assert.Equal(ReturnState.Ok, oem.Lift(0, 1, 120.5f, 10));
+                Assert.Equal(ReturnState.Ok, oem.Move(0, 0, 7, 10, 0, 20));
+                Assert.Equal(ReturnState.Ok, oem.Lift(0, 0, 120.5f, 10));
                 int position = 0;
                 float height = 0;
-                Assert.Equal(ReturnState.Ok, oem.RackPos(0, 1, ref position));
-                Assert.Equal(ReturnState.Ok, oem.LiftPos(0, 1, ref height));
+                Assert.Equal(ReturnState.Ok, oem.RackPos(0, 0, ref position));
+                Assert.Equal(ReturnState.Ok, oem.LiftPos(0, 0, ref height));
                 Assert.Equal(7, position);
                 Assert.Equal(120.5f, height);
 
                 // the 858 has one tower
-                Assert.Equal(ReturnState.CommError, oem.RackPos(0, 2, ref position));
+                Assert.Equal(ReturnState.CommError, oem.RackPos(0, 1, ref position));
             }
             finally
             {

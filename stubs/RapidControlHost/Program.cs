@@ -457,7 +457,7 @@ namespace RapidControlHost
                 control.RunHasBeenTriggered();
                 Say($"run started, {runtime} s");
                 var start = Stopwatch.StartNew();
-                while (start.Elapsed.TotalSeconds < runtime && !traces.All(t => t.Ended)) PollTraces(traces);
+                while (start.Elapsed.TotalSeconds < runtime + PollSeconds && !traces.All(t => t.Ended)) PollTraces(traces);
                 control.AcquisitionIsComplete();
                 Say("AcquisitionIsComplete");
                 bool complete = false;

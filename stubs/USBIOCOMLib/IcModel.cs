@@ -360,7 +360,7 @@ namespace USBIOCOMLib
                     case 11198: // as the driver's status reads it: 1 inject, 0 fill (004 acts only on 2, error)
                     case 11199: return I(injectorDone > 0 ? 1 - Int(new Key(1, 8, 11193, i)) : Int(new Key(1, 8, 11193, i)));
                     case 11254: return I(!detectorFitted ? 0 : on.ContainsKey(11247 * 16 + i) ? 3 : 2);
-                    case 11255: return F(on.ContainsKey(11247 * 16 + i) ? Conductivity(t) : 0);
+                    case 11255: return I(on.ContainsKey(11247 * 16 + i) ? (int)(Conductivity(t) / 10000 * int.MaxValue) : 0); // raw: int.MaxValue is 10000 µS/cm
                     case 11256: return F(Temperature(11256, i, t));
                     case 11351: return I(on.ContainsKey(11344 * 16) ? 2 : 1);
                     case 11355: return F(Temperature(11355, 0, t));

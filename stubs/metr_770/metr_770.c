@@ -112,7 +112,7 @@ static void attach(device *d, int pid, const char *serial, char *rest) {
     d->towers = pid == 0x13 ? 1 : 2;
     set(d, "1.Changer.Info.Status", READY);
     char r[16]; snprintf(r, sizeof r, "%d", rack); set(d, "1.Changer.Info.Rack.Code", r);
-    for (int t = 1; t <= d->towers; t++) tower_home(d, t);
+    for (int t = 0; t < d->towers; t++) tower_home(d, t);
   }
   d->proc[0] = d->proc[1] = 1;
 }
@@ -187,16 +187,16 @@ static const char *buret_query(device *d, int proc, const char *node) {
 /* ---- the changer ---- */
 static int changer_move(device *d) {
   const char *type = get(d, "1.Changer.Assembly.Move.Type");
-  int t = atoi(get(d, "1.Changer.Assembly.Move.Target") ?: "1");
+  int t = atoi(get(d, "1.Changer.Assembly.Move.Target") ?: "0");
   if (!type) return fail(d);
   if (!strcasecmp(type, "pos")) {
-    if (t < 1 || t > d->towers) return fail_with(d, ERR(6, 3)); /* Sample Processor: tower rotation */
+    if (t < 0 || t >= d->towers) return fail_with(d, ERR(6, 3)); /* Sample Processor: tower rotation */
     setf(d, get(d, "1.Changer.Assembly.Move.Position") ?: "1", "1.Changer.Info.Tower.%d.Lift.ActPos", t);
     return 0;
   }
   if (strcasecmp(type, "swing+") && strcasecmp(type, "swing-")) return fail(d);
   if (t == 0) t = d->swingtower; /* the tower whose swing increment was set last */
-  if (t < 1 || t > d->towers) return fail(d);
+  if (t < 0 || t >= d->towers) return fail(d);
   double incr = num(get(d, "1.Changer.Setup.Tower.%d.SwingHead.SwingIncr", t));
   double angle = num(get(d, "1.Changer.Info.Tower.%d.Swinghead.Angle", t)) + (type[5] == '+' ? incr : -incr);
   setf(d, fmt(angle), "1.Changer.Info.Tower.%d.Swinghead.Angle", t);
@@ -204,10 +204,10 @@ static int changer_move(device *d) {
 }
 
 static int changer_lift(device *d) {
-  int t = atoi(get(d, "1.Changer.Assembly.Lift.Station") ?: "0");
+  int t = atoi(get(d, "1.Changer.Assembly.Lift.Station") ?: "-1");
   double h = num(get(d, "1.Changer.Assembly.Lift.Position"));
   const char *type = get(d, "1.Changer.Assembly.Lift.Type");
-  if (t < 1 || t > d->towers || !type || strcasecmp(type, "pos") || h < 0 || h > 325) return fail_with(d, ERR(6, 2)); /* lift */
+  if (t < 0 || t >= d->towers || !type || strcasecmp(type, "pos") || h < 0 || h > 325) return fail_with(d, ERR(6, 2)); /* lift */
   setf(d, fmt(h), "1.Changer.Info.Tower.%d.Lift.Height", t);
   return 0;
 }
@@ -263,7 +263,7 @@ static int action(device *d, int proc, const char *key, const char *node, char w
   if (proc == 1 && d->towers) {
     if (!strcmp(node, "changer.assembly.move")) return changer_move(d);
     if (!strcmp(node, "changer.assembly.lift")) return changer_lift(d);
-    if (!strcmp(node, "changer.assembly.reset")) { for (i = 1; i <= d->towers; i++) tower_home(d, i); return 0; }
+    if (!strcmp(node, "changer.assembly.reset")) { for (i = 0; i < d->towers; i++) tower_home(d, i); return 0; }
   }
   if (proc > 1 && !strncmp(node, "buret", 5)) return buret_action(d, proc, node);
   return fail(d);
