@@ -14,17 +14,18 @@ namespace Velvivel.IC.Tests
 {
     /// <summary>
     /// The auto-configuration and configuration jobs as the host drives them: AutoConfigIF finds the instruments
-    /// on the USB stand-in, a Virgo configuration goes through ConfigIF and back, and the Virgo ConfigUI refuses a
-    /// serial number that is too short.
+    /// on the USB stand-in, a Virgo configuration goes through ConfigIF and back, the Virgo ConfigUI takes the Dosino
+    /// settings dialog's values and refuses a serial number that is too short.
     /// </summary>
     public class ConfigJobsTests
     {
         private const string VirgoId = "{0456BB76-84CE-4C24-A33A-A8CE99F9595F}";
         private const string LumenId = "{1FB9AF1F-1689-4C13-9C86-86CD486E59AB}";
 
-        private static string VirgoConfig()
+        private static string VirgoConfig(params InstrumentMsbDevice[] msbDevices)
         {
             var config = new ConfigurationObject("config", DeviceControl.DeviceTypeEnum.Virgo) { DeviceID = VirgoId, DeviceName = "930 IC", SerialNumber = "123456" };
+            config.Instrument.MsbDevices.AddRange(msbDevices);
             config.ConnectionInfo.Address = "123456";
             config.Instrument.FirmwareReplyType = "0930.1100";
             SerializableHelper.GetXml(config, out string xml);
@@ -77,6 +78,33 @@ namespace Velvivel.IC.Tests
             Assert.Equal("IC left", (string)XDocument.Parse(xml).Root.Element("DeviceName"));
             Assert.Equal(VirgoId, (string)XDocument.Parse(xml).Root.Element("DeviceID"));
             Assert.Contains("IC left", config.GetConfigAuditTrailXML(old, xml));
+        }
+
+        [Fact]
+        public void VirgoConfigUITakesTheDosinoSettingsDialogsValuesIntoTheConfiguration()
+        {
+            string config = VirgoConfig(new InstrumentMsbDevice { Type = "800", Serial = "18000101", Volume = "10", Name = "DosUnits", Index = 0 });
+            using (var ui = new VirgoConfigUI())
+            using (var user = new System.Windows.Forms.Timer { Interval = 50 })
+            {
+                ui.SetConfigSettings(config);
+                // what the user does in the dialog the MSB 1 button opens: a serial number, then OK
+                user.Tick += (s, e) =>
+                {
+                    var dialog = System.Windows.Forms.Application.OpenForms.OfType<Velvivel.IC.RCNet.DosinoSettings.DosinoSettings>().FirstOrDefault();
+                    if (dialog == null) return;
+                    user.Stop();
+                    dialog.Controls.Find("textBoxSerialNumber", true).Single().Text = "4321";
+                    ((System.Windows.Forms.Button)dialog.Controls.Find("buttonOK", true).Single()).PerformClick();
+                };
+                user.Start();
+                typeof(VirgoConfigUI).GetMethod("ButtonConfigureMSB1_Click", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .Invoke(ui, new object[] { null, EventArgs.Empty });
+
+                ui.GetConfigSettings(out string xml);
+                XElement dosino = XDocument.Parse(xml).Root.Element("Dosinos").Elements("Dosino").Single(d => (string)d.Attribute("index") == "0");
+                Assert.Equal("4321", (string)dosino.Attribute("SerialNumber"));
+            }
         }
 
         [Fact]

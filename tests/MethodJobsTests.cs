@@ -76,7 +76,11 @@ namespace Velvivel.IC.Tests
                 process.SetMethodSettings(edited);
                 process.GetMethodSettings(out string stored);
                 Assert.Equal(Entries(edited), Entries(stored));
-                Assert.Contains("<ReportType", process.FormatMethodSettingsXML());
+                // The report's time program has a row per timetable entry: its function and its parameter.
+                var rows = XDocument.Parse(process.FormatMethodSettingsXML()).Descendants("Parameter")
+                    .Where(p => (string)p.Element("ID") == "Timetable_TimetableEntry_Function").Select(p => (string)p.Element("Value")).ToArray();
+                Assert.Equal(3, rows.Length);
+                Assert.EndsWith("Start", rows[1]);
             }
         }
 
@@ -166,6 +170,45 @@ namespace Velvivel.IC.Tests
             finally
             {
                 (control as IDisposable)?.Dispose();
+            }
+        }
+
+        [Fact]
+        public void FlamingoMethodSavedInItsMethodUIWithTheConfiguredRackLoadsAgainWithoutWarnings()
+        {
+            // An 858 as autoconfig reports it: rack 1, no peristaltic pump (0858.0010), no stirrer.
+            var config = new ConfigurationObject("config", DeviceControl.DeviceTypeEnum.Flamingo) { DeviceID = "27C61BC6-86DC-4800-A796-E0DD5B603F7B" };
+            config.Instrument.FirmwareReplyType = "0858.0010";
+            config.Instrument.RackCode = 1;
+            SerializableHelper.GetXml(config, out string configXml);
+            new Velvivel.IC.RCNet.Flamingo.ProcessIF().GetDefaultMethodSettings(out string xml);
+            XDocument method = XDocument.Parse(xml);
+            method.Root.Element("TimeTableMethod").Value = "<FlexCubeMethod ModuleType=\"G4227A\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\"><Timetable>"
+                + Entry("Wait", 1, "WaitTime", 5) + "<TimetableEntry xsi:type=\"Move\"><Time>3</Time><Parallel>false</Parallel><Vial>5</Vial><ExternalPosition>0</ExternalPosition>"
+                + "<Depth>0</Depth><PositionType>1</PositionType><LiftPosition>1</LiftPosition></TimetableEntry></Timetable></FlexCubeMethod>";
+            using (var ui = new Velvivel.IC.RCNet.Flamingo.MethodUI())
+            using (var timer = new Timer { Interval = 200 })
+            {
+                string shown = null;
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                    {
+                        shown += (string)box.GetType().GetField("msgbox_text", Any).GetValue(box);
+                        box.Close();
+                    }
+                };
+                timer.Start();
+                ((IRCUIMethodBase)ui).SetConfigSettings(configXml);
+                ((IRCUIMethodBase)ui).SetMethodSettings(method.ToString());
+                ((IRCUIMethodBase)ui).GetMethodSettings(out string saved);
+
+                // Loaded again, the saved method is checked against the configuration and its modules.
+                ((IRCUIMethodBase)ui).SetMethodSettings(saved);
+                ((IRCUIMethodBase)ui).GetMethodSettings(out string again);
+
+                Assert.Null(shown);
+                Assert.Equal(new[] { "Wait|1", "Move|3" }, Entries(again));
             }
         }
     }

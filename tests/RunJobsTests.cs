@@ -149,13 +149,14 @@ namespace Velvivel.IC.Tests
                 + Entry("Injector", 0, "<StartPosition>1</StartPosition><Index>1</Index>")
                 + Entry("Injector", 0, "<StartPosition>2</StartPosition><Index>1</Index>")
                 + Entry("MeasureConductivity", 0, "<Index>1</Index>")
+                + Entry("MeasurePressure", 0, "<Index>1</Index>")
                 + Entry("Wait", 0.01, "<WaitTime>0.05</WaitTime>")
                 + Entry("Injector", 0.06, "<StartPosition>1</StartPosition><Index>1</Index>")
                 + Entry("SetLines", 0.07, "<Index>1</Index><OutputSignal>11110000</OutputSignal><PulseLength>0</PulseLength>")
                 + Entry("Dose", 0.09, "<Index>1</Index><Port>1</Port><Rate>5</Rate><FillingRate>5</FillingRate><VolumeInput>0</VolumeInput><Volume>0.5</Volume><CylinderVolume>10</CylinderVolume>")
                 + "</Timetable></FlexCubeMethod>";
             return fixture.DefaultMethod.Replace("<TimeTableMethod />", "<TimeTableMethod>" + WebUtility.HtmlEncode(timetable) + "</TimeTableMethod>")
-                .Replace("<RecordingTime>60</RecordingTime>", $"<RecordingTime>{minutes}</RecordingTime>");
+                .Replace("<RecordingTime>60</RecordingTime>", $"<RecordingTime>{minutes}</RecordingTime>").Replace("<PumpStartTime>1</", "<PumpStartTime>0</");
         }
 
         /// <summary>Starts a run of the method; returns the stand-in's item changes (seconds after the start, key, value) while it runs.</summary>
@@ -201,14 +202,18 @@ namespace Velvivel.IC.Tests
         {
             var time = new List<double>();
             var data = new List<double>();
+            var pressure = new List<double>();
             bool end = false;
             var chrom = (IRCUnifiedControlChromTraces)fixture.Control;
+            lock (fixture.Events) fixture.Events.Clear();
             List<Tuple<double, string, string>> changes = Run(0.3, s =>
             {
                 chrom.GetChromTraceData(1, 1, out double[] t, out double[] d, out IRCChromTraceDataInfo info);
                 time.AddRange(t);
                 data.AddRange(d);
                 end = info?.EndOfData == true;
+                chrom.GetChromTraceData(1, 4, out t, out d, out info);
+                pressure.AddRange(d);
                 return !end && s < 60;
             });
             fixture.Control.AcquisitionIsComplete();
@@ -227,6 +232,12 @@ namespace Velvivel.IC.Tests
             Assert.True(time.Count > 150 && time.First() < 1 && time.Last() >= 17 && time.Zip(time.Skip(1), (a, b) => b > a).All(x => x),
                 $"{time.Count} points, {time.FirstOrDefault()} .. {time.LastOrDefault()}");
             Assert.True(data.All(d => d > 0));
+
+            // the pump's pressure trace: the stand-in's column back pressure (MPa) at the method's flow, from its entry on
+            Assert.True(pressure.Count > 100 && pressure.All(p => p > 3 && p < 6), $"{pressure.Count} pressure points: {string.Join(" ", pressure.Take(5))}");
+
+            // the run raised no error state (a method download once aborted the run and turned the pump off)
+            lock (fixture.Events) Assert.DoesNotContain(fixture.Events, e => e.StartsWith("ErrorState Error"));
         }
 
         [Fact]

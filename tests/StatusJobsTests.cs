@@ -171,5 +171,60 @@ namespace Velvivel.IC.Tests
                 Assert.Null(containers.UploadSampleContainer(1, "1"));
             });
         }
+
+        [Fact]
+        public void AliasCoolingSwitchedOnAtTheSampleCenterShowsInTheDriversStatus()
+        {
+            WithUnifiedControl(control =>
+            {
+                ((IRCUnifiedControlRun)control).SetConfigSettings(2, Config(DeviceControl.DeviceTypeEnum.Alias, "2DABD1D5-BFE6-4227-81A9-27802547EE3E"));
+                object driver = Driver(control, 2);
+                // The AliasDevice InitializeDevice creates, and the sample center's events as AliasDevice.Open hands them on.
+                Type deviceType = driver.GetType().Assembly.GetType("Velvivel.IC.RCNet.Alias.AliasDevice", true);
+                driver.GetType().GetField("aliasDevice", Any).SetValue(driver, Activator.CreateInstance(deviceType, new object[] { 2, null }));
+                MethodInfo statusChanged = driver.GetType().GetMethod("AliasDeviceStatusChanged", Any);
+                using (var standIn = StandIns.AliasSampleCenterStandIn.Start())
+                {
+                    Environment.SetEnvironmentVariable(global::IC.SampleCenter.SampleCenter.PortNameVariable, standIn.Port);
+                    using (var sampleCenter = new global::IC.SampleCenter.SampleCenter(0, 1, "SC000001"))
+                    {
+                        sampleCenter.StatusChanged += (sender, e) => statusChanged.Invoke(driver, new[] { sender, e });
+                        sampleCenter.Initialize("SC000001");
+                        Assert.True(sampleCenter.WaitForConnect(20));
+
+                        Assert.True(sampleCenter.CoolingOnOff(Velvivel.IC.Control.Interfaces.OnOff.On));
+
+                        string status = null;
+                        for (int i = 0; i < 50 && status?.Contains("<CoolingIsOn>true</CoolingIsOn>") != true; i++)
+                        {
+                            System.Threading.Thread.Sleep(100);
+                            ((IRCUnifiedControlDeviceStatus)control).GetDeviceStatus(2, out status);
+                        }
+                        Assert.Contains("<CoolingIsOn>true</CoolingIsOn>", status);
+                    }
+                    Environment.SetEnvironmentVariable(global::IC.SampleCenter.SampleCenter.PortNameVariable, null);
+                }
+            });
+        }
+
+        [Fact]
+        public void EluentProductionStartReachesTheHostAsLogError()
+        {
+            WithUnifiedControl(control =>
+            {
+                ((IRCUnifiedControlRun)control).SetConfigSettings(2, Config(DeviceControl.DeviceTypeEnum.EluentPM, "7FF04027-0A02-428A-90F9-945FCCC460E5"));
+                var logged = new List<string>();
+                ((IRCUnifiedControlRun)control).LogError += (n, code, message, english) => logged.Add(message);
+                object driver = Driver(control, 2);
+                EventInfo customLogError = driver.GetType().GetEvent("CustomLogError");
+                customLogError.AddEventHandler(driver, Delegate.CreateDelegate(customLogError.EventHandlerType, control, "ControlInterface_LogError"));
+
+                // The code EluentPMControlDevice.StartEluentProduction logs a started production under, through the handler it raises.
+                driver.GetType().GetMethod("EluentPMControlDevice_CustomLogError", Any).Invoke(driver,
+                    new object[] { ELogErrorCodes.LOG_DEBUG_INFO, "Start Eluent production (direct control) succeeded.", "Start Eluent production (direct control) succeeded.", 2, false });
+
+                Assert.Contains("Start Eluent production (direct control) succeeded.", logged);
+            });
+        }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Globalization;
 using System.IO;
@@ -20,7 +21,7 @@ namespace IC.SampleCenter
     /// <summary>
     /// Front end of one sample center on its serial link (an FTDI virtual COM port): it connects,
     /// keeps what it read from the device, turns the driver's calls into PFCs and polls status,
-    /// errors and temperature while connected.
+    /// injector valve, errors and temperature while connected.
     /// </summary>
     public class SampleCenter : IDisposable
     {
@@ -56,6 +57,10 @@ namespace IC.SampleCenter
         private int lastStatus = -1;
 
         private int lastError;
+
+        private int lastValve = -1;
+
+        private readonly Dictionary<SCStatusProperty, object> lastValues = new Dictionary<SCStatusProperty, object>();
 
         private string needlePosition = string.Empty;
 
@@ -271,8 +276,10 @@ namespace IC.SampleCenter
         }
 
         /// <summary>
-        /// Reports a changed status code and a new error code, and the temperature of a sample
-        /// center with cooling. A poll still running when the next is due makes that one skip.
+        /// Reports a changed status code, a changed injector valve position (the driver's time
+        /// program takes the step to Inject as the injection performed) and a new error code, and the temperature (also as a
+        /// status change, with the cooling on/off and set point) of a sample center with cooling.
+        /// A poll still running when the next is due makes that one skip.
         /// </summary>
         private void Poll(object state)
         {
@@ -292,6 +299,12 @@ namespace IC.SampleCenter
                     InstrumentStateChanged?.Invoke(this, new StateNotificationEventArgs { Description = status });
                 }
 
+                if (Query(PfcFactory.ActualInjectorValvePosition, out value) && value != lastValve)
+                {
+                    lastValve = value;
+                    StatusChanged?.Invoke(this, new ScStatusChangedEventArgs { DeviceID = deviceID, Property = SCStatusProperty.ValvePosition, Type = ItemValueType.String, Value = ((InjectorStartPosition)value).ToString() });
+                }
+
                 if (Query(PfcFactory.ActualErrorCode, out value) && value != lastError)
                 {
                     lastError = value;
@@ -305,6 +318,9 @@ namespace IC.SampleCenter
                 {
                     var dataPoint = new DataPointSCTemperature { Time = clock.ElapsedMilliseconds, Value = value };
                     ChannelDataChanged?.Invoke(this, new ChannelDataChangedEventArgs { DataPoint = dataPoint, DeviceId = deviceID });
+                    ReportChange(SCStatusProperty.CoolingTemperature, RequestCoolingTemperature);
+                    ReportChange(SCStatusProperty.CoolingOnOff, RequestCoolingOnOff);
+                    ReportChange(SCStatusProperty.CoolingSetPoint, RequestCoolingSetPoint);
                 }
             }
             catch (Exception e)
@@ -316,6 +332,23 @@ namespace IC.SampleCenter
                 Monitor.Exit(pollLock);
             }
         }
+
+        /// <summary>
+        /// The answer of a request, reported when it differs from the last one.
+        /// </summary>
+        private void ReportChange(SCStatusProperty property, RequestHandler request)
+        {
+            object value = null, last;
+            int type;
+            request(ref value, out type);
+            if (value != null && (!lastValues.TryGetValue(property, out last) || !value.Equals(last)))
+            {
+                lastValues[property] = value;
+                StatusChanged?.Invoke(this, new ScStatusChangedEventArgs { DeviceID = deviceID, Property = property, Type = (ItemValueType)type, Value = value });
+            }
+        }
+
+        private delegate void RequestHandler(ref object value, out int type);
 
         #endregion Connection
 
@@ -581,7 +614,7 @@ namespace IC.SampleCenter
 
         public void RequestCoolingOnOff(ref object value, out int type)
         {
-            Reply(PfcFactory.QueryTemperatureControlOn, data => ((OnOff)data).ToString(), ItemValueType.String, ref value, out type);
+            Reply(PfcFactory.QueryTemperatureControlOn, data => data, ItemValueType.Integer, ref value, out type);
         }
 
         public void RequestCoolingSetPoint(ref object value, out int type)
@@ -591,7 +624,7 @@ namespace IC.SampleCenter
 
         public void RequestCompressorOnOff(ref object value, out int type)
         {
-            Reply(PfcFactory.QueryCompressor, data => ((OnOff)data).ToString(), ItemValueType.String, ref value, out type);
+            Reply(PfcFactory.QueryCompressor, data => data, ItemValueType.Integer, ref value, out type);
         }
 
         public void RequestValvePosition(ref object value, out int type)

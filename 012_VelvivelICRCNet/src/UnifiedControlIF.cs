@@ -2135,17 +2135,17 @@ namespace Velvivel.IC.RCNet
                                 break;
                             case TimeProgramEntry.TimeProgramFunction.MeasureAbsorbance:
                                 (GetInstrumentControl(args.DeviceNumber) as Lumen.ControlIF)?.StartMeasuring(
-                                    Velvivel.IC.Method.MeasurementType.Absorbance, args.TimeProgramEntry.Index + 1);
+                                    Velvivel.IC.Method.MeasurementType.AbsorbanceDetector, args.TimeProgramEntry.Index + 1);
                                 timeProgramEngine.SetTimeProgramRunningState(args.TimeProgramEntry.DeviceNum);
                                 break;
                             case TimeProgramEntry.TimeProgramFunction.MeasureSpectrum:
                                 (GetInstrumentControl(args.DeviceNumber) as Lumen.ControlIF)?.StartMeasuring(
-                                    Velvivel.IC.Method.MeasurementType.DAD, args.TimeProgramEntry.Index + 1);
+                                    Velvivel.IC.Method.MeasurementType.Spectrum, args.TimeProgramEntry.Index + 1);
                                 timeProgramEngine.SetTimeProgramRunningState(args.TimeProgramEntry.DeviceNum);
                                 break;
                             case TimeProgramEntry.TimeProgramFunction.MeasurePressure:
                                 (GetInstrumentControl(args.DeviceNumber) as Virgo.ControlIF)?.StartMeasuring(
-                                    Velvivel.IC.Method.MeasurementType.UPressure, args.TimeProgramEntry.Index);
+                                    Velvivel.IC.Method.MeasurementType.Pressure, args.TimeProgramEntry.Index);
                                 timeProgramEngine.SetTimeProgramRunningState(args.TimeProgramEntry.DeviceNum);
                                 break;
                             case TimeProgramEntry.TimeProgramFunction.Dose:

@@ -55,9 +55,11 @@ namespace RapidControlHost
   download <devnum> <file|default>   the method XML the next run downloads
   method <devnum>                    ProcessIF: resolve, report (FormatMethodSettingsXML), audit trail default -> method
   pretreat <devnum> <file|default>   ProcessIF pretreat settings, DownloadPretreatSettings, UploadPretreatSettings
-  run [seconds] [vial] [volume]      one run; seconds default to the methods' run time
+  run [seconds] [vial] [volume] [injector devnum]   one run; seconds default to the methods' run time, injection
+                                     through the named device's injector (default: the first device's with one)
   configui <devnum> [close after s] [<class>] [<control>=<value>...]   show the ConfigUI, type the values into the named
-                                     controls, take its settings on close (audit trail and report when valid)
+                                     controls, take its settings on close (audit trail and report when valid);
+                                     click=<button> clicks it, the values after it go into the dialog it opens
   methodui <devnum> [close after s]  show the MethodUI, take its settings on close
   terminate                          TerminateDevice
   quit";
@@ -95,7 +97,7 @@ namespace RapidControlHost
         private static int Main(string[] args)
         {
             AppDomain.CurrentDomain.UnhandledException += (s, e) => Say("unhandled: " + e.ExceptionObject);
-            TaskScheduler.UnobservedTaskException += (s, e) => { Say("unobserved task: " + Describe(e.Exception)); e.SetObserved(); };
+            TaskScheduler.UnobservedTaskException += (s, e) => { Say("unobserved task: " + Describe(e.Exception) + Environment.NewLine + e.Exception.GetBaseException().StackTrace); e.SetObserved(); };
             // The drivers keep copies of instrument configurations in c:\temp\Velvivel\Log (012 InstrumentControl);
             // as Windows has that drive, the host's working folder has it here (under MONO_IOMAP Mono looks for it as c:/temp/...).
             Directory.CreateDirectory("c:/temp/Velvivel/Log");
@@ -150,7 +152,7 @@ namespace RapidControlHost
                 case "pretreat": Pretreat(Dev(w[1]), w[2]); break;
                 case "run":
                     Run(w.Length > 1 ? double.Parse(w[1], CultureInfo.InvariantCulture) : 0, w.Length > 2 ? w[2] : "1",
-                        w.Length > 3 ? double.Parse(w[3], CultureInfo.InvariantCulture) : 10);
+                        w.Length > 3 ? double.Parse(w[3], CultureInfo.InvariantCulture) : 10, w.Length > 4 ? Dev(w[4]) : null);
                     break;
                 case "configui": ConfigUi(Dev(w[1]), w.Length > 2 ? int.Parse(w[2]) : 0, w.Skip(3)); break;
                 case "methodui": MethodUi(Dev(w[1]), w.Length > 2 ? int.Parse(w[2]) : 0); break;
@@ -417,14 +419,16 @@ namespace RapidControlHost
             public int Device, Number, Points;
             public string Kind, Name;
             public bool Ended;
+            public bool Monitor => Kind.EndsWith("monitor"); // monitor traces have no end of data: polled while the run lasts
         }
 
-        private static void Run(double seconds, string vial, double volume)
+        private static void Run(double seconds, string vial, double volume, Device injector)
         {
             inRun = true;
             try
             {
-                var info = new RunInfo(vial, volume, Devices.Values.Select(d => d.ConfigIF).OfType<IRCConfigIFInjector>());
+                // the injection source the user picks (a device's injector), else the first device's that offers one
+                var info = new RunInfo(vial, volume, (injector != null ? new[] { injector } : Devices.Values.ToArray()).Select(d => d.ConfigIF).OfType<IRCConfigIFInjector>());
                 control.InitializeDeviceForRun(info);
                 if (!Poll("IsDeviceInitializedForRun", () => control.IsDeviceInitializedForRun())) return;
                 double runtime = 0;
@@ -451,7 +455,7 @@ namespace RapidControlHost
                     || ready == EDeviceReadyForInjection.Ready)) return;
                 Say("IsDeviceReadyForInjection: " + ready);
                 control.SystemIsReadyForRun();
-                Say($"PerformInjection: {info.InjectionLocation}, vial {vial}, {volume} uL");
+                Say($"PerformInjection: {info.InjectionLocation} ({string.Join(", ", info.Injectors.Select(i => i.InjectorTypeID))}), vial {vial}, {volume} uL");
                 ((IRCUnifiedControlAutosampler)control).PerformInjection(info);
                 control.StartRun();
                 control.RunHasBeenTriggered();
@@ -506,15 +510,48 @@ namespace RapidControlHost
                     aux.GetAuxTraceInfo(i, out IRCAuxTraceInfo info);
                     yield return new Trace { Device = d.Num, Number = i, Kind = "aux", Name = info?.TraceName };
                 }
+            if (d.ConfigIF is IRCConfigIFUVSpectrumTrace uv)
+                for (int i = 1; i <= uv.GetTotalNumberOfUVSpectrumTraces(); i++)
+                {
+                    uv.GetUVSpectrumTraceInfo(i, out IRCUVSpectrumTraceInfo info);
+                    yield return new Trace { Device = d.Num, Number = i, Kind = "UV spectrum", Name = (info as IRCTraceInfoBase)?.TraceName };
+                }
+            if (d.ConfigIF is IRCConfigIFMonitorTrace monitor)
+                for (int i = 1; i <= monitor.GetTotalNumberOfMonitorTraces(); i++)
+                {
+                    monitor.GetMonitorTraceInfo(i, out IRCMonitorTraceInfo info);
+                    yield return new Trace { Device = d.Num, Number = i, Kind = "monitor", Name = info?.TraceName, Ended = true };
+                }
+            if (d.ConfigIF is IRCConfigIFSpectraMonitorTrace spectra)
+                for (int i = 1; i <= spectra.GetTotalNumberOfSpectraMonitorTraces(); i++)
+                {
+                    spectra.GetSpectraMonitorTraceInfo(i, out IRCTraceInfoBase info);
+                    yield return new Trace { Device = d.Num, Number = i, Kind = "spectra monitor", Name = info?.TraceName, Ended = true };
+                }
         }
 
         private static void PollTraces(List<Trace> traces)
         {
             Thread.Sleep(1000);
-            foreach (Trace t in traces.Where(t => !t.Ended))
+            foreach (Trace t in traces.Where(t => !t.Ended || t.Monitor))
             {
                 double[] time, data;
-                if (t.Kind == "aux")
+                if (t.Kind == "UV spectrum")
+                {
+                    ((IRCUnifiedControlUVSpectrumTraces)control).GetUVSpectrumRunTraceData(t.Device, t.Number, out IRCUVSpectra[] spectra, out IRCUVSpectrumTraceDataInfo info);
+                    t.Ended = info?.EndOfData == true;
+                    time = (spectra ?? new IRCUVSpectra[0]).Select(s => s.MillisecondsSinceStartOfRun / 1000).ToArray();
+                    data = time; // the spectra's times: the host counts them
+                }
+                else if (t.Kind == "monitor")
+                    ((IRCUnifiedControlMonitorTrace)control).GetMonitorTraceData(t.Device, t.Number, out IRCMonitorTraceDataInfo info, out time, out data);
+                else if (t.Kind == "spectra monitor")
+                {
+                    ((IRCUnifiedControlSpectraMonitorTrace)control).GetSpectraMonitorTraceData(t.Device, t.Number, out IRCMonitorTraceDataInfo info, out IRCMonitoringSpectra[] spectra);
+                    time = (spectra ?? new IRCMonitoringSpectra[0]).Select(s => 0.0).ToArray();
+                    data = time;
+                }
+                else if (t.Kind == "aux")
                 {
                     ((IRCUnifiedControlAuxTraces)control).GetAuxTraceData(t.Device, t.Number, out time, out data, out IRCAuxTraceDataInfo info);
                     t.Ended = info?.EndOfData == true;
@@ -524,8 +561,10 @@ namespace RapidControlHost
                     ((IRCUnifiedControlChromTraces)control).GetChromTraceData(t.Device, t.Number, out time, out data, out IRCChromTraceDataInfo info);
                     t.Ended = info?.EndOfData == true;
                 }
+                time = time ?? new double[0]; // a monitor trace without new points gives none
+                data = data ?? new double[0];
                 t.Points += time.Length;
-                if (time.Length > 0 || t.Ended)
+                if (time.Length > 0 || t.Ended && !t.Monitor)
                     Say($"device {t.Device} {t.Kind} {t.Number} {t.Name}: {time.Length} points"
                         + (time.Length > 0 ? $" ({time[0]:0.###}, {data[0]:G6}) .. ({time[time.Length - 1]:0.###}, {data[data.Length - 1]:G6})" : "")
                         + (t.Ended ? ", end of data" : ""));
@@ -601,11 +640,38 @@ namespace RapidControlHost
             }, () => Type((Control)ui, edits));
         }
 
-        /// <summary>What the user types: the text of each named control (a check box takes true or false).</summary>
+        /// <summary>What the user types: the text of each named control (a check box takes true or false);
+        /// click=&lt;button&gt; clicks it, and the values after it go into the dialog the click opens (Dosino settings).</summary>
         private static void Type(Control ui, IEnumerable<string> edits)
         {
-            foreach (string[] e in edits.Where(e => e.Contains("=")).Select(e => e.Split(new[] { '=' }, 2)))
+            List<string[]> list = edits.Where(e => e.Contains("=")).Select(e => e.Split(new[] { '=' }, 2)).ToList();
+            for (int i = 0; i < list.Count; i++)
             {
+                string[] e = list[i];
+                if (e[0] == "click")
+                {
+                    var button = ui.Controls.Find(e[1], true).FirstOrDefault() as IButtonControl;
+                    Say(button == null ? "no button " + e[1] : "click " + e[1]);
+                    if (button == null) continue;
+                    List<string> rest = list.Skip(i + 1).Select(r => r[0] + "=" + r[1]).ToList();
+                    int forms = Application.OpenForms.Count;
+                    bool opened = false;
+                    var poll = new System.Windows.Forms.Timer { Interval = 100 };
+                    poll.Tick += (s, a) =>
+                    {
+                        if (opened || Application.OpenForms.Count <= forms) return;
+                        opened = true;
+                        poll.Stop();
+                        Form dialog = Application.OpenForms[Application.OpenForms.Count - 1];
+                        Say($"dialog {dialog.Name} \"{dialog.Text}\" opened");
+                        Type(dialog, rest);
+                    };
+                    poll.Start();
+                    button.PerformClick();
+                    poll.Dispose();
+                    if (opened) return;
+                    continue;
+                }
                 Control c = ui.Controls.Find(e[0], true).FirstOrDefault();
                 if (c == null) Say("no control " + e[0]);
                 else if (c is CheckBox box) box.Checked = bool.Parse(e[1]);

@@ -348,7 +348,7 @@ namespace USBIOCOMLib
                 switch (key.N)
                 {
                     case IcInit: return I(IsReady ? 1 : 0);
-                    case 11106: return I(!pumpFitted ? 0 : on.ContainsKey(11065 * 16 + i) ? 2 : 1);
+                    case 11106: return I(!pumpFitted ? 0 : !on.ContainsKey(11065 * 16 + i) ? 1 : t - On(11065, i, t) < Float(new Key(1, 8, 11071, i)) ? 3 : 2); // 1 stop, 3 ramp for the start-up time (s), 2 go
                     case 11103: return F(Flow(i, t));
                     case 11107: return F(Pressure(i, t));
                     case 11112: return I(Pressure(i, t) > Float(new Key(1, 8, 11073, i)) ? 1 : 0);

@@ -59,12 +59,12 @@ namespace Agilent.RapidControl.Types
         icCellTemperatureFailed = eLogInformationMessage, // the Virgo driver logs a VA cell temperature set under this name
         icCellTemperatureInvalid = eLogWarningMessage, // ... and one that failed under this name
         Internal = 13,
-        LOG_DEBUG_INFO = 14,
+        LOG_DEBUG_INFO = RCCONTROLDEVICELOGERRORCODE_INFO, // the EluentPM driver logs its information under this name, its ControlIF hands on the RCCONTROLDEVICE... codes
         LOG_DEBUG_VERBOSE = 15,
         LOG_ERR_NONE = 16,
-        LOG_ERROR = 17,
+        LOG_ERROR = RCCONTROLDEVICELOGERRORCODE_ERROR, // ... its errors
         LOG_OK = 18,
-        LOG_WARNING = 19,
+        LOG_WARNING = RCCONTROLDEVICELOGERRORCODE_WARNING, // ... and its warnings
         ModouleDriverFailed = 20,
         NotImplemented = 21,
         NotInserted = 22,

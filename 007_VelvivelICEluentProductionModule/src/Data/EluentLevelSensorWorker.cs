@@ -302,7 +302,7 @@ namespace Velvivel.IC.EluentProductionModule.Data
 			set
 			{
 				this.productionMode = value;
-				this.RaiseStatusChanged(DeviceProperty.EluentProductionModuleProductionMode, this.productionMode.ToString(), ItemValueType.String);
+				this.RaiseStatusChanged(DeviceProperty.EluentProductionModuleProductionMode, (int)this.productionMode, ItemValueType.Integer);
 			}
 		}
 

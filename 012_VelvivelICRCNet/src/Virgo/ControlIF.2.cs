@@ -107,9 +107,8 @@ namespace Velvivel.IC.RCNet.Virgo
             var informationText = LogHelper.Instance.GetErrorMessage(LogExecutionType.InstrumentInitialization,
                 LogActionType.LoadMethod, ExecutionState.succeeded, devList, methodList);
 
-            // The success text for LoadMethod is sent through the log-error channel with the
-            // FatalError code.
-            RaiseLogError(ELogErrorCodes.eLogAndAbortSequence, informationText, informationText, false);
+            // The success text for LoadMethod is sent through the log-error channel as information.
+            RaiseLogError(ELogErrorCodes.eLogInformationMessage, informationText, informationText, false);
             Debug.Log(1,"end");
         }
 

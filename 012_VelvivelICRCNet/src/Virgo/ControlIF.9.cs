@@ -699,6 +699,15 @@ namespace Velvivel.IC.RCNet.Virgo
                     case Velvivel.IC.Method.MeasurementType.PressurePump1:
                         currentChannel = chromTraceChannels.Find(chan => chan.DetectorIndex == e.Index && chan.MeasurementType == e.DataPoint.MeasurementType);
                         break;
+                    // 004's names for what the channels hold: VA current (nA) in the Charge channel,
+                    // VA charge (nC) in the Integrated channel, pump pressure in the Pressure channel.
+                    case Velvivel.IC.Method.MeasurementType.Current:
+                    case Velvivel.IC.Method.MeasurementType.Charge:
+                    case Velvivel.IC.Method.MeasurementType.Temperature:
+                        var channelType = e.DataPoint.MeasurementType == Velvivel.IC.Method.MeasurementType.Current ? Velvivel.IC.Method.MeasurementType.Charge
+                            : e.DataPoint.MeasurementType == Velvivel.IC.Method.MeasurementType.Charge ? Velvivel.IC.Method.MeasurementType.Integrated : Velvivel.IC.Method.MeasurementType.Pressure;
+                        currentChannel = chromTraceChannels.Find(chan => chan.DetectorIndex == e.Index && chan.MeasurementType == channelType);
+                        break;
                     default:
                         // A measurement type without a case here throws instead of being dropped
                         // silently.

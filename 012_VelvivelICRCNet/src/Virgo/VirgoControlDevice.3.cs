@@ -607,8 +607,8 @@ namespace Velvivel.IC.RCNet.Virgo
             try
             {
                 // The channel types depend on the module name: conductivity for detectors;
-                // pressure, action and AUC for VA detectors; generic for pumps; device for column
-                // heaters.
+                // current, charge and AUC for VA detectors; pressure (004 buffers it as
+                // Temperature) for pumps; device for column heaters.
                 if (icControl.ModulesDictionary != null)
                 {
                     foreach (var configurationModule in icControl.ModulesDictionary.FindAll(module => module.Name == "Detector"))
@@ -618,14 +618,14 @@ namespace Velvivel.IC.RCNet.Virgo
 
                     foreach (var configurationModule in icControl.ModulesDictionary.FindAll(module => module.Name == "VADetector"))
                     {
-                        icControl.MainControl.StartBufferingChannelData(configurationModule.DeviceID, configurationModule.Index, MeasurementType.Pressure);
-                        icControl.MainControl.StartBufferingChannelData(configurationModule.DeviceID, configurationModule.Index, MeasurementType.Action);
+                        icControl.MainControl.StartBufferingChannelData(configurationModule.DeviceID, configurationModule.Index, MeasurementType.Current);
+                        icControl.MainControl.StartBufferingChannelData(configurationModule.DeviceID, configurationModule.Index, MeasurementType.Charge);
                         icControl.MainControl.StartBufferingChannelData(configurationModule.DeviceID, configurationModule.Index, MeasurementType.AUC);
                     }
 
                     foreach (var configurationModule in icControl.ModulesDictionary.FindAll(module => module.Name == "Pump"))
                     {
-                        icControl.MainControl.StartBufferingChannelData(configurationModule.DeviceID, configurationModule.Index, MeasurementType.Generic);
+                        icControl.MainControl.StartBufferingChannelData(configurationModule.DeviceID, configurationModule.Index, MeasurementType.Temperature);
                     }
 
                     foreach (var configurationModule in icControl.ModulesDictionary.FindAll(module => module.Name == "ColumnHeater"))
@@ -659,14 +659,14 @@ namespace Velvivel.IC.RCNet.Virgo
 
                     foreach (var configurationModule in icControl.ModulesDictionary.FindAll(module => module.Name == "VADetector"))
                     {
-                        icControl.MainControl.StopBufferingChannelData(configurationModule.DeviceID, configurationModule.Index, MeasurementType.Pressure);
-                        icControl.MainControl.StopBufferingChannelData(configurationModule.DeviceID, configurationModule.Index, MeasurementType.Action);
+                        icControl.MainControl.StopBufferingChannelData(configurationModule.DeviceID, configurationModule.Index, MeasurementType.Current);
+                        icControl.MainControl.StopBufferingChannelData(configurationModule.DeviceID, configurationModule.Index, MeasurementType.Charge);
                         icControl.MainControl.StopBufferingChannelData(configurationModule.DeviceID, configurationModule.Index, MeasurementType.AUC);
                     }
 
                     foreach (var configurationModule in icControl.ModulesDictionary.FindAll(module => module.Name == "Pump"))
                     {
-                        icControl.MainControl.StopBufferingChannelData(configurationModule.DeviceID, configurationModule.Index, MeasurementType.Generic);
+                        icControl.MainControl.StopBufferingChannelData(configurationModule.DeviceID, configurationModule.Index, MeasurementType.Temperature);
                     }
 
                     foreach (var configurationModule in icControl.ModulesDictionary.FindAll(module => module.Name == "ColumnHeater"))

@@ -1,0 +1,139 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Xml.Linq;
+using Agilent.RapidControl.AutoConfigControlInterfaces;
+using Agilent.RapidControl.ConfigInterfaces;
+using Agilent.RapidControl.DataInterfaces;
+using Agilent.RapidControl.Types;
+using Agilent.RapidControl.UnifiedControlInterfaces;
+using StandIns;
+using Velvivel.IC.RCNet;
+using Velvivel.IC.RCNet.Helper;
+using Xunit;
+
+namespace Velvivel.IC.Tests
+{
+    /// <summary>
+    /// A Flamingo move and an Alias injection as the host sends them: the configurations come from auto-configuration
+    /// (AutoConfigIF + each ConfigIF), UnifiedControlIF initializes both drivers on the stand-ins (metr_770, alias_sc),
+    /// takes the direct commands, and the stand-ins' new state comes back in the drivers' status (GetDeviceStatus).
+    /// </summary>
+    public class SampleProcessorDriverStatusTests
+    {
+        private static readonly string[] Variables = { "USBIOCOMLIB_DEVICES", "METR770_DEVICES", "FTD2XX_DEVICES", "VELVIVEL_SC_PORT" };
+
+        [Fact]
+        public void FlamingoMoveAndAliasInjectionComeBackAsTheDriversStatus()
+        {
+            string[] old = Variables.Select(Environment.GetEnvironmentVariable).ToArray();
+            string oldDirectory = Environment.CurrentDirectory;
+            string directory = Path.Combine(Path.GetTempPath(), "SampleProcessorDriverStatusTests" + Guid.NewGuid().ToString("N"));
+            // the drivers keep the instruments' configuration dumps in c:\temp\Velvivel\Log (below the working folder on Mono)
+            Directory.CreateDirectory(Path.Combine(directory, "c:", "temp", "Velvivel", "Log"));
+            Environment.CurrentDirectory = directory;
+            IRCUnifiedControlRun control = null;
+            using (var sampleCenter = AliasSampleCenterStandIn.Start())
+            {
+                try
+                {
+                    // the 858 on the USB bus and on metr_770, the 889 behind its FTDI converter and serial port
+                    string[] files = { "0x13 000D1791\n", "0x13 858001 800 801 770 0 rack=1\n", "SC889001 IC SAMPLE CENTER\n" };
+                    for (int i = 0; i < files.Length; i++)
+                    {
+                        File.WriteAllText(Path.Combine(directory, Variables[i]), files[i]);
+                        Environment.SetEnvironmentVariable(Variables[i], Path.Combine(directory, Variables[i]));
+                    }
+
+                    Environment.SetEnvironmentVariable(Variables[3], sampleCenter.Port);
+                    control = Initialize(out int flamingo, out int alias);
+
+                    // before: the tower on rack position 1, the injector on fill (the sampler's valve as it reported it)
+                    Assert.Equal("1", (string)WaitForStatus(control, flamingo, s => true).Descendants("RackPosition").First());
+                    Assert.Equal("Fill", (string)WaitForStatus(control, alias, s => (string)s.Descendants("InjectorPosition").Single() != string.Empty)
+                        .Descendants("InjectorPosition").Single());
+
+                    var direct = (IRCUnifiedControlDeviceControl)control;
+                    direct.DoDirectControl(flamingo, Command("Move", "<CommandParam><ID>500</ID><Value xsi:type=\"xsd:int\">0</Value><ValueType>Integer</ValueType></CommandParam>"
+                        + "<CommandParam><ID>502</ID><Value xsi:type=\"xsd:int\">1</Value><ValueType>Integer</ValueType></CommandParam>"
+                        + "<CommandParam><ID>504</ID><Value xsi:type=\"xsd:int\">5</Value><ValueType>Integer</ValueType></CommandParam>"));
+                    direct.DoDirectControl(alias, Command("SetInjectorInject", string.Empty));
+
+                    // the tower moved to rack position 5, lift to the work position; the injector is on inject
+                    XElement tower = WaitForStatus(control, flamingo, s => (string)s.Descendants("LiftPosition").First() == "125")
+                        .Descendants("FlamingoModuleStatusObject").First();
+                    Assert.Equal("5", (string)tower.Element("RackPosition"));
+                    XElement sampler = WaitForStatus(control, alias, s => (string)s.Descendants("InjectorPosition").Single() == "Inject")
+                        .Descendants("AliasModuleStatusObject").Single();
+                    Assert.Equal("Inject", (string)sampler.Element("InjectorPosition"));
+                }
+                finally
+                {
+                    control?.TerminateDevice();
+                    for (int i = 0; i < Variables.Length; i++)
+                    {
+                        Environment.SetEnvironmentVariable(Variables[i], old[i]);
+                    }
+
+                    Environment.CurrentDirectory = oldDirectory;
+                    try { Directory.Delete(directory, true); }
+                    catch (IOException) { }
+                }
+            }
+        }
+
+        /// <summary>Auto-configuration finds the two instruments; UnifiedControlIF initializes their drivers until both are idle.</summary>
+        private static IRCUnifiedControlRun Initialize(out int flamingo, out int alias)
+        {
+            IRCSilentAutoConfig autoConfig = new AutoConfigIF();
+            SerializableHelper.GetXml(new AutoConfigSettings(), out string info);
+            autoConfig.SetAutoConfigInfo(info);
+            autoConfig.GetDeviceInformation(out string[] ids, out string[] settings);
+            var control = (IRCUnifiedControlRun)Activator.CreateInstance(typeof(DeviceControl).Assembly.GetType("Velvivel.IC.RCNet.UnifiedControlIF", true), true);
+            control.DriverRequest += (string[] identifiers, ref IRCDriverRequest[] requests) => requests = identifiers.Select(id =>
+                (IRCDriverRequest)new Answer { Identifier = id, RequestValue = id != "2" && id != "6", ReturnValue = EDriverRequestReturnValue.eSuccess }).ToArray();
+            flamingo = Array.IndexOf(ids, "{27C61BC6-86DC-4800-A796-E0DD5B603F7B}") + 1;
+            alias = Array.IndexOf(ids, "{2DABD1D5-BFE6-4227-81A9-27802547EE3E}") + 1;
+            Assert.True(flamingo > 0 && alias > 0, "found " + string.Join(", ", ids));
+            foreach (var device in new[] { Tuple.Create(flamingo, "Flamingo"), Tuple.Create(alias, "Alias") })
+            {
+                var config = (IRCConfigIFAutoCFGBase)Activator.CreateInstance(typeof(DeviceControl).Assembly.GetType($"Velvivel.IC.RCNet.{device.Item2}.ConfigIF", true));
+                config.SetAutoConfigSettings(settings[device.Item1 - 1]);
+                config.GetConfigSettings(out string xml);
+                control.SetConfigSettings(device.Item1, xml);
+                ((IRCConfigIFBase)config).GetConnectionInfo(out IRCConnectionInfo connection);
+                control.SetConnectionInfo(device.Item1, connection);
+            }
+
+            control.SetInstrumentInfo(Path.GetTempPath(), "SampleProcessorDriverStatusTests");
+            control.InitializeDevice();
+            var states = (IRCUnifiedControlBasicStates)control;
+            foreach (int device in new[] { flamingo, alias })
+            {
+                for (var wait = Stopwatch.StartNew(); states.GetBasicStates(device)?.RunState != EDeviceRunStates.eRIdle && wait.Elapsed.TotalSeconds < 60;) Thread.Sleep(200);
+                Assert.Equal(EDeviceRunStates.eRIdle, states.GetBasicStates(device).RunState);
+            }
+
+            return control;
+        }
+
+        private static string Command(string command, string parameters) =>
+            "<DirectCommand xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\">"
+            + $"<Command>{command}</Command><CommandId>{Guid.NewGuid()}</CommandId><DeviceID>0</DeviceID><Index>0</Index><Params>{parameters}</Params></DirectCommand>";
+
+        /// <summary>The driver's status once it shows what is wanted (or after 20 s).</summary>
+        private static XDocument WaitForStatus(IRCUnifiedControlRun control, int device, Func<XDocument, bool> wanted)
+        {
+            XDocument status = null;
+            for (var wait = Stopwatch.StartNew(); (status == null || !wanted(status)) && wait.Elapsed.TotalSeconds < 20; Thread.Sleep(200))
+            {
+                ((IRCUnifiedControlDeviceStatus)control).GetDeviceStatus(device, out string xml);
+                status = XDocument.Parse(xml);
+            }
+
+            return status;
+        }
+    }
+}
