@@ -61,8 +61,9 @@ namespace Velvivel.IC.Tests
 
                 detector.Measure(StartStopParameter.Start, MeasureMode.ModeAbs, true, true);
 
-                Assert.True(spectra.TryTake(out ISpectrum spectrum, 5000));
-                Assert.Equal(SpectrumFormat.E, spectrum.Format);
+                ISpectrum spectrum;
+                do Assert.True(spectra.TryTake(out spectrum, 5000)); // idle mode's spectra (format H) come first
+                while (spectrum.Format != SpectrumFormat.E);
                 // channel 1 (254 nm) lies on the sample's UV band, channel 4 (600 nm) beside its bands
                 Assert.Equal(4, spectrum.Values.Count);
                 Assert.True(spectrum.Values[0] > 10 * spectrum.Values[3], string.Join(", ", spectrum.Values));

@@ -68,6 +68,11 @@ namespace Velvivel.IC.Tests
                     XElement sampler = WaitForStatus(control, alias, s => (string)s.Descendants("InjectorPosition").Single() == "Inject")
                         .Descendants("AliasModuleStatusObject").Single();
                     Assert.Equal("Inject", (string)sampler.Element("InjectorPosition"));
+                    // the racks the sampler reported when the driver read its modules after init; the needle after a move
+                    Assert.Equal("48 Vials", (string)sampler.Element("RackLeftType"));
+                    direct.DoDirectControl(alias, Command("Home", string.Empty));
+                    Assert.Equal("Home", (string)WaitForStatus(control, alias, s => (string)s.Descendants("NeedlePosition").Single() == "Home")
+                        .Descendants("NeedlePosition").Single());
                 }
                 finally
                 {

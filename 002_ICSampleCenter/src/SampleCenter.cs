@@ -430,7 +430,7 @@ namespace IC.SampleCenter
 
         /// <summary>
         /// Top and Bottom move the needle up and down (Bottom detecting the plate or vial if asked);
-        /// the other NeedlePosition names move it to that station.
+        /// the other NeedlePosition names move it to that station. A move done is reported as a status change.
         /// </summary>
         public bool SetNeedlePosition(string position, bool detectPlateOrVial)
         {
@@ -438,7 +438,7 @@ namespace IC.SampleCenter
             Pfc move = target == NeedlePosition.Top ? PfcFactory.MoveNeedleUp
                      : target == NeedlePosition.Bottom ? PfcFactory.MoveNeedleDown(detectPlateOrVial)
                      : PfcFactory.MoveNeedleHorizontalSpecialPosition(target);
-            return Send(move, () => needlePosition = target.ToString());
+            return Send(move, () => StatusChanged?.Invoke(this, new ScStatusChangedEventArgs { DeviceID = deviceID, Property = SCStatusProperty.NeedlePosition, Type = ItemValueType.String, Value = needlePosition = target.ToString() }));
         }
 
         /// <param name="position">A TraySpecialPosition name or a plate position such as "LA5".</param>

@@ -56,7 +56,9 @@ namespace RapidControlHost
   method <devnum>                    ProcessIF: resolve, report (FormatMethodSettingsXML), audit trail default -> method
   pretreat <devnum> <file|default>   ProcessIF pretreat settings, DownloadPretreatSettings, UploadPretreatSettings
   run [seconds] [vial] [volume] [injector devnum]   one run; seconds default to the methods' run time, injection
-                                     through the named device's injector (default: the first device's with one)
+                                     through the named device's injector (default: the first device's with one);
+                                     vial as that injector names it (a rack number, an Alias plate position like LA1);
+                                     a device without a downloaded method runs its default method
   configui <devnum> [close after s] [<class>] [<control>=<value>...]   show the ConfigUI, type the values into the named
                                      controls, take its settings on close (audit trail and report when valid);
                                      click=<button> clicks it, the values after it go into the dialog it opens
@@ -432,19 +434,25 @@ namespace RapidControlHost
                 control.InitializeDeviceForRun(info);
                 if (!Poll("IsDeviceInitializedForRun", () => control.IsDeviceInitializedForRun())) return;
                 double runtime = 0;
-                foreach (Device d in Devices.Values.Where(d => d.Method != null))
+                foreach (Device d in Devices.Values)
                 {
-                    ((IRCProcessIFMethod)d.ProcessIF).SetMethodSettings(d.Method);
-                    control.DownloadSettings(d.Num, d.Method, info);
+                    // as a data system, a method for every device (a driver's time program must end for its run to end): the default where none was downloaded
+                    string method = d.Method;
+                    if (method == null) ((IRCProcessIFMethod)d.ProcessIF).GetDefaultMethodSettings(out method);
+                    ((IRCProcessIFMethod)d.ProcessIF).SetMethodSettings(method);
+                    control.DownloadSettings(d.Num, method, info);
                     if (d.ProcessIF is IRCProcessDeviceGroupRuntime group)
                     {
                         group.GetDeviceRuntime(out double deviceRuntime, out string groupId);
-                        Say($"device {d.Num} run time {deviceRuntime} s (group {groupId})");
-                        ((IRCUnifiedControlDeviceGroupRuntime)control).SetDeviceRuntime(d.Num, deviceRuntime);
+                        Say($"device {d.Num} {(d.Method == null ? "default method, " : "")}run time {deviceRuntime} s (group {groupId})");
                         runtime = Math.Max(runtime, deviceRuntime);
                     }
                 }
                 if (seconds > 0) runtime = seconds;
+                // the group's run time (the longest a device reports, only the Virgo's method gives one; or the user's) to every
+                // device; with none, each keeps its own (the Lumen its method's RecordingTime); 0 would mean no end
+                foreach (Device d in Devices.Values.Where(d => runtime > 0 && d.ProcessIF is IRCProcessDeviceGroupRuntime))
+                    ((IRCUnifiedControlDeviceGroupRuntime)control).SetDeviceRuntime(d.Num, runtime);
                 List<Trace> traces = Devices.Values.SelectMany(TracesOf).ToList();
                 foreach (Trace t in traces.Where(t => t.Kind == "aux"))
                     ((IRCUnifiedControlAuxTraces)control).SetCollectAuxTraceInfo(t.Device, t.Number, runtime / 60);
@@ -567,7 +575,7 @@ namespace RapidControlHost
                 if (time.Length > 0 || t.Ended && !t.Monitor)
                     Say($"device {t.Device} {t.Kind} {t.Number} {t.Name}: {time.Length} points"
                         + (time.Length > 0 ? $" ({time[0]:0.###}, {data[0]:G6}) .. ({time[time.Length - 1]:0.###}, {data[data.Length - 1]:G6})" : "")
-                        + (t.Ended ? ", end of data" : ""));
+                        + (t.Ended && !t.Monitor ? ", end of data" : ""));
             }
         }
 

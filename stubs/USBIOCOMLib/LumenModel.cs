@@ -1,9 +1,10 @@
 // Stands in for the Lumen 944/947 UV/VIS detector on the USBIO bus, as the project's code talks to
 // it (008 Functions/UvVisDetector/LumenDevice, 012 Lumen/Functions): command lines
 // "&Node$Q", "&Node\"value\"$Q", "&Node$G", "&Node$S" and "$D" on endpoint 0x01; answers on 0x82
-// (quoted values, "$R" status frames, spectra asked for); data frames (formats E, G, H) on 0x83
-// while a measuring mode runs. Intensities follow from the lamps and the sample in the flow cell;
-// absorbance is computed from them at the channel wavelengths against the last zero.
+// (quoted values, "$R" status frames, spectra asked for); data frames on 0x83: a measuring mode's
+// format (E, G, H), and in idle mode the intensity spectrum (H) the driver's traces take.
+// Intensities follow from the lamps and the sample in the flow cell; absorbance is computed
+// from them at the channel wavelengths against the last zero.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -97,7 +98,7 @@ namespace USBIOCOMLib
         {
             double t = Now;
             double period = Math.Max(0.05, Number("Setup.Tout"));
-            if (mode != "Idle" && t - lastData >= period - 0.01)
+            if (t - lastData >= period - 0.01)
             {
                 lastData = t;
                 int time = (int)((t - modeSince) * 1000);
@@ -105,7 +106,7 @@ namespace USBIOCOMLib
                 {
                     Send(DataIn, FrameE(time, Enumerable.Range(1, 4).Select(c => Absorbance(Channel(c), t)).ToArray()));
                 }
-                else if (mode == "DAD")
+                else if (mode == "DAD" || mode == "Idle")
                 {
                     Send(DataIn, FrameH(time, Spectrum(t)));
                 }
@@ -117,7 +118,7 @@ namespace USBIOCOMLib
                 }
             }
 
-            return mode != "Idle";
+            return true;
         }
 
         /// <summary>The value of a node, or null (error E28) for a node the detector does not have.</summary>

@@ -60,7 +60,7 @@ namespace Agilent.RapidControl.Types
         icCellTemperatureInvalid = eLogWarningMessage, // ... and one that failed under this name
         Internal = 13,
         LOG_DEBUG_INFO = RCCONTROLDEVICELOGERRORCODE_INFO, // the EluentPM driver logs its information under this name, its ControlIF hands on the RCCONTROLDEVICE... codes
-        LOG_DEBUG_VERBOSE = 15,
+        LOG_DEBUG_VERBOSE = RCCONTROLDEVICELOGERRORCODE_STATUS, // ... and a level sensor's finish-determination response (EluentPMControlDevice.ExecuteFinishDeterminationAction)
         LOG_ERR_NONE = 16,
         LOG_ERROR = RCCONTROLDEVICELOGERRORCODE_ERROR, // ... its errors
         LOG_OK = 18,

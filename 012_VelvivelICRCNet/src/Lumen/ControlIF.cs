@@ -1788,6 +1788,10 @@ namespace Velvivel.IC.RCNet.Lumen
 
             try
             {
+                // The frames carry no wavelength range: it is the one set at initialisation.
+                e.Spectrum.FirstWavelength = ConfigurationObject.WavelengthStart;
+                e.Spectrum.LastWavelength = ConfigurationObject.WavelengthEnd;
+
                 // Updated off the event thread, because the config notification it may raise
                 // serialises the whole configuration.
                 ThreadPool.QueueUserWorkItem(c => UpdateNumberOfWavelengthsFromAcquiredSpectrum(e.Spectrum.Values.Count));
@@ -1851,6 +1855,9 @@ namespace Velvivel.IC.RCNet.Lumen
 
             try
             {
+                e.Spectrum.FirstWavelength = ConfigurationObject.WavelengthStart;
+                e.Spectrum.LastWavelength = ConfigurationObject.WavelengthEnd;
+
                 // A new zero spectrum replaces the reference for all later absorbance
                 // calculations, both streamed and on-demand.
                 if (e.Spectrum.SpectrumType == SpectrumType.Baseline)
