@@ -58,7 +58,7 @@ namespace RapidControlHost
   run [seconds] [vial] [volume] [injector devnum]   one run; seconds default to the methods' run time, injection
                                      through the named device's injector (default: the first device's with one);
                                      vial as that injector names it (a rack number, an Alias plate position like LA1);
-                                     a device without a downloaded method runs its default method
+                                     download a method (default will do) to every device, else its run does not end
   configui <devnum> [close after s] [<class>] [<control>=<value>...]   show the ConfigUI, type the values into the named
                                      controls, take its settings on close (audit trail and report when valid);
                                      click=<button> clicks it, the values after it go into the dialog it opens
@@ -434,17 +434,15 @@ namespace RapidControlHost
                 control.InitializeDeviceForRun(info);
                 if (!Poll("IsDeviceInitializedForRun", () => control.IsDeviceInitializedForRun())) return;
                 double runtime = 0;
-                foreach (Device d in Devices.Values)
+                // a device without a downloaded method gets none, and its driver then never ends its run (no time program ends)
+                foreach (Device d in Devices.Values.Where(d => d.Method != null))
                 {
-                    // as a data system, a method for every device (a driver's time program must end for its run to end): the default where none was downloaded
-                    string method = d.Method;
-                    if (method == null) ((IRCProcessIFMethod)d.ProcessIF).GetDefaultMethodSettings(out method);
-                    ((IRCProcessIFMethod)d.ProcessIF).SetMethodSettings(method);
-                    control.DownloadSettings(d.Num, method, info);
+                    ((IRCProcessIFMethod)d.ProcessIF).SetMethodSettings(d.Method);
+                    control.DownloadSettings(d.Num, d.Method, info);
                     if (d.ProcessIF is IRCProcessDeviceGroupRuntime group)
                     {
                         group.GetDeviceRuntime(out double deviceRuntime, out string groupId);
-                        Say($"device {d.Num} {(d.Method == null ? "default method, " : "")}run time {deviceRuntime} s (group {groupId})");
+                        Say($"device {d.Num} run time {deviceRuntime} s (group {groupId})");
                         runtime = Math.Max(runtime, deviceRuntime);
                     }
                 }
