@@ -58,8 +58,6 @@ namespace IC.SampleCenter
 
         private int lastError;
 
-        private int lastValve = -1;
-
         private readonly Dictionary<SCStatusProperty, object> lastValues = new Dictionary<SCStatusProperty, object>();
 
         private string needlePosition = string.Empty;
@@ -299,11 +297,7 @@ namespace IC.SampleCenter
                     InstrumentStateChanged?.Invoke(this, new StateNotificationEventArgs { Description = status });
                 }
 
-                if (Query(PfcFactory.ActualInjectorValvePosition, out value) && value != lastValve)
-                {
-                    lastValve = value;
-                    StatusChanged?.Invoke(this, new ScStatusChangedEventArgs { DeviceID = deviceID, Property = SCStatusProperty.ValvePosition, Type = ItemValueType.String, Value = ((InjectorStartPosition)value).ToString() });
-                }
+                ReportChange(SCStatusProperty.ValvePosition, RequestValvePosition);
 
                 if (Query(PfcFactory.ActualErrorCode, out value) && value != lastError)
                 {
@@ -318,7 +312,7 @@ namespace IC.SampleCenter
                 {
                     var dataPoint = new DataPointSCTemperature { Time = clock.ElapsedMilliseconds, Value = value };
                     ChannelDataChanged?.Invoke(this, new ChannelDataChangedEventArgs { DataPoint = dataPoint, DeviceId = deviceID });
-                    ReportChange(SCStatusProperty.CoolingTemperature, RequestCoolingTemperature);
+                    ReportChange(SCStatusProperty.CoolingTemperature, value, ItemValueType.Integer);
                     ReportChange(SCStatusProperty.CoolingOnOff, RequestCoolingOnOff);
                     ReportChange(SCStatusProperty.CoolingSetPoint, RequestCoolingSetPoint);
                 }
@@ -338,13 +332,22 @@ namespace IC.SampleCenter
         /// </summary>
         private void ReportChange(SCStatusProperty property, RequestHandler request)
         {
-            object value = null, last;
+            object value = null;
             int type;
             request(ref value, out type);
+            ReportChange(property, value, (ItemValueType)type);
+        }
+
+        /// <summary>
+        /// A value, reported when it differs from the last one of its property (null: none read).
+        /// </summary>
+        private void ReportChange(SCStatusProperty property, object value, ItemValueType type)
+        {
+            object last;
             if (value != null && (!lastValues.TryGetValue(property, out last) || !value.Equals(last)))
             {
                 lastValues[property] = value;
-                StatusChanged?.Invoke(this, new ScStatusChangedEventArgs { DeviceID = deviceID, Property = property, Type = (ItemValueType)type, Value = value });
+                StatusChanged?.Invoke(this, new ScStatusChangedEventArgs { DeviceID = deviceID, Property = property, Type = type, Value = value });
             }
         }
 
