@@ -46,17 +46,13 @@ namespace Velvivel.IC.Tests
                 config.GetConfigSettings(out string xml);
 
                 var events = new List<string>();
-                control = (IRCUnifiedControlRun)Activator.CreateInstance(
-                    typeof(DeviceControl).Assembly.GetType("Velvivel.IC.RCNet.UnifiedControlIF", true), true);
+                control = Answer.UnifiedControl();
                 control.LogError += (n, code, m, en) => { lock (events) events.Add(en); };
-                control.DriverRequest += (string[] rids, ref IRCDriverRequest[] requests) => requests = rids.Select(id =>
-                    (IRCDriverRequest)new Answer { Identifier = id, RequestValue = id != "2" && id != "6", ReturnValue = EDriverRequestReturnValue.eSuccess }).ToArray();
                 control.SetConfigSettings(1, xml);
                 config.GetConnectionInfo(out IRCConnectionInfo connection);
                 control.SetConnectionInfo(1, connection);
                 control.InitializeDevice();
-                var driver = (Velvivel.IC.RCNet.Lumen.ControlIF)((DeviceControl)((IDictionary)control.GetType()
-                    .GetField("deviceControlDictionary", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(control))[1]).ControlIF;
+                var driver = Answer.Driver<Velvivel.IC.RCNet.Lumen.ControlIF>(control, 1);
                 for (var wait = Stopwatch.StartNew(); !driver.Initialized && wait.Elapsed.TotalSeconds < 30;) Thread.Sleep(200);
                 Assert.True(driver.Initialized, "the Lumen stand-in was not connected");
 

@@ -56,22 +56,17 @@ namespace Velvivel.IC.Tests
             process.SetConfigSettings(xml);
             process.GetDefaultMethodSettings(out DefaultMethod);
 
-            Control = (IRCUnifiedControlRun)Activator.CreateInstance(
-                typeof(DeviceControl).Assembly.GetType("Velvivel.IC.RCNet.UnifiedControlIF", true), true);
+            Control = Answer.UnifiedControl();
             Control.LogError += (n, code, m, en) => Add($"LogError {code}");
             Control.SetDeviceRunState += (n, s) => Add("RunState " + s);
             Control.SetDeviceReadyState += (n, s) => Add("ReadyState " + s);
             Control.SetDeviceErrorState += (n, s) => Add("ErrorState " + s);
-            // the host's answers: 1 online, 2 in run (none here), 3 setup allowed, 4, 5, 7, 8 allowed, 6 not
-            Control.DriverRequest += (string[] ids, ref IRCDriverRequest[] requests) => requests = ids.Select(id =>
-                (IRCDriverRequest)new Answer { Identifier = id, RequestValue = id != "2" && id != "6", ReturnValue = EDriverRequestReturnValue.eSuccess }).ToArray();
             Control.SetConfigSettings(1, xml);
             config.GetConnectionInfo(out IRCConnectionInfo connection);
             Control.SetConnectionInfo(1, connection);
             Control.SetInstrumentInfo(Path.GetTempPath(), "RunJobsTests");
             Control.InitializeDevice();
-            var driver = (Velvivel.IC.RCNet.Virgo.ControlIF)((DeviceControl)((IDictionary)Control.GetType()
-                .GetField("deviceControlDictionary", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Control))[1]).ControlIF;
+            var driver = Answer.Driver<Velvivel.IC.RCNet.Virgo.ControlIF>(Control, 1);
             for (var wait = Stopwatch.StartNew(); !driver.Initialized && wait.Elapsed.TotalSeconds < 90;) Thread.Sleep(200);
             Assert.True(driver.Initialized, "the Virgo stand-in was not connected");
         }
@@ -128,6 +123,21 @@ namespace Velvivel.IC.Tests
         public string Identifier { get; set; }
         public EDriverRequestReturnValue ReturnValue { get; set; }
         public bool RequestValue { get; set; }
+
+        /// <summary>The UnifiedControlIF as the host creates it, with the host's answers to the drivers' requests:
+        /// 1 online, 2 in run (none here), 3 setup allowed, 4, 5, 7, 8 allowed, 6 not.</summary>
+        public static IRCUnifiedControlRun UnifiedControl()
+        {
+            var control = (IRCUnifiedControlRun)Activator.CreateInstance(
+                typeof(DeviceControl).Assembly.GetType("Velvivel.IC.RCNet.UnifiedControlIF", true), true);
+            control.DriverRequest += (string[] ids, ref IRCDriverRequest[] requests) => requests = ids.Select(id =>
+                (IRCDriverRequest)new Answer { Identifier = id, RequestValue = id != "2" && id != "6", ReturnValue = EDriverRequestReturnValue.eSuccess }).ToArray();
+            return control;
+        }
+
+        /// <summary>The driver UnifiedControlIF holds for a device number.</summary>
+        public static T Driver<T>(IRCUnifiedControlRun control, int deviceNumber) => (T)((DeviceControl)((IDictionary)control.GetType()
+            .GetField("deviceControlDictionary", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(control))[deviceNumber]).ControlIF;
     }
 
     public class RunJobsTests : IClassFixture<RunJobsFixture>

@@ -96,9 +96,7 @@ namespace Velvivel.IC.Tests
             SerializableHelper.GetXml(new AutoConfigSettings(), out string info);
             autoConfig.SetAutoConfigInfo(info);
             autoConfig.GetDeviceInformation(out string[] ids, out string[] settings);
-            var control = (IRCUnifiedControlRun)Activator.CreateInstance(typeof(DeviceControl).Assembly.GetType("Velvivel.IC.RCNet.UnifiedControlIF", true), true);
-            control.DriverRequest += (string[] identifiers, ref IRCDriverRequest[] requests) => requests = identifiers.Select(id =>
-                (IRCDriverRequest)new Answer { Identifier = id, RequestValue = id != "2" && id != "6", ReturnValue = EDriverRequestReturnValue.eSuccess }).ToArray();
+            var control = Answer.UnifiedControl();
             flamingo = Array.IndexOf(ids, "{27C61BC6-86DC-4800-A796-E0DD5B603F7B}") + 1;
             alias = Array.IndexOf(ids, "{2DABD1D5-BFE6-4227-81A9-27802547EE3E}") + 1;
             Assert.True(flamingo > 0 && alias > 0, "found " + string.Join(", ", ids));
