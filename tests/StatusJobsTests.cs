@@ -8,7 +8,9 @@ using Agilent.RapidControl.Types;
 using Agilent.RapidControl.UI.DashboardPlugInInterfaces;
 using Agilent.RapidControl.UI.PlugInProviderInterfaces;
 using Agilent.RapidControl.UnifiedControlInterfaces;
+using Velvivel.IC.Control.Interfaces;
 using Velvivel.IC.RCNet;
+using Velvivel.IC.RCNet.Communication;
 using Velvivel.IC.RCNet.Helper;
 using Velvivel.IC.RCNet.PlugIn;
 using Velvivel.IC.RCNet.PlugInProvider;
@@ -128,6 +130,26 @@ namespace Velvivel.IC.Tests
                     driver.GetType().GetMethod("ExecuteDirectCommand", Any).Invoke(driver, new object[] { parsed, command }));
                 Assert.IsType<RCFatalException>(direct.InnerException);
                 Assert.StartsWith("unknown direct control command '<DirectCommand>", direct.InnerException.Message);
+            });
+        }
+
+        [Fact]
+        public void PumpStateFromTheStatusPollAnswersGetStateOfPump()
+        {
+            WithUnifiedControl(control =>
+            {
+                object driver = Driver(control, 1);
+                Func<PumpStateValue, string> pollAndAsk = state =>
+                {
+                    // the pump state item as the status poll's answer brings it (an Enum item as its number), then the host's request
+                    driver.GetType().GetMethod("UpdateStatusData", Any, null, new[] { typeof(IcStatusChangedEventArgs) }, null).Invoke(driver,
+                        new object[] { new IcStatusChangedEventArgs { ItemId = DeviceProperty.PumpState, Type = ItemValueType.Enum, Value = (int)state } });
+                    ((IRCUnifiedControlDeviceControl)control).DoRequestResponse(1, "<DirectCommand><Command>GetStateOfPump</Command></DirectCommand>", out string response);
+                    return response;
+                };
+
+                Assert.Contains("<Response>Off</Response>", pollAndAsk(PumpStateValue.STOP));
+                Assert.Contains("<Response>On</Response>", pollAndAsk(PumpStateValue.GO));
             });
         }
 

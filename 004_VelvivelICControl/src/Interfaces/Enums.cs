@@ -165,9 +165,8 @@ namespace Velvivel.IC.Control.Interfaces
         PowerSupplyState = 7,
 
         /// <summary>
-        /// Oven, motor and generic status of a device
+        /// Motor and generic status of a device
         /// </summary>
-        Oven = 8,
         Status_Motor = 9,
         Status_Generic = 10,
 

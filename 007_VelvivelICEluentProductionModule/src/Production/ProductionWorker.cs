@@ -197,6 +197,9 @@ namespace Velvivel.IC.EluentProductionModule.Production
 
                         worker.MessageEvent += RaiseMessageEvent;
                         worker.StatusChanged += RaiseStatusChanged;
+                        // The initializer raised these before the handler was attached; hand them on.
+                        worker.DosingDevice = eluentLevelSensor.DosingDevice;
+                        worker.EluentVolume = eluentLevelSensor.EluentVolume;
 
                         // Takes the description from the first configuration item whose connection
                         // type is DEBUG; if none exists, ProductionModule is not set here.
@@ -309,6 +312,9 @@ namespace Velvivel.IC.EluentProductionModule.Production
                               };
 
                         eluentLSWorker.StatusChanged += RaiseStatusChanged;
+                        // The initializer raised these before the handler was attached; hand them on.
+                        eluentLSWorker.DosingDevice = eluentLevelSensors.DosingDevice;
+                        eluentLSWorker.EluentVolume = eluentLevelSensors.EluentVolume;
                         eluentLSWorker.Description = eluentLevelSensors.Description;
 
                         switch (eluentLevelSensors.Mode)

@@ -304,7 +304,7 @@ namespace Velvivel.IC.RCNet.Helper
                         case DeviceProperty.LeakSensorActive: enumType = typeof(LeakSensorActiveValue); break;
                         case DeviceProperty.LeakAlarm: enumType = typeof(LeakAlarmValue); break;
                         case DeviceProperty.PowerSupplyState: enumType = typeof(PowerSupplyStateValue); break;
-                        case DeviceProperty.Oven: enumType = typeof(PumpStateValue); break;
+                        case DeviceProperty.PumpState: enumType = typeof(PumpStateValue); break;
                         case DeviceProperty.Status_Motor: enumType = typeof(YesNo); break;
                         case DeviceProperty.Status_Generic: enumType = typeof(YesNo); break;
                         #endregion
