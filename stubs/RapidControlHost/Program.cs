@@ -40,7 +40,9 @@ namespace RapidControlHost
     {
         private const string Help = @"commands:
   samplecenter                       plug in the Alias sample center stand-in (stubs/alias_sc): its port into VELVIVEL_SC_PORT
-  autoconfig                         find the instruments (AutoConfigUI + AutoConfigIF), number them 1..n
+  autoconfig [close after s] [<control>=<value>...]   find the instruments (AutoConfigUI + AutoConfigIF), number them 1..n;
+                                     with s the PostAutoConfigUI picks them (e.g. click=buttonSelectAll, or
+                                     listBoxDiscoveredInstruments=<serial> click=buttonSelect): only those are configured
   config <devnum> <file|default:<Virgo|Flamingo|Alias|Lumen|EluentPM>>   a device's configuration XML
   init                               SetConfigSettings, SetConnectionInfo, SetInstrumentInfo, InitializeDevice
   wait <seconds>                     let the drivers work and print their events
@@ -54,15 +56,20 @@ namespace RapidControlHost
   analytical <devnum>                GetAnalyticalResultData of result 1
   download <devnum> <file|default>   the method XML the next run downloads
   method <devnum>                    ProcessIF: resolve, report (FormatMethodSettingsXML), audit trail default -> method
-  pretreat <devnum> <file|default>   ProcessIF pretreat settings, DownloadPretreatSettings, UploadPretreatSettings
+  pretreat <devnum> <file|default>   ProcessIF pretreat settings, DownloadPretreatSettings, UploadPretreatSettings,
+                                     PerformPretreatInjection
+  upload [devnum]                    UploadSettings: the method the device (or each device) runs
+  sequence <pre|post>                Initialize, IsDeviceInitialized, Perform, Is...Complete of the pre- or post-sequence phase
   run [seconds] [vial] [volume] [injector devnum]   one run; seconds default to the methods' run time, injection
                                      through the named device's injector (default: the first device's with one);
                                      vial as that injector names it (a rack number, an Alias plate position like LA1);
-                                     download a method (default will do) to every device, else its run does not end
+                                     download a method (default will do) to every device, else its run does not end;
+                                     abort=<s> aborts it s seconds after the start, extend=<devnum>:<s> extends the device's run
   configui <devnum> [close after s] [<class>] [<control>=<value>...]   show the ConfigUI, type the values into the named
                                      controls, take its settings on close (audit trail and report when valid);
                                      click=<button> clicks it, the values after it go into the dialog it opens
-  methodui <devnum> [close after s]  show the MethodUI, take its settings on close
+  methodui <devnum> [close after s] [<control>=<value>...]   show the MethodUI, type and click as configui does, take
+                                     its settings on close
   terminate                          TerminateDevice
   quit";
 
@@ -132,12 +139,12 @@ namespace RapidControlHost
 
         private static void Execute(string[] w, string rest)
         {
-            if (control == null && new[] { "status", "direct", "run", "terminate", "pretreat", "request", "statusui", "resource", "containers", "extension", "analytical" }.Contains(w[0]))
+            if (control == null && new[] { "status", "direct", "run", "terminate", "pretreat", "upload", "sequence", "request", "statusui", "resource", "containers", "extension", "analytical" }.Contains(w[0]))
                 throw new InvalidOperationException("no drivers initialized: init first");
             switch (w[0])
             {
                 case "samplecenter": SampleCenter(); break;
-                case "autoconfig": AutoConfig(); break;
+                case "autoconfig": AutoConfig(w.Length > 1 ? int.Parse(w[1]) : -1, w.Skip(2)); break;
                 case "config": Configure(int.Parse(w[1]), w[2]); break;
                 case "init": Init(); break;
                 case "wait": Thread.Sleep(TimeSpan.FromSeconds(double.Parse(w[1], CultureInfo.InvariantCulture))); break;
@@ -152,12 +159,23 @@ namespace RapidControlHost
                 case "download": Download(Dev(w[1]), w[2]); break;
                 case "method": Method(Dev(w[1])); break;
                 case "pretreat": Pretreat(Dev(w[1]), w[2]); break;
+                case "upload":
+                    foreach (Device d in w.Length > 1 ? new[] { Dev(w[1]) } : Devices.Values.ToArray())
+                    {
+                        ((IRCUnifiedControlMethodUpload)control).UploadSettings(d.Num, out string uploaded);
+                        Say($"UploadSettings device {d.Num}: {uploaded ?? "null"}");
+                    }
+                    break;
+                case "sequence": Sequence(w[1] == "pre"); break;
                 case "run":
-                    Run(w.Length > 1 ? double.Parse(w[1], CultureInfo.InvariantCulture) : 0, w.Length > 2 ? w[2] : "1",
-                        w.Length > 3 ? double.Parse(w[3], CultureInfo.InvariantCulture) : 10, w.Length > 4 ? Dev(w[4]) : null);
+                    string[] a = w.Where(x => !x.Contains("=")).ToArray(); // options (abort=, extend=) apart
+                    Dictionary<string, string> o = w.Where(x => x.Contains("=")).Select(x => x.Split('=')).ToDictionary(x => x[0], x => x[1]);
+                    Run(a.Length > 1 ? double.Parse(a[1], CultureInfo.InvariantCulture) : 0, a.Length > 2 ? a[2] : "1",
+                        a.Length > 3 ? double.Parse(a[3], CultureInfo.InvariantCulture) : 10, a.Length > 4 ? Dev(a[4]) : null,
+                        o.TryGetValue("abort", out string abort) ? double.Parse(abort, CultureInfo.InvariantCulture) : 0, o.TryGetValue("extend", out string extend) ? extend : null);
                     break;
                 case "configui": ConfigUi(Dev(w[1]), w.Length > 2 ? int.Parse(w[2]) : 0, w.Skip(3)); break;
-                case "methodui": MethodUi(Dev(w[1]), w.Length > 2 ? int.Parse(w[2]) : 0); break;
+                case "methodui": MethodUi(Dev(w[1]), w.Length > 2 ? int.Parse(w[2]) : 0, w.Skip(3)); break;
                 case "terminate": Terminate(); break;
                 default: Console.WriteLine(Help); break;
             }
@@ -172,7 +190,7 @@ namespace RapidControlHost
             Say("Alias sample center stand-in on " + sampleCenter.Port);
         }
 
-        private static void AutoConfig()
+        private static void AutoConfig(int closeAfter, IEnumerable<string> edits)
         {
             var ui = Create<IRCUIAutoConfig>("AutoConfigUI");
             ui.GetAutoConfigInfo(out string info);
@@ -183,8 +201,16 @@ namespace RapidControlHost
             autoConfig.SetAutoConfigInfo(info);
             autoConfig.SetConnectionInfo(connection);
             autoConfig.GetDeviceInformation(out string[] ids, out string[] settings);
-            autoConfigInfo = info; autoConfigIds = ids; autoConfigSettings = settings;
             Say($"GetDeviceInformation: {ids.Length} device(s)");
+            if (closeAfter >= 0)
+            {
+                // the user picks the instruments to configure from the discovered ones
+                var post = Create<IRCUIPostAutoConfig>("PostAutoConfigUI");
+                post.SetDeviceInformation(ids, settings);
+                Show((Control)post, "PostAutoConfigUI", closeAfter, () => post.GetDeviceInformation(out ids, out settings), () => Type((Control)post, edits));
+                Say($"PostAutoConfigUI GetDeviceInformation: {ids.Count(i => i.Length > 0)} device(s)");
+            }
+            autoConfigInfo = info; autoConfigIds = ids; autoConfigSettings = settings;
             Devices.Clear();
             for (int i = 0; i < ids.Length; i++)
             {
@@ -402,6 +428,22 @@ namespace RapidControlHost
             ((IRCUnifiedControlAutosampler)control).DownloadPretreatSettings(d.Num, xml);
             ((IRCUnifiedControlPretreatUpload)control).UploadPretreatSettings(d.Num, out string uploaded);
             Say($"device {d.Num} UploadPretreatSettings: {uploaded ?? "null"}");
+            Say("PerformPretreatInjection");
+            ((IRCUnifiedControlAutosampler)control).PerformPretreatInjection(new RunInfo("1", 10, new[] { d.ConfigIF }.OfType<IRCConfigIFInjector>()));
+        }
+
+        /// <summary>The four calls of the pre- or post-sequence phase in their order, each answer printed.</summary>
+        private static void Sequence(bool before)
+        {
+            var pre = (IRCUnifiedControlPreSequencePhase)control;
+            var post = (IRCUnifiedControlPostSequencePhase)control;
+            string phase = before ? "PreSequencePhase" : "PostSequencePhase";
+            if (before) pre.InitializeDeviceForPreSequencePhase(); else post.InitializeDeviceForPostSequencePhase();
+            Say($"InitializeDeviceFor{phase}: done");
+            Say($"IsDeviceInitializedFor{phase}: " + (before ? pre.IsDeviceInitializedForPreSequencePhase() : post.IsDeviceInitializedForPostSequencePhase()));
+            if (before) pre.PerformPreSequencePhase(); else post.PerformPostSequencePhase();
+            Say($"Perform{phase}: done");
+            Say($"Is{phase}Complete: " + (before ? pre.IsPreSequencePhaseComplete() : post.IsPostSequencePhaseComplete()));
         }
 
         private static void Terminate()
@@ -424,7 +466,7 @@ namespace RapidControlHost
             public bool Monitor => Kind.EndsWith("monitor"); // monitor traces have no end of data: polled while the run lasts
         }
 
-        private static void Run(double seconds, string vial, double volume, Device injector)
+        private static void Run(double seconds, string vial, double volume, Device injector, double abortAfter, string extend)
         {
             inRun = true;
             try
@@ -466,8 +508,23 @@ namespace RapidControlHost
                 control.StartRun();
                 control.RunHasBeenTriggered();
                 Say($"run started, {runtime} s");
+                if (extend != null)
+                {
+                    string[] e = extend.Split(':');
+                    double more = double.Parse(e[1], CultureInfo.InvariantCulture);
+                    ((IRCUnifiedControlExtendRun)control).ExtendRun(int.Parse(e[0]), more);
+                    Say($"ExtendRun device {e[0]}: {more} s");
+                    runtime += more;
+                }
                 var start = Stopwatch.StartNew();
-                while (start.Elapsed.TotalSeconds < runtime + PollSeconds && !traces.All(t => t.Ended)) PollTraces(traces);
+                while (start.Elapsed.TotalSeconds < runtime + PollSeconds && !traces.All(t => t.Ended))
+                {
+                    PollTraces(traces);
+                    if (abortAfter <= 0 || start.Elapsed.TotalSeconds < abortAfter) continue;
+                    Say("AbortRun");
+                    control.AbortRun();
+                    abortAfter = 0;
+                }
                 control.AcquisitionIsComplete();
                 Say("AcquisitionIsComplete");
                 bool complete = false;
@@ -646,7 +703,7 @@ namespace RapidControlHost
             }, () => Type((Control)ui, edits));
         }
 
-        /// <summary>What the user types: the text of each named control (a check box takes true or false);
+        /// <summary>What the user types: the text of each named control (a check box takes true or false, a list box selects the item whose text holds the value);
         /// click=&lt;button&gt; clicks it, and the values after it go into the dialog the click opens (Dosino settings).</summary>
         private static void Type(Control ui, IEnumerable<string> edits)
         {
@@ -681,12 +738,13 @@ namespace RapidControlHost
                 Control c = ui.Controls.Find(e[0], true).FirstOrDefault();
                 if (c == null) Say("no control " + e[0]);
                 else if (c is CheckBox box) box.Checked = bool.Parse(e[1]);
+                else if (c is ListBox items) items.SelectedItem = items.Items.Cast<object>().FirstOrDefault(o => items.GetItemText(o).Contains(e[1]));
                 else c.Text = e[1];
                 if (c != null) Say($"typed {e[0]}: {e[1]}");
             }
         }
 
-        private static void MethodUi(Device d, int closeAfter)
+        private static void MethodUi(Device d, int closeAfter, IEnumerable<string> edits)
         {
             var ui = Create<IRCUIMethodBase>(Drivers.First(r => r[0] == d.Type)[2]);
             ui.DriverRequest += Answer;
@@ -708,7 +766,7 @@ namespace RapidControlHost
                 ui.GetMethodSettings(out string xml);
                 Say($"MethodUI device {d.Num}: valid {valid}, method {xml}");
                 if (valid) d.Method = xml;
-            });
+            }, () => Type((Control)ui, edits));
         }
 
         private static void StatusUi(Device d, int closeAfter)
