@@ -28,6 +28,57 @@ namespace Velvivel.IC.Tests
         [Fact]
         public void FlamingoMoveAndAliasInjectionComeBackAsTheDriversStatus()
         {
+            OnInstruments((control, flamingo, alias) =>
+            {
+                // before: the tower on rack position 1, the injector on fill (the sampler's valve as it reported it)
+                Assert.Equal("1", (string)WaitForStatus(control, flamingo, s => true).Descendants("RackPosition").First());
+                Assert.Equal("Fill", (string)WaitForStatus(control, alias, s => (string)s.Descendants("InjectorPosition").Single() != string.Empty)
+                    .Descendants("InjectorPosition").Single());
+
+                var direct = (IRCUnifiedControlDeviceControl)control;
+                direct.DoDirectControl(flamingo, Command("Move", "<CommandParam><ID>500</ID><Value xsi:type=\"xsd:int\">0</Value><ValueType>Integer</ValueType></CommandParam>"
+                    + "<CommandParam><ID>502</ID><Value xsi:type=\"xsd:int\">1</Value><ValueType>Integer</ValueType></CommandParam>"
+                    + "<CommandParam><ID>504</ID><Value xsi:type=\"xsd:int\">5</Value><ValueType>Integer</ValueType></CommandParam>"));
+                direct.DoDirectControl(alias, Command("SetInjectorInject", string.Empty));
+
+                // the tower moved to rack position 5, lift to the work position; the injector is on inject
+                XElement tower = WaitForStatus(control, flamingo, s => (string)s.Descendants("LiftPosition").First() == "125")
+                    .Descendants("FlamingoModuleStatusObject").First();
+                Assert.Equal("5", (string)tower.Element("RackPosition"));
+                XElement sampler = WaitForStatus(control, alias, s => (string)s.Descendants("InjectorPosition").Single() == "Inject")
+                    .Descendants("AliasModuleStatusObject").Single();
+                Assert.Equal("Inject", (string)sampler.Element("InjectorPosition"));
+                // the racks the sampler reported when the driver read its modules after init; the needle after a move
+                Assert.Equal("48 Vials", (string)sampler.Element("RackLeftType"));
+                direct.DoDirectControl(alias, Command("Home", string.Empty));
+                Assert.Equal("Home", (string)WaitForStatus(control, alias, s => (string)s.Descendants("NeedlePosition").Single() == "Home")
+                    .Descendants("NeedlePosition").Single());
+            });
+        }
+
+        [Fact]
+        public void FlamingoRemoteBoxSetLinesSetsTheBoxOutputs()
+        {
+            OnInstruments((control, flamingo, alias) =>
+            {
+                var done = new ManualResetEventSlim();
+                control.LogError += (n, code, message, english) => { if (n == flamingo && english.StartsWith("Remote box set lines")) done.Set(); };
+                // "Set lines" of the MSB status view on the RemoteBox at MSB 3 (index 2): lines 1010, no pulse
+                ((IRCUnifiedControlDeviceControl)control).DoDirectControl(flamingo, Command("RemoteBoxSetLines",
+                    "<CommandParam><ID>800</ID><Value xsi:type=\"xsd:string\">1010</Value><ValueType>String</ValueType></CommandParam>"
+                    + "<CommandParam><ID>801</ID><Value xsi:type=\"xsd:int\">0</Value><ValueType>Integer</ValueType></CommandParam>", 2));
+                Assert.True(done.Wait(20000), "RemoteBoxSetLines logged");
+
+                // the driver reads the box's outputs for its first status report: 1010 is 10
+                XElement box = WaitForStatus(control, flamingo, s => (string)s.Descendants("FlamingoMSBStatusList").Elements().ElementAt(2).Element("OutputSignal") == "10")
+                    .Descendants("FlamingoMSBStatusList").Elements().ElementAt(2);
+                Assert.Equal("10", (string)box.Element("OutputSignal"));
+            });
+        }
+
+        /// <summary>The Flamingo (858 with a Dosino, a stirrer and a RemoteBox on its MSB) and the Alias on their stand-ins, initialized for the job.</summary>
+        private static void OnInstruments(Action<IRCUnifiedControlRun, int, int> job)
+        {
             string[] old = Variables.Select(Environment.GetEnvironmentVariable).ToArray();
             string oldDirectory = Environment.CurrentDirectory;
             string directory = Path.Combine(Path.GetTempPath(), "SampleProcessorDriverStatusTests" + Guid.NewGuid().ToString("N"));
@@ -49,30 +100,7 @@ namespace Velvivel.IC.Tests
 
                     Environment.SetEnvironmentVariable(Variables[3], sampleCenter.Port);
                     control = Initialize(out int flamingo, out int alias);
-
-                    // before: the tower on rack position 1, the injector on fill (the sampler's valve as it reported it)
-                    Assert.Equal("1", (string)WaitForStatus(control, flamingo, s => true).Descendants("RackPosition").First());
-                    Assert.Equal("Fill", (string)WaitForStatus(control, alias, s => (string)s.Descendants("InjectorPosition").Single() != string.Empty)
-                        .Descendants("InjectorPosition").Single());
-
-                    var direct = (IRCUnifiedControlDeviceControl)control;
-                    direct.DoDirectControl(flamingo, Command("Move", "<CommandParam><ID>500</ID><Value xsi:type=\"xsd:int\">0</Value><ValueType>Integer</ValueType></CommandParam>"
-                        + "<CommandParam><ID>502</ID><Value xsi:type=\"xsd:int\">1</Value><ValueType>Integer</ValueType></CommandParam>"
-                        + "<CommandParam><ID>504</ID><Value xsi:type=\"xsd:int\">5</Value><ValueType>Integer</ValueType></CommandParam>"));
-                    direct.DoDirectControl(alias, Command("SetInjectorInject", string.Empty));
-
-                    // the tower moved to rack position 5, lift to the work position; the injector is on inject
-                    XElement tower = WaitForStatus(control, flamingo, s => (string)s.Descendants("LiftPosition").First() == "125")
-                        .Descendants("FlamingoModuleStatusObject").First();
-                    Assert.Equal("5", (string)tower.Element("RackPosition"));
-                    XElement sampler = WaitForStatus(control, alias, s => (string)s.Descendants("InjectorPosition").Single() == "Inject")
-                        .Descendants("AliasModuleStatusObject").Single();
-                    Assert.Equal("Inject", (string)sampler.Element("InjectorPosition"));
-                    // the racks the sampler reported when the driver read its modules after init; the needle after a move
-                    Assert.Equal("48 Vials", (string)sampler.Element("RackLeftType"));
-                    direct.DoDirectControl(alias, Command("Home", string.Empty));
-                    Assert.Equal("Home", (string)WaitForStatus(control, alias, s => (string)s.Descendants("NeedlePosition").Single() == "Home")
-                        .Descendants("NeedlePosition").Single());
+                    job(control, flamingo, alias);
                 }
                 finally
                 {
@@ -105,6 +133,8 @@ namespace Velvivel.IC.Tests
                 var config = (IRCConfigIFAutoCFGBase)Activator.CreateInstance(typeof(DeviceControl).Assembly.GetType($"Velvivel.IC.RCNet.{device.Item2}.ConfigIF", true));
                 config.SetAutoConfigSettings(settings[device.Item1 - 1]);
                 config.GetConfigSettings(out string xml);
+                // the RemoteBox on MSB 3, as the user configures it (auto-configuration lists the Dosinos); 3 is its device id on the 858
+                if (device.Item2 == "Flamingo") xml = xml.Replace("</MsbDevices>", "<MsbDevice Type=\"770\" Name=\"RemBox\" Index=\"2\" DeviceId=\"3\" /></MsbDevices>");
                 control.SetConfigSettings(device.Item1, xml);
                 ((IRCConfigIFBase)config).GetConnectionInfo(out IRCConnectionInfo connection);
                 control.SetConnectionInfo(device.Item1, connection);
@@ -122,9 +152,9 @@ namespace Velvivel.IC.Tests
             return control;
         }
 
-        private static string Command(string command, string parameters) =>
+        private static string Command(string command, string parameters, int index = 0) =>
             "<DirectCommand xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\">"
-            + $"<Command>{command}</Command><CommandId>{Guid.NewGuid()}</CommandId><DeviceID>0</DeviceID><Index>0</Index><Params>{parameters}</Params></DirectCommand>";
+            + $"<Command>{command}</Command><CommandId>{Guid.NewGuid()}</CommandId><DeviceID>0</DeviceID><Index>{index}</Index><Params>{parameters}</Params></DirectCommand>";
 
         /// <summary>The driver's status once it shows what is wanted (or after 20 s).</summary>
         private static XDocument WaitForStatus(IRCUnifiedControlRun control, int device, Func<XDocument, bool> wanted)

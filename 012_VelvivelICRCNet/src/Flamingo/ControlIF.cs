@@ -82,6 +82,7 @@ namespace Velvivel.IC.RCNet.Flamingo {
     public const string DirectControlCmdDosinoStop = "DosinoStop";
     public const string DirectControlCmdRequestTurnOffComponents = "RequestTurnOffComponents";
     public const string DirectControlCmdRequestTurnOnComponents = "RequestTurnOnComponents";
+    public const string DirectControlCmdRemoteBoxSetLines = "RemoteBoxSetLines";
     /// <summary>
     /// These are fixed indexes into the driver request set. Each value must stay unique.
     /// </summary>
@@ -416,6 +417,12 @@ namespace Velvivel.IC.RCNet.Flamingo {
           turnOffComponentsPerformed.Reset();
           TurnOffComponents(abortRun: true, directCommand: directCommand);
           StopDosinos();
+          break;
+
+        case DirectControlCmdRemoteBoxSetLines:
+          RemoteBoxSetLines(LogExecutionType.DirectControl, directCommand.Index,
+            directCommand.Params?.FirstOrDefault(p => p.ID == (int)Virgo.VirgoDevicePropertySet.RemoteBoxOutputSignal)?.Value?.ToString(),
+            (int?)directCommand.Params?.FirstOrDefault(p => p.ID == (int)Virgo.VirgoDevicePropertySet.RemoteBoxPulseLength)?.Value ?? 0);
           break;
 
         case DirectSaveConfiguration:

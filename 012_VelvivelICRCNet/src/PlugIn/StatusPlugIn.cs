@@ -966,6 +966,7 @@ namespace Velvivel.IC.RCNet.PlugIn
                 rtAlias.NeedlePosition = alias.NeedlePosition;
                 rtAlias.SyringePosition = alias.SyringePosition;
                 rtAlias.CoolingState = alias.CoolingIsOn ? CoolingOnOffState.on : CoolingOnOffState.off;
+                rtAlias.ManualControlState = alias.ManualControlIsExecuted ? ManualControlState.Busy : ManualControlState.Idle;
                 // The cooling temperature comes from the top-level status value, not from the
                 // Alias entry, and the same value is copied to the helper below.
                 rtAlias.CoolingTemperature = this.StatusData.AliasCoolTemperature;
