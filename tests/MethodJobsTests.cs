@@ -211,5 +211,25 @@ namespace Velvivel.IC.Tests
                 Assert.Equal(new[] { "Wait|1", "Move|3" }, Entries(again));
             }
         }
+
+        [Fact]
+        public void AliasMethodReportHasARowPerTimetableEntry()
+        {
+            var config = new ConfigurationObject("config", DeviceControl.DeviceTypeEnum.Alias) { DeviceID = "2DABD1D5-BFE6-4227-81A9-27802547EE3E" };
+            config.Instrument.FirmwareReplyType = "0889.0020";
+            SerializableHelper.GetXml(config, out string configXml);
+            var process = new Velvivel.IC.RCNet.Alias.ProcessIF();
+            process.SetConfigSettings(configXml);
+            process.GetDefaultMethodSettings(out string xml);
+            XDocument method = XDocument.Parse(xml);
+            method.Root.Element("TimeTableMethod").Value = "<FlexCubeMethod ModuleType=\"G4227A\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\"><Timetable>"
+                + Entry("AliasMove", 0, "Depth", 6) + Entry("AliasFullLoopInjection", 0, "RinsingVolume", 10) + "</Timetable></FlexCubeMethod>";
+            process.SetMethodSettings(method.ToString());
+
+            // The report's time program: a row per entry, named after its function.
+            var rows = XDocument.Parse(process.FormatMethodSettingsXML()).Descendants("Parameter")
+                .Where(p => (string)p.Element("ID") == "Timetable_TimetableEntry_Function").Select(p => (string)p.Element("Name")).ToArray();
+            Assert.Equal(new[] { "Alias Move", "Alias Full Loop Injection" }, rows);
+        }
     }
 }

@@ -1580,7 +1580,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod {
         
         internal static string TT_Alias_Move {
             get {
-                return ResourceManager.GetString("TT_Alias_Move", resourceCulture);
+                return ResourceManager.GetString("TT_Alias_AliasMove", resourceCulture);
             }
         }
         
@@ -1682,13 +1682,13 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod {
         
         internal static string TT_Alias_Injector {
             get {
-                return ResourceManager.GetString("TT_Alias_Injector", resourceCulture);
+                return ResourceManager.GetString("TT_Alias_AliasInjectorSwitchPosition", resourceCulture);
             }
         }
         
         internal static string TT_Alias_SyringeSwitch {
             get {
-                return ResourceManager.GetString("TT_Alias_SyringeSwitch", resourceCulture);
+                return ResourceManager.GetString("TT_Alias_AliasSyringeSwitchPosition", resourceCulture);
             }
         }
         
@@ -1748,37 +1748,37 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod {
         
         internal static string TT_Alias_Fill {
             get {
-                return ResourceManager.GetString("TT_Alias_Fill", resourceCulture);
+                return ResourceManager.GetString("TT_Alias_AliasFill", resourceCulture);
             }
         }
         
         internal static string TT_Alias_Eject {
             get {
-                return ResourceManager.GetString("TT_Alias_Eject", resourceCulture);
+                return ResourceManager.GetString("TT_Alias_AliasEject", resourceCulture);
             }
         }
         
         internal static string TT_Alias_Aspirate {
             get {
-                return ResourceManager.GetString("TT_Alias_Aspirate", resourceCulture);
+                return ResourceManager.GetString("TT_Alias_AliasAspirate", resourceCulture);
             }
         }
         
         internal static string TT_Alias_Wash {
             get {
-                return ResourceManager.GetString("TT_Alias_Wash", resourceCulture);
+                return ResourceManager.GetString("TT_Alias_AliasWash", resourceCulture);
             }
         }
         
         internal static string TT_Alias_Dispense {
             get {
-                return ResourceManager.GetString("TT_Alias_Dispense", resourceCulture);
+                return ResourceManager.GetString("TT_Alias_AliasDispense", resourceCulture);
             }
         }
         
         internal static string TT_Alias_FullLoopInjection {
             get {
-                return ResourceManager.GetString("TT_Alias_FullLoopInjection", resourceCulture);
+                return ResourceManager.GetString("TT_Alias_AliasFullLoopInjection", resourceCulture);
             }
         }
         
@@ -1864,13 +1864,13 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod {
         
         internal static string TT_Alias_PartialLoopInjection {
             get {
-                return ResourceManager.GetString("TT_Alias_PartialLoopInjection", resourceCulture);
+                return ResourceManager.GetString("TT_Alias_AliasPartialLoopInjection", resourceCulture);
             }
         }
         
         internal static string TT_Alias_PickupLoopInjection {
             get {
-                return ResourceManager.GetString("TT_Alias_PickupLoopInjection", resourceCulture);
+                return ResourceManager.GetString("TT_Alias_AliasPickupLoopInjection", resourceCulture);
             }
         }
         
