@@ -804,6 +804,9 @@ namespace Infragistics.Win.UltraWinGrid
             };
             this.View.CellValidating += this.View_CellValidating;
             this.View.CellValueChanged += this.View_CellValueChanged;
+            this.View.CellFormatting += this.View_CellFormatting;
+            this.View.SizeChanged += (s, e) => this.ApplyAutoFit();
+            this.View.ColumnWidthChanged += (s, e) => this.ApplyAutoFit();
             this.View.CellContentClick += (s, e) =>
             {
                 if (e.RowIndex >= 0 && e.ColumnIndex >= 0 && this.View.Columns[e.ColumnIndex] is DataGridViewCheckBoxColumn)
@@ -1083,19 +1086,22 @@ namespace Infragistics.Win.UltraWinGrid
             }
         }
 
-        // With ExtendLastColumn the last shown column fills the width.
+        // With ExtendLastColumn the last shown column fills the width (Mono's DataGridView leaves a Fill
+        // column at its minimum width, so the width is set here).
         private void ApplyAutoFit()
         {
-            DataGridViewColumn last = this.View.Columns.Cast<DataGridViewColumn>().LastOrDefault(view => view.Visible);
-            foreach (DataGridViewColumn view in this.View.Columns)
+            List<DataGridViewColumn> shown = this.View.Columns.Cast<DataGridViewColumn>().Where(view => view.Visible).ToList();
+            if (shown.Count == 0 || this.DisplayLayout.AutoFitStyle != AutoFitStyle.ExtendLastColumn)
             {
-                DataGridViewAutoSizeColumnMode mode = view == last && this.DisplayLayout.AutoFitStyle == AutoFitStyle.ExtendLastColumn
-                    ? DataGridViewAutoSizeColumnMode.Fill
-                    : DataGridViewAutoSizeColumnMode.NotSet;
-                if (view.AutoSizeMode != mode)
-                {
-                    view.AutoSizeMode = mode;
-                }
+                return;
+            }
+
+            DataGridViewColumn last = shown[shown.Count - 1];
+            int width = this.View.ClientSize.Width - (this.View.RowHeadersVisible ? this.View.RowHeadersWidth : 0) - shown.Sum(view => view.Width) + last.Width
+                - (this.View.Controls.OfType<VScrollBar>().Any(bar => bar.Visible) ? SystemInformation.VerticalScrollBarWidth : 0) - 2;
+            if (width > last.MinimumWidth && width != last.Width)
+            {
+                last.Width = width;
             }
         }
 
@@ -1266,6 +1272,19 @@ namespace Infragistics.Win.UltraWinGrid
             if (index >= 0)
             {
                 cell.Value = items[index].Key;
+            }
+        }
+
+        // Mono's combo box cell shows the value itself: a value of the column's value list shows its text.
+        private void View_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
+        {
+            UltraGridColumn column = e.ColumnIndex < 0 ? null : this.DisplayLayout.Bands[0].Columns.FirstOrDefault(c => c.View == this.View.Columns[e.ColumnIndex]);
+            List<KeyValuePair<object, string>> items = (column?.ValueList as ValueList)?.ValueListItems.Items;
+            int index = items?.FindIndex(item => Equals(item.Key, e.Value)) ?? -1;
+            if (index >= 0)
+            {
+                e.Value = items[index].Value;
+                e.FormattingApplied = true;
             }
         }
 
