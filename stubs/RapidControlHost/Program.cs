@@ -69,7 +69,8 @@ namespace RapidControlHost
                                      controls, take its settings on close (audit trail and report when valid);
                                      click=<button> clicks it, the values after it go into the dialog it opens
   methodui <devnum> [close after s] [<control>=<value>...]   show the MethodUI, type and click as configui does, take
-                                     its settings on close
+                                     its settings on close; a grid picks the item shown as the value in its current row's
+                                     drop-down cell (click=ultraButtonAdd timeTableUltraGrid=Wait adds a timetable row)
   terminate                          TerminateDevice
   quit";
 
@@ -739,9 +740,27 @@ namespace RapidControlHost
                 if (c == null) Say("no control " + e[0]);
                 else if (c is CheckBox box) box.Checked = bool.Parse(e[1]);
                 else if (c is ListBox items) items.SelectedItem = items.Items.Cast<object>().FirstOrDefault(o => items.GetItemText(o).Contains(e[1]));
+                else if (c.Controls.OfType<DataGridView>().FirstOrDefault() is DataGridView grid) Pick(grid, e[1]);
                 else c.Text = e[1];
                 if (c != null) Say($"typed {e[0]}: {e[1]}");
             }
+        }
+
+        /// <summary>What the user picks in a grid: in the current row, the drop-down cell whose list shows the text gets that item, and the edit ends.</summary>
+        private static void Pick(DataGridView grid, string text)
+        {
+            foreach (DataGridViewComboBoxCell cell in grid.CurrentRow?.Cells.OfType<DataGridViewComboBoxCell>().ToList() ?? new List<DataGridViewComboBoxCell>())
+            {
+                grid.CurrentCell = cell;
+                if (grid.BeginEdit(false) && grid.EditingControl is ComboBox list && list.FindStringExact(text) >= 0)
+                {
+                    list.SelectedIndex = list.FindStringExact(text);
+                    grid.EndEdit();
+                    return;
+                }
+                grid.CancelEdit();
+            }
+            Say("no list item " + text);
         }
 
         private static void MethodUi(Device d, int closeAfter, IEnumerable<string> edits)

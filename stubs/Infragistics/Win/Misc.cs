@@ -1,6 +1,7 @@
 // Stand-in for Infragistics.Win.Misc (outside library that cannot be had): UltraLabel on Label,
 // UltraGroupBox on GroupBox (drawing its header appearance and border style itself) and UltraButton
 // on Button.
+using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
@@ -109,7 +110,7 @@ namespace Infragistics.Win.Misc
         }
     }
 
-    public class UltraButton : Button
+    public class UltraButton : Button, IButtonControl
     {
         private UIElementButtonStyle buttonStyle;
 
@@ -127,6 +128,15 @@ namespace Infragistics.Win.Misc
                 this.buttonStyle = value;
                 this.FlatStyle = FlatStyle.Flat;
                 this.FlatAppearance.BorderSize = 0;
+            }
+        }
+
+        // Button.PerformClick does nothing on a button that takes no focus; a click on it still clicks.
+        void IButtonControl.PerformClick()
+        {
+            if (this.Enabled && this.Visible)
+            {
+                this.OnClick(EventArgs.Empty);
             }
         }
     }
