@@ -133,23 +133,5 @@ namespace Velvivel.IC.Tests
             for (var wait = Stopwatch.StartNew(); !complete && wait.Elapsed.TotalSeconds < 10; Thread.Sleep(200)) complete = control.IsDeviceRunComplete();
             return end && complete;
         }
-
-        private sealed class RunInfo : IRCInitializeDeviceFlags, IRCDownloadInfo, IRCInjectionInfo, IRCInjectorType, IRCInjectionType
-        {
-            public bool BaselineCheck => false;
-            public bool Preview => false;
-            public bool Shutdown => false;
-            public bool DownloadOnly => false;
-            public string InjectionLocation => "EXTERNAL";
-            public IRCInjectorType[] Injectors => new IRCInjectorType[] { this };
-            public string InjectorTypeID => "EXTERNAL";
-            public IRCInjectionType Injection => this;
-            public IRCInjectionType NextInjection => null;
-            public string InjectionVial => "1";
-            public double InjectionVolume => 10;
-            public bool VolumeSpecified => true;
-            public string SampleID => "Sample 1";
-            public string OnSampleIDMismatch => string.Empty;
-        }
     }
 }

@@ -140,6 +140,25 @@ namespace Velvivel.IC.Tests
             .GetField("deviceControlDictionary", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(control))[deviceNumber]).ControlIF;
     }
 
+    /// <summary>The run the host hands in: one external injection of vial 1, 10 µL.</summary>
+    internal sealed class RunInfo : IRCInitializeDeviceFlags, IRCDownloadInfo, IRCInjectionInfo, IRCInjectorType, IRCInjectionType
+    {
+        public bool BaselineCheck => false;
+        public bool Preview => false;
+        public bool Shutdown => false;
+        public bool DownloadOnly => false;
+        public string InjectionLocation => "EXTERNAL";
+        public IRCInjectorType[] Injectors => new IRCInjectorType[] { this };
+        public string InjectorTypeID => "EXTERNAL";
+        public IRCInjectionType Injection => this;
+        public IRCInjectionType NextInjection => null;
+        public string InjectionVial => "1";
+        public double InjectionVolume => 10;
+        public bool VolumeSpecified => true;
+        public string SampleID => "Sample 1";
+        public string OnSampleIDMismatch => string.Empty;
+    }
+
     public class RunJobsTests : IClassFixture<RunJobsFixture>
     {
         private readonly RunJobsFixture fixture;
@@ -270,24 +289,6 @@ namespace Velvivel.IC.Tests
             Assert.True(inject < 3, "no injection before the abort");
             Assert.DoesNotContain(changes, c => c.Item2 == "1.8.11193.0" && c.Item3 == "0" && c.Item1 > inject);
             Assert.True(fixture.Control.IsDeviceRunComplete());
-        }
-
-        private sealed class RunInfo : IRCInitializeDeviceFlags, IRCDownloadInfo, IRCInjectionInfo, IRCInjectorType, IRCInjectionType
-        {
-            public bool BaselineCheck => false;
-            public bool Preview => false;
-            public bool Shutdown => false;
-            public bool DownloadOnly => false;
-            public string InjectionLocation => "EXTERNAL";
-            public IRCInjectorType[] Injectors => new IRCInjectorType[] { this };
-            public string InjectorTypeID => "EXTERNAL";
-            public IRCInjectionType Injection => this;
-            public IRCInjectionType NextInjection => null;
-            public string InjectionVial => "1";
-            public double InjectionVolume => 10;
-            public bool VolumeSpecified => true;
-            public string SampleID => "Sample 1";
-            public string OnSampleIDMismatch => string.Empty;
         }
     }
 }
