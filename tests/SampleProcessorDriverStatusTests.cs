@@ -61,6 +61,8 @@ namespace Velvivel.IC.Tests
         {
             OnInstruments((control, flamingo, alias) =>
             {
+                // before: the box's outputs as the driver read them for its first status report
+                Assert.Equal("0", (string)WaitForStatus(control, flamingo, s => true).Descendants("FlamingoMSBStatusList").Elements().ElementAt(2).Element("OutputSignal"));
                 var done = new ManualResetEventSlim();
                 control.LogError += (n, code, message, english) => { if (n == flamingo && english.StartsWith("Remote box set lines")) done.Set(); };
                 // "Set lines" of the MSB status view on the RemoteBox at MSB 3 (index 2): lines 1010, no pulse
@@ -69,7 +71,7 @@ namespace Velvivel.IC.Tests
                     + "<CommandParam><ID>801</ID><Value xsi:type=\"xsd:int\">0</Value><ValueType>Integer</ValueType></CommandParam>", 2));
                 Assert.True(done.Wait(20000), "RemoteBoxSetLines logged");
 
-                // the driver reads the box's outputs for its first status report: 1010 is 10
+                // the driver reads the box's outputs once the lines are set: 1010 is 10
                 XElement box = WaitForStatus(control, flamingo, s => (string)s.Descendants("FlamingoMSBStatusList").Elements().ElementAt(2).Element("OutputSignal") == "10")
                     .Descendants("FlamingoMSBStatusList").Elements().ElementAt(2);
                 Assert.Equal("10", (string)box.Element("OutputSignal"));
