@@ -135,9 +135,9 @@ namespace Velvivel.IC.Tests
             return control;
         }
 
-        /// <summary>The driver UnifiedControlIF holds for a device number.</summary>
-        public static T Driver<T>(IRCUnifiedControlRun control, int deviceNumber) => (T)((DeviceControl)((IDictionary)control.GetType()
-            .GetField("deviceControlDictionary", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(control))[deviceNumber]).ControlIF;
+        /// <summary>The driver UnifiedControlIF holds for a device number, as its own lookup finds it.</summary>
+        public static T Driver<T>(object control, int deviceNumber) => (T)control.GetType()
+            .GetMethod("GetInstrumentControl", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { deviceNumber });
     }
 
     /// <summary>The run the host hands in: one external injection of vial 1, 10 µL.</summary>

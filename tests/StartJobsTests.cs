@@ -31,7 +31,7 @@ namespace Velvivel.IC.Tests
                 ((IRCUnifiedControlRun)control).SetConfigSettings(1, xml);
                 var logged = new List<string>();
                 ((IRCUnifiedControlRun)control).LogError += (n, code, message, english) => logged.Add(message);
-                object driver = control.GetType().GetMethod("GetInstrumentControl", Any).Invoke(control, new object[] { 1 });
+                object driver = Answer.Driver<object>(control, 1);
                 EventInfo customLogError = driver.GetType().GetEvent("CustomLogError");
                 customLogError.AddEventHandler(driver, Delegate.CreateDelegate(customLogError.EventHandlerType, control, "ControlInterface_LogError"));
                 // The control device as the driver's InitializeDevice creates and hands its log on.

@@ -55,9 +55,6 @@ namespace Velvivel.IC.Tests
             }
         }
 
-        private static object Driver(object control, int deviceNum) =>
-            control.GetType().GetMethod("GetInstrumentControl", Any).Invoke(control, new object[] { deviceNum });
-
         [Fact]
         public void DriverStateInfoReachesTheHostAsEventAndBasicStateInfos()
         {
@@ -66,7 +63,7 @@ namespace Velvivel.IC.Tests
                 var changes = new List<string>();
                 ((IRCUnifiedControlBasicStateInfoEvents)control).StateInfoChanged +=
                     (n, infos) => changes.Add(n + ": " + string.Join(", ", infos.ErrorInfo));
-                object driver = Driver(control, 1);
+                object driver = Answer.Driver<object>(control, 1);
 
                 ((BasicStateInfos)driver.GetType().GetField("basicStateInfos", Any).GetValue(driver)).AddErrorInfo("Pump 1 overpressure");
 
@@ -124,7 +121,7 @@ namespace Velvivel.IC.Tests
                 Assert.Equal("unknown request response command 'NoSuchCommand'", request.Message);
 
                 // DoDirectControl hands the command to a pool thread, whose catch logs what the dispatch throws.
-                object driver = Driver(control, 1);
+                object driver = Answer.Driver<object>(control, 1);
                 SerializableHelper.SetXml(out DirectCommand parsed, command);
                 var direct = Assert.Throws<TargetInvocationException>(() =>
                     driver.GetType().GetMethod("ExecuteDirectCommand", Any).Invoke(driver, new object[] { parsed, command }));
@@ -138,7 +135,7 @@ namespace Velvivel.IC.Tests
         {
             WithUnifiedControl(control =>
             {
-                object driver = Driver(control, 1);
+                object driver = Answer.Driver<object>(control, 1);
                 Func<PumpStateValue, string> pollAndAsk = state =>
                 {
                     // the pump state item as the status poll's answer brings it (an Enum item as its number), then the host's request
@@ -166,7 +163,7 @@ namespace Velvivel.IC.Tests
                 var error = new Velvivel.IC.RCNet.Communication.IcStateChangedEventArgs
                     { State = Velvivel.IC.Control.Interfaces.DeviceState.ERROR, Info = $"General error (0): {text} (005-002-2-1)" };
 
-                object driver = Driver(control, 2);
+                object driver = Answer.Driver<object>(control, 2);
                 // Hooked up as the host's InitializeDevice does (CheckAndWaitForUSBDevices).
                 EventInfo customLogError = driver.GetType().GetEvent("CustomLogError");
                 customLogError.AddEventHandler(driver, Delegate.CreateDelegate(customLogError.EventHandlerType, control, "ControlInterface_LogError"));
@@ -200,7 +197,7 @@ namespace Velvivel.IC.Tests
             WithUnifiedControl(control =>
             {
                 ((IRCUnifiedControlRun)control).SetConfigSettings(2, Config(DeviceControl.DeviceTypeEnum.Alias, "2DABD1D5-BFE6-4227-81A9-27802547EE3E"));
-                object driver = Driver(control, 2);
+                object driver = Answer.Driver<object>(control, 2);
                 // The AliasDevice InitializeDevice creates, and the sample center's events as AliasDevice.Open hands them on.
                 Type deviceType = driver.GetType().Assembly.GetType("Velvivel.IC.RCNet.Alias.AliasDevice", true);
                 driver.GetType().GetField("aliasDevice", Any).SetValue(driver, Activator.CreateInstance(deviceType, new object[] { 2, null }));
@@ -237,7 +234,7 @@ namespace Velvivel.IC.Tests
                 ((IRCUnifiedControlRun)control).SetConfigSettings(2, Config(DeviceControl.DeviceTypeEnum.EluentPM, "7FF04027-0A02-428A-90F9-945FCCC460E5"));
                 var logged = new List<string>();
                 ((IRCUnifiedControlRun)control).LogError += (n, code, message, english) => logged.Add(message);
-                object driver = Driver(control, 2);
+                object driver = Answer.Driver<object>(control, 2);
                 EventInfo customLogError = driver.GetType().GetEvent("CustomLogError");
                 customLogError.AddEventHandler(driver, Delegate.CreateDelegate(customLogError.EventHandlerType, control, "ControlInterface_LogError"));
 
