@@ -182,60 +182,57 @@ namespace Velvivel.IC.RCNet.Alias
 
         private StatusDataObject GetLocalStatusDataObject()
         {
-            // Gathers state into locals first so one snapshot is used for the whole object, then
-            // publishes it under the lock.
-            var valueToReturn = StatusDataObjectCopy;
+            // Gathers state into locals first; the snapshot is then taken, filled and published
+            // under one lock, so a status change that arrives meanwhile is not overwritten by it.
             var methodDataObject = this.MethodDataObject;
             var basicState = BasicState;
             var remainingRuntime = GetRuntimeSecs();
             var elapsedRunTime = GetElapsedRuntimeSecs();
             var postRunStartTime = this.postRunStartTime;
             var manualControlIsExecuted = this.manualControlExecuted;
-            valueToReturn.ConnectionState = basicState.ConnectionState;
-            valueToReturn.DeviceErrorState = basicState.ErrorState;
-            valueToReturn.DeviceRunState = basicState.RunState;
-            valueToReturn.DeviceReadyState = basicState.ReadyState;
-            valueToReturn.IsInitialized = Initialized;
-            if (basicState.RunState == EDeviceRunStates.eRPostrun)
-            {
-                // The run time is reported in minutes here: postRunMins is fixed at 0, so RunTime
-                // is 0 and ElapsedRuntime is the negative of the minutes since postRunStartTime,
-                // e.g. 2.5 minutes after post-run start gives -2.5.
-                int postRunMins = 0;
-                // postRunStartTime is compared against UtcNow, so it must be set in UTC; a local
-                // time would shift the result by the time zone offset.
-                double elapsedPostRunSecs = (DateTime.UtcNow - postRunStartTime).TotalMinutes;
-                double remainingSecs = postRunMins - elapsedPostRunSecs;
-                valueToReturn.UsePostTime = methodDataObject.UsePostTime;
-                valueToReturn.RunTime = postRunMins;
-                valueToReturn.ElapsedRuntime = remainingSecs;
-            }
-            else
-            {
-                valueToReturn.DisplayInfinityRunTime = false;
-                // Integer-valued seconds divided by 60 gives minutes; GetRuntimeSecs always
-                // returns 0, so RunTime is 0 outside post run.
-                valueToReturn.RunTime = remainingRuntime / 60;
-                // Divide by 60d so the elapsed time keeps fractions of a minute, e.g. 90 s gives
-                // 1.5 rather than 1.
-                valueToReturn.ElapsedRuntime = elapsedRunTime / 60d;
-            }
-            // Assumes AliasModuleStatusList holds at least one entry; an empty list throws here.
-            valueToReturn.AliasModuleStatusList[0].ManualControlIsExecuted = manualControlIsExecuted;
-            valueToReturn.IsControlAllowed = IsDirectControlAllowed();
-            // Post-increment: the returned object carries the count before this call, so the first
-            // status reported has count 0.
-            valueToReturn.StatusRequestCount = statusRequestCount++;
-            valueToReturn.AliasModuleStatusList[0].CompressorIsOn =
-                StatusDataObjectCopy.AliasModuleStatusList[0].CompressorIsOn;
-            // Only the copy into the shared statusDataObject is locked; readers of that object see
-            // either the old or the complete new state.
             lock (StatusDataObjectLock)
             {
+                var valueToReturn = StatusDataObjectCopy;
+                valueToReturn.ConnectionState = basicState.ConnectionState;
+                valueToReturn.DeviceErrorState = basicState.ErrorState;
+                valueToReturn.DeviceRunState = basicState.RunState;
+                valueToReturn.DeviceReadyState = basicState.ReadyState;
+                valueToReturn.IsInitialized = Initialized;
+                if (basicState.RunState == EDeviceRunStates.eRPostrun)
+                {
+                    // The run time is reported in minutes here: postRunMins is fixed at 0, so RunTime
+                    // is 0 and ElapsedRuntime is the negative of the minutes since postRunStartTime,
+                    // e.g. 2.5 minutes after post-run start gives -2.5.
+                    int postRunMins = 0;
+                    // postRunStartTime is compared against UtcNow, so it must be set in UTC; a local
+                    // time would shift the result by the time zone offset.
+                    double elapsedPostRunSecs = (DateTime.UtcNow - postRunStartTime).TotalMinutes;
+                    double remainingSecs = postRunMins - elapsedPostRunSecs;
+                    valueToReturn.UsePostTime = methodDataObject.UsePostTime;
+                    valueToReturn.RunTime = postRunMins;
+                    valueToReturn.ElapsedRuntime = remainingSecs;
+                }
+                else
+                {
+                    valueToReturn.DisplayInfinityRunTime = false;
+                    // Integer-valued seconds divided by 60 gives minutes; GetRuntimeSecs always
+                    // returns 0, so RunTime is 0 outside post run.
+                    valueToReturn.RunTime = remainingRuntime / 60;
+                    // Divide by 60d so the elapsed time keeps fractions of a minute, e.g. 90 s gives
+                    // 1.5 rather than 1.
+                    valueToReturn.ElapsedRuntime = elapsedRunTime / 60d;
+                }
+                // Assumes AliasModuleStatusList holds at least one entry; an empty list throws here.
+                valueToReturn.AliasModuleStatusList[0].ManualControlIsExecuted = manualControlIsExecuted;
+                valueToReturn.IsControlAllowed = IsDirectControlAllowed();
+                // Post-increment: the returned object carries the count before this call, so the first
+                // status reported has count 0.
+                valueToReturn.StatusRequestCount = statusRequestCount++;
+                valueToReturn.AliasModuleStatusList[0].CompressorIsOn =
+                    StatusDataObjectCopy.AliasModuleStatusList[0].CompressorIsOn;
                 statusDataObject.CopyFrom(valueToReturn);
+                return valueToReturn;
             }
-
-            return valueToReturn;
         }
         /// <summary>
         /// Requests are sent for module 0 only; a failure in one request skips the rest and is
