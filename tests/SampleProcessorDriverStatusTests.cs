@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Xml.Linq;
 using Agilent.RapidControl.AutoConfigControlInterfaces;
@@ -78,6 +80,37 @@ namespace Velvivel.IC.Tests
             });
         }
 
+        [Fact]
+        public void FlamingoScanLinesWaitsForTheAutoconfiguredRemoteBoxInputs()
+        {
+            OnInstruments((control, flamingo, alias) =>
+            {
+                var logged = new List<string>();
+                control.LogError += (n, code, message, english) => { if (n == flamingo) lock (logged) logged.Add(english); };
+                // the scan-lines entry as TimeProgramEngine passes it for the RemoteBox at MSB 3 (index 2), 0.05 min (3 s) timeout; the box's inputs read 0
+                Func<string, TimeProgramEntry> scanLines = signal => new TimeProgramEntry
+                {
+                    Function = TimeProgramEntry.TimeProgramFunction.RemoteBoxScanLines, Index = 2,
+                    Parameters = new List<TimeProgramEntryParameter>
+                    {
+                        new TimeProgramEntryParameter { Name = "InputSignal", Value = signal },
+                        new TimeProgramEntryParameter { Name = "UseTimeOut", Value = "true" },
+                        new TimeProgramEntryParameter { Name = "TimeOut", Value = "0.05" }
+                    }
+                };
+                var driver = Answer.Driver<Velvivel.IC.RCNet.Flamingo.ControlIF>(control, flamingo);
+                MethodInfo scan = driver.GetType().GetMethod("RemoteBoxScanLines", BindingFlags.NonPublic | BindingFlags.Instance, null,
+                    new[] { typeof(TimeProgramEntry), typeof(CancellationToken) }, null);
+
+                scan.Invoke(driver, new object[] { scanLines("00000000"), CancellationToken.None });
+                lock (logged) Assert.Contains(logged, e => e.StartsWith("Time program remote box scan lines (time program) succeeded"));
+                var wait = Stopwatch.StartNew();
+                scan.Invoke(driver, new object[] { scanLines("1*******"), CancellationToken.None });
+                Assert.InRange(wait.Elapsed.TotalSeconds, 2.5, 10);
+                lock (logged) Assert.Contains(logged, e => e.StartsWith("Remote box timeout (time program) failed"));
+            });
+        }
+
         /// <summary>The Flamingo (858 with a Dosino, a stirrer and a RemoteBox on its MSB) and the Alias on their stand-ins, initialized for the job.</summary>
         private static void OnInstruments(Action<IRCUnifiedControlRun, int, int> job)
         {
@@ -135,8 +168,6 @@ namespace Velvivel.IC.Tests
                 var config = (IRCConfigIFAutoCFGBase)Activator.CreateInstance(typeof(DeviceControl).Assembly.GetType($"Velvivel.IC.RCNet.{device.Item2}.ConfigIF", true));
                 config.SetAutoConfigSettings(settings[device.Item1 - 1]);
                 config.GetConfigSettings(out string xml);
-                // the RemoteBox on MSB 3, as the user configures it (auto-configuration lists the Dosinos); 3 is its device id on the 858
-                if (device.Item2 == "Flamingo") xml = xml.Replace("</MsbDevices>", "<MsbDevice Type=\"770\" Name=\"RemBox\" Index=\"2\" DeviceId=\"3\" /></MsbDevices>");
                 control.SetConfigSettings(device.Item1, xml);
                 ((IRCConfigIFBase)config).GetConnectionInfo(out IRCConnectionInfo connection);
                 control.SetConnectionInfo(device.Item1, connection);

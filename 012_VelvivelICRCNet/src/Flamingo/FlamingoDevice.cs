@@ -947,9 +947,6 @@ namespace Velvivel.IC.RCNet.Flamingo
             {
                 if (flamingoInstrumentControl.SampleProcessor != null)
                     flamingoInstrumentControl.SampleProcessor.RemoteBoxSetLines(index, mask, level, pulse);
-                // The sample processor's own poll walks its Dosino list, which holds no RemoteBox, so the
-                // box's outputs are read into the status here.
-                RequestPropertyValue(index, SPProperty.RemoteBoxOutputs);
             }
             catch (Exception ex)
             {

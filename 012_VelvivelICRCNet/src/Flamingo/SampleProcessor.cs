@@ -210,7 +210,7 @@ namespace Velvivel.IC.RCNet.Flamingo
         {
             List<InstrumentMsbDevice> lst = new List<InstrumentMsbDevice>();
 
-            // At most three dosing unit slots are probed, indices 0 to 2.
+            // At most three MSB slots are probed, indices 0 to 2, for a Dosino and for a RemoteBox.
             for (int indx = 0; indx < 3; indx++)
             {
                 string serial = string.Empty;
@@ -260,6 +260,21 @@ namespace Velvivel.IC.RCNet.Flamingo
                 else
                 {
                     Debug.Log(1, $"No valid response. query={version}, response={serial}");
+                }
+
+                // A RemoteBox slot is listed from its type; every RemoteBox call addresses RemoteBoxDeviceID.
+                string boxType = string.Empty;
+                if ((NativeMethods.Query(ChangerDeviceID, string.Format("0.SYS.Info.Assembly.RemBox.{0}.Type=$Q", indx), ref boxType) == ReturnState.Ok)
+                    && boxType.Contains("=") && CleanupReply(ExtractReplyValue(boxType)) == DEVICE_REMOTE_BOX)
+                {
+                    lst.Add(new InstrumentMsbDevice
+                    {
+                        Index = indx,
+                        Type = DEVICE_REMOTE_BOX,
+                        Description = string.Format("Remote Box (MSB {0})", indx + 1),
+                        Name = "RemBox",
+                        DeviceId = RemoteBoxDeviceID
+                    });
                 }
             }
             return lst;

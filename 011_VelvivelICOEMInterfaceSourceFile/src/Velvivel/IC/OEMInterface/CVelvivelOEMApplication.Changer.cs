@@ -252,7 +252,7 @@ namespace Velvivel.IC.OEMInterface
 
         public ReturnState SetDigitalOutputs(int device, int mask, int level)
         {
-            return Run(RemoteBox(device, 0), (FUNCTIONS.REMOTEBOX_OUTPUT, c =>
+            return Run(RemoteBox(device, -1), (FUNCTIONS.REMOTEBOX_OUTPUT, c =>
             {
                 c.setIntParameter(0, mask);
                 c.setIntParameter(1, level);
@@ -261,7 +261,7 @@ namespace Velvivel.IC.OEMInterface
 
         public ReturnState GetDigitalInputs(int device, ref string bitMapString)
         {
-            return GetDigitalInputs(device, 0, ref bitMapString);
+            return GetDigitalInputs(device, -1, ref bitMapString);
         }
 
         public ReturnState GetDigitalInputs(int device, int index, ref string bitMapString)
@@ -314,14 +314,14 @@ namespace Velvivel.IC.OEMInterface
 
         /// <summary>
         /// A root device answers through its remote box of the given number (the box the index
-        /// names, 0 where no index is given); any other device, or a root without that box,
+        /// names, its first box where the index is -1); any other device, or a root without that box,
         /// answers for itself.
         /// </summary>
         private CDevice RemoteBox(int device, int index)
         {
             var pDevice = m_DevicePool.GetDevice(device);
             if (pDevice == null || !pDevice.isRootDevice()) return pDevice;
-            return pDevice.getSubDeviceList().OfType<CDeviceRemoteBox>().FirstOrDefault(box => box.m_RemoteBoxNr == index) ?? pDevice;
+            return pDevice.getSubDeviceList().OfType<CDeviceRemoteBox>().FirstOrDefault(box => index < 0 || box.m_RemoteBoxNr == index) ?? pDevice;
         }
 
         #endregion
