@@ -107,7 +107,7 @@ namespace Velvivel.IC.Tests
                 var wait = Stopwatch.StartNew();
                 scan.Invoke(driver, new object[] { scanLines("1*******"), CancellationToken.None });
                 Assert.InRange(wait.Elapsed.TotalSeconds, 2.5, 10);
-                lock (logged) Assert.Contains(logged, e => e.StartsWith("Remote box timeout (time program) failed"));
+                lock (logged) Assert.Contains(logged, e => e.StartsWith("Remote box timeout (time program) failed") && e.Contains("Timeout 3 s, No. 3"));
             });
         }
 
