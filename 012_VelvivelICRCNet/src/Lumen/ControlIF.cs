@@ -1818,7 +1818,11 @@ namespace Velvivel.IC.RCNet.Lumen
                         {
                             var spectrumResult = spectrumHelper.GetDatapoint(channelDefinition.Wavelength,
                                                                              channelDefinition.Bandwidth); // in nm
-                            channel.AddDataPoint(spectrumResult);
+                            // Added under the lock that GetChromTraceData drains the points under.
+                            lock (chromDataObjectLock)
+                            {
+                                channel.AddDataPoint(spectrumResult);
+                            }
                         }
                     }
                 }
