@@ -31,6 +31,7 @@ namespace IC.SampleCenter.SparkClasses
     private readonly TimeSpan communicationTimeout = new TimeSpan( 0, 0, 5 );
     private Pfc lastWrittenPfc;
     private Stream stream;
+    private int? baseReadTimeout;
 
     private readonly object syncAccessMonitor = new object();
     private readonly object syncLastWrittenPfc = new object();
@@ -181,11 +182,18 @@ namespace IC.SampleCenter.SparkClasses
       byte[] sendBytes = aPfc.ToByteArrayForComm();
       if (stream != null)
       {
-        // Only positive values change the read timeout. The new value stays on the stream for
-        // later PFCs too.
+        // Only positive values change the read timeout. Later PFCs without their own value get
+        // the base timeout back.
         if ( aPfc.DifferentTimeOut > 0 )
         {
+          if ( !baseReadTimeout.HasValue )
+          { baseReadTimeout = stream.ReadTimeout; }
           stream.ReadTimeout = aPfc.DifferentTimeOut;
+        }
+        else if ( baseReadTimeout.HasValue )
+        {
+          stream.ReadTimeout = baseReadTimeout.Value;
+          baseReadTimeout = null;
         }
         stream.Write( sendBytes, 0, sendBytes.Length );
         // A clone is stored so the caller can change its Pfc later without altering the record.
