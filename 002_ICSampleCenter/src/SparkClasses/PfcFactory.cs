@@ -600,9 +600,20 @@ namespace IC.SampleCenter.SparkClasses
 					{ "A7", 7 }, { "B7", 107 }, { "C7", 207 }, { "D7", 307 }, { "E7", 407 }, { "F7", 507 }, /* 7 */
 					{ "A8", 8 }, { "B8", 108 }, { "C8", 208 }, { "D8", 308 }, { "E8", 408 }, { "F8", 508 }  /* 8 */
 				};
+			for (char c = 'A'; c <= 'P'; c++)
+			{
+				for (int r = 1; r <= 24; r++)
+				{
+					string key = c + r.ToString(CultureInfo.InvariantCulture);
+					if (!columnMap.ContainsKey(key))
+					{
+						columnMap.Add(key, (c - 'A') * 100 + r);
+					}
+				}
+			}
+
 			// The key is the uppercase letter followed by the invariant-culture row digits, for
-			// example "C3". A pair with no entry in the map throws here even when it passed the
-			// rack checks above.
+			// example "C3". A pair with no entry in the map throws here.
 			if (!columnMap.ContainsKey(column + row.ToString(CultureInfo.InvariantCulture)))
 			{
 				throw new ArgumentException("not found column: " + column + ", row: " + row.ToString(CultureInfo.InvariantCulture));
