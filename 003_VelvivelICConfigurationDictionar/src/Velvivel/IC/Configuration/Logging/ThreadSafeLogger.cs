@@ -348,15 +348,15 @@ namespace Velvivel.IC.Configuration.Logging
                     {
                         // Set logger name in the ThreadContext property dictionary.
                         ThreadContext.Properties[Logname] = loggerName;
-                        // In this method nothing is written unless log4net has Debug and Error
-                        // enabled, whatever the requested level.
-                        if (mLogger.IsDebugEnabled)
+                        // Nothing is formatted unless log4net has at least Fatal enabled; each
+                        // requested level is then checked on its own below.
+                        if (mLogger.IsFatalEnabled)
                         {
                             var logMessage = new StringBuilder();
                             logMessage.AppendFormat("{0} -", method.Name);
                             logMessage.AppendFormat(formatMessage, args);
                             ThreadContext.Properties[Logname] = loggerName;
-                            if (mLogger.IsErrorEnabled)
+                            if (mLogger.IsFatalEnabled)
                             {
                                 switch (loglevel)
                                 {
