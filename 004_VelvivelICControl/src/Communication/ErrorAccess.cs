@@ -168,12 +168,12 @@ namespace Velvivel.IC.Control.Communication
         #endregion
 
         /// <summary>
-        /// GetIndex adds 1 to a raw field of 0..255, so the result is 0xFF only when the raw index
-        /// is 0xFE. That value is treated as "no index".
+        /// GetIndex adds 1 to a raw field of 0..255, so the result is 0x100 only when the raw index
+        /// is 0xFF. That value is treated as "no index".
         /// </summary>
         internal static bool HasIndex(int code)
         {
-            bool retVal = (GetIndex(code) != 0xff);
+            bool retVal = (GetIndex(code) != 0x100);
             return retVal;
         }
 
