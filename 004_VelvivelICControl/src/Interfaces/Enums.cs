@@ -1518,7 +1518,7 @@ namespace Velvivel.IC.Control.Interfaces
         /// <param name="index">the index for all VA/UV detectors</param>
         /// <param name="temp">the temperatur</param>
         /// <returns>the command state</returns>
-        [DispId(107)]
+        [DispId(110)]
         ReturnState VaDetectorCellTemperature(int device, int index, float temp);
 
         /// <summary>
