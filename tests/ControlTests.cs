@@ -83,6 +83,21 @@ namespace Velvivel.IC.Tests
             Assert.Single(queries);
         }
 
+        [Fact]
+        public void MemoryDumpIsReportedAsTheBytesAfterItsHeader()
+        {
+            var mainComm = new MainComm("ControlTests");
+            var queries = new List<string>();
+            mainComm.QueryStatusChangedReporter += value => queries.Add(value);
+            // a parameter-table request marks the next pipe-2 packet as the dump (no device: the send itself fails)
+            mainComm.SendCommand(new Command { PID = 1, SID = 3, SetType = (int)BURETid.BURET_PARAM_ID.ParameterTable }, "00");
+
+            // header AF FE 0002, nid 0x1234, length 2, bytes AB CD
+            Receive(mainComm, "OnPipe2ReadComplete", "AFFE0002" + "00001234" + "00000002" + "ABCD");
+
+            Assert.Equal(new[] { "00 00 12 34 00 00 00 02 AB CD " }, queries);
+        }
+
         /// <summary>
         /// Registers the header of pid/sid the way every send does; no device is open, so the send
         /// itself fails after that and is only logged.

@@ -1446,7 +1446,7 @@ namespace Velvivel.IC.Control
             QueryStatusEventHandler queryStatusChanged = QueryStatusChangedReporter;
             if (queryStatusChanged == null) { return; }
 
-            queryStatusChanged(buffer.ConvertByteArrayToHex(headerValue + 4, 4));
+            queryStatusChanged(buffer.ConvertByteArrayToHex(buffer.Length, 4));
         }
 
         //----------------------------------------------------------------------------
@@ -1661,9 +1661,9 @@ namespace Velvivel.IC.Control
                     ArrayList.Synchronized(mHeaderArray);
                 }
 
-                if (!mHeaderArray.Contains(head))
+                if (!mHeaderArray.Contains(unchecked((int)head)))
                 {
-                    mHeaderArray.Add(head);
+                    mHeaderArray.Add(unchecked((int)head));
                 }
             }
             catch (Exception ex)
