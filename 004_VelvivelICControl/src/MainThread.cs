@@ -2018,6 +2018,9 @@ namespace Velvivel.IC.Control
                                         case MeasurementType.OpticalCurrent:
                                             nodeId = (int)VaDetectorCommon.VaDetectorInfoNID.VADETECTOR_INFO_TIME;
                                             break;
+                                        case MeasurementType.Conductance:
+                                            nodeId = HasConductivityDetector ? (int)DetectorCommon.DetectorInfoNID.DETECTOR_INFO_TIME : (int)VaDetectorCommon.VaDetectorInfoNID.VADETECTOR_INFO_TIME;
+                                            break;
                                     }
 
                                     lock (this.lockDetectorTime)
@@ -4847,8 +4850,8 @@ namespace Velvivel.IC.Control
 
         /// <summary>
         /// Moves a command one step through its states. Sets remove when the command is finished in
-        /// any way. Only ACK, failure and timeout states set remove. RESPONSE_RECEIVED removes the
-        /// head of the command buffer itself.
+        /// any way. ACK, response, failure and timeout states set remove, and the caller removes the
+        /// command from its own buffer.
         /// </summary>
         private void ProcessCommand(Command command, out bool remove)
         {
@@ -4919,10 +4922,8 @@ namespace Velvivel.IC.Control
                         }
                         else
                         {
-                            // This removes commandArray[0]. The packet path reaches this state
-                            // with a packet command, so the head of the command buffer is removed
-                            // instead.
-                            RemoveCommand(command);
+                            // The caller removes the command from the buffer it came from.
+                            remove = true;
 
                             message = $"[RESPONSE_RECEIVED] - Set command complete successfully. Command ({command.NID}) is removed from buffer.";
                             Debug.GetInstance().Log(1, message);
