@@ -1496,10 +1496,11 @@ namespace Velvivel.IC.Control.ReferenceDevices
                         }
                         break;
                     case 0x0800://TraceItemsOff
-                        // The off case is sent only for devices marked on. The mark itself is not
-                        // removed here.
+                        // The off case is sent only for devices marked on. The mark is removed
+                        // here, so a later on request is sent again.
                         if (this.IsTraceOn(device))
                         {
+                            this.mHashtable.Remove(device);
                             var result = this.SetTraceItemsOnOff(
                                device,
                                index,

@@ -55,8 +55,8 @@ namespace Velvivel.IC.Control.ReferenceDevices
     /// <summary>
     /// Only the two codes 0x700 and 0x800 are acted on, and any other value does nothing. 0x700
     /// sends only for a device not yet recorded, and it records the device before sending, whether
-    /// or not the send works. 0x800 sends only for a recorded device and leaves the record in
-    /// place.
+    /// or not the send works. 0x800 sends only for a recorded device and removes the record, so a
+    /// later 0x700 is sent again.
     /// </summary>
     internal void InitializeTraceItems(int device, int onOff)
     {
@@ -77,6 +77,7 @@ namespace Velvivel.IC.Control.ReferenceDevices
           case 0x800:
             if (IsTraceOn(device, false))
             {
+              mHashtable.Remove(device);
               var result = SetTraceItemsOnOff(device, onOff);
               if (result != ReturnState.Ok)
               {
