@@ -92,11 +92,12 @@ namespace Velvivel.IC.Control.ReferenceDevices
 
             try
             {
+                // Aborts any gradient program waiting between lines before the pumps are
+                // switched, so a running program stops at its next wait.
+                mWait.Set();
+
                 lock (mLockObject)
                 {
-                    // Aborts any gradient program waiting between lines before the pumps are
-                    // switched, so a running program stops at its next wait.
-                    mWait.Set();
 
                     if (mMainThread != null)
                     {
@@ -239,10 +240,10 @@ namespace Velvivel.IC.Control.ReferenceDevices
                 {
                     if (mGradient != null)
                     {
-                        // The control list is first sent to pump index 0 with the bit mask of
+                        // The control list is first sent to pump A's index with the bit mask of
                         // pumps taking part, then every pump is re-initialised with the new total
                         // flow and the last percentages used.
-                        result = SetPumpGradientControlPumpList(deviceID, 0, GetGradientPumpControlList(mGradient));
+                        result = SetPumpGradientControlPumpList(deviceID, mGradient.PumpA.Index, GetGradientPumpControlList(mGradient));
 
                         if (result != ReturnState.Ok)
                             return result;
