@@ -231,7 +231,7 @@ namespace Velvivel.IC.Control.ReferenceDevices {
             try {
                 packet = new Packet {
                     ID = Guid.Empty,
-                    DeviceID = 0,
+                    DeviceID = deviceId,
                     Index = index,
                     StartTime = ((float)0.0),
                     Commands = new List<Command>(),
