@@ -322,7 +322,7 @@ namespace Velvivel.IC.Control.ReferenceDevices
 				packet = new Packet
 				{
 					ID = Guid.Empty,
-					DeviceID = 0,
+					DeviceID = device,
 					Index = index,
 					StartTime = 0,
 					Commands = new List<Command>(),
