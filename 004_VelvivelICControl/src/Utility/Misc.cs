@@ -277,9 +277,9 @@ namespace Velvivel.IC.Control.Utility
             {
                 if (containingType != null)
                 {
-                    // The name argument is never compared, so the value of the first field of type
-                    // T is returned; it is -1 when there is none.
-                    var fields = containingType.GetFields(BindingFlags.Static | BindingFlags.Public).Where(@field => @field.FieldType == typeof(T)).ToList();
+                    // The value of the first field of type T whose name matches is returned; it is
+                    // -1 when there is none.
+                    var fields = containingType.GetFields(BindingFlags.Static | BindingFlags.Public).Where(@field => @field.FieldType == typeof(T) && @field.Name == Convert.ToString(name, CultureInfo.InvariantCulture)).ToList();
                     foreach (var field in fields)
                     {
                         value = (int)field.GetValue(null);
@@ -404,9 +404,9 @@ namespace Velvivel.IC.Control.Utility
             try
             {
                 var ptr = Marshal.AllocHGlobal(len);
-                // The destination block is freshly allocated, and passing true asks the marshaller
-                // to free the old contents first.
-                Marshal.StructureToPtr(obj, ptr, true);
+                // The destination block is freshly allocated, so passing false keeps the marshaller
+                // from freeing old contents first.
+                Marshal.StructureToPtr(obj, ptr, false);
                 Marshal.Copy(ptr, arr, 0, len);
                 // The free is skipped if the copy throws, so that failure leaks the unmanaged
                 // block.
@@ -426,7 +426,7 @@ namespace Velvivel.IC.Control.Utility
             try
             {
                 var ptr = Marshal.AllocHGlobal(len);
-                Marshal.StructureToPtr(structure, ptr, true);
+                Marshal.StructureToPtr(structure, ptr, false);
                 Marshal.Copy(ptr, arr, 0, len);
                 Marshal.FreeHGlobal(ptr);
             }

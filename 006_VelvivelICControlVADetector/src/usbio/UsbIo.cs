@@ -726,9 +726,9 @@ namespace Velvivel.IC.Control.VADetector.usbio
 			try
 			{
 				buffer = Marshal.AllocHGlobal(structSize);
-				// The third argument frees any prior contents at buffer, which here is freshly
-				// allocated memory.
-				Marshal.StructureToPtr(structObject, buffer, true);
+				// The buffer is freshly allocated, so false keeps the marshaller from freeing
+				// prior contents first.
+				Marshal.StructureToPtr(structObject, buffer, false);
 				Marshal.Copy(buffer, result, 0, structSize);
 				return result;
 			}
