@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System;
 using System.IO;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using Velvivel.IC.Control.VADetector.Utilities;
 
 namespace Velvivel.IC.Control.VADetector.Components
@@ -37,7 +38,7 @@ namespace Velvivel.IC.Control.VADetector.Components
                     ConstructorInfo TyConstructor = type.GetConstructor(new Type[] { type });
                     if (TyConstructor != null)
                     {
-                        return TyConstructor.Invoke(new object[] { 0 });
+                        return TyConstructor.Invoke(new object[] { null });
                     }
                 }
             }
@@ -83,7 +84,7 @@ namespace Velvivel.IC.Control.VADetector.Components
                     ConstructorInfo TyConstructor = clazz.GetConstructor(new Type[] { clazz });
                     if (TyConstructor != null)
                     {
-                        return Activator.CreateInstance(TyConstructor.GetType());
+                        return TyConstructor.Invoke(new object[] { null });
                     }
                 }
             catch (NoSuchMethodException e)
@@ -126,7 +127,7 @@ namespace Velvivel.IC.Control.VADetector.Components
                 ConstructorInfo TyConstructor = clazz.GetConstructor(signatur);
                 if (TyConstructor != null)
                 {
-                    return Activator.CreateInstance(TyConstructor.GetType(), @params);
+                    return TyConstructor.Invoke(@params);
                 }
             }
         catch (NoSuchMethodException e)
@@ -175,7 +176,7 @@ namespace Velvivel.IC.Control.VADetector.Components
                 var Constructor = ClassType.GetConstructor(signatur);
                 if (Constructor != null)
                 {
-                    return Activator.CreateInstance(Constructor.GetType(), param);
+                    return Constructor.Invoke(param);
                 }
             }
         catch (Exception)
@@ -238,8 +239,8 @@ namespace Velvivel.IC.Control.VADetector.Components
                 // This is the index of the last dot, and the part before it is the type name:
                 // "a.b.C.class" gives "a.b.C".
                 var className = jarEntryName.LastIndexOf('.');
-                // Entries are compared to the pattern text with plain string equality.
-                if (jarEntryName == searchPattern)
+                // Entries are matched against the pattern as a regular expression.
+                if (Regex.IsMatch(jarEntryName, searchPattern))
                 {
                     try
                     {
@@ -256,7 +257,7 @@ namespace Velvivel.IC.Control.VADetector.Components
                 }
                 else if (isPackageEmpty & recursive)
                 {
-                    if (jarEntryName == ("^\\w+[.](class|impl)"))
+                    if (Regex.IsMatch(jarEntryName, "^\\w+[.](class|impl)"))
                     {
                         try
                         {
@@ -383,14 +384,14 @@ namespace Velvivel.IC.Control.VADetector.Components
                     for (int i = 0; i < classFields.Length; i++)
                     {
                         FieldInfo field = classFields[i];
-                        Type typ = field.GetType();
+                        Type typ = field.FieldType;
                         try
                         {
                             if (typ.Name.ToUpper().Equals("INT"))
                             {
                                 hashMap.Add(field.Name, field.GetValue((object)typ));
                             }
-                            else if (typ == typeof(int))
+                            else if (typ == typeof(int) && field.IsStatic)
                             {
                                 hashMap.Add(field.Name, field.GetValue((object)cls));
                             }
@@ -458,6 +459,11 @@ namespace Velvivel.IC.Control.VADetector.Components
                 FieldInfo field = cls.GetField(fieldName);
                 try
                 {
+                    if (field == null)
+                    {
+                        Debug.GetInstance().Log(1, "Field(" + fieldName + ") not found in " + cls.Name);
+                        return 0;
+                    }
                     if (field.GetType() == typeof(int))
                     {
                         return (int)field.GetValue((object)cls);
@@ -514,13 +520,13 @@ namespace Velvivel.IC.Control.VADetector.Components
 				for (int i = 0; i < (classFields.Length); i++)
 					{
 					FieldInfo field = classFields[i];
-					Type typ = field.GetType();
+					Type typ = field.FieldType;
 					try
 					{
-						// An entry is added only when the compared type equals the class itself.
-						if (typ == cls)
+						// An entry is added only for static fields whose type equals the class itself.
+						if (typ == cls && field.IsStatic)
 						{
-							hashMap.Add(field.Name, field.GetType());
+							hashMap.Add(field.Name, field.GetValue((object)cls));
 						}
 				}
 				catch (IllegalAccessException e)
@@ -560,9 +566,9 @@ namespace Velvivel.IC.Control.VADetector.Components
 					FieldInfo field = cls.GetField(fieldName);
 					try
 					{
-						// A value is returned only when the type name matches className exactly;
+						// A value is returned only when the field exists, is static and is of type string;
 						// every other case falls through to null.
-						if (field.GetType().Name == className)
+						if (field != null && field.IsStatic && field.FieldType == typeof(string))
 						{
 							return (string)field.GetValue((object)cls);
 						}
