@@ -76,7 +76,9 @@ namespace Velvivel.IC.Control.VADetector.Components
 		{
 			// The new message is built from the same hash code that isCtrlMsg and getCtrlMsgId
 			// use, so they recognise it.
-			return new Message(this.GetHashCode());
+			Message msg = new Message();
+			msg.BodyType = this.GetHashCode();
+			return msg;
 		}
 
 		/// <summary>
