@@ -96,7 +96,7 @@ namespace Velvivel.IC.Control.VADetector.Components
 		public string getStmtPara()
 		{
 
-			string modeStr = this.detectorModel.getvMode().ToString();
+			string modeStr = this.getElcdMode().ToString();
 			// Only in DC mode is the DC potential appended, followed by the volt unit text, after
 			// a comma.
 			if (this.detectorModel.getCreateSelectedELCDModeParams().getElcdMode() == ELCDMode.DC)
