@@ -91,7 +91,7 @@ namespace Velvivel.IC.Control.VADetector.Components {
 		protected static int parseIntFromDevice(String s) {
 			try {
 				return Int32.Parse(s);
-			} catch (NumberFormatException) {
+			} catch (FormatException) {
 				Debug.GetInstance().LogWarning(1, "Konvertierung nach int fehlgeschlagen: Der String " + s + " enthält keinen gültigen int-Wert.");
 				throw new CommunicationErrorException();
 			}
@@ -252,10 +252,9 @@ namespace Velvivel.IC.Control.VADetector.Components {
 			return (DevEventIF)ClassUtilities.createInstance(eventClass.ToString(), parameterTypes, parameters);
 		}
 		protected void eventTrigger(int node) {
-			// The node reaches the new thread through this field, and runEventTrigger reads it
-			// there.
+			// The node is also stored in this field; the new thread receives it directly.
 			nodeEventTrigger = node;
-			Thread thread = new Thread(new ThreadStart(runEventTrigger));
+			Thread thread = new Thread(() => runEventTrigger(node));
 			thread.Start();
 		}
 		/// <summary>
@@ -263,6 +262,9 @@ namespace Velvivel.IC.Control.VADetector.Components {
 		/// message type in BodyType. If the device is not connected, this only writes a log entry.
 		/// </summary>
 		public void runEventTrigger() {
+			runEventTrigger(nodeEventTrigger);
+		}
+		private void runEventTrigger(int nodeEventTrigger) {
 			try {
 				DevEventIF infoEvent;
 				String value = this.getValue(nodeEventTrigger, index);
