@@ -753,8 +753,6 @@ namespace Velvivel.IC.Control.VADetector.Components
             mq.BodyType = POTENTIAL_STATE_CHANGE;
             mq.Body = new VaDetectorPotentialEvent(deviceId, index, potential);
             putMsg(mq);
-            // The same message object is posted twice.
-            putMsg(mq);
         }
 
         public void getCurrentEvent()
@@ -1118,10 +1116,9 @@ namespace Velvivel.IC.Control.VADetector.Components
         /// </summary>
         protected void enterDetectorAccess()
         {
-            // The lock is static and covers only the index write, so it orders the selection
-            // across adapters but does not keep one adapter's subsequent writes from interleaving
-            // with another's.
-            lock (lockObject)
+            // The static lock is taken here and held until exitDetectorAccess, so one adapter's
+            // selection and subsequent writes do not interleave with another's.
+            Monitor.Enter(lockObject);
             {
                 if (index == 0)
                 {
@@ -1146,6 +1143,7 @@ namespace Velvivel.IC.Control.VADetector.Components
         /// </summary>
         protected void exitDetectorAccess()
         {
+            Monitor.Exit(lockObject);
         }
 
         private void processPotential()
