@@ -24,6 +24,8 @@ namespace Velvivel.IC.Control.VADetector.Components
 
         private int eventTriggerNode;
 
+        private readonly Object eventTriggerLock = new Object();
+
         private readonly Object vaServiceLock = new Object();
 
         public DevAdapterVaDetectorAbs(string deviceId, int index) : base(deviceId, index)
@@ -72,13 +74,19 @@ namespace Velvivel.IC.Control.VADetector.Components
 
         protected void eventTrigger(int node)
         {
-            // The node is stored in a single shared field, not handed to the thread. A second call
-            // before runEventTrigger reads the field makes both threads read the second node.
-            this.eventTriggerNode = node;
+            // The node is handed to the thread, which stores it in the shared field and runs
+            // runEventTrigger under a lock, so each thread reads its own node.
 
             // Each call starts a new foreground thread, so the caller returns before the value is
             // read. Calls are not queued or limited.
-            Thread work = new Thread(runEventTrigger);
+            Thread work = new Thread(() =>
+            {
+                lock (eventTriggerLock)
+                {
+                    this.eventTriggerNode = node;
+                    runEventTrigger();
+                }
+            });
             work.Start();
         }
 
