@@ -288,12 +288,12 @@ namespace Velvivel.IC.Control.VADetector.Components
             var gregorianCalendar = new System.Globalization.GregorianCalendar();
             gregorianCalendar.AddMilliseconds(date, date.Millisecond);
 
-            var dateTimeOffsetUtc = (int) (DateTimeOffset.UtcNow.Ticks / 3600000L);
-            var dateTimeOffset = (int) (DateTimeOffset.Now.Ticks / 3600000L);
+            var dateTimeOffsetUtc = (int) (TimeZoneInfo.Local.BaseUtcOffset.Ticks / TimeSpan.TicksPerHour);
+            var dateTimeOffset = (int) ((TimeZoneInfo.Local.GetUtcOffset(DateTime.Now) - TimeZoneInfo.Local.BaseUtcOffset).Ticks / TimeSpan.TicksPerHour);
             int length = importDateString.Length;
 
             int hourDifferenceFormImport = int.Parse(importDateString.Substring(length - 4)) / 100;
-            String operand = importDateString.Substring(length - 5, length - 4);
+            String operand = importDateString.Substring(length - 5, 1);
             long timeShift;
 
             if (operand.CompareTo("+") == 0)
@@ -305,22 +305,22 @@ namespace Velvivel.IC.Control.VADetector.Components
             } else {
                 throw new Exception();
             }
-            date.Add(new TimeSpan(date.Millisecond + timeShift));
-            return date.Millisecond;
+            date = date.AddMilliseconds(timeShift);
+            return date.Ticks / TimeSpan.TicksPerMillisecond;
         }
 
         public static string formatAIAexport(long timestamp)
         {
             DateTime date = default(DateTime);
 
-            date.AddMilliseconds(timestamp);
+            date = date.AddMilliseconds(timestamp);
 
             sdf.applyPattern(AIA_PATTERN);
 
             StringBuilder sb = new StringBuilder(sdf.format(date));
 
-            var dateTimeOffsetUtc = (int) (DateTimeOffset.UtcNow.Ticks / 3600000L);
-            var dateTimeOffset = (int) (DateTimeOffset.Now.Ticks / 3600000L);
+            var dateTimeOffsetUtc = (int) (TimeZoneInfo.Local.BaseUtcOffset.Ticks / TimeSpan.TicksPerHour);
+            var dateTimeOffset = (int) ((TimeZoneInfo.Local.GetUtcOffset(DateTime.Now) - TimeZoneInfo.Local.BaseUtcOffset).Ticks / TimeSpan.TicksPerHour);
 
             if (dateTimeOffsetUtc + dateTimeOffset < 0)
             {
@@ -485,14 +485,14 @@ namespace Velvivel.IC.Control.VADetector.Components
                 return val;
             }
 
-            // Negative decimal counts are clamped to 0 before Math.Round, which would otherwise
-            // throw.
+            // Negative decimal counts are clamped to 0.
             numDecimals = numDecimals < 0 ? 0 : numDecimals;
+            double factor = Math.Pow(10, numDecimals);
             if (val >= 0)
             {
-                return Math.Round(val, numDecimals);
+                return Math.Floor(val * factor) / factor;
             }
-            return Math.Round(val, numDecimals);
+            return Math.Ceiling(val * factor) / factor;
         }
 
         /// <summary>
