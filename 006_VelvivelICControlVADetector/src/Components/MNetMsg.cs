@@ -19,16 +19,16 @@ namespace Velvivel.IC.Control.VADetector.Components
     public class MNetMsg
     {
         /// <summary>
-        /// This table is static but is created again by every public constructor, which discards
-        /// all registered message types.
+        /// This table is static and is created once, so registered message types are kept.
         /// </summary>
-        private static Dictionary<MsgKeyIF, MNetMsg> messages;	// Hashtable message type -> list of receivers
+        private static Dictionary<MsgKeyIF, MNetMsg> messages = new Dictionary<MsgKeyIF, MNetMsg>(200);	// Hashtable message type -> list of receivers
         private readonly MsgKeyIF messageType;			// this message object's message type
         private readonly List<ReceiveItem> receivers;	// all receivers for this type
         
         public MNetMsg()
         {
-            messages = new Dictionary<MsgKeyIF, MNetMsg>(200);
+            if (messages == null)
+                messages = new Dictionary<MsgKeyIF, MNetMsg>(200);
        }
 
         /// <summary>
