@@ -81,11 +81,11 @@ namespace Velvivel.IC.Control.VADetector.Components
         public const double MICROSIEMENSPERCM_TO_MICROSIEMENSPERCM = 1; // Do not use
         public const double MILLISIEMENSPERCM_TO_MICROSIEMENSPERCM = 1000; // Do not use
         /// <summary>
-        /// 1 S/m = 10^6 uS per 100 cm, which is 10^4 uS/cm; this constant is 10^8.
+        /// 1 S/m = 10^6 uS per 100 cm, which is 10^4 uS/cm; this constant is 10^4.
         /// </summary>
-        public const double SIEMENSPERM_TO_MICROSIEMENSPERCM = 100000000;
+        public const double SIEMENSPERM_TO_MICROSIEMENSPERCM = 10000;
         public const double MICROSIEMENSPERCM_TO_MILLISIEMENSPERCM = 1.0 / 1000; // Do not use
-        public const double MICROSIEMENSPERCM_TO_SIEMENSPERM = 1.0 / 100000000; // Do not use
+        public const double MICROSIEMENSPERCM_TO_SIEMENSPERM = 1.0 / 10000; // Do not use
 
 		/// <summary>
 		/// Absorbance units.
