@@ -86,12 +86,17 @@ namespace Velvivel.IC.Control.VADetector.Components
 	  }
 
 	  /// <summary>
-	  /// An ID that is not registered throws KeyNotFoundException, so a trace call with an unknown
-	  /// node fails instead of logging.
+	  /// An ID that is not registered is shown as its number, so a trace call with an unknown
+	  /// node still logs.
 	  /// </summary>
 	  private static String getNodeId(int nodeId)
 	  {
-		return nodeIds[nodeId];
+		String name;
+		if (nodeIds.TryGetValue(nodeId, out name))
+		{
+		  return name;
+		}
+		return nodeId.ToString();
 	  }
 
 	  public static void printFgArray(byte[] data)
