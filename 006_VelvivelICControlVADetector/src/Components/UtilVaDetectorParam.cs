@@ -84,12 +84,11 @@ namespace Velvivel.IC.Control.VADetector.Components
             for (int i = 0; i < 15; i++)
             {
 
-                // Reads the unindexed key on every pass, so all slots see the same time and type;
-                // paramStep reads the indexed keys.
-                temp = getProperty("setStepTime");
+                // Reads the indexed keys of slot i, as paramStep does.
+                temp = getProperty("setStepTime." + i);
                 if (Convert.ToDouble(temp) <= 0) continue;
 
-                temp = getProperty("setStepType");
+                temp = getProperty("setStepType." + i);
                 FlexStepType type;
                 // A failed parse leaves type at MEAS_ADD, the enum's first value, so an unknown
                 // name becomes an additive measuring step.
