@@ -256,14 +256,13 @@ namespace Velvivel.IC.Control.VADetector.Components
         {
           List<int> voltageValues2 = generateRampArray(voltageFirstDCoarse, voltageSecondDCoarse, stepVoltageDCoarse);
           // The first point duplicates the last point of the previous leg, so it is dropped to
-          // keep the joint from being output twice. This needs a leg of at least one point, which
-          // holds because the turning points differ from their predecessors.
-          voltageValues2.RemoveAt(0);
+          // keep the joint from being output twice. The leg may be empty when the first leg
+          // already reached the second turning point.
+          if (voltageValues2.Count > 0) voltageValues2.RemoveAt(0);
           voltageValuesDCoarse.AddRange(voltageValues2);
           numSteps2 = voltageValues2.Count;
-          // If the rounded first turning point happens to equal the second, the new ramp is empty
-          // and this index fails.
-          voltageSecondDCoarse = voltageValues2[voltageValues2.Count - 1];      // Letzter Wert der versetzten Rampe
+          // If the new ramp is empty, the reached first turning point also serves as the second.
+          voltageSecondDCoarse = (voltageValues2.Count > 0) ? voltageValues2[voltageValues2.Count - 1] : voltageFirstDCoarse;      // Letzter Wert der versetzten Rampe
         }
 
         int numSteps3 = 0;
@@ -273,7 +272,7 @@ namespace Velvivel.IC.Control.VADetector.Components
           // increment within the tolerance. It can only land exactly on the start if the step
           // divides the distance.
           List<int> voltageValues3 = generateRampArray(voltageSecondDCoarse, voltageStartDCoarse, stepVoltageDCoarse);
-          voltageValues3.RemoveAt(0);
+          if (voltageValues3.Count > 0) voltageValues3.RemoveAt(0);
           voltageValuesDCoarse.AddRange(voltageValues3);
           numSteps3 = voltageValues3.Count;
         }
