@@ -46,8 +46,12 @@ namespace Velvivel.IC.Control.VADetector.Components
             double d;
             int i;
 
-            // Double is tried first and succeeds for any integer text as well, so intValue()
-            // returns 0 for text like "5" while doubleValue() returns 5.
+            // Integer is tried first so that integer text like "5" is stored as int.
+            if( int.TryParse(number, NumberStyles.Integer, CultureInfo.InvariantCulture, out i) ) {
+                myNumberValue = new NumberValue(i);
+                return;
+            }
+
             if( double.TryParse(number, NumberStyles.Float, CultureInfo.InvariantCulture, out d) ) {               
                 myNumberValue = new NumberValue(d);
                 return;
