@@ -171,7 +171,7 @@ namespace Velvivel.IC.Control.VADetector.Components
         }
 
         // Nachfahrt Flex: letzten Potential-Schritt ausfuehren
-        for (int i = IndexLastFgStep + 1; i <= IndexLastStep; i++)
+        for (int i = (fgExist() ? IndexLastFgStep + 1 : 0); i <= IndexLastStep; i++)
         {
           paramPotRamp(visitor, i);
         }
