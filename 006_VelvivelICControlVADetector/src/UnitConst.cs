@@ -105,9 +105,9 @@ namespace Velvivel.IC.Control.VADetector
 
         public const double MILLISIEMENSPERCM_TO_MICROSIEMENSPERCM = 1000.0;
 
-        public static readonly double MICROSIEMENSPERCM_TO_SIEMENSPERM = 1e-8;
+        public static readonly double MICROSIEMENSPERCM_TO_SIEMENSPERM = 1e-4;
 
-        public const double SIEMENSPERM_TO_MICROSIEMENSPERCM = 1e8;
+        public const double SIEMENSPERM_TO_MICROSIEMENSPERCM = 1e4;
 
         public const double MILLIABSORBANCEUNIT_TO_MILLIABSORBANCEUNIT = 1.0;
 
