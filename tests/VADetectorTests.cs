@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Text;
 using System.Threading;
 using Velvivel.IC.Control.VADetector.mireria.device.mdevices;
 using Velvivel.IC.Control.VADetector.mireria.io.usb;
@@ -58,6 +59,22 @@ namespace Velvivel.IC.Tests
                 ServiceException e = Assert.Throws<ServiceException>(() => prot.GetInt(100028));
 
                 Assert.Equal(ServiceException.HEADER, e.getExceptionNo());
+            }
+        }
+
+        [Fact]
+        public void GetStringSendsTheTerminatedPathAndReturnsTheTextAfterTheEqualsSign()
+        {
+            using (FakeDevice device = new FakeDevice())
+            {
+                device.Replies.Enqueue(Encoding.ASCII.GetBytes("2.9.100030.3=abc\0"));
+                BinProt prot = new BinProt(device, 0);
+
+                prot.SetHead(VA_PROC_ID, VA_SERVICE_ID);
+                string value = prot.GetString(100030, 3);
+
+                Assert.Equal(Encoding.ASCII.GetBytes("2.9.100030.3=$Q\0"), device.Sent.ToArray());
+                Assert.Equal("abc", value);
             }
         }
 

@@ -174,6 +174,15 @@ namespace Velvivel.IC.Control.VADetector.mireria.device.mdevices
 			}
 		}
 		
+		private void ThrowEventSE()
+		{
+			if (!Debug.Test(64))
+			{
+				throw new ServiceException(5);
+			}
+			Debug.Println("USB Read Timeout");
+		}
+		
 		
 		/// <summary>
 		/// Sends the buffered command, then reads the 32-bit status word. A negative status throws
@@ -236,10 +245,8 @@ namespace Velvivel.IC.Control.VADetector.mireria.device.mdevices
 					}
 					if (startString > 0)
 					{
-						// This takes length - 3 characters starting after the '='. That count
-						// equals the rest of the string only when '=' is at index 2, and any other
-						// position can go past the end.
-						result = sb.ToString(startString + 1, length - 3);
+						// This takes all characters after the '=' up to the end.
+						result = sb.ToString(startString + 1, length - startString - 1);
 					}
 				}
 			}
@@ -448,6 +455,7 @@ namespace Velvivel.IC.Control.VADetector.mireria.device.mdevices
 				if (disID == - 1)
 				{
 					// DEVICE_BUSY
+					if (isEvent) throw new ServiceException(3);
 					ThrowSE(3);
 				}
 				int PID = isRenamed.ReadInt32();
@@ -525,9 +533,9 @@ namespace Velvivel.IC.Control.VADetector.mireria.device.mdevices
 									}
 									else
 									{
-										// An unknown command word throws the read error and frees
-										// the lock.
-										ThrowSE();
+										// An unknown command word throws the read error. Only a
+										// reply read frees the lock.
+										if (isEvent) ThrowEventSE(); else ThrowSE();
 									}
 								}
 							}
@@ -537,7 +545,7 @@ namespace Velvivel.IC.Control.VADetector.mireria.device.mdevices
 			}
 			catch (System.IO.IOException)
 			{
-				ThrowSE();
+				if (isEvent) ThrowEventSE(); else ThrowSE();
 			}
 			return result;
 		}
@@ -663,10 +671,9 @@ namespace Velvivel.IC.Control.VADetector.mireria.device.mdevices
 				DataOutputStream.Write(nid);
 				WriteIndex(index);
 				// The length in the command word is the character count.
-				// BinaryWriter.Write(string) also writes its own length prefix and encodes the
-				// text as UTF-8, so non-ASCII text changes the byte count.
+				// Each character is written as one byte, so the byte count equals the character count.
 				DataOutputStream.Write((short) (SET_STRING + s.Length));
-				DataOutputStream.Write(s);
+				DataOutputStream.Write(Encoding.GetEncoding(28591).GetBytes(s));
 				Flush();
 			}
 			catch (System.IO.IOException)
@@ -731,7 +738,7 @@ namespace Velvivel.IC.Control.VADetector.mireria.device.mdevices
 			try
 			{
 				// use only ASCII for this operation
-				DataOutputStream.Write(GetPath(nid, index, s));
+				DataOutputStream.Write(Encoding.ASCII.GetBytes(GetPath(nid, index, s)));
 				DataOutputStream.Write((byte) '\0');
 				FlushAscii();
 			}
@@ -746,7 +753,8 @@ namespace Velvivel.IC.Control.VADetector.mireria.device.mdevices
 		{
 			try
 			{
-				DataOutputStream.Write(GetPath(nid, index, "$Q"));
+				DataOutputStream.Write(Encoding.ASCII.GetBytes(GetPath(nid, index, "$Q")));
+				DataOutputStream.Write((byte) '\0');
 				return FlushAscii(); // result
 			}
 			catch (System.IO.IOException)
