@@ -257,10 +257,10 @@ namespace Velvivel.IC.Control.VADetector.mireria.device.mdevices
 		}
 		public ErrorAccess(ServiceItem si)
 		{
-			// Any item other than 0x100002, or a failed read of its value, ends the whole process.
+			// Any item other than 0x100002, or a failed read of its value, is reported to the caller.
 			if (si.ID != 0x100002)
 			{
-				System.Environment.Exit(1);
+				throw new System.ArgumentException("Unexpected service item ID", "si");
 			}
 			try
 			{
@@ -268,7 +268,7 @@ namespace Velvivel.IC.Control.VADetector.mireria.device.mdevices
 			}
 			catch (ServiceException)
 			{
-				System.Environment.Exit(1);
+				throw;
 			}
 		}
 		
