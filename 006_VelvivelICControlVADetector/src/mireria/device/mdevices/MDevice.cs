@@ -423,9 +423,8 @@ namespace Velvivel.IC.Control.VADetector.mireria.device.mdevices
 				}
 			}
 			
-			// The indexes gathered above are not returned; callers always get 0, 2 and 3 whatever
-			// the device has.
-			int[] y = new int[]{0, 2, 3};
+			// The indexes gathered above are returned to the caller.
+			int[] y = (int[])list.ToArray(typeof(int));
 			
 			return y;
 		}
@@ -483,8 +482,12 @@ namespace Velvivel.IC.Control.VADetector.mireria.device.mdevices
 			// The address is cleared first so Ready turns false; the getter below then yields the
 			// existing service, because the lazy creation needs an address of zero or more.
 			USBAdress = - 1;
-			// Throws if no service was ever created, since the getter then returns null.
-			SystemService.BP = null;
+			// Skipped if no service was ever created, since the getter then returns null.
+			ServiceSystem ss = SystemService;
+			if (ss != null)
+			{
+				ss.BP = null;
+			}
 			mServiceSystem = null;
 		}
 	}
