@@ -145,9 +145,9 @@ namespace Velvivel.IC.Control.VADetector.mireria.device.mdevices
 		{
 			if (Value)
 			{
-				// Passing through float drops precision, so a double set through SetDouble loses
+				// Returned at full precision, so a double set through SetDouble keeps all its
 				// digits.
-				return (float)mDbl;
+				return mDbl;
 			}
 			throw new ServiceException(6);
 		}
