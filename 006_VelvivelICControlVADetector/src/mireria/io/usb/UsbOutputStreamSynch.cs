@@ -82,7 +82,17 @@ namespace Velvivel.IC.Control.VADetector.mireria.io.usb
         public override void Close()
         {
             // PIPE is not set to null here, so a second Close calls Close on the pipe again.
-            PIPE.Close();
+            try
+            {
+                if (BUFFER_INDEX > 0 || mCount > 0)
+                {
+                    Flush();
+                }
+            }
+            finally
+            {
+                PIPE.Close();
+            }
         }
 
         /// <summary>
