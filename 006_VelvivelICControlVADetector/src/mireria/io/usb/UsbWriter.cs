@@ -211,8 +211,12 @@ namespace Velvivel.IC.Control.VADetector.mireria.io.usb
                      }                   
                  }
 
-                 // The wait may end on timeout with no buffer; in that case this byte is dropped
-                 // without an error.
+                 // The wait may end on timeout with no buffer; in that case an IOException is
+                 // raised, as in the array overload.
+                 if (this.CURRENT_BUFFER==null && !this.mTerminated)
+                 {
+                    throw new System.IO.IOException("write timed out");
+                 }
                  if (this.CURRENT_BUFFER!=null && !this.mTerminated)
                  {	
 
@@ -302,7 +306,10 @@ namespace Velvivel.IC.Control.VADetector.mireria.io.usb
        {
            lock (this)
            {
-              this.CURRENT_BUFFER=null;
+              if (this.CURRENT_BUFFER!=null && this.CURRENT_BUFFER.NUMBER_OF_BYTES_TO_TRANSFER>0)
+              {
+                 this.CURRENT_BUFFER=null;
+              }
               System.Threading.Monitor.Pulse(this);
            } 
        }
