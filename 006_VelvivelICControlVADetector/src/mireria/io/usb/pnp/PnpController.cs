@@ -249,8 +249,10 @@ namespace Velvivel.IC.Control.VADetector.mireria.io.usb.pnp
                // listener already holds is kept with its new instance number.
                UsbDevice oldObject=PnpController.GetDevice(Ud);
                // get old object to not loose pointers etc.
-               if (oldObject!=null)
+               if (oldObject!=null && !vDev.Contains(oldObject))
                {
+                  // the new object is not kept, so release it
+                  Ud.Close();
 
                   // save new instance number in appropriate instance
                   oldObject.INSTANCE_NUMBER=i;
