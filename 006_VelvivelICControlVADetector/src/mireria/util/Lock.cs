@@ -137,7 +137,10 @@ namespace Velvivel.IC.Control.VADetector.mireria.util
 		{
 			lock (this)
 			{
-				Waiting(0L);
+				if (!Waiting(0L))
+				{
+					throw new System.Threading.ThreadInterruptedException();
+				}
 				UpdateCounter();
 			}
 		}
