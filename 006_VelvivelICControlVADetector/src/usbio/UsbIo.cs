@@ -58,6 +58,8 @@ namespace Velvivel.IC.Control.VADetector.usbio
 		
 		private void Close(Handle handle)
 		{
+			if(mUSBIOInterfaceClass != null)
+				mUSBIOInterfaceClass.CloseDevice();
 		}
 
 		private int AcquireDevice(Handle handle)
@@ -194,9 +196,9 @@ namespace Velvivel.IC.Control.VADetector.usbio
 			if(mUSBIOInterfaceClass != null)
 			{
 				byte config;
-				// The value read is not stored into configurationValue; only the status code is
-				// returned.
+				// The value read is stored into the first element of configurationValue.
 				mUSBIOInterfaceClass.GetConfiguration(out config, out sc);
+				data[0] = config;
 			}
 			return sc;
 		}
@@ -386,9 +388,9 @@ namespace Velvivel.IC.Control.VADetector.usbio
 			int isOpen = 0;
 			if(mUSBIOInterfaceClass != null)
 				isOpen = mUSBIOInterfaceClass.OpenCount;
-			// This is true only when the COM object reports an open count of zero, and also when
+			// This is true only when the COM object reports a nonzero open count, and false when
 			// no COM object exists yet.
-			return isOpen == 0;
+			return isOpen != 0;
 		}
 
 		public bool IsOpen()
@@ -422,7 +424,10 @@ namespace Velvivel.IC.Control.VADetector.usbio
 			if(M_HANDLE.GetHandle() != 0)
 				Close();
 
-			return Open(M_HANDLE, deviceNumber, deviceList, interfaceGuid);
+			int sc = Open(M_HANDLE, deviceNumber, deviceList, interfaceGuid);
+			if(sc == 0)
+				M_HANDLE.SetHandle(1);
+			return sc;
 		}
 
 		public UsbIo()
