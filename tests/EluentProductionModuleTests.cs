@@ -37,6 +37,26 @@ namespace Velvivel.IC.Tests
         }
 
         [Fact]
+        public void DeterminationStartedDuringTheWaitHoldsBatchesAfterIt()
+        {
+            var worker = new EluentLevelSensorWorker(null)
+            {
+                Active = true,
+                ProductionMode = EluentLevelSensorWorker.EluentProductionMode.Empty,
+                DosingDevice = new Dosino { Volume = 10 },
+                WaitingTime = 0,
+                ProductionStep = Steps.ELUENTPRODUCTION_WAITING
+            };
+
+            // a determination starts while the batch still waits: it is applied when the wait ends
+            worker.DeterminationRunning = true;
+            worker.ProcessEluentProductionSteps();
+
+            Assert.Equal(Steps.IDLE, worker.ProductionStep);
+            Assert.True(worker.DeterminationRunning);
+        }
+
+        [Fact]
         public void DosingUnitThatCannotBeSetUpHaltsProduction()
         {
             // Without a control the dosing unit cannot be initialised.

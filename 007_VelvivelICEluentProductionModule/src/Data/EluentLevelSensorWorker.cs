@@ -691,7 +691,7 @@ namespace Velvivel.IC.EluentProductionModule.Data
 
 						if (this.TimeInSec >= this.WaitingTime)
 						{
-							this.DeterminationRunning = this.TempDeterminationRunningState;
+							this.determinationRunning = this.TempDeterminationRunningState;
 							this.ProductionStep = EluentProductionSteps.IDLE;
 							// TotalVolume is cleared only after the wait, so the next Empty-mode
 							// fill counts from zero.
@@ -1439,7 +1439,7 @@ namespace Velvivel.IC.EluentProductionModule.Data
 				if (this.velvivelICControl != null)
 				{
 					this.ProductionStep = EluentProductionSteps.UNKNOWN;
-					this.velvivelICControl.Stop(this.DeviceID);
+					this.velvivelICControl.Stop(this.DosingDevice.DeviceID);
 				}
 				Debug.GetInstance().Log(LogSources.EluentProduction, "end");
 			}
