@@ -150,6 +150,8 @@ namespace Velvivel.IC.EluentProductionModule.Production
 
                     // Old workers are stopped and their handlers detached before the queue is
                     // cleared, so they raise no further events through this instance.
+                    lock (lockBackgroundnWorkerObject)
+                    {
                     foreach (var worker in eluentLevelSensorWorkersQueue)
                     {
                         worker.Active = false;
@@ -231,6 +233,7 @@ namespace Velvivel.IC.EluentProductionModule.Production
                         worker.LevelSensorState = GetLevelSensorStatus(eluentLevelSensor.Index);
                         worker.Start();
                         eluentLevelSensorWorkersQueue.Enqueue(worker);
+                    }
                     }
 
                     result = ReturnState.Ok;
@@ -502,10 +505,12 @@ namespace Velvivel.IC.EluentProductionModule.Production
                     eluentLSWorker = null;
                 }
 
-                eluentLevelSensorWorkersQueue.Clear();
-                // After this the queue is null, so the methods that walk it end in their catch
-                // blocks.
-                eluentLevelSensorWorkersQueue = null;
+                lock (lockBackgroundnWorkerObject)
+                {
+                    eluentLevelSensorWorkersQueue.Clear();
+                    // After this the queue is empty, ready for the next Start and SetStartParameters.
+                    eluentLevelSensorWorkersQueue = new Queue<EluentLevelSensorWorker>();
+                }
 
                 if (productionWorkerThread != null)
                 {
