@@ -30,7 +30,13 @@ namespace Velvivel.IC.Lumen.Data
                 return null;
             }
             // An unknown format byte resolves through the strategy lookup in the base class.
-            return Strategy.getStrategy(bytes[1]).getSpectrum(bytes);
+            IModeBehaviour dataFormat = Strategy.getStrategy(bytes[1]);
+            if (dataFormat == null)
+            {
+                Debug.GetInstance().LogError(1, String.Format( "bytes[1]={0:X2}", bytes[1]));
+                return null;
+            }
+            return dataFormat.getSpectrum(bytes);
         }
 
         // List of mutually exclusive strategies
