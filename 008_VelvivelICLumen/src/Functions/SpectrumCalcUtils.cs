@@ -91,9 +91,12 @@ namespace Velvivel.IC.Lumen.Functions
             // the same zero spectrum.
             result = calculateAbsorbance(measIntensityRawSpectrum, zeroIntensityRawSpectrum, measChannel);
 
-            double referenceTotalAbsorbance = calculateAbsorbance(measIntensityRawSpectrum, zeroIntensityRawSpectrum, referenceChannel);
+            if (referenceChannel != null)
+            {
+                double referenceTotalAbsorbance = calculateAbsorbance(measIntensityRawSpectrum, zeroIntensityRawSpectrum, referenceChannel);
 
-            result -= referenceTotalAbsorbance;
+                result -= referenceTotalAbsorbance;
+            }
 
             return result;
         }
