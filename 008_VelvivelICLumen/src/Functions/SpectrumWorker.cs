@@ -92,8 +92,9 @@ namespace Velvivel.IC.Lumen.Functions
             {
                 lock (generalLockObject)
                 {
-                    // Subscribes on every call, so repeated Start calls without Stop register the
-                    // handler more than once.
+                    // Removes any earlier registration first, so repeated Start calls register the
+                    // handler only once.
+                    lumenDevice.DataPipeReadCompleteEvent -= LumenDevice_DataPipeReadCompleteEvent;
                     lumenDevice.DataPipeReadCompleteEvent += LumenDevice_DataPipeReadCompleteEvent;
 
                     ShouldStop = false;
@@ -157,14 +158,14 @@ namespace Velvivel.IC.Lumen.Functions
                             Debug.GetInstance().Log(1, " - collectionThread.Join()");
                             collectionThread.Join();
                         }
-
-                        // Unsubscribing and clearing only happen when the thread was alive at
-                        // Stop.
-                        lumenDevice.DataPipeReadCompleteEvent -= LumenDevice_DataPipeReadCompleteEvent;
-                        lock (spectrumQueue)
-                            spectrumQueue.Clear();
-                        dataBuffer.Clear();
                     }
+
+                    // Unsubscribing and clearing happen whether or not the thread was alive at
+                    // Stop.
+                    lumenDevice.DataPipeReadCompleteEvent -= LumenDevice_DataPipeReadCompleteEvent;
+                    lock (spectrumQueue)
+                        spectrumQueue.Clear();
+                    dataBuffer.Clear();
                 }
             }
             catch (Exception exc)
@@ -190,7 +191,16 @@ namespace Velvivel.IC.Lumen.Functions
                             ISpectrum spectrum = spectrumQueue.Dequeue();
 
                             if (spectrum != null)
-                                SpectrumReceived?.Invoke(this, new SpectrumReceivedEventArgs {Spectrum = spectrum });
+                            {
+                                try
+                                {
+                                    SpectrumReceived?.Invoke(this, new SpectrumReceivedEventArgs {Spectrum = spectrum });
+                                }
+                                catch (Exception exc)
+                                {
+                                    Debug.GetInstance().LogErrorFormat(1, "{0}", exc);
+                                }
+                            }
                             else 
                                 Debug.GetInstance().LogError(1, "Spectrum is null");
                         }
