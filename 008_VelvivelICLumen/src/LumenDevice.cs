@@ -255,7 +255,11 @@ namespace Velvivel.IC.Lumen
                     // Replies left over from an earlier command are discarded, so the next reply
                     // is taken as the answer to this command. The queue is filled by
                     // OnResponsePipeReadComplete on the driver callback thread.
-                    this.commandResponseQueue.Clear();
+                    lock (this.commandResponseQueue)
+                    {
+                        this.commandResponseQueue.Clear();
+                        this.responseReadCompleteResetEvent.Reset();
+                    }
                     byte[] statusRequestBuffer = new byte[command.Length];
                     var idx = 0;
                     // Each char is narrowed to its low byte, so only characters up to 0xFF go out
@@ -283,6 +287,7 @@ namespace Velvivel.IC.Lumen
                                     Debug.GetInstance().LogError(LogLevel.Debug, $"WARNING responseQueue contains {commandResponseQueue.Count} items.");
                                 }
 
+                                lock (this.commandResponseQueue)
                                 if (this.commandResponseQueue.Count > 0)
                                 {
                                     var commandResponse = this.commandResponseQueue.Dequeue();
@@ -322,7 +327,11 @@ namespace Velvivel.IC.Lumen
                 Debug.GetInstance().Log(LogLevel.Debug, $"command={command}, timeout={timeout}");
                 try
                 {
-                    this.commandResponseQueue.Clear();
+                    lock (this.commandResponseQueue)
+                    {
+                        this.commandResponseQueue.Clear();
+                        this.responseReadCompleteResetEvent.Reset();
+                    }
                     byte[] statusRequestBuffer = new byte[command.Length];
                     var idx = 0;
                     foreach (var b in command)
@@ -340,6 +349,7 @@ namespace Velvivel.IC.Lumen
                         }
                         else
                         {
+                            lock (this.commandResponseQueue)
                             while (commandResponseQueue.Count > 0)
                             {
                                 var commandResponse = this.commandResponseQueue.Dequeue();
@@ -362,6 +372,7 @@ namespace Velvivel.IC.Lumen
                         }
                         else
                         {
+                            lock (this.commandResponseQueue)
                             while (commandResponseQueue.Count > 0)
                             {
                                 var commandResponse = this.commandResponseQueue.Dequeue();
@@ -379,6 +390,7 @@ namespace Velvivel.IC.Lumen
                         }
                         else
                         {
+                            lock (this.commandResponseQueue)
                             while (commandResponseQueue.Count > 0)
                             {
                                 var commandResponse = this.commandResponseQueue.Dequeue();
@@ -832,7 +844,10 @@ namespace Velvivel.IC.Lumen
                     CommandResponse commandResponse = new CommandResponse();
                     commandResponse.Buffer = (byte[])data;
                     commandResponse.BufferSize = bytesRead;
-                    commandResponseQueue.Enqueue(commandResponse);
+                    lock (commandResponseQueue)
+                    {
+                        commandResponseQueue.Enqueue(commandResponse);
+                    }
                 }
                 else
                 {
