@@ -26,12 +26,18 @@ namespace Velvivel.IC.Lumen.Status
         public string Code { get; private set; }
 
         /// <summary>
-        /// Throws KeyNotFoundException for a code that has no entry in the table, for example
+        /// Returns an empty string for a code that has no entry in the table, for example
         /// "E99".
         /// </summary>
-        public string Description => errorDescriptions[Code].Description;
+        public string Description => Lookup()?.Description ?? string.Empty;
 
-        public string Workaround => errorDescriptions[Code].Workaround;
+        public string Workaround => Lookup()?.Workaround ?? string.Empty;
+
+        private ErrorDescription Lookup()
+        {
+            ErrorDescription description;
+            return Code != null && errorDescriptions.TryGetValue(Code.Trim(), out description) ? description : null;
+        }
 
         /// <summary>
         /// Each Error instance builds its own copy of the table in its constructor.
@@ -135,7 +141,7 @@ namespace Velvivel.IC.Lumen.Status
             {
                 foreach (var element in responseElements)
                 {
-                    // Codes are kept as sent, so a code with spaces or a suffix will miss the
+                    // Codes are kept as sent, so a code with a suffix will miss the
                     // description table.
                     if (element.StartsWith("E"))
                     {
