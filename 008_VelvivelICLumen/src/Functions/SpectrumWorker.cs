@@ -108,6 +108,7 @@ namespace Velvivel.IC.Lumen.Functions
                             break;
                         // A stopped thread cannot restart; a new one is created, and it does not
                         // get the descriptive name.
+                        case ThreadState.Aborted:
                         case ThreadState.Stopped:
                             Debug.GetInstance().Log(1, "CollectSpectrumDataBackgroundWorker is Stopped and will now be started");
                             collectionThread = new Thread(this.DistributeSpectrum) { Priority = ThreadPriority.Normal };
@@ -120,8 +121,9 @@ namespace Velvivel.IC.Lumen.Functions
                             break;
                     }
                     // Spins until the thread reports alive so callers see a running worker when
-                    // true is returned.
-                    while (!collectionThread.IsAlive) { }
+                    // true is returned; the wait also ends if the thread finishes first.
+                    while (!collectionThread.IsAlive
+                        && (collectionThread.ThreadState & (ThreadState.Stopped | ThreadState.Aborted)) == 0) { }
                     result = true;
                 }
             }

@@ -39,9 +39,9 @@ namespace Velvivel.IC.Lumen.Status
 
         void LumenDevice_ResponsePipeReadCompleteEvent(object sender, DataReceivedEventArgs e)
         {
-            // Only reads that start with "$R" and are longer than five bytes are buffered; other
-            // reads, including the rest of a frame split across reads, are ignored.
-            if (e.Count > 5 && e.Buffer[0] == '$' && e.Buffer[1] == 'R')
+            // Reads that start with "$R" and are longer than five bytes start a frame; other
+            // reads are buffered only while a frame split across reads is still incomplete.
+            if (dataBuffer.Count > 0 || (e.Count > 5 && e.Buffer[0] == '$' && e.Buffer[1] == 'R'))
             {
                 lock (dataBufferLockObject)
                 {
@@ -83,8 +83,9 @@ namespace Velvivel.IC.Lumen.Status
             {
                 lock (generalLockObject)
                 {
-                    // Each Start adds the handler again, while Stop only removes it when the
-                    // thread was alive, so a second Start can make every read be handled twice.
+                    // The handler is removed before being added so that it is subscribed only once,
+                    // while Stop only removes it when the thread was alive.
+                    lumenDevice.ResponsePipeReadCompleteEvent -= LumenDevice_ResponsePipeReadCompleteEvent;
                     lumenDevice.ResponsePipeReadCompleteEvent += LumenDevice_ResponsePipeReadCompleteEvent;
 
                     ShouldStop = false;
@@ -100,6 +101,7 @@ namespace Velvivel.IC.Lumen.Status
                             Utility.Debug.GetInstance().Log(1,
                                 "PollStatusBackgroundWorker is Running");
                             break;
+                        case ThreadState.Aborted:
                         case ThreadState.Stopped:
                             Utility.Debug.GetInstance().Log(1,
                                 "PollStatusBackgroundWorker is Stopped and will now be started");
@@ -116,9 +118,10 @@ namespace Velvivel.IC.Lumen.Status
                             break;
                     }
 
-                    // Busy-waits while holding the lock until the thread is running; the wait does
-                    // not end if the thread finishes first.
-                    while (!statusThread.IsAlive)
+                    // Busy-waits while holding the lock until the thread is running; the wait also
+                    // ends if the thread finishes first.
+                    while (!statusThread.IsAlive
+                        && (statusThread.ThreadState & (ThreadState.Stopped | ThreadState.Aborted)) == 0)
                     {
                     }
 
@@ -208,16 +211,27 @@ namespace Velvivel.IC.Lumen.Status
                     // queues drains one entry per interval.
                     lumenDevice.WriteDataSync(ReadFunctions.Status.ToString(), StatusPollInterval.Get());
 
-                    // The queues are read here without taking the lock that the read handler holds
+                    // The queues are read here under the lock that the read handler holds
                     // while filling them.
-                    if (statusQueue.Count > 0)
+                    bool hasStatus, hasError;
+                    Status status;
+                    Error error;
+                    lock (dataBufferLockObject)
                     {
-                        StatusReceived?.Invoke(this, new StatusEventArgs { Status = statusQueue.Dequeue() });
+                        hasStatus = statusQueue.Count > 0;
+                        status = hasStatus ? statusQueue.Dequeue() : default(Status);
+                        hasError = errorQueue.Count > 0;
+                        error = hasError ? errorQueue.Dequeue() : default(Error);
                     }
 
-                    if (errorQueue.Count > 0)
+                    if (hasStatus)
                     {
-                        ErrorReceived?.Invoke(this, new ErrorEventArgs { Error = errorQueue.Dequeue() });
+                        StatusReceived?.Invoke(this, new StatusEventArgs { Status = status });
+                    }
+
+                    if (hasError)
+                    {
+                        ErrorReceived?.Invoke(this, new ErrorEventArgs { Error = error });
                     }
                     
                     Thread.Sleep(StatusPollInterval.Get());
