@@ -12,6 +12,7 @@ namespace Velvivel.IC.Lumen.Utility
         private volatile int count;
         private volatile bool disposed;
         private readonly ManualResetEvent reachedZeroEvent = new ManualResetEvent(true);
+        private readonly object syncRoot = new object();
 
         /// <summary>
         /// Initializes a new instance of the <see cref="CountdownEvent"/> class.
@@ -40,10 +41,13 @@ namespace Velvivel.IC.Lumen.Utility
                 return true;
             }
             Debug.GetInstance().Log(Debug.LogLevel.Info, String.Format("{0} is Decreasing count from {1} to {2}", Misc.GetCallingMethod(), count, count - 1));
-            if (Interlocked.Decrement(ref count) < 1)
+            lock (syncRoot)
             {
-                reachedZeroEvent.Set();
-                return true;
+                if (Interlocked.Decrement(ref count) < 1)
+                {
+                    reachedZeroEvent.Set();
+                    return true;
+                }
             }
             return false;
         }
@@ -55,8 +59,11 @@ namespace Velvivel.IC.Lumen.Utility
         {
             CheckDisposed();
             Debug.GetInstance().Log(Debug.LogLevel.Info, String.Format("{0} is Increasing count from {1} to {2}", Misc.GetCallingMethod(), count, count + 1));
-            reachedZeroEvent.Reset(); //add the event to the wait-queue before we increment count
-            Interlocked.Increment(ref count);
+            lock (syncRoot)
+            {
+                reachedZeroEvent.Reset(); //add the event to the wait-queue before we increment count
+                Interlocked.Increment(ref count);
+            }
         }
 
         /// <summary>
