@@ -1,8 +1,8 @@
 namespace Velvivel.IC.Lumen.Utility
 {
     /// <summary>
-    /// decimalSep is stored, but format uses only the pattern, so output follows the current
-    /// culture's separator.
+    /// format applies the pattern, using decimalSep as the decimal separator when one has been set,
+    /// otherwise the current culture's separator.
     /// </summary>
     internal class DecimalFormat
     {
@@ -16,7 +16,11 @@ namespace Velvivel.IC.Lumen.Utility
 
         public string format(double value)
         {
-            return value.ToString(patern);
+            if (decimalSep == '\0')
+                return value.ToString(patern);
+            var nfi = (System.Globalization.NumberFormatInfo)System.Globalization.NumberFormatInfo.CurrentInfo.Clone();
+            nfi.NumberDecimalSeparator = decimalSep.ToString();
+            return value.ToString(patern, nfi);
         }
 
         public void setDecimalFormatSymbols(char decimalSep)
