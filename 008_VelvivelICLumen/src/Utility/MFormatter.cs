@@ -161,7 +161,7 @@ namespace Velvivel.IC.Lumen.Utility
 
 		public static string formatSientific(DecimalFormat df, double val, int numDecimals, int maxLength)
 		{
-			val = roundDouble(val, numDecimals);
+			double rounded = roundDouble(val, numDecimals);
 
 			string asString;
 			StringBuilder pattern = new StringBuilder("0");
@@ -174,7 +174,7 @@ namespace Velvivel.IC.Lumen.Utility
 				pattern.Append('0');
 			}
 			df.applyPattern(pattern.ToString());
-			asString = df.format(val);
+			asString = df.format(rounded);
 
 			// Values smaller than one unit in the last shown decimal switch to exponent form.
 			// Example: with 2 decimals, 0.004 becomes "4E-3" instead of "0.00".
@@ -282,20 +282,19 @@ namespace Velvivel.IC.Lumen.Utility
 				throw new Exception("formatAIAimport exception", e);
 			}
 
-            // The calendar result is discarded, and DateTime is immutable, so date.Add below
-            // returns a new value that is also discarded. The method always returns the parsed
-            // value's millisecond component.
+            // The calendar result is discarded. The method returns milliseconds counted from
+            // DateTime.MinValue, the same base that formatAIAexport reads.
             var calendar = new GregorianCalendar();
 			calendar.AddMilliseconds(date, date.Millisecond);
 
-			var offsetUTC = (int) (DateTimeOffset.UtcNow.Ticks/3600000);
-			var offsetLocal = (int) (DateTimeOffset.Now.Ticks/3600000);
+			var offsetUTC = (int) (TimeZoneInfo.Local.BaseUtcOffset.TotalMilliseconds/3600000);
+			var offsetLocal = (int) ((DateTimeOffset.Now.Offset - TimeZoneInfo.Local.BaseUtcOffset).TotalMilliseconds/3600000);
 
 			int len = importDateString.Length;
 			// Expects the string to end in a sign and four digits, as in "+0130"; dividing by 100
 			// keeps only the hours.
 			int offset = int.Parse(importDateString.Substring(len - 4))/100;
-			String posneg = importDateString.Substring(len - 5, len - 4);
+			String posneg = importDateString.Substring(len - 5, 1);
 			long dif;
 			if (posneg.CompareTo("+") == 0)
 			{
@@ -309,9 +308,9 @@ namespace Velvivel.IC.Lumen.Utility
 			{
 				throw new Exception();
 			}
-			date.Add(new TimeSpan(date.Millisecond + dif));
+			date = date.AddMilliseconds(dif);
 
-			return date.Millisecond;
+			return date.Ticks / TimeSpan.TicksPerMillisecond;
 		}
 
 		/// <summary>
@@ -322,16 +321,15 @@ namespace Velvivel.IC.Lumen.Utility
 		/// <returns></returns>
 		public static string formatAIAexport(long timestamp)
 		{
-			// AddMilliseconds returns a new value that is ignored, so date stays
-			// DateTime.MinValue.
+			// The timestamp counts milliseconds from DateTime.MinValue.
 			DateTime date = new DateTime();
-			date.AddMilliseconds(timestamp);
+			date = date.AddMilliseconds(timestamp);
 			sdf.applyPattern(AIA_PATTERN);
 
 			var sb = new StringBuilder(sdf.format(date));
 
-			var offsetUTC = (int)(DateTimeOffset.UtcNow.Ticks / 3600000);
-			var offsetLocal = (int)(DateTimeOffset.Now.Ticks / 3600000);
+			var offsetUTC = (int)(TimeZoneInfo.Local.BaseUtcOffset.TotalMilliseconds / 3600000);
+			var offsetLocal = (int)((DateTimeOffset.Now.Offset - TimeZoneInfo.Local.BaseUtcOffset).TotalMilliseconds / 3600000);
 
 			if (offsetUTC + offsetLocal < 0)
 			{
@@ -342,7 +340,7 @@ namespace Velvivel.IC.Lumen.Utility
 				sb.Append("+");
 			}
 
-			String off = ((offsetUTC + offsetLocal) * 100).ToString(CultureInfo.InvariantCulture);
+			String off = (Math.Abs(offsetUTC + offsetLocal) * 100).ToString(CultureInfo.InvariantCulture);
 
             // Pads a single leading zero when the offset has fewer than four digits, so 100
             // becomes "0100".
@@ -508,16 +506,19 @@ namespace Velvivel.IC.Lumen.Utility
 			}
 			else
 			{
-				// Clamped here because Math.Round throws for a negative digit count. Both branches
-				// round rather than cut, so round = false in formatSignificant still rounds.
+				// Clamped here to no fewer than zero decimals. Both branches cut toward zero, so
+				// round = false in formatSignificant cuts. The scaled value is first rounded to ten
+				// places, so floating noise such as 0.29 * 100 = 28.999999999999996 does not cut
+				// 0.29 to 0.28.
 				numDecimals = numDecimals < 0 ? 0 : numDecimals;
+				double factor = Math.Pow(10, numDecimals);
                 if(val>=0)
 				{
-				    return Math.Round(val, numDecimals);
+				    return Math.Floor(roundDouble(val * factor, 10)) / factor;
 				}
 				else
 				{
-				    return Math.Round(val, numDecimals);
+				    return Math.Ceiling(roundDouble(val * factor, 10)) / factor;
 				}
 			}
 		}
@@ -628,9 +629,9 @@ namespace Velvivel.IC.Lumen.Utility
 			}
 			else
 			{
-				// valueOrder is the integer part, not a digit count. Example: for 123.4 it is 123,
-				// which raises sign to 123, so the length cap below does little.
-				int valueOrder = (int)Math.Abs(val);
+				// valueOrder is the count of integer digits, and 0 below one. Example: for 123.4
+				// it is 3.
+				int valueOrder = Math.Abs(val) < 1 ? 0 : (int)Math.Floor(Math.Log10(Math.Abs(val))) + 1;
 				sign = sign < valueOrder ? valueOrder : sign;
 				int numDecimals = sign > 0 ? Math.Min((sign - (valueOrder)), nks) : nks;
 				if (round)
