@@ -39,10 +39,9 @@ namespace Velvivel.IC.Lumen.Utility
             string s = string.Empty;
             try
             {
-                // The loop bound is the count, not startIndex + count, so bytes run from
-                // startIndex up to index count - 1; with startIndex 4 and count 6 only two bytes
-                // are formatted.
-                for (int i = startIndex; i < count; i++)
+                // The loop bound is startIndex + count, so bytes run from startIndex up to index
+                // startIndex + count - 1; with startIndex 4 and count 6 six bytes are formatted.
+                for (int i = startIndex; i < startIndex + count; i++)
                 {
                     // Each byte is written as two uppercase hex digits plus a space, so { 0x0A,
                     // 0xFF } gives "0A FF ".
