@@ -49,9 +49,9 @@ namespace Velvivel.IC.Lumen.Utility
         /// <summary>
         /// 1 S/m = 10^6 µS / 100 cm, which gives 10^4 µS/cm.
         /// </summary>
-        public const double SIEMENSPERM_TO_MICROSIEMENSPERCM = 100000000.0;
+        public const double SIEMENSPERM_TO_MICROSIEMENSPERCM = 10000.0;
         public const double MICROSIEMENSPERCM_TO_MILLISIEMENSPERCM = 0.001;
-        public const double MICROSIEMENSPERCM_TO_SIEMENSPERM = 0.00000001;
+        public const double MICROSIEMENSPERCM_TO_SIEMENSPERM = 0.0001;
         public const double MILLIABSORBANCEUNIT_TO_MILLIABSORBANCEUNIT = 1.0;
         public const double ABSORBANCEUNIT_TO_MILLIABSORBANCEUNIT = 1000.0;
         /// <summary>
