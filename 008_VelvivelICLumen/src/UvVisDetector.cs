@@ -1667,11 +1667,22 @@ namespace Velvivel.IC.Lumen
             {
                 // Shutdown runs before the workers stop, because its lamp and mode waits are
                 // released only by status reports from statusWorker. Shutdown(1000) throws when
-                // the sequence takes longer than 1000 ms, and that exception lands in the catch
-                // below.
+                // the sequence takes longer than 1000 ms; the workers then keep running until
+                // the sequence has ended.
                 if (this.lumenDevice.IsConnected)
                 {
-                    this.Shutdown(1000);
+                    try
+                    {
+                        this.Shutdown(1000);
+                    }
+                    catch (Exception e)
+                    {
+                        Debug.GetInstance().LogError(Debug.SeverityLevel.INFO, e.Message);
+                    }
+                    while (this.shuttingDown.WaitOne(0))
+                    {
+                        Thread.Sleep(100);
+                    }
                 }
                 this.spectrumWorker.Stop();
                 this.statusWorker.Stop();
@@ -1750,7 +1761,17 @@ namespace Velvivel.IC.Lumen
                 }
                 else
                 {
-                    Thread startMeasurementThread = new Thread(this.MeasureAsync);
+                    Thread startMeasurementThread = new Thread(data =>
+                    {
+                        try
+                        {
+                            this.MeasureAsync(data);
+                        }
+                        catch (Exception)
+                        {
+                            // already logged by MeasureAsync
+                        }
+                    });
                     startMeasurementThread.Start(new MeasurementParameters(measureMode, startStopParameter, turnLampsOn));
                 }
             }
@@ -1767,12 +1788,32 @@ namespace Velvivel.IC.Lumen
             {
                    if (this.instrumentType.Contains("944"))
                    {
-                    Thread adjustMeasurementThread = new Thread(this.AutoAdjustAsync944);
+                    Thread adjustMeasurementThread = new Thread(() =>
+                    {
+                        try
+                        {
+                            this.AutoAdjustAsync944();
+                        }
+                        catch (Exception)
+                        {
+                            // already logged by AutoAdjustAsync944
+                        }
+                    });
                     adjustMeasurementThread.Start();
                    }
                    else if (this.instrumentType.Contains("947"))
                    {
-                    Thread adjustMeasurementThread = new Thread(this.AutoAdjustAsync947);
+                    Thread adjustMeasurementThread = new Thread(() =>
+                    {
+                        try
+                        {
+                            this.AutoAdjustAsync947();
+                        }
+                        catch (Exception)
+                        {
+                            // already logged by AutoAdjustAsync947
+                        }
+                    });
                     adjustMeasurementThread.Start();
                 }
             }
@@ -2082,9 +2123,9 @@ namespace Velvivel.IC.Lumen
                         try
                         {
                             var response = this.lumenDevice.WriteDataSync(ReadFunctions.VISLampAvailable.ToString());
-                            // Line feeds are not removed here. Only a reply equal to "yes", apart
-                            // from case, carriage returns and quotes, counts as available.
-                            response = response.Replace("\r", "").Replace("\"", "");
+                            // Only a reply equal to "yes", apart from case, carriage returns,
+                            // line feeds and quotes, counts as available.
+                            response = response.Replace("\r", "").Replace("\n", "").Replace("\"", "");
                             value = (response.ToLower() == "yes");
                         }
                         finally
@@ -2127,7 +2168,7 @@ namespace Velvivel.IC.Lumen
                         try
                         {
                             var response = this.lumenDevice.WriteDataSync(ReadFunctions.UVLampAvailable.ToString());
-                            response = response.Replace("\r", "").Replace("\"", "");
+                            response = response.Replace("\r", "").Replace("\n", "").Replace("\"", "");
                             value = (response.ToLower() == "yes");
                         }
                         finally
