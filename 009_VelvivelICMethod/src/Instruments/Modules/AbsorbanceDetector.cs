@@ -194,7 +194,7 @@ namespace Velvivel.IC.Method.Instruments.Modules
                 ReferenceChannelBandwidth = 5,
                 ReferenceChannelWavelength = 254,
                 IntensityLevel = 1f,
-                IntegrationDuration = 250f
+                IntegrationDuration = 247f
             };
             return det;
         }
