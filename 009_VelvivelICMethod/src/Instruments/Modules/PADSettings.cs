@@ -11,8 +11,7 @@ namespace Velvivel.IC.Method.Instruments.Modules
 
     /// <summary>
     /// Pulsed amperometric settings: range code, Duration and a list of profile steps. Duration is
-    /// bounded by the first profile step, so Profile must hold at least one line before Duration is
-    /// validated.
+    /// bounded by the first profile step when Profile holds at least one line.
     /// </summary>
     [Serializable]
     public class PADSettings : PropertyBindingBase, IDataErrorInfo
@@ -134,14 +133,14 @@ namespace Velvivel.IC.Method.Instruments.Modules
 
         /// <summary>
         /// Duration must leave at least 50 ms of the first profile step and never exceed 2000. For
-        /// example, a first step of 300 gives a maximum of 250. Profile[0] throws
-        /// ArgumentOutOfRangeException when Profile is empty.
+        /// example, a first step of 300 gives a maximum of 250. When Profile is empty only the
+        /// 2000 limit applies.
         /// </summary>
         private static bool IsAtMostMaxDuration(PADSettings set)
-            => set.myDuration <= set.Profile[0].Duration - 50 && set.myDuration <= 2000;
+            => (set.Profile.Count == 0 || set.myDuration <= set.Profile[0].Duration - 50) && set.myDuration <= 2000;
 
         private static string ValidateDuration(PADSettings set)
-            => !CheckDuration.All(v => v(set)) ? $"Duration range:  1 - {set.Profile[0].Duration - 50} ms" : string.Empty;
+            => !CheckDuration.All(v => v(set)) ? $"Duration range:  1 - {(set.Profile.Count > 0 ? set.Profile[0].Duration - 50 : 2000)} ms" : string.Empty;
         #endregion
 
         #region DataErrorInfo
@@ -173,7 +172,7 @@ namespace Velvivel.IC.Method.Instruments.Modules
         }
 
         /// <summary>
-        /// Same check as the indexer, without the message. It needs a non-empty Profile.
+        /// Same check as the indexer, without the message.
         /// </summary>
         public bool IsValidDuration() => CheckDuration.All(v => v(this));
 
