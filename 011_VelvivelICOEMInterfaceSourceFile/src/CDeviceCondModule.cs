@@ -35,6 +35,7 @@ namespace Velvivel.IC.OEMInterface.SourceFiles
             // A module whose serial number cannot be read is not created at all.
             if (!this.runCommand(command, ref strSerial))
             {
+                this.m_Usb.Close();
                 throw (new CreateProcessException());
             }
             this.SetDeviceSerialNumber(strSerial);

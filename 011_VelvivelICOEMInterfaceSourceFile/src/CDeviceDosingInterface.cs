@@ -27,6 +27,7 @@ namespace Velvivel.IC.OEMInterface.SourceFiles
             // created.
             if (!this.runCommand(command, ref strSerial))
             {
+                this.m_Usb.Close();
                 throw (new CreateProcessException());
             }
             this.SetDeviceSerialNumber(strSerial);

@@ -27,6 +27,7 @@ namespace Velvivel.IC.OEMInterface.SourceFiles
             // constructor throws.
             if (!this.runCommand(command, ref strSerial))
             {
+                this.m_Usb.Close();
                 throw (new CreateProcessException());
             }
 

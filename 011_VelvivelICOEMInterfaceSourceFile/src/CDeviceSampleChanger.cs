@@ -74,6 +74,7 @@ namespace Velvivel.IC.OEMInterface.SourceFiles
             // service to use.
             if (base.runCommand(command, ref strSN) == false)
             {
+                m_Usb.Close();
                 throw new CreateProcessException();
             }
 
