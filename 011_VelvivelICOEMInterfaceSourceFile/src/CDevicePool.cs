@@ -167,6 +167,14 @@ namespace Velvivel.IC.OEMInterface.SourceFiles
         /// </summary>
         public void deleteDevicePool()
         {
+            // Sub devices are disposed before the root devices, because they share the root's USB object.
+            foreach (var device in m_DeviceList)
+                if (!device.isRootDevice())
+                    device.dispose();
+            foreach (var device in m_DeviceList)
+                if (device.isRootDevice())
+                    device.dispose();
+
             // TrimExcess after Clear releases the backing array of the list, not just its entries.
             m_DeviceList.Clear();
             m_DeviceList.TrimExcess();
