@@ -269,11 +269,13 @@ namespace Velvivel.IC.OEMInterface.SourceFiles
                 xmlReaderSetting.ValidationFlags = xmlReaderSetting.ValidationFlags | System.Xml.Schema.XmlSchemaValidationFlags.ReportValidationWarnings;
                 xmlReaderSetting.ValidationType = ValidationType.Schema;
                 
-                var xmlReader = XmlReader.Create(configFullName, xmlReaderSetting);
                 var configFile = new XmlDocument();
                 // The file is read through this validating reader, so no CONFIG_WRITE is sent
                 // unless the whole document loads.
-                configFile.Load(xmlReader);
+                using (var xmlReader = XmlReader.Create(configFullName, xmlReaderSetting))
+                {
+                    configFile.Load(xmlReader);
+                }
 
                 var rootNode = configFile.DocumentElement;
 
