@@ -436,9 +436,8 @@ namespace Velvivel.IC.OEMInterface.SourceFiles
         /// <returns>True when INDEX trait in the state / error code indicates a valid value.</returns>
         internal static bool HasIndex(int code)
         {
-            // Because GetIndex adds 1, the result equals 0xFF only when the raw index byte is
-            // 0xFE; a raw 0xFF decodes to 256.
-            var result = (GetIndex(code) != 0xFF);
+            // Because GetIndex adds 1, a raw index byte of 0xFF (no index) decodes to 256.
+            var result = (GetIndex(code) != 0xFF + 1);
 
             return result;
         }
