@@ -53,5 +53,31 @@ namespace Velvivel.IC.Tests
                 (control as IDisposable)?.Dispose();
             }
         }
+
+        [Fact]
+        public void AliasDeviceConnectsAgainAfterItWasClosed()
+        {
+            var config = new ConfigurationObject("config", DeviceControl.DeviceTypeEnum.Alias) { DeviceID = "2DABD1D5-BFE6-4227-81A9-27802547EE3E", SerialNumber = "1" };
+            Type deviceType = typeof(ConfigurationObject).Assembly.GetType("Velvivel.IC.RCNet.Alias.AliasDevice", true);
+            var device = (IDisposable)Activator.CreateInstance(deviceType, new object[] { 2, config });
+            MethodInfo initialize = deviceType.GetMethod("InitializeDevice");
+            using (var standIn = StandIns.AliasSampleCenterStandIn.Start())
+            {
+                Environment.SetEnvironmentVariable(global::IC.SampleCenter.SampleCenter.PortNameVariable, standIn.Port);
+                try
+                {
+                    Assert.True((bool)initialize.Invoke(device, new object[] { null }));
+                    // TerminateDevice closes the device; the host's next InitializeDevice opens it again.
+                    deviceType.GetMethod("Close").Invoke(device, new object[] { true });
+
+                    Assert.True((bool)initialize.Invoke(device, new object[] { null }));
+                }
+                finally
+                {
+                    device.Dispose();
+                    Environment.SetEnvironmentVariable(global::IC.SampleCenter.SampleCenter.PortNameVariable, null);
+                }
+            }
+        }
     }
 }

@@ -142,10 +142,11 @@ namespace Velvivel.IC.RCNet.Alias
                     Debug.LogError(1, string.Format("sampleCenter.Disconnect(0).IsConnected={0}", this.aliasInstrumentControl.SampleCenter.IsConnected));
                 }
 
-                // Only the SampleCenter is cleared; the InstrumentControl stays, so Open will not
-                // build a new one, and calls routed through SampleCenter fail until DisposeDevice
-                // runs.
+                // The SampleCenter is cleared and the InstrumentControl released, so a later Open
+                // builds a new one.
                 this.aliasInstrumentControl.SampleCenter = null;
+                this.aliasInstrumentControl.Dispose();
+                this.aliasInstrumentControl = null;
             }
             catch (Exception e)
             {
@@ -268,15 +269,23 @@ namespace Velvivel.IC.RCNet.Alias
                     this.aliasInstrumentControl.SampleCenter.ConnectionChanged += this.SampleCenterConnectionChanged;
 
                     this.aliasInstrumentControl.SampleCenter.Initialize(serialNumber.ToString());
-                    // A connection that fails within the wait leaves the control and its handlers
-                    // in place, so later Open calls keep returning false until the device is
-                    // disposed.
+                    // A connection that fails within the wait releases the control and its
+                    // handlers, so a later Open tries again.
                     if (this.aliasInstrumentControl.SampleCenter.WaitForConnect(30))
                     {
                         retVal = true;
                         // The instrument type is stored with a leading "0" as the firmware reply
                         // type.
                         this.FirmwareReplyType = "0" + this.aliasInstrumentControl.SampleCenter.InstrumentType;
+                    }
+                    else
+                    {
+                        this.aliasInstrumentControl.SampleCenter.StatusChanged -= this.SampleCenterStatusChanged;
+                        this.aliasInstrumentControl.SampleCenter.InstrumentStateChanged -= this.SampleCenterInstrumentStateChanged;
+                        this.aliasInstrumentControl.SampleCenter.ConnectionChanged -= this.SampleCenterConnectionChanged;
+                        this.aliasInstrumentControl.SampleCenter.Dispose();
+                        this.aliasInstrumentControl.Dispose();
+                        this.aliasInstrumentControl = null;
                     }
                 }
             }
@@ -733,9 +742,16 @@ namespace Velvivel.IC.RCNet.Alias
             {
                 // Serializes the queued updates so that two StatusChanged events from this path
                 // never run at the same time.
-                lock (this.lockStatus)
+                try
                 {
-                    this.UpdateScStatusChanged(index, itemId, value, type);
+                    lock (this.lockStatus)
+                    {
+                        this.UpdateScStatusChanged(index, itemId, value, type);
+                    }
+                }
+                catch (Exception ex)
+                {
+                    Debug.LogErrorFormat(1, "{0}", ex);
                 }
             });
 
@@ -911,8 +927,8 @@ namespace Velvivel.IC.RCNet.Alias
                     default:
                         Debug.LogErrorFormat(1, "Unexpected type={0}. Ignoring", itemValueType);
                         Debug.LogFormat(5, string.Format("index: {0}, itemId: {1}, value: {2}, ItemValueType: {3}", index, itemId, value, itemValueType));
-                        // Unknown value types throw on the pool thread, where nothing catches
-                        // them.
+                        // Unknown value types throw on the pool thread, where the queued callback
+                        // logs them.
                         throw new ArgumentOutOfRangeException("itemValueType");
                 }
 
