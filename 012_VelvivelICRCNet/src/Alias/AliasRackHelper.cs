@@ -39,8 +39,8 @@ namespace Velvivel.IC.RCNet.Alias
             try
             {
                 // Only rows A to P match, the rows up to the largest rack's last row. The pattern
-                // is not anchored, so a match anywhere inside the string counts.
-                string pattern = @"(?<loc>(L|R))(?<row>[A-P])(?<col>[0-9]+)";
+                // is anchored, so the whole string must match.
+                string pattern = @"^(?<loc>(L|R))(?<row>[A-P])(?<col>[0-9]+)$";
                 System.Text.RegularExpressions.Match matchLoc = System.Text.RegularExpressions.Regex.Match(locString, pattern);
 
                 if (matchLoc.Success)
@@ -249,7 +249,7 @@ namespace Velvivel.IC.RCNet.Alias
                 if ((col + colPlus) > maxVialInRow)
                 {
                     // return 1.. search fort the next line
-                    if (rowPlus <= rowForRuck.ToCharArray()[0])
+                    if (rowForRuck.Length > 0 && rowPlus <= rowForRuck[0])
                     {
                         // Wraps to column 1 of the next row on the same side, for example LA12
                         // becomes LB1.
