@@ -222,13 +222,13 @@ namespace Velvivel.IC.RCNet.Alias
                     double dValue;
                     if (double.TryParse(Misc.ReplaceDecimalPoint(value != null ? value.ToString() : null), out dValue))
                     {
-                        // Math.Abs is never below 0, so this exclude branch never runs. Only the
-                        // range check below sets the result.
-                        if (Math.Abs(dValue - excludeValue) < 0d && excludeValue > -99999)
+                        // The exclude check runs first; the range check applies only to other
+                        // values.
+                        if (Math.Abs(dValue - excludeValue) <= 0d && excludeValue > -99999)
                         {
                             SetError(control, msg, dMinValue, dMaxValue, excludeValue.ToString());
                         }
-                        if ( dValue < dMinValue || dValue > dMaxValue)
+                        else if ( dValue < dMinValue || dValue > dMaxValue)
                         {
                             SetError(control, msg, dMinValue, dMaxValue);
                         }
