@@ -89,9 +89,10 @@ namespace Velvivel.IC.RCNet.Alias
         public string FormatConfigSettingsXML()
         {
             Helper.Debug.Log(1);
-            // Requires Instrument.FirmwareReplyType to be known to the helper. Unlike
-            // GetConfigOptions, this has no fallback for null.
-            return ReportingHelper.CreateReportingXml<ConfigurationObject>(InstrumentConfigurationsHelper.GetInstrumentByFirmwareReplyType(configDataObject.Instrument.FirmwareReplyType).DisplayType, configDataObject.DeviceName, configDataObject);
+            // Requires Instrument.FirmwareReplyType to be known to the helper. Like
+            // GetConfigOptions, this falls back to "IC" for null.
+            string displayType = configDataObject.Instrument.FirmwareReplyType == null ? "IC" : InstrumentConfigurationsHelper.GetInstrumentByFirmwareReplyType(configDataObject.Instrument.FirmwareReplyType).DisplayType;
+            return ReportingHelper.CreateReportingXml<ConfigurationObject>(displayType, configDataObject.DeviceName, configDataObject);
         }
 
         public void GetAnalyticalResultInfo(int resultNumber, out IRCAnalyticalResultInfo resultConfig)
@@ -312,12 +313,13 @@ namespace Velvivel.IC.RCNet.Alias
         public void SetConfigSettings(string xmlConfigSettings)
         {
             Helper.Debug.Log(1, xmlConfigSettings);
-            // The out parameter replaces configDataObject even when parsing fails, before the
+            // configDataObject is only replaced once parsing succeeds; otherwise the
             // fatal exception is thrown.
-            if (!SerializableHelper.SetXml<ConfigurationObject>(out configDataObject, xmlConfigSettings))
+            if (!SerializableHelper.SetXml<ConfigurationObject>(out ConfigurationObject newConfigDataObject, xmlConfigSettings))
             {
                 throw new RCFatalException("configuration settings are invalid. could not set the configuration settings");
             }
+            configDataObject = newConfigDataObject;
         }
         #endregion Generic Functions
 
@@ -337,7 +339,7 @@ namespace Velvivel.IC.RCNet.Alias
             // this usually happens when an instrument is added for the first time to the system resource manager.
             try
             {
-                // The file is loaded relative to the process working directory. If it is missing
+                // The file is loaded from the assembly's folder. If it is missing
                 // or invalid, the error is logged and an empty array is returned instead of an
                 // exception.
                 string result = GetSampleContainerString();
@@ -356,8 +358,8 @@ namespace Velvivel.IC.RCNet.Alias
         private string GetSampleContainerString()
         {
             System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
-            // The relative path resolves against the current directory, not the assembly location.
-            doc.Load("10VialSampleContainer.xml");
+            // The path resolves against the assembly location, not the current directory.
+            doc.Load(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(typeof(ConfigIF).Assembly.Location), "10VialSampleContainer.xml"));
 
             return doc.InnerXml;
         }
@@ -365,7 +367,7 @@ namespace Velvivel.IC.RCNet.Alias
         private string GetSampleContainerDeviceString()
         {
             System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
-            doc.Load("2Plates10VialsSampleContainerDevice.xml");
+            doc.Load(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(typeof(ConfigIF).Assembly.Location), "2Plates10VialsSampleContainerDevice.xml"));
             return doc.InnerXml;
         }
 
@@ -546,7 +548,7 @@ namespace Velvivel.IC.RCNet.Alias
             // this usually happens when an instrument is added for the first time to the system resource manager.
             try
             {
-                // The same relative-path load as the default container. A failure is logged and
+                // The same assembly-folder load as the default container. A failure is logged and
                 // gives an empty array.
                 string result = GetSampleContainerDeviceString();
 
