@@ -507,10 +507,12 @@ namespace Velvivel.IC.RCNet.Alias
 
 			for (var index = 0; index < injectInfo.Injectors.Length; index++) {
 				Debug.Log(1, $"Injectors[{index}].InjectorTypeID={injectInfo.Injectors[index].InjectorTypeID}");
+				if (injectInfo.Injectors[index].Injection != null) {
 				Debug.Log(1, $"Injectors[{index}].Injection.InjectionVial={injectInfo.Injectors[index].Injection.InjectionVial}");
 				Debug.Log(1, $"Injectors[{index}].Injection.InjectionVolume={injectInfo.Injectors[index].Injection.InjectionVolume}");
 				Debug.Log(1, $"Injectors[{index}].Injection.OnSampleIDMismatch={injectInfo.Injectors[index].Injection.OnSampleIDMismatch}");
 				Debug.Log(1, $"Injectors[{index}].Injection.SampleID={injectInfo.Injectors[index].Injection.SampleID}");
+				}
 
 				if (injectInfo.Injectors[index].NextInjection != null) {
 					Debug.Log(1, $"Injectors[{index}].NextInjection.VolumeSpecified={injectInfo.Injectors[index].NextInjection.VolumeSpecified}");
@@ -574,9 +576,12 @@ namespace Velvivel.IC.RCNet.Alias
 			lock (ResourceProviderLock) {
 				// Invalid XML throws before any field changes, so the previous configuration stays
 				// registered.
-				if (!SerializableHelper.SetXml(out this.configDataObject, xmlConfigSettings)) {
+				var newConfigDataObject = this.configDataObject;
+				if (!SerializableHelper.SetXml(out newConfigDataObject, xmlConfigSettings)) {
 					throw new RCFatalException("configuration settings are invalid. could not set the configuration settings");
 				}
+
+				this.configDataObject = newConfigDataObject;
 
 				// The object is registered under the fixed id "config", and the resource provider
 				// looks it up by that id.

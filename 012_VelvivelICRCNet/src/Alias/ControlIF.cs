@@ -219,9 +219,10 @@ namespace Velvivel.IC.RCNet.Alias {
 		public void DownloadConfigSettings(string xmlConfigSettings) {
 			Debug.Log(Debug.Level.Info, xmlConfigSettings);
 			lock (ConfigurationObjectLock) {
-				if (!SerializableHelper.SetXml(out configDataObject, xmlConfigSettings)) {
+				if (!SerializableHelper.SetXml(out ConfigurationObject newConfigDataObject, xmlConfigSettings)) {
 					throw new RCFatalException("configuration settings are invalid. could not set the configuration settings");
 				}
+				configDataObject = newConfigDataObject;
 			}
 		}
 

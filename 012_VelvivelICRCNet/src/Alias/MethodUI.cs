@@ -245,12 +245,12 @@ namespace Velvivel.IC.RCNet.Alias
                 return;
             }
 
-            // Because configDataObject is an out argument, it is overwritten even when parsing
-            // fails.
-            if (!SerializableHelper.SetXml(out configDataObject, xmlConfigSettings))
+            // configDataObject is replaced only when parsing succeeds.
+            if (!SerializableHelper.SetXml(out ConfigurationObject newConfigDataObject, xmlConfigSettings))
             {
                 throw new RCFatalException("Configuration settings are invalid. could not set the configuration settings");
             }
+            configDataObject = newConfigDataObject;
 
             deviceNamePanel.DeviceName = configDataObject.DeviceName ?? "";
             // SetMethodSettings depends on this lookup through SetBasicMethodSettings.

@@ -346,12 +346,12 @@ namespace Velvivel.IC.RCNet.Alias
 		public void SetConfigSettings(string xmlConfigSettings)
 		{
             Debug.Log(1,xmlConfigSettings);
-			// A failed parse throws. configDataObject is an out argument, so what it holds after a
-			// failure depends on SetXml.
-			if (!SerializableHelper.SetXml(out configDataObject, xmlConfigSettings))
+			// A failed parse throws and leaves configDataObject as it was.
+			if (!SerializableHelper.SetXml(out ConfigurationObject newConfigDataObject, xmlConfigSettings))
 			{
                 throw new RCFatalException("configuration settings are invalid. could not set the configuration settings");
 			}
+			configDataObject = newConfigDataObject;
 		}
 
 		//  Description copied from interface: $DISPLAYNAME
