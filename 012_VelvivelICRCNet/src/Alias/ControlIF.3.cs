@@ -674,8 +674,8 @@ namespace Velvivel.IC.RCNet.Alias
           if (this.methodDataObject.Cooling.CoolingOn && this.methodDataObject.Cooling.CoolingWaitForStableTemp)
           {
             targetCoolingTemp = this.methodDataObject.Cooling.CoolingTemperature;
-            // The lock on DataObjectLock is held for the whole wait, so other code that takes this
-            // lock blocks until the cooling reaches the target.
+            // The lock on DataObjectLock is released during each sleep, so other code that takes
+            // this lock can run while the cooling approaches the target.
             currectCoolingTemp = (int)this.SafeStatusDataObject.AliasModuleStatusList.First().CoolingTemperature;
             // Polls every 2 seconds while the temperature is above the target. There is no
             // timeout, and the method data is read again on each pass, so a target changed during
@@ -683,7 +683,15 @@ namespace Velvivel.IC.RCNet.Alias
             while (currectCoolingTemp > targetCoolingTemp)
             {
               Debug.Log(DebugCategory.TimerControlIF, $"current Temperature {currectCoolingTemp} > target Temperature {targetCoolingTemp}");
-              Thread.Sleep(2000);
+              Monitor.Exit(DataObjectLock);
+              try
+              {
+                Thread.Sleep(2000);
+              }
+              finally
+              {
+                Monitor.Enter(DataObjectLock);
+              }
               targetCoolingTemp = this.methodDataObject.Cooling.CoolingTemperature;
               currectCoolingTemp = (int)this.SafeStatusDataObject.AliasModuleStatusList.First().CoolingTemperature;
             }
