@@ -12,11 +12,11 @@ namespace Velvivel.IC.RCNet.Alias
     public class InjectorDataObject : BaseDataObject
     {
         /// <summary>
-        /// The default is MaintainCurrent (2), but the limit is Inject..Fill (0..1). So the default
-        /// value fails ValidateValueFromGUI's range check.
+        /// The default is MaintainCurrent (2), and the limit is Inject..MaintainCurrent (0..2). So the default
+        /// value passes ValidateValueFromGUI's range check.
         /// </summary>
         private const int InjectorPositionDefault = (int)InjectorPositionEnum.MaintainCurrent;
-        private const int InjectorPositionMax = (int)InjectorPositionEnum.Fill;
+        private const int InjectorPositionMax = (int)InjectorPositionEnum.MaintainCurrent;
         private const int InjectorPositionMin = (int)InjectorPositionEnum.Inject;
 
         /// <summary>
