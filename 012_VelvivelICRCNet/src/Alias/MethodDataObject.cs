@@ -138,7 +138,7 @@ namespace Velvivel.IC.RCNet.Alias
         /// <summary>
         /// The child objects are shared by reference, not cloned, so edits to one method's Cooling
         /// show up in the other. TimeProgram gets a new list but holds the same entries.
-        /// FirmwareReplyType, UsePostTime and ResourceId are not copied.
+        /// ResourceId is not copied.
         /// </summary>
         public void CopyFrom(MethodDataObject methodDataObject)
         {      
@@ -156,6 +156,8 @@ namespace Velvivel.IC.RCNet.Alias
                 TimeProgram.Add(TimeEntry);
             }
             TimeTableMethod = methodDataObject.TimeTableMethod;
+            FirmwareReplyType = methodDataObject.FirmwareReplyType;
+            UsePostTime = methodDataObject.UsePostTime;
         }
 
         /// <summary>
