@@ -299,6 +299,7 @@ namespace Velvivel.IC.RCNet.Alias
             if (methodDataObject.DefaultMethod)
             {
                 methodDataObject.DefaultMethod = false;
+                lastValidMethod = xmlMethodSettings;
             }
             else if (!ValidateMethod())
             {
@@ -366,6 +367,7 @@ namespace Velvivel.IC.RCNet.Alias
                 SetBasicMethodSettings();
 
                 SetCoolingMethodSettings(methodDataObject);
+                checkBoxCompressorOn.Checked = methodDataObject.Compressor.CompressorOn;
                 SetInjectorMethodSettings(methodDataObject);
                 string errorMessage;
                 // SetTimeTableSettings also returns true when no racks are present. In that case
@@ -691,7 +693,9 @@ namespace Velvivel.IC.RCNet.Alias
                     bool isTimeTableDirty = checkBoxCoolingOn.Checked != methodDataObject.Cooling.CoolingOn ||
                                       checkBoxCompressorOn.Checked != methodDataObject.Compressor.CompressorOn ||
                                       Int32.Parse(textBoxCoolingTemperature.Text) != methodDataObject.Cooling.CoolingTemperature ||
-                                      comboBoxInjectorPosition.SelectedIndex != methodDataObject.Injector.InjectorPosition;
+                                      comboBoxInjectorPosition.SelectedIndex != methodDataObject.Injector.InjectorPosition ||
+                                      checkBoxWaitForStableTemp.Checked != methodDataObject.Cooling.CoolingWaitForStableTemp ||
+                                      timeTableUI1.Dirty;
 
 
                     SetDirty(isTimeTableDirty);
@@ -797,6 +801,7 @@ namespace Velvivel.IC.RCNet.Alias
         {           
             checkBoxCoolingOn.Checked = method.Cooling.CoolingOn;
             textBoxCoolingTemperature.Text = method.Cooling.CoolingTemperature.ToString(CultureInfo.CurrentCulture);
+            checkBoxWaitForStableTemp.Checked = method.Cooling.CoolingWaitForStableTemp;
             textBoxCoolingTemperature.Enabled = method.Cooling.CoolingOn;
         }       
         
@@ -925,9 +930,12 @@ namespace Velvivel.IC.RCNet.Alias
                 }
 
                 // The limits are inclusive: 4 and 22 pass, while 3 or 23 show the range message.
-                // Empty text fails without a message. Non-numeric text throws FormatException from
-                // Parse.
-                int coolingTemperature = Int32.Parse(textBoxCoolingTemperature.Text) ;
+                // Empty or non-numeric text fails without a message.
+                int coolingTemperature;
+                if (!Int32.TryParse(textBoxCoolingTemperature.Text, out coolingTemperature))
+                {
+                    return false;
+                }
 
                 if (coolingTemperature > 22 || coolingTemperature < 4)
                 {
