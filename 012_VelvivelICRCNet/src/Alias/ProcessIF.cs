@@ -413,8 +413,8 @@ namespace Velvivel.IC.RCNet.Alias
 
         /// <summary>
         /// Checks a rack position in the form side, row, column, such as "LB3": L or R, a row
-        /// letter A–P, then digits 1–9. The match is not anchored, so it can succeed on a
-        /// substring. Empty input is accepted as valid.
+        /// letter A–P, then a column number starting at 1. The match is anchored, so the whole
+        /// string must fit. Empty input is accepted as valid.
         /// </summary>
         public bool ValidateVial(string injectorID, string vial, out string error)
         {
@@ -429,8 +429,8 @@ namespace Velvivel.IC.RCNet.Alias
 
             try
             {
-                // [1-9]+ excludes 0 as a digit, so columns such as 10 cannot match in full.
-                var pattern = @"(?<loc>(L|R))(?<row>[A-P])(?<col>[1-9]+)";
+                // The column has no leading zero, so multi-digit columns such as 10 match in full.
+                var pattern = @"\A(?<loc>(L|R))(?<row>[A-P])(?<col>[1-9][0-9]*)\z";
                 //first we check if the string format is corrrect
                 var match = Regex.Match(vial,pattern);
                 if (!match.Success)
