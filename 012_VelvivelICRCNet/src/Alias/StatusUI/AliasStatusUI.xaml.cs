@@ -238,7 +238,7 @@ namespace Velvivel.IC.RCNet.Alias.StatusUI
 			}
 			else if (e.Command == CommandLibrary.CommandAliasCoolingOn || e.Command == CommandLibrary.CommandAliasCoolingOff)
 			{
-				e.CanExecute = coolingIsOn & helper.IsControlAllowed & isIdle;
+				e.CanExecute = (e.Command == CommandLibrary.CommandAliasCoolingOn ? !coolingIsOn : coolingIsOn) & helper.IsControlAllowed & isIdle;
 			}
 			else if (e.Command == CommandLibrary.CommandAliasReset || e.Command == CommandLibrary.CommandAliasInjectorFill ||
 				e.Command == CommandLibrary.CommandAliasInjectorInject || e.Command == CommandLibrary.CommandAliasCompressorOn ||
@@ -438,6 +438,10 @@ namespace Velvivel.IC.RCNet.Alias.StatusUI
 			{
 				// Both rack types must be set, since Enum.Parse throws on null. The Assign command
 				// checks only control and idle state.
+				if (string.IsNullOrEmpty(leftTrayType) || string.IsNullOrEmpty(rightTrayType))
+				{
+					return;
+				}
 				var trayDataSource = new AliasTrayDataSource()
 				{
 					//initialize tray data here
