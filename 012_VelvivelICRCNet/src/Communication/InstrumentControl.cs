@@ -229,7 +229,7 @@ namespace Velvivel.IC.RCNet.Communication
         {
             get
             {
-                // The module list is built once and cached, and later changes to
+                // The module list is built once per connection and cached, and other changes to
                 // InstrumentsDictionary are not picked up. It returns null while
                 // InstrumentsDictionary is null and keeps trying on each call until a dictionary
                 // is present.
@@ -447,6 +447,8 @@ namespace Velvivel.IC.RCNet.Communication
                         // every forwarded event.
                         this.InstrumentID   = (int)this.ConnectionType;
                         this.DeviceID       = deviceID;
+                        this.mModulesDictionary    = null;
+                        this.mMSBDevicesDictionary = null;
 
                         switch (connectionType)
                         {
