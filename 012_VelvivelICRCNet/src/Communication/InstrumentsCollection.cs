@@ -32,7 +32,7 @@ namespace Velvivel.IC.RCNet.Communication
                 {
                     // Null values come from ids that were looked up but never added, so they are
                     // skipped here.
-                    if (item.Value.InstrumentsDictionary == null)
+                    if (item.Value?.InstrumentsDictionary == null)
                     {
                         continue;
                     }
@@ -61,7 +61,17 @@ namespace Velvivel.IC.RCNet.Communication
                         };
                     // The key is the integer value of the connection type, so there is at most one
                     // controller per type. Adding the same type twice makes Add throw.
-                    InstrumentControlDictionary.Add((int) connectionType, instrumentControl);
+                    var copy = new Dictionary<int, InstrumentControl>(InstrumentControlDictionary);
+                    if (copy.TryGetValue((int) connectionType, out var existing) && existing == null)
+                    {
+                        copy[(int) connectionType] = instrumentControl;
+                    }
+                    else
+                    {
+                        copy.Add((int) connectionType, instrumentControl);
+                    }
+
+                    InstrumentControlDictionary = copy;
                 }
             }
 
@@ -73,7 +83,10 @@ namespace Velvivel.IC.RCNet.Communication
         {
             lock (lockInstrumentControlDictionary)
             {
-                InstrumentControlDictionary?.Clear();
+                if (InstrumentControlDictionary != null)
+                {
+                    InstrumentControlDictionary = new Dictionary<int, InstrumentControl>();
+                }
             }
         }
 
