@@ -486,11 +486,20 @@ namespace Velvivel.IC.RCNet.EluentPM
           if (Thread.CurrentThread.Name == null) Thread.CurrentThread.Name = $"AttemptConnect DeviceNum={DeviceNum}";
           try
           {
-            // The control device and its event subscriptions are created once only. A repeated
-            // InitializeDevice reuses the existing object and its handlers.
+            // The control device is created once only. A repeated InitializeDevice reuses the
+            // existing object and hooks its handlers again, without subscribing them twice.
             if (eluentPMControlDevice == null)
             {
               eluentPMControlDevice = new EluentPMControlDevice(DeviceNum, configDataObject);
+            }
+
+            {
+              eluentPMControlDevice.StateChangedEvent -= EluentPMControlDevice_StateChangedEvent;
+              eluentPMControlDevice.DosinoStatusChangedEvent -= EluentPMControlDevice_DosinoStatusChangedEvent;
+              eluentPMControlDevice.DosinoStateChangedEvent -= EluentPMControlDevice_DosinoStateChangedEvent;
+              eluentPMControlDevice.StatusChangedEvent -= EluentPMControlDevice_StatusChangedEvent;
+              eluentPMControlDevice.ConnectionChangedEvent -= EluentPMControlDevice_ConnectionChangedEvent;
+              eluentPMControlDevice.CustomLogError -= EluentPMControlDevice_CustomLogError;
               eluentPMControlDevice.StateChangedEvent += EluentPMControlDevice_StateChangedEvent;
               eluentPMControlDevice.DosinoStatusChangedEvent += EluentPMControlDevice_DosinoStatusChangedEvent;
               eluentPMControlDevice.DosinoStateChangedEvent += EluentPMControlDevice_DosinoStateChangedEvent;
@@ -3256,6 +3265,11 @@ namespace Velvivel.IC.RCNet.EluentPM
       Debug.Log(1, $"DeviceNum={DeviceNum}");
       // Called again on each successful reconnect, which starts another run-state thread while any
       // earlier one keeps running.
+      lock (ThreadStateUpdateLock)
+      {
+        stopProcessRunStateThread = false;
+      }
+
       runStateUpdateThread = new Thread(ProcessRunStateChanges)
       {
         Name = $"RunStateUpdateThread DeviceNum={DeviceNum}",
