@@ -55,6 +55,27 @@ namespace Velvivel.IC.Tests
         }
 
         [Fact]
+        public void EluentPMRecordMessageResponseLeavesTheModuleRunningAtIdle()
+        {
+            var config = new ConfigurationObject("config", DeviceControl.DeviceTypeEnum.EluentPM) { DeviceID = "7FF04027-0A02-428A-90F9-945FCCC460E5", DeviceName = "941 Eluent Production Module" };
+            var device = new EluentPMControlDevice(1, config);
+            var states = new List<DeviceState>();
+            device.StateChangedEvent += (s, e) => states.Add(e.State);
+            // Level sensor 1 runs under a method whose action only records a message (GetMethod marks the slot
+            // initialised; its monitoring action stays DisplayMessage, what "Record message" maps to) ...
+            object slot = ((Array)typeof(EluentPMControlDevice).GetField("EluentPMStateList", Any).GetValue(device)).GetValue(0);
+            slot.GetType().GetProperty("Initialized", Any).SetValue(slot, true);
+
+            // ... the module reports that the sensor responded ...
+            typeof(EluentPMControlDevice).GetMethod("EluentProductionModule_StatusChanged", Any).Invoke(device, new object[] { null,
+                new EluentPMStatusChangedEventArgs { Index = 1, ItemId = DeviceProperty.EluentProductionModuleMonitoringActionRecordMessage, Value = "Level sensor 1 responded." } });
+            // ... and the run ends: going idle neither stops the module nor reports it failed.
+            device.SetupIdleMode();
+
+            Assert.DoesNotContain(DeviceState.ERROR, states);
+        }
+
+        [Fact]
         public void AliasDeviceConnectsAgainAfterItWasClosed()
         {
             var config = new ConfigurationObject("config", DeviceControl.DeviceTypeEnum.Alias) { DeviceID = "2DABD1D5-BFE6-4227-81A9-27802547EE3E", SerialNumber = "1" };

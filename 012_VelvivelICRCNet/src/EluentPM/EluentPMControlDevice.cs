@@ -1272,7 +1272,14 @@ namespace Velvivel.IC.RCNet.EluentPM
                 ThreadPool.QueueUserWorkItem(
                     delegate
                     {
-                        UpdateEluentPMStatusChanged(instrumentID, deviceID, index, itemId, value, type);
+                        try
+                        {
+                            UpdateEluentPMStatusChanged(instrumentID, deviceID, index, itemId, value, type);
+                        }
+                        catch (Exception ex)
+                        {
+                            Debug.LogErrorFormat(1, "{0}", ex);
+                        }
                     });
             }
             catch (Exception e)
@@ -1424,7 +1431,9 @@ namespace Velvivel.IC.RCNet.EluentPM
             try
             {
                 Debug.Log(1, "Create new instance of icControl");
-                // A fresh InstrumentControl is created on every call.
+                // A fresh InstrumentControl is created on every call; the previous one is released
+                // first.
+                DisposeEluentPM();
                 eluentPMControl = new InstrumentControl
                 {
                     ConnectionType = ConnectionType.USB_TopDown
@@ -2661,10 +2670,12 @@ namespace Velvivel.IC.RCNet.EluentPM
         private void ReportRecordMessage(int index, string value, EluentLevelSensor.ProductionMode productionMode)
         {
             EluentPMErrorMessage = value;
-            // The finish flag is set for every record-message response before the action is
-            // examined. The next ExecuteFinishDetermination therefore stops the module whatever
-            // the configured action.
-            EluentPMFinishDetermination = true;
+            // The finish flag is set only for the abort and complete actions, so the next
+            // ExecuteFinishDetermination stops the module for those actions alone.
+            if (EluentPMStateList[index].MonitoringAction != EluentLevelSensor.MonitoringAction.DisplayMessage && EluentPMStateList[index].MonitoringAction != EluentLevelSensor.MonitoringAction.RecordMessage)
+            {
+                EluentPMFinishDetermination = true;
+            }
             Debug.Log(5, "EluentPMDeterminationRunning.EluentPMRecordMessage=" + EluentPMRecordMessage);
 
             if (EluentPMStateList[index].Initialized == false)
