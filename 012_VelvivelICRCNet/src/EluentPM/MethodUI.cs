@@ -1051,7 +1051,10 @@ namespace Velvivel.IC.RCNet.EluentPM
 
         // Doubles are compared with a tolerance of 0.001. For example, 1.0004 against a stored 1.0
         // is not dirty, but 1.002 is. Timetable edits count too, through timeTableUI1.Dirty.
-        bool dirty =
+        bool dirty;
+        try
+        {
+        dirty =
           this.checkBoxSensor1On.Checked != this.methodDataObject.Sensors[0].Active ||
           this.checkBoxSensor2On.Checked != this.methodDataObject.Sensors[1].Active ||
           this.checkBoxSensor3On.Checked != this.methodDataObject.Sensors[2].Active ||
@@ -1089,6 +1092,13 @@ namespace Velvivel.IC.RCNet.EluentPM
 
           // Timetable settings changed
           this.timeTableUI1.Dirty;
+        }
+        catch (Exception ex) when (ex is FormatException || ex is OverflowException)
+        {
+          this.SetMethodValid(false);
+          this.EnableDisableControls();
+          return;
+        }
 
         // SetDirty raises DirtyEvent only when the flag actually changes.
         this.SetDirty(dirty);
@@ -1122,8 +1132,13 @@ namespace Velvivel.IC.RCNet.EluentPM
         return false;
       }
 
-      // Both EluentLevelSensors and Modes must have an entry at this index, or the indexer throws.
-      // sensor.Index is 1-based, so list position 0 must carry Index 1.
+      // Both EluentLevelSensors and Modes must have an entry at this index, or the module counts
+      // as missing. sensor.Index is 1-based, so list position 0 must carry Index 1.
+      if (index >= this.EluentPModule.EluentLevelSensors.Count || index >= this.EluentPModule.Modes.Count)
+      {
+        return false;
+      }
+
       EluentLevelSensor sensor = this.EluentPModule.EluentLevelSensors[index];
       EluentPModule.EluentPMMode mode = this.EluentPModule.Modes[index];
 
@@ -1458,11 +1473,11 @@ namespace Velvivel.IC.RCNet.EluentPM
           return;
         }
 
-        // Throws when the index is past the configured sensors or modes. For example, with Count
-        // 2, index 2 gives 2 - 1 < 2 and throws.
+        // Returns when the index is past the configured sensors, and throws when it is past the
+        // configured modes. For example, with Count 2, index 2 gives 2 - 1 < 2.
         if (this.EluentPModule.EluentLevelSensors.Count - 1 < index)
         {
-          throw new Exception($"EluentPModule.EluentLevelSensors.Count={this.EluentPModule.EluentLevelSensors.Count}, index={index}");
+          return;
         }
 
         if (this.EluentPModule.Modes.Count - 1 < index)
@@ -1966,7 +1981,7 @@ namespace Velvivel.IC.RCNet.EluentPM
       if (!returnResult)
       {
         ShowMessage(result, MessageBoxIcon.Error);
-        return true;
+        return false;
       }
 
       // Warnings are shown even when the configuration check passed.
