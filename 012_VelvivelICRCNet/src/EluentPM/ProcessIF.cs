@@ -425,7 +425,7 @@ namespace Velvivel.IC.RCNet.EluentPM
 
         public void SetDeviceRuntime(double deviceRuntime)
         {
-            DeviceRunTimeInSeconds = 0;
+            DeviceRunTimeInSeconds = deviceRuntime;
         }
 
         /// <summary>
