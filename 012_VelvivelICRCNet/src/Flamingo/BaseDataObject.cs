@@ -168,12 +168,11 @@ namespace Velvivel.IC.RCNet.Flamingo
                     double dValue;
                     if (double.TryParse((value?.ToString()).ReplaceDecimalPoint(), out dValue))
                     {
-                        // Math.Abs(...) < 0 is never true, so the exclude-value branch below never
-                        // runs for floats.
-                        if (Math.Abs(dValue - excludeValue) < 0 && excludeValue > -99999)
+                        // -99999 means no exclude value, so a float equal to the excluded value
+                        // is rejected only when an ExcludeAttribute is set.
+                        if (Math.Abs(dValue - excludeValue) < double.Epsilon && excludeValue > -99999)
                             SetError(control, description, minOut, maxOut, excludeValue.ToString());
-
-                        if (dValue < minOut || dValue > maxOut)
+                        else if (dValue < minOut || dValue > maxOut)
                             SetError(control, description, minOut, maxOut, "");
                         else
                         {
