@@ -831,12 +831,13 @@ namespace Velvivel.IC.RCNet.Flamingo
         }
 
         /// <summary>
-        /// Dirty is recomputed rather than set, so undoing an edit clears it again.
+        /// Dirty stays set once any edit has set it, and otherwise is computed from the serial
+        /// number, name and stirrer.
         /// </summary>
         private void SettingChanged(object sender, EventArgs e)
         {
             this.EnableDisableControls();
-            this.Dirty = this.IsConfigChanged();
+            this.Dirty = this.Dirty || this.IsConfigChanged();
         }
 
         private void buttonConfigureMSB1_Click(object sender, EventArgs e)
@@ -969,6 +970,8 @@ namespace Velvivel.IC.RCNet.Flamingo
                 {
                     this.configurationObject.Dosinos[index].DeviceID = index + 1;
                 }
+
+                this.Dirty = true;
             }
 
             // A form shown with ShowDialog is not disposed when it closes, so it is disposed here.
