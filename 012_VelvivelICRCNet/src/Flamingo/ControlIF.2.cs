@@ -770,6 +770,7 @@ namespace Velvivel.IC.RCNet.Flamingo
 			{
 				Debug.LogError(1, e.Message);
 				rackPosition = 0;
+				throw;
 			}
 
 			Debug.Log(1,
