@@ -499,6 +499,8 @@ namespace Velvivel.IC.RCNet.Flamingo
                     {
                         if (c == 'p')
                             mask = mask + "1";
+                        else if (!string.IsNullOrEmpty(mask) && (c == '0' || c == '1'))
+                            mask = mask + "0";
                     }
                     else
                     {
