@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Collections;
+using System.Reflection;
 
 namespace Velvivel.IC.RCNet.Flamingo.DataBinding
 {
@@ -10,7 +11,7 @@ namespace Velvivel.IC.RCNet.Flamingo.DataBinding
         #region Method
         /// <summary>
         /// Descriptors are matched to enum values by position: descriptor idx describes
-        /// Enum.GetValues()[idx], in declaration order. With a null descriptor list nothing is
+        /// the idx-th enum member, in declaration order. With a null descriptor list nothing is
         /// added. The method always returns true.
         /// </summary>
         public static bool ConvertEnumForBinding(List<EnumerationValue> results, Enum enumeration, List<EnumerationDescriptor> enumerationDescriptor)
@@ -18,7 +19,7 @@ namespace Velvivel.IC.RCNet.Flamingo.DataBinding
             bool useDescription = false;
 
             // Only the type of the enumeration argument is used; its value does not matter.
-            Array enumValues = Enum.GetValues(enumeration.GetType());
+            Array enumValues = enumeration.GetType().GetFields(BindingFlags.Public | BindingFlags.Static).Select(f => f.GetValue(null)).ToArray();
 
             if (enumerationDescriptor!=null && enumerationDescriptor.Count > 0)
                 useDescription = true;
