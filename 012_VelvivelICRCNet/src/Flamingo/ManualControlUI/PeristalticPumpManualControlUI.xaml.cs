@@ -5,6 +5,7 @@ using Agilent.RapidControl.UI.StatusInterfaces;
 
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -146,7 +147,7 @@ namespace Velvivel.IC.RCNet.Flamingo.ManualControlUI
 
             // Parsing writes straight into _rate, so a successful Apply also changes what the Rate
             // property returns.
-            if (!int.TryParse(textBox_PeristalticPump_Rate.Text, out _rate))
+            if (!int.TryParse(textBox_PeristalticPump_Rate.Text, NumberStyles.Integer | NumberStyles.AllowThousands, CultureInfo.CurrentCulture, out _rate))
             {
                 return;
             }
