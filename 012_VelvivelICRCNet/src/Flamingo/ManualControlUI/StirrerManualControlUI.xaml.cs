@@ -8,6 +8,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Diagnostics;
 using System.ComponentModel;
+using System.Globalization;
 
 using Agilent.RapidControl.UI.StatusInterfaces;
 using Agilent.RapidControl.Types;
@@ -122,7 +123,7 @@ namespace Velvivel.IC.RCNet.Flamingo.ManualControlUI
 
             // Parses into the backing field directly, so the Rate setter does not rewrite the text
             // box with the value just typed. If the text does not parse, nothing is sent.
-            if (!Int32.TryParse(this.textBox_Stirrer_Rate.Text, out rate))
+            if (!Int32.TryParse(this.textBox_Stirrer_Rate.Text, NumberStyles.Integer | NumberStyles.AllowThousands, CultureInfo.CurrentCulture, out rate))
                 return;
 
             ic.OnOff onOff = ic.OnOff.On;
