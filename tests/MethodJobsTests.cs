@@ -213,6 +213,27 @@ namespace Velvivel.IC.Tests
         }
 
         [Fact]
+        public void FlamingoMethodUIWithAClearedRateBoxTakesACheckBoxClickAndStaysInvalid()
+        {
+            var config = new ConfigurationObject("config", DeviceControl.DeviceTypeEnum.Flamingo) { DeviceID = "27C61BC6-86DC-4800-A796-E0DD5B603F7B" };
+            config.Instrument.FirmwareReplyType = "0858.0010";
+            config.Instrument.RackCode = 1;
+            SerializableHelper.GetXml(config, out string configXml);
+            new Velvivel.IC.RCNet.Flamingo.ProcessIF().GetDefaultMethodSettings(out string xml);
+            using (var ui = new Velvivel.IC.RCNet.Flamingo.MethodUI())
+            {
+                ((IRCUIMethodBase)ui).SetConfigSettings(configXml);
+                ((IRCUIMethodBase)ui).SetMethodSettings(xml);
+
+                // The user empties the pump rate box, then ticks the stirrer.
+                Field<TextBox>(ui, "textBoxPerPumpRate").Text = "";
+                Field<CheckBox>(ui, "checkBoxStirrerOn").Checked = true;
+
+                Assert.False((bool)ui.GetType().GetMethod("IsMethodValid", Any).Invoke(ui, null));
+            }
+        }
+
+        [Fact]
         public void AliasMethodReportHasARowPerTimetableEntry()
         {
             var config = new ConfigurationObject("config", DeviceControl.DeviceTypeEnum.Alias) { DeviceID = "2DABD1D5-BFE6-4227-81A9-27802547EE3E" };

@@ -478,12 +478,20 @@ namespace Velvivel.IC.RCNet.Flamingo
                     // time table reports edits. Reverting an edit makes it clean again; for
                     // example, rate text "5" against a stored rate of 5 gives Abs(0) > 0, which is
                     // false.
+                    int perPumpRate;
+                    int stirrerRate;
+                    if (!Int32.TryParse(textBoxPerPumpRate.Text, out perPumpRate) ||
+                        !Int32.TryParse(textBoxStirrerRate.Text, out stirrerRate))
+                    {
+                        SetMethodValid(false);
+                        return;
+                    }
                     var timeTableUIDirty = timeTableUI1.Dirty;
                     var dirty = checkBoxPerPumpOn.Checked != methodDataObject.PeristalticPump.PerPumpOn ||
-                                Math.Abs(Int32.Parse(textBoxPerPumpRate.Text) - methodDataObject.PeristalticPump.PerPumpRate) >
+                                Math.Abs(perPumpRate - methodDataObject.PeristalticPump.PerPumpRate) >
                                 0 ||
                                 checkBoxStirrerOn.Checked != methodDataObject.Stirrer.StirrerOn ||
-                                Math.Abs(Int32.Parse(textBoxStirrerRate.Text) - methodDataObject.Stirrer.StirrerRate) >
+                                Math.Abs(stirrerRate - methodDataObject.Stirrer.StirrerRate) >
                                 0 ||
                             timeTableUIDirty;
                     // The method is considered valid whenever the field that just changed passes
