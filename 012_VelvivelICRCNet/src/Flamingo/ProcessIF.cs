@@ -303,7 +303,7 @@ namespace Velvivel.IC.RCNet.Flamingo
 
         public void SetDeviceRuntime(double deviceRuntime)
         {
-            DeviceRunTimeInSeconds = 0;
+            DeviceRunTimeInSeconds = deviceRuntime;
         }
 
         public void SetMethodSettings(string xmlMethodSettings)
