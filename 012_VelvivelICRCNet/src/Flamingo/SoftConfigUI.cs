@@ -89,10 +89,10 @@ namespace Velvivel.IC.RCNet.Flamingo {
             this.configurationObject.Instrument.ExternalPositionRinsingDisposalDepth = int.Parse(this.textBoxExternalPositionRinsingDisposalDepth.Text);
             this.configurationObject.Instrument.ExternalPositionDilutionSpecialDepth = int.Parse(this.textBoxExternalPositionDilutionSpecialDepth.Text);
             this.configurationObject.Instrument.ExternalPositionDilutionStandardDepth = int.Parse(this.textBoxExternalPositionDilutionStandardDepth.Text);
-            this.configurationObject.Instrument.ExternalPositionRinsingRinseAngle = double.Parse(this.textBoxExternalPositionRinsingRinseAngle.Text, CultureInfo.CurrentCulture);
-            this.configurationObject.Instrument.ExternalPositionRinsingDisposalAngle = double.Parse(this.textBoxExternalPositionRinsingDisposalAngle.Text, CultureInfo.CurrentCulture);
-            this.configurationObject.Instrument.ExternalPositionDilutionSpecialAngle = double.Parse(this.textBoxExternalPositionDilutionSpecialAngle.Text, CultureInfo.CurrentCulture);
-            this.configurationObject.Instrument.ExternalPositionDilutionStandardAngle = double.Parse(this.textBoxExternalPositionDilutionStandardAngle.Text, CultureInfo.CurrentCulture);
+            this.configurationObject.Instrument.ExternalPositionRinsingRinseAngle = double.Parse(this.textBoxExternalPositionRinsingRinseAngle.Text.ReplaceDecimalPoint(), CultureInfo.CurrentCulture);
+            this.configurationObject.Instrument.ExternalPositionRinsingDisposalAngle = double.Parse(this.textBoxExternalPositionRinsingDisposalAngle.Text.ReplaceDecimalPoint(), CultureInfo.CurrentCulture);
+            this.configurationObject.Instrument.ExternalPositionDilutionSpecialAngle = double.Parse(this.textBoxExternalPositionDilutionSpecialAngle.Text.ReplaceDecimalPoint(), CultureInfo.CurrentCulture);
+            this.configurationObject.Instrument.ExternalPositionDilutionStandardAngle = double.Parse(this.textBoxExternalPositionDilutionStandardAngle.Text.ReplaceDecimalPoint(), CultureInfo.CurrentCulture);
 
             SerializableHelper.GetXml(this.configurationObject, out xmlConfigSettings);
             Debug.Log((int)Category.Trace, xmlConfigSettings);
@@ -406,7 +406,7 @@ namespace Velvivel.IC.RCNet.Flamingo {
             // The swing request is built and sent before the lift request, and every subscriber
             // receives them in that order.
             var currentPositionAngleCommandParams = new List<CommandParam> { 
-                new CommandParam(505, double.Parse(this.textBoxCurrentPositionAngle.Text, CultureInfo.CurrentCulture), CommandParam.ParamValueType.Float)
+                new CommandParam(505, double.Parse(this.textBoxCurrentPositionAngle.Text.ReplaceDecimalPoint(), CultureInfo.CurrentCulture), CommandParam.ParamValueType.Float)
             };
             string currentPositionAngleRequest;
             SerializableHelper.GetXml(new DirectCommand(Guid.Empty, "Swing", 0, 0, currentPositionAngleCommandParams), out currentPositionAngleRequest);
