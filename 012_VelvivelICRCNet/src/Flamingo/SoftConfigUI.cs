@@ -355,12 +355,12 @@ namespace Velvivel.IC.RCNet.Flamingo {
             if (this.textBoxExternalPositionRinsingDisposalDepth.Text != this.configurationObject.Instrument.ExternalPositionRinsingDisposalDepth.ToString()) return true;
             if (this.textBoxExternalPositionDilutionSpecialDepth.Text != this.configurationObject.Instrument.ExternalPositionDilutionSpecialDepth.ToString()) return true;
             if (this.textBoxExternalPositionDilutionStandardDepth.Text != this.configurationObject.Instrument.ExternalPositionDilutionStandardDepth.ToString()) return true;
-            // Value throws if the stored angle is null, even though RefreshConfigurationSettings
-            // tolerates a missing angle.
-            if (this.textBoxExternalPositionRinsingRinseAngle.Text != this.configurationObject.Instrument.ExternalPositionRinsingRinseAngle.Value.ToString(CultureInfo.CurrentCulture)) return true;
-            if (this.textBoxExternalPositionRinsingDisposalAngle.Text != this.configurationObject.Instrument.ExternalPositionRinsingDisposalAngle.Value.ToString(CultureInfo.CurrentCulture)) return true;
-            if (this.textBoxExternalPositionDilutionSpecialAngle.Text != this.configurationObject.Instrument.ExternalPositionDilutionSpecialAngle.Value.ToString(CultureInfo.CurrentCulture)) return true;
-            if (this.textBoxExternalPositionDilutionStandardAngle.Text != this.configurationObject.Instrument.ExternalPositionDilutionStandardAngle.Value.ToString(CultureInfo.CurrentCulture)) return true;
+            // A missing stored angle compares as empty text, as RefreshConfigurationSettings
+            // tolerates it.
+            if (this.textBoxExternalPositionRinsingRinseAngle.Text != Convert.ToString(this.configurationObject.Instrument.ExternalPositionRinsingRinseAngle, CultureInfo.CurrentCulture)) return true;
+            if (this.textBoxExternalPositionRinsingDisposalAngle.Text != Convert.ToString(this.configurationObject.Instrument.ExternalPositionRinsingDisposalAngle, CultureInfo.CurrentCulture)) return true;
+            if (this.textBoxExternalPositionDilutionSpecialAngle.Text != Convert.ToString(this.configurationObject.Instrument.ExternalPositionDilutionSpecialAngle, CultureInfo.CurrentCulture)) return true;
+            if (this.textBoxExternalPositionDilutionStandardAngle.Text != Convert.ToString(this.configurationObject.Instrument.ExternalPositionDilutionStandardAngle, CultureInfo.CurrentCulture)) return true;
 
             return false;
         }

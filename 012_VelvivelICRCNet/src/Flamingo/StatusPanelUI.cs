@@ -539,10 +539,10 @@ namespace Velvivel.IC.RCNet.Flamingo
             if (this.textBoxExternalPositionDilutionSpecialDepth.Text != this.configurationObject.Instrument.ExternalPositionDilutionSpecialDepth.ToString()) return true;
             if (this.textBoxExternalPositionDilutionStandardDepth.Text != this.configurationObject.Instrument.ExternalPositionDilutionStandardDepth.ToString()) return true;
 
-            if (this.textBoxExternalPositionRinsingRinseAngle.Text != this.configurationObject.Instrument.ExternalPositionRinsingRinseAngle.Value.ToString(CultureInfo.CurrentCulture)) return true;
-            if (this.textBoxExternalPositionRinsingDisposalAngle.Text != this.configurationObject.Instrument.ExternalPositionRinsingDisposalAngle.Value.ToString(CultureInfo.CurrentCulture)) return true;
-            if (this.textBoxExternalPositionDilutionSpecialAngle.Text != this.configurationObject.Instrument.ExternalPositionDilutionSpecialAngle.Value.ToString(CultureInfo.CurrentCulture)) return true;
-            if (this.textBoxExternalPositionDilutionStandardAngle.Text != this.configurationObject.Instrument.ExternalPositionDilutionStandardAngle.Value.ToString(CultureInfo.CurrentCulture)) return true;
+            if (this.textBoxExternalPositionRinsingRinseAngle.Text != Convert.ToString(this.configurationObject.Instrument.ExternalPositionRinsingRinseAngle, CultureInfo.CurrentCulture)) return true;
+            if (this.textBoxExternalPositionRinsingDisposalAngle.Text != Convert.ToString(this.configurationObject.Instrument.ExternalPositionRinsingDisposalAngle, CultureInfo.CurrentCulture)) return true;
+            if (this.textBoxExternalPositionDilutionSpecialAngle.Text != Convert.ToString(this.configurationObject.Instrument.ExternalPositionDilutionSpecialAngle, CultureInfo.CurrentCulture)) return true;
+            if (this.textBoxExternalPositionDilutionStandardAngle.Text != Convert.ToString(this.configurationObject.Instrument.ExternalPositionDilutionStandardAngle, CultureInfo.CurrentCulture)) return true;
 
             return false;
         }
@@ -589,10 +589,10 @@ namespace Velvivel.IC.RCNet.Flamingo
             this.configurationObject.Instrument.ExternalPositionDilutionSpecialDepth = int.Parse(this.textBoxExternalPositionDilutionSpecialDepth.Text);
             this.configurationObject.Instrument.ExternalPositionDilutionStandardDepth = int.Parse(this.textBoxExternalPositionDilutionStandardDepth.Text);
 
-            this.configurationObject.Instrument.ExternalPositionRinsingRinseAngle = double.Parse(this.textBoxExternalPositionRinsingRinseAngle.Text, CultureInfo.CurrentCulture);
-            this.configurationObject.Instrument.ExternalPositionRinsingDisposalAngle = double.Parse(this.textBoxExternalPositionRinsingDisposalAngle.Text, CultureInfo.CurrentCulture);
-            this.configurationObject.Instrument.ExternalPositionDilutionSpecialAngle = double.Parse(this.textBoxExternalPositionDilutionSpecialAngle.Text, CultureInfo.CurrentCulture);
-            this.configurationObject.Instrument.ExternalPositionDilutionStandardAngle = double.Parse(this.textBoxExternalPositionDilutionStandardAngle.Text, CultureInfo.CurrentCulture);
+            this.configurationObject.Instrument.ExternalPositionRinsingRinseAngle = double.Parse(Misc.ReplaceDecimalPoint(this.textBoxExternalPositionRinsingRinseAngle.Text), CultureInfo.CurrentCulture);
+            this.configurationObject.Instrument.ExternalPositionRinsingDisposalAngle = double.Parse(Misc.ReplaceDecimalPoint(this.textBoxExternalPositionRinsingDisposalAngle.Text), CultureInfo.CurrentCulture);
+            this.configurationObject.Instrument.ExternalPositionDilutionSpecialAngle = double.Parse(Misc.ReplaceDecimalPoint(this.textBoxExternalPositionDilutionSpecialAngle.Text), CultureInfo.CurrentCulture);
+            this.configurationObject.Instrument.ExternalPositionDilutionStandardAngle = double.Parse(Misc.ReplaceDecimalPoint(this.textBoxExternalPositionDilutionStandardAngle.Text), CultureInfo.CurrentCulture);
 
             SerializableHelper.GetXml(this.configurationObject, out xmlConfigSettings);
 
@@ -655,7 +655,7 @@ namespace Velvivel.IC.RCNet.Flamingo
             }
 
             // angle
-            var paramCommandList = new List<CommandParam> { new CommandParam(505, double.Parse(this.textBoxCurrentPositionAngle.Text, CultureInfo.CurrentCulture), CommandParam.ParamValueType.Float) };
+            var paramCommandList = new List<CommandParam> { new CommandParam(505, double.Parse(Misc.ReplaceDecimalPoint(this.textBoxCurrentPositionAngle.Text), CultureInfo.CurrentCulture), CommandParam.ParamValueType.Float) };
             string xmlRequestAngle;
             SerializableHelper.GetXml(new DirectCommand(ControlIF.DirectControlCmdSwing, paramCommandList), out xmlRequestAngle);
 
@@ -823,6 +823,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                 if (!this.RequestDriver(Velvivel.IC.RCNet.Helper.DriverRequestIdentifier.InstrumentInRun, out result))
                 {
                     Velvivel.IC.RCNet.Helper.Debug.LogError("RequestDriver failed");
+                    result = true;
                 }
 
                 // The instrument being in a run blocks direct control.

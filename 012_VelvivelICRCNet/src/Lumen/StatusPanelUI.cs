@@ -853,8 +853,8 @@ namespace Velvivel.IC.RCNet.Lumen
 
         /// <summary>
         /// Direct control is allowed only while the instrument is not in a run. This overwrites
-        /// what the last GetDirectControlAllowed reply set, on every tick. A failed query leaves
-        /// request false, which here counts as not in a run.
+        /// what the last GetDirectControlAllowed reply set, on every tick. A failed query counts
+        /// as in a run.
         /// </summary>
         private void PollStatus(object myObject, EventArgs myEventArgs)
         {
@@ -862,7 +862,10 @@ namespace Velvivel.IC.RCNet.Lumen
             try
             {
                 if (!RequestDriver(DriverRequestIdentifier.InstrumentInRun, out bool request))
+                {
                     Debug.LogError(debugLevel: 1, msg: "RequestDriver failed");
+                    request = true;
+                }
                 isDirectControlAllowed = !request;
                 EnableDisableControls();
             }
