@@ -32,9 +32,9 @@ namespace Velvivel.IC.RCNet.Generic.ManualControlUI
             string userName = string.Empty;
 
             // Assumes the combo box sits exactly four parents below the user control; an
-            // intermediate element that is not a FrameworkElement throws, and a null parent before
-            // the last step throws as well.
-            var depObj = ((FrameworkElement)((FrameworkElement)((FrameworkElement)((FrameworkElement)sender).Parent).Parent).Parent).Parent;
+            // intermediate element that is not a FrameworkElement, or a null parent before the
+            // last step, yields null.
+            var depObj = ((((sender as FrameworkElement)?.Parent as FrameworkElement)?.Parent as FrameworkElement)?.Parent as FrameworkElement)?.Parent;
 
             if (depObj != null) { userName = depObj.GetType().FullName; }
 

@@ -60,8 +60,8 @@ namespace Velvivel.IC.RCNet.Generic.ManualControlUI
             string userName = string.Empty;
 
             // Walks four parents up to the hosting user control; if the layout is shallower or has
-            // an element that is not a FrameworkElement, this throws.
-            var depObj = ((FrameworkElement)((FrameworkElement)((FrameworkElement)((FrameworkElement)sender).Parent).Parent).Parent).Parent;
+            // an element that is not a FrameworkElement, this yields null.
+            var depObj = ((((sender as FrameworkElement)?.Parent as FrameworkElement)?.Parent as FrameworkElement)?.Parent as FrameworkElement)?.Parent;
 
             if (depObj != null) { userName = depObj.GetType().FullName; }
 

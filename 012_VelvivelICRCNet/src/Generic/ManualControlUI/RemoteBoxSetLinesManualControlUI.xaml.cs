@@ -224,11 +224,10 @@ namespace Velvivel.IC.RCNet.Generic.ManualControlUI
             var userControlName = string.Empty;
 
             // Assumes the text box sits exactly three FrameworkElement levels below the element
-            // whose parent names the help topic; a different nesting throws a cast or null
-            // exception.
-            var borderContext = (FrameworkElement)((FrameworkElement)((FrameworkElement)((FrameworkElement)sender).Parent).Parent).Parent;
+            // whose parent names the help topic; a different nesting yields no name.
+            var borderContext = (((sender as FrameworkElement)?.Parent as FrameworkElement)?.Parent as FrameworkElement)?.Parent as FrameworkElement;
 
-            var userControl = borderContext.Parent;
+            var userControl = borderContext?.Parent;
             if (userControl != null)
             {
                 userControlName = userControl.GetType().FullName;
