@@ -292,9 +292,9 @@ namespace Velvivel.IC.RCNet.Generic.ManualControlUI
                 var si = textbox.SelectionStart;
                 var sa = textbox.Text.ToCharArray();
 
-                // Position 14 and beyond is never written, matching the 14-character default; with
-                // a shorter text, sa[si] can still fall past the end.
-                if (indexControl == false && si < 14)
+                // Position 14 and beyond is never written, matching the 14-character default, nor
+                // is any position past the end of a shorter text.
+                if (indexControl == false && si < 14 && si < sa.Length)
                 {
                     string nAscii = string.Empty;
 
