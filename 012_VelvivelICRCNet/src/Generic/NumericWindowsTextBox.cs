@@ -72,8 +72,12 @@ namespace Velvivel.IC.RCNet.Generic
     {
       string userCtrlName = string.Empty;
       // Assumes the text box sits exactly four levels below its user control; a missing parent on
-      // the way throws a NullReferenceException.
-      var temp = (sender as Control).Parent.Parent.Parent.Parent;
+      // the way yields an empty name.
+      var temp = sender as Control;
+      for (int level = 0; level < 4 && temp != null; level++)
+      {
+        temp = temp.Parent;
+      }
       if (temp != null)
       {
         userCtrlName = temp.GetType().FullName;
