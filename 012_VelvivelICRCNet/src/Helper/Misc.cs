@@ -402,8 +402,8 @@ namespace Velvivel.IC.RCNet.Helper
         }
         #endregion
         /// <summary>
-        /// Returns a zeroed array of the marshaled size when marshaling fails. Passing true frees
-        /// sub-structures in freshly allocated memory; the buffer leaks if StructureToPtr throws,
+        /// Returns a zeroed array of the marshaled size when marshaling fails. Passing false leaves
+        /// the freshly allocated memory unread before writing; the buffer leaks if StructureToPtr throws,
         /// since FreeHGlobal is not in finally.
         /// </summary>
         internal static byte[] ToByteArray<T>(this T structure) where T : struct
@@ -413,7 +413,7 @@ namespace Velvivel.IC.RCNet.Helper
             try
             {
                 IntPtr ptr = Marshal.AllocHGlobal(size);
-                Marshal.StructureToPtr(structure, ptr, true);
+                Marshal.StructureToPtr(structure, ptr, false);
                 Marshal.Copy(ptr, arr, 0, size);
                 Marshal.FreeHGlobal(ptr);
             }
