@@ -214,16 +214,14 @@ namespace Velvivel.IC.RCNet.Lumen
 
             if (result)
             {
-                WriteDataSync(ReadFunctions.Product.ToString(), 200);
+                var response = WriteDataSync(ReadFunctions.Product.ToString(), 200);
 
-                if (responsesList.Count > 0)
+                if (response.Length > 0)
                 {
-                    Debug.Log(Severity.Trace, $"ParseResponsePipeData: [response = {responsesList[responsesList.Count - 1]}]");
-                    // This takes the newest entry of responsesList, which gathers every parsed
-                    // response since construction, not only the reply to this command. The entry
-                    // has periods stripped by ParseResponseData, unlike the text WriteDataSync
-                    // returns.
-                    firmwareReplyType = responsesList[responsesList.Count - 1];
+                    Debug.Log(Severity.Trace, $"ParseResponsePipeData: [response = {response}]");
+                    // This takes the reply to this command as WriteDataSync returns it, and strips
+                    // it the same way ParseResponseData strips the entries it stores.
+                    firmwareReplyType = response.Replace("\r", "").Replace("\n", "").Replace("\"", "").Replace(".", "");
                 }
 
                 StopWriting();
@@ -243,10 +241,10 @@ namespace Velvivel.IC.RCNet.Lumen
             if (result)
             {
                 var response = WriteDataSync(ReadFunctions.UVLampAvailable.ToString(), 200);
-                // CR and quotes are stripped and the compare ignores case, so "\"YES\"\r" means
+                // CR, LF and quotes are stripped and the compare ignores case, so "\"YES\"\r" means
                 // available. A timeout gives an empty reply, which reads as not available, the
                 // same as a failure to start writing.
-                response = response.Replace("\r", "").Replace("\"", "");
+                response = response.Replace("\r", "").Replace("\n", "").Replace("\"", "");
                 Debug.Log(Severity.Debug, $"response={response}");
                 returnValue = response.ToLower() == "yes";
                 // The write pipe is stopped after each query, so every lamp or firmware query
@@ -268,7 +266,7 @@ namespace Velvivel.IC.RCNet.Lumen
             if (result)
             {
                 var response = WriteDataSync(ReadFunctions.VISLampAvailable.ToString(), 200);
-                response = response.Replace("\r", "").Replace("\"", "");
+                response = response.Replace("\r", "").Replace("\n", "").Replace("\"", "");
                 Debug.Log(Severity.Debug, $"response={response}");
                 returnValue = response.ToLower() == "yes";
                 StopWriting();
@@ -325,7 +323,11 @@ namespace Velvivel.IC.RCNet.Lumen
                 {
                     // Replies left over from an earlier command or a timed-out wait are dropped
                     // here, so the first queued item belongs to this command.
-                    commandResponseQueue.Clear();
+                    lock (commandResponseQueue)
+                    {
+                        commandResponseQueue.Clear();
+                        responsePipeReadCompleteResetEvent.Reset();
+                    }
 
                     // Each character is cast to one byte, keeping only its low 8 bits, so "AB"
                     // becomes {0x41, 0x42}. No terminator is added. An empty command yields an
@@ -354,6 +356,7 @@ namespace Velvivel.IC.RCNet.Lumen
                                 if (commandResponseQueue.Count > 1)
                                     Debug.LogError(Severity.Debug, $"WARNING responseQueue contains {commandResponseQueue.Count} items.");
 
+                                lock (commandResponseQueue)
                                 if (commandResponseQueue.Count > 0)
                                 {
                                     var commandResponse = commandResponseQueue.Dequeue();
@@ -786,7 +789,11 @@ namespace Velvivel.IC.RCNet.Lumen
                 // CR, LF, double quotes and periods are all stripped, so "\"1.2.3\"\r" is stored
                 // as "123".
                 response = response.Replace("\r", "").Replace("\n", "").Replace("\"", "").Replace(".", "");
-                responsesList.Add(response);
+                lock (responsesList)
+                {
+                    responsesList.Clear();
+                    responsesList.Add(response);
+                }
             }
             catch (Exception ex)
             {
@@ -832,7 +839,10 @@ namespace Velvivel.IC.RCNet.Lumen
                     // can always dequeue it. The array queued here is the same one handed to
                     // ResponsePipeReadCompleteEvent subscribers, so a handler that changes it also
                     // changes the queued reply.
-                    commandResponseQueue.Enqueue(commandResponse);
+                    lock (commandResponseQueue)
+                    {
+                        commandResponseQueue.Enqueue(commandResponse);
+                    }
                 }
                 else
                 {
