@@ -247,16 +247,30 @@ namespace Velvivel.IC.RCNet.Lumen.Method
         {
             this.DefaultMethod = methodDataObject.DefaultMethod;
 
-            // The lamp objects are shared by reference, so later changes to them affect both
-            // methods; the detector is copied through its own CopyFrom instead.
-            this.UVLamp = methodDataObject.UVLamp;
-            this.VISLamp = methodDataObject.VISLamp;
+            // The lamp objects are copied through XML serialization, so each method has its own
+            // lamps; the detector is copied through its own CopyFrom instead.
+            this.UVLamp = CloneByXml(methodDataObject.UVLamp);
+            this.VISLamp = CloneByXml(methodDataObject.VISLamp);
 
             this.VersionNumber = methodDataObject.VersionNumber;
             this.RecordingTime = methodDataObject.RecordingTime;
             this.PostTime = methodDataObject.PostTime;
             this.AbsorbanceDetector.CopyFrom(methodDataObject.AbsorbanceDetector);
             this.TimeTableMethod = methodDataObject.TimeTableMethod;
+        }
+
+        private static T CloneByXml<T>(T source) where T : class
+        {
+            if (source == null)
+                return null;
+
+            var serializer = new XmlSerializer(typeof(T));
+            using (var stream = new System.IO.MemoryStream())
+            {
+                serializer.Serialize(stream, source);
+                stream.Position = 0;
+                return (T)serializer.Deserialize(stream);
+            }
         }
 
         /// <summary>
