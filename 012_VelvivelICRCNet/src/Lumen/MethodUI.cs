@@ -290,6 +290,7 @@ namespace Velvivel.IC.RCNet.Lumen
                 if (this.methodDataObject.DefaultMethod)
                 {
                     this.methodDataObject.DefaultMethod = false;
+                    SerializableHelper.GetXml<MethodDataObject>(this.methodDataObject, out this.lastValidMethod);
                 }
                 else if (!this.ValidateMethod())
                 {
@@ -783,9 +784,9 @@ namespace Velvivel.IC.RCNet.Lumen
             this.textBoxRecordingTime.Text = method.RecordingTime.ToString((IFormatProvider) CultureInfo.CurrentCulture);
             this.textBoxPostTime.Text = method.PostTime.ToString((IFormatProvider) CultureInfo.CurrentCulture);
             // Stamps the loaded method with this instrument's firmware type and device ID. This
-            // needs staticInstrumentConfiguration, so SetConfigSettings must run before any method
-            // is loaded; otherwise this line throws.
-            this.methodDataObject.FirmwareReplyType = this.staticInstrumentConfiguration.FirmwareReplyType;
+            // needs the configuration, so SetConfigSettings must run before any method is loaded.
+            // Without a matching static configuration, the configured firmware type is used.
+            this.methodDataObject.FirmwareReplyType = this.staticInstrumentConfiguration?.FirmwareReplyType ?? this.configDataObject.Instrument.FirmwareReplyType;
             this.methodDataObject.DeviceID = this.configDataObject.DeviceID;
             this.SetBooleanBinding(this.ultraCheckEditorUVLamp, "Checked", method.UVLamp, "UVLampOn");
             this.SetBooleanBinding(this.ultraCheckEditorVISLamp, "Checked", method.VISLamp, "VISLampOn");
