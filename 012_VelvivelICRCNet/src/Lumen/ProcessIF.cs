@@ -57,7 +57,7 @@ namespace Velvivel.IC.RCNet.Lumen
                                     {{"method", new ResourceProvider.ResourceProvider("method")}};
 
             // The current method object is registered with the "method" provider. Replacing
-            // methodDataObject later does not register the new instance.
+            // methodDataObject later requires registering the new instance.
             resourceProviders["method"].Register(methodDataObject);
 
             resourceProviders["method"].Changed += new ObjectChangedEventHandler(MethodProviderChanged);
@@ -349,7 +349,7 @@ namespace Velvivel.IC.RCNet.Lumen
         public void SetDeviceRuntime(double deviceRuntime)
         {
             Debug.Log(DebugLevel.Warning, string.Empty);
-            DeviceRunTimeInSeconds = 0.0;
+            DeviceRunTimeInSeconds = deviceRuntime;
         }
 
         public void SetMethodSettings(string xmlMethodSettings)
@@ -361,6 +361,9 @@ namespace Velvivel.IC.RCNet.Lumen
             {
                 throw new RCFatalException("method settings are invalid. could not create the method");
             }
+            // The id is not kept in the XML, so the loaded object gets it before it is registered.
+            methodDataObject.ResourceId = "method";
+            resourceProviders["method"].Register(methodDataObject);
             DeviceRunTimeInSeconds = 0.0;
         }
 
