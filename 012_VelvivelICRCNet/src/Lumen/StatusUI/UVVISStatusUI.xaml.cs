@@ -256,9 +256,10 @@ namespace Velvivel.IC.RCNet.Lumen.StatusUI
 			{
 				// The dialog is offered the names of defined channels only, with the current
 				// channel preselected.
+				LumenChannelDataObject currentChannel;
 				this.changeChannelData = new LumenChangeChannelDataSource(
 					this.definedChannels.Values.Select(c => c.ChannelName).ToList(),
-					this.definedChannels[this.selectedChannelNumber].ChannelName);
+					this.definedChannels.TryGetValue(this.selectedChannelNumber, out currentChannel) ? currentChannel.ChannelName : string.Empty);
 				var changeChannelManualControlUI = new DetectorManualControlUI(this.DataContext, this.changeChannelData);
 				var changeChannelManualControlContainer = new ManualControlContainer(changeChannelManualControlUI);
 				changeChannelManualControlUI.ParentWindow = changeChannelManualControlContainer;
@@ -518,6 +519,7 @@ namespace Velvivel.IC.RCNet.Lumen.StatusUI
 				value = end;
 			}
 			var rotation = new RotateTransform(value) { CenterX = 7.0, CenterY = 9.6f };
+			rotation.Freeze();
 			// This can be reached from a PropertyChanged raised on a worker thread, so the
 			// transform is assigned through the detector's dispatcher.
 			this.Detector.Dispatcher.Invoke(
