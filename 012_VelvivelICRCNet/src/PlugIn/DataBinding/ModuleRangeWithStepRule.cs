@@ -115,7 +115,7 @@ namespace Velvivel.IC.RCNet.PlugIn.DataBinding
 			}
 
 			//[Exception] Check step
-			if (Step != -1 && (nValue % Step != 0))
+			if (Step != -1 && Step != 0 && (double.IsNaN(nValue) || (decimal)nValue % (decimal)Step != 0))
 			{
 				//Exception Information
                 return new ValidationResult(false, sUIRangeExpt + sStepExpt + strMsg);
