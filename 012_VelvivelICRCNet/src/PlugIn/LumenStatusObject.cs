@@ -56,7 +56,7 @@ namespace Velvivel.IC.RCNet.PlugIn
                     return;
 
                 channelValue = value;
-                RaisePropertyChanged(() => channelValue);
+                RaisePropertyChanged(() => ChannelValue);
             }
         }
 
@@ -70,7 +70,7 @@ namespace Velvivel.IC.RCNet.PlugIn
                     return;
                 }
                 channelName = value;
-                RaisePropertyChanged(() => channelName);
+                RaisePropertyChanged(() => ChannelName);
             }
         }
 
@@ -84,7 +84,7 @@ namespace Velvivel.IC.RCNet.PlugIn
                     return;
                 }
                 channelNumber = value;
-                RaisePropertyChanged(() => channelNumber);
+                RaisePropertyChanged(() => ChannelNumber);
             }
         }
 
@@ -98,7 +98,7 @@ namespace Velvivel.IC.RCNet.PlugIn
                     return;
                 }
                 channelWavelength = value;
-                RaisePropertyChanged(() => channelWavelength);
+                RaisePropertyChanged(() => ChannelWavelength);
             }
         }
 
@@ -112,7 +112,7 @@ namespace Velvivel.IC.RCNet.PlugIn
                     return;
                 }
                 channelBandwidth = value;
-                RaisePropertyChanged(() => channelBandwidth);
+                RaisePropertyChanged(() => ChannelBandwidth);
             }
         }
 
@@ -126,7 +126,7 @@ namespace Velvivel.IC.RCNet.PlugIn
                     return;
                 }
                 channelIsDefined = value;
-                RaisePropertyChanged(() => channelIsDefined);
+                RaisePropertyChanged(() => ChannelIsDefined);
             }
         }
     }
