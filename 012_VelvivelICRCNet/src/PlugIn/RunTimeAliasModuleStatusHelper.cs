@@ -33,7 +33,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 if (manualControlState == value) return;
                 manualControlState = value;
-                RaisePropertyChanged(() => manualControlState);
+                RaisePropertyChanged(() => ManualControlState);
             }
         }
 
@@ -45,7 +45,7 @@ namespace Velvivel.IC.RCNet.PlugIn
                 // String == compares contents; null and "" count as different values and raise.
                 if (value == rackRightType) return;
                 rackRightType = value;
-                RaisePropertyChanged(() => rackRightType);
+                RaisePropertyChanged(() => RackRightType);
             }
         }
 
@@ -63,7 +63,7 @@ namespace Velvivel.IC.RCNet.PlugIn
                 // Plain int equality, so a change of one degree of set point raises.
                 if (coolingSetPoint == value) return;
                 coolingSetPoint = value;
-                RaisePropertyChanged(()=>coolingSetPoint);
+                RaisePropertyChanged(()=>CoolingSetPoint);
             }
         }
 
@@ -80,7 +80,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 if (coolingIsAvaliable == value) return;
                 coolingIsAvaliable = value;
-                RaisePropertyChanged(()=>coolingIsAvaliable);
+                RaisePropertyChanged(()=>CoolingAvailable);
             }
         }
 
@@ -91,7 +91,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 if (washInProgress == value) return;
                 washInProgress = value;
-                RaisePropertyChanged(() => washInProgress);
+                RaisePropertyChanged(() => WashInProgress);
             }
         }
 
@@ -108,7 +108,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 if (value == compressorIsOn) return;
                 compressorIsOn = value;
-                RaisePropertyChanged(() => compressorIsOn);
+                RaisePropertyChanged(() => CompressorIsOn);
             }
         }
 
@@ -121,7 +121,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 if (value == rackPosition) return;
                 rackPosition = value;
-                RaisePropertyChanged(() => rackPosition);
+                RaisePropertyChanged(() => RackPosition);
             }
         }
 
@@ -132,7 +132,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 if (value == needlePosition) return;
                 needlePosition = value;
-                RaisePropertyChanged(() => needlePosition);
+                RaisePropertyChanged(() => NeedlePosition);
             }
         }
 
@@ -143,7 +143,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 if (value == syringePosition) return;
                 syringePosition = value;
-                RaisePropertyChanged(() => syringePosition);
+                RaisePropertyChanged(() => SyringePosition);
             }
         }
 
@@ -154,7 +154,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 if (value == coolingState) return;
                 coolingState = value;
-                RaisePropertyChanged(() => coolingState);
+                RaisePropertyChanged(() => CoolingState);
             }
         }
 
@@ -168,7 +168,7 @@ namespace Velvivel.IC.RCNet.PlugIn
                 // false, so assigning NaN raises every time.
                 if (Math.Abs(value - coolingTemperature) < double.Epsilon) return;
                 coolingTemperature = value;
-                RaisePropertyChanged(() => coolingTemperature);
+                RaisePropertyChanged(() => CoolingTemperature);
             }
         }
 
@@ -179,7 +179,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 if (value == injectorPosition) return;
                 injectorPosition = value;
-                RaisePropertyChanged(() => injectorPosition);
+                RaisePropertyChanged(() => InjectorPosition);
             }
         }
 
@@ -190,7 +190,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 if (value == rackLeftType) return;
                 rackLeftType = value;
-                RaisePropertyChanged(() => rackLeftType);
+                RaisePropertyChanged(() => RackLeftType);
             }
         }
 
@@ -203,7 +203,7 @@ namespace Velvivel.IC.RCNet.PlugIn
                 // equal values.
                 if (Math.Abs(value - status) < double.Epsilon) return;
                 status = value;
-                RaisePropertyChanged(() => status);
+                RaisePropertyChanged(() => Status);
             }
         }
         /// <summary>
