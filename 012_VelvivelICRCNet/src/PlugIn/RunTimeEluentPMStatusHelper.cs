@@ -63,7 +63,7 @@ namespace Velvivel.IC.RCNet.PlugIn
                     return;
                 }
                 dosingDevice = value;
-                RaisePropertyChanged(() => dosingDevice);
+                RaisePropertyChanged(() => DosingDevice);
             }
         }
 
@@ -79,7 +79,7 @@ namespace Velvivel.IC.RCNet.PlugIn
                     return;
                 }
                 eluentVolume = value;
-                RaisePropertyChanged(() => eluentVolume);
+                RaisePropertyChanged(() => EluentVolume);
             }
         }
 
@@ -95,7 +95,7 @@ namespace Velvivel.IC.RCNet.PlugIn
                     return;
                 }
                 ejectedVolume = value;
-                RaisePropertyChanged(() => ejectedVolume);
+                RaisePropertyChanged(() => EjectedVolume);
             }
         }
 
@@ -109,7 +109,7 @@ namespace Velvivel.IC.RCNet.PlugIn
                     return;
                 }
                 monitoringAction = value;
-                RaisePropertyChanged(() => monitoringAction);
+                RaisePropertyChanged(() => MonitoringAction);
             }
         }
 
@@ -123,7 +123,7 @@ namespace Velvivel.IC.RCNet.PlugIn
                     return;
                 }
                 port = value;
-                RaisePropertyChanged(() => port);
+                RaisePropertyChanged(() => Port);
             }
         }
 
@@ -137,7 +137,7 @@ namespace Velvivel.IC.RCNet.PlugIn
                     return;
                 }
                 sensorStatus = value;
-                RaisePropertyChanged(() => sensorStatus);
+                RaisePropertyChanged(() => SensorStatus);
             }
         }
 
@@ -151,7 +151,7 @@ namespace Velvivel.IC.RCNet.PlugIn
                     return;
                 }
                 state = value;
-                RaisePropertyChanged(() => state);
+                RaisePropertyChanged(() => State);
             }
         }
 
@@ -165,7 +165,7 @@ namespace Velvivel.IC.RCNet.PlugIn
                     return;
                 }
                 productionMode = value;
-                RaisePropertyChanged(() => productionMode);
+                RaisePropertyChanged(() => ProductionMode);
             }
         }
 
