@@ -29,7 +29,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 if (value == vISLampIsAvailable) return;
                 vISLampIsAvailable = value;
-                RaisePropertyChanged(() => uVLampState);
+                RaisePropertyChanged(() => VISLampIsAvailable);
             }
         }
 
@@ -40,7 +40,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 if (value == uVLampIsAvaliable) return;
                 uVLampIsAvaliable = value;
-                RaisePropertyChanged(() => uVLampState);
+                RaisePropertyChanged(() => UVLampIsAvailable);
             }
         }
 
@@ -52,7 +52,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 if (value == uVLampState) return;
                 uVLampState = value;
-                RaisePropertyChanged(() => uVLampState);
+                RaisePropertyChanged(() => UVLampState);
             }
         }
 
@@ -65,7 +65,7 @@ namespace Velvivel.IC.RCNet.PlugIn
                 // time, while 0.0f and -0.0f count as equal.
                 if (value == uVLampLife) return;
                 uVLampLife = value;
-                RaisePropertyChanged(() => uVLampLife);
+                RaisePropertyChanged(() => UVLampLife);
             }
         }
 
@@ -77,7 +77,7 @@ namespace Velvivel.IC.RCNet.PlugIn
                 // Same exact float test as UVLampLife, including NaN raising every time.
                 if (value == vISLampLife) return;
                 vISLampLife = value;
-                RaisePropertyChanged(() => vISLampLife);
+                RaisePropertyChanged(() => VISLampLife);
             }
         }
 
@@ -88,7 +88,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 if (manualControlState == value) return;
                 manualControlState = value;
-                RaisePropertyChanged(() => manualControlState);
+                RaisePropertyChanged(() => ManualControlState);
             }
         }
 
@@ -102,7 +102,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 if (selectedDetectorChannel == value) return;
                 selectedDetectorChannel = value;
-                RaisePropertyChanged(() => selectedDetectorChannel);
+                RaisePropertyChanged(() => SelectedDetectorChannel);
             }
         }
 
@@ -113,7 +113,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 if (value == vISLampState) return;
                 vISLampState = value;
-                RaisePropertyChanged(() => vISLampState);
+                RaisePropertyChanged(() => VISLampState);
             }
         }
 
@@ -125,7 +125,7 @@ namespace Velvivel.IC.RCNet.PlugIn
                 // Both sides are int, so this returns only on equal values; a change by 1 raises.
                 if (Math.Abs(value - status) < double.Epsilon) return;
                 status = value;
-                RaisePropertyChanged(() => status);
+                RaisePropertyChanged(() => Status);
             }
         }
 
@@ -136,7 +136,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 if (value == measureMode) return;
                 measureMode = value;
-                RaisePropertyChanged(() => measureMode);
+                RaisePropertyChanged(() => MeasureMode);
             }
         }
 
@@ -149,7 +149,7 @@ namespace Velvivel.IC.RCNet.PlugIn
                 // adding to or removing from the current collection raises nothing here.
                 if (value == channels) return;
                 channels = value;
-                RaisePropertyChanged(() => channels);
+                RaisePropertyChanged(() => Channels);
             }
         }
 
