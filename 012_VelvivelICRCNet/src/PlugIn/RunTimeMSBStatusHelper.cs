@@ -38,7 +38,7 @@ namespace Velvivel.IC.RCNet.PlugIn
                     return;
                 }
                 cylinderVolume = value;
-                RaisePropertyChanged(() => cylinderVolume);
+                RaisePropertyChanged(() => CylinderVolume);
             }
         }
 
@@ -54,7 +54,7 @@ namespace Velvivel.IC.RCNet.PlugIn
                     return;
                 }
                 dosedVolume = value;
-                RaisePropertyChanged(() => dosedVolume);
+                RaisePropertyChanged(() => DosedVolume);
             }
         }
 
@@ -69,7 +69,7 @@ namespace Velvivel.IC.RCNet.PlugIn
                     return;
                 }
                 dosingRate = value;
-                RaisePropertyChanged(() => dosingRate);
+                RaisePropertyChanged(() => DosingRate);
             }
         }
 
@@ -83,7 +83,7 @@ namespace Velvivel.IC.RCNet.PlugIn
                     return;
                 }
                 dosinoStatus = value;
-                RaisePropertyChanged(() => dosinoStatus);
+                RaisePropertyChanged(() => DosinoStatus);
             }
         }
 
@@ -97,7 +97,7 @@ namespace Velvivel.IC.RCNet.PlugIn
                     return;
                 }
                 dosinoDoseInGradientStatus = value;
-                RaisePropertyChanged(() => dosinoDoseInGradientStatus);
+                RaisePropertyChanged(() => DosinoDoseInGradientStatus);
             }
         }
 
@@ -111,7 +111,7 @@ namespace Velvivel.IC.RCNet.PlugIn
                     return;
                 }
                 dosinoRegenerationStatus = value;
-                RaisePropertyChanged(() => dosinoRegenerationStatus);
+                RaisePropertyChanged(() => DosinoRegenerationStatus);
             }
         }
 
@@ -128,7 +128,7 @@ namespace Velvivel.IC.RCNet.PlugIn
                     return;
                 }
                 dosinoControlMode = value;
-                RaisePropertyChanged(() => dosinoControlMode);
+                RaisePropertyChanged(() => DosinoControlMode);
             }
         }
 
@@ -142,7 +142,7 @@ namespace Velvivel.IC.RCNet.PlugIn
                     return;
                 }
                 inputSignal = value;
-                RaisePropertyChanged(() => inputSignal);
+                RaisePropertyChanged(() => InputSignal);
             }
         }
 
@@ -156,7 +156,7 @@ namespace Velvivel.IC.RCNet.PlugIn
                     return;
                 }
                 outputSignal = value;
-                RaisePropertyChanged(() => outputSignal);
+                RaisePropertyChanged(() => OutputSignal);
             }
         }
 
@@ -170,7 +170,7 @@ namespace Velvivel.IC.RCNet.PlugIn
                     return;
                 }
                 cockPosition = value;
-                RaisePropertyChanged(() => cockPosition);
+                RaisePropertyChanged(() => CockPosition);
             }
         }
 
@@ -184,7 +184,7 @@ namespace Velvivel.IC.RCNet.PlugIn
                     return;
                 }
                 pistonPosition = value;
-                RaisePropertyChanged(() => pistonPosition);
+                RaisePropertyChanged(() => PistonPosition);
             }
         }
 
@@ -198,7 +198,7 @@ namespace Velvivel.IC.RCNet.PlugIn
                     return;
                 }
                 serialNumber = value;
-                RaisePropertyChanged(() => serialNumber);
+                RaisePropertyChanged(() => SerialNumber);
             }
         }
 
@@ -212,7 +212,7 @@ namespace Velvivel.IC.RCNet.PlugIn
                     return;
                 }
                 index = value;
-                RaisePropertyChanged(() => index);
+                RaisePropertyChanged(() => Index);
             }
         }
 
