@@ -36,7 +36,7 @@ namespace Velvivel.IC.RCNet.PlugIn
                 if (Math.Abs(value - armPosition) < double.Epsilon) return;
                 armPosition = value;
                 // The raised name is the member named in this lambda, exactly as written.
-                RaisePropertyChanged(() => armPosition);
+                RaisePropertyChanged(() => ArmPosition);
             }
         }
 
@@ -47,7 +47,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 if (Math.Abs(value - liftPosition) < double.Epsilon) return;
                 liftPosition = value;
-                RaisePropertyChanged(() => liftPosition);
+                RaisePropertyChanged(() => LiftPosition);
             }
         }
 
@@ -59,7 +59,7 @@ namespace Velvivel.IC.RCNet.PlugIn
                 // Enum values compare by their underlying number.
                 if (manualControlState == value) return;
                 manualControlState = value;
-                RaisePropertyChanged(() => manualControlState);
+                RaisePropertyChanged(() => ManualControlState);
             }
         }
 
@@ -72,7 +72,7 @@ namespace Velvivel.IC.RCNet.PlugIn
                 // while null and "" count as a change.
                 if (value == peristalticPumpDirection) return;
                 peristalticPumpDirection = value;
-                RaisePropertyChanged(() => peristalticPumpDirection);
+                RaisePropertyChanged(() => PeristalticPumpDirection);
             }
         }
 
@@ -83,7 +83,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 if (peristalticPumpOnOffState == value) return;
                 peristalticPumpOnOffState = value;
-                RaisePropertyChanged(() => peristalticPumpOnOffState);
+                RaisePropertyChanged(() => PeristalticPumpOnOffState);
             }
         }
 
@@ -95,7 +95,7 @@ namespace Velvivel.IC.RCNet.PlugIn
                 // Same whole-number test as ArmPosition: a change of even 1 raises.
                 if (Math.Abs(value - peristalticPumpRate) < double.Epsilon) return;
                 peristalticPumpRate = value;
-                RaisePropertyChanged(() => peristalticPumpRate);
+                RaisePropertyChanged(() => PeristalticPumpRate);
             }
         }
 
@@ -106,7 +106,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 if (value == peristalticPumpState) return;
                 peristalticPumpState = value;
-                RaisePropertyChanged(() => peristalticPumpState);
+                RaisePropertyChanged(() => PeristalticPumpState);
             }
         }
 
@@ -117,7 +117,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 if (value == rackName) return;
                 rackName = value;
-                RaisePropertyChanged(() => rackName);
+                RaisePropertyChanged(() => RackName);
             }
         }
 
@@ -128,7 +128,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 if (value == rackPosition) return;
                 rackPosition = value;
-                RaisePropertyChanged(() => rackPosition);
+                RaisePropertyChanged(() => RackPosition);
             }
         }
 
@@ -139,7 +139,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 if (value == rackType) return;
                 rackType = value;
-                RaisePropertyChanged(() => rackType);
+                RaisePropertyChanged(() => RackType);
             }
         }
 
@@ -150,7 +150,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 if (value == remoteBoxInputs) return;
                 remoteBoxInputs = value;
-                RaisePropertyChanged(() => remoteBoxInputs);
+                RaisePropertyChanged(() => RemoteBoxInputs);
             }
         }
 
@@ -161,7 +161,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 if (value == remoteBoxOutputs) return;
                 remoteBoxOutputs = value;
-                RaisePropertyChanged(() => remoteBoxOutputs);
+                RaisePropertyChanged(() => RemoteBoxOutputs);
             }
         }
 
@@ -173,7 +173,7 @@ namespace Velvivel.IC.RCNet.PlugIn
                 // Same whole-number test: any change of status, even by 1, raises.
                 if (Math.Abs(value - status) < double.Epsilon) return;
                 status = value;
-                RaisePropertyChanged(() => status);
+                RaisePropertyChanged(() => Status);
             }
         }
 
@@ -184,7 +184,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 if (value == stirrerDirection) return;
                 stirrerDirection = value;
-                RaisePropertyChanged(() => stirrerDirection);
+                RaisePropertyChanged(() => StirrerDirection);
             }
         }
 
@@ -195,7 +195,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 if (stirrerOnOffState == value) return;
                 stirrerOnOffState = value;
-                RaisePropertyChanged(() => stirrerOnOffState);
+                RaisePropertyChanged(() => StirrerOnOffState);
             }
         }
         public int StirrerRate
@@ -205,7 +205,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 if (Math.Abs(value - stirrerRate) < double.Epsilon) return;
                 stirrerRate = value;
-                RaisePropertyChanged(() => stirrerRate);
+                RaisePropertyChanged(() => StirrerRate);
             }
         }
 
@@ -216,7 +216,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 if (value == stirrerState) return;
                 stirrerState = value;
-                RaisePropertyChanged(() => stirrerState);
+                RaisePropertyChanged(() => StirrerState);
             }
         }
 

@@ -188,17 +188,17 @@ namespace Velvivel.IC.RCNet.PlugIn
         private void RunTimeLumenModuleStatusPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             // Forwards a status object's change notification through this object.
-            RaisePropertyChanged(() => e.PropertyName);
+            RaisePropertyChanged(e.PropertyName);
         }
 
         private void RuntimeAliasModuleStatusPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            RaisePropertyChanged(() => e.PropertyName);
+            RaisePropertyChanged(e.PropertyName);
         }
 
         private void RuntimeEluentPMStatusPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            RaisePropertyChanged(() => e.PropertyName);
+            RaisePropertyChanged(e.PropertyName);
         }
 
         #region gui relevant properties
@@ -212,7 +212,7 @@ namespace Velvivel.IC.RCNet.PlugIn
                 // same value again does not refresh the bindings.
                 if (columnHeaterOnOffState == value) return;
                 columnHeaterOnOffState = value;
-                RaisePropertyChanged(() => columnHeaterOnOffState);
+                RaisePropertyChanged(() => ColumnHeaterOnOffState);
             }
         }
 
@@ -223,7 +223,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 if (columnHeaterState == value) return;
                 columnHeaterState = value;
-                RaisePropertyChanged(() => columnHeaterState);
+                RaisePropertyChanged(() => ColumnHeaterState);
             }
         }
 
@@ -234,7 +234,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 if (aliasCoolerState == value) return;
                 aliasCoolerState = value;
-                RaisePropertyChanged(() => aliasCoolerState);
+                RaisePropertyChanged(() => AliasCoolerState);
             }
         }
 
@@ -245,7 +245,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 if (columnHeaterTolerance == value) return;
                 columnHeaterTolerance = value;
-                RaisePropertyChanged(() => columnHeaterTolerance);
+                RaisePropertyChanged(() => ColumnHeaterTolerance);
             }
         }
 
@@ -259,7 +259,7 @@ namespace Velvivel.IC.RCNet.PlugIn
                 // notification.
                 if (Math.Abs(value - columnHeaterTemperature) < Double.Epsilon) return;
                 columnHeaterTemperature = value;
-                RaisePropertyChanged(() => columnHeaterTemperature);
+                RaisePropertyChanged(() => ColumnHeaterTemperature);
             }
         }
 
@@ -270,7 +270,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 if (Math.Abs(value - aliasCoolingTemperature) < Double.Epsilon) return;
                 aliasCoolingTemperature = value;
-                RaisePropertyChanged(() => aliasCoolingTemperature);
+                RaisePropertyChanged(() => AliasCoolingTemperature);
             }
         }
 
@@ -281,7 +281,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 if (aliasCoolingOnOffState == value) return;
                 aliasCoolingOnOffState = value;
-                RaisePropertyChanged(() => aliasCoolingOnOffState);
+                RaisePropertyChanged(() => AliasCoolingOnOffState);
             }
         }
 
@@ -292,7 +292,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 if (Math.Abs(value - elapsedRuntime) < Double.Epsilon) return;
                 elapsedRuntime = value;
-                RaisePropertyChanged(() => elapsedRuntime);
+                RaisePropertyChanged(() => ElapsedRuntime);
             }
         }
 
@@ -303,7 +303,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 if (isControlAllowed == value) return;
                 isControlAllowed = value;
-                RaisePropertyChanged(() => isControlAllowed);
+                RaisePropertyChanged(() => IsControlAllowed);
             }
         }
 
@@ -314,7 +314,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 if (isInitialized == value) return;
                 isInitialized = value;
-                RaisePropertyChanged(() => isInitialized);
+                RaisePropertyChanged(() => IsInitialized);
             }
         }
 
@@ -325,7 +325,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 if (Math.Abs(value - runTime) < Double.Epsilon) return;
                 runTime = value;
-                RaisePropertyChanged(() => runTime);
+                RaisePropertyChanged(() => Runtime);
             }
         }
 
@@ -354,7 +354,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 if (toolTip == value) return;
                 toolTip = value;
-                RaisePropertyChanged(() => toolTip);
+                RaisePropertyChanged(() => Tooltip);
             }
         }
 
@@ -371,16 +371,17 @@ namespace Velvivel.IC.RCNet.PlugIn
 
         private void RunTimeFlamingoModuleStatus_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            RaisePropertyChanged(() => e.PropertyName);
+            RaisePropertyChanged(e.PropertyName);
         }
 
         private void RunTimeFlamingoMSBStatus_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            RaisePropertyChanged(() => e.PropertyName);
+            RaisePropertyChanged(e.PropertyName);
         }
 
         private void RunTimeICModuleStatus_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
+            // Raised as "PropertyName" on purpose: DetectorsStatusUI updates its gauges on that name.
             RaisePropertyChanged(() => e.PropertyName);
         }
     }
@@ -432,7 +433,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 if (value == columnIDName) return;
                 columnIDName = value;
-                RaisePropertyChanged(() => columnIDName);
+                RaisePropertyChanged(() => ColumnIDName);
             }
         }
 
@@ -443,7 +444,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 if (value == columnIDComment) return;
                 columnIDComment = value;
-                RaisePropertyChanged(() => columnIDComment);
+                RaisePropertyChanged(() => ColumnIDComment);
             }
         }
 
@@ -454,7 +455,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 if (value == columnIDType) return;
                 columnIDType = value;
-                RaisePropertyChanged(() => columnIDType);
+                RaisePropertyChanged(() => ColumnIDType);
             }
         }
 
@@ -465,7 +466,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 if (value == columnIDCatNo) return;
                 columnIDCatNo = value;
-                RaisePropertyChanged(() => columnIDCatNo);
+                RaisePropertyChanged(() => ColumnIDCatNo);
             }
         }
 
@@ -476,7 +477,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 if (value == columnIDInnenDM) return;
                 columnIDInnenDM = value;
-                RaisePropertyChanged(() => columnIDInnenDM);
+                RaisePropertyChanged(() => ColumnIDInnenDM);
             }
         }
 
@@ -487,7 +488,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 if (value == columnIDLength) return;
                 columnIDLength = value;
-                RaisePropertyChanged(() => columnIDLength);
+                RaisePropertyChanged(() => ColumnIDLength);
             }
         }
 
@@ -498,7 +499,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 if (value == columnIDSerial) return;
                 columnIDSerial = value;
-                RaisePropertyChanged(() => columnIDSerial);
+                RaisePropertyChanged(() => ColumnIDSerial);
             }
         }
 
@@ -512,7 +513,7 @@ namespace Velvivel.IC.RCNet.PlugIn
                 // matches.
                 if (value == columnIDMaximumPressureMPa) return;
                 columnIDMaximumPressureMPa = value;
-                RaisePropertyChanged(() => columnIDMaximumPressureMPa);
+                RaisePropertyChanged(() => ColumnIDMaximumPressureMPa);
             }
         }
 
@@ -523,7 +524,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 if (value == columnIDInjectCount) return;
                 columnIDInjectCount = value;
-                RaisePropertyChanged(() => columnIDInjectCount);
+                RaisePropertyChanged(() => ColumnIDInjectCount);
             }
         }
 
@@ -534,7 +535,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 if (value == columnIDOperationTime) return;
                 columnIDOperationTime = value;
-                RaisePropertyChanged(() => columnIDOperationTime);
+                RaisePropertyChanged(() => ColumnIDOperationTime);
             }
         }
 
@@ -545,7 +546,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 if (value == columnIDParticel) return;
                 columnIDParticel = value;
-                RaisePropertyChanged(() => columnIDParticel);
+                RaisePropertyChanged(() => ColumnIDParticel);
             }
         }
 
@@ -556,7 +557,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 if (Math.Abs(value - conductivityDetectorConductivity) < Double.Epsilon) return;
                 conductivityDetectorConductivity = value;
-                RaisePropertyChanged(() => conductivityDetectorConductivity);
+                RaisePropertyChanged(() => ConductivityDetectorConductivity);
             }
         }
 
@@ -567,7 +568,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 if (value == degasserState) return;
                 degasserState = value;
-                RaisePropertyChanged(() => degasserState);
+                RaisePropertyChanged(() => DegasserState);
             }
         }
 
@@ -578,7 +579,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 if (value == injectorState) return;
                 injectorState = value;
-                RaisePropertyChanged(() => injectorState);
+                RaisePropertyChanged(() => InjectorState);
             }
         }
 
@@ -589,7 +590,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 if (value == mcsState) return;
                 mcsState = value;
-                RaisePropertyChanged(() => mcsState);
+                RaisePropertyChanged(() => MCSState);
             }
         }
 
@@ -600,7 +601,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 if (Math.Abs(value - msmLastStepping) < Double.Epsilon) return;
                 msmLastStepping = value;
-                RaisePropertyChanged(() => msmLastStepping);
+                RaisePropertyChanged(() => MSMLastStepping);
             }
         }
 
@@ -611,7 +612,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 if (value == msmState) return;
                 msmState = value;
-                RaisePropertyChanged(() => msmState);
+                RaisePropertyChanged(() => MSMState);
             }
         }
 
@@ -622,7 +623,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 if (value == msmAutoStepState) return;
                 msmAutoStepState = value;
-                RaisePropertyChanged(() => msmAutoStepState);
+                RaisePropertyChanged(() => MSMAutoStepState);
             }
         }
 
@@ -633,7 +634,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 if (value == peristalticMSMDirection) return;
                 peristalticMSMDirection = value;
-                RaisePropertyChanged(() => peristalticMSMDirection);
+                RaisePropertyChanged(() => PeristalticMSMDirection);
             }
         }
 
@@ -646,7 +647,7 @@ namespace Velvivel.IC.RCNet.PlugIn
                 // Only equal values are skipped.
                 if (Math.Abs(value - peristalticMSMRate) < Double.Epsilon) return;
                 peristalticMSMRate = value;
-                RaisePropertyChanged(() => peristalticMSMRate);
+                RaisePropertyChanged(() => PeristalticMSMRate);
             }
         }
 
@@ -657,7 +658,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 if (value == peristalticMSMState) return;
                 peristalticMSMState = value;
-                RaisePropertyChanged(() => peristalticMSMState);
+                RaisePropertyChanged(() => PeristalticMSMState);
             }
         }
 
@@ -668,7 +669,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 if (peristalticPumpOnOffState == value) return;
                 peristalticPumpOnOffState = value;
-                RaisePropertyChanged(() => peristalticPumpOnOffState);
+                RaisePropertyChanged(() => PeristalticPumpOnOffState);
             }
         }
 
@@ -679,7 +680,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 if (Math.Abs(value - pumpGradientInfoFlow) < Double.Epsilon) return;
                 pumpGradientInfoFlow = value;
-                RaisePropertyChanged(() => pumpGradientInfoFlow);
+                RaisePropertyChanged(() => PumpGradientInfoFlow);
             }
         }
 
@@ -690,7 +691,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 if (Math.Abs(value - pumpFlow) < Double.Epsilon) return;
                 pumpFlow = value;
-                RaisePropertyChanged(() => pumpFlow);
+                RaisePropertyChanged(() => PumpFlow);
             }
         }
 
@@ -701,7 +702,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 if (pumpOnOffState == value) return;
                 pumpOnOffState = value;
-                RaisePropertyChanged(() => pumpOnOffState);
+                RaisePropertyChanged(() => PumpOnOffState);
             }
         }
 
@@ -712,7 +713,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 if (Math.Abs(value - pumpPMaxMPa) < Double.Epsilon) return;
                 pumpPMaxMPa = value;
-                RaisePropertyChanged(() => pumpPMaxMPa);
+                RaisePropertyChanged(() => PumpPMaxMPa);
             }
         }
 
@@ -723,7 +724,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 if (Math.Abs(value - pumpPMinMPa) < Double.Epsilon) return;
                 pumpPMinMPa = value;
-                RaisePropertyChanged(() => pumpPMinMPa);
+                RaisePropertyChanged(() => PumpPMinMPa);
             }
         }
 
@@ -734,7 +735,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 if (Math.Abs(value - pumpPressure) < Double.Epsilon) return;
                 pumpPressure = value;
-                RaisePropertyChanged(() => pumpPressure);
+                RaisePropertyChanged(() => PumpPressure);
             }
         }
 
@@ -745,7 +746,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 if (vaDetectorCellOnOffState == value) return;
                 vaDetectorCellOnOffState = value;
-                RaisePropertyChanged(() => vaDetectorCellOnOffState);
+                RaisePropertyChanged(() => VaDetectorCellOnOffState);
             }
         }
 
@@ -756,7 +757,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 if (vaDetectorCellState == value) return;
                 vaDetectorCellState = value;
-                RaisePropertyChanged(() => vaDetectorCellState);
+                RaisePropertyChanged(() => VaDetectorCellState);
             }
         }
 
@@ -767,7 +768,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 if (Math.Abs(value - vaDetectorInfoCharge) < Double.Epsilon) return;
                 vaDetectorInfoCharge = value;
-                RaisePropertyChanged(() => vaDetectorInfoCharge);
+                RaisePropertyChanged(() => VaDetectorInfoCharge);
             }
         }
 
@@ -778,7 +779,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 if (Math.Abs(value - vaDetectorInfoCurrent) < Double.Epsilon) return;
                 vaDetectorInfoCurrent = value;
-                RaisePropertyChanged(() => vaDetectorInfoCurrent);
+                RaisePropertyChanged(() => VaDetectorInfoCurrent);
             }
         }
 
@@ -789,7 +790,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 if (Math.Abs(value - vaDetectorInfoPotential) < Double.Epsilon) return;
                 vaDetectorInfoPotential = value;
-                RaisePropertyChanged(() => vaDetectorInfoPotential);
+                RaisePropertyChanged(() => VaDetectorInfoPotential);
             }
         }
 
@@ -800,7 +801,7 @@ namespace Velvivel.IC.RCNet.PlugIn
             {
                 if (Math.Abs(value - vaDetectorInfoTemp) < Double.Epsilon) return;
                 vaDetectorInfoTemp = value;
-                RaisePropertyChanged(() => vaDetectorInfoTemp);
+                RaisePropertyChanged(() => VaDetectorInfoTemp);
             }
         }
 
