@@ -30,13 +30,14 @@ namespace Velvivel.IC.RCNet.ResourceProvider
         }
 
         /// <summary>
-        /// Returns null when the ID is unknown or names a method, and that null is still added to
-        /// the list.
+        /// Returns null when the ID is unknown or names a method; nothing is added to the list then.
         /// </summary>
         public IRCKeyValue AddNewEntry(string ID) {
             IRCKeyValue retVal = null;
             retVal = CreateNewEntry(ID);
-            internalList.Add(retVal);
+            if (retVal != null) {
+                internalList.Add(retVal);
+            }
             return retVal;
         }
 
