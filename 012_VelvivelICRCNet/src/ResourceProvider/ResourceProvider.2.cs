@@ -256,7 +256,7 @@ namespace Velvivel.IC.RCNet.ResourceProvider
                     parameterIndex++;
 
                     // Parameters without a matching in-entry are passed as null.
-                    if (param.IsIn) { //IN
+                    if (param.IsIn || !param.IsOut) { //IN
 
                         foreach (var kv in inParameters.Entries) {
                             if (kv.ID == param.Name) {
