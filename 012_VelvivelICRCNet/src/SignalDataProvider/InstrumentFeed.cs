@@ -46,14 +46,17 @@ namespace Velvivel.IC.RCNet.SignalDataProvider
         public DataPoint NextChromTraceDataPoint(int deviceNum, int traceNumber)
         {
             DataPoint dataPoint = null;
-            if (this.ChromTraceDataPoints.Count > 0)
+            lock (this.ChromTraceDataPoints)
             {
-                dataPoint = this.ChromTraceDataPoints[0];
-            }
+                if (this.ChromTraceDataPoints.Count > 0)
+                {
+                    dataPoint = this.ChromTraceDataPoints[0];
+                }
 
-            if (dataPoint != null)
-            {
-                this.ChromTraceDataPoints.Remove(dataPoint);
+                if (dataPoint != null)
+                {
+                    this.ChromTraceDataPoints.RemoveAt(0);
+                }
             }
 
             return dataPoint;
@@ -62,14 +65,17 @@ namespace Velvivel.IC.RCNet.SignalDataProvider
         public DataPoint NextMonitorTraceDataPoint()
         {
             DataPoint dataPoint = null;
-            if (this.MonitorTraceDataPoints.Count > 0)
+            lock (this.MonitorTraceDataPoints)
             {
-                dataPoint = this.MonitorTraceDataPoints[0];
-            }
+                if (this.MonitorTraceDataPoints.Count > 0)
+                {
+                    dataPoint = this.MonitorTraceDataPoints[0];
+                }
 
-            if (dataPoint != null)
-            {
-                this.MonitorTraceDataPoints.Remove(dataPoint);
+                if (dataPoint != null)
+                {
+                    this.MonitorTraceDataPoints.RemoveAt(0);
+                }
             }
 
             return dataPoint;
@@ -100,7 +106,10 @@ namespace Velvivel.IC.RCNet.SignalDataProvider
 
                 if (this.isCollectingDataEvent.WaitOne(0))
                 {
-                    this.ChromTraceDataPoints.Add(tempDatapoint);
+                    lock (this.ChromTraceDataPoints)
+                    {
+                        this.ChromTraceDataPoints.Add(tempDatapoint);
+                    }
                 }
 
                 // lastTimeStamp starts at 0, so with MonitorFrequency 1 the first monitor point
@@ -119,7 +128,10 @@ namespace Velvivel.IC.RCNet.SignalDataProvider
                     // display restarts at time 0.
                     if (this.setInjectedEvent.WaitOne(0))
                     {
-                        this.MonitorTraceDataPoints.Clear();
+                        lock (this.MonitorTraceDataPoints)
+                        {
+                            this.MonitorTraceDataPoints.Clear();
+                        }
                         monitorDatapoint.StartInjection = true;
                         this.monitorTraceOffset = timestamp;
                         monitorDatapoint.Time = 0;
@@ -130,7 +142,10 @@ namespace Velvivel.IC.RCNet.SignalDataProvider
                         monitorDatapoint.Time = timestamp - this.monitorTraceOffset;
                     }
 
-                    this.MonitorTraceDataPoints.Add(monitorDatapoint);
+                    lock (this.MonitorTraceDataPoints)
+                    {
+                        this.MonitorTraceDataPoints.Add(monitorDatapoint);
+                    }
 
                     this.lastTimeStamp = timestamp;
                 }
@@ -164,7 +179,10 @@ namespace Velvivel.IC.RCNet.SignalDataProvider
                 {
                     // The queue is cleared before the event is set, so no point from an earlier
                     // run is mixed in. A second call while collecting returns false.
-                    this.ChromTraceDataPoints.Clear();
+                    lock (this.ChromTraceDataPoints)
+                    {
+                        this.ChromTraceDataPoints.Clear();
+                    }
 
                     this.isCollectingDataEvent.Set();
                     this.markFirstDatapointOfCollection.Set();
@@ -187,7 +205,10 @@ namespace Velvivel.IC.RCNet.SignalDataProvider
             {
                 this.isCollectingDataEvent.Reset();
                 // Only the chromatogram queue is emptied, so monitor points keep flowing.
-                this.ChromTraceDataPoints.Clear();
+                lock (this.ChromTraceDataPoints)
+                {
+                    this.ChromTraceDataPoints.Clear();
+                }
             }
             catch (Exception ex)
             {
