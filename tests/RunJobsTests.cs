@@ -270,6 +270,33 @@ namespace Velvivel.IC.Tests
         }
 
         [Fact]
+        public void InjectionWaitsUntilEveryDeviceIsReady()
+        {
+            IRCUnifiedControlRun control = Answer.UnifiedControl();
+            try
+            {
+                for (int device = 1; device <= 2; device++)
+                {
+                    var config = new ConfigurationObject("config", DeviceControl.DeviceTypeEnum.Alias) { DeviceID = "2DABD1D5-BFE6-4227-81A9-27802547EE3E" };
+                    config.Instrument.FirmwareReplyType = "0889.0010";
+                    SerializableHelper.GetXml(config, out string xml);
+                    control.SetConfigSettings(device, xml);
+                }
+
+                // two sample centers: the first has its settings downloaded, the second not yet
+                var first = Answer.Driver<Velvivel.IC.RCNet.Alias.ControlIF>(control, 1);
+                ((ManualResetEvent)typeof(Velvivel.IC.RCNet.Alias.ControlIF).GetField("downloadSettingsCompleted", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(first)).Set();
+                Assert.Equal(EDeviceReadyForInjection.eDeviceReady, first.IsDeviceReadyForInjection());
+
+                Assert.Equal(EDeviceReadyForInjection.eDeviceNotReady, control.IsDeviceReadyForInjection());
+            }
+            finally
+            {
+                (control as IDisposable)?.Dispose();
+            }
+        }
+
+        [Fact]
         public void AbortRunStopsTheTimeProgram()
         {
             bool aborted = false;

@@ -779,13 +779,18 @@ namespace Velvivel.IC.RCNet
                     IRCControlRun controlIF = device.Value.ControlIF as IRCControlRun;
                     if (controlIF != null)
                     {
-                        result = controlIF.IsDeviceReadyForInjection();
-                        // Drivers are asked in dictionary order, and the first answer other than
-                        // eNotInitialized is returned without asking the rest. With no drivers, or
-                        // all answering eNotInitialized, the result is eNotInitialized.
-                        if (result != EDeviceReadyForInjection.eNotInitialized)
+                        EDeviceReadyForInjection answer = controlIF.IsDeviceReadyForInjection();
+                        // Drivers are asked in dictionary order. Answers of eNotInitialized are
+                        // skipped, and the first not-ready answer is returned without asking the
+                        // rest; otherwise the last ready answer is. With no drivers, or all
+                        // answering eNotInitialized, the result is eNotInitialized.
+                        if (answer != EDeviceReadyForInjection.eNotInitialized)
                         {
-                            break;
+                            result = answer;
+                            if (result == EDeviceReadyForInjection.eDeviceNotReady || result == EDeviceReadyForInjection.DEVICE_NOT_READY_FOR_INJECTION || result == EDeviceReadyForInjection.eNotReady)
+                            {
+                                break;
+                            }
                         }
                     }
                 }
@@ -846,10 +851,10 @@ namespace Velvivel.IC.RCNet
                 IRCControlPreSequencePhase controlIF = device.Value.ControlIF as IRCControlPreSequencePhase;
                 if (controlIF != null)
                 {
-                    // Only the first driver implementing IRCControlPreSequencePhase is asked, and
-                    // its answer is returned. IsPostSequencePhaseComplete, by contrast, requires
-                    // every driver to report completion.
-                    return controlIF.IsPreSequencePhaseComplete();
+                    // Like IsPostSequencePhaseComplete, every driver implementing
+                    // IRCControlPreSequencePhase must report completion.
+                    if (!controlIF.IsPreSequencePhaseComplete())
+                        return false;
                 }
             }
             return true;
