@@ -1084,6 +1084,12 @@ namespace Velvivel.IC.RCNet.Virgo.Control
                     // the piston step would be sent while the valve is still turning.
                     Wait(500);
                     WaitForIdle();
+                    if (IsStopped())
+                    {
+                        StopMonitor();
+                        Debug.Log(1, "end");
+                        return ReturnState.CommunicationError;
+                    }
                     Debug.Log(1, "DU_MakeStep");
                     // A failed step stops polling here, because the caller does not wait for Idle
                     // on failure.
@@ -1197,6 +1203,11 @@ namespace Velvivel.IC.RCNet.Virgo.Control
                 StartMonitor();
                 Wait(500);
                 WaitForIdle();
+                if (IsStopped())
+                {
+                    StopMonitor();
+                    return ReturnState.CommunicationError;
+                }
                 var rotation = GetIcValveRotation(dosinoParams);
                 Debug.LogFormat(1, $"DU_Cock(deviceID={DeviceId}, port={port}, rot={rotation}, ValveNotOverPort={(int)dosinoParams.ValveNotOverPort})");
                 state = InstrumentControl.MainControl.DU_Cock(DeviceId, entry.Index, port, rotation, (int)dosinoParams.ValveNotOverPort);
@@ -1233,6 +1244,11 @@ namespace Velvivel.IC.RCNet.Virgo.Control
                 StartMonitor();
                 Wait(500);
                 WaitForIdle();
+                if (IsStopped())
+                {
+                    StopMonitor();
+                    return ReturnState.CommunicationError;
+                }
                 Debug.Log(1, "DU_MakeStep");
                 Debug.LogFormat(1, "DU_MakeStep({0}, {1}, {2}, {3}, {4}, {5})", DeviceId, (int)dosinoParams.TubingFillPort.Port, volume, Direction.FORWARD, dosingRate, fillingRate);
                 // The piston step uses the configured TubingFillPort, not the port from the entry.
@@ -1275,6 +1291,11 @@ namespace Velvivel.IC.RCNet.Virgo.Control
                 StartMonitor();
                 Wait(500);
                 WaitForIdle();
+                if (IsStopped())
+                {
+                    StopMonitor();
+                    return ReturnState.CommunicationError;
+                }
                 Debug.Log(1, "GoPos");
                 // The position argument is the same 10000 full scale that CheckAspirateVolume
                 // divides by.
@@ -1310,6 +1331,11 @@ namespace Velvivel.IC.RCNet.Virgo.Control
                 StartMonitor();
                 Wait(500);
                 WaitForIdle();
+                if (IsStopped())
+                {
+                    StopMonitor();
+                    return ReturnState.CommunicationError;
+                }
                 Debug.Log(1, "DU_ToEnd");
                 state = InstrumentControl.MainControl.DU_ToEnd(DeviceId, entry.Index, rate);
                 if (state != 0)
@@ -1367,6 +1393,11 @@ namespace Velvivel.IC.RCNet.Virgo.Control
                 StartMonitor();
                 Wait(500);
                 WaitForIdle();
+                if (IsStopped())
+                {
+                    StopMonitor();
+                    return ReturnState.CommunicationError;
+                }
                 Debug.Log(1, "DU_Empty");
                 state = InstrumentControl.MainControl.Empty(DeviceId, entry.Index,
                     inPortValue, inVolumeValue, inRateValue,
@@ -1435,6 +1466,11 @@ namespace Velvivel.IC.RCNet.Virgo.Control
                 StartMonitor();
                 Wait(500);
                 WaitForIdle();
+                if (IsStopped())
+                {
+                    StopMonitor();
+                    return ReturnState.CommunicationError;
+                }
                 Debug.Log(1, "DU_Fill");
                 state = InstrumentControl.MainControl.DU_Fill(DeviceId, entry.Index, port, rate);
                 if (state != 0)
@@ -1567,6 +1603,11 @@ namespace Velvivel.IC.RCNet.Virgo.Control
                 StartMonitor();
                 Wait(500);
                 WaitForIdle();
+                if (IsStopped())
+                {
+                    StopMonitor();
+                    return ReturnState.CommunicationError;
+                }
                 Debug.Log(1, "DU_Prep");
                 state = InstrumentControl.MainControl.DU_Prep(DeviceId, entry.Index,
                     inPortValue, inVolumeValue, inRateValue,
