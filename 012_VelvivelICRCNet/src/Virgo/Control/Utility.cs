@@ -80,25 +80,25 @@ namespace Velvivel.IC.RCNet.Virgo.Control
         {
             if (item.StartsWith("IC=", StringComparison.InvariantCultureIgnoreCase))
             {
-                // Takes the last five characters and then removes "=". "IC=12345" gives "12345";
-                // "IC=1234" gives "=1234" and then "1234".
-                icSerial = item.Substring(item.Length - 5, 5).PadLeft(5, '0').Replace("=", "");
+                // Takes the last five characters of the value. "IC=12345" gives "12345"; shorter
+                // values are zero-padded to five, so "IC=1234" gives "01234".
+                icSerial = FormatDeviceSerial(item);
             }
             if (item.StartsWith("DT=", StringComparison.InvariantCultureIgnoreCase))
             {
-                detSerial = item.Substring(item.Length - 5, 5).PadLeft(5, '0').Replace("=", "");
+                detSerial = FormatDeviceSerial(item);
             }
             if (item.StartsWith("SP=", StringComparison.InvariantCultureIgnoreCase))
             {
-                spSerial = item.Substring(item.Length - 5, 5).PadLeft(5, '0').Replace("=", "");
+                spSerial = FormatDeviceSerial(item);
             }
             if (item.StartsWith("EL=", StringComparison.InvariantCultureIgnoreCase))
             {
-                eluentPMSerial = item.Substring(item.Length - 5, 5).PadLeft(5, '0').Replace("=", "");
+                eluentPMSerial = FormatDeviceSerial(item);
             }
             if (item.StartsWith("UV=", StringComparison.InvariantCultureIgnoreCase))
             {
-                uvSerial = item.Substring(item.Length - 5, 5).PadLeft(5, '0').Replace("=", "");
+                uvSerial = FormatDeviceSerial(item);
             }
             if (item.StartsWith("SC=", StringComparison.InvariantCultureIgnoreCase))
             {
@@ -106,6 +106,14 @@ namespace Velvivel.IC.RCNet.Virgo.Control
                 // "000123".
                 scSerial = item.Substring(3).PadLeft(6, '0').Replace("=", "");
             }
+        }
+
+        private static string FormatDeviceSerial(string item)
+        {
+            string value = item.Substring(3);
+            return value.Length >= 5
+                ? item.Substring(item.Length - 5, 5).PadLeft(5, '0').Replace("=", "")
+                : value.PadLeft(5, '0').Replace("=", "");
         }
     }
 }
