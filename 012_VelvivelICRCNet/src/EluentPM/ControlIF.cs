@@ -301,13 +301,16 @@ namespace Velvivel.IC.RCNet.EluentPM
       }
 
       // The method is pushed to the device on a background task so the host call returns
-      // immediately. IsFaulted is checked right after the start, so it only catches a task that
-      // has already failed at that moment.
+      // immediately. A failure is logged and reported when the task ends, and the completion
+      // event is set.
       var t = Task.Factory.StartNew(DownloadSettingsAsync);
-      if (t.IsFaulted)
+      t.ContinueWith(task =>
       {
-        Debug.LogError(1, t.Exception?.Message);
-      }
+        var message = task.Exception?.GetBaseException().Message;
+        Debug.LogError(1, message);
+        downloadSettingsComplete.Set();
+        RaiseLogError(ELogErrorCodes.RCCONTROLDEVICELOGERRORCODE_FATAL, message, message);
+      }, TaskContinuationOptions.OnlyOnFaulted);
     }
 
     /// <summary>

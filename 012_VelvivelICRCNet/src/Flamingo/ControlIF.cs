@@ -567,9 +567,12 @@ namespace Velvivel.IC.RCNet.Flamingo {
         }
         // The download runs in the background, and this method returns without waiting for it.
         var downloadTask = Task.Factory.StartNew(DownloadSettingsAsync);
-        if (downloadTask.IsFaulted) {
-          Debug.LogError((int)Debug.Level.Detail, downloadTask.Exception?.Message);
-        }
+        downloadTask.ContinueWith(t => {
+          var message = t.Exception?.GetBaseException().Message;
+          Debug.LogError((int)Debug.Level.Detail, message);
+          downloadSettingsComplete.Set();
+          RaiseLogError(FailureLogCode, message, message, false);
+        }, TaskContinuationOptions.OnlyOnFaulted);
       } else {
         var messageParams = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
         var descriptionParams = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");

@@ -987,12 +987,15 @@ namespace Velvivel.IC.RCNet.Lumen
 
             var task = Task.Factory.StartNew(() => DownloadSettingsAsync());
 
-            // Checked right after StartNew, when the task has almost certainly not run yet, so
-            // later faults are not caught here.
-            if (task.IsFaulted)
+            // A failure of the setup is logged and reported when the task ends, and the
+            // completion event is set.
+            task.ContinueWith(t =>
             {
-                Debug.LogError(Debug.Language.Cs, task.Exception?.Message);
-            }
+                var message = t.Exception?.GetBaseException().Message;
+                Debug.LogError(Debug.Language.Cs, message);
+                downloadSettingsComplete.Set();
+                RaiseLogError(ELogErrorCodes.eLogAndAbortSequence, message, message);
+            }, TaskContinuationOptions.OnlyOnFaulted);
         }
 
         /// <summary>

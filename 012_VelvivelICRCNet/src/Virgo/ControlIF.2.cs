@@ -76,13 +76,16 @@ namespace Velvivel.IC.RCNet.Virgo
                 resourceProviders["method"].Register(methodDataObject);
             }
 
-            // The call returns straight after scheduling the setup. IsFaulted is read at once, so
-            // it only reports a failure that already happened when the task was started.
+            // The call returns straight after scheduling the setup. A failure of the setup is
+            // logged and reported when the task ends, and the completion event is set.
             var task = Task.Factory.StartNew(DownloadSettingsAsync);
-            if (task.IsFaulted)
+            task.ContinueWith(t =>
             {
-                Debug.LogError(1, task.Exception?.Message);
-            }
+                var message = t.Exception?.GetBaseException().Message;
+                Debug.LogError(1, message);
+                downloadSettingsComplete.Set();
+                RaiseLogError(ELogErrorCodes.eLogAndAbortSequence, message, message, false);
+            }, TaskContinuationOptions.OnlyOnFaulted);
         }
 
        
