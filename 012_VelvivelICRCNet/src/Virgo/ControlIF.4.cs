@@ -338,6 +338,9 @@ namespace Velvivel.IC.RCNet.Virgo {
 					if ('p' == c) {
 						mask += "1";
 					}
+					else if ('0' == c || '1' == c) {
+						mask += "0";
+					}
 				}
 				else {
 					if ('0' == c || '1' == c) {
