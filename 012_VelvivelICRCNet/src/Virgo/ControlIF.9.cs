@@ -215,7 +215,7 @@ namespace Velvivel.IC.RCNet.Virgo
                         if( enumValue == "Yes" && !PumpOverPressure)
                         {
                             ReportOverPressure();                        }
-                        else if(PumpOverPressure)
+                        else if(enumValue != "Yes" && PumpOverPressure)
                         {
                             PumpOverPressureResetToIdle();
                         }
@@ -228,7 +228,7 @@ namespace Velvivel.IC.RCNet.Virgo
                         {
                             ReportUnderPressure();
                          }
-                        else if(PumpUnderPressure)
+                        else if(enumValue != "Yes" && PumpUnderPressure)
                         {
                             PumpUnderPressureResetToIdle();
                         }
