@@ -139,10 +139,8 @@ namespace Velvivel.IC.Method.TimeProgram.TimeProgramData.Dosino
                 if (value == tandemDosingDevice)
                     return;
                 tandemDosingDevice = value;
-                // Only fills in the pump when none is set yet; a later change of the device name
-                // leaves the earlier pump in place.
-                if (TandemDosino == null)
-                    TandemDosino = GetTandemDosino(tandemDosingDevice);
+                // Looks up the pump for the new device name, replacing any earlier pump.
+                TandemDosino = GetTandemDosino(tandemDosingDevice);
                 RaisePropertyChanged("TandemDosingDevice");
             }
         }
@@ -424,10 +422,10 @@ namespace Velvivel.IC.Method.TimeProgram.TimeProgramData.Dosino
                 }
             }
 
-            // GradientDosino.GetType() requires a gradient pump to be set when this parameter
-            // exists.
+            // The gradient pump is written only when one is set; otherwise the stored
+            // GradientDosino stays as it was.
             parameter = entry.Parameters.SingleOrDefault(p => p.Name.Equals("GradientDosino"));
-            if (parameter != null)
+            if (parameter != null && GradientDosino != null)
                 parameter.Value = Serializer.ToXml(GradientDosino, GradientDosino.GetType());
         }
 
