@@ -168,8 +168,8 @@ namespace Velvivel.IC.RCNet.Virgo.ManualControlUI
                 {
                     if (module.Name != "Suppressor") continue;
 
-                    // A suppressor matches on its own index or on its shifted index, but the
-                    // command always goes to the shifted index. Example: with 2 degassers and
+                    // A suppressor matches on its own index or on its shifted index, and the
+                    // command goes to the matched index, ModuleIndex. Example: with 2 degassers and
                     // ModuleIndex 3, an extension suppressor with index 1 matches because 1 + 2 =
                     // 3, and the command goes to index 3.
                     if ((module.Index != this.ModuleIndex) &&
@@ -179,7 +179,7 @@ namespace Velvivel.IC.RCNet.Virgo.ManualControlUI
                         continue;
                     }
                     
-                    var command = new DirectCommand(Guid.Empty, "MSMSetAutoStepInterval", 0, module.Index + nModulesForPreviousInstruments, listCommandParam);
+                    var command = new DirectCommand(Guid.Empty, "MSMSetAutoStepInterval", 0, this.ModuleIndex, listCommandParam);
                     statusPlugIn.TurnModuleOnOff(command);
 					Velvivel.IC.RCNet.Helper.Debug.Log(1, string.Format("e.Command={0}", e.Command));
                     if (e.Command == CommandLibrary.CommandOk)
