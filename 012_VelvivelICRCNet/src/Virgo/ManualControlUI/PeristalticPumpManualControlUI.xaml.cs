@@ -8,6 +8,7 @@ namespace Velvivel.IC.RCNet.Virgo.ManualControlUI
     using System.Windows.Media;
     using System.ComponentModel;
     using System.IO.Ports;
+    using System.Globalization;
         
 		using System.Windows.Threading;
 		using System.Diagnostics;
@@ -128,7 +129,7 @@ namespace Velvivel.IC.RCNet.Virgo.ManualControlUI
 
             // Parses straight into the backing field, skipping the setter. A failed parse sends
             // nothing and keeps the window open.
-            if (!int.TryParse(this.textBox_PeristalticPump_Rate.Text, out this.rate))
+            if (!int.TryParse(this.textBox_PeristalticPump_Rate.Text, NumberStyles.Integer | NumberStyles.AllowThousands, CultureInfo.CurrentCulture, out this.rate))
             {
                 return;
             }
@@ -154,7 +155,7 @@ namespace Velvivel.IC.RCNet.Virgo.ManualControlUI
             }
 
             // Extension pump indices are shifted by the number of PerPump modules on the main
-            // instrument. The count is not raised while searching.
+            // instrument. The count grows by each extension's PerPump modules once it is searched.
             int nModulesForPreviousInstruments =
                 statusPlugIn.InstrumentsInstrument.Modules.Module.FindAll(mod => mod.Name == "PerPump").Count;
 
@@ -176,6 +177,7 @@ namespace Velvivel.IC.RCNet.Virgo.ManualControlUI
                     // If nothing matches, no command is sent and the window stays open.
                     return;
                 }
+                nModulesForPreviousInstruments += InstrumentConfigurationsHelper.GetInstrumentByFirmwareReplyType(extension.FirmwareReplyType).Modules.Module.FindAll(mod => mod.Name == "PerPump").Count;
             }
         }
 
