@@ -187,7 +187,7 @@ namespace Velvivel.IC.RCNet.Virgo.ManualControlUI
                         if (module.Name == "Pump")
                         {
                             // invalid extension module index
-                            if (module.Index != ModuleIndex && module.Index + extensionModuleCount != ModuleIndex)
+                            if (module.Index != ModuleIndex && extensionModuleCount != ModuleIndex)
                             {
                                 extensionModuleCount++;
                                 continue;
@@ -195,7 +195,7 @@ namespace Velvivel.IC.RCNet.Virgo.ManualControlUI
                             
                             // The command goes to the offset index, not the module's own index, so
                             // the driver addresses the extension pump after all main pumps.
-                            DirectCommand directCommand = new DirectCommand(Guid.Empty, "SetPumpOn", 0, module.Index + extensionModuleCount,
+                            DirectCommand directCommand = new DirectCommand(Guid.Empty, "SetPumpOn", 0, extensionModuleCount,
                                                                           commandParam);
                             dataContext.TurnModuleOnOff(directCommand);
                             Debug.Log(1, string.Format("e.Command={0}", e.Command));
