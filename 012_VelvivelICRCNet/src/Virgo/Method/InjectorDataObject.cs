@@ -12,7 +12,7 @@ namespace Velvivel.IC.RCNet.Virgo.Method
 	
 	/// <summary>
 	/// Injector settings. Validation checks InjectorPosition against the Limit attribute, which
-	/// allows 0 to 1.
+	/// allows 0 to 2 (Inject, Fill, Maintain Current).
 	/// </summary>
 	[Description("Injector")]
 	[XmlRoot("InjectorDataObject")]
@@ -22,7 +22,7 @@ namespace Velvivel.IC.RCNet.Virgo.Method
 		#region Constructors and Destructors
 		private const int InjectorPositionDefault = 2;
 
-		private const int InjectorPositionMax = 1;
+		private const int InjectorPositionMax = 2;
 
 		private const int InjectorPositionMin = 0;
 
