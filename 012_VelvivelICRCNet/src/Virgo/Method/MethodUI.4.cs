@@ -124,8 +124,8 @@ namespace Velvivel.IC.RCNet.Virgo.Method
                                 (Math.Abs(int.Parse(textBoxCellTemperature.Text) - methodDataObject.AmperometricDetector.AmperometricDetectorTemp) > 0));
 
                 // The regeneration check runs last and receives the result so far. It can only
-                // overwrite that result when its group boxes are visible. See
-                // RegenerationValuesChanged for how a true result from here can be lost.
+                // raise that result when its group boxes are visible. A true result from here is
+                // kept.
                 change = RegenerationValuesChanged(change);
                 SetDirty(change);
             }
@@ -154,10 +154,10 @@ namespace Velvivel.IC.RCNet.Virgo.Method
                 // 2.
                 Velvivel.IC.Method.Instruments.Modules.Msm msm1 = methodDataObject.Regeneration.RegenerationData.MsmModules[0];
 
-                // This assigns rather than ORs. When Solution 1 of MSM1 is visible, its result
-                // replaces the flag passed in from MethodChanged. Later blocks run only while the
-                // flag is still false.
-                changed = (Math.Abs(double.Parse(textBoxDosingVolumeSolution1MSM1.Text) - msm1.DosingVolumeSolution1) > 0.001) ||
+                // This ORs with the flag passed in from MethodChanged. Later blocks run only while
+                // the flag is still false.
+                changed = changed ||
+                            (Math.Abs(double.Parse(textBoxDosingVolumeSolution1MSM1.Text) - msm1.DosingVolumeSolution1) > 0.001) ||
                             (Math.Abs(double.Parse(textBoxDosingTimeSolution1MSM1.Text) - msm1.DosingTimeSolution1) > 0.001) ||
                             (Math.Abs(double.Parse(textBoxDosingRateSolution1MSM1.Text) - msm1.DosingRateSolution1) > 0.001) ||
                             (comboBoxDosingPortSolution1MSM1.SelectedIndex - ((int)msm1.DosingPortSolution1 - 1) != 0) ||
