@@ -161,8 +161,8 @@ namespace Velvivel.IC.RCNet.Virgo.Method
                 if (selectedGradientIndex < 0)
                     return;
                 // The method is marked invalid while the dialog is open; every path that leaves
-                // early or throws after this point must be considered, since only the OK path sets
-                // it valid again.
+                // early or throws after this point must be considered, since only the OK and
+                // Cancel paths set it valid again.
                 SetMethodValid(false);
                 // The dirty state is remembered so that Cancel can restore it after any edits the
                 // dialog made.
@@ -189,6 +189,7 @@ namespace Velvivel.IC.RCNet.Virgo.Method
                     // values, but as a different object.
                     methodDataObject.DoseIn.DoseInData.DoseInGradientData[selectedGradientIndex] = doseInData;
                     SetDirty(oldDirty);
+                    SetMethodValid(true);
                     return;
                 }
                 // Only the listed fields are copied from the dialog result; any other field of the
@@ -204,9 +205,8 @@ namespace Velvivel.IC.RCNet.Virgo.Method
                 doseInData.Time = data.Time;
                 doseInData.TimeTable = data.TimeTable;
                 doseInData.TotalVolume = data.TotalVolume;
-                // The Active flag follows the plain pump at the same list position, so the order
-                // of Pumps and of the dosing gradient list must stay aligned.
-                doseInData.Active = methodDataObject.Pumps[selectedGradientIndex].PumpOn;
+                // The Active flag follows the plain pump selected by pumpIndex.
+                doseInData.Active = methodDataObject.Pumps[pumpIndex].PumpOn;
                 methodDataObject.DoseIn.DoseInData.DoseInGradientData[selectedGradientIndex] = doseInData;
                 // Detaches ProfileSettingChanged only on the OK path; it is not attached in this
                 // method.
@@ -265,6 +265,7 @@ namespace Velvivel.IC.RCNet.Virgo.Method
                     // held to the previous object no longer point at the method.
                     methodDataObject.GradientPump = gradientPump;
                     SetDirty(oldDirty);
+                    SetMethodValid(true);
                     return;
                 }
                 GradientTimeTableData data = ((GradientTimeProgram)dialogFormTimeProgram).GradientTimeTableData;
