@@ -308,7 +308,8 @@ namespace Velvivel.IC.RCNet.Virgo.Method
             {
                 // Pumps and Dosinos are parallel lists paired by position. If their counts differ,
                 // or either list is null, the whole dose-in check is skipped and the data is kept.
-                if (methodDataObject.DoseIn?.DoseInData.Pumps?.Count == methodDataObject.DoseIn?.DoseInData.Dosinos?.Count)
+                if (methodDataObject.DoseIn?.DoseInData.Pumps != null &&
+                    methodDataObject.DoseIn?.DoseInData.Pumps?.Count == methodDataObject.DoseIn?.DoseInData.Dosinos?.Count)
                 {
                     int existingCount = 0;
 
@@ -841,7 +842,7 @@ namespace Velvivel.IC.RCNet.Virgo.Method
 
                             case "Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Dosino.DoseInGradient":
                                 {
-                                    if (entry is TTEditor.UserControls.FlexCubeMethod.Dosino.Prepare)
+                                    if (entry is TTEditor.UserControls.FlexCubeMethod.Dosino.DoseInGradient)
                                     {
                                         string msbDevice = "800";
                                         UpdateMsbDeviceActiveStatus(msbDevice);
