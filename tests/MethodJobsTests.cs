@@ -84,6 +84,20 @@ namespace Velvivel.IC.Tests
             }
         }
 
+        [Fact]
+        public void VirgoMethodResourceReadsTheMethodLoadedLast()
+        {
+            var process = new Velvivel.IC.RCNet.Virgo.ProcessIF();
+            process.SetConfigSettings(VirgoConfig());
+            XDocument method = XDocument.Parse(VirgoMethod(process));
+            method.Root.Element("RecordingTime").Value = "7";
+            process.SetMethodSettings(method.ToString());
+
+            ((Agilent.RapidControl.ResourceInterfaces.IRCResourcesProvider)process).GetResourceInterface("method", out var resources);
+            resources.GetResourceProperty("RecordingTime", out var time);
+            Assert.Equal(7.0, ((Agilent.RapidControl.KeyValueInterfaces.IRCKeyValueDouble)time).Value);
+        }
+
         [Theory]
         [InlineData("textBoxPostTime", "100000", "Please enter positive time for \"Post time\" in \"Post time\" data windows")]
         [InlineData("textBoxPump1Flow", "25", "Please enter a value between 0~2 mL/min  for 'Flow' in 'Pump 1' zone")]

@@ -73,8 +73,8 @@ namespace Velvivel.IC.RCNet.Alias
                                             {"method", new ResourceProvider.ResourceProvider("method")}
                                         };
             // The provider is registered with the object created by the field initializer.
-            // SetMethodSettings later replaces methodDataObject with a newly deserialized object,
-            // which is not registered here.
+            // SetMethodSettings later replaces methodDataObject with a newly deserialized object
+            // and registers that one.
             resourceProviders["method"].Register(methodDataObject);
             // The handler is subscribed after Register, so registering the initial method object
             // cannot trigger it from inside the constructor.
@@ -372,6 +372,8 @@ namespace Velvivel.IC.RCNet.Alias
                 {
                     throw new RCFatalException("method settings are invalid. could not create the method");
                 }
+                methodDataObject.ResourceId = "method";
+                resourceProviders["method"].Register(methodDataObject);
 			}
             DeviceRunTimeInSeconds = 0;
 		}

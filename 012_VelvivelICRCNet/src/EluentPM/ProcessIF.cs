@@ -81,7 +81,7 @@ namespace Velvivel.IC.RCNet.EluentPM
                                         {"method", new ResourceProvider.ResourceProvider("method")}
                                     };
             // Registers the initial method object. SetMethodSettings later replaces the field with
-            // a new object, and that new object is not registered here.
+            // a new object and registers that one.
             this.resourceProviders["method"].Register(this.methodDataObject);
             this.resourceProviders["method"].Changed += this.MethodProviderChanged;
 
@@ -438,6 +438,8 @@ namespace Velvivel.IC.RCNet.EluentPM
             {
                 throw new RCFatalException("method settings are invalid. could not create the method");
             }
+            this.methodDataObject.ResourceId = "method";
+            this.resourceProviders["method"].Register(this.methodDataObject);
             DeviceRunTimeInSeconds = this.methodDataObject.RecordingTime * 60;
         }
 

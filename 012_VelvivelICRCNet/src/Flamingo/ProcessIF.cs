@@ -314,6 +314,8 @@ namespace Velvivel.IC.RCNet.Flamingo
             {
                 throw new RCFatalException("method settings are invalid. could not create the method");
             }
+            methodDataObject.ResourceId = "method";
+            resourceProviders["method"].Register(methodDataObject);
 
             // Loading a method resets the run time, so trace run infos report 0 until it is set
             // again.

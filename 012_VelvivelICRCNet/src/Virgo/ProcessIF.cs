@@ -57,8 +57,8 @@ namespace Velvivel.IC.RCNet.Virgo
                                   };
 
             // The provider receives the default method object created in the field initializer. A
-            // later SetMethodSettings writes a new object into the methodDataObject field, and
-            // that new object is not registered here.
+            // later SetMethodSettings writes a new object into the methodDataObject field and
+            // registers that new object with the provider.
             this.resourceProviders[METHOD_GROUP_NAME].Register(this.methodDataObject);
             this.resourceProviders[METHOD_GROUP_NAME].Changed += this.MethodProviderChanged;
 
@@ -349,6 +349,9 @@ namespace Velvivel.IC.RCNet.Virgo
             {
                 throw new RCFatalException("method settings are invalid. could not create the method");
             }
+
+            this.methodDataObject.ResourceId = METHOD_GROUP_NAME;
+            this.resourceProviders[METHOD_GROUP_NAME].Register(this.methodDataObject);
 
             // A successfully loaded method resets the run time from its recording time and
             // overwrites any value set earlier through SetDeviceRuntime. This line runs only if
