@@ -67,8 +67,8 @@ namespace Velvivel.IC.RCNet.Virgo
 
         public void Reset()
         {
-            MaxFlow = 0.0;
-            MaxPressure = 0.0;
+            maxFlow = 0.0;
+            maxPressure = 0.0;
         }
     }
 }
