@@ -283,7 +283,8 @@ namespace Velvivel.IC.RCNet.Virgo.StatusUI
             {
                 // An injector is drawn in the inject position until a runtime state arrives in
                 // CommandBindingCanExecute.
-                ShowInjectors(offsets.Injector, 1);
+                if (offsets.Injector < InjectorPosition.Length)
+                    ShowInjectors(offsets.Injector, 1);
                 AddStatusParam(instrumentsInstrumentModules, offsets.Injector, "State", "", "", true, "Injector", string.Format("Injector {0} state", offsets.Injector + 1));
                 offsets.Injector++;
             }
@@ -295,9 +296,10 @@ namespace Velvivel.IC.RCNet.Virgo.StatusUI
                 if (IsPartOfGradient(offsets.Pump))
                 {
                     isPartOfGradient = true;
-                    pumpData[offsets.Pump].PumpType = PumpData.PumpTypeEnum.Gradient;
+                    if (offsets.Pump < pumpData.Length)
+                        pumpData[offsets.Pump].PumpType = PumpData.PumpTypeEnum.Gradient;
                 }
-                else if (IsPartOfDoseInGradient(offsets.Pump))
+                else if (IsPartOfDoseInGradient(offsets.Pump) && offsets.Pump < pumpData.Length)
                 {
                     pumpData[offsets.Pump].PumpType = PumpData.PumpTypeEnum.DoseInGradient;
                 }
@@ -337,7 +339,7 @@ namespace Velvivel.IC.RCNet.Virgo.StatusUI
                     if (instrumentsInstrumentModule.Name != "Injector") continue;
                     // A module matches on either its raw index or its offset index. The first
                     // match wins and ends the search, so nothing is sent when no module matches.
-                    if (instrumentsInstrumentModule.Index != ModuleIndex && instrumentsInstrumentModule.Index + offsetInstrumentsInstrument != ModuleIndex)
+                    if (instrumentsInstrumentModule.Index != ModuleIndex && offsetInstrumentsInstrument != ModuleIndex)
                     {
                         offsetInstrumentsInstrument++;
                         continue;
@@ -345,7 +347,7 @@ namespace Velvivel.IC.RCNet.Virgo.StatusUI
                     var directCommand = new DirectCommand(Guid.Empty,
                         command,
                         0,
-                        instrumentsInstrumentModule.Index + offsetInstrumentsInstrument,
+                        offsetInstrumentsInstrument,
                         commandParams);
                     statusPlugIn.TurnModuleOnOff(directCommand);
                     return;
@@ -505,7 +507,7 @@ namespace Velvivel.IC.RCNet.Virgo.StatusUI
                 foreach (var instrumentsInstrumentModule in Helper.InstrumentConfigurationsHelper.GetInstrumentByFirmwareReplyType(extensionModule.FirmwareReplyType).Modules.Module)
                 {
                     if (instrumentsInstrumentModule.Name != "Pump") continue;
-                    if (instrumentsInstrumentModule.Index != ModuleIndex && instrumentsInstrumentModule.Index + offsetInstrumentsInstrument != ModuleIndex)
+                    if (instrumentsInstrumentModule.Index != ModuleIndex && offsetInstrumentsInstrument != ModuleIndex)
                     {
                         offsetInstrumentsInstrument++;
                         continue;
@@ -513,7 +515,7 @@ namespace Velvivel.IC.RCNet.Virgo.StatusUI
                     var directCommand = new DirectCommand(Guid.Empty,
                         "SetPumpOff",
                         0,
-                        instrumentsInstrumentModule.Index + offsetInstrumentsInstrument,
+                        offsetInstrumentsInstrument,
                         commandParams);
                     statusPlugIn.TurnModuleOnOff(directCommand);
                     return;
