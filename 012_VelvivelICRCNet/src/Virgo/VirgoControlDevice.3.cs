@@ -725,6 +725,7 @@ namespace Velvivel.IC.RCNet.Virgo
                             var timeTo = gradientDataTimeTable[i].TimeTo;
                             resultTableChanger.AddNewGradientChangerTableRow(timeFrom, gradientDataTimeTableChangerPrevious.A, gradientDataTimeTableChangerPrevious.B, gradientDataTimeTableChangerPrevious.C, gradientDataTimeTableChangerPrevious.D);
                             resultTableChanger.AddNewGradientChangerTableRow(timeTo - 0.001, gradientDataTimeTableChangerPrevious.A, gradientDataTimeTableChangerPrevious.B, gradientDataTimeTableChangerPrevious.C, gradientDataTimeTableChangerPrevious.D);
+                            gradientDataTimeTableChanger = gradientDataTimeTableChangerPrevious;
                         }
 
                         var currentTimeTableRow = gradientDataTimeTable[i];
@@ -767,12 +768,17 @@ namespace Velvivel.IC.RCNet.Virgo
                             }
 
                             var timeMinutes = Convert.ToDouble(resultTableChanger[i].Time);
-                            var timeSeconds = timeMinutes * 60;
+                            var previousMinutes = i > 0 ? Convert.ToDouble(resultTableChanger[i - 1].Time) : 0d;
+                            var timeSeconds = Math.Max(0d, (timeMinutes - previousMinutes) * 60);
 
-                            // The sleep uses this row's own Time, converted from minutes to
-                            // seconds, not the gap since the previous row. For example, Time 1.5
-                            // sleeps 90 s before the positions for that row are logged.
-                            Thread.Sleep(TimeSpan.FromSeconds(timeSeconds));
+                            // The wait uses the gap since the previous row's Time, converted from
+                            // minutes to seconds. For example, rows at 1.0 and 1.5 wait 30 s
+                            // before the positions for the second row are logged.
+                            if (gradientResetEvent.WaitOne(TimeSpan.FromSeconds(timeSeconds)))
+                            {
+                                Debug.LogError(1, "Gradient interuption");
+                                break;
+                            }
 
                             var gradientDataTimeTableChangerPosition = new GradientDataTimeTableChanger(0);
                             var gradientDataTimeTableChangerPositionNext = new GradientDataTimeTableChanger(0);
