@@ -651,7 +651,7 @@ namespace Velvivel.IC.RCNet.Virgo
                 // The null-conditional chain yields false when Regeneration, RegenerationData or
                 // MsmModules is missing, so no regeneration entry is used. The entry is cloned so
                 // the device call does not act on the method's own object.
-                if (methodDataObject.Regeneration?.RegenerationData?.MsmModules.Count > msm.Index)
+                if (methodDataObject.Regeneration?.RegenerationData?.MsmModules?.Count > msm.Index)
                 {
                     var regenerationData = methodDataObject.Regeneration?.RegenerationData;
                     regenerationMsm = regenerationData == null
