@@ -691,6 +691,12 @@ namespace Velvivel.IC.RCNet.Virgo
                     Thread.Sleep(ResponsePipeTimeout * 2);
                     watchdog--;
                 }
+                if (result && systemState != 1)
+                {
+                    errorMessage = string.Format("Failed waiting for idle for  {0} ms", 120000);
+                    Debug.LogError(1, errorMessage);
+                    result = false;
+                }
             }
             else
             {
