@@ -175,14 +175,14 @@ namespace Velvivel.IC.RCNet.TTEditor.DriverBaseBO
         private string FindHelpKeyWord(Control control)
         {
             // Find the help keyword in the help provider - we have to back up the control
-            // chain until we find a control that has help - but stop if it is not our host.
+            // chain until we find a control that has help - but stop at our host.
             string keyword = m_helpProvider.GetHelpKeyword(control);
             if (!String.IsNullOrEmpty(keyword))
                 return keyword;
 
-            // The search continues up the parent chain only while the control is the host itself.
-            // For any other control, a missing keyword means no help is found.
-            if (control != m_host) // the control is not hosted on our form, so no more help
+            // The search continues up the parent chain until the host itself is reached.
+            // For the host, a missing keyword means no help is found.
+            if (control == m_host) // we reached our host, so no more help
                 return null;
 
             if (control.Parent == null) // no more parents, so no help
