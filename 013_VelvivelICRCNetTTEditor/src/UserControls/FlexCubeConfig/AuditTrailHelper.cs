@@ -122,7 +122,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeConfig
                 {
                     //an example of a list property is the command parameter list
 
-                    IList collectionInitial = (IList)properties[index].GetValue(initialObj, null);
+                    IList collectionInitial = (IList)properties[index].GetValue(initialObj, null) ?? new List<object>();
                     // An XML-style "<Name>Specified" flag set to false means the list is absent.
                     // It is then compared as empty rather than with whatever stale content it
                     // still holds.
@@ -135,7 +135,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeConfig
                     IList collectionUpdated;
                     if (propertyUpdated != null)
                     {
-                        collectionUpdated = (IList)propertyUpdated.GetValue(updatedObj, null);
+                        collectionUpdated = (IList)propertyUpdated.GetValue(updatedObj, null) ?? new List<object>();
                         propertySpecified = updatedObjType.GetProperty(properties[index].Name + Specified);
                         if (propertySpecified != null)
                         {
@@ -338,7 +338,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeConfig
                 {
                     // Unlike CompareObjects, this ignores any "<Name>Specified" flag on the list
                     // and records every element it holds.
-                    IList list = (IList)properties[i].GetValue(traversObj, null);
+                    IList list = (IList)properties[i].GetValue(traversObj, null) ?? new List<object>();
 
                     for (int j = 0; j < list.Count; j++)
                     {
@@ -696,9 +696,9 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeConfig
 
                 if (IsListProperty(properties[i]))
                 {
-                    IList initialList = (IList)properties[i].GetValue(initialObj, null);
+                    IList initialList = (IList)properties[i].GetValue(initialObj, null) ?? new List<object>();
                     object updatedPropObj = updatedObjType.GetProperty(properties[i].Name).GetValue(updatedObj, null);
-                    IList updatedList = updatedPropObj as IList;
+                    IList updatedList = updatedPropObj as IList ?? new List<object>();
                     // A count difference alone is enough to report a difference, without looking
                     // at the elements.
                     if (updatedList == null || initialList.Count != updatedList.Count)
