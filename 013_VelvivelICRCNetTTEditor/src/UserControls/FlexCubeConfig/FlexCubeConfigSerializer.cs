@@ -201,7 +201,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeConfig
               WriteNullTagLiteral(n, ns);
             return;
           }
-          if (!needType && o.GetType() != typeof(UserControls.Method.DiagTraceProperty))
+          if (!needType && o.GetType() != typeof(UserControls.Method.SerializerDiagTraceProperty))
             throw CreateUnknownTypeException(o);
           WriteStartElement(n, ns, o, false, null);
           if (needType)
