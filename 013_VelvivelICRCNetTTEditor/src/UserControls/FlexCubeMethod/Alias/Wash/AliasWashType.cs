@@ -66,9 +66,9 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Alias.Wash
         {
             base.OnCopyFromSerializer(serObj);
 
-            // The object passed in is cast to AliasWashType, not to SerializerAliasWashType. The
-            // type created by CreateSerializerObject does not pass this cast.
-            _ = (AliasWashType)serObj;
+            // The object passed in is cast to SerializerAliasWashType, the type created by
+            // CreateSerializerObject.
+            _ = (SerializerAliasWashType)serObj;
         }
 
         /// <see cref= "Velvivel.IC.RCNet.TTEditor.UserControls.Method.MethodPart.OnCopyToSerializer" />
@@ -76,9 +76,9 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Alias.Wash
         {
             base.OnCopyToSerializer(serObj);
 
-            // Same cast as in OnCopyFromSerializer. It expects an AliasWashType, but receives the
-            // object created by CreateSerializerObject.
-            _ = (AliasWashType)serObj;
+            // Same cast as in OnCopyFromSerializer. It expects the object created by
+            // CreateSerializerObject.
+            _ = (SerializerAliasWashType)serObj;
         }
 
         #endregion // protected methods
