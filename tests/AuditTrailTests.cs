@@ -30,5 +30,22 @@ namespace Velvivel.IC.Tests
             Assert.Equal(35, entry.OldObject);
             Assert.Equal(40, entry.NewObject);
         }
+
+        [Fact]
+        public void DeletedTimetableEntryGivesARemovedLine()
+        {
+            const string head = "<FlexCubeMethod ModuleType=\"G4227A\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\"><Timetable>";
+            const string wait = "<TimetableEntry xsi:type=\"Wait\"><Time>1</Time><Parallel>false</Parallel><WaitTime>5</WaitTime></TimetableEntry>";
+            const string tail = "</Timetable><Pump><Flow>1000</Flow><HighPressureLimit>60</HighPressureLimit><LowPressureLimit>0</LowPressureLimit></Pump></FlexCubeMethod>";
+
+            using (var ui = new TimeTableUI())
+            {
+                var trail = ui.CreateAuditTrail(TimeTableUI.DeviceType.Virgo, head + wait + tail, head + tail);
+
+                var entry = Assert.Single(trail.Entries);
+                Assert.Equal(OperationEnum.Deleted, entry.Operation);
+                Assert.StartsWith("Removed entry", entry.AuditTrailText);
+            }
+        }
     }
 }

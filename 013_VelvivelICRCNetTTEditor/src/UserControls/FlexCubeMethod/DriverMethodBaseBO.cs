@@ -366,9 +366,9 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod
         private static string GetTimetableAuditTrailText(AuditTrailEntryType entry, ResourceMapper oldMapper,
                                                          ResourceMapper newMapper)
         {
-            // An entry without a new object produces no text, and CreateAuditTrail then drops it,
-            // even for a deletion.
-            if (entry.NewObject == null)
+            // An entry with neither an old nor a new object produces no text, and CreateAuditTrail
+            // then drops it.
+            if (entry.NewObject == null && entry.OldObject == null)
                 return "";
 
             TimeTableEntryBaseType oldT;
@@ -399,7 +399,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod
             // These casts are hard casts, unlike the as-casts above. A non-null object that is not
             // a TimeTableEntryBaseType throws here instead of falling through to an empty text.
             string newParallelType = String.Format(", Parallel = {0}",
-                                                   ((TimeTableEntryBaseType) entry.NewObject).Parallel);
+                                                   ((TimeTableEntryBaseType) (entry.NewObject ?? entry.OldObject)).Parallel);
 
             switch (entry.Operation)
             {
@@ -601,8 +601,8 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod
                         inconsistencies.Add(error);
                     }
                 }
-                Method.AdaptToConfig();
             }
+            Method.AdaptToConfig();
             errors = Method.IsMethodConsistent();
             if (errors.Count > 0)
             {
