@@ -1022,7 +1022,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod
             }
             else if (m_pumpValid)
             {
-                m_pumpValid = false;
+                m_pumpValid = true;
             }
         }
 
