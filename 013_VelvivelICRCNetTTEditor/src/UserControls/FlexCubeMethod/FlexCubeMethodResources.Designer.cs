@@ -1340,7 +1340,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod {
         
         internal static string TTStirrerPump_MethodParameter {
             get {
-                return ResourceManager.GetString("TTStirrer_MethodParameter", resourceCulture);
+                return ResourceManager.GetString("TTStirrerPump_MethodParameter", resourceCulture);
             }
         }
         
