@@ -49,6 +49,21 @@ namespace Velvivel.IC.Tests
         }
 
         [Fact]
+        public void EventNameWithAmpersandIsReadBackUnchanged()
+        {
+            using (var ui = new TimeTableUI())
+            {
+                ui.SetMethodSettings(TimeTableUI.DeviceType.Virgo,
+                    Method(Entry("EventSet", 2, "Name", "Rinse &amp; Wait")),
+                    new ConfigurationObject());
+
+                string settings = ui.GetMethodSettings();
+
+                Assert.Equal("Rinse & Wait", (string)XDocument.Parse(settings).Descendants("Name").Single());
+            }
+        }
+
+        [Fact]
         public void EntryWithTimeOutOfRangeIsRejected()
         {
             using (var ui = new TimeTableUI())

@@ -272,7 +272,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod
                     WriteElementStringRaw("Time", "", System.Xml.XmlConvert.ToString((System.Single)o.@Time));
                     WriteElementStringRaw("Parallel", "", System.Xml.XmlConvert.ToString((System.Boolean)o.@Parallel));
                     // Name is written as given, with no numeric conversion.
-                    WriteElementStringRaw("Name", "", ((System.String)o.@Name));
+                    WriteElementString("Name", "", ((System.String)o.@Name));
                     WriteEndElement(o);
                 }
         
@@ -482,7 +482,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod
                     WriteAttribute("ObjectID", "", ((string)o.@ObjectID));
                     WriteElementStringRaw("Time", "", System.Xml.XmlConvert.ToString((System.Single)o.@Time));
                     WriteElementStringRaw("Parallel", "", System.Xml.XmlConvert.ToString((System.Boolean)o.@Parallel));
-                    WriteElementStringRaw("Name", "", ((System.String)o.@Name));
+                    WriteElementString("Name", "", ((System.String)o.@Name));
                     WriteEndElement(o);
                 }
 
@@ -511,7 +511,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod
                     WriteAttribute("ObjectID", "", ((string)o.@ObjectID));
                     WriteElementStringRaw("Time", "", System.Xml.XmlConvert.ToString((System.Single)o.@Time));
                     WriteElementStringRaw("Parallel", "", System.Xml.XmlConvert.ToString((System.Boolean)o.@Parallel));
-                    WriteElementStringRaw("Name", "", ((System.String)o.@Name));
+                    WriteElementString("Name", "", ((System.String)o.@Name));
                     WriteEndElement(o);
                 }
 
