@@ -389,10 +389,10 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod {
                     // depends on the member names.
                     WriteElementStringRaw("PositionType", "", o.@PositionType.ToString());
                     WriteElementStringRaw("RackPosition", "", o.@RackPosition.ToString());
-                    // Row is a string written raw without escaping, and a null Row leaves the
+                    // Row is a string written as escaped text, and a null Row leaves the
                     // element out. Unlike the numeric fields, Row therefore can be missing from an
                     // AliasMove entry.
-                    WriteElementStringRaw("Row", "", ((System.String)o.@Row));
+                    WriteElementString("Row", "", ((System.String)o.@Row));
                     WriteElementStringRaw("Column", "", System.Xml.XmlConvert.ToString((System.Int32)((System.Int32)o.@Column)));
                     WriteElementStringRaw("NeedlePosition", "", System.Xml.XmlConvert.ToString((System.Int32)((System.Int32)o.@NeedlePosition)));
                     WriteElementStringRaw("Depth", "", System.Xml.XmlConvert.ToString((System.Int32)((System.Int32)o.@Depth)));
