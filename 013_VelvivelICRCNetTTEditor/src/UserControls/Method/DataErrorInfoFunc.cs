@@ -54,11 +54,12 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.Method
                 // Covers IList<T> and IList types and IType[] types
                 if (child is IEnumerable)
                 {
-                    // Items in a collection are searched for nested errors, but the Error property
-                    // of each item itself is not read here.
+                    // Items in a collection are searched for nested errors, and the Error property
+                    // of each item itself is read first.
                     IEnumerator iEnumer = ((IEnumerable)child).GetEnumerator();
                     while (iEnumer.MoveNext())
                     {
+                        synErrStr = DataErrorInfoFunc.AppendErrorToErrorString(iEnumer.Current is IDataErrorInfo ? ((IDataErrorInfo)iEnumer.Current).Error : null, synErrStr);
                         // Strings are IEnumerable too, so a string property is walked char by
                         // char; each char has no properties and yields empty text.
                         synErrStr = DataErrorInfoFunc.AppendErrorToErrorString(DataErrorInfoFunc.GetChildErrorInfo(iEnumer.Current), synErrStr);
