@@ -496,20 +496,13 @@ namespace Velvivel.IC.RCNet.EluentPM
               eluentPMControlDevice = new EluentPMControlDevice(DeviceNum, configDataObject);
             }
 
-            {
-              eluentPMControlDevice.StateChangedEvent -= EluentPMControlDevice_StateChangedEvent;
-              eluentPMControlDevice.DosinoStatusChangedEvent -= EluentPMControlDevice_DosinoStatusChangedEvent;
-              eluentPMControlDevice.DosinoStateChangedEvent -= EluentPMControlDevice_DosinoStateChangedEvent;
-              eluentPMControlDevice.StatusChangedEvent -= EluentPMControlDevice_StatusChangedEvent;
-              eluentPMControlDevice.ConnectionChangedEvent -= EluentPMControlDevice_ConnectionChangedEvent;
-              eluentPMControlDevice.CustomLogError -= EluentPMControlDevice_CustomLogError;
-              eluentPMControlDevice.StateChangedEvent += EluentPMControlDevice_StateChangedEvent;
-              eluentPMControlDevice.DosinoStatusChangedEvent += EluentPMControlDevice_DosinoStatusChangedEvent;
-              eluentPMControlDevice.DosinoStateChangedEvent += EluentPMControlDevice_DosinoStateChangedEvent;
-              eluentPMControlDevice.StatusChangedEvent += EluentPMControlDevice_StatusChangedEvent;
-              eluentPMControlDevice.ConnectionChangedEvent += EluentPMControlDevice_ConnectionChangedEvent;
-              eluentPMControlDevice.CustomLogError += EluentPMControlDevice_CustomLogError;
-            }
+            UnhookDeviceEvents();
+            eluentPMControlDevice.StateChangedEvent += EluentPMControlDevice_StateChangedEvent;
+            eluentPMControlDevice.DosinoStatusChangedEvent += EluentPMControlDevice_DosinoStatusChangedEvent;
+            eluentPMControlDevice.DosinoStateChangedEvent += EluentPMControlDevice_DosinoStateChangedEvent;
+            eluentPMControlDevice.StatusChangedEvent += EluentPMControlDevice_StatusChangedEvent;
+            eluentPMControlDevice.ConnectionChangedEvent += EluentPMControlDevice_ConnectionChangedEvent;
+            eluentPMControlDevice.CustomLogError += EluentPMControlDevice_CustomLogError;
 
             message.Clear();
             var success = eluentPMControlDevice.InitializeDevice(out message);
@@ -1595,13 +1588,21 @@ namespace Velvivel.IC.RCNet.EluentPM
 
       if (eluentPMControlDevice != null)
       {
-        eluentPMControlDevice.StateChangedEvent -= EluentPMControlDevice_StateChangedEvent;
-        eluentPMControlDevice.DosinoStatusChangedEvent -= EluentPMControlDevice_DosinoStatusChangedEvent;
-        eluentPMControlDevice.DosinoStateChangedEvent -= EluentPMControlDevice_DosinoStateChangedEvent;
-        eluentPMControlDevice.StatusChangedEvent -= EluentPMControlDevice_StatusChangedEvent;
-        eluentPMControlDevice.ConnectionChangedEvent -= EluentPMControlDevice_ConnectionChangedEvent;
-        eluentPMControlDevice.CustomLogError -= EluentPMControlDevice_CustomLogError;
+        UnhookDeviceEvents();
       }
+    }
+
+    /// <summary>
+    /// Unhooks this class's handlers from the control device's events.
+    /// </summary>
+    private void UnhookDeviceEvents()
+    {
+      eluentPMControlDevice.StateChangedEvent -= EluentPMControlDevice_StateChangedEvent;
+      eluentPMControlDevice.DosinoStatusChangedEvent -= EluentPMControlDevice_DosinoStatusChangedEvent;
+      eluentPMControlDevice.DosinoStateChangedEvent -= EluentPMControlDevice_DosinoStateChangedEvent;
+      eluentPMControlDevice.StatusChangedEvent -= EluentPMControlDevice_StatusChangedEvent;
+      eluentPMControlDevice.ConnectionChangedEvent -= EluentPMControlDevice_ConnectionChangedEvent;
+      eluentPMControlDevice.CustomLogError -= EluentPMControlDevice_CustomLogError;
     }
 
     #endregion
