@@ -1082,11 +1082,8 @@ namespace Velvivel.IC.RCNet.Virgo.Control
                     StartMonitor();
                     // Waits for the valve move to finish before moving the piston. Without this,
                     // the piston step would be sent while the valve is still turning.
-                    Wait(500);
-                    WaitForIdle();
-                    if (IsStopped())
+                    if (StoppedWhileValveTurns())
                     {
-                        StopMonitor();
                         Debug.Log(1, "end");
                         return ReturnState.CommunicationError;
                     }
@@ -1201,11 +1198,8 @@ namespace Velvivel.IC.RCNet.Virgo.Control
             else
             {
                 StartMonitor();
-                Wait(500);
-                WaitForIdle();
-                if (IsStopped())
+                if (StoppedWhileValveTurns())
                 {
-                    StopMonitor();
                     return ReturnState.CommunicationError;
                 }
                 var rotation = GetIcValveRotation(dosinoParams);
@@ -1242,11 +1236,8 @@ namespace Velvivel.IC.RCNet.Virgo.Control
             else
             {
                 StartMonitor();
-                Wait(500);
-                WaitForIdle();
-                if (IsStopped())
+                if (StoppedWhileValveTurns())
                 {
-                    StopMonitor();
                     return ReturnState.CommunicationError;
                 }
                 Debug.Log(1, "DU_MakeStep");
@@ -1289,11 +1280,8 @@ namespace Velvivel.IC.RCNet.Virgo.Control
             else
             {
                 StartMonitor();
-                Wait(500);
-                WaitForIdle();
-                if (IsStopped())
+                if (StoppedWhileValveTurns())
                 {
-                    StopMonitor();
                     return ReturnState.CommunicationError;
                 }
                 Debug.Log(1, "GoPos");
@@ -1329,11 +1317,8 @@ namespace Velvivel.IC.RCNet.Virgo.Control
             else
             {
                 StartMonitor();
-                Wait(500);
-                WaitForIdle();
-                if (IsStopped())
+                if (StoppedWhileValveTurns())
                 {
-                    StopMonitor();
                     return ReturnState.CommunicationError;
                 }
                 Debug.Log(1, "DU_ToEnd");
@@ -1391,11 +1376,8 @@ namespace Velvivel.IC.RCNet.Virgo.Control
             else
             {
                 StartMonitor();
-                Wait(500);
-                WaitForIdle();
-                if (IsStopped())
+                if (StoppedWhileValveTurns())
                 {
-                    StopMonitor();
                     return ReturnState.CommunicationError;
                 }
                 Debug.Log(1, "DU_Empty");
@@ -1464,11 +1446,8 @@ namespace Velvivel.IC.RCNet.Virgo.Control
             else
             {
                 StartMonitor();
-                Wait(500);
-                WaitForIdle();
-                if (IsStopped())
+                if (StoppedWhileValveTurns())
                 {
-                    StopMonitor();
                     return ReturnState.CommunicationError;
                 }
                 Debug.Log(1, "DU_Fill");
@@ -1601,11 +1580,8 @@ namespace Velvivel.IC.RCNet.Virgo.Control
             else
             {
                 StartMonitor();
-                Wait(500);
-                WaitForIdle();
-                if (IsStopped())
+                if (StoppedWhileValveTurns())
                 {
-                    StopMonitor();
                     return ReturnState.CommunicationError;
                 }
                 Debug.Log(1, "DU_Prep");
@@ -1797,6 +1773,23 @@ namespace Velvivel.IC.RCNet.Virgo.Control
             Debug.LogFormat(1, "volume: {0}", volume);
             Debug.Log(1, "end");
             return volume;
+        }
+
+        /// <summary>
+        /// Waits until the valve has turned and the device is Idle again. After a Stop during the wait the
+        /// monitor is stopped and true is returned, so the caller sends no further step.
+        /// </summary>
+        private bool StoppedWhileValveTurns()
+        {
+            Wait(500);
+            WaitForIdle();
+            if (!IsStopped())
+            {
+                return false;
+            }
+
+            StopMonitor();
+            return true;
         }
 
         private bool IsStopped()
