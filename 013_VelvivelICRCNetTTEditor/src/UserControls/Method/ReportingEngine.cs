@@ -1108,24 +1108,24 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.Method
 				if (Rows.Count > 0)
 				{
 					output.AppendLine();
-					output.Append(FormatAlignedText(FindTimeParam(Rows[0]).Name, 5, TextAlignment.Left));
-					output.Append(FormatAlignedText(FindFunctionParam(Rows[0]).Name, 20, TextAlignment.Left));
-					output.Append(FormatAlignedText(FindParameterParam(Rows[0]).Name, 40, TextAlignment.Left));
+					output.Append(FormatAlignedText(FindTimeParam(Rows[0])?.Name, 5, TextAlignment.Left));
+					output.Append(FormatAlignedText(FindFunctionParam(Rows[0])?.Name, 20, TextAlignment.Left));
+					output.Append(FormatAlignedText(FindParameterParam(Rows[0])?.Name, 40, TextAlignment.Left));
 					output.AppendLine();
 					output.AppendLine(new String('-', 65));
 					foreach (RowType row in Rows)
 					{
-						output.Append(FormatAlignedText(FindTimeParam(row).Value, 5, TextAlignment.Left));
+						output.Append(FormatAlignedText(FindTimeParam(row)?.Value, 5, TextAlignment.Left));
 						ParameterType paramFunction = FindFunctionParam(row);
-						if (CalculateWidth(paramFunction.Value) > 18)
+						if (CalculateWidth(paramFunction?.Value) > 18)
 						{
 							output.Append(FormatAlignedText(LeadingString(paramFunction.Value, 18) + ".", 20, TextAlignment.Left));
 						}
 						else
 						{
-							output.Append(FormatAlignedText(paramFunction.Value, 20, TextAlignment.Left));
+							output.Append(FormatAlignedText(paramFunction?.Value, 20, TextAlignment.Left));
 						}
-						var parameter = FindParameterParam(row).Value;
+						var parameter = FindParameterParam(row)?.Value;
 						while (CalculateWidth(parameter) > 40)
 						{
 							output.Append(FormatAlignedText(LeadingString(parameter, 40), 40, TextAlignment.Left));
@@ -1170,22 +1170,22 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.Method
 				if (Rows.Count > 0)
 				{
 					output.AppendLine();
-					output.Append(FormatAlignedText(FindFunctionParam(Rows[0]).Name, 20, TextAlignment.Left));
-					output.Append(FormatAlignedText(FindParameterParam(Rows[0]).Name, 40, TextAlignment.Left));
+					output.Append(FormatAlignedText(FindFunctionParam(Rows[0])?.Name, 20, TextAlignment.Left));
+					output.Append(FormatAlignedText(FindParameterParam(Rows[0])?.Name, 40, TextAlignment.Left));
 					output.AppendLine();
 					output.AppendLine(new String('-', 60));
 					foreach (RowType row in Rows)
 					{
 						ParameterType paramFunction = FindFunctionParam(row);
-						if (CalculateWidth(paramFunction.Value) > 18)
+						if (CalculateWidth(paramFunction?.Value) > 18)
 						{
 							output.Append(FormatAlignedText(LeadingString(paramFunction.Value, 18) + ".", 20, TextAlignment.Left));
 						}
 						else
 						{
-							output.Append(FormatAlignedText(paramFunction.Value, 20, TextAlignment.Left));
+							output.Append(FormatAlignedText(paramFunction?.Value, 20, TextAlignment.Left));
 						}
-						var parameter = FindParameterParam(row).Value;
+						var parameter = FindParameterParam(row)?.Value;
 						while (CalculateWidth(parameter) > 40)
 						{
 							output.Append(FormatAlignedText(LeadingString(parameter, 40), 40, TextAlignment.Left));
