@@ -108,8 +108,8 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.Method {
         /// </summary>
         private string GetTimetableFunction2(string FunctionType)
         {
-            // Needs at least two dot-separated segments, and at least seven when the second-last
-            // is not DOSINO; shorter names throw IndexOutOfRangeException.
+            // Needs at least two dot-separated segments; shorter names throw
+            // IndexOutOfRangeException.
             var FunctionSplit = FunctionType.Split('.');
             var resPrefix = TIMETABLEFUNCTION_PREFIX;
             var prefixPostFix = string.Empty;
@@ -124,7 +124,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.Method {
                 // Checks the fixed seventh segment, not a position counted from the end, so this
                 // depends on the namespace depth of the type name; "...Alias...X" gives
                 // "TT_Alias_X".
-                if (FunctionSplit[6] == "Alias")
+                if (FunctionSplit.Length > 6 && FunctionSplit[6] == "Alias")
                 {
                     prefixPostFix = resPrefix + FunctionSplit[6] + "_" + FunctionSplit[FunctionSplit.Length - 1];
                 }
