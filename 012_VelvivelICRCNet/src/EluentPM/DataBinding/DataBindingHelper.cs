@@ -59,8 +59,8 @@ namespace Velvivel.IC.RCNet.EluentPM.DataBinding
 
         /// <summary>
         /// Pairs descriptors with enum values by position: descriptor i describes the i-th value
-        /// from Enum.GetValues, in ascending numeric order. A null or empty descriptor list gives
-        /// no results. Always returns true.
+        /// from Enum.GetValues, in ascending numeric order. A null or empty descriptor list adds
+        /// every value untranslated. Always returns true.
         /// </summary>
         public static bool ConvertEnumForBinding(List<EnumerationValue> results, Enum enumeration, List<EnumerationDescriptor> enumerationDescriptor)
         {
@@ -73,9 +73,10 @@ namespace Velvivel.IC.RCNet.EluentPM.DataBinding
                 customEnumerationDescriptor = true;
             }
 
-            if (enumerationDescriptor != null)
+            if (values != null)
             {
-                for (int index = 0; index < enumerationDescriptor.Count; index++)
+                int count = customEnumerationDescriptor ? Math.Min(enumerationDescriptor.Count, values.Length) : values.Length;
+                for (int index = 0; index < count; index++)
                 {
                     if (customEnumerationDescriptor)
                     {

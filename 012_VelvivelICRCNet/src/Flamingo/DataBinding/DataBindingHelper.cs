@@ -11,8 +11,8 @@ namespace Velvivel.IC.RCNet.Flamingo.DataBinding
         #region Method
         /// <summary>
         /// Descriptors are matched to enum values by position: descriptor idx describes
-        /// the idx-th enum member, in declaration order. With a null descriptor list nothing is
-        /// added. The method always returns true.
+        /// the idx-th enum member, in declaration order. A null or empty descriptor list adds every
+        /// enum member untranslated. The method always returns true.
         /// </summary>
         public static bool ConvertEnumForBinding(List<EnumerationValue> results, Enum enumeration, List<EnumerationDescriptor> enumerationDescriptor)
         {
@@ -24,9 +24,10 @@ namespace Velvivel.IC.RCNet.Flamingo.DataBinding
             if (enumerationDescriptor!=null && enumerationDescriptor.Count > 0)
                 useDescription = true;
 
-            if (enumerationDescriptor != null)
+            if (enumValues != null)
             {
-                for (int idx = 0; idx<enumerationDescriptor.Count; ++idx)
+                int count = useDescription ? Math.Min(enumerationDescriptor.Count, enumValues.Length) : enumValues.Length;
+                for (int idx = 0; idx<count; ++idx)
                 {
                     if (useDescription)
                     {

@@ -116,12 +116,12 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable
                 translateEnums = true;
             }
 
-            if (enumerationDescriptor != null)
+            if (enumValues != null)
             {
-                // The loop runs over the descriptors, so when there are more descriptors than enum
-                // values, GetValue throws. A null or empty descriptor list adds nothing, so the
-                // untranslated branch is never reached.
-                for (int i = 0; i < enumerationDescriptor.Count; i++)
+                // The loop runs over the descriptors, but never past the last enum value. A null or
+                // empty descriptor list adds every enum value untranslated.
+                int count = translateEnums ? Math.Min(enumerationDescriptor.Count, enumValues.Length) : enumValues.Length;
+                for (int i = 0; i < count; i++)
                 {
                     if (translateEnums)
                     { //translate the enums to user defined values
