@@ -876,9 +876,9 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable
             public static string GetMsmRegenerationTimeInstruction(FlexCubeMethod.Virgo.MSM.ITTMsmStep ttentry)
             {
                 var sb = new StringBuilder();
-                // The double is formatted with the current culture, while
-                // SetITTRegenerationTimeData parses with the invariant culture.
-                sb.Append(ttentry.RegenerationTime);
+                // The double is formatted with the invariant culture, matching
+                // SetITTRegenerationTimeData, which parses with the invariant culture.
+                sb.Append(ttentry.RegenerationTime.ToString(CultureInfo.InvariantCulture));
                 sb.Append(@",");
 				const Int32 VALVE_WILD_CARD = -1;
                 sb.Append(VALVE_WILD_CARD);
@@ -1289,7 +1289,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable
                 // An unspecified flow is written as 0.0, and SetITTPumpForData reads a value below
                 // 0.001 back as unspecified. A real flow of 0 therefore cannot be stored as
                 // specified.
-                sb.Append(ttentry.FlowSpecified ? ttentry.Flow : FLOW_WILD_CARD);
+                sb.Append((ttentry.FlowSpecified ? ttentry.Flow : FLOW_WILD_CARD).ToString(CultureInfo.InvariantCulture));
                 sb.Append(@",");
 				const Int32 VALVE_WILD_CARD = -1;
                 // Position1 maps to 0 and Position2 to 1, the reverse of
