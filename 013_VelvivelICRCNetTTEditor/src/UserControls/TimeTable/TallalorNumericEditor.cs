@@ -258,7 +258,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable
 
                 string numberMask = mask.Split(':')[1];
                 string[] numberParts = numberMask.Split(DecimalSeperator);
-                m_integerPlaces = Convert.ToInt32(numberParts[0]);
+                m_integerPlaces = Math.Abs(Convert.ToInt32(numberParts[0]));
                 // "6.3}" splits into "6" and "3}"; the brace is stripped, giving 6 integer and 3
                 // decimal places. A missing '.' throws, which ParseInputMask turns into an invalid
                 // mask.
