@@ -163,6 +163,38 @@ namespace Velvivel.IC.Tests
         }
 
         [Fact]
+        public void RowsPastedIntoATimetableOneEntryBelowItsLimitStopAtTheLimit()
+        {
+            var process = new Velvivel.IC.RCNet.Virgo.ProcessIF();
+            process.SetConfigSettings(VirgoConfig());
+            process.GetDefaultMethodSettings(out string xml);
+            XDocument method = XDocument.Parse(xml);
+            // 99 entries: one below the 100 a timetable holds.
+            method.Root.Element("TimeTableMethod").Value =
+                "<FlexCubeMethod ModuleType=\"G4227A\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\"><Timetable>"
+                + string.Concat(Enumerable.Range(1, 99).Select(i => Entry("Wait", i, "WaitTime", 1)))
+                + "</Timetable><Pump><Flow>1000</Flow><HighPressureLimit>60</HighPressureLimit><LowPressureLimit>0</LowPressureLimit></Pump></FlexCubeMethod>";
+            using (var ui = new VirgoMethodUI())
+            {
+                ((IRCUIMethodBase)ui).SetConfigSettings(VirgoConfig());
+                ((IRCUIMethodBase)ui).SetMethodSettings(method.ToString());
+                var editor = Field<UserControl>(Field<UserControl>(ui, "timeTableUI1"), "timeTableUserCtrl1");
+                var grid = Field<UltraGrid>(editor, "timeTableUltraGrid");
+                var view = (DataGridView)typeof(UltraGrid).GetProperty("View", Any).GetValue(grid);
+
+                // The user copies the first two rows and pastes them.
+                grid.ActiveRow = grid.Rows[0];
+                view.Rows[0].Selected = true;
+                view.Rows[1].Selected = true;
+                editor.GetType().GetMethod("CopyRow", Any).Invoke(editor, null);
+                editor.GetType().GetMethod("PasteRow", Any).Invoke(editor, null);
+
+                ((IRCUIMethodBase)ui).GetMethodSettings(out string edited);
+                Assert.Equal(100, Entries(edited).Length);
+            }
+        }
+
+        [Fact]
         public void PretreatDownloadedToTheDriverIsUploadedAsTheDriverKeepsIt()
         {
             Type type = typeof(ConfigurationObject).Assembly.GetType("Velvivel.IC.RCNet.UnifiedControlIF", true);

@@ -1296,6 +1296,11 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable
 
             foreach (TimeTableEntryBaseType each in this.clipList)
             {
+                if (this.timeTable.TimetableEntry.Count >= this.timeTable.Root.Configuration.MaxTimeTableEntries)
+                {
+                    break;
+                }
+
                 TimeTableEntryBaseType entry = this.timeTable.CreateInstruction(each);
                 this.timeTable.TimetableEntry.Insert(index++, entry);
             }
@@ -1519,7 +1524,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable
                 return;
             }
 
-            this.FunctionName = mapping.FunctionEditor.Name;
+            this.FunctionName = mapping.FunctionEditor?.Name;
 
             TimeTableEntryBaseType oldEntry =
                 this.GetEntryByObjectID(e.Cell.Band.Layout.ActiveRow.Cells["ObjectID"].Value.ToString());
@@ -1555,7 +1560,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable
                 return;
             }
 
-            this.FunctionName = mapping.FunctionEditor.Name;
+            this.FunctionName = mapping.FunctionEditor?.Name;
 
             TimeTableEntryBaseType oldEntry =
                 this.GetEntryByObjectID(e.Cell.Band.Layout.ActiveRow.Cells["ObjectID"].Value.ToString());
