@@ -77,13 +77,13 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Alias
 
     protected override void Dispose(bool disposing)
     {
-      if (disposing && (components != null))
+      if (disposing)
       {
         // Bindings are dropped before the components are disposed. Otherwise a late binding update
         // could still write to the step's data while its editors are being torn down.
         ClearDataBindings(this);
 
-        components.Dispose();
+        components?.Dispose();
       }
       base.Dispose(disposing);
     }

@@ -92,12 +92,12 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Alias
 
         protected override void Dispose(bool disposing)
         {
-            if (disposing && (components != null))
+            if (disposing)
             {
                 // Bindings are removed across the whole control tree before the components are
                 // disposed.
                 ClearDataBindings(this);
-                components.Dispose();
+                components?.Dispose();
             }
             base.Dispose(disposing);
         }

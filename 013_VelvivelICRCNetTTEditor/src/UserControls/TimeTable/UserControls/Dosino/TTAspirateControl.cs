@@ -184,12 +184,12 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Dosino
         }
         protected override void Dispose(bool disposing)
         {
-            if (disposing && (components != null))
+            if (disposing)
             {
                 // Bindings are dropped before the components go away so the bound entry no longer
                 // holds on to these editors.
                 ClearDataBindings(this);
-                components.Dispose();
+                components?.Dispose();
             }
             base.Dispose(disposing);
         }

@@ -84,10 +84,10 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Dosino
 
       protected override void Dispose(bool disposing)
       {
-         if (disposing && (components != null))
+         if (disposing)
          {
             ClearDataBindings(this);
-            components.Dispose();
+            components?.Dispose();
          }
          base.Dispose(disposing);
       }

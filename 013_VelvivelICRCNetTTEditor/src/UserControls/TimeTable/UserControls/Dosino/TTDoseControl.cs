@@ -204,12 +204,12 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Dosino
 
     protected override void Dispose(bool disposing)
     {
-      if (disposing && this.components != null)
+      if (disposing)
       {
         // Bindings are cleared before components are disposed so no binding writes into a disposed
         // source.
         ClearDataBindings(this);
-        this.components.Dispose();
+        this.components?.Dispose();
       }
 
       base.Dispose(disposing);

@@ -90,10 +90,10 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Dosino
         /// <param name="disposing">true if managed resources should be disposed; otherwise, false</param>
         protected override void Dispose(bool disposing)
         {
-            if (disposing && components != null)
+            if (disposing)
             {
                 ClearDataBindings(this);
-                components.Dispose();
+                components?.Dispose();
             }
             base.Dispose(disposing);
         }

@@ -170,12 +170,12 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Dosino
         /// </summary>
         protected override void Dispose(bool disposing)
         {
-            if (disposing && components != null)
+            if (disposing)
             {
                 // Bindings are dropped before disposal so no control keeps a reference to the
                 // entry.
                 ClearDataBindings(this);
-                components.Dispose();
+                components?.Dispose();
             }
             base.Dispose(disposing);
         }

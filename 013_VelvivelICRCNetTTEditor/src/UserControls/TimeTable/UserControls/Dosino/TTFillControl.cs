@@ -166,12 +166,12 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Dosino
 
         protected override void Dispose(bool disposing)
         {
-            if (disposing && components != null)
+            if (disposing)
             {
                 // Drops the bindings so the editors stop updating the entry after the control is
                 // disposed.
                 ClearDataBindings(this);
-                components.Dispose();
+                components?.Dispose();
             }
             base.Dispose(disposing);
         }

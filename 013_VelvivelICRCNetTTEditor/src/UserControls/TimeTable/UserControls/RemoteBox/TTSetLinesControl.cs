@@ -243,11 +243,11 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.RemoteB
         protected override void Dispose(bool disposing)
         {
             // Bindings are cleared before disposal so the binding source no longer pushes values
-            // into disposed editors. This happens only when components is non-null.
-            if (disposing && (components != null))
+            // into disposed editors.
+            if (disposing)
             {
                 ClearDataBindings(this);
-                components.Dispose();
+                components?.Dispose();
             }
 
             base.Dispose(disposing);

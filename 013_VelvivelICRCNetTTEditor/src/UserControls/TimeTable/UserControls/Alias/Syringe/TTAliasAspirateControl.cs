@@ -67,12 +67,12 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Alias.S
 
         protected override void Dispose(bool disposing)
         {
-            if (disposing && (this.components != null))
+            if (disposing)
             {
                 // Bindings are removed from every nested control before the components are
                 // disposed, so no control still points at the entry.
                 ClearDataBindings(this);
-                this.components.Dispose();
+                this.components?.Dispose();
             }
 
             base.Dispose(disposing);

@@ -66,12 +66,15 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Alias.S
         #region Methods
         protected override void Dispose(bool disposing)
         {
-            if (disposing && (this.components != null))
+            if (disposing)
             {
                 // Bindings are cleared on every child, depth first, before the components are
                 // disposed, so no control stays tied to the entry.
                 ClearDataBindings(this);
-                this.components.Dispose();
+                if (this.components != null)
+                {
+                    this.components.Dispose();
+                }
             }
             base.Dispose(disposing);
         }

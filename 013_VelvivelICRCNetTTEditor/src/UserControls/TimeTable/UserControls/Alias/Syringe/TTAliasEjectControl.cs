@@ -61,10 +61,10 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Alias.S
         #region Methods
         protected override void Dispose(bool disposing)
         {
-            if (disposing && (this.components != null))
+            if (disposing)
             {
                 ClearDataBindings(this);
-                this.components.Dispose();
+                this.components?.Dispose();
             }
             base.Dispose(disposing);
         }
