@@ -67,12 +67,15 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Alias.S
 
         protected override void Dispose(bool disposing)
         {
-            if (disposing && (this.components != null))
+            if (disposing)
             {
                 // Bindings are cleared, children first, before the components are disposed, so no
                 // control keeps a link to the entry.
                 ClearDataBindings(this);
-                this.components.Dispose();
+                if (this.components != null)
+                {
+                    this.components.Dispose();
+                }
             }
 
             base.Dispose(disposing);
