@@ -70,14 +70,14 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Dosino
             return timeTableEntry;
         }
         /// <summary>
-        /// Returns 0 when no device has this index or its volume text is not an integer, so the
-        /// default rate is then derived from a zero volume.
+        /// Returns 0 when no default 800 device has this index or its volume text is not an
+        /// integer, so the default rate is then derived from a zero volume.
         /// </summary>
         private int GetCylinderVolume(ConfigurationObject configurationObject, int index)
         {
             foreach (InstrumentMsbDevice msbDevice in configurationObject.MsbDevices)
             {
-                if (msbDevice.Index != index.ToString()) continue;
+                if (msbDevice.Type != "800" || msbDevice.ConfigurationType != InstrumentMsbDevice.MsbDeviceType.Default || msbDevice.Index != index.ToString()) continue;
                 if (int.TryParse(msbDevice.Volume, out int num))
                 {
                     return num;

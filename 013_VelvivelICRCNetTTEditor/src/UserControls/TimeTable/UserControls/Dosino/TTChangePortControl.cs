@@ -47,12 +47,12 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Dosino
 
       private int GetCylinderVolume(ConfigurationObject configurationObject, int index)
       {
-         // The first device with a matching Index and an integer Volume is used, regardless of
-         // type; 0 means none matched.
+         // The first default "800" device with a matching Index and an integer Volume is used; 0
+         // means none matched.
          foreach (var device in configurationObject.MsbDevices)
          {
             int volume;
-            if (device.Index == index.ToString() && int.TryParse(device.Volume, out volume))
+            if (device.Type == "800" && device.ConfigurationType == InstrumentMsbDevice.MsbDeviceType.Default && device.Index == index.ToString() && int.TryParse(device.Volume, out volume))
                return volume;
          }
          return 0;

@@ -89,12 +89,12 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Dosino
     }
 
     /// <summary>
-    /// Expects a zero-based index. Returns the first matching device whose Volume parses as an
-    /// integer, or 0 when none does.
+    /// Expects a zero-based index. Returns the first matching default 800 device whose Volume
+    /// parses as an integer, or 0 when none does.
     /// </summary>
     private int GetCylinderVolume(ConfigurationObject configurationObject, int index)
     {
-      foreach (var msbDevice in configurationObject.MsbDevices.Where(msbDevice => msbDevice.Index == index.ToString()).Where(msbDevice => int.TryParse(msbDevice.Volume, out _)))
+      foreach (var msbDevice in configurationObject.MsbDevices.Where(msbDevice => msbDevice.Type == "800" && msbDevice.ConfigurationType == InstrumentMsbDevice.MsbDeviceType.Default && msbDevice.Index == index.ToString()).Where(msbDevice => int.TryParse(msbDevice.Volume, out _)))
       {
         return int.Parse(msbDevice.Volume);
       }

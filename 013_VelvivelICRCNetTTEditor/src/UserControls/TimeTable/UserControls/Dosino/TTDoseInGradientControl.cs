@@ -61,7 +61,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Dosino
             {
                 int volume;
                 // Devices whose Volume does not parse are skipped. With no match the volume is 0.
-                if (instrumentMsbDevice.Index == index.ToString() && int.TryParse(instrumentMsbDevice.Volume, out volume))
+                if (instrumentMsbDevice.Type == "800" && instrumentMsbDevice.ConfigurationType == InstrumentMsbDevice.MsbDeviceType.DoseInGradient && instrumentMsbDevice.Index == index.ToString() && int.TryParse(instrumentMsbDevice.Volume, out volume))
                     return volume;
             }
             return 0;

@@ -94,7 +94,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Dosino
             foreach (var instrumentMsbDevice in configurationObject.MsbDevices)
             {
                 int volumeCylinder;
-                if (instrumentMsbDevice.Index == index.ToString() && int.TryParse(instrumentMsbDevice.Volume, out volumeCylinder))
+                if (instrumentMsbDevice.Type == "800" && instrumentMsbDevice.ConfigurationType == InstrumentMsbDevice.MsbDeviceType.Default && instrumentMsbDevice.Index == index.ToString() && int.TryParse(instrumentMsbDevice.Volume, out volumeCylinder))
                     return volumeCylinder;
             }
             // Zero is returned when no device matches or its Volume text is not an integer, and

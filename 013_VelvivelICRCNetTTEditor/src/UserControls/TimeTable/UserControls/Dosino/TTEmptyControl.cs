@@ -46,12 +46,12 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Dosino
 
       private int GetCylinderVolume(ConfigurationObject configurationObject, int index)
       {
-         // Returns the first device whose Index matches and whose Volume parses as an integer, of
-         // any type; 0 if none.
+         // Returns the first default "800" device whose Index matches and whose Volume parses as an
+         // integer; 0 if none.
          foreach (var device in configurationObject.MsbDevices)
          {
             int volume;
-            if (device.Index == index.ToString() && int.TryParse(device.Volume, out volume))
+            if (device.Type == "800" && device.ConfigurationType == InstrumentMsbDevice.MsbDeviceType.Default && device.Index == index.ToString() && int.TryParse(device.Volume, out volume))
                return volume;
          }
          return 0;

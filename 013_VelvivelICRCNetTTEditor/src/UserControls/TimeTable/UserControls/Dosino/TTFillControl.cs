@@ -79,14 +79,16 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Dosino
         }
 
         /// <summary>
-        /// Returns the volume of the first device with this 0-based index whose Volume parses as an
-        /// integer. Returns 0 if there is no such device.
+        /// Returns the volume of the first type "800" Fill or DoseInGradient device with this
+        /// 0-based index whose Volume parses as an integer. Returns 0 if there is no such device.
         /// </summary>
         private int GetCylinderVolume(ConfigurationObject configurationObject, int index)
         {
             foreach (InstrumentMsbDevice msbDevice in configurationObject.MsbDevices)
             {
-                if (msbDevice.Index != index.ToString()) continue;
+                if (msbDevice.Type != "800" || (msbDevice.ConfigurationType != InstrumentMsbDevice.MsbDeviceType.Default &&
+                                                  msbDevice.ConfigurationType != InstrumentMsbDevice.MsbDeviceType.DoseInGradient) ||
+                    msbDevice.Index != index.ToString()) continue;
                 var retVal = 0;
                 if (int.TryParse(msbDevice.Volume, out retVal))
                     return retVal;
