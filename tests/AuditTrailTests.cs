@@ -5,7 +5,7 @@ using Xunit;
 namespace Velvivel.IC.Tests
 {
     /// <summary>
-    /// The audit trail of a driver method (013 AuditTrailHelper, called by the drivers with their
+    /// The audit trail of a driver method (Velvivel.IC.RCNet.TTEditor's AuditTrailHelper, called by the drivers with their
     /// plain method objects): only the values that changed give an entry.
     /// </summary>
     public class AuditTrailTests

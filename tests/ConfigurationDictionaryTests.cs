@@ -6,9 +6,9 @@ using Xunit;
 namespace Velvivel.IC.Tests
 {
     /// <summary>
-    /// 003 turns the SYS and IC configuration dumps read from an instrument (lines
+    /// Velvivel.IC.Configuration.Dictionary turns the SYS and IC configuration dumps read from an instrument (lines
     /// "0.SYS.path=value" / "1.IC.path=value", CRLF-separated as the device sends them) into the
-    /// instrument with its modules, the way 012's InstrumentControl calls it.
+    /// instrument with its modules, the way Velvivel.IC.RCNet's InstrumentControl calls it.
     /// </summary>
     public class ConfigurationDictionaryTests
     {

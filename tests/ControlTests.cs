@@ -10,7 +10,7 @@ using Xunit;
 namespace Velvivel.IC.Tests
 {
     /// <summary>
-    /// Control (004): the binary service item a command is sent as, and how MainComm reads the
+    /// Control (Velvivel.IC.Control): the binary service item a command is sent as, and how MainComm reads the
     /// frames that come back on the two read pipes.
     /// </summary>
     public class ControlTests

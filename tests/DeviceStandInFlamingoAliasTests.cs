@@ -10,8 +10,8 @@ using Xunit;
 namespace Velvivel.IC.Tests
 {
     /// <summary>
-    /// The device stand-ins under the project's own code: 011's OEM interface moves a Flamingo
-    /// sample processor through the native metr_770 stand-in, and 002's SampleCenter injects on an
+    /// The device stand-ins under the project's own code: Velvivel.IC.OEMInterface moves a
+    /// Flamingo sample processor through the native metr_770 stand-in, and IC.SampleCenter injects on an
     /// Alias sample center behind the alias_sc pseudo-terminal; what the instruments did comes back.
     /// </summary>
     public class DeviceStandInFlamingoAliasTests

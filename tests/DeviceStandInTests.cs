@@ -14,9 +14,9 @@ using Xunit;
 namespace Velvivel.IC.Tests
 {
     /// <summary>
-    /// The project's own protocol code against the instruments of the USBIO stand-in bus: 004 opens a
-    /// Virgo IC, reads its configuration dumps and a value it set; 008 opens a Lumen and receives
-    /// absorbance data, and hears of a command the detector does not know.
+    /// The project's own protocol code against the instruments of the USBIO stand-in bus:
+    /// Velvivel.IC.Control opens a Virgo IC, reads its configuration dumps and a value it set;
+    /// Velvivel.IC.Lumen opens a Lumen and receives absorbance data, and hears of a command the detector does not know.
     /// </summary>
     public class DeviceStandInTests : IDisposable
     {

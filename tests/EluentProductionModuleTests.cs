@@ -8,7 +8,7 @@ using Steps = Velvivel.IC.EluentProductionModule.Data.EluentLevelSensorWorker.El
 namespace Velvivel.IC.Tests
 {
     /// <summary>
-    /// Eluent production module (007): in Empty mode batches of one cylinder volume are made until
+    /// Eluent production module (Velvivel.IC.EluentProductionModule): in Empty mode batches of one cylinder volume are made until
     /// the eluent volume is reached; a dosing unit that cannot be set up halts production.
     /// </summary>
     public class EluentProductionModuleTests

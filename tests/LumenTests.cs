@@ -8,7 +8,7 @@ using LumenStatus = Velvivel.IC.Lumen.Status;
 namespace Velvivel.IC.Tests
 {
     /// <summary>
-    /// The Lumen protocol (008): command strings, status replies and data frames.
+    /// The Lumen protocol (Velvivel.IC.Lumen): command strings, status replies and data frames.
     /// </summary>
     public class LumenTests
     {

@@ -7,7 +7,7 @@ using Xunit;
 namespace Velvivel.IC.Tests
 {
     /// <summary>
-    /// 011 speaks a text protocol: a service sends "process.tree=$G|$S|$H|$Q" and the device replies
+    /// Velvivel.IC.OEMInterface speaks a text protocol: a service sends "process.tree=$G|$S|$H|$Q" and the device replies
     /// "path=value\r\ncode". Its classes are internal and every send goes to metr_770.dll, so the
     /// tests reach the composing and reading steps by reflection and never touch the native library.
     /// </summary>

@@ -9,7 +9,7 @@ namespace Velvivel.IC.Tests
     using Control = System.Windows.Forms.Control;
 
     /// <summary>
-    /// The drivers' (012) configuration and method UIs take their texts, places and sizes from the
+    /// The drivers' (Velvivel.IC.RCNet) configuration and method UIs take their texts, places and sizes from the
     /// form resources their InitializeComponent reads: each one is built from them and laid out.
     /// </summary>
     public class RCNetFormResourcesTests

@@ -9,7 +9,7 @@ using Xunit;
 namespace Velvivel.IC.Tests
 {
     /// <summary>
-    /// Sample center (002): a PFC goes out as a frame, the reply is read back through the comm
+    /// Sample center (IC.SampleCenter): a PFC goes out as a frame, the reply is read back through the comm
     /// states, a NACK makes the PFC go out again, and silence ends in a not-responding report.
     /// </summary>
     public class SampleCenterTests

@@ -7,7 +7,7 @@ using Xunit;
 namespace Velvivel.IC.Tests
 {
     /// <summary>
-    /// The timetable editor (013): a method's timetable goes in through SetMethodSettings and comes
+    /// The timetable editor (Velvivel.IC.RCNet.TTEditor): a method's timetable goes in through SetMethodSettings and comes
     /// back through GetMethodSettings, checked against the limits of the method.
     /// </summary>
     public class TimeTableTests

@@ -5,7 +5,7 @@ using Xunit;
 namespace Velvivel.IC.Tests
 {
     /// <summary>
-    /// USB I/O (014): reading the device descriptor the open path identifies a device by.
+    /// USB I/O (Velvivel.IC.UsbIO): reading the device descriptor the open path identifies a device by.
     /// </summary>
     public class UsbIOTests
     {

@@ -10,7 +10,7 @@ using Xunit;
 namespace Velvivel.IC.Tests
 {
     /// <summary>
-    /// The VA detector's binary protocol (006 mireria BinProt) against a device that answers each
+    /// The VA detector's binary protocol (Velvivel.IC.Control.VADetector's mireria BinProt) against a device that answers each
     /// flushed command with the next queued reply.
     /// </summary>
     public class VADetectorTests

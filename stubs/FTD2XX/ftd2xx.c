@@ -1,5 +1,5 @@
 /* Stands in for the FTDI D2XX driver (FTD2XX.DLL) and the FTDI USB serial converters plugged in: the
- * three functions 012's Alias/FTDI.cs calls (FT_OpenEx by description, FT_GetDeviceInfo, FT_Close).
+ * three functions Velvivel.IC.RCNet's Alias/FTDI.cs calls (FT_OpenEx by description, FT_GetDeviceInfo, FT_Close).
  * The converters are read from the file the environment variable FTD2XX_DEVICES names, one a line:
  * "<serial number> <description>" (e.g. the Alias 889 sample center's "IC SAMPLE CENTER"; its serial
  * line itself is the alias_sc stand-in, see stubs/alias_sc); without the variable none is attached. */

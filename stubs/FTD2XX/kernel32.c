@@ -1,6 +1,6 @@
-/* Stands in for the two functions of Windows' kernel32.dll that 012's Alias/FTDI.cs imports to load
+/* Stands in for the two functions of Windows' kernel32.dll that Velvivel.IC.RCNet's Alias/FTDI.cs imports to load
  * the FTDI driver at run time: LoadLibrary and GetProcAddress. Built as libkernel32.so, to which
- * Velvivel.IC.RCNet.dll.config maps 012's DllImport("kernel32.dll") on Mono. LoadLibrary("...\FTD2XX.DLL")
+ * Velvivel.IC.RCNet.dll.config maps Velvivel.IC.RCNet's DllImport("kernel32.dll") on Mono. LoadLibrary("...\FTD2XX.DLL")
  * loads lib<NAME>.so from this library's folder (the FTD2XX stand-in, ftd2xx.c); GetProcAddress looks
  * a function up in what LoadLibrary loaded. */
 #define _GNU_SOURCE

@@ -1,4 +1,4 @@
-// Stands in for the INSTRUMENTIFCLib COM type library: the channel interface that 009's Channel holds.
+// Stands in for the INSTRUMENTIFCLib COM type library: the channel interface that Velvivel.IC.Method's Channel holds.
 // No member of it is called anywhere, so it declares none.
 namespace INSTRUMENTIFCLib
 {

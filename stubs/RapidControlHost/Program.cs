@@ -108,7 +108,7 @@ namespace RapidControlHost
         {
             AppDomain.CurrentDomain.UnhandledException += (s, e) => Say("unhandled: " + e.ExceptionObject);
             TaskScheduler.UnobservedTaskException += (s, e) => { Say("unobserved task: " + Describe(e.Exception) + Environment.NewLine + e.Exception.GetBaseException().StackTrace); e.SetObserved(); };
-            // The drivers keep copies of instrument configurations in c:\temp\Velvivel\Log (012 InstrumentControl);
+            // The drivers keep copies of instrument configurations in c:\temp\Velvivel\Log (Velvivel.IC.RCNet's InstrumentControl);
             // as Windows has that drive, the host's working folder has it here (under MONO_IOMAP Mono looks for it as c:/temp/...).
             Directory.CreateDirectory("c:/temp/Velvivel/Log");
             IEnumerable<string> lines = args.Length > 0 ? args : ReadLines();

@@ -1,6 +1,7 @@
 // Stands in for the IC instruments on the USBIO bus: the Virgo IC (with its VA detector and the MSB
 // devices Dosino and Remote Box) and the Eluent PM, as far as the project's code talks to them
-// (004 MainComm/ServiceItem, 012 VirgoDevice/EluentPMDevice). Commands come on endpoint 0x03:
+// (Velvivel.IC.Control's MainComm/ServiceItem, Velvivel.IC.RCNet's VirgoDevice/EluentPMDevice).
+// Commands come on endpoint 0x03:
 // binary service items (header pid/255-pid/sid, nid, optional index 0xC000+i, type, optional value),
 // memory frames (0xAFFE) and text "path=$Q" queries and "path=value" sets. Replies go out on 0x84,
 // trace values on 0x82. What is built in comes from Virgo.items / EluentPM.items; set values and
@@ -357,7 +358,7 @@ namespace USBIOCOMLib
                     case 11172: return I(on.ContainsKey(11169 * 16 + i) ? 1 : 0);
                     case 11425: return I(on.ContainsKey(11415 * 16 + i) ? 1 : 0);
                     case 11394: return I(on.ContainsKey(11384 * 16 + i) ? 1 : 0);
-                    case 11198: // as the driver's status reads it: 1 inject, 0 fill (004 acts only on 2, error)
+                    case 11198: // as the driver's status reads it: 1 inject, 0 fill (Velvivel.IC.Control acts only on 2, error)
                     case 11199: return I(injectorDone > 0 ? 1 - Int(new Key(1, 8, 11193, i)) : Int(new Key(1, 8, 11193, i)));
                     case 11254: return I(!detectorFitted ? 0 : on.ContainsKey(11247 * 16 + i) ? 3 : 2);
                     case 11255: return I(on.ContainsKey(11247 * 16 + i) ? (int)(Conductivity(t) / 10000 * int.MaxValue) : 0); // raw: int.MaxValue is 10000 µS/cm

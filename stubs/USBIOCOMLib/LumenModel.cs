@@ -1,6 +1,6 @@
 // Stands in for the Lumen 944/947 UV/VIS detector on the USBIO bus, as the project's code talks to
-// it (008 Functions/UvVisDetector/LumenDevice, 012 Lumen/Functions): command lines
-// "&Node$Q", "&Node\"value\"$Q", "&Node$G", "&Node$S" and "$D" on endpoint 0x01; answers on 0x82
+// it (Velvivel.IC.Lumen's Functions/UvVisDetector/LumenDevice, Velvivel.IC.RCNet's Lumen/Functions):
+// command lines "&Node$Q", "&Node\"value\"$Q", "&Node$G", "&Node$S" and "$D" on endpoint 0x01; answers on 0x82
 // (quoted values, "$R" status frames, spectra asked for); data frames on 0x83: a measuring mode's
 // format (E, G, H), and in idle mode the intensity spectrum (H) the driver's traces take.
 // Intensities follow from the lamps and the sample in the flow cell; absorbance is computed

@@ -1,6 +1,6 @@
 // Stands in for an Alias 889 sample center plugged into this machine, for programs and tests: starts
 // the alias_sc program (a pseudo-terminal with the sampler behind it, see alias_sc.c) and lets Mono's
-// SerialPort open that port (see pty_signal.c). Put Port in VELVIVEL_SC_PORT for 002's SampleCenter.
+// SerialPort open that port (see pty_signal.c). Put Port in VELVIVEL_SC_PORT for IC.SampleCenter's SampleCenter.
 using System;
 using System.Diagnostics;
 using System.IO;

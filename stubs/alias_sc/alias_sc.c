@@ -1,7 +1,7 @@
 /* Stands in for the Alias 889 sample center on its serial link (the FTDI virtual COM port that
- * 002's SampleCenter opens): a pseudo-terminal whose far end answers the PFC frames of 002's
- * PfcAccessor. A frame is STX, ID (2 digits), AI (2), PFC (4), data (6), ETX. A command is answered
- * with ACK, or NACK when it is refused (value out of range, or the sampler busy); a query (PFC 1000
+ * IC.SampleCenter's SampleCenter opens): a pseudo-terminal whose far end answers the PFC frames of
+ * IC.SampleCenter's PfcAccessor. A frame is STX, ID (2 digits), AI (2), PFC (4), data (6), ETX. A
+ * command is answered with ACK, or NACK when it is refused (value out of range, or the sampler busy); a query (PFC 1000
  * for a setting, 1001 for an actual value, the data naming what) with the frame "ID AI <what>
  * <value>", or NACK when there is no such value. The sampler keeps its settings, tray (racks and
  * position), syringe (volume, content, valve port), injector valve, needle, cooling (setpoint,

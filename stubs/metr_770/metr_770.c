@@ -1,6 +1,6 @@
-/* Stands in for metr_770.dll, the native USB driver through which 011's CUsb reaches Velvivel
- * instruments, and for the instruments on it: sample changers (858 Flamingo sample processor, 814,
- * 815) with their towers (rack position, lift, swing head), pumps, valves, peristaltic pump and
+/* Stands in for metr_770.dll, the native USB driver through which Velvivel.IC.OEMInterface's CUsb
+ * reaches Velvivel instruments, and for the instruments on it: sample changers (858 Flamingo sample
+ * processor, 814, 815) with their towers (rack position, lift, swing head), pumps, valves, peristaltic pump and
  * injector, and the MSB devices on their ports (Dosino, stirrer, RemoteBox). They speak the OEM text
  * protocol, one byte per write/read call, every message ended by a 0 byte: "proc.path=value" sets a
  * value, "proc.path=$G|$S|$H" starts/stops/holds a node (reply: a code, 0 = done, -1 = refused; a new
@@ -18,8 +18,9 @@
 
 enum { OK = 0, NOSUCHDEVICE = 1, TIMEOUT = 2 };
 #define READY "285212672" /* status word 0x11000000: global 1 (ready), sequence 1, code 0 */
-/* An error code as 011 decodes it ("group-code-class-index", group 0..15 in bits 24-27, code in bits 0-15, class
- * in bits 28-31, index-1 in bits 16-23) to look it up in 005's catalogue: class 2 is an error. */
+/* An error code as Velvivel.IC.OEMInterface decodes it ("group-code-class-index", group 0..15 in bits
+ * 24-27, code in bits 0-15, class in bits 28-31, index-1 in bits 16-23) to look it up in
+ * Velvivel.IC.Control.ErrorResource's catalogue: class 2 is an error. */
 #define ERR(g, c) (0x20000000 | (g) << 24 | (c))
 #define ERR_UNKNOWN ERR(0, 2) /* System: the command is not possible in this configuration */
 #define MAXE 320
@@ -303,7 +304,7 @@ static void handle(device *d) {
   }
 }
 
-/* ---- the library's entry points, as 011's NativeMethods declares them ---- */
+/* ---- the library's entry points, as Velvivel.IC.OEMInterface's NativeMethods declares them ---- */
 int getDeviceCount(void) { enumerate(); return ndev; }
 int getProductId(int i, unsigned short *pid) { device *d = dev(i); if (!d) return NOSUCHDEVICE; *pid = (unsigned short)d->pid; return OK; }
 int isInUse(int i) { device *d = dev(i); return d ? d->inuse : 0; }
