@@ -115,11 +115,11 @@ namespace RapidControlHost
             foreach (string line in lines.Select(l => l.Trim()).Where(l => l.Length > 0 && !l.StartsWith("#")))
             {
                 Say("> " + line);
-                string[] w = Regex.Split(line, @"\s+");
+                string[] words = Regex.Split(line, @"\s+");
                 try
                 {
-                    if (w[0] == "quit") break;
-                    Execute(w, Regex.Match(line, @"^\S+\s+\S+\s+(.*)$").Groups[1].Value);
+                    if (words[0] == "quit") break;
+                    Execute(words, Regex.Match(line, @"^\S+\s+\S+\s+(.*)$").Groups[1].Value);
                 }
                 catch (Exception ex)
                 {
@@ -138,45 +138,45 @@ namespace RapidControlHost
             while ((line = Console.ReadLine()) != null) yield return line;
         }
 
-        private static void Execute(string[] w, string rest)
+        private static void Execute(string[] words, string rest)
         {
-            if (control == null && new[] { "status", "direct", "run", "terminate", "pretreat", "upload", "sequence", "request", "statusui", "resource", "containers", "extension", "analytical" }.Contains(w[0]))
+            if (control == null && new[] { "status", "direct", "run", "terminate", "pretreat", "upload", "sequence", "request", "statusui", "resource", "containers", "extension", "analytical" }.Contains(words[0]))
                 throw new InvalidOperationException("no drivers initialized: init first");
-            switch (w[0])
+            switch (words[0])
             {
                 case "samplecenter": SampleCenter(); break;
-                case "autoconfig": AutoConfig(w.Length > 1 ? int.Parse(w[1]) : -1, w.Skip(2)); break;
-                case "config": Configure(int.Parse(w[1]), w[2]); break;
+                case "autoconfig": AutoConfig(words.Length > 1 ? int.Parse(words[1]) : -1, words.Skip(2)); break;
+                case "config": Configure(int.Parse(words[1]), words[2]); break;
                 case "init": Init(); break;
-                case "wait": Thread.Sleep(TimeSpan.FromSeconds(double.Parse(w[1], CultureInfo.InvariantCulture))); break;
+                case "wait": Thread.Sleep(TimeSpan.FromSeconds(double.Parse(words[1], CultureInfo.InvariantCulture))); break;
                 case "status": Status(); break;
-                case "direct": Direct(int.Parse(w[1]), rest); break;
-                case "request": RequestResponse(int.Parse(w[1]), rest.StartsWith("<") ? rest : File.Exists(rest) ? File.ReadAllText(rest) : DirectCommand(rest)); break;
-                case "statusui": StatusUi(Dev(w[1]), w.Length > 2 ? int.Parse(w[2]) : 0); break;
-                case "resource": Resource(int.Parse(w[1]), w[2], w.Skip(3)); break;
-                case "containers": Containers(int.Parse(w[1])); break;
-                case "extension": Extension(Dev(w[1]), w.Skip(2)); break;
-                case "analytical": Analytical(int.Parse(w[1])); break;
-                case "download": Download(Dev(w[1]), w[2]); break;
-                case "method": Method(Dev(w[1])); break;
-                case "pretreat": Pretreat(Dev(w[1]), w[2]); break;
+                case "direct": Direct(int.Parse(words[1]), rest); break;
+                case "request": RequestResponse(int.Parse(words[1]), rest.StartsWith("<") ? rest : File.Exists(rest) ? File.ReadAllText(rest) : DirectCommand(rest)); break;
+                case "statusui": StatusUi(Dev(words[1]), words.Length > 2 ? int.Parse(words[2]) : 0); break;
+                case "resource": Resource(int.Parse(words[1]), words[2], words.Skip(3)); break;
+                case "containers": Containers(int.Parse(words[1])); break;
+                case "extension": Extension(Dev(words[1]), words.Skip(2)); break;
+                case "analytical": Analytical(int.Parse(words[1])); break;
+                case "download": Download(Dev(words[1]), words[2]); break;
+                case "method": Method(Dev(words[1])); break;
+                case "pretreat": Pretreat(Dev(words[1]), words[2]); break;
                 case "upload":
-                    foreach (Device d in w.Length > 1 ? new[] { Dev(w[1]) } : Devices.Values.ToArray())
+                    foreach (Device d in words.Length > 1 ? new[] { Dev(words[1]) } : Devices.Values.ToArray())
                     {
                         ((IRCUnifiedControlMethodUpload)control).UploadSettings(d.Num, out string uploaded);
                         Say($"UploadSettings device {d.Num}: {uploaded ?? "null"}");
                     }
                     break;
-                case "sequence": Sequence(w[1] == "pre"); break;
+                case "sequence": Sequence(words[1] == "pre"); break;
                 case "run":
-                    string[] a = w.Where(x => !x.Contains("=")).ToArray(); // options (abort=, extend=) apart
-                    Dictionary<string, string> o = w.Where(x => x.Contains("=")).Select(x => x.Split('=')).ToDictionary(x => x[0], x => x[1]);
-                    Run(a.Length > 1 ? double.Parse(a[1], CultureInfo.InvariantCulture) : 0, a.Length > 2 ? a[2] : "1",
-                        a.Length > 3 ? double.Parse(a[3], CultureInfo.InvariantCulture) : 10, a.Length > 4 ? Dev(a[4]) : null,
-                        o.TryGetValue("abort", out string abort) ? double.Parse(abort, CultureInfo.InvariantCulture) : 0, o.TryGetValue("extend", out string extend) ? extend : null);
+                    string[] positional = words.Where(x => !x.Contains("=")).ToArray(); // options (abort=, extend=) apart
+                    Dictionary<string, string> options = words.Where(x => x.Contains("=")).Select(x => x.Split('=')).ToDictionary(x => x[0], x => x[1]);
+                    Run(positional.Length > 1 ? double.Parse(positional[1], CultureInfo.InvariantCulture) : 0, positional.Length > 2 ? positional[2] : "1",
+                        positional.Length > 3 ? double.Parse(positional[3], CultureInfo.InvariantCulture) : 10, positional.Length > 4 ? Dev(positional[4]) : null,
+                        options.TryGetValue("abort", out string abort) ? double.Parse(abort, CultureInfo.InvariantCulture) : 0, options.TryGetValue("extend", out string extend) ? extend : null);
                     break;
-                case "configui": ConfigUi(Dev(w[1]), w.Length > 2 ? int.Parse(w[2]) : 0, w.Skip(3)); break;
-                case "methodui": MethodUi(Dev(w[1]), w.Length > 2 ? int.Parse(w[2]) : 0, w.Skip(3)); break;
+                case "configui": ConfigUi(Dev(words[1]), words.Length > 2 ? int.Parse(words[2]) : 0, words.Skip(3)); break;
+                case "methodui": MethodUi(Dev(words[1]), words.Length > 2 ? int.Parse(words[2]) : 0, words.Skip(3)); break;
                 case "terminate": Terminate(); break;
                 default: Console.WriteLine(Help); break;
             }
@@ -374,11 +374,11 @@ namespace RapidControlHost
         }
 
         /// <summary>The direct command as the status panels send it: Command, DeviceID, Index and typed Params.</summary>
-        private static string DirectCommand(string words)
+        private static string DirectCommand(string command)
         {
             XNamespace xsi = "http://www.w3.org/2001/XMLSchema-instance", xsd = "http://www.w3.org/2001/XMLSchema";
-            string[] w = Regex.Split(words.Trim(), @"\s+");
-            Dictionary<string, string> named = w.Skip(1).Select(p => p.Split('=')).ToDictionary(p => p[0], p => p[1]);
+            string[] words = Regex.Split(command.Trim(), @"\s+");
+            Dictionary<string, string> named = words.Skip(1).Select(p => p.Split('=')).ToDictionary(p => p[0], p => p[1]);
             var parameters = new XElement("Params");
             foreach (var p in named.Where(p => int.TryParse(p.Key, out _)))
             {
@@ -389,7 +389,7 @@ namespace RapidControlHost
                     new XElement("ValueType", isInt ? "Integer" : isFloat ? "Float" : "String")));
             }
             return new XElement("DirectCommand", new XAttribute(XNamespace.Xmlns + "xsi", xsi), new XAttribute(XNamespace.Xmlns + "xsd", xsd),
-                new XElement("Command", w[0]), new XElement("CommandId", Guid.NewGuid()),
+                new XElement("Command", words[0]), new XElement("CommandId", Guid.NewGuid()),
                 new XElement("DeviceID", named.TryGetValue("device", out string dev) ? dev : "0"),
                 new XElement("Index", named.TryGetValue("index", out string index) ? index : "0"), parameters).ToString(SaveOptions.DisableFormatting);
         }
@@ -511,10 +511,10 @@ namespace RapidControlHost
                 Say($"run started, {runtime} s");
                 if (extend != null)
                 {
-                    string[] e = extend.Split(':');
-                    double more = double.Parse(e[1], CultureInfo.InvariantCulture);
-                    ((IRCUnifiedControlExtendRun)control).ExtendRun(int.Parse(e[0]), more);
-                    Say($"ExtendRun device {e[0]}: {more} s");
+                    string[] deviceAndSeconds = extend.Split(':');
+                    double more = double.Parse(deviceAndSeconds[1], CultureInfo.InvariantCulture);
+                    ((IRCUnifiedControlExtendRun)control).ExtendRun(int.Parse(deviceAndSeconds[0]), more);
+                    Say($"ExtendRun device {deviceAndSeconds[0]}: {more} s");
                     runtime += more;
                 }
                 var start = Stopwatch.StartNew();
@@ -708,16 +708,16 @@ namespace RapidControlHost
         /// click=&lt;button&gt; clicks it, and the values after it go into the dialog the click opens (Dosino settings).</summary>
         private static void Type(Control ui, IEnumerable<string> edits)
         {
-            List<string[]> list = edits.Where(e => e.Contains("=")).Select(e => e.Split(new[] { '=' }, 2)).ToList();
-            for (int i = 0; i < list.Count; i++)
+            List<string[]> pairs = edits.Where(e => e.Contains("=")).Select(e => e.Split(new[] { '=' }, 2)).ToList();
+            for (int i = 0; i < pairs.Count; i++)
             {
-                string[] e = list[i];
-                if (e[0] == "click")
+                string[] pair = pairs[i];
+                if (pair[0] == "click")
                 {
-                    var button = ui.Controls.Find(e[1], true).FirstOrDefault() as IButtonControl;
-                    Say(button == null ? "no button " + e[1] : "click " + e[1]);
+                    var button = ui.Controls.Find(pair[1], true).FirstOrDefault() as IButtonControl;
+                    Say(button == null ? "no button " + pair[1] : "click " + pair[1]);
                     if (button == null) continue;
-                    List<string> rest = list.Skip(i + 1).Select(r => r[0] + "=" + r[1]).ToList();
+                    List<string> rest = pairs.Skip(i + 1).Select(r => r[0] + "=" + r[1]).ToList();
                     int forms = Application.OpenForms.Count;
                     bool opened = false;
                     var poll = new System.Windows.Forms.Timer { Interval = 100 };
@@ -736,13 +736,13 @@ namespace RapidControlHost
                     if (opened) return;
                     continue;
                 }
-                Control c = ui.Controls.Find(e[0], true).FirstOrDefault();
-                if (c == null) Say("no control " + e[0]);
-                else if (c is CheckBox box) box.Checked = bool.Parse(e[1]);
-                else if (c is ListBox items) items.SelectedItem = items.Items.Cast<object>().FirstOrDefault(o => items.GetItemText(o).Contains(e[1]));
-                else if (c.Controls.OfType<DataGridView>().FirstOrDefault() is DataGridView grid) Pick(grid, e[1]);
-                else c.Text = e[1];
-                if (c != null) Say($"typed {e[0]}: {e[1]}");
+                Control c = ui.Controls.Find(pair[0], true).FirstOrDefault();
+                if (c == null) Say("no control " + pair[0]);
+                else if (c is CheckBox box) box.Checked = bool.Parse(pair[1]);
+                else if (c is ListBox items) items.SelectedItem = items.Items.Cast<object>().FirstOrDefault(o => items.GetItemText(o).Contains(pair[1]));
+                else if (c.Controls.OfType<DataGridView>().FirstOrDefault() is DataGridView grid) Pick(grid, pair[1]);
+                else c.Text = pair[1];
+                if (c != null) Say($"typed {pair[0]}: {pair[1]}");
             }
         }
 
