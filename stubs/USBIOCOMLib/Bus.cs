@@ -35,17 +35,17 @@ namespace USBIOCOMLib
                     foreach (string raw in File.ReadAllLines(file))
                     {
                         string line = raw.Split('#')[0].Trim();
-                        string[] f = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
-                        bool hex = f.Length > 0 && f[0].StartsWith("0x", StringComparison.OrdinalIgnoreCase);
-                        if (f.Length < 2 || !ushort.TryParse(hex ? f[0].Substring(2) : f[0], hex ? NumberStyles.HexNumber : NumberStyles.Integer, CultureInfo.InvariantCulture, out ushort product))
+                        string[] fields = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+                        bool hex = fields.Length > 0 && fields[0].StartsWith("0x", StringComparison.OrdinalIgnoreCase);
+                        if (fields.Length < 2 || !ushort.TryParse(hex ? fields[0].Substring(2) : fields[0], hex ? NumberStyles.HexNumber : NumberStyles.Integer, CultureInfo.InvariantCulture, out ushort product))
                         {
                             continue;
                         }
 
-                        string key = product + "/" + f[1];
+                        string key = product + "/" + fields[1];
                         if (!Known.TryGetValue(key, out UsbDevice device))
                         {
-                            device = new UsbDevice(product, f[1]);
+                            device = new UsbDevice(product, fields[1]);
                             Known[key] = device;
                         }
 
@@ -111,14 +111,14 @@ namespace USBIOCOMLib
 
         internal byte[] ConfigurationDescriptor()
         {
-            var d = new List<byte> { 9, 2, 0, 0, 1, 1, 0, 0x80, 50, 9, 4, 0, 0, (byte)Endpoints.Length, 0xFF, 0, 0, 0 };
+            var descriptor = new List<byte> { 9, 2, 0, 0, 1, 1, 0, 0x80, 50, 9, 4, 0, 0, (byte)Endpoints.Length, 0xFF, 0, 0, 0 };
             foreach (byte ep in Endpoints)
             {
-                d.AddRange(new byte[] { 7, 5, ep, 2, 64, 0, 0 });
+                descriptor.AddRange(new byte[] { 7, 5, ep, 2, 64, 0, 0 });
             }
 
-            d[2] = (byte)d.Count;
-            return d.ToArray();
+            descriptor[2] = (byte)descriptor.Count;
+            return descriptor.ToArray();
         }
 
         /// <summary>String descriptor: 0 the language list (US English), 1 maker, 2 product, 3 serial; UTF-16LE.</summary>
@@ -134,11 +134,11 @@ namespace USBIOCOMLib
                 default: return null;
             }
 
-            var d = new byte[text.Length + 2];
-            d[0] = (byte)d.Length;
-            d[1] = 3;
-            Array.Copy(text, 0, d, 2, text.Length);
-            return d;
+            var descriptor = new byte[text.Length + 2];
+            descriptor[0] = (byte)descriptor.Length;
+            descriptor[1] = 3;
+            Array.Copy(text, 0, descriptor, 2, text.Length);
+            return descriptor;
         }
 
         internal void Bind(byte endpoint, USBIOInterfaceClass pipe)

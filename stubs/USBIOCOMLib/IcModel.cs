@@ -56,10 +56,10 @@ namespace USBIOCOMLib
                 string line;
                 while ((line = reader.ReadLine()) != null)
                 {
-                    string[] f = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-                    if (f.Length == 4 && !line.StartsWith("#"))
+                    string[] fields = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                    if (fields.Length == 4 && !line.StartsWith("#"))
                     {
-                        rows.Add(new Row(f[0], f[1] == "-" ? -(rows.Count + 1) : int.Parse(f[1], Inv), f[2][0], f[3].Replace("{serial}", device.Serial)));
+                        rows.Add(new Row(fields[0], fields[1] == "-" ? -(rows.Count + 1) : int.Parse(fields[1], Inv), fields[2][0], fields[3].Replace("{serial}", device.Serial)));
                     }
                 }
             }
@@ -122,20 +122,20 @@ namespace USBIOCOMLib
         }
 
         /// <summary>A binary service item: query, set, action or trace switch.</summary>
-        private void ServiceItem(byte[] d)
+        private void ServiceItem(byte[] data)
         {
-            int i = 8, index = -1;
-            int type = Int16(d, i);
-            if ((type & 0xC000) != 0 && d.Length >= 12)
+            int offset = 8, index = -1;
+            int type = Int16(data, offset);
+            if ((type & 0xC000) != 0 && data.Length >= 12)
             {
                 index = type - 0xC000;
-                i = 10;
-                type = Int16(d, i);
+                offset = 10;
+                type = Int16(data, offset);
             }
 
-            var key = new Key(d[0], (d[2] << 8) + d[3], Int32(d, 4), index);
-            bool hasValue = d.Length >= i + 6;
-            int raw = hasValue ? Int32(d, i + 2) : 0;
+            var key = new Key(data[0], (data[2] << 8) + data[3], Int32(data, 4), index);
+            bool hasValue = data.Length >= offset + 6;
+            int raw = hasValue ? Int32(data, offset + 2) : 0;
             if (!Runs(key.P, key.S))
             {
                 Send(ReplyIn, Frame(key, 0, new Item('i', Refused.ToString(Inv)), false));
@@ -187,17 +187,17 @@ namespace USBIOCOMLib
             int eq = command.IndexOf('=');
             string path = eq < 0 ? command : command.Substring(0, eq);
             string arg = eq < 0 ? "$Q" : command.Substring(eq + 1);
-            string[] n = path.Split('.');
-            int[] num = n.Length == 4 && n.All(s => int.TryParse(s, out _)) ? n.Select(s => int.Parse(s, Inv)).ToArray() : null;
-            if (arg == "$Q" && num != null && num[2] == 0 && Runs(num[0], num[1]))
+            string[] parts = path.Split('.');
+            int[] numbers = parts.Length == 4 && parts.All(s => int.TryParse(s, out _)) ? parts.Select(s => int.Parse(s, Inv)).ToArray() : null;
+            if (arg == "$Q" && numbers != null && numbers[2] == 0 && Runs(numbers[0], numbers[1]))
             {
                 // nid 0 is the root of a service: the whole configuration dump of it
-                var lines = rows.Where(r => r.Key.P == num[0] && r.Key.S == num[1]).Select(r => r.Path + "=" + Get(r.Key).Text);
+                var lines = rows.Where(r => r.Key.P == numbers[0] && r.Key.S == numbers[1]).Select(r => r.Path + "=" + Get(r.Key).Text);
                 Reply(string.Join("\r\n", lines) + "\r\n0\0");
                 return;
             }
 
-            Key? key = num != null ? (Runs(num[0], num[1]) ? new Key(num[0], num[1], num[2], num[3]) : (Key?)null)
+            Key? key = numbers != null ? (Runs(numbers[0], numbers[1]) ? new Key(numbers[0], numbers[1], numbers[2], numbers[3]) : (Key?)null)
                 : rows.Where(r => r.Path == path).Select(r => (Key?)r.Key).FirstOrDefault();
             if (key == null)
             {
@@ -215,13 +215,13 @@ namespace USBIOCOMLib
         }
 
         /// <summary>0xAFFE 0001: set memory of a nid (its length, then the bytes); 0xAFFE 0002: read it.</summary>
-        private void Memory(byte[] d)
+        private void Memory(byte[] data)
         {
-            int nid = d.Length >= 8 ? Int32(d, 4) : 0;
-            if (d.Length >= 16 && d[3] == 1)
+            int nid = data.Length >= 8 ? Int32(data, 4) : 0;
+            if (data.Length >= 16 && data[3] == 1)
             {
-                int length = Math.Min(Int32(d, 12), d.Length - 16);
-                memory[nid] = d.Skip(16).Take(length).ToArray();
+                int length = Math.Min(Int32(data, 12), data.Length - 16);
+                memory[nid] = data.Skip(16).Take(length).ToArray();
                 Send(ReplyIn, new byte[4]);
             }
             else
@@ -536,12 +536,12 @@ namespace USBIOCOMLib
         /// </summary>
         private static byte[] Frame(Key key, int query, Item item, bool status)
         {
-            var f = new List<byte> { (byte)key.P, (byte)(255 - key.P), (byte)(key.S >> 8), (byte)key.S };
-            f.AddRange(Be(key.N));
+            var frame = new List<byte> { (byte)key.P, (byte)(255 - key.P), (byte)(key.S >> 8), (byte)key.S };
+            frame.AddRange(Be(key.N));
             if (key.I >= 0)
             {
-                f.Add((byte)(0xC0 + (key.I >> 8)));
-                f.Add((byte)key.I);
+                frame.Add((byte)(0xC0 + (key.I >> 8)));
+                frame.Add((byte)key.I);
             }
 
             double.TryParse(item.Text, NumberStyles.Float, Inv, out double v);
@@ -573,22 +573,22 @@ namespace USBIOCOMLib
                 value = Be((int)v);
             }
 
-            f.Add((byte)(type >> 8));
-            f.Add((byte)type);
-            f.AddRange(value);
+            frame.Add((byte)(type >> 8));
+            frame.Add((byte)type);
+            frame.AddRange(value);
             if (status)
             {
-                f.AddRange(new byte[4]);
+                frame.AddRange(new byte[4]);
             }
 
-            return f.ToArray();
+            return frame.ToArray();
         }
 
         private static byte[] Be(int value) => new[] { (byte)(value >> 24), (byte)(value >> 16), (byte)(value >> 8), (byte)value };
 
-        private static int Int32(byte[] d, int i) => (d[i] << 24) | (d[i + 1] << 16) | (d[i + 2] << 8) | d[i + 3];
+        private static int Int32(byte[] data, int offset) => (data[offset] << 24) | (data[offset + 1] << 16) | (data[offset + 2] << 8) | data[offset + 3];
 
-        private static int Int16(byte[] d, int i) => (d[i] << 8) | d[i + 1];
+        private static int Int16(byte[] data, int offset) => (data[offset] << 8) | data[offset + 1];
 
         /// <summary>An item address; I is the index, -1 where the item has none.</summary>
         private struct Key : IEquatable<Key>

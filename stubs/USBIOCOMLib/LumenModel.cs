@@ -48,9 +48,9 @@ namespace USBIOCOMLib
                 "Setup.Reference.Lambda=700", "Setup.Reference.DeltaLambda=10",
                 "Diagnosis.Vis.Voltage=5.000", "Diagnosis.Vis.SavedVoltage=5.000"
             };
-            foreach (string d in defaults)
+            foreach (string setting in defaults)
             {
-                settings[d.Substring(0, d.IndexOf('='))] = d.Substring(d.IndexOf('=') + 1);
+                settings[setting.Substring(0, setting.IndexOf('='))] = setting.Substring(setting.IndexOf('=') + 1);
             }
         }
 
@@ -313,49 +313,49 @@ namespace USBIOCOMLib
         /// <summary>Format E: time and the absorbance of the four channels in µAU, with a checksum.</summary>
         private static byte[] FrameE(int time, double[] absorbance)
         {
-            var f = new List<byte> { 0x20, (byte)'E' };
-            f.AddRange(Pack(time, 5));
+            var frame = new List<byte> { 0x20, (byte)'E' };
+            frame.AddRange(Pack(time, 5));
             foreach (double a in absorbance)
             {
-                f.AddRange(Pack((int)Math.Max(0, Math.Min((1 << 25) - 1, Math.Round(a * 1e6))), 4));
+                frame.AddRange(Pack((int)Math.Max(0, Math.Min((1 << 25) - 1, Math.Round(a * 1e6))), 4));
             }
 
-            f.AddRange(Pack(f.Skip(2).Sum(b => b), 2));
-            f.AddRange(new byte[] { 13, 10 });
-            return f.ToArray();
+            frame.AddRange(Pack(frame.Skip(2).Sum(b => b), 2));
+            frame.AddRange(new byte[] { 13, 10 });
+            return frame.ToArray();
         }
 
         /// <summary>Format G: time, count, then the intensities followed by the blank and the intensity factor.</summary>
         private static byte[] FrameG(int time, int[] intensities)
         {
-            var f = new List<byte> { 0x20, (byte)'G' };
-            f.AddRange(Pack(time, 5));
-            f.AddRange(Pack(intensities.Length, 2));
+            var frame = new List<byte> { 0x20, (byte)'G' };
+            frame.AddRange(Pack(time, 5));
+            frame.AddRange(Pack(intensities.Length, 2));
             foreach (int v in intensities.Concat(new[] { Dark, IntensityFactor }))
             {
-                f.AddRange(Pack(v, 3));
+                frame.AddRange(Pack(v, 3));
             }
 
-            f.AddRange(new byte[] { 13, 10 });
-            return f.ToArray();
+            frame.AddRange(new byte[] { 13, 10 });
+            return frame.ToArray();
         }
 
         /// <summary>Format H: time, count, wavelength shift, intensity factor, blank, then the intensities.</summary>
         private static byte[] FrameH(int time, int[] intensities)
         {
-            var f = new List<byte> { 0x20, (byte)'H' };
-            f.AddRange(Pack(time, 5));
-            f.AddRange(Pack(intensities.Length, 2));
-            f.AddRange(Pack(0, 2));
-            f.AddRange(Pack(IntensityFactor, 2));
-            f.AddRange(Pack(Dark, 3));
+            var frame = new List<byte> { 0x20, (byte)'H' };
+            frame.AddRange(Pack(time, 5));
+            frame.AddRange(Pack(intensities.Length, 2));
+            frame.AddRange(Pack(0, 2));
+            frame.AddRange(Pack(IntensityFactor, 2));
+            frame.AddRange(Pack(Dark, 3));
             foreach (int v in intensities)
             {
-                f.AddRange(Pack(v, 3));
+                frame.AddRange(Pack(v, 3));
             }
 
-            f.AddRange(new byte[] { 13, 10 });
-            return f.ToArray();
+            frame.AddRange(new byte[] { 13, 10 });
+            return frame.ToArray();
         }
 
         /// <summary>
@@ -364,21 +364,21 @@ namespace USBIOCOMLib
         /// </summary>
         private static byte[] Pack(int value, int count)
         {
-            var b = new byte[count];
+            var bytes = new byte[count];
             if (count == 2)
             {
-                b[0] = (byte)(0x80 | ((value >> 7) & 0x7F));
-                b[1] = (byte)(0x80 | (value & 0x7F));
-                return b;
+                bytes[0] = (byte)(0x80 | ((value >> 7) & 0x7F));
+                bytes[1] = (byte)(0x80 | (value & 0x7F));
+                return bytes;
             }
 
             for (int i = 0; i < count - 1; i++)
             {
-                b[i] = (byte)(0x80 | ((value >> (4 + 7 * (count - 2 - i))) & 0x7F));
+                bytes[i] = (byte)(0x80 | ((value >> (4 + 7 * (count - 2 - i))) & 0x7F));
             }
 
-            b[count - 1] = (byte)(0x80 | ((value & 0x0F) << 3));
-            return b;
+            bytes[count - 1] = (byte)(0x80 | ((value & 0x0F) << 3));
+            return bytes;
         }
     }
 }
