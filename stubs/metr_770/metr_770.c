@@ -25,12 +25,12 @@ enum { OK = 0, NOSUCHDEVICE = 1, TIMEOUT = 2 };
 #define ERR_UNKNOWN ERR(0, 2) /* System: the command is not possible in this configuration */
 #define MAXE 320
 
-typedef struct { char k[80], v[48]; } entry;
+typedef struct { char key[80], value[48]; } entry;
 typedef struct { double exv, content, dosed; int cock; } dosino;
 typedef struct {
   int pid, msb[4], inuse, clen, olen, opos, nerr, proc[32];
   char serial[24], cmd[512], out[8192];
-  entry t[MAXE]; int n;
+  entry entries[MAXE]; int nentries;
   int err[8], towers, swingtower;
   dosino dos[4];
 } device;
@@ -41,20 +41,20 @@ static int ndev;
 
 /* ---- the device's tree: values by path, compared without case ---- */
 static entry *find(device *d, const char *k) {
-  for (int i = 0; i < d->n; i++) if (!strcasecmp(d->t[i].k, k)) return &d->t[i];
+  for (int i = 0; i < d->nentries; i++) if (!strcasecmp(d->entries[i].key, k)) return &d->entries[i];
   return NULL;
 }
 static void set(device *d, const char *k, const char *v) {
   entry *e = find(d, k);
-  if (!e && d->n < MAXE) { e = &d->t[d->n++]; snprintf(e->k, sizeof e->k, "%s", k); }
-  if (e) snprintf(e->v, sizeof e->v, "%s", v);
+  if (!e && d->nentries < MAXE) { e = &d->entries[d->nentries++]; snprintf(e->key, sizeof e->key, "%s", k); }
+  if (e) snprintf(e->value, sizeof e->value, "%s", v);
 }
 static void setf(device *d, const char *v, const char *kfmt, ...) {
   char k[80]; va_list a; va_start(a, kfmt); vsnprintf(k, sizeof k, kfmt, a); va_end(a); set(d, k, v);
 }
 static const char *get(device *d, const char *kfmt, ...) {
   char k[80]; va_list a; va_start(a, kfmt); vsnprintf(k, sizeof k, kfmt, a); va_end(a);
-  entry *e = find(d, k); return e ? e->v : NULL;
+  entry *e = find(d, k); return e ? e->value : NULL;
 }
 static double num(const char *v) { return v ? atof(v) : 0; }
 static const char *fmt(double x) { static char b[32]; snprintf(b, sizeof b, "%g", x); return b; }
@@ -215,12 +215,12 @@ static int changer_lift(device *d) {
 
 /* Switches everything that runs off, as after power on: stirrers, pumps, the peristaltic pump. */
 static void power_on(device *d) {
-  for (int i = 0; i < d->n; i++) {
-    char *k = d->t[i].k, *e = k + strlen(k);
+  for (int i = 0; i < d->nentries; i++) {
+    char *k = d->entries[i].key, *e = k + strlen(k);
     if (e - k < 16) continue;
-    if (strcasestr(k, ".assembly.stirrer.") && !strcasecmp(e - 6, ".speed")) strcpy(d->t[i].v, "0");
-    if ((strcasestr(k, ".assembly.pumps.") || strcasestr(k, ".assembly.valve.")) && !strcasecmp(e - 6, ".state")) strcpy(d->t[i].v, "OFF");
-    if (!strcasecmp(e - 15, ".control.switch")) strcpy(d->t[i].v, "OFF");
+    if (strcasestr(k, ".assembly.stirrer.") && !strcasecmp(e - 6, ".speed")) strcpy(d->entries[i].value, "0");
+    if ((strcasestr(k, ".assembly.pumps.") || strcasestr(k, ".assembly.valve.")) && !strcasecmp(e - 6, ".state")) strcpy(d->entries[i].value, "OFF");
+    if (!strcasecmp(e - 15, ".control.switch")) strcpy(d->entries[i].value, "OFF");
   }
 }
 
@@ -238,7 +238,7 @@ static int action(device *d, int proc, const char *key, const char *node, char w
     int p = atoi(get(d, "0.Sys.Mode.Delete.ProcessNo") ?: "0");
     if (p < 2 || p >= 32 || !d->proc[p]) return fail(d);
     char pre[8]; int pl = snprintf(pre, sizeof pre, "%d.", p);
-    for (i = 0; i < d->n;) if (!strncmp(d->t[i].k, pre, pl)) d->t[i] = d->t[--d->n]; else i++;
+    for (i = 0; i < d->nentries;) if (!strncmp(d->entries[i].key, pre, pl)) d->entries[i] = d->entries[--d->nentries]; else i++;
     d->proc[p] = 0;
     return 0;
   }
@@ -274,15 +274,15 @@ static void query(device *d, int proc, const char *key, const char *node) {
   static char code[16];
   const char *v = proc > 1 ? buret_query(d, proc, node) : NULL;
   int k = 0, pl = (int)strlen(key), len = 0;
-  if (!v) { entry *e = find(d, key); if (e) v = e->v; }
+  if (!v) { entry *e = find(d, key); if (e) v = e->value; }
   if (!v && sscanf(node, "%*[a-z].info.error.%d.code%n", &k, &len) == 1 && !node[len])
     v = k >= 0 && k < d->nerr ? (snprintf(code, sizeof code, "%d", d->err[k]), code) : "0";
   if (v) { reply(d, "%s=%s\r\n0", key, v); return; }
   /* a node with children gives all of them, one "path=value" line each */
   char *o = d->out; int room = sizeof d->out - 8, any = 0;
-  for (int i = 0; i < d->n; i++)
-    if (!strncasecmp(d->t[i].k, key, pl) && d->t[i].k[pl] == '.' && room > 140) {
-      int w = snprintf(o, room, "%s=%s\r\n", d->t[i].k, d->t[i].v); o += w; room -= w; any = 1;
+  for (int i = 0; i < d->nentries; i++)
+    if (!strncasecmp(d->entries[i].key, key, pl) && d->entries[i].key[pl] == '.' && room > 140) {
+      int w = snprintf(o, room, "%s=%s\r\n", d->entries[i].key, d->entries[i].value); o += w; room -= w; any = 1;
     }
   if (any) { strcpy(o, "0"); d->olen = (int)strlen(d->out) + 1; d->opos = 0; }
   else reply(d, "%s=\r\n-1", key);
