@@ -20,8 +20,8 @@ namespace Velvivel.IC.Tests
         {
             var command = new Command
             {
-                PID = 1,
-                SID = 8,
+                PID = COMMONid.IC_PROC_ID,
+                SID = COMMONid.IC_SERVICE_ID,
                 NID = (int)ICid.IC_PARAM_ID.PUMP_CONTROL_FLOW,
                 Index = 0,
                 SetType = (int)COMMONid.SET_TYPE.SET_FLOAT,
@@ -40,7 +40,7 @@ namespace Velvivel.IC.Tests
         public void StateTraceFrameIsReportedAsTopNibble()
         {
             var mainComm = new MainComm("ControlTests");
-            RegisterHeader(mainComm, 0, 0);
+            RegisterHeader(mainComm, COMMONid.SYSTEM_PROC_ID, COMMONid.SYSTEM_SERVICE_ID);
             var traces = new List<string>();
             mainComm.TraceItemStatusChangedReporter += (sid, pid, type, nid, index, value, originValue) =>
                 traces.Add($"{pid}.{sid}.{nid}.{index}={value} ({originValue})");
@@ -55,7 +55,7 @@ namespace Velvivel.IC.Tests
         public void StringAnswerOnPipe2IsReportedAsItem()
         {
             var mainComm = new MainComm("ControlTests");
-            RegisterHeader(mainComm, 1, 8);
+            RegisterHeader(mainComm, COMMONid.IC_PROC_ID, COMMONid.IC_SERVICE_ID);
             var items = new List<string>();
             mainComm.ItemStatusChangedReporter += (sid, pid, type, nid, index, value, originValue) =>
                 items.Add($"{pid}.{sid}.{nid}.{index}:{type:X4}={value}");
@@ -70,7 +70,7 @@ namespace Velvivel.IC.Tests
         public void FrameOfUnregisteredProcessIsNotAnItem()
         {
             var mainComm = new MainComm("ControlTests");
-            RegisterHeader(mainComm, 1, 8);
+            RegisterHeader(mainComm, COMMONid.IC_PROC_ID, COMMONid.IC_SERVICE_ID);
             var items = new List<string>();
             var queries = new List<string>();
             mainComm.ItemStatusChangedReporter += (sid, pid, type, nid, index, value, originValue) => items.Add(value);

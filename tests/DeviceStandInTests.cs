@@ -4,6 +4,7 @@ using System.IO;
 using Velvivel.IC.Configuration;
 using Velvivel.IC.Configuration.Dictionary.Configuration;
 using Velvivel.IC.Control;
+using Velvivel.IC.Control.Common;
 using Velvivel.IC.Control.Interfaces;
 using Velvivel.IC.Lumen;
 using Velvivel.IC.Lumen.Data;
@@ -44,8 +45,8 @@ namespace Velvivel.IC.Tests
                 Assert.Equal("0930.1100", instrument.Type);
                 Assert.Contains(instrument.Modules, m => m.Name == "Pump");
 
-                control.IcSetValue(11066, 0, 0.5); // pump flow
-                Assert.Equal(0.5, control.IcGetDouble(11066, 0), 3);
+                control.IcSetValue((int)ICid.IC_PARAM_ID.PUMP_CONTROL_FLOW, 0, 0.5);
+                Assert.Equal(0.5, control.IcGetDouble((int)ICid.IC_PARAM_ID.PUMP_CONTROL_FLOW, 0), 3);
             }
         }
 
