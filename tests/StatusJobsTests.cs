@@ -80,7 +80,7 @@ namespace Velvivel.IC.Tests
             provider.SetConfigSettings(1, VirgoConfig());
             provider.EndConfiguration();
             // The host reaches the plug-ins through the access interface.
-            IRCStatusDashboardPlugIn[] plugIns = ((IRCStatusDashboardPlugInProviderPlugInAccess)(object)provider).GetPlugIns();
+            IRCStatusDashboardPlugIn[] plugIns = ((IRCStatusDashboardPlugInProviderPlugInAccess)provider).GetPlugIns();
 
             SerializableHelper.GetXml(new StatusDataObject(true) { ConnectionState = EDeviceConnectionStates.Connecting }, out string status);
             provider.SetDeviceStatus(1, status);
