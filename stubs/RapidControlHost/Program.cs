@@ -267,9 +267,9 @@ namespace RapidControlHost
             Devices[num] = new Device { Num = num, Type = type, Config = xml, ConfigIF = config, ProcessIF = process };
             Say($"device {num}: {type}, config {xml}");
             foreach (Trace t in TracesOf(Devices[num])) Say($"device {num} {t.Kind} trace {t.Number}: {t.Name}");
-            if (config is IRCConfigIFModuleDescription m && m.ModuleDescription is IRCConfigModuleDescription md)
-                Say($"device {num} module: {md.ModuleDisplayName} ({md.ModuleID}), {md.Vendor}, serial {md.SerialNumber}, firmware {md.FirmwareRevision}"
-                    + string.Concat((m.SubModuleDescriptions ?? new IRCConfigModuleDescription[0]).Select(sub => $"; {sub.ModuleDisplayName} serial {sub.SerialNumber}")));
+            if (config is IRCConfigIFModuleDescription described && described.ModuleDescription is IRCConfigModuleDescription module)
+                Say($"device {num} module: {module.ModuleDisplayName} ({module.ModuleID}), {module.Vendor}, serial {module.SerialNumber}, firmware {module.FirmwareRevision}"
+                    + string.Concat((described.SubModuleDescriptions ?? new IRCConfigModuleDescription[0]).Select(sub => $"; {sub.ModuleDisplayName} serial {sub.SerialNumber}")));
         }
 
         // ---- control ----
@@ -325,25 +325,25 @@ namespace RapidControlHost
 
         private static void StartStatusProvider()
         {
-            var p = Create<IRCStatusDashboardPlugInProviderBase>("PlugInProvider.StatusPlugInProvider");
-            p.DriverRequest += Answer;
-            p.LogEntry += (m, en) => Say("event LogEntry (status provider): " + m);
-            if (p is IRCStatusDashboardPlugInProviderEvents events)
+            var provider = Create<IRCStatusDashboardPlugInProviderBase>("PlugInProvider.StatusPlugInProvider");
+            provider.DriverRequest += Answer;
+            provider.LogEntry += (m, en) => Say("event LogEntry (status provider): " + m);
+            if (provider is IRCStatusDashboardPlugInProviderEvents events)
             {
                 events.UnifiedDirectControl += (n, xml) => { Say($"event UnifiedDirectControl device {n}: {xml}"); Direct(n, xml); };
                 events.UnifiedRequestResponse += (n, xml) => Say($"event UnifiedRequestResponse device {n}: {xml}");
             }
-            if (p is IRCStatusDashboardPlugInsRuntimeChanged runtime)
+            if (provider is IRCStatusDashboardPlugInsRuntimeChanged runtime)
                 runtime.RuntimeChangedEvent += (s, e) => Say($"event RuntimeChanged: {e.RuntimeState} {e.ElapsedRuntime:0}/{e.Runtime:0} s {e.Tooltip}");
-            p.BeginConfiguration();
+            provider.BeginConfiguration();
             foreach (Device d in Devices.Values)
             {
-                try { p.SetConfigSettings(d.Num, d.Config); }
+                try { provider.SetConfigSettings(d.Num, d.Config); }
                 catch (Exception ex) { Say($"status provider, device {d.Num}: {Describe(ex)}"); }
             }
-            p.EndConfiguration();
-            if (p is IRCStatusDashboardPlugInProviderPlugInAccess access) Say($"status plug-ins: {access.GetPlugIns().Length}");
-            statusProvider = p;
+            provider.EndConfiguration();
+            if (provider is IRCStatusDashboardPlugInProviderPlugInAccess access) Say($"status plug-ins: {access.GetPlugIns().Length}");
+            statusProvider = provider;
         }
 
         private static void Status()
@@ -352,16 +352,16 @@ namespace RapidControlHost
             {
                 ((IRCUnifiedControlDeviceStatus)control).GetDeviceStatus(d.Num, out string xml);
                 Say($"device {d.Num} status: {xml}");
-                IRCBasicStates s = ((IRCUnifiedControlBasicStates)control).GetBasicStates(d.Num);
-                if (s != null) Say($"device {d.Num} states: {s.ConnectionState} {s.ErrorState} {s.ReadyState} {s.RunState}");
+                IRCBasicStates states = ((IRCUnifiedControlBasicStates)control).GetBasicStates(d.Num);
+                if (states != null) Say($"device {d.Num} states: {states.ConnectionState} {states.ErrorState} {states.ReadyState} {states.RunState}");
                 Say($"device {d.Num} state infos: {Infos(((IRCUnifiedControlBasicStates)control).GetBasicStateInfos(d.Num))}");
                 try { statusProvider?.SetDeviceStatus(d.Num, xml); }
                 catch (Exception ex) { Say($"status provider, device {d.Num}: {Describe(ex)}"); }
-                foreach (var p in (statusProvider as IRCStatusDashboardPlugInProviderPlugInAccess)?.GetPlugIns().Where(p => p.DeviceNumber == d.Num)
+                foreach (var plugIn in (statusProvider as IRCStatusDashboardPlugInProviderPlugInAccess)?.GetPlugIns().Where(plugIn => plugIn.DeviceNumber == d.Num)
                     ?? Enumerable.Empty<Agilent.RapidControl.UI.DashboardPlugInInterfaces.IRCStatusDashboardPlugIn>())
                 {
-                    IRCBasicStates b = p.StatusBarInformation.DeviceStates;
-                    Say($"device {d.Num} status plug-in {p.DeviceHeaderInformation.ModuleDescription?.ModuleDisplayName}: {b.ConnectionState} {b.ErrorState} {b.ReadyState} {b.RunState} {p.StatusBarInformation.AdditionalText}");
+                    IRCBasicStates plugInStates = plugIn.StatusBarInformation.DeviceStates;
+                    Say($"device {d.Num} status plug-in {plugIn.DeviceHeaderInformation.ModuleDescription?.ModuleDisplayName}: {plugInStates.ConnectionState} {plugInStates.ErrorState} {plugInStates.ReadyState} {plugInStates.RunState} {plugIn.StatusBarInformation.AdditionalText}");
                 }
             }
         }
@@ -823,12 +823,12 @@ namespace RapidControlHost
 
         private static void Containers(int num)
         {
-            var c = (IRCUnifiedControlSampleContainerDevice)control;
-            Say($"UploadSampleContainerDevice device {num}: {c.UploadSampleContainerDevice(num)}");
-            string container = c.UploadSampleContainer(num, "1");
+            var containers = (IRCUnifiedControlSampleContainerDevice)control;
+            Say($"UploadSampleContainerDevice device {num}: {containers.UploadSampleContainerDevice(num)}");
+            string container = containers.UploadSampleContainer(num, "1");
             Say($"UploadSampleContainer device {num} \"1\": {container}");
-            c.SetSampleContainer(num, "1/0", new ContainerDescription { ContainerID = "1" });
-            c.DownloadSampleContainers(num, new[] { container });
+            containers.SetSampleContainer(num, "1/0", new ContainerDescription { ContainerID = "1" });
+            containers.DownloadSampleContainers(num, new[] { container });
             Say($"SetSampleContainer device {num} \"1/0\", DownloadSampleContainers device {num}: done");
         }
 
