@@ -145,7 +145,7 @@ namespace USBIOCOMLib
         {
             lock (readers)
             {
-                // The pipe bound last receives; a pipe left bound by an earlier session is replaced.
+                // The pipe bound last receives; a pipe left bound by an earlier connection is replaced.
                 if ((endpoint & 0x80) != 0)
                 {
                     readers[endpoint] = pipe;
