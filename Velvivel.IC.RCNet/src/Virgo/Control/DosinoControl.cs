@@ -737,7 +737,7 @@ namespace Velvivel.IC.RCNet.Virgo.Control
                 {
                     // Index + 1 is used only as the port shown in the log message. IcStop sends
                     // the stop to the whole device id.
-                    IcStop(dev.DeviceID, (int)dev.Index + 1, logExecutionType, out string errorMsg);
+                    IcStop(dev.DeviceID, dev.Index + 1, logExecutionType, out string errorMsg);
                     errorMessage += errorMsg;
                 }
             }
@@ -901,7 +901,7 @@ namespace Velvivel.IC.RCNet.Virgo.Control
             // Computes pi * 0.1^2 * length * 1000. For example, a length of 100 gives about 3.1416
             // * 0.01 * 100 * 1000 = 3141.6.
             var volume = (float)Math.PI * (float)Math.Pow(0.1f, 2) * length * 1000.0f;
-            return (float)volume;
+            return volume;
         }
         private void GetAspirateParams(TimeProgramEntry entry, out int portValue, out float volumeValue, out float rateValue, out string volumeInputValue)
         {

@@ -727,7 +727,7 @@ namespace Velvivel.IC.RCNet.Virgo.Gradient {
                     } else {
                         mFlowList.Add(new Flow {
                             Time = gradientLines[index].Time,
-                            Value = (Single)gradientLines[index].Flow
+                            Value = gradientLines[index].Flow
                         });
                     }
                 }
