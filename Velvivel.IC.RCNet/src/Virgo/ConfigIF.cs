@@ -677,9 +677,8 @@ namespace Velvivel.IC.RCNet.Virgo
             Debug.Log(LogLevel.Function, string.Empty);
             // A single sample extension keyed "DosinoDilutionFactor" is offered, with its label
             // taken from the resources.
-            ResourceProvider.RCKeyIdentificationDoubleExEx poExtension = new ResourceProvider.RCKeyIdentificationDoubleExEx
-                   ("DosinoDilutionFactor", Properties.Resource.ConfigIF_GetSampleExtensions_Dilution_Factor, string.Empty, 0.0d, 10.0d, 1.0d);
-            return new IRCKeyIdentification[] { poExtension };
+            return new IRCKeyIdentification[] { new ResourceProvider.RCKeyIdentificationDoubleExEx
+                   ("DosinoDilutionFactor", Properties.Resource.ConfigIF_GetSampleExtensions_Dilution_Factor, string.Empty, 0.0d, 10.0d, 1.0d) };
 
         }
     }//Virgo class
@@ -713,8 +712,7 @@ namespace Velvivel.IC.RCNet.Virgo
                     keyValuePairs.CopyTo(array, 0);
                     // Array covariance lets the KeyValueStringHelper[] be returned as
                     // IRCKeyValueString[] without copying again.
-                    IRCKeyValueString[] apoRCKeyValueString = (array);
-                    return apoRCKeyValueString;
+                    return array;
                 }
             }
         }

@@ -900,8 +900,7 @@ namespace Velvivel.IC.RCNet.Virgo.Control
         {
             // Computes pi * 0.1^2 * length * 1000. For example, a length of 100 gives about 3.1416
             // * 0.01 * 100 * 1000 = 3141.6.
-            var volume = (float)Math.PI * (float)Math.Pow(0.1f, 2) * length * 1000.0f;
-            return volume;
+            return (float)Math.PI * (float)Math.Pow(0.1f, 2) * length * 1000.0f;
         }
         private void GetAspirateParams(TimeProgramEntry entry, out int portValue, out float volumeValue, out float rateValue, out string volumeInputValue)
         {

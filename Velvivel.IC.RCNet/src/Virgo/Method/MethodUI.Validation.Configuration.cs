@@ -726,14 +726,12 @@ namespace Velvivel.IC.RCNet.Virgo.Method
                                 {
                                     // RemoteBox steps are matched by device type only, not by a
                                     // particular index.
-                                    string msbDevice = "770";
-                                    UpdateMsbDeviceActiveStatus(msbDevice);
+                                    UpdateMsbDeviceActiveStatus("770");
                                     break;
                                 }
                             case "Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.RemoteBox.ScanLines":
                                 {
-                                    string msbDevice = "770";
-                                    UpdateMsbDeviceActiveStatus(msbDevice);
+                                    UpdateMsbDeviceActiveStatus("770");
                                     break;
                                 }
                             case "Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Virgo.Injector.Injector":
@@ -780,8 +778,7 @@ namespace Velvivel.IC.RCNet.Virgo.Method
                                     // names this step but whose object is of a different class.
                                     if (entry is TTEditor.UserControls.FlexCubeMethod.Dosino.Dose)
                                     {
-                                        string msbDevice = "800";
-                                        UpdateMsbDeviceActiveStatus(msbDevice);
+                                        UpdateMsbDeviceActiveStatus("800");
                                     }
                                     break;
                                 }
@@ -789,8 +786,7 @@ namespace Velvivel.IC.RCNet.Virgo.Method
                                 {
                                     if (entry is TTEditor.UserControls.FlexCubeMethod.Dosino.Aspirate)
                                     {
-                                        string msbDevice = "800";
-                                        UpdateMsbDeviceActiveStatus(msbDevice);
+                                        UpdateMsbDeviceActiveStatus("800");
                                     }
                                     break;
                                 }
@@ -798,8 +794,7 @@ namespace Velvivel.IC.RCNet.Virgo.Method
                                 {
                                     if (entry is TTEditor.UserControls.FlexCubeMethod.Dosino.Fill)
                                     {
-                                        string msbDevice = "800";
-                                        UpdateMsbDeviceActiveStatus(msbDevice);
+                                        UpdateMsbDeviceActiveStatus("800");
                                     }
                                     break;
                                 }
@@ -807,8 +802,7 @@ namespace Velvivel.IC.RCNet.Virgo.Method
                                 {
                                     if (entry is TTEditor.UserControls.FlexCubeMethod.Dosino.Eject)
                                     {
-                                        string msbDevice = "800";
-                                        UpdateMsbDeviceActiveStatus(msbDevice);
+                                        UpdateMsbDeviceActiveStatus("800");
                                     }
                                     break;
                                 }
@@ -816,8 +810,7 @@ namespace Velvivel.IC.RCNet.Virgo.Method
                                 {
                                     if (entry is TTEditor.UserControls.FlexCubeMethod.Dosino.ChangePort)
                                     {
-                                        string msbDevice = "800";
-                                        UpdateMsbDeviceActiveStatus(msbDevice);
+                                        UpdateMsbDeviceActiveStatus("800");
                                     }
                                     break;
                                 }
@@ -825,8 +818,7 @@ namespace Velvivel.IC.RCNet.Virgo.Method
                                 {
                                     if (entry is TTEditor.UserControls.FlexCubeMethod.Dosino.Empty)
                                     {
-                                        string msbDevice = "800";
-                                        UpdateMsbDeviceActiveStatus(msbDevice);
+                                        UpdateMsbDeviceActiveStatus("800");
                                     }
                                     break;
                                 }
@@ -834,8 +826,7 @@ namespace Velvivel.IC.RCNet.Virgo.Method
                                 {
                                     if (entry is TTEditor.UserControls.FlexCubeMethod.Dosino.Prepare)
                                     {
-                                        string msbDevice = "800";
-                                        UpdateMsbDeviceActiveStatus(msbDevice);
+                                        UpdateMsbDeviceActiveStatus("800");
                                     }
                                     break;
                                 }
@@ -844,8 +835,7 @@ namespace Velvivel.IC.RCNet.Virgo.Method
                                 {
                                     if (entry is TTEditor.UserControls.FlexCubeMethod.Dosino.DoseInGradient)
                                     {
-                                        string msbDevice = "800";
-                                        UpdateMsbDeviceActiveStatus(msbDevice);
+                                        UpdateMsbDeviceActiveStatus("800");
                                     }
                                     break;
                                 }
