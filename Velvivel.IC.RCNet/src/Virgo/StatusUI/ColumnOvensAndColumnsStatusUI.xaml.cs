@@ -228,9 +228,9 @@ namespace Velvivel.IC.RCNet.Virgo.StatusUI
                 ShowColumns(i, serial, catNo);
             }
 
-            // Maps the runtime enum to ShowColumnHeaterState's code: enum value 0 becomes 2 (off),
-            // any other becomes 1 (on).
-            int columnHeaterOnOffState = (int)runtimeHelper.ColumnHeaterOnOffState == 0 ? 2 : 1;
+            // Maps the runtime enum to ShowColumnHeaterState's code: off becomes 2, any other
+            // value becomes 1 (on).
+            int columnHeaterOnOffState = runtimeHelper.ColumnHeaterOnOffState == ColumnHeaterOnOffState.off ? 2 : 1;
             ShowColumnHeaterState(columnHeaterOnOffState, runtimeHelper.ColumnHeaterTolerance);
 
             if (e.Command == CommandLibrary.CommandColumnHeaterOn)
