@@ -2515,11 +2515,11 @@ namespace Velvivel.IC.RCNet.Virgo
 								? this.configurationObject.Instrument.Detectors.Find(det => det.Index == 1).CellConstant
 								: 16.7;
 
-			var temp1 = this.configurationObject.Instrument.Detectors.Exists(det => det.Index == 0)
+			var thermostat1 = this.configurationObject.Instrument.Detectors.Exists(det => det.Index == 0)
 				? this.configurationObject.Instrument.Detectors.Find(det => det.Index == 0).Thermostat
 				: 5;
 
-			var temp2 = this.configurationObject.Instrument.Detectors.Exists(det => det.Index == 1)
+			var thermostat2 = this.configurationObject.Instrument.Detectors.Exists(det => det.Index == 1)
 				? this.configurationObject.Instrument.Detectors.Find(det => det.Index == 1).Thermostat
 				: 5;
 
@@ -2533,7 +2533,7 @@ namespace Velvivel.IC.RCNet.Virgo
 					Description = ((InstrumentsInstrumentModulesModule)this.comboBoxDetector1.SelectedItem).Description,
 					Name = ((InstrumentsInstrumentModulesModule)this.comboBoxDetector1.SelectedItem).Name,
 					CellConstant = cellConstant1,
-					Thermostat = temp1,
+					Thermostat = thermostat1,
 					Index = 0
 				};
 
@@ -2548,7 +2548,7 @@ namespace Velvivel.IC.RCNet.Virgo
 					Description = ((InstrumentsInstrumentModulesModule)this.comboBoxDetector2.SelectedItem).Description,
 					Name = ((InstrumentsInstrumentModulesModule)this.comboBoxDetector2.SelectedItem).Name,
 					CellConstant = cellConstant2,
-					Thermostat = temp2,
+					Thermostat = thermostat2,
 					Index = 1
 				};
 

@@ -476,34 +476,34 @@ namespace Velvivel.IC.RCNet.Virgo.DoseIn
         }
 
         /// <summary>
-        /// Builds the chart points after startStape up to endStape. The start point itself is not
+        /// Builds the chart points after startStep up to endStep. The start point itself is not
         /// added, because the previous row already put it in the list.
         /// </summary>
-        private IEnumerable<Ratio> GetRatioCurvePoints(int currentStep, int curveResolution, GradientStep startStape, GradientStep endStape)
+        private IEnumerable<Ratio> GetRatioCurvePoints(int currentStep, int curveResolution, GradientStep startStep, GradientStep endStep)
         {
             var list = new BindingList<Ratio>();
-            if (endStape.Curve == DoseInCurve.Step)
+            if (endStep.Curve == DoseInCurve.Step)
             {
                 // A step holds the start ratio until the end time, then jumps to the end ratio
                 // 0.001 min later, drawing a near-vertical edge.
-                list.Add(new Ratio { Time = endStape.Time, Value = startStape.Ratio });
+                list.Add(new Ratio { Time = endStep.Time, Value = startStep.Ratio });
 
                 // The caller passes the row index and the row count, so the jump point is left out
                 // for the last row.
                 if (currentStep != curveResolution - 1)
                 {
-                    list.Add(new Ratio { Time = endStape.Time + 0.001f, Value = endStape.Ratio });
+                    list.Add(new Ratio { Time = endStep.Time + 0.001f, Value = endStep.Ratio });
                 }
             }
             else
             {
-                var currentDelta = endStape.Time - startStape.Time;
+                var currentDelta = endStep.Time - startStep.Time;
                 // Samples are equally spaced and end exactly on the end time. Example: 2 to 6 min
                 // with resolution 4 gives points at 3, 4, 5 and 6 min.
                 for (var timeDelta = 1; timeDelta <= curveResolution; timeDelta++)
                 {
                     var _time = timeDelta / (double)curveResolution * currentDelta;
-                    list.Add(new Ratio { Time = startStape.Time + (float)_time, Value = (float)CalculateRatioCurve(_time, startStape, endStape) });
+                    list.Add(new Ratio { Time = startStep.Time + (float)_time, Value = (float)CalculateRatioCurve(_time, startStep, endStep) });
                 }
             }
 

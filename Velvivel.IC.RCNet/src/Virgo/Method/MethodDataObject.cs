@@ -309,19 +309,19 @@ namespace Velvivel.IC.RCNet.Virgo.Method
         /// </summary>
         public static bool GetLimit<T>(string propertyName, ref T min,ref T max)
         {
-            var ret = false;
+            var hasLimit = false;
             PropertyInfo pi;
             if (PropertyInfos.TryGetValue(propertyName, out pi))
             {
                 LimitAttribute la;
-                ret = pi.GetCustomAttribute(out la);
-                if (ret)
+                hasLimit = pi.GetCustomAttribute(out la);
+                if (hasLimit)
                 {
                     min = (T) la.MinValue;
                     max = (T) la.MaxValue;
                 }
             }
-            return ret;
+            return hasLimit;
         }
 
         #endregion
@@ -474,7 +474,7 @@ namespace Velvivel.IC.RCNet.Virgo.Method
         {
             // Returns true only when the value parses and lies within range; the String type
             // always returns false. The out provider stays null until some value has failed.
-            var bFlag = false;
+            var isValid = false;
             var sDescription = GetDescription(propertyName);
             switch (type)
             {
@@ -491,7 +491,7 @@ namespace Velvivel.IC.RCNet.Virgo.Method
                         else
                         {
                             ResetError(control);
-                            bFlag = true;
+                            isValid = true;
                         }
                     }
                     else SetError(control, sDescription, iMin, iMax);
@@ -522,7 +522,7 @@ namespace Velvivel.IC.RCNet.Virgo.Method
                         else
                         {
                             ResetError(control);
-                            bFlag = true;
+                            isValid = true;
                         }
                     }
                     else SetError(control, sDescription, dminValue, dmaxValue);
@@ -531,7 +531,7 @@ namespace Velvivel.IC.RCNet.Virgo.Method
                     break;
             }
             provider = errorProvider;
-            return bFlag;
+            return isValid;
         }
 
         private static string GetDescription(string propertyName)

@@ -55,12 +55,12 @@ namespace Velvivel.IC.RCNet.Virgo.Method
                 {
                     // Dosinos are matched to bus devices by Index only. A device whose index
                     // already has an entry is skipped, so each index gets at most one entry.
-                    var exist = configDataObject.Dosinos.Find(dos => (dos.Index == msbDevice.Index));
-                    if (exist == null)
+                    var dosino = configDataObject.Dosinos.Find(dos => (dos.Index == msbDevice.Index));
+                    if (dosino == null)
                     {
                         // Type is parsed from the device's Volume string with int.Parse, so a
                         // missing or non-numeric Volume throws here and ends the whole update.
-                        exist = Velvivel.IC.Method.Instruments.MSBDevices.Dosino.CreateNew(
+                        dosino = Velvivel.IC.Method.Instruments.MSBDevices.Dosino.CreateNew(
                             0,
                             staticInstrumentConfiguration.FirmwareReplyType,
                             msbDevice.DeviceId,
@@ -70,7 +70,7 @@ namespace Velvivel.IC.RCNet.Virgo.Method
                             "800",
                             int.Parse(msbDevice.Volume));
 
-                        configDataObject.Dosinos.Add(exist);
+                        configDataObject.Dosinos.Add(dosino);
                     }
                 }
             }
