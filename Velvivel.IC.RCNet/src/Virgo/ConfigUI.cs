@@ -1841,9 +1841,9 @@ namespace Velvivel.IC.RCNet.Virgo
 			// dosino check
 			if (this.comboBoxMSB1.Text == "800 Dosino")
 			{
-				var d = this.configurationObject.Dosinos.Find(dos => dos.Index == 0);
+				var dosino1 = this.configurationObject.Dosinos.Find(dos => dos.Index == 0);
 
-				if (d == null || string.IsNullOrEmpty(d.SerialNumber) || d.Volume == 0)
+				if (dosino1 == null || string.IsNullOrEmpty(dosino1.SerialNumber) || dosino1.Volume == 0)
 				{
 					return false;
 				}
@@ -1854,9 +1854,9 @@ namespace Velvivel.IC.RCNet.Virgo
 				return true;
 			}
 
-			var e = this.configurationObject.Dosinos.Find(dos => dos.Index == 1);
+			var dosino2 = this.configurationObject.Dosinos.Find(dos => dos.Index == 1);
 
-			return e != null && !string.IsNullOrEmpty(e.SerialNumber) && e.Volume != 0;
+			return dosino2 != null && !string.IsNullOrEmpty(dosino2.SerialNumber) && dosino2.Volume != 0;
 		}
 
 		/// <summary>

@@ -157,13 +157,13 @@ namespace Velvivel.IC.RCNet.Virgo.DoseIn
             var t0 = startStep.Time;
             var t = t0 + timeStep;
             var t1 = endStep.Time;
-            var step1 = minimumRatio;
-            // The first term is an exponential ease-out scaled by 2^10/(2^10-1), so it reaches the
+            var startTerm = minimumRatio;
+            // The exponential term is an ease-out scaled by 2^10/(2^10-1), so it reaches the
             // full span exactly at the end time: (1 - 2^-10) * 1024/1023 = 1. kValue blends it
-            // with the linear third term. At kValue 1 this term is zero.
-            var step2 = (1 - kValue) * (maximumRatio - minimumRatio) * (1 - Math.Pow(2, -10 * ((t - t0) / (t1 - t0)))) * ((Math.Pow(2, 10)) / (Math.Pow(2, 10) - 1));
-            var step3 = (kValue) * (maximumRatio - minimumRatio) * ((t - t0) / (t1 - t0));
-            return step1 + step2 + step3;
+            // with the linear term. At kValue 1 this term is zero.
+            var exponentialTerm = (1 - kValue) * (maximumRatio - minimumRatio) * (1 - Math.Pow(2, -10 * ((t - t0) / (t1 - t0)))) * ((Math.Pow(2, 10)) / (Math.Pow(2, 10) - 1));
+            var linearTerm = (kValue) * (maximumRatio - minimumRatio) * ((t - t0) / (t1 - t0));
+            return startTerm + exponentialTerm + linearTerm;
         }
 
         private void CheckBoxTandemActive_CheckedChanged(object sender, EventArgs e)
