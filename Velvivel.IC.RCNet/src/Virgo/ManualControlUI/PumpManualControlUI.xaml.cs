@@ -321,38 +321,38 @@ namespace Velvivel.IC.RCNet.Virgo.ManualControlUI
             // logged.
             var result = true;
 
-            var We = textBox_Pump_Flow.GetBindingExpression(TextBox.TextProperty);
-            if (We != null && We.HasError)
+            var bindingExpression = textBox_Pump_Flow.GetBindingExpression(TextBox.TextProperty);
+            if (bindingExpression != null && bindingExpression.HasError)
             {
-                if (We.ValidationError != null)
+                if (bindingExpression.ValidationError != null)
                 {
                     RaiseLogError(ELogErrorCodes.ValueNotValidInformationMustCloseManualControlUI,
                                   Properties.Resource.Info_Validate_Values,
-                                  "Pump flow value out of range: " + We.ValidationError.ErrorContent);
+                                  "Pump flow value out of range: " + bindingExpression.ValidationError.ErrorContent);
                 }
                 result = false;
             }
 
-            We = textBox_Pump_Pmin.GetBindingExpression(TextBox.TextProperty);
-            if (We != null && We.HasError)
+            bindingExpression = textBox_Pump_Pmin.GetBindingExpression(TextBox.TextProperty);
+            if (bindingExpression != null && bindingExpression.HasError)
             {
-                if (We.ValidationError != null)
+                if (bindingExpression.ValidationError != null)
                 {
                     RaiseLogError(ELogErrorCodes.ValueNotValidInformationMustCloseManualControlUI,
                                   Properties.Resource.Info_Validate_Values,
-                                  "Pump pressure min value out of range: " + We.ValidationError.ErrorContent);
+                                  "Pump pressure min value out of range: " + bindingExpression.ValidationError.ErrorContent);
                 }
                 result = false;
             }
 
-            We = textBox_Pump_Pmax.GetBindingExpression(TextBox.TextProperty);
-            if (We != null && We.HasError)
+            bindingExpression = textBox_Pump_Pmax.GetBindingExpression(TextBox.TextProperty);
+            if (bindingExpression != null && bindingExpression.HasError)
             {
-                if (We.ValidationError != null)
+                if (bindingExpression.ValidationError != null)
                 {
                     RaiseLogError(ELogErrorCodes.ValueNotValidInformationMustCloseManualControlUI,
                                   Properties.Resource.Info_Validate_Values,
-                                  "Pump pressure max value out of range: " + We.ValidationError.ErrorContent);
+                                  "Pump pressure max value out of range: " + bindingExpression.ValidationError.ErrorContent);
                 }
                 result = false;
             }
