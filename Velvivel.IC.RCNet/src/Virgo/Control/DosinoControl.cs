@@ -764,12 +764,12 @@ namespace Velvivel.IC.RCNet.Virgo.Control
             // Allowed volume is the piston position taken as a fraction of 10000, times the
             // cylinder volume. For example, position 2500 with cylinder volume 20 gives 2500 * 20
             // / 10000 = 5, so up to 5 may be aspirated.
-            float allowedVolume0 = (float)position * cylinderVolume / 10000.0f;
+            float allowedVolume = (float)position * cylinderVolume / 10000.0f;
 
             // The comparison is inclusive: a volume exactly equal to the allowed amount passes.
-            bool compare = volume <= allowedVolume0;
+            bool compare = volume <= allowedVolume;
 
-            Debug.LogFormat(1, "volume: {0}, allowedVolume: {1}, compare: {2}", volume, allowedVolume0, compare);
+            Debug.LogFormat(1, "volume: {0}, allowedVolume: {1}, compare: {2}", volume, allowedVolume, compare);
             Debug.Log(1, "end");
             return compare;
         }
