@@ -191,11 +191,11 @@ namespace Velvivel.IC.RCNet.Virgo.StatusUI
       {
         if (runtimeHelper.RunTimeICModuleStatus[i].PeristalticMSMDirection != null)
         {
-          UpdateDirectionMSMDirection(i, runtimeHelper.RunTimeICModuleStatus[i].PeristalticMSMDirection);
+          UpdatePeristalticMsmDirection(i, runtimeHelper.RunTimeICModuleStatus[i].PeristalticMSMDirection);
         }
         if (runtimeHelper.RunTimeICModuleStatus[i].PeristalticPumpOnOffState == PeristalticPumpState.off)
         {
-          UpdateDirectionMSMDirection(i, "");
+          UpdatePeristalticMsmDirection(i, "");
         }
         UpdateDegasserState(runtimeHelper.RunTimeICModuleStatus[i].DegasserState, i);
         UpdateMCSState(runtimeHelper.RunTimeICModuleStatus[i].MCSState, i);
@@ -1147,7 +1147,7 @@ namespace Velvivel.IC.RCNet.Virgo.StatusUI
     /// Zeigt die Laufrichtung der peristaltischen Pumpe an.
     /// </summary>
     /// <param name="peristalticMsmDirection"></param>
-    private void UpdateDirectionMSMDirection(int moduleIndex, string peristalticMsmDirection)
+    private void UpdatePeristalticMsmDirection(int moduleIndex, string peristalticMsmDirection)
     {
       if (peristalticMsmDirection == null)
       {

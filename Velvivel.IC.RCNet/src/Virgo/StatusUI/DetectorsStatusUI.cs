@@ -1044,16 +1044,16 @@ namespace Velvivel.IC.RCNet.Virgo.StatusUI
             }
         }
 
-        private void UpdateVASetPoint(int moduleIndex, double vaDetectorInfoTemp)
+        private void UpdateVASetPoint(int moduleIndex, double temperature)
         {
             switch (moduleIndex)
             {
                 case 0:
                     // The cast truncates toward zero, so 35.9 is stored as 35.
-                    vaDetector1SetPoint = (int)vaDetectorInfoTemp;
+                    vaDetector1SetPoint = (int)temperature;
                     break;
                 case 1:
-                    vaDetector2SetPoint = (int)vaDetectorInfoTemp;
+                    vaDetector2SetPoint = (int)temperature;
                     break;
             }
         }
