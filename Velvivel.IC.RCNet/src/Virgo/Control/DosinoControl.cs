@@ -1803,11 +1803,11 @@ namespace Velvivel.IC.RCNet.Virgo.Control
         private void PollDosinoState()
         {
             Debug.Log(1, "start");
-            foreach (var dosinoId in Dosinos)
+            foreach (var dosino in Dosinos)
             {
                 // The volume is read as a double and narrowed to float before it is compared and
                 // published.
-                var volume = (float)Volume(dosinoId.InstrumentID, dosinoId.DeviceID, dosinoId.Index);
+                var volume = (float)Volume(dosino.InstrumentID, dosino.DeviceID, dosino.Index);
                 // This only logs. The event decision is made by the exact comparison that follows.
                 if (!volume.AlmostEquals(mLastVolume, 0))
                     Debug.Log(1, "Changed");
@@ -1816,9 +1816,9 @@ namespace Velvivel.IC.RCNet.Virgo.Control
                     mLastVolume = volume;
                     RaiseDosinoStatusChanged(new DosinoStatus()
                     {
-                        InstrumentID = dosinoId.InstrumentID,
-                        DeviceID = dosinoId.DeviceID,
-                        Index = dosinoId.Index,
+                        InstrumentID = dosino.InstrumentID,
+                        DeviceID = dosino.DeviceID,
+                        Index = dosino.Index,
                         Property = DosinoPropertyEnum.Volume,
                         Value = volume,
                         Type = ItemValueType.Float
@@ -1827,15 +1827,15 @@ namespace Velvivel.IC.RCNet.Virgo.Control
 
                 // A failed read returns -1, which differs from the last value and so raises a
                 // CockPosition event.
-                var cockPosition = CockPosition(dosinoId.InstrumentID, dosinoId.DeviceID, dosinoId.Index);
+                var cockPosition = CockPosition(dosino.InstrumentID, dosino.DeviceID, dosino.Index);
                 if (mLastCurrentPosition != cockPosition)
                 {
                     mLastCurrentPosition = cockPosition;
                     RaiseDosinoStatusChanged(new DosinoStatus()
                     {
-                        InstrumentID = dosinoId.InstrumentID,
-                        DeviceID = dosinoId.DeviceID,
-                        Index = dosinoId.Index,
+                        InstrumentID = dosino.InstrumentID,
+                        DeviceID = dosino.DeviceID,
+                        Index = dosino.Index,
                         Property = DosinoPropertyEnum.CockPosition,
                         Value = cockPosition,
                         Type = ItemValueType.Integer
