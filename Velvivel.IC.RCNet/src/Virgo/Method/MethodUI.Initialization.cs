@@ -264,8 +264,7 @@ namespace Velvivel.IC.RCNet.Virgo.Method
                 {
                     // This counter is the running pump index across the base instrument and then
                     // the extension modules. It starts at -1 so the first pump gets index 0.
-                    // Despite its name it counts pumps, not injectors.
-                    int injectorsCountInUI = -1;
+                    int pumpIndex = -1;
                     int pumpsCountInUI = 0;
 
                     // There are four slots, one per pump group box. Together the base instrument
@@ -356,15 +355,15 @@ namespace Velvivel.IC.RCNet.Virgo.Method
                                 break;
                             case "Pump":
                                 {
-                                    injectorsCountInUI++;
+                                    pumpIndex++;
 
                                     // A pump that belongs to the gradient is still counted and
                                     // still gets a column, but its own panel is hidden. Indices
                                     // therefore stay aligned with Pumps[i] in the method.
-                                    bool isVisible = !IsPartOfGradient(injectorsCountInUI);
+                                    bool isVisible = !IsPartOfGradient(pumpIndex);
                                                                         
                                     tableLayoutPanelPumps.ColumnCount += 1;
-                                    pumpsVisible[injectorsCountInUI] = isVisible;
+                                    pumpsVisible[pumpIndex] = isVisible;
 
                                     if (isVisible)
                                         pumpsCountInUI++;
@@ -426,12 +425,12 @@ namespace Velvivel.IC.RCNet.Virgo.Method
                                     break;
                                 case "Pump":
                                     {
-                                        injectorsCountInUI++;
+                                        pumpIndex++;
 
-                                        bool isVisible = !IsPartOfGradient(injectorsCountInUI);
+                                        bool isVisible = !IsPartOfGradient(pumpIndex);
                                         
                                         tableLayoutPanelPumps.ColumnCount += 1;
-                                        pumpsVisible[injectorsCountInUI] = isVisible;
+                                        pumpsVisible[pumpIndex] = isVisible;
 
                                         if (isVisible)
                                             pumpsCountInUI++;
