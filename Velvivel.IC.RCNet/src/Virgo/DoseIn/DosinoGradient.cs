@@ -497,13 +497,13 @@ namespace Velvivel.IC.RCNet.Virgo.DoseIn
             }
             else
             {
-                var currentDelta = endStep.Time - startStep.Time;
+                var duration = endStep.Time - startStep.Time;
                 // Samples are equally spaced and end exactly on the end time. Example: 2 to 6 min
                 // with resolution 4 gives points at 3, 4, 5 and 6 min.
-                for (var timeDelta = 1; timeDelta <= curveResolution; timeDelta++)
+                for (var sample = 1; sample <= curveResolution; sample++)
                 {
-                    var _time = timeDelta / (double)curveResolution * currentDelta;
-                    list.Add(new Ratio { Time = startStep.Time + (float)_time, Value = (float)CalculateRatioCurve(_time, startStep, endStep) });
+                    var timeStep = sample / (double)curveResolution * duration;
+                    list.Add(new Ratio { Time = startStep.Time + (float)timeStep, Value = (float)CalculateRatioCurve(timeStep, startStep, endStep) });
                 }
             }
 
