@@ -14,7 +14,7 @@ namespace Velvivel.IC.RCNet.Virgo.DoseIn
 
         private PropertyDescriptor propertyDescriptor;
 
-        private int reverse;
+        private int directionSign;
 
         public PropertyComparer(PropertyDescriptor property, ListSortDirection direction)
         {
@@ -42,7 +42,7 @@ namespace Velvivel.IC.RCNet.Virgo.DoseIn
 
             if (y != null)
             {
-                return this.reverse * this.comparer.Compare(
+                return this.directionSign * this.comparer.Compare(
                     this.propertyDescriptor.GetValue(x),
                     this.propertyDescriptor.GetValue(y));
             }
@@ -63,7 +63,7 @@ namespace Velvivel.IC.RCNet.Virgo.DoseIn
         private void SetListSortDirection(ListSortDirection direction)
         {
             // Multiplying by -1 flips every result for descending order.
-            this.reverse = direction == ListSortDirection.Ascending ? 1 : -1;
+            this.directionSign = direction == ListSortDirection.Ascending ? 1 : -1;
         }
 
         private void SetPropertyDescriptor(PropertyDescriptor descriptor)
