@@ -86,13 +86,13 @@ namespace Velvivel.IC.RCNet.Virgo
 
 				// Entry 0 of every list is a "None" item, and the code treats SelectedIndex > 0 as
 				// "something chosen". Both detector lists hold the same item instances.
-				var emptyModule18 = new InstrumentsInstrumentModulesModule { Type = "None", Description = "None" };
+				var noneModule = new InstrumentsInstrumentModulesModule { Type = "None", Description = "None" };
 				var module18 = InstrumentConfigurationsHelper.GetModuleByType("18509010").Clone();
 				var module38 = InstrumentConfigurationsHelper.GetModuleByType("38501060").Clone();
-				this.detectors1.Add(emptyModule18);
+				this.detectors1.Add(noneModule);
 				this.detectors1.Add(module18);
 				this.detectors1.Add(module38);
-				this.detectors2.Add(emptyModule18);
+				this.detectors2.Add(noneModule);
 				this.detectors2.Add(module18);
 				this.detectors2.Add(module38);
 				this.detectorsBindingSource1.DataSource = this.detectors1;
