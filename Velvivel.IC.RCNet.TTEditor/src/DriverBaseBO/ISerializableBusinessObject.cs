@@ -14,7 +14,6 @@ namespace Velvivel.IC.RCNet.TTEditor.DriverBaseBO
         void FromSerializer(object serObj);
 
         /// <summary>
-        /// MKT-41012
         /// Copies the data from this business object to a new copy of the
         /// COM interface business object.
         /// </summary>

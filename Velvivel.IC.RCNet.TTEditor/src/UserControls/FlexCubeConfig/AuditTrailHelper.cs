@@ -96,7 +96,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeConfig
              */
 
             //Restor ObjectIDs from the updatedObj to the initialObj
-            //BUG #3930 fix The order of entries is important
+            // The order of entries is important
             ObjectIDRestauration objectIDRestauration = new ObjectIDRestauration();
 
             // One restoration helper serves all list properties of this object. Entry order in the

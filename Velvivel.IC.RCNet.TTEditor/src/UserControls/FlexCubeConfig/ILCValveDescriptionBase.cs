@@ -11,7 +11,6 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeConfig
         object ValveImage { get; }
 
         /// <summary>
-        /// MKT-30211
         /// The maximum pressure in bar of this valve type. Supported units: bar = 1, MPa = 10^-1, hPa = 10^2, mbar = 10^-3, Pa = 10^5, kPa = 10^-2, torr = 7500.61683 10^-3, at = 1 (doesn't have a corresponding bar prefix), psi = 14500 10^-3 (doesn't have a corresponding bar prefix)
         /// </summary>
         double MaxPressure { get; }

@@ -10,8 +10,6 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeConfig
                                                    ILCValveDescriptionBase
      {
 		/// <summary>
-        /// MTKP-6071
-        /// MKT-36424
         /// Header name used in the method editor in case the as shipped valve type is unknown.
         /// </summary>
         string Header { get; }
@@ -20,19 +18,16 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeConfig
         /// </summary>
         LCValveBaseEnum BaseEnum { get; }
         /// <summary>
-        /// MKT-14472
         /// Type of chemical port: Upchurch or Velvivel; Supported on valve 10 Port 4 Positions BioInert 600 bar
         /// </summary>
         string ChemicalsType { get; }
 
         /// <summary>
-        /// MKT-19495
         /// Non-localized display value.
         /// </summary>
         string DisplayValue { get; }
         
         /// <summary>
-        /// MKT-19495
         /// Non-localized non-quoted Valve type name.
         /// </summary>
         string NonLocalizedDisplayValue { get; }
@@ -48,18 +43,15 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeConfig
         IReadOnlyBindingList<ILcValvePositionDescription> PositionDescriptions { get; }
 
         /// <summary>
-        /// MKT-19495
         /// Non-localized part without the "Pod" string.
         /// </summary>
         string ShortNonLocalizedName { get; }
         /// <summary>
-        /// MKT-19495
         /// Display value without the "Pod" string.
         /// </summary>
         string ShortDisplayValue { get; }
         
         /// <summary>
-        /// MKT-30341
         /// The soft tag command of the valve.
         /// </summary>
         string SoftTagCommand { get; }

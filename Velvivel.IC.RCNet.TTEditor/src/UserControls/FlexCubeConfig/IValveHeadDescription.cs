@@ -4,7 +4,6 @@ using System.Collections.Generic;
 namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeConfig
 {
     /// <summary>
-    /// MKT-32112, MKT-35988, MKT-39013
     /// Provides methods for calculation of valve positions and pressures.
     /// </summary>
     public interface IValveHeadDescription
@@ -21,7 +20,6 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeConfig
         ILCValveDescriptionBaseType GetValveType();
 
         /// <summary>
-        /// MKT-25943
         /// Get the local var string list of valve types.
         /// </summary>
         /// <returns>The local var string list.</returns>
@@ -30,7 +28,6 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeConfig
 
         #region AdaptValveHeadInformation
         /// <summary>
-        /// MKT-35988
         /// Adapts the valve head information.
         /// </summary>
         /// <param name="ports">The ports.</param>
@@ -41,7 +38,6 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeConfig
             string headID);
 
         /// <summary>
-        /// MKT-35988
         /// Adapts the valve head information.
         /// </summary>
         /// <param name="headID">The head identifier.</param>

@@ -17,7 +17,6 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod
         IBusinessObjectWithLimits
     {
         /// <summary>
-        /// MKT-18313
         /// The flow in ul/min, maximum resolution 0.0001.
         /// </summary>
         double Flow { get; set; }

@@ -23,7 +23,6 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod
         IncreasePos,
 
         /// <summary>
-        /// MKT-34871
         /// Decreases the value used in the previous run for the next run, and for the last run the position selected in the
         /// Solvent Selection Valve Home Position control.
         /// </summary>
