@@ -10,23 +10,20 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.Method
 		{
 			// Both bounds are inclusive: a value equal to lower or upper passes. Example: value
 			// 10, lower 0, upper 10 gives no error, value 10.5 does.
-			bool flag = System.Convert.ToDouble(value, System.Globalization.CultureInfo.InvariantCulture) < System.Convert.ToDouble(lower, System.Globalization.CultureInfo.InvariantCulture) || System.Convert.ToDouble(value, System.Globalization.CultureInfo.InvariantCulture) > System.Convert.ToDouble(upper, System.Globalization.CultureInfo.InvariantCulture);
-			if (flag)
+			if (System.Convert.ToDouble(value, System.Globalization.CultureInfo.InvariantCulture) < System.Convert.ToDouble(lower, System.Globalization.CultureInfo.InvariantCulture) || System.Convert.ToDouble(value, System.Globalization.CultureInfo.InvariantCulture) > System.Convert.ToDouble(upper, System.Globalization.CultureInfo.InvariantCulture))
 			{
 				string unit = "";
 				// Unit and format are read from the object holding the property, by the suffixes
 				// "_Unit" and "_FormatString"; when absent they stay empty.
 				System.Reflection.PropertyInfo property = errObj.GetType().GetProperty(name + "_Unit");
-				bool flag2 = property != null;
-				if (flag2)
+				if (property != null)
 				{
 					unit = (string)property.GetValue(errObj, null);
 				}
 
 				string formatString = "";
 				System.Reflection.PropertyInfo property2 = errObj.GetType().GetProperty(name + "_FormatString");
-				bool flag3 = property2 != null;
-				if (flag3)
+				if (property2 != null)
 				{
 					formatString = (string)property2.GetValue(errObj, null);
 				}
@@ -37,8 +34,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.Method
 				// When value, lower and upper all offer a "_DisplayValue" twin, the error reports
 				// the display values and that name instead of the raw numbers, so the list matches
 				// what the user sees.
-				bool flag4 = property3 != null && property4 != null && property5 != null;
-				if (flag4)
+				if (property3 != null && property4 != null && property5 != null)
 				{
 					errors.Add(new BOValidationError(name + "_DisplayValue", path, new double[]
 					{
@@ -90,15 +86,13 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.Method
 
 		private static void DoValidation(IValidationContext context, System.Collections.Generic.List<BOValidationError> errors, DriverBaseBO.IBusinessObject obj, DriverBaseBO.IBusinessObject lower, DriverBaseBO.IBusinessObject upper, DriverBaseBO.IBusinessObject errObj, DriverBaseBO.IBusinessObject rootObj, string path)
 		{
-			bool flag = obj == null;
-			if (flag)
+			if (obj == null)
 			{
 				throw new System.NullReferenceException();
 			}
 
 			// Excluded objects are skipped together with their whole subtree.
-			bool flag2 = context.IsMarkedForExclusion(obj);
-			if (!flag2)
+			if (!context.IsMarkedForExclusion(obj))
 			{
 				System.Type type = obj.GetType();
 				// Lower and upper are dereferenced here without a null check, so a null limit
@@ -109,35 +103,28 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.Method
 				for (int i = 0; i < properties.Length; i++)
 				{
 					System.Reflection.PropertyInfo propertyInfo = properties[i];
-					bool flag3 = AttributeHelper.HasNoLimitCheckAttribute(propertyInfo);
-					if (!flag3)
+					if (!AttributeHelper.HasNoLimitCheckAttribute(propertyInfo))
 					{
 						// Strings, bools and enums are never range-checked or descended into.
-						bool flag4 = propertyInfo.PropertyType != typeof(string);
-						if (flag4)
+						if (propertyInfo.PropertyType != typeof(string))
 						{
-							bool flag5 = propertyInfo.PropertyType != typeof(bool);
-							if (flag5)
+							if (propertyInfo.PropertyType != typeof(bool))
 							{
-								bool flag6 = !(propertyInfo.PropertyType.BaseType == typeof(System.Enum));
-								if (flag6)
+								if (!(propertyInfo.PropertyType.BaseType == typeof(System.Enum)))
 								{
-									bool flag7 = propertyInfo.PropertyType == typeof(int) || propertyInfo.PropertyType == typeof(double);
-									if (flag7)
+									if (propertyInfo.PropertyType == typeof(int) || propertyInfo.PropertyType == typeof(double))
 									{
 										// An "xxxSpecified" property set to false means the value
 										// is absent and is not checked.
 										System.Reflection.PropertyInfo property = type.GetProperty(propertyInfo.Name + "Specified");
 										bool flag8 = true;
-										bool flag9 = property != null;
-										if (flag9)
+										if (property != null)
 										{
 											flag8 = (bool)property.GetValue(obj, null);
 										}
 										// "_DisplayValue" properties are skipped here because they
 										// are reported through their base property.
-										bool flag10 = flag8 && !propertyInfo.Name.EndsWith("_DisplayValue");
-										if (flag10)
+										if (flag8 && !propertyInfo.Name.EndsWith("_DisplayValue"))
 										{
 											object value = propertyInfo.GetValue(obj, null);
 											object lower2 = propertyInfo.GetValue(lower, null);
@@ -147,12 +134,10 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.Method
 									}
 									else
 									{
-										bool flag11 = typeof(System.Collections.IList).IsAssignableFrom(propertyInfo.PropertyType);
-										if (flag11)
+										if (typeof(System.Collections.IList).IsAssignableFrom(propertyInfo.PropertyType))
 										{
 											System.Collections.IList list = (System.Collections.IList)propertyInfo.GetValue(obj, null);
-											bool flag12 = list != null;
-											if (flag12)
+											if (list != null)
 											{
 												// Without collection attributes, items are matched
 												// to limits by index, so the limit lists must be at
@@ -161,14 +146,12 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.Method
 												System.Collections.IList list3 = (System.Collections.IList)propertyInfo.GetValue(upper, null);
 												for (int j = 0; j < list.Count; j++)
 												{
-													bool flag13 = list[j] is DriverBaseBO.IBusinessObject;
-													if (flag13)
+													if (list[j] is DriverBaseBO.IBusinessObject)
 													{
 														// Items carrying a collection validation attribute
 														// take their limits from the first limit entry of
 														// the same runtime type rather than by index.
-														bool flag14 = AttributeHelper.HasCollectionValidationAttribute(list[j]) || AttributeHelper.HasSortedCollectionValidationAttribute(list[j]);
-														if (flag14)
+														if (AttributeHelper.HasCollectionValidationAttribute(list[j]) || AttributeHelper.HasSortedCollectionValidationAttribute(list[j]))
 														{
 															BOValidation.ValidateCollectionItem(context, errors, (DriverBaseBO.IBusinessObject)list[j], list2, list3, (DriverBaseBO.IBusinessObject)list[j], rootObj, BOValidation.AppendNameToPath(propertyInfo.Name, path));
 														}
@@ -182,19 +165,16 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.Method
 										}
 										else
 										{
-											bool flag15 = typeof(DriverBaseBO.IBusinessObject).IsAssignableFrom(propertyInfo.PropertyType);
-											if (flag15)
+											if (typeof(DriverBaseBO.IBusinessObject).IsAssignableFrom(propertyInfo.PropertyType))
 											{
 												DriverBaseBO.IBusinessObject businessObject = (DriverBaseBO.IBusinessObject)propertyInfo.GetValue(obj, null);
 												System.Reflection.PropertyInfo property2 = type.GetProperty(propertyInfo.Name + "Specified");
 												bool flag16 = true;
-												bool flag17 = property2 != null;
-												if (flag17)
+												if (property2 != null)
 												{
 													flag16 = (bool)property2.GetValue(obj, null);
 												}
-												bool flag18 = flag16;
-												if (flag18)
+												if (flag16)
 												{
 													object value = propertyInfo.GetValue(lower, null);
 													object value2 = propertyInfo.GetValue(upper, null);
@@ -217,14 +197,12 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.Method
 		/// </summary>
 		private static void ValidateCollectionItem(IValidationContext context, System.Collections.Generic.List<BOValidationError> errors, DriverBaseBO.IBusinessObject value, System.Collections.IList lower, System.Collections.IList upper, DriverBaseBO.IBusinessObject errObj, DriverBaseBO.IBusinessObject rootObj, string path)
 		{
-			bool flag = value == null || lower == null || upper == null;
-			if (flag)
+			if (value == null || lower == null || upper == null)
 			{
 				throw new System.ArgumentNullException();
 			}
 
-			bool flag2 = context.IsMarkedForExclusion(value);
-			if (!flag2)
+			if (!context.IsMarkedForExclusion(value))
 			{
 				System.Type type = value.GetType();
 				DriverBaseBO.IBusinessObject businessObject = null;
@@ -234,24 +212,20 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.Method
 				for (int i = 0; i < lower.Count; i++)
 				{
 					// A null entry in either limit list throws here.
-					bool flag3 = type == lower[i].GetType();
-					if (flag3)
+					if (type == lower[i].GetType())
 					{
 						businessObject = (DriverBaseBO.IBusinessObject)lower[i];
 					}
-					bool flag4 = type == upper[i].GetType();
-					if (flag4)
+					if (type == upper[i].GetType())
 					{
 						businessObject2 = (DriverBaseBO.IBusinessObject)upper[i];
 					}
-					bool flag5 = businessObject != null && businessObject2 != null;
-					if (flag5)
+					if (businessObject != null && businessObject2 != null)
 					{
 						break;
 					}
 				}
-				bool flag6 = businessObject == null || businessObject2 == null;
-				if (!flag6)
+				if (!(businessObject == null || businessObject2 == null))
 				{
 					BOValidation.DoValidation(context, errors, value, businessObject, businessObject2, errObj, rootObj, path);
 				}
