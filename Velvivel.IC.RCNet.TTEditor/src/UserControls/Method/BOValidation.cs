@@ -15,32 +15,32 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.Method
 				string unit = "";
 				// Unit and format are read from the object holding the property, by the suffixes
 				// "_Unit" and "_FormatString"; when absent they stay empty.
-				System.Reflection.PropertyInfo property = errObj.GetType().GetProperty(name + "_Unit");
-				if (property != null)
+				System.Reflection.PropertyInfo unitProperty = errObj.GetType().GetProperty(name + "_Unit");
+				if (unitProperty != null)
 				{
-					unit = (string)property.GetValue(errObj, null);
+					unit = (string)unitProperty.GetValue(errObj, null);
 				}
 
 				string formatString = "";
-				System.Reflection.PropertyInfo property2 = errObj.GetType().GetProperty(name + "_FormatString");
-				if (property2 != null)
+				System.Reflection.PropertyInfo formatStringProperty = errObj.GetType().GetProperty(name + "_FormatString");
+				if (formatStringProperty != null)
 				{
-					formatString = (string)property2.GetValue(errObj, null);
+					formatString = (string)formatStringProperty.GetValue(errObj, null);
 				}
 
-				System.Reflection.PropertyInfo property3 = errObj.GetType().GetProperty(name + "_DisplayValue");
-				System.Reflection.PropertyInfo property4 = LowerObj.GetType().GetProperty(name + "_DisplayValue");
-				System.Reflection.PropertyInfo property5 = UpperObj.GetType().GetProperty(name + "_DisplayValue");
+				System.Reflection.PropertyInfo displayValueProperty = errObj.GetType().GetProperty(name + "_DisplayValue");
+				System.Reflection.PropertyInfo lowerDisplayValueProperty = LowerObj.GetType().GetProperty(name + "_DisplayValue");
+				System.Reflection.PropertyInfo upperDisplayValueProperty = UpperObj.GetType().GetProperty(name + "_DisplayValue");
 				// When value, lower and upper all offer a "_DisplayValue" twin, the error reports
 				// the display values and that name instead of the raw numbers, so the list matches
 				// what the user sees.
-				if (property3 != null && property4 != null && property5 != null)
+				if (displayValueProperty != null && lowerDisplayValueProperty != null && upperDisplayValueProperty != null)
 				{
 					errors.Add(new BOValidationError(name + "_DisplayValue", path, new double[]
 					{
-						System.Convert.ToDouble(property3.GetValue(errObj, null), System.Globalization.CultureInfo.InvariantCulture),
-						System.Convert.ToDouble(property4.GetValue(LowerObj, null), System.Globalization.CultureInfo.InvariantCulture),
-						System.Convert.ToDouble(property5.GetValue(UpperObj, null), System.Globalization.CultureInfo.InvariantCulture)
+						System.Convert.ToDouble(displayValueProperty.GetValue(errObj, null), System.Globalization.CultureInfo.InvariantCulture),
+						System.Convert.ToDouble(lowerDisplayValueProperty.GetValue(LowerObj, null), System.Globalization.CultureInfo.InvariantCulture),
+						System.Convert.ToDouble(upperDisplayValueProperty.GetValue(UpperObj, null), System.Globalization.CultureInfo.InvariantCulture)
 					}, unit, formatString, "", errObj, rootObj));
 				}
 				else
@@ -97,8 +97,8 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.Method
 				System.Type type = obj.GetType();
 				// Lower and upper are dereferenced here without a null check, so a null limit
 				// object throws.
-				System.Type type2 = lower.GetType();
-				System.Type type3 = upper.GetType();
+				System.Type lowerType = lower.GetType();
+				System.Type upperType = upper.GetType();
 				System.Reflection.PropertyInfo[] properties = type.GetProperties();
 				for (int i = 0; i < properties.Length; i++)
 				{
@@ -116,20 +116,20 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.Method
 									{
 										// An "xxxSpecified" property set to false means the value
 										// is absent and is not checked.
-										System.Reflection.PropertyInfo property = type.GetProperty(propertyInfo.Name + "Specified");
-										bool flag8 = true;
-										if (property != null)
+										System.Reflection.PropertyInfo specifiedProperty = type.GetProperty(propertyInfo.Name + "Specified");
+										bool isSpecified = true;
+										if (specifiedProperty != null)
 										{
-											flag8 = (bool)property.GetValue(obj, null);
+											isSpecified = (bool)specifiedProperty.GetValue(obj, null);
 										}
 										// "_DisplayValue" properties are skipped here because they
 										// are reported through their base property.
-										if (flag8 && !propertyInfo.Name.EndsWith("_DisplayValue"))
+										if (isSpecified && !propertyInfo.Name.EndsWith("_DisplayValue"))
 										{
 											object value = propertyInfo.GetValue(obj, null);
-											object lower2 = propertyInfo.GetValue(lower, null);
-											object upper2 = propertyInfo.GetValue(upper, null);
-											BOValidation.ValidateValueType(errors, value, lower2, upper2, errObj, lower, upper, rootObj, propertyInfo.Name, BOValidation.AppendNameToPath(propertyInfo.Name, path));
+											object lowerValue = propertyInfo.GetValue(lower, null);
+											object upperValue = propertyInfo.GetValue(upper, null);
+											BOValidation.ValidateValueType(errors, value, lowerValue, upperValue, errObj, lower, upper, rootObj, propertyInfo.Name, BOValidation.AppendNameToPath(propertyInfo.Name, path));
 										}
 									}
 									else
@@ -142,8 +142,8 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.Method
 												// Without collection attributes, items are matched
 												// to limits by index, so the limit lists must be at
 												// least as long as the value list.
-												System.Collections.IList list2 = (System.Collections.IList)propertyInfo.GetValue(lower, null);
-												System.Collections.IList list3 = (System.Collections.IList)propertyInfo.GetValue(upper, null);
+												System.Collections.IList lowerList = (System.Collections.IList)propertyInfo.GetValue(lower, null);
+												System.Collections.IList upperList = (System.Collections.IList)propertyInfo.GetValue(upper, null);
 												for (int j = 0; j < list.Count; j++)
 												{
 													if (list[j] is DriverBaseBO.IBusinessObject)
@@ -153,11 +153,11 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.Method
 														// the same runtime type rather than by index.
 														if (AttributeHelper.HasCollectionValidationAttribute(list[j]) || AttributeHelper.HasSortedCollectionValidationAttribute(list[j]))
 														{
-															BOValidation.ValidateCollectionItem(context, errors, (DriverBaseBO.IBusinessObject)list[j], list2, list3, (DriverBaseBO.IBusinessObject)list[j], rootObj, BOValidation.AppendNameToPath(propertyInfo.Name, path));
+															BOValidation.ValidateCollectionItem(context, errors, (DriverBaseBO.IBusinessObject)list[j], lowerList, upperList, (DriverBaseBO.IBusinessObject)list[j], rootObj, BOValidation.AppendNameToPath(propertyInfo.Name, path));
 														}
 														else
 														{
-															BOValidation.DoValidation(context, errors, (DriverBaseBO.IBusinessObject)list[j], (DriverBaseBO.IBusinessObject)list2[j], (DriverBaseBO.IBusinessObject)list3[j], (DriverBaseBO.IBusinessObject)list[j], rootObj, BOValidation.AppendNameToPath(propertyInfo.Name, path));
+															BOValidation.DoValidation(context, errors, (DriverBaseBO.IBusinessObject)list[j], (DriverBaseBO.IBusinessObject)lowerList[j], (DriverBaseBO.IBusinessObject)upperList[j], (DriverBaseBO.IBusinessObject)list[j], rootObj, BOValidation.AppendNameToPath(propertyInfo.Name, path));
 														}
 													}
 												}
@@ -168,17 +168,17 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.Method
 											if (typeof(DriverBaseBO.IBusinessObject).IsAssignableFrom(propertyInfo.PropertyType))
 											{
 												DriverBaseBO.IBusinessObject businessObject = (DriverBaseBO.IBusinessObject)propertyInfo.GetValue(obj, null);
-												System.Reflection.PropertyInfo property2 = type.GetProperty(propertyInfo.Name + "Specified");
-												bool flag16 = true;
-												if (property2 != null)
+												System.Reflection.PropertyInfo specifiedProperty = type.GetProperty(propertyInfo.Name + "Specified");
+												bool isSpecified = true;
+												if (specifiedProperty != null)
 												{
-													flag16 = (bool)property2.GetValue(obj, null);
+													isSpecified = (bool)specifiedProperty.GetValue(obj, null);
 												}
-												if (flag16)
+												if (isSpecified)
 												{
-													object value = propertyInfo.GetValue(lower, null);
-													object value2 = propertyInfo.GetValue(upper, null);
-													BOValidation.DoValidation(context, errors, businessObject, (DriverBaseBO.IBusinessObject)value, (DriverBaseBO.IBusinessObject)value2, businessObject, rootObj, BOValidation.AppendNameToPath(propertyInfo.Name, path));
+													object lowerValue = propertyInfo.GetValue(lower, null);
+													object upperValue = propertyInfo.GetValue(upper, null);
+													BOValidation.DoValidation(context, errors, businessObject, (DriverBaseBO.IBusinessObject)lowerValue, (DriverBaseBO.IBusinessObject)upperValue, businessObject, rootObj, BOValidation.AppendNameToPath(propertyInfo.Name, path));
 												}
 											}
 										}
@@ -205,8 +205,8 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.Method
 			if (!context.IsMarkedForExclusion(value))
 			{
 				System.Type type = value.GetType();
-				DriverBaseBO.IBusinessObject businessObject = null;
-				DriverBaseBO.IBusinessObject businessObject2 = null;
+				DriverBaseBO.IBusinessObject lowerLimit = null;
+				DriverBaseBO.IBusinessObject upperLimit = null;
 				// The loop counts over lower but also indexes upper, so upper must have at least
 				// as many entries as lower.
 				for (int i = 0; i < lower.Count; i++)
@@ -214,20 +214,20 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.Method
 					// A null entry in either limit list throws here.
 					if (type == lower[i].GetType())
 					{
-						businessObject = (DriverBaseBO.IBusinessObject)lower[i];
+						lowerLimit = (DriverBaseBO.IBusinessObject)lower[i];
 					}
 					if (type == upper[i].GetType())
 					{
-						businessObject2 = (DriverBaseBO.IBusinessObject)upper[i];
+						upperLimit = (DriverBaseBO.IBusinessObject)upper[i];
 					}
-					if (businessObject != null && businessObject2 != null)
+					if (lowerLimit != null && upperLimit != null)
 					{
 						break;
 					}
 				}
-				if (!(businessObject == null || businessObject2 == null))
+				if (!(lowerLimit == null || upperLimit == null))
 				{
-					BOValidation.DoValidation(context, errors, value, businessObject, businessObject2, errObj, rootObj, path);
+					BOValidation.DoValidation(context, errors, value, lowerLimit, upperLimit, errObj, rootObj, path);
 				}
 			}
 		}
