@@ -180,7 +180,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.Method
                 // type, and a null Root.Service also ends in that branch.
                 if ((Root.Service as IDeviceCapabilitiesResourceService) != null)
                 {
-                    return ((IDeviceCapabilitiesResourceService)(Root.Service as IDeviceCapabilitiesResourceService)).ResourceManager;
+                    return (Root.Service as IDeviceCapabilitiesResourceService).ResourceManager;
                 }
                 else
                 {
