@@ -589,32 +589,32 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable
             /// </summary>
             public static double GetMaxRate(int cylinderVolume, ref double min, ref double max)
             {
-                double temp = 0;
+                double maxRate = 0;
 
                 min = 0.01;
 
                 switch (cylinderVolume)
                 {
                     case 2:
-                        temp = 6.0;
+                        maxRate = 6.0;
                         break;
                     case 5:
-                        temp = 16.0;
+                        maxRate = 16.0;
                         break;
                     case 10:
-                        temp = 33.0;
+                        maxRate = 33.0;
                         break;
                     case 20:
-                        temp = 66.0;
+                        maxRate = 66.0;
                         break;
                     case 50:
-                        temp = 166.0;
+                        maxRate = 166.0;
                         break;
                     default:
                         break;
                 }
-                max = temp;
-                return temp;
+                max = maxRate;
+                return maxRate;
             }
         }
 
