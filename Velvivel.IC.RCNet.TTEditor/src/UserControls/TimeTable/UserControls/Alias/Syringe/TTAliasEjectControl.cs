@@ -75,9 +75,9 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Alias.S
         /// </summary>
         private static void ClearDataBindings(Control control)
         {
-            foreach (Control control2 in control.Controls)
+            foreach (Control child in control.Controls)
             {
-                ClearDataBindings(control2);
+                ClearDataBindings(child);
             }
             control.DataBindings.Clear();
         }

@@ -54,8 +54,8 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Virgo.M
 
     private static void ClearDataBindings(System.Windows.Forms.Control control)
     {
-      foreach (System.Windows.Forms.Control control1 in control.Controls)
-        TTMsmStepControl.ClearDataBindings(control1);
+      foreach (System.Windows.Forms.Control child in control.Controls)
+        TTMsmStepControl.ClearDataBindings(child);
       control.DataBindings.Clear();
     }
 

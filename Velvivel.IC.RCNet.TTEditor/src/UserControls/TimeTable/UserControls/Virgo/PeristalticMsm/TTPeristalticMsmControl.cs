@@ -42,8 +42,8 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Virgo.P
     /// </summary>
     private static void ClearDataBindings(System.Windows.Forms.Control control)
     {
-      foreach (System.Windows.Forms.Control control1 in control.Controls)
-        TTPeristalticMsmControl.ClearDataBindings(control1);
+      foreach (System.Windows.Forms.Control child in control.Controls)
+        TTPeristalticMsmControl.ClearDataBindings(child);
       control.DataBindings.Clear();
     }
 
