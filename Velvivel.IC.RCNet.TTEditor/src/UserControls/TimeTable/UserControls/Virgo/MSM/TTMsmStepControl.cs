@@ -32,7 +32,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Virgo.M
       this.ultraComboEditorIndex.DataBindings.Add(new System.Windows.Forms.Binding("Value", (object) bindingSource, "Index", true, DataSourceUpdateMode.OnPropertyChanged));
       this.ultraCheckEditorExecutionCondition.DataBindings.Add(new System.Windows.Forms.Binding("Checked", (object) bindingSource, "ExecutionCondition", true, DataSourceUpdateMode.OnPropertyChanged));
       // The enabled state is read after the check box binding has applied ExecutionCondition;
-      // moving this above line 189 would use the designer default instead of the step's value.
+      // moving it above that binding would use the designer default instead of the step's value.
       this.ultraTextEditorMinimalRegenerationTime.Enabled = this.ultraCheckEditorExecutionCondition.Checked;
       // The regeneration time stays bound even while its editor is disabled, so a stored value is
       // kept rather than cleared when the condition is off.
