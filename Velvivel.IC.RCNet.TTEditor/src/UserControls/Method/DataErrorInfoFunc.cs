@@ -38,18 +38,18 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.Method
             string synErrStr = String.Empty;
 
             // Returns properties supported by the class
-            foreach (System.Reflection.PropertyInfo info1 in obj.GetType().GetProperties())
+            foreach (System.Reflection.PropertyInfo propertyInfo in obj.GetType().GetProperties())
             {
                 // Properties marked NoLimitCheck, such as Default and Root, are skipped; without
                 // this the walk would climb back to the root and recurse forever.
-                bool hasNoLimitCheckAttribute = AttributeHelper.HasNoLimitCheckAttribute(info1);
+                bool hasNoLimitCheckAttribute = AttributeHelper.HasNoLimitCheckAttribute(propertyInfo);
                 if (hasNoLimitCheckAttribute)
                 {
                     continue;
                 }
 
                 // Get the property (child object)
-                object child = info1.GetValue(obj, null);
+                object child = propertyInfo.GetValue(obj, null);
 
                 // Covers IList<T> and IList types and IType[] types
                 if (child is IEnumerable)
@@ -70,7 +70,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.Method
                 }
 
                 // Covers other class types 
-                if (info1.PropertyType.IsClass)
+                if (propertyInfo.PropertyType.IsClass)
                 {
                     // The child's own Error is appended first, then the errors of its properties,
                     // giving a parent-then-children order.
