@@ -808,10 +808,10 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod
                 // needle volumes, rounded down. For example, a 100 loop with needle volume 10
                 // gives floor(0.5 × (100 − 30)) = 35. A small loop can make the cap negative, and
                 // then every volume fails.
-                int maxValue2 = (int)Math.Floor(0.5 * (ConfigurationObject.AliasSampleLoopVolume - 3 * ConfigurationObject.AliasNeedleVolume));
-                if (aliasPickupLoop.InjectionVolume < 0 || aliasPickupLoop.InjectionVolume > maxValue2)
+                int maxInjectionVolume = (int)Math.Floor(0.5 * (ConfigurationObject.AliasSampleLoopVolume - 3 * ConfigurationObject.AliasNeedleVolume));
+                if (aliasPickupLoop.InjectionVolume < 0 || aliasPickupLoop.InjectionVolume > maxInjectionVolume)
                 {
-                    string description = string.Format(CultureInfo.CurrentCulture, FlexCubeMethodResources.Validation_AliasInjectionVolumeError, aliasPickupLoop.InjectionVolume, 0, maxValue2);
+                    string description = string.Format(CultureInfo.CurrentCulture, FlexCubeMethodResources.Validation_AliasInjectionVolumeError, aliasPickupLoop.InjectionVolume, 0, maxInjectionVolume);
                     errors.Add(BoErrorHelper.CreatePlausibilityError("InjectionVolume", null, description, ttEntry, Method));
                 }
             }

@@ -166,12 +166,12 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.Method
 
             // Only nested objects that are ConfigPart are recursed into; other business objects in
             // NestedObjects are skipped.
-            foreach (Velvivel.IC.RCNet.TTEditor.DriverBaseBO.IBusinessObject bo1 in NestedObjects)
+            foreach (Velvivel.IC.RCNet.TTEditor.DriverBaseBO.IBusinessObject nestedObject in NestedObjects)
             {
-                ConfigPart conv = bo1 as ConfigPart;
-                if (conv != null)
+                ConfigPart configPart = nestedObject as ConfigPart;
+                if (configPart != null)
                 {
-                    conv.Initialize();
+                    configPart.Initialize();
                 }
             }
         }

@@ -162,15 +162,15 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.Method
                     return string.Format(FlexCubeConfigResources.AuditTrail_DeletedConfigParameter, pname, pvalue, entry.OldUnit);
 
                 case OperationEnum.Changed:
-                    string pname2;
-                    string pvalue2;
+                    string oldPname;
+                    string oldPvalue;
                     // The name comes from the new mapper; each side's value is formatted with its
                     // own mapper, row index and format string.
                     newMapper.GetPropertyStrings(entry.ID, entry.NewObject, entry.NewRowIndex, entry.NewFormatString, out pname, out pvalue);
-                    oldMapper.GetPropertyStrings(entry.ID, entry.OldObject, entry.OldRowIndex, entry.OldFormatString, out pname2, out pvalue2);
+                    oldMapper.GetPropertyStrings(entry.ID, entry.OldObject, entry.OldRowIndex, entry.OldFormatString, out oldPname, out oldPvalue);
                     // Format arguments: {0} name, {1} old value, {2} new value, {3} old unit, {4}
                     // new unit; the resource text must use placeholders in that order.
-                    return string.Format(FlexCubeConfigResources.AuditTrail_ChangedConfigParameter, pname, pvalue2, pvalue, entry.OldUnit, entry.NewUnit);
+                    return string.Format(FlexCubeConfigResources.AuditTrail_ChangedConfigParameter, pname, oldPvalue, pvalue, entry.OldUnit, entry.NewUnit);
 
                 default:
                     return base.GetConfigAuditTrailText(entry, oldMapper, newMapper);
