@@ -148,9 +148,9 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Alias.AliasMove
 
       // Integers with no matching member still parse, and they fall through to the default branch,
       // which throws.
-      TTAliasPositionType aliasNeedlePosition = (TTAliasPositionType)Enum.Parse(typeof(TTAliasPositionType), PositionType.ToString());
+      TTAliasPositionType aliasPositionType = (TTAliasPositionType)Enum.Parse(typeof(TTAliasPositionType), PositionType.ToString());
       TTNeedlePosition needlePosition = (TTNeedlePosition)Enum.Parse(typeof(TTNeedlePosition), NeedlePosition.ToString());
-      switch (aliasNeedlePosition)
+      switch (aliasPositionType)
       {
         case TTAliasPositionType.VialFromSequence:
         case TTAliasPositionType.VialFromSequencePlusOne:
@@ -159,14 +159,14 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Alias.AliasMove
           if (needlePosition == TTNeedlePosition.Work)
           {
             parameter = string.Format(FlexCubeMethodResources.String_TTAliasMoveWithOneParameter,
-                aliasNeedlePosition.ToString() ?? "");
+                aliasPositionType.ToString() ?? "");
             parameter += string.Format(", Needle position={0}", needlePosition);
             parameter += string.Format(", Depth={0} mm", Depth);
           }
           else
           {
             parameter = string.Format(FlexCubeMethodResources.String_TTAliasMoveWithOneParameter,
-                                  aliasNeedlePosition.ToString() ?? "");
+                                  aliasPositionType.ToString() ?? "");
             parameter += string.Format(", Needle position={0}", needlePosition);
           }
           break;
@@ -177,7 +177,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Alias.AliasMove
           if (needlePosition == TTNeedlePosition.Work)
           {
             parameter = string.Format(FlexCubeMethodResources.String_TTAliasMoveWithParametersAndDepth,
-                aliasNeedlePosition.ToString() ?? "",
+                aliasPositionType.ToString() ?? "",
                 string.Format("{0}", rackPos),
                 Row ?? "",
                 string.Format("{0}", Column),
@@ -187,7 +187,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Alias.AliasMove
           else
           {
             parameter = string.Format(FlexCubeMethodResources.String_TTAliasMoveWithParameters,
-                aliasNeedlePosition.ToString() ?? "",
+                aliasPositionType.ToString() ?? "",
                 string.Format("{0}", rackPos),
                 Row ?? "",
                 string.Format("{0}", Column),
@@ -198,11 +198,11 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Alias.AliasMove
         // depth are ignored.
         case TTAliasPositionType.Wash:
           parameter = string.Format(FlexCubeMethodResources.String_TTAliasMoveWithOneParameter,
-                                  aliasNeedlePosition.ToString() ?? "");
+                                  aliasPositionType.ToString() ?? "");
           break;
         case TTAliasPositionType.Waste:
           parameter = string.Format(FlexCubeMethodResources.String_TTAliasMoveWithOneParameter,
-                                  aliasNeedlePosition.ToString() ?? "");
+                                  aliasPositionType.ToString() ?? "");
           break;
         default:
           // The exception carries no parameter name or message.
