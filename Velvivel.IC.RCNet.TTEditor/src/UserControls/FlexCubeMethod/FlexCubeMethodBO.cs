@@ -974,10 +974,10 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod
         {
             foreach (InstrumentMsbDevice device in ConfigurationObject.MsbDevices)
             {
-                int res, res2;
-                if (device.Type == type && int.TryParse(device.Index, out res) && res == index - 1 && int.TryParse(device.Volume, out res2))
+                int deviceIndex, cylinderVolume;
+                if (device.Type == type && int.TryParse(device.Index, out deviceIndex) && deviceIndex == index - 1 && int.TryParse(device.Volume, out cylinderVolume))
                 {
-                    if (rate <= TTGeneralHelper.GetMaxRate(res2, ref min, ref max) && rate >= min)
+                    if (rate <= TTGeneralHelper.GetMaxRate(cylinderVolume, ref min, ref max) && rate >= min)
                     {
                         return true;
                     }

@@ -79,10 +79,10 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Dosino
 
       if (dose.FillingRate < 0)
       {
-        double dosinoFillingSpeed = 0;
-        double maxVolume = 0;
+        double minRate = 0;
+        double maxRate = 0;
 
-        dose.FillingRate = Helper.TTGeneralHelper.GetMaxRate(cylinderVolume, ref dosinoFillingSpeed, ref maxVolume);
+        dose.FillingRate = Helper.TTGeneralHelper.GetMaxRate(cylinderVolume, ref minRate, ref maxRate);
       }
 
       return dose;

@@ -69,11 +69,11 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Dosino
             retVal.CylinderVolume = maxVolume;
             // A negative rate means "not set"; any set rate, including zero, is kept as entered.
             if (retVal.Rate >= 0) return retVal;
-            double outCylinderDepth = 0;
-            double pistonDepth = 0;
-            // Only the returned rate is used here; the two depth values filled in by GetMaxRate
+            double minRate = 0;
+            double maxRate = 0;
+            // Only the returned rate is used here; the min and max rates filled in by GetMaxRate
             // are discarded.
-            retVal.Rate = TTGeneralHelper.GetMaxRate(maxVolume, ref outCylinderDepth, ref pistonDepth);
+            retVal.Rate = TTGeneralHelper.GetMaxRate(maxVolume, ref minRate, ref maxRate);
 
             return retVal;
         }
