@@ -926,10 +926,10 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod
         {
             foreach (InstrumentDetector detector in ConfigurationObject.Detectors)
             {
-                int res;
-                if (detector.Name == name && int.TryParse(detector.Index, out res))
+                int detectorIndex;
+                if (detector.Name == name && int.TryParse(detector.Index, out detectorIndex))
                 {
-                    if (res == index - 1)
+                    if (detectorIndex == index - 1)
                     {
                         return true;
                     }
@@ -952,10 +952,10 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod
         {
             foreach (InstrumentMsbDevice device in ConfigurationObject.MsbDevices)
             {
-                int res;
-                if (device.Type == type && int.TryParse(device.Index, out res))
+                int deviceIndex;
+                if (device.Type == type && int.TryParse(device.Index, out deviceIndex))
                 {
-                    if (res == index - 1)
+                    if (deviceIndex == index - 1)
                     {
                         return true;
                     }
@@ -996,10 +996,10 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod
         {
             foreach (InstrumentMsbDevice device in ConfigurationObject.MsbDevices)
             {
-                int res, res2;
-                if (device.Type == type && int.TryParse(device.Index, out res) && res == index - 1 && int.TryParse(device.Volume, out res2))
+                int deviceIndex, cylinderVolume;
+                if (device.Type == type && int.TryParse(device.Index, out deviceIndex) && deviceIndex == index - 1 && int.TryParse(device.Volume, out cylinderVolume))
                 {
-                    if (volume > res2)
+                    if (volume > cylinderVolume)
                     {
                         min = 0.01;
                         return false;
