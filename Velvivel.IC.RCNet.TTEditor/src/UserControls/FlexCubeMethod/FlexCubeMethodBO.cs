@@ -25,6 +25,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod
     using Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Alias.FullLoop;
     using Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Alias.PartialLoop;
     using Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Alias.PickupLoop;
+    using Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Alias;
 
     /// <summary>
     /// FlexCube method business object.
@@ -623,9 +624,9 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod
             AliasMove aliasMove = ttEntry as AliasMove;
             if (aliasMove != null)
             {
-                // Position type 1 is the only one whose column, row and rack are checked. Types 0,
-                // 4 and 5 check only the depth, and any other position type is not checked here.
-                if (aliasMove.PositionType == 1)
+                // Rack is the only position type whose column, row and rack are checked. The three
+                // vial-from-sequence types check only the depth; any other type (wash, waste) is not checked here.
+                if (aliasMove.PositionType == (int)TTAliasPositionType.Rack)
                 {
                     if (aliasMove.Column < 1 || aliasMove.Column > ConfigurationObject.MaxVial)
                     {
@@ -640,7 +641,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod
                     int rackType = 5; // By default, the rack type is Generic, ie. no rack can be selected
 
                     // Determine if the left rack position can have rows to select.
-                    if (aliasMove.RackPosition == 0)
+                    if (aliasMove.RackPosition == (int)TTRackPosition.Left)
                     {
                         if (ConfigurationObject.AliasLeftRackType != 5) // The rack type is not Generic
                         {
@@ -649,7 +650,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod
                     }
 
                     // Determine if the right rack position can have rows to select.
-                    else if (aliasMove.RackPosition == 1)
+                    else if (aliasMove.RackPosition == (int)TTRackPosition.Right)
                     {
                         if (ConfigurationObject.AliasRightRackType != 5) // The rack type is not Generic
                         {
@@ -708,7 +709,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod
                     }
 
                 }
-                else if (aliasMove.PositionType == 0 || aliasMove.PositionType == 4 || aliasMove.PositionType == 5)
+                else if (aliasMove.PositionType == (int)TTAliasPositionType.VialFromSequence || aliasMove.PositionType == (int)TTAliasPositionType.VialFromSequencePlusOne || aliasMove.PositionType == (int)TTAliasPositionType.NextVialFromSequence)
                 {
 
                     if (aliasMove.Depth < 2f || aliasMove.Depth > 6f)

@@ -156,7 +156,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Dosino
             // Rate is set negative so DosinoDataSource recomputes the maximum rate for the newly
             // chosen unit's cylinder.
             DataSource.Rate = -1.0;
-            DataSource.VolumeInput = 0;
+            DataSource.VolumeInput = (int)TTDosinoVolumeInput.FromMethod;
             DataSource.Volume = 1.0;
 
             DataSource = DosinoDataSource(ConfigurationObject, DataSource);

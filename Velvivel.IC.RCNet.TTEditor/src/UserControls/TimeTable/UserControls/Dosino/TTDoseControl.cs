@@ -173,7 +173,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Dosino
       this.DataSource.Port = 1;
       this.DataSource.Rate = 1;
       this.DataSource.FillingRate = -1;
-      this.DataSource.VolumeInput = 0;
+      this.DataSource.VolumeInput = (int)TTDosinoVolumeInput.FromMethod;
       this.DataSource.Volume = 1;
       this.DataSource = this.DosinoDataSource(this.ConfigurationObject, this.DataSource);
 
