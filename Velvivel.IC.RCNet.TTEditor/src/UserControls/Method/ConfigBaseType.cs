@@ -606,9 +606,9 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.Method
             // Diagnostic signals get indices after the highest existing aux or monitor index. For
             // example, with aux max 3 and monitor max 5, two diagnostic traces get 6 and 7. With
             // empty lists the start is -1, so the first index is 0.
-            int iMaxIdx = GetMaxSignalIndex(m_auxTraces);
-            int mMaxIdx = GetMaxSignalIndex(m_monitorTraces);
-            int maxIdx = iMaxIdx > mMaxIdx ? iMaxIdx : mMaxIdx;
+            int auxMaxIdx = GetMaxSignalIndex(m_auxTraces);
+            int monitorMaxIdx = GetMaxSignalIndex(m_monitorTraces);
+            int maxIdx = auxMaxIdx > monitorMaxIdx ? auxMaxIdx : monitorMaxIdx;
 
             foreach (DiagTraceProperty t in DiagTraceProperties)
             {

@@ -161,20 +161,20 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.Method
         {
             base.OnCopyFrom(src);
 
-            var dst = (SignalPropertiesBase)src;
-            CollectTraceSpecified = dst.CollectTraceSpecified;
-            CollectTrace = dst.CollectTrace;
-            DetectorName = dst.DetectorName;
-            RawdataChannel = dst.RawdataChannel;
-            SampleIntervalSpecified = dst.SampleIntervalSpecified;
-            SampleInterval = dst.SampleInterval;
-            TraceName = dst.TraceName;
-            TraceTypeSpecified = dst.TraceTypeSpecified;
-            TraceType = dst.TraceType;
-            YAxisMultiplier = dst.YAxisMultiplier;
-            YAxisUnit = dst.YAxisUnit;
-            SignalIndex = dst.SignalIndex;
-            SignalIndexSpecified = dst.SignalIndexSpecified;
+            var source = (SignalPropertiesBase)src;
+            CollectTraceSpecified = source.CollectTraceSpecified;
+            CollectTrace = source.CollectTrace;
+            DetectorName = source.DetectorName;
+            RawdataChannel = source.RawdataChannel;
+            SampleIntervalSpecified = source.SampleIntervalSpecified;
+            SampleInterval = source.SampleInterval;
+            TraceName = source.TraceName;
+            TraceTypeSpecified = source.TraceTypeSpecified;
+            TraceType = source.TraceType;
+            YAxisMultiplier = source.YAxisMultiplier;
+            YAxisUnit = source.YAxisUnit;
+            SignalIndex = source.SignalIndex;
+            SignalIndexSpecified = source.SignalIndexSpecified;
         }
     }
 }
