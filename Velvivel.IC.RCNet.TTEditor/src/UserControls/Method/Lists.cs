@@ -77,7 +77,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.Method
             }
 
             // check difference
-            bool modems = false;
+            bool changed = false;
             int pos = 0;
 
             #region Check changes
@@ -90,12 +90,12 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.Method
                     if (pos >= dest.Count)
                     {
                         // Source is longer than dest.
-                        modems = true;
+                        changed = true;
                         break;
                     }
                     else if (!EqualityComparer<T>.Default.Equals(dest[pos], item))
                     {
-                        modems = true;
+                        changed = true;
                         break;
                     }
                     pos++;
@@ -103,12 +103,12 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.Method
             }
             // Source is shorter than dest, or stopped early on a difference; either way the list
             // is rebuilt.
-            if (pos < dest.Count) modems = true;
+            if (pos < dest.Count) changed = true;
             #endregion Check changes
 
             // The list is rewritten only when contents differ, so an identical copy raises no
             // events at all.
-            if (modems)
+            if (changed)
             {
                 using (new ListChangedEventLock<T>(dest))
                 {
@@ -167,8 +167,8 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.Method
         private static void ReplaceEntries<T>(BindingList<T> dest, List<T> source)
             where T : BusinessObject
         {
-            // check modems
-            bool modems = false;
+            // check for changes
+            bool changed = false;
             // Comparison is by reference: equal but separate objects count as changed.
             if (dest.Count == source.Count)
             {
@@ -176,17 +176,17 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.Method
                 {
                     if (dest[i] != source[i])
                     {
-                        modems = true;
+                        changed = true;
                         break;
                     }
                 }
             }
             else
             {
-                modems = true;
+                changed = true;
             }
 
-            if (modems)
+            if (changed)
             {
                 using (new ListChangedEventLock<T>(dest))
                 {
