@@ -802,7 +802,7 @@ namespace Velvivel.IC.Control
                     case ((int)CONFIGid.CONFIG_OPERATION.LOCK):
                         buret.Lock = value;
                         break;
-                    case ((int)BURETid.Address):
+                    case BURETid.Address:
                         buret.Address = value;
                         break;
                     case ((int)PERIPHERALid.PUMP_CYLINDER):
@@ -814,7 +814,7 @@ namespace Velvivel.IC.Control
                     case ((int)TRACEid.TRACE_RESPONSE.LED):
                         buret.Led = value;
                         break;
-                    case ((int)BURETid.SERVICE_DATA):
+                    case BURETid.SERVICE_DATA:
                         buret.ServiceData = value;
                         break;
                 }
@@ -1086,7 +1086,7 @@ namespace Velvivel.IC.Control
                     case ((int)CONFIGid.CONFIG_OPERATION.LOCK):
                         FillBuretList(nid, index, value);
                         break;
-                    case ((int)BURETid.Address):
+                    case BURETid.Address:
                         FillBuretList(nid, index, value);
                         break;
                     case ((int)PERIPHERALid.PUMP_CYLINDER):
@@ -1098,7 +1098,7 @@ namespace Velvivel.IC.Control
                     case ((int)TRACEid.TRACE_RESPONSE.LED):
                         FillBuretList(nid, index, value);
                         break;
-                    case ((int)BURETid.SERVICE_DATA):
+                    case BURETid.SERVICE_DATA:
                         FillBuretList(nid, index, value);
                         break;
                     case ((int)CONFIGid.CONFIG_INFO_CONFIG_DEFAULT.STATE):
@@ -2066,7 +2066,7 @@ namespace Velvivel.IC.Control
                     WriteNumericValue(0, 0, nid, i);
 
                     // 13.38=256 - address
-                    nid = ((int)BURETid.Address);
+                    nid = BURETid.Address;
                     WriteNumericValue(0, 0, nid, i);
 
                     // 13.38=256 - pump cylinder
@@ -2082,7 +2082,7 @@ namespace Velvivel.IC.Control
                     WriteNumericValue(0, 0, nid, i);
 
                     // 13.38=256 - pump service data
-                    nid = ((int)BURETid.SERVICE_DATA);
+                    nid = BURETid.SERVICE_DATA;
                     WriteNumericValue(0, 0, nid, i);
                 }
             }

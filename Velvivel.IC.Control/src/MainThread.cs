@@ -4572,17 +4572,17 @@ namespace Velvivel.IC.Control
                     #region Buret
 
                     // Column heater state
-                    case (int)ColumnHeaterCommon.COLUMNHEATER_INFO_STATE:
+                    case ColumnHeaterCommon.COLUMNHEATER_INFO_STATE:
                         parseValue = true;
                         ParseColumnHeaterState(deviceID, index, nid, value);
                         break;
                     // CO2 supressor state
-                    case (int)CO2SuppressorCommon.CO2_INFO_STATE:
+                    case CO2SuppressorCommon.CO2_INFO_STATE:
                         parseValue = true;
                         ParseCO2SuppressorState(deviceID, index, nid, value);
                         break;
                     // Degasser
-                    case (int)DegasserCommon.DEGASSER_INFO_STATE:
+                    case DegasserCommon.DEGASSER_INFO_STATE:
                         parseValue = true;
                         ParseDegasserState(deviceID, index, nid, value);
                         break;
@@ -4597,12 +4597,12 @@ namespace Velvivel.IC.Control
                         ParseDetectorState(deviceID, nid, value);
                         break;
                     // Peristaltic pump
-                    case (int)PeristalticPumpCommon.PER_PUMP_INFO_STATE:
+                    case PeristalticPumpCommon.PER_PUMP_INFO_STATE:
                         parseValue = true;
                         ParsePerPumpState(deviceID, index, nid, value);
                         break;
                     // Suppressor state
-                    case (int)SuppressorCommon.SUPPRESSOR_INFO_STATE:
+                    case SuppressorCommon.SUPPRESSOR_INFO_STATE:
                         parseValue = true;
                         ParseSuppressorState(deviceID, index, nid, value);
                         break;
@@ -4612,7 +4612,7 @@ namespace Velvivel.IC.Control
                         ParsePumpState(deviceID, nid, value);
                         break;
                     // Pump head
-                    case (int)PumpCommon.PUMP_INFO_STATE_HEAD:
+                    case PumpCommon.PUMP_INFO_STATE_HEAD:
                         parseValue = true;
                         ParsePumpHeadState(deviceID, index, nid, value);
                         break;

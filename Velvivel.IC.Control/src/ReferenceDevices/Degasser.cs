@@ -96,17 +96,17 @@ namespace Velvivel.IC.Control.ReferenceDevices
             {
                 // The same device, index, set type, command type, item type and value are written
                 // to three item ids in turn, one command each.
-                int itemId = (int)0x2CA1;
+                int itemId = 0x2CA1;
 
                 packet.Commands.Add(CommonDecl.CreateCommand(device, index, itemId, null, null, setType,
                     type, itemType, value, ""));
 
-                itemId = (int)0x2CA3;
+                itemId = 0x2CA3;
 
                 packet.Commands.Add(CommonDecl.CreateCommand(device, index, itemId, null, null, setType,
                     type, itemType, value, ""));
 
-                itemId = (int)0x2C8D;
+                itemId = 0x2C8D;
 
                 packet.Commands.Add(CommonDecl.CreateCommand(device, index, itemId, null, null, setType,
                     type, itemType, value, ""));

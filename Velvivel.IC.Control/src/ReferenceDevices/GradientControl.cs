@@ -361,7 +361,7 @@ namespace Velvivel.IC.Control.ReferenceDevices
                 const Command.ITEM_TYPE ITEMTYPE = Command.ITEM_TYPE.TRACE_ITEM;
                 // Value sent to every trace item in this packet; the kept comment marks 1 as on
                 // and 2 as off for the set type.
-                const int VALUE = (int)0x700;
+                const int VALUE = 0x700;
                 SetTraceItems(packet, device, index, SETTYPE, Command.COMMAND_TYPE.SET, ITEMTYPE, VALUE.ToString(CultureInfo.InvariantCulture));
 
                 // Action
@@ -371,7 +371,7 @@ namespace Velvivel.IC.Control.ReferenceDevices
                     const Command.ITEM_TYPE ITEM_TYPE = Command.ITEM_TYPE.CONTROL_ITEM;
                     var actionValue = (int)actionType;
 
-                    var command = CommonDecl.CreateCommand(device, index, (int)BUILDid.ID_GRADIENT_ACTION, null, null, SETTING_TYPE, Command.COMMAND_TYPE.SET, ITEM_TYPE, actionValue.ToString(CultureInfo.InvariantCulture), "");
+                    var command = CommonDecl.CreateCommand(device, index, BUILDid.ID_GRADIENT_ACTION, null, null, SETTING_TYPE, Command.COMMAND_TYPE.SET, ITEM_TYPE, actionValue.ToString(CultureInfo.InvariantCulture), "");
 
                     // GO completes only once the on/off item reads above 0, within a timeout of
                     // 10.
@@ -957,7 +957,7 @@ namespace Velvivel.IC.Control.ReferenceDevices
 
                         var actionValue = (int)action;
 
-                        result = mMainThread.SetItem(device, index, (int)BUILDid.ID_GRADIENT_ACTION, COMMONid.SET_TYPE.SET_ACTION, actionValue.ToString(CultureInfo.InvariantCulture), ItemValueType.Integer);
+                        result = mMainThread.SetItem(device, index, BUILDid.ID_GRADIENT_ACTION, COMMONid.SET_TYPE.SET_ACTION, actionValue.ToString(CultureInfo.InvariantCulture), ItemValueType.Integer);
                     }
                 }
             }

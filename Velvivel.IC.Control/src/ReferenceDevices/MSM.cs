@@ -245,7 +245,7 @@ namespace Velvivel.IC.Control.ReferenceDevices {
                 // PacketHandler.
                 packet.ID = Guid.NewGuid();
 
-                SetTraceItems(packet, deviceId, index, 1, Command.COMMAND_TYPE.SET, Command.ITEM_TYPE.TRACE_ITEM, ((Int32)1792).ToString(CultureInfo.InvariantCulture));
+                SetTraceItems(packet, deviceId, index, 1, Command.COMMAND_TYPE.SET, Command.ITEM_TYPE.TRACE_ITEM, 1792.ToString(CultureInfo.InvariantCulture));
 
                 //// Send this command to device
                 Command command = CommonDecl.CreateCommand(deviceId, index, 11169, null, null, 1, Command.COMMAND_TYPE.SET, Command.ITEM_TYPE.UNKNOWN_ITEM, ((Int32)(actionType)).ToString(CultureInfo.InvariantCulture), string.Empty);
