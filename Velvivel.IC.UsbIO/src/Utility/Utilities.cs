@@ -112,7 +112,7 @@ namespace Velvivel.IC.UsbIO.Utility
                     if (logger != null)
                     {
                         // Stays null when the repository is not a Hierarchy.
-                        this.driverLoggerforAppenders = logger.GetLogger(driverModule.Name, logger.LoggerFactory) as Logger;
+                        this.driverLoggerforAppenders = logger.GetLogger(driverModule.Name, logger.LoggerFactory);
                     }
 
                     // If an exception reaches the inner catch before this runs, driverLogger stays
