@@ -424,9 +424,9 @@ namespace Velvivel.IC.Control.VADetector.Components
         /// </summary>
         public static String getTimeAsString(int waitTimeInSeconds)
         {
-            int hours = (int)waitTimeInSeconds / 3600;
-            int minutes = (((int)waitTimeInSeconds) % 3600) / 60;
-            int seeconds = ((int)waitTimeInSeconds) % 60;
+            int hours = waitTimeInSeconds / 3600;
+            int minutes = (waitTimeInSeconds % 3600) / 60;
+            int seeconds = waitTimeInSeconds % 60;
             return formatInt(hours, 2) + ":" + formatInt(minutes, 2) + ":" + formatInt(seeconds, 2);
         }
 

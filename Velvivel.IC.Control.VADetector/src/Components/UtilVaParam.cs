@@ -454,7 +454,7 @@ namespace Velvivel.IC.Control.VADetector.Components
 	  {
 		for (int i = 0; i < numbValues; i++)
 		{
-		  fgVector[fgVectorIndex++] = (byte)mode;
+		  fgVector[fgVectorIndex++] = mode;
 		  // The DA value is stored big-endian. Only the low 16 bits are kept.
 		  fgVector[fgVectorIndex++] = (byte)((potentialDa >> 8) & 0xFF);
 		  fgVector[fgVectorIndex++] = (byte)(potentialDa & 0xFF);
@@ -463,7 +463,7 @@ namespace Velvivel.IC.Control.VADetector.Components
 
 	  public static void setVectorElement(int potentialDa, byte mode)
 	  {
-		fgVector[fgVectorIndex++] = (byte)mode;
+		fgVector[fgVectorIndex++] = mode;
 		fgVector[fgVectorIndex++] = (byte)((potentialDa >> 8) & 0xFF);
 		fgVector[fgVectorIndex++] = (byte)(potentialDa & 0xFF);
 	  }

@@ -146,7 +146,7 @@ namespace Velvivel.IC.Control.VADetector.mireria.device.mdevices
 			// The byte is mapped back to the range 0..255, so values from 128 to 255 come out as
 			// the same char code and not as negative values.
 			sbyte c = (sbyte) mDin.ReadByte();
-			return (char)((c < 0)?(char) (256 + c):(char) c);
+			return (c < 0)?(char) (256 + c):(char) c;
 		}
 		
 		/// <summary>
@@ -267,7 +267,7 @@ namespace Velvivel.IC.Control.VADetector.mireria.device.mdevices
 				if (avail > 0)
 				{
 					long lpos = mDin.BaseStream.Position;
-					long avail2 = mDin.BaseStream.Seek((long) avail, SeekOrigin.Current);
+					long avail2 = mDin.BaseStream.Seek(avail, SeekOrigin.Current);
 					long numSkipped = avail2 - lpos;
 					// not very pretty, but eats the stuff faster than a for loop
 				}
@@ -463,7 +463,7 @@ namespace Velvivel.IC.Control.VADetector.mireria.device.mdevices
 				if ((Command & INDEX_1) != 0)
 				{
 					idx = Command & 16383;
-					Command = (short) isRenamed.ReadInt16();
+					Command = isRenamed.ReadInt16();
 				}
 				ServiceItem si = (isEvent)?FindEvent(ServiceId, PID):null;
 				if (si == null)
@@ -498,7 +498,7 @@ namespace Velvivel.IC.Control.VADetector.mireria.device.mdevices
 						{
 							if ((Command & 65280) == QUERY_STRING_ANSWER)
 							{
-								int len = (int) (Command & 255);
+								int len = Command & 255;
 								StringBuilder sb = new StringBuilder(len);
 								while (len-- > 0)
 								{
@@ -510,7 +510,7 @@ namespace Velvivel.IC.Control.VADetector.mireria.device.mdevices
 							{
 								if ((Command & 65280) == QUERY_USTRING_ANSWER)
 								{
-									int len = (int) (Command & 255);
+									int len = Command & 255;
 									StringBuilder sb = new StringBuilder(len);
 									while (len-- > 0)
 									{
@@ -522,7 +522,7 @@ namespace Velvivel.IC.Control.VADetector.mireria.device.mdevices
 								{
 									if ((Command & 65280) == QUERY_BIN_ANSWER)
 									{
-										int len = (int) (Command & 255);
+										int len = Command & 255;
 										sbyte[] b = new sbyte[len];
 										int i = 0;
 										while (len-- > 0)

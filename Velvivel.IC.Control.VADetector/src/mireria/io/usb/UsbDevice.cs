@@ -247,12 +247,12 @@ namespace Velvivel.IC.Control.VADetector.mireria.io.usb
 		    USBStringDescriptor sd = new USBStringDescriptor();
 		    // One descriptor object serves both string reads. A failed read leaves SERIAL_NUMBER
 		    // or PRODUCT_NAME unchanged, which is null on a fresh instance.
-		    if (mUsbIo.GetStringDescriptor(sd, (byte) M_DEVICE_DESCRIPTOR.SERIAL_NUMBER, 0) == 0)
+		    if (mUsbIo.GetStringDescriptor(sd, M_DEVICE_DESCRIPTOR.SERIAL_NUMBER, 0) == 0)
 		    {
 		        SERIAL_NUMBER = sd.STR;
 		    }
 		    
-		    if (mUsbIo.GetStringDescriptor(sd, (byte) M_DEVICE_DESCRIPTOR.PRODUCT, 0) == 0)
+		    if (mUsbIo.GetStringDescriptor(sd, M_DEVICE_DESCRIPTOR.PRODUCT, 0) == 0)
 		    {
 		        PRODUCT_NAME = sd.STR;
 		    }
