@@ -181,19 +181,19 @@ namespace Velvivel.IC.Control.Communication
         {
             // Type 1 is ERROR, 2 is WARNING and 3 is MESSAGE, matching the constants of the same
             // names.
-            bool flag = GetType(code) == 1;
+            bool flag = GetType(code) == ERROR;
             return flag;
         }
 
         internal static bool IsMessage(int code)
         {
-            bool flag = GetType(code) == 3;
+            bool flag = GetType(code) == MESSAGE;
             return flag;
         }
 
         internal static bool IsWarning(int code)
         {
-            bool flag = GetType(code) == 2;
+            bool flag = GetType(code) == WARNING;
             return flag;
         }
 
