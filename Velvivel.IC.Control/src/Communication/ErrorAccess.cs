@@ -181,20 +181,17 @@ namespace Velvivel.IC.Control.Communication
         {
             // Type 1 is ERROR, 2 is WARNING and 3 is MESSAGE, matching the constants of the same
             // names.
-            bool flag = GetType(code) == ERROR;
-            return flag;
+            return GetType(code) == ERROR;
         }
 
         internal static bool IsMessage(int code)
         {
-            bool flag = GetType(code) == MESSAGE;
-            return flag;
+            return GetType(code) == MESSAGE;
         }
 
         internal static bool IsWarning(int code)
         {
-            bool flag = GetType(code) == WARNING;
-            return flag;
+            return GetType(code) == WARNING;
         }
 
         /// <summary>
