@@ -439,17 +439,17 @@ namespace Velvivel.IC.Control.VADetector.mireria.device.mdevices
 		/// the event stream are matched to registered items, so their listeners fire. Items from
 		/// the reply stream are always new.
 		/// </summary>
-		internal ServiceItem GetItem(System.IO.BinaryReader isRenamed)
+		internal ServiceItem GetItem(System.IO.BinaryReader reader)
 		{
             int idx = -1;
 			ServiceItem result = null;
-			bool isEvent = (isRenamed == mDevent);
+			bool isEvent = (reader == mDevent);
 			try
 			{
-				int disID = isRenamed.ReadInt16();
+				int disID = reader.ReadInt16();
 				// The service id is bits 8..15 of the first word. For 0x0A05 this gives 0x0A.
 				int ServiceId = (int) ((long) ((ulong) (disID & 65280)>>8));
-				int ItemId = isRenamed.ReadInt16();
+				int ItemId = reader.ReadInt16();
 				// A first word of -1 means the device is busy. This is checked only after the item
 				// id has been read.
 				if (disID == - 1)
@@ -458,12 +458,12 @@ namespace Velvivel.IC.Control.VADetector.mireria.device.mdevices
 					if (isEvent) throw new ServiceException(3);
 					ThrowSE(3);
 				}
-				int PID = isRenamed.ReadInt32();
-				short Command = isRenamed.ReadInt16();
+				int PID = reader.ReadInt32();
+				short Command = reader.ReadInt16();
 				if ((Command & INDEX_1) != 0)
 				{
 					idx = Command & 16383;
-					Command = isRenamed.ReadInt16();
+					Command = reader.ReadInt16();
 				}
 				ServiceItem si = (isEvent)?FindEvent(ServiceId, PID):null;
 				if (si == null)
@@ -477,13 +477,13 @@ namespace Velvivel.IC.Control.VADetector.mireria.device.mdevices
 				// Interpretation of incoming token
 				if ((Command == QUERY_FLOAT_ANSWER))
 				{
-					result.SetFloat(isRenamed.ReadSingle());
+					result.SetFloat(reader.ReadSingle());
 				}
 				else
 				{
 					if ((Command == QUERY_SELECT_ANSWER))
 					{
-						result.SetInt(isRenamed.ReadInt32());
+						result.SetInt(reader.ReadInt32());
 					}
 					else
 					{
@@ -502,7 +502,7 @@ namespace Velvivel.IC.Control.VADetector.mireria.device.mdevices
 								StringBuilder sb = new StringBuilder(len);
 								while (len-- > 0)
 								{
-									sb.Append((char) isRenamed.ReadByte());
+									sb.Append((char) reader.ReadByte());
 								}
 								result.String = sb.ToString();
 							}
@@ -514,7 +514,7 @@ namespace Velvivel.IC.Control.VADetector.mireria.device.mdevices
 									StringBuilder sb = new StringBuilder(len);
 									while (len-- > 0)
 									{
-										sb.Append(isRenamed.ReadChar());
+										sb.Append(reader.ReadChar());
 									}
 									result.String = sb.ToString();
 								}
@@ -527,7 +527,7 @@ namespace Velvivel.IC.Control.VADetector.mireria.device.mdevices
 										int i = 0;
 										while (len-- > 0)
 										{
-											b[i++] = (sbyte) isRenamed.ReadByte();
+											b[i++] = (sbyte) reader.ReadByte();
 										}
 										result.Bin = b;
 									}
@@ -558,15 +558,15 @@ namespace Velvivel.IC.Control.VADetector.mireria.device.mdevices
 		/// value according to item type
 		/// </param>
 		/// 
-		public void SetValue(int nid, float valueRenamed)
+		public void SetValue(int nid, float value)
 		{
-			SetValue(nid, - 1, valueRenamed);
+			SetValue(nid, - 1, value);
 		}
-		public void SetValue(int nid, int valueRenamed)
+		public void SetValue(int nid, int value)
 		{
-			SetValue(nid, - 1, valueRenamed);
+			SetValue(nid, - 1, value);
 		}
-		public void SetValue(int nid, int index, float valueRenamed)
+		public void SetValue(int nid, int index, float value)
 		{
 			try
 			{
@@ -574,7 +574,7 @@ namespace Velvivel.IC.Control.VADetector.mireria.device.mdevices
 				DataOutputStream.Write(nid);
 				WriteIndex(index);
 				DataOutputStream.Write(SET_FLOAT);
-				DataOutputStream.Write(valueRenamed);
+				DataOutputStream.Write(value);
 				Flush();
 			}
 			catch (System.IO.IOException)
@@ -583,7 +583,7 @@ namespace Velvivel.IC.Control.VADetector.mireria.device.mdevices
 			}
 		}
 		
-		public void SetValue(int nid, int index, int valueRenamed)
+		public void SetValue(int nid, int index, int value)
 		{
 			try
 			{
@@ -591,7 +591,7 @@ namespace Velvivel.IC.Control.VADetector.mireria.device.mdevices
 				DataOutputStream.Write(nid);
 				WriteIndex(index);
 				DataOutputStream.Write(SET_SELECT);
-				DataOutputStream.Write(valueRenamed);
+				DataOutputStream.Write(value);
 				Flush();
 			}
 			catch (System.IO.IOException)
