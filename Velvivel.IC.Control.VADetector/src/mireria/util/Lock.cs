@@ -96,7 +96,7 @@ namespace Velvivel.IC.Control.VADetector.mireria.util
 			{
 				try
 				{
-					// Wait releases the monitor taken in LockRenamed, so the owner can enter
+					// Wait releases the monitor taken in Acquire, so the owner can enter
 					// Unlock and pulse. With timeout 0 each Wait returns at once, and the loop
 					// re-checks until the lock is free.
 					System.Threading.Monitor.Wait(this, TimeSpan.FromMilliseconds(timeout));
@@ -114,7 +114,7 @@ namespace Velvivel.IC.Control.VADetector.mireria.util
 		/// </summary>
 		/// <Param 		name="timeout">Time to wait in milliseconds for the lock. </Param>
 		/// <returns>true, the lock was successful.</returns>
-		public virtual bool LockRenamed(long timeout)
+		public virtual bool Acquire(long timeout)
 		{
 			lock (this)
 			{
@@ -133,7 +133,7 @@ namespace Velvivel.IC.Control.VADetector.mireria.util
 		/// <summary>
 		/// Locks an object for an exclusive use.
 		/// </summary>
-		public virtual void LockRenamed()
+		public virtual void Acquire()
 		{
 			lock (this)
 			{

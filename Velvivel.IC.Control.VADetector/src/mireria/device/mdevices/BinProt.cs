@@ -66,7 +66,7 @@ namespace Velvivel.IC.Control.VADetector.mireria.device.mdevices
 		private int mHead;
 		
 		// locks the prot. object from the first setHead until release but all intermediate operations
-		private readonly Lock mLockRenamed;
+		private readonly Lock mLock;
 		
 		private readonly IUsbDeviceIf mDeviceIf;
 
@@ -99,7 +99,7 @@ namespace Velvivel.IC.Control.VADetector.mireria.device.mdevices
 			mEvents = System.Collections.ArrayList.Synchronized(new System.Collections.ArrayList(5));
             // The lock is taken in SetHead and freed in Release, so the pair SetHead / command /
             // Release holds off all other commands.
-            mLockRenamed = new Lock(2);//the release pattern "usb.setHead(..);usb.setAction(..);.." will block all other commands
+            mLock = new Lock(2);//the release pattern "usb.setHead(..);usb.setAction(..);.." will block all other commands
 			
 		}
 		
@@ -108,7 +108,7 @@ namespace Velvivel.IC.Control.VADetector.mireria.device.mdevices
 			// Takes the lock that Release frees. Every SetHead must therefore be followed by a
 			// command that ends in Release, or by an explicit Release, or all other callers stay
 			// blocked.
-			mLockRenamed.LockRenamed();
+			mLock.Acquire();
 			mProcessId = pid;
 			mServiceId = sid;
 			// The head packs pid into the top byte, its complement 255 - pid into the next byte
@@ -138,7 +138,7 @@ namespace Velvivel.IC.Control.VADetector.mireria.device.mdevices
 			}
 			// A zero head means no process or service is selected until the next SetHead.
 			mHead = 0;
-			mLockRenamed.Unlock();
+			mLock.Unlock();
 		}
 		
 		public char ReadChar()
