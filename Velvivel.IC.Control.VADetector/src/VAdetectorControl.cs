@@ -15,9 +15,9 @@ namespace Velvivel.IC.Control.VADetector
         {
             // Stub controller: no instance, no statements, always FINISHED and never running, and
             // it drops any message put to it.
-            SubroutineCtrlIF ctrlIF = new SubroutineCtrlIFAnonymousInnerClassHelper();
+            SubroutineCtrlIF ctrlIF = new StubSubroutineCtrl();
             // Stub statement model whose only meaningful answer is the automatic range.
-            BaseStmtModelIF elcDModeParams = new BaseStmtModelIFAnonymousInnerClassHelper();
+            BaseStmtModelIF elcDModeParams = new StubModeParamsStmtModel();
             
             ELCDetectorModeParamsStmtCtrl elcDMModeParams = new ELCDetectorModeParamsStmtCtrl(ctrlIF, elcDModeParams, false);
             return elcDMModeParams.parametrizeDetector(new AmperometricDetector());
@@ -26,7 +26,7 @@ namespace Velvivel.IC.Control.VADetector
         /// <summary>
         /// Every member returns a fixed neutral value, so nothing here depends on runtime state.
         /// </summary>
-        private class SubroutineCtrlIFAnonymousInnerClassHelper : SubroutineCtrlIF
+        private class StubSubroutineCtrl : SubroutineCtrlIF
         {
             public override InstanceCtrlIF getInstanceCtrlIF()
             {
@@ -109,7 +109,7 @@ namespace Velvivel.IC.Control.VADetector
         /// All identifying values are null or 0; callers that need an ID, MAC or statement type
         /// from this model get null.
         /// </summary>
-        private class BaseStmtModelIFAnonymousInnerClassHelper : ELCDModeParamsStmtModelIF, BaseStmtModelIF, InputBaseModelIF
+        private class StubModeParamsStmtModel : ELCDModeParamsStmtModelIF, BaseStmtModelIF, InputBaseModelIF
         {
             public string getMac()
             {

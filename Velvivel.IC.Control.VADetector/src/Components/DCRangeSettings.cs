@@ -22,11 +22,11 @@ namespace Velvivel.IC.Control.VADetector.Components
 		/// One static table shared by every instance, ordered from the largest current range down
 		/// to the smallest.
 		/// </summary>
-		private static readonly IList<RangeTableItem> ranges = new ArrayListAnonymousInnerClassHelper();
+		private static readonly IList<RangeTableItem> ranges = new RangeTable();
 
-		private class ArrayListAnonymousInnerClassHelper : List<RangeTableItem>
+		private class RangeTable : List<RangeTableItem>
 		{
-			public ArrayListAnonymousInnerClassHelper() : base(8)
+			public RangeTable() : base(8)
 			{
 				Add(new RangeTableItem(Range.RANGE_20mA, ELCDOutputParamOptionsIF.RangeResistor.R_20MA, ELCDOutputParamOptionsIF.RangeSense.V_1, ELCDOutputParamOptionsIF.RangeWaitTime.W_2560us, ELCDOutputParamOptionsIF.RangeWaitTime.W_2560us));
 				Add(new RangeTableItem(Range.RANGE_2mA, ELCDOutputParamOptionsIF.RangeResistor.R_2MA, ELCDOutputParamOptionsIF.RangeSense.V_1, ELCDOutputParamOptionsIF.RangeWaitTime.W_2560us, ELCDOutputParamOptionsIF.RangeWaitTime.W_2560us));
@@ -76,14 +76,14 @@ namespace Velvivel.IC.Control.VADetector.Components
 		{
 			// Builds a new object on each call. The values it returns are fixed and do not depend
 			// on this instance.
-			return new RangeFinderSettingsIFAnonymousInnerClassHelper(this);
+			return new RangeFinderSettings(this);
 		}
 
-		private class RangeFinderSettingsIFAnonymousInnerClassHelper : RangeFinderSettingsIF
+		private class RangeFinderSettings : RangeFinderSettingsIF
 		{
 			private readonly DCRangeSettings outerInstance;
 
-			public RangeFinderSettingsIFAnonymousInnerClassHelper(DCRangeSettings outerInstance)
+			public RangeFinderSettings(DCRangeSettings outerInstance)
 			{
 				this.outerInstance = outerInstance;
 			}

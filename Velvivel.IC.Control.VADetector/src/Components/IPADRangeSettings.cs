@@ -25,14 +25,14 @@ namespace Velvivel.IC.Control.VADetector.Components
         /// <summary>
         /// Shared by all instances and built once; callers get copies through getMeasRanges.
         /// </summary>
-        private static readonly IList<RangeTableItem> ranges = new ArrayListAnonymousInnerClassHelper();
+        private static readonly IList<RangeTableItem> ranges = new RangeTable();
 
-        private class ArrayListAnonymousInnerClassHelper : List<RangeTableItem>
+        private class RangeTable : List<RangeTableItem>
         {
             /// <summary>
             /// Capacity 8, but only four entries are added.
             /// </summary>
-            public ArrayListAnonymousInnerClassHelper() : base(8)
+            public RangeTable() : base(8)
             {
                 // The first two entries are identical, both 2 mA; range indices into this table
                 // count them separately.
@@ -67,14 +67,14 @@ namespace Velvivel.IC.Control.VADetector.Components
 
         public RangeFinderSettingsIF getRangeFinderSettings()
         {
-            return new RangeFinderSettingsIFAnonymousInnerClassHelper(this);
+            return new RangeFinderSettings(this);
         }
 
-        private class RangeFinderSettingsIFAnonymousInnerClassHelper : RangeFinderSettingsIF
+        private class RangeFinderSettings : RangeFinderSettingsIF
         {
             private IPADRangeSettings IPADRangeSettings;
 
-            public RangeFinderSettingsIFAnonymousInnerClassHelper(IPADRangeSettings ipadRangeSettings)
+            public RangeFinderSettings(IPADRangeSettings ipadRangeSettings)
             {
                 this.IPADRangeSettings = ipadRangeSettings;
             }

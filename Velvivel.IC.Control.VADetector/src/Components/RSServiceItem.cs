@@ -156,7 +156,7 @@ namespace  Velvivel.IC.Control.VADetector.Components {
         /// </summary>
         public object Clone()
         {
-            ServiceDataEventListener listener = new ServiceDataEventListenerAnonymousInnerClassHelper();
+            ServiceDataEventListener listener = new NoOpServiceDataEventListener();
 
             RSServiceItem item = null;
 
@@ -181,9 +181,9 @@ namespace  Velvivel.IC.Control.VADetector.Components {
             return item;
         }
 
-        private class ServiceDataEventListenerAnonymousInnerClassHelper : ServiceDataEventListener
+        private class NoOpServiceDataEventListener : ServiceDataEventListener
         {
-            public ServiceDataEventListenerAnonymousInnerClassHelper()
+            public NoOpServiceDataEventListener()
             {
             }
 

@@ -10,9 +10,9 @@ namespace  Velvivel.IC.Control.VADetector.Components
 		/// <summary>
 		/// A shared null object: a stopped subroutine with no statements that drops all messages.
 		/// </summary>
-		public static SubroutineCtrlIF NULL = new SubroutineCtrlIFAnonymousInnerClassHelper();
+		public static SubroutineCtrlIF NULL = new NullSubroutineCtrl();
 
-		private class SubroutineCtrlIFAnonymousInnerClassHelper : SubroutineCtrlIF
+		private class NullSubroutineCtrl : SubroutineCtrlIF
         {
             public override InstanceCtrlIF getInstanceCtrlIF()
             {

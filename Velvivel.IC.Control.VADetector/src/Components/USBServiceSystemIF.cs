@@ -18,15 +18,15 @@ namespace Velvivel.IC.Control.VADetector.Components
         /// ServiceException(10) or NotSupportedException, while getHtml, the PID/SID/timeout
         /// getters and the cleanup calls quietly return empty or zero.
         /// </summary>
-        public static USBServiceSystemIF NULL = new USBServiceSystemIFAnonymousInnerClassHelper();
+        public static USBServiceSystemIF NULL = new NullUSBServiceSystem();
 
         /// <summary>
         /// All overrides are stateless, so one shared instance is enough and callers can compare
         /// against NULL by reference.
         /// </summary>
-        private class USBServiceSystemIFAnonymousInnerClassHelper : USBServiceSystemIF
+        private class NullUSBServiceSystem : USBServiceSystemIF
         {
-            public USBServiceSystemIFAnonymousInnerClassHelper()
+            public NullUSBServiceSystem()
             {
             }
 
