@@ -690,11 +690,11 @@ namespace Velvivel.IC.Control
                                 int li = (type & 0xFF);
                                 System.Text.StringBuilder longName = new System.Text.StringBuilder(li);
 
-                                int j1 = (startIndex + 2);
+                                int charIndex = (startIndex + 2);
                                 while (li-- > 0)
                                 {
-                                    longName.Append((char)buffer[j1]);
-                                    j1++;
+                                    longName.Append((char)buffer[charIndex]);
+                                    charIndex++;
                                 }
                                 result = longName.ToString();
                                 break;
@@ -707,12 +707,12 @@ namespace Velvivel.IC.Control
                                 int bi = (type & 0xFF);
                                 sbyte[] array = new sbyte[bi];
 
-                                int k1 = 0;
-                                int j2 = (startIndex + 2);
+                                int arrayIndex = 0;
+                                int byteIndex = (startIndex + 2);
                                 while (bi-- > 0)
                                 {
-                                    array[k1++] = (sbyte)buffer[j2];
-                                    j2++;
+                                    array[arrayIndex++] = (sbyte)buffer[byteIndex];
+                                    byteIndex++;
                                 }
                                 // For types 0x24xx the bytes are copied but an empty string is
                                 // returned.

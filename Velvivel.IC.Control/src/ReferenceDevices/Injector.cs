@@ -113,13 +113,13 @@ namespace Velvivel.IC.Control.ReferenceDevices
 					{
 						for (int i = 0; i <= IndexCount; i++)
 						{
-							object val1, val2;
-							if (this.mMainThread.GetItem(device, i, 11179, 2816, null, null, out val1, out val2) == ReturnState.Ok)
+							object itemValue, originValue;
+							if (this.mMainThread.GetItem(device, i, 11179, 2816, null, null, out itemValue, out originValue) == ReturnState.Ok)
 							{
-								if (val1 != null)
+								if (itemValue != null)
 								{
 									int value;
-									if (int.TryParse(val1.ToString(), out value))
+									if (int.TryParse(itemValue.ToString(), out value))
 									{
 										// Any non-zero integer counts as enabled. Tracing is only
 										// switched on here, never off.

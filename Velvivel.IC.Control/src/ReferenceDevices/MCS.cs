@@ -102,13 +102,13 @@ namespace Velvivel.IC.Control.ReferenceDevices
 						// that index, and any other outcome skips it.
 						for (int i = 0; i <= IndexCount; i++)
 						{
-							object val1, val2;
-							if (this.mMainThread.GetItem(device, i, 11370, 2816, null, null, out val1, out val2) == ReturnState.Ok)
+							object itemValue, originValue;
+							if (this.mMainThread.GetItem(device, i, 11370, 2816, null, null, out itemValue, out originValue) == ReturnState.Ok)
 							{
-								if (val1 != null)
+								if (itemValue != null)
 								{
 									int value;
-									if (int.TryParse(val1.ToString(), out value))
+									if (int.TryParse(itemValue.ToString(), out value))
 									{
 										if (value != 0)
 										{

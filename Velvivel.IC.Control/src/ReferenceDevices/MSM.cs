@@ -75,14 +75,14 @@ namespace Velvivel.IC.Control.ReferenceDevices {
                 if (mMainThread != null) {
                     lock (this.mLockObject) {
                         for (int i = 0; i <= MSM.IndexCount; i++) {
-                            object obj;
-                            object obj_unit;
-                            if (mMainThread.GetItem(deviceId, i, 11155, 2816, null, null, out obj, out obj_unit) == ReturnState.Ok) {
-                                if (obj != null) {
+                            object itemValue;
+                            object originValue;
+                            if (mMainThread.GetItem(deviceId, i, 11155, 2816, null, null, out itemValue, out originValue) == ReturnState.Ok) {
+                                if (itemValue != null) {
                                     int bitfield;
                                     // A null or non-numeric status is skipped; only a parsed
                                     // non-zero value triggers a reset.
-                                    if (int.TryParse(obj.ToString(), out bitfield)) {
+                                    if (int.TryParse(itemValue.ToString(), out bitfield)) {
                                         if (bitfield != 0) {
                                             // check the trace item status, if any is set then reset it
                                             this.SetTraceItemsOnOff(deviceId, i, 1);
@@ -149,12 +149,12 @@ namespace Velvivel.IC.Control.ReferenceDevices {
             try {
                 lock (this.mLockObject) {
                     if (mMainThread != null) {
-                        object obj;
-                        object obj_unit;
-                        if (mMainThread.GetItem(deviceId, index, 11534, 2816, null, null, out obj, out obj_unit) == ReturnState.Ok) {
-                            if (obj != null) {
+                        object itemValue;
+                        object originValue;
+                        if (mMainThread.GetItem(deviceId, index, 11534, 2816, null, null, out itemValue, out originValue) == ReturnState.Ok) {
+                            if (itemValue != null) {
                                 int time;
-                                if (int.TryParse(obj.ToString(), out time)) {
+                                if (int.TryParse(itemValue.ToString(), out time)) {
                                     stepTime = time;
                                     result = ReturnState.Ok;
                                 }
