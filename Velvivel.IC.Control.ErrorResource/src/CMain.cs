@@ -97,12 +97,12 @@ namespace Velvivel.IC.Control.ErrorResource
                   // group index, a match in a later block overwrites the earlier one.
                   foreach (ErrorDescriptionCode item in mConfigurationLines.Code.Where(item => item.GroupIndex == intGroup && item.CodeItem != null))
                   {
-                    foreach (ErrorDescriptionCodeCodeItem item2 in item.CodeItem.Where(item2 => item2.Index == intCode))
+                    foreach (ErrorDescriptionCodeCodeItem codeItem in item.CodeItem.Where(codeItem => codeItem.Index == intCode))
                     {
-                      code = item2.Description;
+                      code = codeItem.Description;
                       // Falls back to the entry's own ErrorCode when the description is blank.
                       if (string.IsNullOrEmpty(code))
-                        code = item2.ErrorCode;
+                        code = codeItem.ErrorCode;
                       break;
                     }
                   }
