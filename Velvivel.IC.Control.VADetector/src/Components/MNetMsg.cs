@@ -105,15 +105,15 @@ namespace Velvivel.IC.Control.VADetector.Components
             // The flags are passed as false, so a match must come from sender, receiver and
             // matchObj, assuming ReceiveItem equality ignores the flags.
             ReceiveItem msgRec = new ReceiveItem(sender, receiver, false, matchObj, false);
-            int num = receivers.IndexOf(msgRec);
+            int index = receivers.IndexOf(msgRec);
 
-            if (num != -1)
+            if (index != -1)
             {
-                ReceiveItem recItem = receivers[num];
+                ReceiveItem recItem = receivers[index];
                 // The item is marked as unsubscribed before removal, so a send already running
                 // over a copied list can tell it is no longer subscribed.
                 recItem.setAlreadyUnsubscribed();
-                receivers.RemoveAt(num);
+                receivers.RemoveAt(index);
                 return true;
             }
 
