@@ -550,14 +550,14 @@ namespace Velvivel.IC.UsbIO
                 Array byteArray;
                 // Holds one byte per char plus a trailing zero byte left at its default. Each char
                 // is cut to its low 8 bits, so "AB" becomes 41 42 00.
-                byte[] byteArray2 = new byte[command.Length + 1];
-                int num = 0;
+                byte[] bytes = new byte[command.Length + 1];
+                int index = 0;
                 foreach (char c in command)
                 {
-                    byteArray2[num] = (byte)c;
-                    num++;
+                    bytes[index] = (byte)c;
+                    index++;
                 }
-                byteArray = byteArray2;
+                byteArray = bytes;
                 Write(byteArray);
             }
             catch (Exception ex)
