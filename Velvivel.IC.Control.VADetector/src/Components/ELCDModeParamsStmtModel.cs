@@ -35,21 +35,21 @@ namespace Velvivel.IC.Control.VADetector.Components
         private InputBaseModelIF getDcInputModel(AmperometricDetector methodParameters)
         {
             ELCDDCModeParamsIF dcModeParam = new ELCDDCModeParams(methodParameters);
-            DCInputModelIF inputModel = new DCInputModelIFClassHelper(this, dcModeParam);
+            DCInputModelIF inputModel = new DCInputModel(this, dcModeParam);
             return inputModel;
         }
 
         private InputBaseModelIF getPadInputModel(AmperometricDetector methodParameters)
         {
             ELCDPADModeParamsIF padModeParam = new ELCDPADModeParams(methodParameters);
-            PADInputModelIF inputModel = new PADInputModelIFClassHelper(this, padModeParam);
+            PADInputModelIF inputModel = new PADInputModel(this, padModeParam);
             return inputModel;
         }
 
         private InputBaseModelIF getIPadInputModel(AmperometricDetector methodParameters)
         {
             ELCDIPADModeParamsIF ipadModeParam = new ELCDIPADModeParams(methodParameters);
-            IPADInputModelIF inputModel = new IPADInputModelIFClassHelper(this, ipadModeParam);
+            IPADInputModelIF inputModel = new IPADInputModel(this, ipadModeParam);
             return inputModel;
         }
 
@@ -57,12 +57,12 @@ namespace Velvivel.IC.Control.VADetector.Components
         /// <summary>
         /// Reads range, potential and damping directly from the DC parameters on each call.
         /// </summary>
-        private class DCInputModelIFClassHelper : DCInputModelIF
+        private class DCInputModel : DCInputModelIF
         {
             private readonly ELCDModeParamsStmtModel outerInstance;
             private readonly ELCDDCModeParamsIF dcModeParam;
 
-            public DCInputModelIFClassHelper(ELCDModeParamsStmtModel outerInstance, ELCDDCModeParamsIF dcModeParam)
+            public DCInputModel(ELCDModeParamsStmtModel outerInstance, ELCDDCModeParamsIF dcModeParam)
             {
                 this.outerInstance = outerInstance;
                 this.dcModeParam = dcModeParam;
@@ -84,12 +84,12 @@ namespace Velvivel.IC.Control.VADetector.Components
             }
         }
 
-        private class PADInputModelIFClassHelper : PADInputModelIF
+        private class PADInputModel : PADInputModelIF
         {
             private readonly ELCDModeParamsStmtModel outerInstance;
             private readonly ELCDPADModeParamsIF padModeParam;
 
-            public PADInputModelIFClassHelper(ELCDModeParamsStmtModel outerInstance, ELCDPADModeParamsIF padModeParam)
+            public PADInputModel(ELCDModeParamsStmtModel outerInstance, ELCDPADModeParamsIF padModeParam)
             {
                 this.outerInstance = outerInstance;
                 this.padModeParam = padModeParam;
@@ -111,7 +111,7 @@ namespace Velvivel.IC.Control.VADetector.Components
                 List<PADInputStepModelIF> steps = new List<PADInputStepModelIF>();
                 foreach (ELCDPADStepIF padStep in padModeParam.getPadSteps())
                 {
-                    PADInputStepModelIF modelStep = new PADInputStepModelIFClassHelper(padStep);
+                    PADInputStepModelIF modelStep = new PADInputStepModel(padStep);
                     steps.Add(modelStep);
                 }
                 return steps;
@@ -123,11 +123,11 @@ namespace Velvivel.IC.Control.VADetector.Components
             }
         }
 
-        private class PADInputStepModelIFClassHelper : PADInputStepModelIF
+        private class PADInputStepModel : PADInputStepModelIF
         {
             private readonly ELCDPADStepIF padStep;
 
-            public PADInputStepModelIFClassHelper(ELCDPADStepIF padStep)
+            public PADInputStepModel(ELCDPADStepIF padStep)
             {
                 this.padStep = padStep;
             }
@@ -146,12 +146,12 @@ namespace Velvivel.IC.Control.VADetector.Components
             }
         }
 
-        private class IPADInputModelIFClassHelper : IPADInputModelIF
+        private class IPADInputModel : IPADInputModelIF
         {
             private readonly ELCDModeParamsStmtModel outerInstance;
             private readonly ELCDIPADModeParamsIF ipadModeParam;
 
-            public IPADInputModelIFClassHelper(ELCDModeParamsStmtModel outerInstance, ELCDIPADModeParamsIF ipadModeParam)
+            public IPADInputModel(ELCDModeParamsStmtModel outerInstance, ELCDIPADModeParamsIF ipadModeParam)
             {
                 this.outerInstance = outerInstance;
                 this.ipadModeParam = ipadModeParam;
@@ -178,7 +178,7 @@ namespace Velvivel.IC.Control.VADetector.Components
                 List<IPADInputStepModelIF> steps = new List<IPADInputStepModelIF>();
                 foreach (ELCDIPADStepIF ipadStep in ipadModeParam.getIpadSteps())
                 {
-                    IPADInputStepModelIF modelStep = new IPADInputStepModelIFClassHelper(ipadStep);
+                    IPADInputStepModelIF modelStep = new IPADInputStepModel(ipadStep);
                     steps.Add(modelStep);
                 }
                 return steps;
@@ -190,11 +190,11 @@ namespace Velvivel.IC.Control.VADetector.Components
             }
         }
 
-        private class IPADInputStepModelIFClassHelper : IPADInputStepModelIF
+        private class IPADInputStepModel : IPADInputStepModelIF
         {
             private readonly ELCDIPADStepIF ipadStep;
 
-            public IPADInputStepModelIFClassHelper(ELCDIPADStepIF ipadStep)
+            public IPADInputStepModel(ELCDIPADStepIF ipadStep)
             {
                 this.ipadStep = ipadStep;
             }
