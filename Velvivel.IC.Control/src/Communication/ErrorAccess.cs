@@ -173,8 +173,7 @@ namespace Velvivel.IC.Control.Communication
         /// </summary>
         internal static bool HasIndex(int code)
         {
-            bool retVal = (GetIndex(code) != 0x100);
-            return retVal;
+            return (GetIndex(code) != 0x100);
         }
 
         internal static bool IsError(int code)
@@ -222,8 +221,7 @@ namespace Velvivel.IC.Control.Communication
         /// <returns></returns>
         private static int GetDetail(int code)
         {
-            int retVal = code & DETAIL_MASK;
-            return retVal;
+            return code & DETAIL_MASK;
         }
 
         /// <summary>
@@ -233,8 +231,7 @@ namespace Velvivel.IC.Control.Communication
         /// <returns></returns>
         private static int GetGroup(int code)
         {
-            int retVal = (code & GROUP_MASK) >> GROUP_SHIFT;
-            return retVal;
+            return (code & GROUP_MASK) >> GROUP_SHIFT;
         }
 
         /// <summary>
@@ -245,8 +242,7 @@ namespace Velvivel.IC.Control.Communication
         private static int GetIndex(int code)
         {
             // The +1 makes the reported index one-based, so a raw index of 0 is shown as 1.
-            int retVal = ((code & INDEX_MASK) >> INDEX_SHIFT) + 1;
-            return retVal;
+            return ((code & INDEX_MASK) >> INDEX_SHIFT) + 1;
         }
 
         /// <summary>
@@ -258,8 +254,7 @@ namespace Velvivel.IC.Control.Communication
         {
             // The cast to int happens before the shift. For a positive int code the type is 0..7,
             // and the shift acts on the masked int value.
-            int retVal = (int)(code & TYPE_MASK) >> TYPE_SHIFT;
-            return retVal;
+            return (int)(code & TYPE_MASK) >> TYPE_SHIFT;
         }
 
     }
