@@ -9,8 +9,7 @@ namespace Velvivel.IC.Control.VADetector.Components
         /// </summary>
         public USBServiceSystemIF getProtocol(string deviceId)
         {
-            USBServiceSystemIF retVal = null;
-            return retVal;
+            return null;
         }
     }
 }

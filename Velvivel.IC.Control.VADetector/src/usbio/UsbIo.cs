@@ -772,8 +772,7 @@ namespace Velvivel.IC.Control.VADetector.usbio
 				return -USBIO_ERR_INVALID_PARAMETER;
 
 			byte[] data = devParam.BuildByteArray();
-			int sc = SetDeviceParameters(M_HANDLE, data);
-			return sc;
+			return SetDeviceParameters(M_HANDLE, data);
 		}
 
 		public int GetDriverInfo(UsbioDriverInfo driverInfo)
