@@ -2,12 +2,12 @@ namespace Velvivel.IC.Control.VADetector.Components
 {
     public class DecimalFormat
     {
-        private string patern;
+        private string pattern;
         private char decimalSep;
 
-        public void applyPattern(string patern)
+        public void applyPattern(string pattern)
         {
-            this.patern = patern;
+            this.pattern = pattern;
         }
 
         /// <summary>
@@ -16,7 +16,7 @@ namespace Velvivel.IC.Control.VADetector.Components
         /// </summary>
         public string format(double value)
         {
-            return string.Format(this.patern, value);
+            return string.Format(this.pattern, value);
         }
 
         public void setDecimalFormatSymbols(char decimalSep)

@@ -426,8 +426,8 @@ namespace Velvivel.IC.Control.VADetector.Components
         {
             int hours = waitTimeInSeconds / 3600;
             int minutes = (waitTimeInSeconds % 3600) / 60;
-            int seeconds = waitTimeInSeconds % 60;
-            return formatInt(hours, 2) + ":" + formatInt(minutes, 2) + ":" + formatInt(seeconds, 2);
+            int seconds = waitTimeInSeconds % 60;
+            return formatInt(hours, 2) + ":" + formatInt(minutes, 2) + ":" + formatInt(seconds, 2);
         }
 
         /// <summary>

@@ -8,16 +8,16 @@ namespace Velvivel.IC.Control.VADetector.Components
     /// </summary>
     public class SimpleDateFormat
     {
-        private string patern;
+        private string pattern;
 
-        public void applyPattern(String patern)
+        public void applyPattern(String pattern)
         {
-            this.patern = patern;
+            this.pattern = pattern;
         }
 
         public String format(DateTime date)
         {
-            return date.ToString(patern);
+            return date.ToString(pattern);
         }
 
         /// <summary>
