@@ -2886,10 +2886,10 @@ namespace Velvivel.IC.Control.ReferenceDevices
 
                 // A number's invariant string is never empty, so these length and diameter
                 // commands are always added.
-                string innerDiameterStr = methodDosino.TubingDosingPort1.Length.ToString(CultureInfo.InvariantCulture);
-                if (!string.IsNullOrEmpty(innerDiameterStr))
+                string dosingPort1LengthStr = methodDosino.TubingDosingPort1.Length.ToString(CultureInfo.InvariantCulture);
+                if (!string.IsNullOrEmpty(dosingPort1LengthStr))
                 {
-                    setType = GetSetType(ref innerDiameterStr);
+                    setType = GetSetType(ref dosingPort1LengthStr);
                     ID = 302;
                     packet.Commands.Add(
                         CommonDecl.CreateCommand(
@@ -2901,14 +2901,14 @@ namespace Velvivel.IC.Control.ReferenceDevices
                             setType,
                             type,
                             itemType,
-                            innerDiameterStr,
+                            dosingPort1LengthStr,
                             string.Empty));
                 }
 
-                string innerDiameterStr1 = methodDosino.TubingDosingPort1.Diameter.ToString(CultureInfo.InvariantCulture);
-                if (!string.IsNullOrEmpty(innerDiameterStr1))
+                string dosingPort1DiameterStr = methodDosino.TubingDosingPort1.Diameter.ToString(CultureInfo.InvariantCulture);
+                if (!string.IsNullOrEmpty(dosingPort1DiameterStr))
                 {
-                    setType = GetSetType(ref innerDiameterStr1);
+                    setType = GetSetType(ref dosingPort1DiameterStr);
                     ID = 301;
                     packet.Commands.Add(
                         CommonDecl.CreateCommand(
@@ -2920,7 +2920,7 @@ namespace Velvivel.IC.Control.ReferenceDevices
                             setType,
                             type,
                             itemType,
-                            innerDiameterStr1,
+                            dosingPort1DiameterStr,
                             string.Empty));
                 }
 
@@ -2944,10 +2944,10 @@ namespace Velvivel.IC.Control.ReferenceDevices
                             string.Empty));
                 }
 
-                string innerDiameterStr2 = methodDosino.TubingDosingPort2.Length.ToString(CultureInfo.InvariantCulture);
-                if (!string.IsNullOrEmpty(innerDiameterStr2))
+                string dosingPort2LengthStr = methodDosino.TubingDosingPort2.Length.ToString(CultureInfo.InvariantCulture);
+                if (!string.IsNullOrEmpty(dosingPort2LengthStr))
                 {
-                    setType = GetSetType(ref innerDiameterStr2);
+                    setType = GetSetType(ref dosingPort2LengthStr);
                     ID = 402;
                     packet.Commands.Add(
                         CommonDecl.CreateCommand(
@@ -2959,14 +2959,14 @@ namespace Velvivel.IC.Control.ReferenceDevices
                             setType,
                             type,
                             itemType,
-                            innerDiameterStr2,
+                            dosingPort2LengthStr,
                             string.Empty));
                 }
 
-                string innerDiameterStr3 = methodDosino.TubingDosingPort2.Diameter.ToString(CultureInfo.InvariantCulture);
-                if (!string.IsNullOrEmpty(innerDiameterStr3))
+                string dosingPort2DiameterStr = methodDosino.TubingDosingPort2.Diameter.ToString(CultureInfo.InvariantCulture);
+                if (!string.IsNullOrEmpty(dosingPort2DiameterStr))
                 {
-                    setType = GetSetType(ref innerDiameterStr3);
+                    setType = GetSetType(ref dosingPort2DiameterStr);
                     ID = 401;
                     packet.Commands.Add(
                         CommonDecl.CreateCommand(
@@ -2978,7 +2978,7 @@ namespace Velvivel.IC.Control.ReferenceDevices
                             setType,
                             type,
                             itemType,
-                            innerDiameterStr3,
+                            dosingPort2DiameterStr,
                             string.Empty));
                 }
 
@@ -3001,10 +3001,10 @@ namespace Velvivel.IC.Control.ReferenceDevices
                             string.Empty));
                 }
 
-                string innerDiameterStr4 = methodDosino.TubingFillPort.Length.ToString(CultureInfo.InvariantCulture);
-                if (!string.IsNullOrEmpty(innerDiameterStr4))
+                string fillPortLengthStr = methodDosino.TubingFillPort.Length.ToString(CultureInfo.InvariantCulture);
+                if (!string.IsNullOrEmpty(fillPortLengthStr))
                 {
-                    setType = GetSetType(ref innerDiameterStr4);
+                    setType = GetSetType(ref fillPortLengthStr);
                     ID = 602;
                     packet.Commands.Add(
                         CommonDecl.CreateCommand(
@@ -3016,14 +3016,14 @@ namespace Velvivel.IC.Control.ReferenceDevices
                             setType,
                             type,
                             itemType,
-                            innerDiameterStr4,
+                            fillPortLengthStr,
                             string.Empty));
                 }
 
-                string innerDiameterStr5 = methodDosino.TubingFillPort.Diameter.ToString(CultureInfo.InvariantCulture);
-                if (!string.IsNullOrEmpty(innerDiameterStr5))
+                string fillPortDiameterStr = methodDosino.TubingFillPort.Diameter.ToString(CultureInfo.InvariantCulture);
+                if (!string.IsNullOrEmpty(fillPortDiameterStr))
                 {
-                    setType = GetSetType(ref innerDiameterStr5);
+                    setType = GetSetType(ref fillPortDiameterStr);
                     ID = 601;
                     packet.Commands.Add(
                         CommonDecl.CreateCommand(
@@ -3035,7 +3035,7 @@ namespace Velvivel.IC.Control.ReferenceDevices
                             setType,
                             type,
                             itemType,
-                            innerDiameterStr5,
+                            fillPortDiameterStr,
                             string.Empty));
                 }
 
@@ -3058,10 +3058,10 @@ namespace Velvivel.IC.Control.ReferenceDevices
                             string.Empty));
                 }
 
-                string innerDiameterStr6 = methodDosino.TubingSpecialPort.Length.ToString(CultureInfo.InvariantCulture);
-                if (!string.IsNullOrEmpty(innerDiameterStr6))
+                string specialPortLengthStr = methodDosino.TubingSpecialPort.Length.ToString(CultureInfo.InvariantCulture);
+                if (!string.IsNullOrEmpty(specialPortLengthStr))
                 {
-                    setType = GetSetType(ref innerDiameterStr6);
+                    setType = GetSetType(ref specialPortLengthStr);
                     ID = 502;
                     packet.Commands.Add(
                         CommonDecl.CreateCommand(
@@ -3073,14 +3073,14 @@ namespace Velvivel.IC.Control.ReferenceDevices
                             setType,
                             type,
                             itemType,
-                            innerDiameterStr6,
+                            specialPortLengthStr,
                             string.Empty));
                 }
 
-                string innerDiameterStr7 = methodDosino.TubingSpecialPort.Diameter.ToString(CultureInfo.InvariantCulture);
-                if (!string.IsNullOrEmpty(innerDiameterStr7))
+                string specialPortDiameterStr = methodDosino.TubingSpecialPort.Diameter.ToString(CultureInfo.InvariantCulture);
+                if (!string.IsNullOrEmpty(specialPortDiameterStr))
                 {
-                    setType = GetSetType(ref innerDiameterStr7);
+                    setType = GetSetType(ref specialPortDiameterStr);
                     ID = 501;
                     packet.Commands.Add(
                         CommonDecl.CreateCommand(
@@ -3092,7 +3092,7 @@ namespace Velvivel.IC.Control.ReferenceDevices
                             setType,
                             type,
                             itemType,
-                            innerDiameterStr7,
+                            specialPortDiameterStr,
                             string.Empty));
                 }
 
