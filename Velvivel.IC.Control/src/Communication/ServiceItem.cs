@@ -125,12 +125,12 @@ namespace Velvivel.IC.Control.Communication
         private string ConvertFloatToHex(float value)
         {
             string retVal = string.Empty;
-            byte[] buffer1 = BitConverter.GetBytes(value);
+            byte[] bytes = BitConverter.GetBytes(value);
             // BitConverter returns bytes in machine order. Reading them backwards gives big-endian
             // only on a little-endian host.
-            for (int i = buffer1.Length - 1; i >= 0; i--)
+            for (int i = bytes.Length - 1; i >= 0; i--)
             {
-                string sHex = IntToHex(buffer1[i]);
+                string sHex = IntToHex(bytes[i]);
                 if (sHex.Length == 1)
                     retVal += "0";
                 retVal += sHex;
