@@ -128,8 +128,8 @@ namespace Velvivel.IC.Control.VADetector.mireria.device.mdevices
 				{
 					long count = mDin.BaseStream.Length - mDin.BaseStream.Position;
 					long lpos = mDin.BaseStream.Position;
-					long avail2 = mDin.BaseStream.Seek(count, SeekOrigin.Current);
-					long numSkipped = avail2 - lpos;
+					long newPosition = mDin.BaseStream.Seek(count, SeekOrigin.Current);
+					long numSkipped = newPosition - lpos;
 				}
 			}
 			catch (System.Exception e)
@@ -267,8 +267,8 @@ namespace Velvivel.IC.Control.VADetector.mireria.device.mdevices
 				if (avail > 0)
 				{
 					long lpos = mDin.BaseStream.Position;
-					long avail2 = mDin.BaseStream.Seek(avail, SeekOrigin.Current);
-					long numSkipped = avail2 - lpos;
+					long newPosition = mDin.BaseStream.Seek(avail, SeekOrigin.Current);
+					long numSkipped = newPosition - lpos;
 					// not very pretty, but eats the stuff faster than a for loop
 				}
 				DataOutputStream.Flush();
@@ -775,13 +775,13 @@ namespace Velvivel.IC.Control.VADetector.mireria.device.mdevices
 				DataOutputStream.Write(QUERY_USTRING_ANSWER);
 				// string query
 				SkipAndFlush();
-				int h = mDin.ReadInt32();
-				int id2 = mDin.ReadInt32();
+				int replyHead = mDin.ReadInt32();
+				int replyNid = mDin.ReadInt32();
 				ReadIndex(index);
 				short cmd = mDin.ReadInt16();
 				// A reply for another head or node means the answer is out of step, and
 				// ServiceException 7 is thrown.
-				if (h != mHead || id2 != nid)
+				if (replyHead != mHead || replyNid != nid)
 				{
 					// calculate head address with only available parts
 					ThrowSE(7);
@@ -830,11 +830,11 @@ namespace Velvivel.IC.Control.VADetector.mireria.device.mdevices
 				DataOutputStream.Write(QUERY);
 				// query current value
 				SkipAndFlush();
-				int h = mDin.ReadInt32();
-				int id2 = mDin.ReadInt32();
+				int replyHead = mDin.ReadInt32();
+				int replyNid = mDin.ReadInt32();
 				ReadIndex(index);
 				short cmd = mDin.ReadInt16();
-				if (h != mHead || id2 != nid)
+				if (replyHead != mHead || replyNid != nid)
 				{
 					// calculate head address with only available parts
 					ThrowSE(7);
@@ -874,11 +874,11 @@ namespace Velvivel.IC.Control.VADetector.mireria.device.mdevices
 				DataOutputStream.Write(QUERY);
 				// query current value
 				SkipAndFlush();
-				int h = mDin.ReadInt32();
-				int id2 = mDin.ReadInt32();
+				int replyHead = mDin.ReadInt32();
+				int replyNid = mDin.ReadInt32();
 				ReadIndex(index);
 				short cmd = mDin.ReadInt16();
-				if (h != mHead || id2 != nid)
+				if (replyHead != mHead || replyNid != nid)
 				{
 					// calculate head address with only available parts
 					ThrowSE(7);
@@ -913,11 +913,11 @@ namespace Velvivel.IC.Control.VADetector.mireria.device.mdevices
 				DataOutputStream.Write(QUERY);
 				// query current value
 				SkipAndFlush();
-				int h = mDin.ReadInt32();
-				int id2 = mDin.ReadInt32();
+				int replyHead = mDin.ReadInt32();
+				int replyNid = mDin.ReadInt32();
 				ReadIndex(index);
 				result = mDin.ReadInt16();
-				if (h != mHead || id2 != nid)
+				if (replyHead != mHead || replyNid != nid)
 				{
 					// calculate head address with only available parts
 					ThrowSE(7);
