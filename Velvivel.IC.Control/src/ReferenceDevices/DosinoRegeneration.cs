@@ -14,7 +14,7 @@ namespace Velvivel.IC.Control.ReferenceDevices
         private const int PORT_ENDPOS = 1;
         private const int SLEEPTIME_WATCHREGENERATION = 1000;
         
-        private readonly object lockBackgroundnWorkerObject = new object();
+        private readonly object lockBackgroundWorkerObject = new object();
 
         private DosingSolution currentSolution;
         private int currentSolutionIndex = 0;
@@ -322,7 +322,7 @@ namespace Velvivel.IC.Control.ReferenceDevices
 
             try
             {
-                lock (lockBackgroundnWorkerObject)
+                lock (lockBackgroundWorkerObject)
                 {
                     if (backgroundWorker == null)
                     {
