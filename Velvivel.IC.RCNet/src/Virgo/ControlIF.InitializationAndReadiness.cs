@@ -346,7 +346,6 @@ namespace Velvivel.IC.RCNet.Virgo
           aborted = false;
           isDeviceRunTimeSet = false;
 
-          //#23458
           this.currentSampleInjectionType = null;
           this.nextSampleInjectionType = null;
           useInternalInjectionSource = false;
@@ -370,7 +369,6 @@ namespace Velvivel.IC.RCNet.Virgo
           {
             foreach (Channel channel in this.chromTraceChannels)
             {
-              //#14452
               if (channel != null)
               {
                 // Channel slots may be null, so empty slots are skipped instead of reset.
@@ -384,7 +382,6 @@ namespace Velvivel.IC.RCNet.Virgo
           {
             foreach (Channel channel in this.auxTraceChannels)
             {
-              //#14452
               if (channel != null)
               {
                 channel.Reset();
@@ -470,7 +467,6 @@ namespace Velvivel.IC.RCNet.Virgo
     {
       Debug.Log(Debug.Information, string.Empty);
 
-      //#14987
       bool result;
       lock (DataObjectLock)
       {
@@ -681,7 +677,6 @@ namespace Velvivel.IC.RCNet.Virgo
           RaiseLogError(ELogErrorCodes.eLogWarningMessage, errorMsg, errorMsg);
         }
 
-        // #23458
         if (injectInfo.Injectors[0].Injection != null)
         {
           Debug.Log(Debug.Information, string.Format("Current Injection: InjectorTypeID={0}, InjectionVial={1}, InjectionVolume={2}, OnSampleIDMismatch={3}, SampleID={4}, VolumeSpecified={5}",
@@ -702,7 +697,7 @@ namespace Velvivel.IC.RCNet.Virgo
             // see Sample Editor!
             currentSampleInjectionType.InjectionVolume = currentSampleInjectionType.InjectionVolume / 1000;
 
-            // #24355 "Internal Source" check :
+            // "Internal Source" check :
             // AutoSampler/Syringe (end users) are using INTERNAL for wet injection!
             useInternalInjectionSource = injectInfo.Injectors[0].InjectorTypeID == configDataObject.InjectorID;
 

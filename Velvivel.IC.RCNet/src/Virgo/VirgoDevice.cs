@@ -20,7 +20,7 @@ namespace Velvivel.IC.RCNet.Virgo
 	public class VirgoDevice : IDisposable, IDevice
 	{
 		private const byte DataPipeAddress = 0x82;
-        private const int DataPipeBufferSize = 512; // increased from 64, MAK 1052
+        private const int DataPipeBufferSize = 512; // increased from 64
 	    private const string VelvivelRegistryKeyString = @"Software\Waters\Empower\VelvivelIC";
 		private const byte ResponsePipeAddress = 0x84;
 		private const int StopSyncWritingDelay = 100;
@@ -30,8 +30,7 @@ namespace Velvivel.IC.RCNet.Virgo
         private const int WriteCompletedTimeout = 1000;
 		private const byte WritePipeAddress = 0x03;
         private const int WritePipeBufSize = 512;
-        private const int ResponsePipeTimeout = 200; // Response from device within 200 ms WAC-565
-	    //[MAK1082 RemoveINFResources]
+        private const int ResponsePipeTimeout = 200; // Response from device within 200 ms
 	    internal const long GLOBAL_MASK = 0xF0000000;
         internal const int GLOBAL_SHIFT = 28;
 
@@ -59,13 +58,12 @@ namespace Velvivel.IC.RCNet.Virgo
         //-----------------------------------------------------------------------------
         private readonly ManualResetEvent isDeviceAcquired = new ManualResetEvent(false);
         private readonly ManualResetEvent isDeviceOpened = new ManualResetEvent(false);
-        //MAK1212
         private readonly AutoResetEvent responsePipeCompleteAutoResetEvent = new AutoResetEvent(false);
         private readonly List<string> responsesList = new List<string>();
         //------------------------------------------------------------------------
         private readonly ManualResetEvent startWritingWasCalled = new ManualResetEvent(false);
         private readonly AutoResetEvent writeCompletedAutoResetEvent = new AutoResetEvent(false);
-	    private int cachedResponsePipeBufferSize = 512;   // MAK 1081 256;  //512; // MAK 487 -- 128;
+	    private int cachedResponsePipeBufferSize = 512;   // earlier values: 256, 512, 128
 
         //-----------------------------------------------------------------------------
         //|   externals
@@ -267,7 +265,7 @@ namespace Velvivel.IC.RCNet.Virgo
 
         #endregion
 
-        // MAK 327 - local buffer size is currently 256; 
+        // local buffer size is currently 256; 
         //           we need a bigger buffer to retrieve more of the chrom buffer.
         internal int ResponsePipeBufferSize
         {
@@ -275,7 +273,7 @@ namespace Velvivel.IC.RCNet.Virgo
             // result is also cached, because OnResponsePipeReadComplete sizes its buffer from the
             // cached field. A value not stored as a DWORD makes the cast throw.
             private get {
-                var resPipeBufferSz = WritePipeBufSize; // was 256;  // MAK1080
+                var resPipeBufferSz = WritePipeBufSize; // was 256;
             RegistryKey registryKey = null;
             try
             {
@@ -317,7 +315,7 @@ namespace Velvivel.IC.RCNet.Virgo
             }
         }
 
-        // MAK 327.2 - we need to let the user decide how many response buffers to allocate.
+        // we need to let the user decide how many response buffers to allocate.
         internal int ResponsePipeNumberOfBuffers
         {
             private get {
@@ -368,15 +366,15 @@ namespace Velvivel.IC.RCNet.Virgo
         public void Dispose()
         {
             writeCompletedAutoResetEvent.Set();
-            responsePipeCompleteAutoResetEvent.Set(); // MAK1087
+            responsePipeCompleteAutoResetEvent.Set();
             DisposeDevice();
             startWritingWasCalled.Set();
 
             startWritingWasCalled.Dispose();
             writeCompletedAutoResetEvent.Dispose();
             responsePipeCompleteAutoResetEvent.Dispose();
-	        isDeviceAcquired.Dispose();// MAK1076
-            isDeviceOpened.Dispose();  // MAK1076
+	        isDeviceAcquired.Dispose();
+            isDeviceOpened.Dispose();
         }
 
         #region Event Declarations
@@ -466,7 +464,7 @@ namespace Velvivel.IC.RCNet.Virgo
                     // Stopping first resets startWritingWasCalled, so StartWriting below really
                     // restarts the pipe instead of returning the cached true.
                     StopWriting();
-                    // MAK 327.1 - use constant maximum size to be sure that it is the size of the device buffer
+                    // use constant maximum size to be sure that it is the size of the device buffer
                     if (StartWriting(WritePipeBufSize) && byteArray.Length > 0)
                     {
                         int count;
@@ -506,7 +504,7 @@ namespace Velvivel.IC.RCNet.Virgo
                 if (usbIOWritePipe != null)
                 {
                     StopWriting();
-                    // MAK 327.1 - use constant maximum size to be sure that it is the size of the device buffer
+                    // use constant maximum size to be sure that it is the size of the device buffer
                     if (StartWriting(WritePipeBufSize) && byteArray.Length > 0)
                     {
                         int count;
@@ -649,7 +647,7 @@ namespace Velvivel.IC.RCNet.Virgo
             }
         }
 
-        // MAK487 - individually implementation of this command
+        // individually implementation of this command
         private bool WaitForIdle(out string errorMessage)
         {
             // Polls the system status until the global state bits read 1. The loop also ends at
@@ -659,7 +657,7 @@ namespace Velvivel.IC.RCNet.Virgo
             var result = true;
             errorMessage = String.Empty;
             var systemState = 0;
-            // MAK 327.1 - use constant maximum size to be sure that it is the size of the device buffer
+            // use constant maximum size to be sure that it is the size of the device buffer
             var watchdog = 300; // defines timeout, 300 * 400 ms = 120 seconds
             if (StartWriting(WritePipeBufSize))
             {
@@ -708,7 +706,6 @@ namespace Velvivel.IC.RCNet.Virgo
             return result;
         }
 
-        //[MAK1082 RemoveINFResources]
         // Calculate state bit for system
         private static int CalculateSystemStateValue(string value)
         {
@@ -741,12 +738,12 @@ namespace Velvivel.IC.RCNet.Virgo
         {
             var result = true;
             var deviceId = 1;
-            // MAK 327.1 - use constant maximum size to be sure that it is the size of the device buffer
+            // use constant maximum size to be sure that it is the size of the device buffer
             if (StartWriting(WritePipeBufSize))
             {
                 for (int msbPortIndex = 0; msbPortIndex < 2; msbPortIndex++)
                 {
-                    // MAC1052 - first check whether there is a dosing unit ...
+                    // first check whether there is a dosing unit ...
                     bool dosinoFound = false;
                     #region Dosino
 
@@ -778,7 +775,7 @@ namespace Velvivel.IC.RCNet.Virgo
                                             responsesList.Clear();
                                             if (!liveInstrumentConfiguration.MsbDevices.Exists((msb) => msb.Index == msbPortIndex))
                                             {
-                                                // MAK 327.1 - FromMAK487 - the respective MSB port needs to be assigned as the index.
+                                                // the respective MSB port needs to be assigned as the index.
                                                 liveInstrumentConfiguration.MsbDevices.Add(new InstrumentMsbDevice
                                                 {
                                                     Index = msbPortIndex,
@@ -820,7 +817,7 @@ namespace Velvivel.IC.RCNet.Virgo
                             responsesList.Clear();
                             if (!liveInstrumentConfiguration.MsbDevices.Exists((msb) => msb.Index == msbPortIndex))
                             {
-                                // MAK 327.1 - FromMAK487 - the respective MSB port needs to be assigned as the index.
+                                // the respective MSB port needs to be assigned as the index.
                                 liveInstrumentConfiguration.MsbDevices.Add(new InstrumentMsbDevice
                                 {
                                     Index = msbPortIndex,
@@ -858,10 +855,10 @@ namespace Velvivel.IC.RCNet.Virgo
         private bool AddDetectors(Instrument liveInstrumentConfiguration)
         {
             var result = true;
-            // MAK 327.1 - use constant maximum size to be sure that it is the size of the device buffer
+            // use constant maximum size to be sure that it is the size of the device buffer
             if (StartWriting(WritePipeBufSize))
             {
-                // MAK 327.1 - FromMAK487 - remove incremental counter concept.
+                // remove incremental counter concept.
                 for (var index = 0; index < 2; index++)
                 {
                     // It is not allow to  send more commands than the response pipe is set to be able to store.
@@ -991,7 +988,7 @@ namespace Velvivel.IC.RCNet.Virgo
         {
             var result = true;
             var deviceId = 0;
-            // MAK 327.1 - use constant maximum size to be sure that it is the size of the device buffer
+            // use constant maximum size to be sure that it is the size of the device buffer
             if (StartWriting(WritePipeBufSize))
             {
                 for (int pumpIndex = 0; pumpIndex < 4; pumpIndex++)
@@ -1028,7 +1025,7 @@ namespace Velvivel.IC.RCNet.Virgo
                                             // This running counter is the fallback index. It is
                                             // used when the Msb.Pos query gives no reply.
                                             var index = deviceId++;
-                                            //fork from MAK 487 FW 3.0.0.X
+                                            // for FW 3.0.0.X
                                             WriteData(string.Format("1.IC.Pump.{0}.Ident.Msb.Pos=$Q", pumpIndex));
                                             if (responsePipeCompleteAutoResetEvent.WaitOne(ResponsePipeTimeout))
                                             {
@@ -1098,7 +1095,7 @@ namespace Velvivel.IC.RCNet.Virgo
                                                                                                     extensionModuleSerial))
                                         {
                                             var index = deviceId++;
-                                            //fork from MAK 487 FW 3.0.0.X
+                                            // for FW 3.0.0.X
                                             WriteData(string.Format("1.IC.PerPump.{0}.Ident.Msb.Pos=$Q", pumpIndex));
                                             if (responsePipeCompleteAutoResetEvent.WaitOne(ResponsePipeTimeout))
                                             {
@@ -1153,7 +1150,7 @@ namespace Velvivel.IC.RCNet.Virgo
             return result;
         }
 
-        //[MAK487] added this variation of the command to handle large responses that could exceed 256 bytes
+        // added this variation of the command to handle large responses that could exceed 256 bytes
         // Added a callback mechanism
         private void DataPipeReadComplete(object sender)
         {
@@ -1190,7 +1187,7 @@ namespace Velvivel.IC.RCNet.Virgo
         private void DisposeDevice()
         {
 
-            //CAS-6267: let the instrument clean up the resources by itselfs. otherwise the device seems to have some timeout issues after a lot of cycles.
+            // let the instrument clean up the resources by itselfs. otherwise the device seems to have some timeout issues after a lot of cycles.
             if (Environment.OSVersion.Platform == PlatformID.Win32NT) SafeNativeMethods.CoFreeUnusedLibraries();
 
             if (usbIODataPipe != null)
@@ -1223,7 +1220,7 @@ namespace Velvivel.IC.RCNet.Virgo
         {
             firmwareReplyType = String.Empty;
             // just start a little reading from the device
-            // MAK 327.1 - use constant maximum size to be sure that it is the size of the device buffer
+            // use constant maximum size to be sure that it is the size of the device buffer
             if (StartWriting(WritePipeBufSize))
             {
                 // It is not allow to  send more commands than the response pipe is set to be able to store.
@@ -1359,7 +1356,7 @@ namespace Velvivel.IC.RCNet.Virgo
             try
             {
                 writeCompletedAutoResetEvent.Set();
-                Thread.Sleep(50); // MAK 487 reduced from 100
+                Thread.Sleep(50); // reduced from 100
             }
             catch (Exception e)
             {
@@ -1382,7 +1379,6 @@ namespace Velvivel.IC.RCNet.Virgo
                     // for example cut off: 0.0.112.5=syrphus[3] =>
                     response = response.Substring(0, idx);
                     // take the value from the left.right pair
-                    // MAC 1033
                     string[] index = response.Split(new char[] { '=' });
                     if (index.Length > 1)
                     {
@@ -1409,7 +1405,6 @@ namespace Velvivel.IC.RCNet.Virgo
             }
         }
 
-        // [MAK487] 
         private void RaiseDataPipeReadComplete(byte[] buffer, int count)
         {
             if (DataPipeReadCompleteEvent != null)
@@ -1418,7 +1413,6 @@ namespace Velvivel.IC.RCNet.Virgo
             }
         }
 
-        // [MAK487]
         private void RaiseResponsePipeReadComplete(byte[] buffer, int count)
         {
             // Parsing runs first, so responsesList is already updated when subscribers are called.
@@ -1429,7 +1423,6 @@ namespace Velvivel.IC.RCNet.Virgo
             }
         }
 
-        //[MAK1052]
         private void ReleaseAndCloseDevice()
         {
             if (isDeviceAcquired.WaitOne(0))
@@ -1442,7 +1435,7 @@ namespace Velvivel.IC.RCNet.Virgo
             if (isDeviceOpened.WaitOne(0))
             {
                 usbIOInterface.CloseDevice();
-                isDeviceOpened.Reset(); // MAK1087
+                isDeviceOpened.Reset();
                 Debug.Log(1, "usbIOInterface.CloseDevice succeeded");
             }
         }
@@ -1458,7 +1451,7 @@ namespace Velvivel.IC.RCNet.Virgo
                 // NOT thread safe!
                 if (usbIOWritePipe != null)
                 {
-                    // MAK1080 - HIGH PRIORY to make sure we are not NULL
+                    // HIGH PRIORY to make sure we are not NULL
                     usbIOWritePipe.StartWriting(/* frame size*/ bufferSize, 2, 5, 1, out error);
                 }
                 if (error == 0)
