@@ -211,14 +211,14 @@ namespace Velvivel.IC.RCNet.Virgo
         {
             Debug.Log(1, string.Empty);
             var inSequence = IsInSequencePhase();
-            var temp = BasicState;
+            var currentState = BasicState;
             // Direct commands need all four conditions at once: connected, outside a sequence, run
             // state Idle and ready state Ready. A device in PostRun is refused even when it is
             // ready.
-            var retVal = (temp.ConnectionState == EDeviceConnectionStates.Connected) &&
+            var retVal = (currentState.ConnectionState == EDeviceConnectionStates.Connected) &&
                          !inSequence &&
-                         (temp.RunState == EDeviceRunStates.eRIdle) &&
-                         (temp.ReadyState == EDeviceReadyStates.eReady);
+                         (currentState.RunState == EDeviceRunStates.eRIdle) &&
+                         (currentState.ReadyState == EDeviceReadyStates.eReady);
             Debug.Log(1, string.Format("{0}", retVal));
             return retVal;
         }
@@ -586,13 +586,13 @@ namespace Velvivel.IC.RCNet.Virgo
         private void RaiseSetDeviceConnectionState(EDeviceConnectionStates state)
         {
             Debug.Log(1, $"state={state}");
-            var temp = BasicState;
+            var currentState = BasicState;
             // BasicState is read once, and the compare happens without basicStateLock. Two threads
             // setting the same new state at once can therefore both get past this check and both
             // raise the event.
-            if (temp.ConnectionState == state)
+            if (currentState.ConnectionState == state)
                 return;
-            var message = $"Raise SetDeviceConnectionState (DeviceNum={DeviceNum}, Old State = {temp.ConnectionState}, New State = {state})";
+            var message = $"Raise SetDeviceConnectionState (DeviceNum={DeviceNum}, Old State = {currentState.ConnectionState}, New State = {state})";
             Debug.Log(1, message);
             Trace.WriteLine(message);
             lock (basicStateLock) basicState.ConnectionState = state;
@@ -607,10 +607,10 @@ namespace Velvivel.IC.RCNet.Virgo
         /// <param name="state">The state.</param>
         private void RaiseSetDeviceErrorState(EDeviceErrorStates state)
         {
-            var temp = BasicState;
-            if (temp.ErrorState == state)
+            var currentState = BasicState;
+            if (currentState.ErrorState == state)
                 return;
-            var message = $"Raise SetDeviceErrorState (DeviceNum={DeviceNum}, Old State = {temp.ErrorState}, New State = {state})";
+            var message = $"Raise SetDeviceErrorState (DeviceNum={DeviceNum}, Old State = {currentState.ErrorState}, New State = {state})";
             Debug.Log(1, message);
             Trace.WriteLine(message);
             lock (basicStateLock) basicState.ErrorState = state;
@@ -638,11 +638,11 @@ namespace Velvivel.IC.RCNet.Virgo
         /// <param name="state">The state.</param>
         private void RaiseSetDeviceReadyState(EDeviceReadyStates state)
         {
-            var temp = BasicState;
-            if (temp.ReadyState == state)
+            var currentState = BasicState;
+            if (currentState.ReadyState == state)
                 return;
             var message = string.Format("Raise SetDeviceReadyState (DeviceNum={0}, Old State = {1}, New State = {2})",
-                DeviceNum, temp.ReadyState, state);
+                DeviceNum, currentState.ReadyState, state);
             Debug.Log(1, message);
             Trace.WriteLine(message);
             lock (basicStateLock) basicState.ReadyState = state;
@@ -655,11 +655,11 @@ namespace Velvivel.IC.RCNet.Virgo
         /// <param name="state">The state.</param>
         private void RaiseSetDeviceRunState(EDeviceRunStates state)
         {
-            var temp = BasicState;
-            if (temp.RunState == state)
+            var currentState = BasicState;
+            if (currentState.RunState == state)
                 return;
             var message = string.Format("Raise SetDeviceRunState (DeviceNum={0}, Old State = {1}, New State = {2})",
-                DeviceNum, temp.RunState, state);
+                DeviceNum, currentState.RunState, state);
             Debug.Log(1, message);
             Trace.WriteLine(message);
             lock (basicStateLock) basicState.RunState = state;

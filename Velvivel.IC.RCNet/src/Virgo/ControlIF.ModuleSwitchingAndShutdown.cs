@@ -100,16 +100,16 @@ namespace Velvivel.IC.RCNet.Virgo {
         /// float, value/6f cannot throw, so the catch only keeps the 0.0 default.
         /// </summary>
         private double SecToMin(int value) {
-            double ret = 0.0;
+            double minutes = 0.0;
             try
             {
                 // convert sec to min
-                ret = Math.Floor(value/6f)/10;
+                minutes = Math.Floor(value/6f)/10;
             }
             catch (Exception ex) {
                 Debug.LogErrorFormat(Debug.Level.Debug, "{0}", ex);
             }
-            return ret;
+            return minutes;
         }
 
         private void SendConfigSettings()

@@ -413,9 +413,9 @@ namespace Velvivel.IC.RCNet.Virgo
                 }
                 else
                 {
-                    foreach (string str in errorMessages)
+                    foreach (string errorMessage in errorMessages)
                     {
-                        Debug.LogError(Debug.ControlLevel, "Connection failed: " + str);
+                        Debug.LogError(Debug.ControlLevel, "Connection failed: " + errorMessage);
                     }
                 }
 
@@ -744,12 +744,12 @@ namespace Velvivel.IC.RCNet.Virgo
 
                 if (valueType == ItemValueType.Float)
                 {
-                    float value2;
+                    float parsedValue;
                     // The value goes through its string form, so both a boxed float and a boxed
                     // double parse. A parse failure leaves the result at 0.
-                    if (float.TryParse(Misc.ReplaceDecimalPoint(value.ToString().Replace(',', '.')), out value2))
+                    if (float.TryParse(Misc.ReplaceDecimalPoint(value.ToString().Replace(',', '.')), out parsedValue))
                     {
-                        result = value2;
+                        result = parsedValue;
                     }
                     else
                     {

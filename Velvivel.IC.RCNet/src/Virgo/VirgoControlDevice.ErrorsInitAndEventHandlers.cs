@@ -168,12 +168,12 @@ namespace Velvivel.IC.RCNet.Virgo
                         break;
                 }
 
-                string msg = string.Format("An error occurred in {0} module of the IC (index {1})", type, moduleIndex);
-                string msg1 = string.Format("An error occurred in {0} module of the IC (index: {1}, property: {2})", type, moduleIndex, property);
+                string shortMessage = string.Format("An error occurred in {0} module of the IC (index {1})", type, moduleIndex);
+                string messageWithProperty = string.Format("An error occurred in {0} module of the IC (index: {1}, property: {2})", type, moduleIndex, property);
                 // A leak always gives the fixed leak text, whatever the module type. Otherwise a
                 // known property gives the short message, and an unknown one gives the message
                 // that includes the property.
-                message = property == DeviceProperty.LeakAlarm ? "A leak was detected" : hasProperty ? msg : msg1;
+                message = property == DeviceProperty.LeakAlarm ? "A leak was detected" : hasProperty ? shortMessage : messageWithProperty;
                 Debug.LogErrorFormat(Debug.CLASS_MEMBER_LEVEL, message);
                 returnValue = true;
                 counter++;
@@ -482,12 +482,12 @@ namespace Velvivel.IC.RCNet.Virgo
             var msg = string.Empty;
             if (value != null)
             {
-                int temp;
-                if (!int.TryParse(value.ToString(), NumberStyles.Integer, CultureInfo.InvariantCulture, out temp))
+                int msmState;
+                if (!int.TryParse(value.ToString(), NumberStyles.Integer, CultureInfo.InvariantCulture, out msmState))
                 {
                     return;
                 }
-                if (temp != 0)
+                if (msmState != 0)
                 {
                     return;
                 }
@@ -773,14 +773,14 @@ namespace Velvivel.IC.RCNet.Virgo
                             switch (e.ItemId)
                             {
                                 case DeviceProperty.PumpFlowActual: // 109
-                                    double d;
+                                    double actualFlow;
                                     // The decimal separator is replaced before the parse, so the
                                     // value parses under the current culture. If the parse fails,
                                     // the earlier monitor value is kept and only an error is
                                     // logged.
-                                    if (double.TryParse(Misc.ReplaceDecimalPoint(e.Value.ToString()), out d))
+                                    if (double.TryParse(Misc.ReplaceDecimalPoint(e.Value.ToString()), out actualFlow))
                                     {
-                                        pumpMonitors[e.Index].MaxFlow = d;
+                                        pumpMonitors[e.Index].MaxFlow = actualFlow;
                                     }
                                     else
                                     {
@@ -789,10 +789,10 @@ namespace Velvivel.IC.RCNet.Virgo
                                     break;
 
                                 case DeviceProperty.PumpPressureActual: // 110
-                                    double d1;
-                                    if (double.TryParse(Misc.ReplaceDecimalPoint(e.Value.ToString()), out d1))
+                                    double actualPressure;
+                                    if (double.TryParse(Misc.ReplaceDecimalPoint(e.Value.ToString()), out actualPressure))
                                     {
-                                        pumpMonitors[e.Index].MaxPressure = d1;
+                                        pumpMonitors[e.Index].MaxPressure = actualPressure;
                                     }
                                     else
                                     {

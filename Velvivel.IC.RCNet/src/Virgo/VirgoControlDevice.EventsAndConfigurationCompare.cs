@@ -81,7 +81,7 @@ namespace Velvivel.IC.RCNet.Virgo
             Debug.Log(5, "end");
         }
 
-        private ReturnState ColumnHeaterOnOff(int deviceID, int index, OnOff onOff, string temp, LogExecutionType logExecutionType)
+        private ReturnState ColumnHeaterOnOff(int deviceID, int index, OnOff onOff, string temperature, LogExecutionType logExecutionType)
         {
             Debug.Log(1, "start");
             // This value is returned unchanged when icControl or MainControl is null or the call
@@ -115,7 +115,7 @@ namespace Velvivel.IC.RCNet.Virgo
                     {
                         // Only switching on records the target temperature. Both branches record
                         // the device name.
-                        paramListObj = LogHelper.Instance.GetParamList(null, temp, "", "", "", "", "", "", configDataObject.DeviceName, "");
+                        paramListObj = LogHelper.Instance.GetParamList(null, temperature, "", "", "", "", "", "", configDataObject.DeviceName, "");
                         // Direct control and program execution log under different action types.
                         logActionType = (logExecutionType == LogExecutionType.DirectControl) ? LogActionType.ColumnHeaterTurnedOn : LogActionType.ColumnHeaterProgrammumTurnedOn;
                     }

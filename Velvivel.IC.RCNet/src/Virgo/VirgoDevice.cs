@@ -1132,14 +1132,14 @@ namespace Velvivel.IC.RCNet.Virgo
 
                 }
 
-                int index2 = 0;
+                int nextIndex = 0;
                 // ToList takes a snapshot, so indexes can be reassigned while iterating. OrderBy
                 // is stable, so equal indexes keep their list order. For example, modules with
                 // indexes 3 and 1 become 1 and 0.
                 foreach (InstrumentExtensionModule ext in liveInstrumentConfiguration.ExtensionModules.OrderBy((ext) => ext.Index).ToList())
                 {
                     //order extension modules by index and properly record them.
-                    ext.Index = index2++;
+                    ext.Index = nextIndex++;
                 }
             }
             else
