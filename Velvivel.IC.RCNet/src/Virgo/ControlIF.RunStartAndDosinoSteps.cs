@@ -64,7 +64,7 @@ namespace Velvivel.IC.RCNet.Virgo
 
         public void StartMeasuring(MeasurementType measurementType, int detectorIndex)
         {
-            Debug.Log((int)Category.Info, string.Format("measurementType={0}, detectorIndex={1}", measurementType, detectorIndex));
+            Debug.Log(Category.Info, string.Format("measurementType={0}, detectorIndex={1}", measurementType, detectorIndex));
 
             // InitializeRack doubles as a "nothing to log" sentinel: UvVis and Other leave it
             // unchanged, so no success entry is raised for them.
@@ -140,7 +140,7 @@ namespace Velvivel.IC.RCNet.Virgo
 
         private void SetInjected()
         {
-            Debug.Log((int)Category.Info, string.Empty);
+            Debug.Log(Category.Info, string.Empty);
 
             // The aborted flag is copied once under DataObjectLock before the run starts, so the
             // RunStarted entry is based on the state at entry.
@@ -200,7 +200,7 @@ namespace Velvivel.IC.RCNet.Virgo
         /// </summary>
         public void StartRun()
         {
-            Debug.Log((int)Category.Info, string.Empty);
+            Debug.Log(Category.Info, string.Empty);
 
             if (virgoControlDevice != null)
             {
@@ -215,7 +215,7 @@ namespace Velvivel.IC.RCNet.Virgo
         /// </summary>
         public void SystemIsReadyForRun()
         {
-            Debug.Log((int)Category.Info, string.Empty);
+            Debug.Log(Category.Info, string.Empty);
 
             try
             {
@@ -224,7 +224,7 @@ namespace Velvivel.IC.RCNet.Virgo
             }
             catch (Exception e)
             {
-                Debug.LogError((int)Category.Info, e.ToString());
+                Debug.LogError(Category.Info, e.ToString());
                 throw;
             }
         }
@@ -235,7 +235,7 @@ namespace Velvivel.IC.RCNet.Virgo
         /// </summary>
         public void TerminateDevice()
         {
-            Debug.Log((int)Category.Info, string.Empty);
+            Debug.Log(Category.Info, string.Empty);
 
             // The state thread is told to stop before the device is closed, so it does not process
             // updates from a device that is being closed.
@@ -284,7 +284,7 @@ namespace Velvivel.IC.RCNet.Virgo
 
         public void UploadPretreatSettings(out string xmlPretreat)
         {
-            Debug.Log((int)Category.Info, string.Empty);
+            Debug.Log(Category.Info, string.Empty);
 
             SerializableHelper.GetXml(PretreatDataObject, out xmlPretreat);
         }
@@ -299,7 +299,7 @@ namespace Velvivel.IC.RCNet.Virgo
         /// <param name="xmlMethod">The device settings in xml form.</param>
         public void UploadSettings(out string xmlMethod)
         {
-            Debug.Log((int)Category.Info, string.Empty);
+            Debug.Log(Category.Info, string.Empty);
 
             SerializableHelper.GetXml(MethodDataObject, out xmlMethod);
         }
@@ -341,7 +341,7 @@ namespace Velvivel.IC.RCNet.Virgo
 
         private void BasicStateInfosPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
-            Debug.Log((int)Category.Info, string.Empty);
+            Debug.Log(Category.Info, string.Empty);
 
             StateInfoChanged(BasicStateInfos);
         }
@@ -352,7 +352,7 @@ namespace Velvivel.IC.RCNet.Virgo
         /// </summary>
         private void BasicStatePropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
-            Debug.Log((int)Category.Info, string.Empty);
+            Debug.Log(Category.Info, string.Empty);
 
             BasicState tmpBasicState = BasicState;
             switch (e.PropertyName)
@@ -389,7 +389,7 @@ namespace Velvivel.IC.RCNet.Virgo
         /// </summary>
         private ReturnState ColumnHeaterOnOff(Velvivel.IC.RCNet.Helper.DirectCommand directCommand, LogExecutionType logExecutionType)
         {
-            Debug.Log((int)Category.Info, "start");
+            Debug.Log(Category.Info, "start");
 
             ReturnState returnState = ReturnState.CommunicationError;
 
@@ -402,16 +402,16 @@ namespace Velvivel.IC.RCNet.Virgo
             }
             catch (Exception e)
             {
-                Debug.LogErrorFormat((int)Category.Info, "{0}", new object[] { e });
+                Debug.LogErrorFormat(Category.Info, "{0}", new object[] { e });
             }
 
-            Debug.Log((int)Category.Info, "end");
+            Debug.Log(Category.Info, "end");
             return returnState;
         }
 
         private ReturnState ColumnHeaterSetTemperature(Velvivel.IC.RCNet.Helper.DirectCommand directCommand, LogExecutionType logExecutionType)
         {
-            Debug.Log((int)Category.Info, "start");
+            Debug.Log(Category.Info, "start");
 
             ReturnState returnState = ReturnState.CommunicationError;
 
@@ -426,10 +426,10 @@ namespace Velvivel.IC.RCNet.Virgo
             }
             catch (Exception e)
             {
-                Debug.LogErrorFormat((int)Category.Info, "{0}", new object[] { e });
+                Debug.LogErrorFormat(Category.Info, "{0}", new object[] { e });
             }
 
-            Debug.Log((int)Category.Info, "end");
+            Debug.Log(Category.Info, "end");
             return returnState;
         }
 
@@ -439,7 +439,7 @@ namespace Velvivel.IC.RCNet.Virgo
         /// </summary>
         private bool IsColumnHeaterOn()
         {
-            Debug.Log((int)Category.Info, "start");
+            Debug.Log(Category.Info, "start");
 
             bool onOff = false;
 
@@ -449,16 +449,16 @@ namespace Velvivel.IC.RCNet.Virgo
             }
             catch (Exception e)
             {
-                Debug.LogErrorFormat((int)Category.Info, "{0}", new object[] { e });
+                Debug.LogErrorFormat(Category.Info, "{0}", new object[] { e });
             }
 
-            Debug.Log((int)Category.Info, "end");
+            Debug.Log(Category.Info, "end");
             return onOff;
         }
 
         private void ColumnHeatersOff(LogExecutionType logExecutionType)
         {
-            Debug.Log((int)Category.Info, string.Empty);
+            Debug.Log(Category.Info, string.Empty);
 
             // With no method loaded, no heater-off command is sent.
             if (methodDataObject == null)
@@ -474,7 +474,7 @@ namespace Velvivel.IC.RCNet.Virgo
 
         private void ConfigProviderChanged()
         {
-            Debug.Log((int)Category.Info, string.Empty);
+            Debug.Log(Category.Info, string.Empty);
 
             SerializableHelper.GetXml((ConfigurationObject)ConfigDataObject, out string xmlConfig);
             RaiseDeviceNotification(EDeviceNotification.eConfigChanged, xmlConfig);
@@ -482,7 +482,7 @@ namespace Velvivel.IC.RCNet.Virgo
 
         private void CloseDevice()
         {
-            Debug.Log((int)Category.Info, string.Empty);
+            Debug.Log(Category.Info, string.Empty);
 
             // The aborted flag is set first, so a SetInjected that runs during the close does not
             // log a run start.
@@ -518,7 +518,7 @@ namespace Velvivel.IC.RCNet.Virgo
 
         private void DosinoAspirate(Velvivel.IC.RCNet.Helper.DirectCommand directCommand)
         {
-            Debug.Log((int)Category.Info, string.Empty);
+            Debug.Log(Category.Info, string.Empty);
 
             string message = string.Empty;
             // The result code starts at a default value that the device call may overwrite through
@@ -531,7 +531,7 @@ namespace Velvivel.IC.RCNet.Virgo
             UpdateDosinoControlModeState(directCommand.Index, DosinoDataSource.ControlModeEnum.Aspirate);
             virgoControlDevice?.DosinoAspirate(directCommand, LogExecutionType.DirectControl, LogActionType.DosinoAspirate, ref resultErrorCode, ref message);
             RaiseLogError(resultErrorCode, message, message);
-            Debug.Log((int)Category.Info, "end");
+            Debug.Log(Category.Info, "end");
         }
 
         /// <summary>
@@ -541,7 +541,7 @@ namespace Velvivel.IC.RCNet.Virgo
         /// </summary>
         internal void DosinoAspirate(TimeProgramEntry timeProgramEntry)
         {
-            Debug.Log((int)Category.Info, string.Empty);
+            Debug.Log(Category.Info, string.Empty);
 
             string message;
             string justLoggingMessage;
@@ -577,7 +577,7 @@ namespace Velvivel.IC.RCNet.Virgo
 
         internal void DosinoChangePort(TimeProgramEntry timeProgramEntry)
         {
-            Debug.Log((int)Category.Info, string.Empty);
+            Debug.Log(Category.Info, string.Empty);
 
             string message;
             string justLoggingMessage;
@@ -606,7 +606,7 @@ namespace Velvivel.IC.RCNet.Virgo
 
         internal void DosinoDose(TimeProgramEntry timeProgramEntry)
         {
-            Debug.Log((int)Category.Info, string.Empty);
+            Debug.Log(Category.Info, string.Empty);
 
             string message;
             string justLoggingMessage;
@@ -635,7 +635,7 @@ namespace Velvivel.IC.RCNet.Virgo
 
         internal void DosinoEject(TimeProgramEntry timeProgramEntry)
         {
-            Debug.Log((int)Category.Info, string.Empty);
+            Debug.Log(Category.Info, string.Empty);
 
             string message;
             string justLoggingMessage;
@@ -664,7 +664,7 @@ namespace Velvivel.IC.RCNet.Virgo
 
         internal void DosinoEmpty(TimeProgramEntry timeProgramEntry)
         {
-            Debug.Log((int)Category.Info, string.Empty);
+            Debug.Log(Category.Info, string.Empty);
 
             string message;
             string justLoggingMessage;
@@ -693,7 +693,7 @@ namespace Velvivel.IC.RCNet.Virgo
 
         internal void DosinoFill(TimeProgramEntry timeProgramEntry)
         {
-            Debug.Log((int)Category.Info, string.Empty);
+            Debug.Log(Category.Info, string.Empty);
 
             string message;
             string justLoggingMessage;
@@ -722,7 +722,7 @@ namespace Velvivel.IC.RCNet.Virgo
 
         internal void DosinoPrepare(TimeProgramEntry timeProgramEntry)
         {
-            Debug.Log((int)Category.Info, string.Empty);
+            Debug.Log(Category.Info, string.Empty);
 
             string message;
             string justLoggingMessage;
@@ -751,7 +751,7 @@ namespace Velvivel.IC.RCNet.Virgo
 
         private void DosinoChangePort(Velvivel.IC.RCNet.Helper.DirectCommand directCommand)
         {
-            Debug.Log((int)Category.Info, string.Empty);
+            Debug.Log(Category.Info, string.Empty);
 
             string message = string.Empty;
             ELogErrorCodes resultErrorCode = (ELogErrorCodes)(-1979707388);
@@ -761,12 +761,12 @@ namespace Velvivel.IC.RCNet.Virgo
             // the other direct commands.
             virgoControlDevice?.DosinoChangePort(directCommand, LogExecutionType.DirectControl, LogActionType.TimeProgramDosinoChangePort, ref resultErrorCode, ref message);
             RaiseLogError(resultErrorCode, message, message);
-            Debug.Log((int)Category.Info, "end");
+            Debug.Log(Category.Info, "end");
         }
 
         private void DosinoDose(Velvivel.IC.RCNet.Helper.DirectCommand directCommand)
         {
-            Debug.Log((int)Category.Info, string.Empty);
+            Debug.Log(Category.Info, string.Empty);
 
             string message = string.Empty;
             ELogErrorCodes resultErrorCode = (ELogErrorCodes)(-1979707388);
@@ -774,7 +774,7 @@ namespace Velvivel.IC.RCNet.Virgo
             UpdateDosinoControlModeState(directCommand.Index, DosinoDataSource.ControlModeEnum.Dose);
             virgoControlDevice?.DosinoDose(directCommand, LogExecutionType.DirectControl, LogActionType.DosinoDose, ref resultErrorCode, ref message);
             RaiseLogError(resultErrorCode, message, message);
-            Debug.Log((int)Category.Info, "end");
+            Debug.Log(Category.Info, "end");
         }
 
         #endregion

@@ -32,16 +32,16 @@ namespace Velvivel.IC.RCNet.Virgo {
 			// A method without a time table, or with an empty one, has nothing to check and counts
 			// as valid.
 			if (string.IsNullOrEmpty(methodDataObject.TimeTableMethod)) {
-				Debug.LogWarning((int) Debug.Area.COMMON, "TimeTable is null or empty");
+				Debug.LogWarning(Debug.Area.COMMON, "TimeTable is null or empty");
 				return true;
 			}
 			TTEditor.UserControls.Method.MethodBaseTypeTimetable timetable = new TTEditor.TimeTableUI().GetTimetable(TTEditor.TimeTableUI.DeviceType.Virgo, methodDataObject.TimeTableMethod, ttConfigDataObject);
 			if (null == timetable || 0 == timetable.TimetableEntry.Count) {
-				Debug.LogWarning((int) Debug.Area.COMMON, "TimeTable.Entry Count is 0");
+				Debug.LogWarning(Debug.Area.COMMON, "TimeTable.Entry Count is 0");
 				return true;
 			}
 			foreach (TTEditor.UserControls.Method.TimeTableEntryBaseType timetableEntry in timetable.TimetableEntry) {
-				Debug.Log((int) Debug.Area.COMMON, "timetableEntry.Function=" + timetableEntry.Function);
+				Debug.Log(Debug.Area.COMMON, "timetableEntry.Function=" + timetableEntry.Function);
 				switch (timetableEntry.Function) {
 					case "Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Dosino.Dose": {
 						TTEditor.UserControls.FlexCubeMethod.Dosino.Dose dose = timetableEntry as TTEditor.UserControls.FlexCubeMethod.Dosino.Dose;
@@ -115,7 +115,7 @@ namespace Velvivel.IC.RCNet.Virgo {
 		/// other order throws RCFatalException.
 		/// </summary>
 		public void PerformPostSequencePhase() {
-			Debug.Log((int) Debug.Area.COMMON, string.Empty);
+			Debug.Log(Debug.Area.COMMON, string.Empty);
 			lock (DataObjectLock) {
 				if (ControlIF.SequencePhase.Initialized != postSequencePhase) {
 					throw new RCFatalException("illegal call sequence.");
@@ -136,7 +136,7 @@ namespace Velvivel.IC.RCNet.Virgo {
 		}
 
 		public void PerformPreSequencePhase() {
-			Debug.Log((int) Debug.Area.COMMON, string.Empty);
+			Debug.Log(Debug.Area.COMMON, string.Empty);
 			lock (DataObjectLock) {
 				if (ControlIF.SequencePhase.Initialized != preSequencePhase) {
 					throw new RCFatalException("illegal call sequence.");
@@ -154,7 +154,7 @@ namespace Velvivel.IC.RCNet.Virgo {
 		}
 
 		public void PerformPretreatInjection(IRCInjectionInfo injectInfo) {
-			Debug.Log((int) Debug.Area.COMMON, string.Empty);
+			Debug.Log(Debug.Area.COMMON, string.Empty);
 			RequestRunStateChange(Types.EDeviceRunStates.eRInjecting);
 		}
 
@@ -208,18 +208,18 @@ namespace Velvivel.IC.RCNet.Virgo {
 
 		public void PresetInjectionInfo(IRCInjectionInfo injectInfo) {
 			for (int i = 0; i < injectInfo.Injectors.Length; i++) {
-				Debug.Log((int) Debug.Area.COMMON, string.Format("Injectors[{0}].InjectorTypeID={1}", i, injectInfo.Injectors[i].InjectorTypeID));
-				Debug.Log((int) Debug.Area.COMMON, string.Format("Injectors[{0}].Injection.InjectionVial={1}", i, injectInfo.Injectors[i].Injection.InjectionVial));
-				Debug.Log((int) Debug.Area.COMMON, string.Format("Injectors[{0}].Injection.InjectionVolume={1}", i, injectInfo.Injectors[i].Injection.InjectionVolume));
-				Debug.Log((int) Debug.Area.COMMON, string.Format("Injectors[{0}].Injection.OnSampleIDMismatch={1}", i, injectInfo.Injectors[i].Injection.OnSampleIDMismatch));
-				Debug.Log((int) Debug.Area.COMMON, string.Format("Injectors[{0}].Injection.SampleID={1}", i, injectInfo.Injectors[i].Injection.SampleID));
+				Debug.Log(Debug.Area.COMMON, string.Format("Injectors[{0}].InjectorTypeID={1}", i, injectInfo.Injectors[i].InjectorTypeID));
+				Debug.Log(Debug.Area.COMMON, string.Format("Injectors[{0}].Injection.InjectionVial={1}", i, injectInfo.Injectors[i].Injection.InjectionVial));
+				Debug.Log(Debug.Area.COMMON, string.Format("Injectors[{0}].Injection.InjectionVolume={1}", i, injectInfo.Injectors[i].Injection.InjectionVolume));
+				Debug.Log(Debug.Area.COMMON, string.Format("Injectors[{0}].Injection.OnSampleIDMismatch={1}", i, injectInfo.Injectors[i].Injection.OnSampleIDMismatch));
+				Debug.Log(Debug.Area.COMMON, string.Format("Injectors[{0}].Injection.SampleID={1}", i, injectInfo.Injectors[i].Injection.SampleID));
 				if (null != injectInfo.Injectors[i].NextInjection) {
-					Debug.Log((int) Debug.Area.COMMON, string.Format("Injectors[{0}].NextInjection.VolumeSpecified={1}", i, injectInfo.Injectors[i].NextInjection.VolumeSpecified));
-					Debug.Log((int) Debug.Area.COMMON, string.Format("Injectors[{0}].NextInjection.NextInjectionVial={1}", i, injectInfo.Injectors[i].NextInjection.InjectionVial));
-					Debug.Log((int) Debug.Area.COMMON, string.Format("Injectors[{0}].NextInjection.NextInjectionVolume={1}", i, injectInfo.Injectors[i].NextInjection.InjectionVolume));
-					Debug.Log((int) Debug.Area.COMMON, string.Format("Injectors[{0}].NextInjection.OnSampleIDMismatch={1}", i, injectInfo.Injectors[i].NextInjection.OnSampleIDMismatch));
-					Debug.Log((int) Debug.Area.COMMON, string.Format("Injectors[{0}].NextInjection.SampleID={1}", i, injectInfo.Injectors[i].NextInjection.SampleID));
-					Debug.Log((int) Debug.Area.COMMON, string.Format("Injectors[{0}].NextInjection.VolumeSpecified={1}", i, injectInfo.Injectors[i].NextInjection.VolumeSpecified));
+					Debug.Log(Debug.Area.COMMON, string.Format("Injectors[{0}].NextInjection.VolumeSpecified={1}", i, injectInfo.Injectors[i].NextInjection.VolumeSpecified));
+					Debug.Log(Debug.Area.COMMON, string.Format("Injectors[{0}].NextInjection.NextInjectionVial={1}", i, injectInfo.Injectors[i].NextInjection.InjectionVial));
+					Debug.Log(Debug.Area.COMMON, string.Format("Injectors[{0}].NextInjection.NextInjectionVolume={1}", i, injectInfo.Injectors[i].NextInjection.InjectionVolume));
+					Debug.Log(Debug.Area.COMMON, string.Format("Injectors[{0}].NextInjection.OnSampleIDMismatch={1}", i, injectInfo.Injectors[i].NextInjection.OnSampleIDMismatch));
+					Debug.Log(Debug.Area.COMMON, string.Format("Injectors[{0}].NextInjection.SampleID={1}", i, injectInfo.Injectors[i].NextInjection.SampleID));
+					Debug.Log(Debug.Area.COMMON, string.Format("Injectors[{0}].NextInjection.VolumeSpecified={1}", i, injectInfo.Injectors[i].NextInjection.VolumeSpecified));
 				}
 			}
 		}
@@ -248,7 +248,7 @@ namespace Velvivel.IC.RCNet.Virgo {
 		}
 
 		internal void RemoteBoxScanLines(TimeProgramEntry timeProgramEntry, CancellationToken cancellationToken) {
-			Debug.Log((int) Debug.Area.COMMON, string.Empty);
+			Debug.Log(Debug.Area.COMMON, string.Empty);
 			string deviceReady = null;
 			string errorMessageSection = null;
 			string inputSignal;
@@ -273,7 +273,7 @@ namespace Velvivel.IC.RCNet.Virgo {
 		}
 
 		public void RemoteBoxScanLines(CancellationToken cancellationToken, int index, string inputSignal, bool useTimeOut, double timeOut) {
-			Debug.Log((int) Debug.Area.COMMON, string.Empty);
+			Debug.Log(Debug.Area.COMMON, string.Empty);
 			// An empty input signal does nothing and logs nothing.
 			if (string.IsNullOrEmpty(inputSignal)) {
 				return;
@@ -310,7 +310,7 @@ namespace Velvivel.IC.RCNet.Virgo {
 		}
 
 		public Velvivel.IC.Control.Interfaces.ReturnState RemoteBoxSetLines(LogHelpers.LogExecutionType logExecutionType, int index, string outputSignal, int pulseLength) {
-			Debug.Log((int) Debug.Area.COMMON, string.Empty);
+			Debug.Log(Debug.Area.COMMON, string.Empty);
 			Velvivel.IC.Control.Interfaces.ReturnState returnState = Velvivel.IC.Control.Interfaces.ReturnState.CommunicationError;
 			int pulseTimeWidth = 0;
 			// An empty output signal returns ERROR without touching the device or writing a log
@@ -354,12 +354,12 @@ namespace Velvivel.IC.RCNet.Virgo {
 				intMask = (int)Convert.ToInt64(mask, 2);
 			}
 
-			Debug.LogFormat((int) Debug.Area.COMMON, string.Format("Index = {0} - mask = {1} - level = {2})", index, intMask, level));
+			Debug.LogFormat(Debug.Area.COMMON, string.Format("Index = {0} - mask = {1} - level = {2})", index, intMask, level));
 			ELogErrorCodes errorCode = RemoteBoxSuccessErrorCode;
 			returnState = virgoControlDevice.RemoteBoxSetLines(index, intMask, level, pulseTimeWidth);
 			if (Velvivel.IC.Control.Interfaces.ReturnState.Ok != returnState) {
 				errorCode = RemoteBoxIssueErrorCode;
-				Debug.LogError((int) Debug.Area.COMMON, string.Format("Index = {0} - mask = {1} - level = {2} - result = {3})", index, intMask, level, returnState));
+				Debug.LogError(Debug.Area.COMMON, string.Format("Index = {0} - mask = {1} - level = {2} - result = {3})", index, intMask, level, returnState));
 			}
 			LogHelpers.ExecutionState logState = Velvivel.IC.Control.Interfaces.ReturnState.Ok == returnState ? LogHelpers.ExecutionState.succeeded : LogHelpers.ExecutionState.failed;
 			IList<IList<string>> paramList = LogHelpers.LogHelper.Instance.GetParamList(null, (index + 1).ToString(), outputSignal, "", "", "", "", "", configDataObject.DeviceName, "");
@@ -373,7 +373,7 @@ namespace Velvivel.IC.RCNet.Virgo {
 		}
 
 		public void RunHasBeenTriggered() {
-			Debug.Log((int) Debug.Area.COMMON, string.Empty);
+			Debug.Log(Debug.Area.COMMON, string.Empty);
 			// The state is read before the lock; the run is started only if it has not been
 			// started yet and the device reports ReadyToStartRun.
 			PlugIn.BasicState bs = BasicState;
@@ -389,15 +389,15 @@ namespace Velvivel.IC.RCNet.Virgo {
 		}
 
 		public void SetAutoConfigInfo(string xmlAutoConfigInfo) {
-			Debug.Log((int)Debug.Area.COMMON, string.Empty);
+			Debug.Log(Debug.Area.COMMON, string.Empty);
 		}
 
 		public void SetCollectAuxTraceInfo(int traceNum, double auxRunTime) {
-			Debug.Log((int) Debug.Area.COMMON, string.Empty);
+			Debug.Log(Debug.Area.COMMON, string.Empty);
 		}
 
 		public void SetConfigSettings(string xmlConfigSettings) {
-			Debug.Log((int) Debug.Area.COMMON, xmlConfigSettings);
+			Debug.Log(Debug.Area.COMMON, xmlConfigSettings);
 			// The connected state is raised before the XML is parsed, so it is reported even when
 			// parsing then throws.
 			RaiseSetDeviceConnectionState(Types.EDeviceConnectionStates.Connected);
@@ -415,16 +415,16 @@ namespace Velvivel.IC.RCNet.Virgo {
 		}
 
 		public void SetConnectionInfo(IRCConnectionInfo connectionInfo) {
-			Debug.Log((int) Debug.Area.COMMON, string.Empty);
+			Debug.Log(Debug.Area.COMMON, string.Empty);
 			configDataObject.ConnectionInfo = new Helper.USBConnectionInfo(connectionInfo) {Address = "USB"};
 		}
 
 		public void SetDeviceActivityState(Types.ERCDeviceActivityState activityState) {
-			Debug.Log((int) Debug.Area.COMMON, string.Empty);
+			Debug.Log(Debug.Area.COMMON, string.Empty);
 		}
 
 		public void SetDeviceRuntime(double deviceRuntime) {
-			Debug.Log((int) Debug.Area.COMMON, string.Format("deviceRuntime={0}", deviceRuntime));
+			Debug.Log(Debug.Area.COMMON, string.Format("deviceRuntime={0}", deviceRuntime));
 			// Values below 0.01 or at 99999 and above all become 99999, e.g. 0 gives 99999 and
 			// 12.5 stays 12.5.
 			if (deviceRuntime < 0.01 || deviceRuntime >= 99999) {
@@ -439,13 +439,13 @@ namespace Velvivel.IC.RCNet.Virgo {
 		}
 
 		public void SetInstrumentInfo(string tempPath, string instId) {
-			Debug.Log((int) Debug.Area.COMMON, string.Empty);
+			Debug.Log(Debug.Area.COMMON, string.Empty);
 		}
 
 		public void SetSampleExtensionValues(IRCKeyValue[] sampleExtensionValues) {
-			Debug.Log((int) Debug.Area.COMMON, string.Empty);
+			Debug.Log(Debug.Area.COMMON, string.Empty);
 			foreach (IRCKeyValue sampleExtensionValue in sampleExtensionValues) {
-				Debug.Log((int) Debug.Area.COMMON, string.Format("{0}={1}", sampleExtensionValue.ID, sampleExtensionValue));
+				Debug.Log(Debug.Area.COMMON, string.Format("{0}={1}", sampleExtensionValue.ID, sampleExtensionValue));
 			}
 		}
 
@@ -467,9 +467,9 @@ namespace Velvivel.IC.RCNet.Virgo {
 		}
 
 		public void StartGradient() {
-			Debug.Log((int) Debug.Area.COMMON, "start");
+			Debug.Log(Debug.Area.COMMON, "start");
 			if (virgoControlDevice == null) {
-				Debug.Log((int) Debug.Area.COMMON, "end");
+				Debug.Log(Debug.Area.COMMON, "end");
 				return;
 			}
 			System.ComponentModel.BindingList<Velvivel.IC.Method.TimeProgram.TimeProgramData.Gradient.GradientLine> gradient = null;
@@ -484,11 +484,11 @@ namespace Velvivel.IC.RCNet.Virgo {
 			if (gradient != null) {
 				virgoControlDevice.StartGradient(gradient);
 			}
-			Debug.Log((int) Debug.Area.COMMON, "end");
+			Debug.Log(Debug.Area.COMMON, "end");
 		}
 
 		public void StartDoseInGradient(TimeProgramEntry timeProgramEntry) {
-			Debug.Log((int) Debug.Area.COMMON, string.Empty);
+			Debug.Log(Debug.Area.COMMON, string.Empty);
 			// Negative indices are ignored entirely, including the control-mode update.
 			if (timeProgramEntry.Index >= 0) {
 				UpdateDosinoControlModeState(timeProgramEntry.Index, Generic.ManualControlUI.DataSource.DosinoDataSource.ControlModeEnum.DoseInGradient);
@@ -512,7 +512,7 @@ namespace Velvivel.IC.RCNet.Virgo {
 					}
 				}
 			}
-			Debug.Log((int) Debug.Area.COMMON, "end");
+			Debug.Log(Debug.Area.COMMON, "end");
 		}
 	}
 }
