@@ -134,7 +134,7 @@ namespace Velvivel.IC.RCNet.Virgo
                 var paramList = LogHelper.Instance.GetParamList(null, (detectorIndex + 1).ToString(), "", "", "", "", "", "", configDataObject.DeviceName, "");
                 var emptyParamList = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
                 string message = LogHelper.Instance.GetErrorMessage(LogExecutionType.TimeProgram, logActionType, ExecutionState.succeeded, paramList, emptyParamList);
-                RaiseLogError((ELogErrorCodes)(-1979707387), message, message);
+                RaiseLogError(ELogErrorCodes.eLogInformationMessage, message, message);
             }
         }
 
@@ -189,7 +189,7 @@ namespace Velvivel.IC.RCNet.Virgo
                     var paramList = LogHelper.Instance.GetParamList(null, configDataObject.DeviceName, "", "", "", "", "", "", "", "");
                     var emptyParamList = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
                     string message = LogHelper.Instance.GetErrorMessage(LogExecutionType.RunningEngine, LogActionType.RunStarted, ExecutionState.succeeded, paramList, emptyParamList);
-                    RaiseLogError((ELogErrorCodes)(-1979707387), message, message);
+                    RaiseLogError(ELogErrorCodes.eLogInformationMessage, message, message);
                 }
             }
         }
@@ -256,7 +256,7 @@ namespace Velvivel.IC.RCNet.Virgo
             var paramList = LogHelper.Instance.GetParamList(null, configDataObject.DeviceName, "", "", "", "", "", "", "", "");
             var emptyParamList = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
             string message = LogHelper.Instance.GetErrorMessage(LogExecutionType.RunningEngine, LogActionType.DeviceTerminated, ExecutionState.succeeded, paramList, emptyParamList);
-            RaiseLogError((ELogErrorCodes)(-1979707387), message, message);
+            RaiseLogError(ELogErrorCodes.eLogInformationMessage, message, message);
         }
 
         #region IRCControlBasicRunStatesEvents
@@ -524,7 +524,7 @@ namespace Velvivel.IC.RCNet.Virgo
             // The result code starts at a default value that the device call may overwrite through
             // the ref parameter; if there is no device, the default code and an empty message are
             // logged.
-            ELogErrorCodes resultErrorCode = (ELogErrorCodes)(-1979707388);
+            ELogErrorCodes resultErrorCode = ELogErrorCodes.eLogWarningMessage;
 
             // The mode is shown before the command runs, so the UI shows Aspirate even when the
             // device is missing or the command fails.
@@ -556,7 +556,7 @@ namespace Velvivel.IC.RCNet.Virgo
                     // The message from the successful lock or volume step is cleared so it does
                     // not end up in the device result.
                     message = string.Empty;
-                    ELogErrorCodes resultErrorCode = (ELogErrorCodes)(-1979707388);
+                    ELogErrorCodes resultErrorCode = ELogErrorCodes.eLogWarningMessage;
 
                     UpdateDosinoControlModeState(timeProgramEntry.Index, DosinoDataSource.ControlModeEnum.Aspirate);
                     virgoControlDevice?.DosinoAspirate(timeProgramEntry, LogExecutionType.TimeProgram, LogActionType.TimeProgramDosinoAspirate, ref resultErrorCode, ref message);
@@ -571,7 +571,7 @@ namespace Velvivel.IC.RCNet.Virgo
             {
                 // When the lock or the volume step fails, a separate error code is used, and the
                 // detailed message goes only to the logging text.
-                RaiseLogError((ELogErrorCodes)(-1979707391), message, justLoggingMessage);
+                RaiseLogError(ELogErrorCodes.eLogAndAbortSequence, message, justLoggingMessage);
             }
         }
 
@@ -587,7 +587,7 @@ namespace Velvivel.IC.RCNet.Virgo
                 try
                 {
                     message = string.Empty;
-                    ELogErrorCodes resultErrorCode = (ELogErrorCodes)(-1979707388);
+                    ELogErrorCodes resultErrorCode = ELogErrorCodes.eLogWarningMessage;
 
                     UpdateDosinoControlModeState(timeProgramEntry.Index, DosinoDataSource.ControlModeEnum.ChangePort);
                     virgoControlDevice?.DosinoChangePort(timeProgramEntry, LogExecutionType.TimeProgram, LogActionType.TimeProgramDosinoChangePort, ref resultErrorCode, ref message);
@@ -600,7 +600,7 @@ namespace Velvivel.IC.RCNet.Virgo
             }
             else
             {
-                RaiseLogError((ELogErrorCodes)(-1979707391), message, justLoggingMessage);
+                RaiseLogError(ELogErrorCodes.eLogAndAbortSequence, message, justLoggingMessage);
             }
         }
 
@@ -616,7 +616,7 @@ namespace Velvivel.IC.RCNet.Virgo
                 try
                 {
                     message = string.Empty;
-                    ELogErrorCodes resultErrorCode = (ELogErrorCodes)(-1979707388);
+                    ELogErrorCodes resultErrorCode = ELogErrorCodes.eLogWarningMessage;
 
                     UpdateDosinoControlModeState(timeProgramEntry.Index, DosinoDataSource.ControlModeEnum.Dose);
                     virgoControlDevice?.DosinoDose(timeProgramEntry, LogExecutionType.TimeProgram, LogActionType.TimeProgramDosinoDose, ref resultErrorCode, ref message);
@@ -629,7 +629,7 @@ namespace Velvivel.IC.RCNet.Virgo
             }
             else
             {
-                RaiseLogError((ELogErrorCodes)(-1979707391), message, justLoggingMessage);
+                RaiseLogError(ELogErrorCodes.eLogAndAbortSequence, message, justLoggingMessage);
             }
         }
 
@@ -645,7 +645,7 @@ namespace Velvivel.IC.RCNet.Virgo
                 try
                 {
                     message = string.Empty;
-                    ELogErrorCodes resultErrorCode = (ELogErrorCodes)(-1979707388);
+                    ELogErrorCodes resultErrorCode = ELogErrorCodes.eLogWarningMessage;
 
                     UpdateDosinoControlModeState(timeProgramEntry.Index, DosinoDataSource.ControlModeEnum.Eject);
                     virgoControlDevice?.DosinoEject(timeProgramEntry, LogExecutionType.TimeProgram, LogActionType.TimeProgramDosinoEjectToEndVolume, ref resultErrorCode, ref message);
@@ -658,7 +658,7 @@ namespace Velvivel.IC.RCNet.Virgo
             }
             else
             {
-                RaiseLogError((ELogErrorCodes)(-1979707391), message, justLoggingMessage);
+                RaiseLogError(ELogErrorCodes.eLogAndAbortSequence, message, justLoggingMessage);
             }
         }
 
@@ -674,7 +674,7 @@ namespace Velvivel.IC.RCNet.Virgo
                 try
                 {
                     message = string.Empty;
-                    ELogErrorCodes resultErrorCode = (ELogErrorCodes)(-1979707388);
+                    ELogErrorCodes resultErrorCode = ELogErrorCodes.eLogWarningMessage;
 
                     UpdateDosinoControlModeState(timeProgramEntry.Index, DosinoDataSource.ControlModeEnum.Empty);
                     virgoControlDevice?.DosinoEmpty(timeProgramEntry, LogExecutionType.TimeProgram, LogActionType.TimeProgramDosinoEmpty, ref resultErrorCode, ref message);
@@ -687,7 +687,7 @@ namespace Velvivel.IC.RCNet.Virgo
             }
             else
             {
-                RaiseLogError((ELogErrorCodes)(-1979707391), message, justLoggingMessage);
+                RaiseLogError(ELogErrorCodes.eLogAndAbortSequence, message, justLoggingMessage);
             }
         }
 
@@ -703,7 +703,7 @@ namespace Velvivel.IC.RCNet.Virgo
                 try
                 {
                     message = string.Empty;
-                    ELogErrorCodes resultErrorCode = (ELogErrorCodes)(-1979707388);
+                    ELogErrorCodes resultErrorCode = ELogErrorCodes.eLogWarningMessage;
 
                     UpdateDosinoControlModeState(timeProgramEntry.Index, DosinoDataSource.ControlModeEnum.Fill);
                     virgoControlDevice?.DosinoFill(timeProgramEntry, LogExecutionType.TimeProgram, LogActionType.TimeProgramDosinoFill, ref resultErrorCode, ref message);
@@ -716,7 +716,7 @@ namespace Velvivel.IC.RCNet.Virgo
             }
             else
             {
-                RaiseLogError((ELogErrorCodes)(-1979707391), message, justLoggingMessage);
+                RaiseLogError(ELogErrorCodes.eLogAndAbortSequence, message, justLoggingMessage);
             }
         }
 
@@ -732,7 +732,7 @@ namespace Velvivel.IC.RCNet.Virgo
                 try
                 {
                     message = string.Empty;
-                    ELogErrorCodes resultErrorCode = (ELogErrorCodes)(-1979707388);
+                    ELogErrorCodes resultErrorCode = ELogErrorCodes.eLogWarningMessage;
 
                     UpdateDosinoControlModeState(timeProgramEntry.Index, DosinoDataSource.ControlModeEnum.Prepare);
                     virgoControlDevice?.DosinoPrepare(timeProgramEntry, LogExecutionType.TimeProgram, LogActionType.TimeProgramDosinoPrepare, ref resultErrorCode, ref message);
@@ -745,7 +745,7 @@ namespace Velvivel.IC.RCNet.Virgo
             }
             else
             {
-                RaiseLogError((ELogErrorCodes)(-1979707391), message, justLoggingMessage);
+                RaiseLogError(ELogErrorCodes.eLogAndAbortSequence, message, justLoggingMessage);
             }
         }
 
@@ -754,7 +754,7 @@ namespace Velvivel.IC.RCNet.Virgo
             Debug.Log(Category.Info, string.Empty);
 
             string message = string.Empty;
-            ELogErrorCodes resultErrorCode = (ELogErrorCodes)(-1979707388);
+            ELogErrorCodes resultErrorCode = ELogErrorCodes.eLogWarningMessage;
 
             UpdateDosinoControlModeState(directCommand.Index, DosinoDataSource.ControlModeEnum.ChangePort);
             // The direct-control port change is logged under the time-program action type, unlike
@@ -769,7 +769,7 @@ namespace Velvivel.IC.RCNet.Virgo
             Debug.Log(Category.Info, string.Empty);
 
             string message = string.Empty;
-            ELogErrorCodes resultErrorCode = (ELogErrorCodes)(-1979707388);
+            ELogErrorCodes resultErrorCode = ELogErrorCodes.eLogWarningMessage;
 
             UpdateDosinoControlModeState(directCommand.Index, DosinoDataSource.ControlModeEnum.Dose);
             virgoControlDevice?.DosinoDose(directCommand, LogExecutionType.DirectControl, LogActionType.DosinoDose, ref resultErrorCode, ref message);

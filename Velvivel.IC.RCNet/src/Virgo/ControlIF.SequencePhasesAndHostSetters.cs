@@ -17,9 +17,9 @@ using Types = Agilent.RapidControl.Types;
 
 namespace Velvivel.IC.RCNet.Virgo {
 	public partial class ControlIF : IRCControlAutosampler, IRCControlIFBase, IRCControlIFBaseEvents, IRCIFBase, IRCControlDeviceStatus, IRCControlDeviceActivityState, IRCControlRun, IRCControlBasicRunStatesEvents, IRCControlAuxTraces, IRCControlChromTraces, IRCControlDeviceControl, IRCControlPreSequencePhase, IRCControlPostSequencePhase, IRCControlExtendRun, IRCControlPretreatUpload, IRCControlMethodUpload, IRCControlBasicStates, IRCControlBasicStateInfoEvents, IRCControlMonitorTrace, IRCControlInjectionInfo, IRCResourcesProvider, IRCControlDeviceGroupRuntime, IRCAutoConfigControlIF, IRCAutoConfigControlIFBaseEvents, IRCPostAutoConfigIF, IRCControlIFSampleExtension, IDisposable, ICustomEvents, ICustomControl, IRCControlAnalyticalResults {
-		private const ELogErrorCodes DeviceNotReadyToStartErrorCode = unchecked((ELogErrorCodes)(-1979707391));
-		private const ELogErrorCodes RemoteBoxSuccessErrorCode = unchecked((ELogErrorCodes)(-1979707387));
-		private const ELogErrorCodes RemoteBoxIssueErrorCode = unchecked((ELogErrorCodes)(-1979707388));
+		private const ELogErrorCodes DeviceNotReadyToStartErrorCode = ELogErrorCodes.eLogAndAbortSequence;
+		private const ELogErrorCodes RemoteBoxSuccessErrorCode = ELogErrorCodes.eLogInformationMessage;
+		private const ELogErrorCodes RemoteBoxIssueErrorCode = ELogErrorCodes.eLogWarningMessage;
 
 		/// <summary>
 		/// Returns false with errorMessage set when a dose or aspirate step reads its volume from
