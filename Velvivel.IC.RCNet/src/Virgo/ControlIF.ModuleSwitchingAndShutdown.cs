@@ -162,7 +162,7 @@ namespace Velvivel.IC.RCNet.Virgo {
                         double temperature = 0;
                         foreach (CommandParam param in directCommand.Params) {
                             switch (param.ID) {
-                                case 0: /* temperature */
+                                case (int)VirgoDevicePropertySet.AmperometricDetectorTemperature:
                                     // Only param ID 0 is read. If it is absent, the temperature
                                     // stays 0 and is still sent to the cell.
                                     temperature = (double) param.Value;
@@ -276,7 +276,7 @@ namespace Velvivel.IC.RCNet.Virgo {
                         {
                             switch (param.ID)
                             {
-                                case 4000: /* ElectrochemicalOnOff */
+                                case (int)VirgoDevicePropertySet.CellOnOff:
                                     cellOnOff = (CellState) param.Value;
                                     break;
                             }
@@ -593,7 +593,7 @@ namespace Velvivel.IC.RCNet.Virgo {
                 // All, so every component is stopped.
                 foreach (CommandParam param in directCommand.Params) {
                     switch (param.ID) {
-                        case 1: /*status*/
+                        case (int)VirgoDevicePropertySet.StatusPluginType:
                             statusPluginType =
                                 (StatusPlugIn.StatusPluginType) param.Value;
                             break;

@@ -686,7 +686,7 @@ namespace Velvivel.IC.RCNet.Virgo
                     {
                         // Only parameter 202 carries the set point; the decimal separator is
                         // normalised before parsing so the value reads the same under any culture.
-                        if (param.ID == 202 && float.TryParse(Misc.ReplaceDecimalPoint(param.Value.ToString()), out float value))
+                        if (param.ID == (int)VirgoDevicePropertySet.ColumnHeaterTemperature && float.TryParse(Misc.ReplaceDecimalPoint(param.Value.ToString()), out float value))
                         {
                             // A heater that is off is switched on first; if that fails the set
                             // point is not written and that failure is returned.
@@ -749,7 +749,7 @@ namespace Velvivel.IC.RCNet.Virgo
                     {
                         // Parameter 201 holds the on/off state; when it is absent the heater is
                         // switched off. If several are given, the last one wins.
-                        if (param.ID == 201)
+                        if (param.ID == (int)VirgoDevicePropertySet.ColumnHeaterOnOff)
                         {
                             columnHeaterOnOff = (OnOff)(param.Value);
                         }

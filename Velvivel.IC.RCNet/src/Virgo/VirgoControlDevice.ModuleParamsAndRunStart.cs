@@ -44,7 +44,7 @@ namespace Velvivel.IC.RCNet.Virgo
                     // decides the interval.
                     foreach (var item in directCommand.Params)
                     {
-                        if (item.ID == 500)
+                        if (item.ID == (int)VirgoDevicePropertySet.MSMAutoStepInterval)
                         {
                             float timeIntervalMin;
 
@@ -294,7 +294,7 @@ namespace Velvivel.IC.RCNet.Virgo
 
                     foreach (var item in directCommand.Params)
                     {
-                        if (item.ID == 600)
+                        if (item.ID == (int)VirgoDevicePropertySet.DegasserOnOff)
                         {
                             degasserOnOff = (OnOff)item.Value;
                         }
@@ -356,7 +356,7 @@ namespace Velvivel.IC.RCNet.Virgo
 
                     foreach (var item in directCommand.Params)
                     {
-                        if (item.ID == 700)
+                        if (item.ID == (int)VirgoDevicePropertySet.MCSOnOff)
                         {
                             mcsOnOff = (OnOff)item.Value;
                         }
