@@ -127,7 +127,7 @@ namespace Velvivel.IC.RCNet.Virgo
             }
             catch (Exception ex)
             {
-                Debug.LogErrorFormat(1, "{0}", ex);
+                Debug.LogErrorFormat(Debug.Errors, "{0}", ex);
             }
         }
 
@@ -171,7 +171,7 @@ namespace Velvivel.IC.RCNet.Virgo
             }
             catch (Exception ex)
             {
-                Debug.LogError(1, ex.Message);
+                Debug.LogError(Debug.Errors, ex.Message);
                 throw;
             }
         }
@@ -198,7 +198,7 @@ namespace Velvivel.IC.RCNet.Virgo
             }
             catch (Exception ex)
             {
-                Debug.LogError(1, ex.Message);
+                Debug.LogError(Debug.Errors, ex.Message);
                 throw;
             }
         }
@@ -311,7 +311,7 @@ namespace Velvivel.IC.RCNet.Virgo
             }
             catch (Exception ex)
             {
-                Debug.LogErrorFormat(1, "{0}", ex);
+                Debug.LogErrorFormat(Debug.Errors, "{0}", ex);
             }
 
             Debug.Log(1, "end");
@@ -332,7 +332,7 @@ namespace Velvivel.IC.RCNet.Virgo
             }
             catch (Exception ex)
             {
-                Debug.LogErrorFormat(1, "{0}", ex);
+                Debug.LogErrorFormat(Debug.Errors, "{0}", ex);
             }
 
             Debug.Log(1, "end");
@@ -354,7 +354,7 @@ namespace Velvivel.IC.RCNet.Virgo
             }
             catch (Exception ex)
             {
-                Debug.LogErrorFormat(1, "{0}", ex);
+                Debug.LogErrorFormat(Debug.Errors, "{0}", ex);
             }
 
             Debug.Log(1, "end");
@@ -375,7 +375,7 @@ namespace Velvivel.IC.RCNet.Virgo
             }
             catch (Exception ex)
             {
-                Debug.LogErrorFormat(1, "{0}", ex);
+                Debug.LogErrorFormat(Debug.Errors, "{0}", ex);
             }
 
             Debug.Log(1, "end");
@@ -397,7 +397,7 @@ namespace Velvivel.IC.RCNet.Virgo
             }
             catch (Exception ex)
             {
-                Debug.LogErrorFormat(1, "{0}", ex);
+                Debug.LogErrorFormat(Debug.Errors, "{0}", ex);
             }
 
             Debug.Log(1, "end");
@@ -456,7 +456,7 @@ namespace Velvivel.IC.RCNet.Virgo
             }
             catch (Exception ex)
             {
-                Debug.LogErrorFormat(1, "{0}", ex);
+                Debug.LogErrorFormat(Debug.Errors, "{0}", ex);
             }
 
             Debug.Log(1, "end");
@@ -506,7 +506,7 @@ namespace Velvivel.IC.RCNet.Virgo
                 // components. The caller's own error is still passed on by the CustomLogError call
                 // at the end of the method.
                 case unchecked((ELogErrorCodes)0x8A001001):
-                    Debug.LogError(1, message);
+                    Debug.LogError(Debug.Errors, message);
                     RaiseSetDeviceErrorState(EDeviceErrorStates.Error);
                     var fatalparamList = LogHelper.Instance.GetParamList(null, configDataObject.DeviceName, "", "", "", "", "", "", "", "");
                     var errorList = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
@@ -527,13 +527,13 @@ namespace Velvivel.IC.RCNet.Virgo
                 #endregion
                 #region Error
                 case unchecked((ELogErrorCodes)0x8A001002):
-                    Debug.LogError(1, message);
+                    Debug.LogError(Debug.Errors, message);
                     RaiseSetDeviceErrorState(EDeviceErrorStates.Error);
                     break;
                 #endregion
                 #region Warning
                 case unchecked((ELogErrorCodes)0x8A001003):
-                    Debug.LogError(1, message);
+                    Debug.LogError(Debug.Errors, message);
                     break;
                 #endregion
                 #region Message

@@ -82,7 +82,7 @@ namespace Velvivel.IC.RCNet.Virgo
             task.ContinueWith(t =>
             {
                 var message = t.Exception?.GetBaseException().Message;
-                Debug.LogError(1, message);
+                Debug.LogError(Debug.Errors, message);
                 downloadSettingsComplete.Set();
                 RaiseLogError(ELogErrorCodes.eLogAndAbortSequence, message, message, false);
             }, TaskContinuationOptions.OnlyOnFaulted);
@@ -193,7 +193,7 @@ namespace Velvivel.IC.RCNet.Virgo
                                     // Point times are in milliseconds and are returned in seconds.
                                     // For example, 2500 becomes 2.5.
                                     time[i] = point.Time / 1000.0;
-                                    Debug.Log(3, String.Format("time[{0}]={1}, data[{2}]={3}", i, time[i], i, data[i]));
+                                    Debug.Log(Debug.Information, String.Format("time[{0}]={1}, data[{2}]={3}", i, time[i], i, data[i]));
                                 }
                                 // CurrentTime moves on for every slot, even when no point came
                                 // back. A slot with no point keeps 0 in both arrays.
@@ -228,7 +228,7 @@ namespace Velvivel.IC.RCNet.Virgo
             }
             catch (Exception ex)
             {
-                Debug.LogError(1, ex.Message);
+                Debug.LogError(Debug.Errors, ex.Message);
                 throw new RCFatalException(ex.Message);
             }
             Debug.Log(1,"end");
@@ -316,7 +316,7 @@ namespace Velvivel.IC.RCNet.Virgo
 
                                     // Milliseconds are converted to seconds.
                                     time[i] = point.Time / 1000.0;
-                                    Debug.Log(3, String.Format("time[{0}]={1}, chromData[{2}]={3}", i, time[i], i, chromData[i]));
+                                    Debug.Log(Debug.Information, String.Format("time[{0}]={1}, chromData[{2}]={3}", i, time[i], i, chromData[i]));
                                 }
                                 // CurrentTime moves on for each slot, including slots with no
                                 // point.
@@ -346,7 +346,7 @@ namespace Velvivel.IC.RCNet.Virgo
             }
             catch (Exception ex)
             {
-                Debug.LogError(1, ex.Message);
+                Debug.LogError(Debug.Errors, ex.Message);
                 throw new RCFatalException(ex.Message);
             }
             Debug.Log(1,"end");
@@ -466,7 +466,7 @@ namespace Velvivel.IC.RCNet.Virgo
                 SafeStatusDataObject.StatusRequestCount = statusRequestCount++;
 
                 SerializableHelper.GetXml(SafeStatusDataObject, out xmlStatus);
-                Debug.Log(3,$"DeviceNum={DeviceNum} xmlStatus={xmlStatus}");
+                Debug.Log(Debug.Information,$"DeviceNum={DeviceNum} xmlStatus={xmlStatus}");
             }
             catch (Exception ex)
             {
@@ -476,7 +476,7 @@ namespace Velvivel.IC.RCNet.Virgo
                     new RCFatalException(
                         $"GetDeviceStatus failed. Exception ({ex.GetType()}) {ex}",
                         ex);
-                Debug.LogError(1, rcex.Message);
+                Debug.LogError(Debug.Errors, rcex.Message);
                 throw rcex;
             }
         }
@@ -557,7 +557,7 @@ namespace Velvivel.IC.RCNet.Virgo
                                             signalInfo.StartIndex = 0;
                                             signalInfo.ContainsStart = true;
                                         }
-                                        Debug.Log(3,
+                                        Debug.Log(Debug.Information,
                                             $"traceNumber={traceNumber}, time[{i}]={time[i]}, data[{i}]={data[i]}, signalInfo.ContainsStart={signalInfo.ContainsStart}, signalInfo.StartIndex={signalInfo.StartIndex}");
                                     }
                                 }
@@ -610,7 +610,7 @@ namespace Velvivel.IC.RCNet.Virgo
                                             signalInfo.StartIndex = 0;
                                             signalInfo.ContainsStart = true;
                                         }
-                                        Debug.Log(3,
+                                        Debug.Log(Debug.Information,
                                             $"traceNumber={traceNumber}, time[{i}]={time[i]}, data[{i}]={data[i]}, signalInfo.ContainsStart={signalInfo.ContainsStart}, signalInfo.StartIndex={signalInfo.StartIndex}");
                                     }
                                 }

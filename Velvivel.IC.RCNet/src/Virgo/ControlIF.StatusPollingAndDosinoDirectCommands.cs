@@ -378,7 +378,7 @@ namespace Velvivel.IC.RCNet.Virgo {
 				// Any failure is rethrown as RCFatalException with the original as inner
 				// exception.
 				RCFatalException re = new RCFatalException(String.Format("GetModule failed. Exception ({0}) {1}", e.GetType(), e), e);
-				Debug.LogError(1, re.Message);
+				Debug.LogError(Debug.Errors, re.Message);
 				throw re;
 			}
 
@@ -594,7 +594,7 @@ namespace Velvivel.IC.RCNet.Virgo {
 				string errorMessage = LogHelper.Instance.GetErrorMessage(LogExecutionType.RunningEngine, LogActionType.TimeProgramNotFinish, ExecutionState.failed, timeProgramParameters, analyticalResultsParameters);
 
 				RaiseLogError(ELogErrorCodes.eLogAndAbortSequence, errorMessage, errorMessage);
-				Debug.LogError(1, errorMessage);
+				Debug.LogError(Debug.Errors, errorMessage);
 				return;
 			}
 

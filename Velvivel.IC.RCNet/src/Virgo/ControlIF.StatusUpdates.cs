@@ -111,7 +111,7 @@ namespace Velvivel.IC.RCNet.Virgo
                 // Both the exception type and its full text go into the message, so the log keeps
                 // the stack trace even when only the message is written.
                 var fatalEx = new RCFatalException(string.Format("UpdateStatusData failed. Exception ({0}) {1}", ex.GetType(), ex), ex);
-                Debug.LogError(1, fatalEx.Message);
+                Debug.LogError(Debug.Errors, fatalEx.Message);
                 throw fatalEx;
             }
         }
@@ -125,7 +125,7 @@ namespace Velvivel.IC.RCNet.Virgo
             // Maps one instrument status item onto the shared status object and raises alarms or
             // log entries where the item calls for it. Indexed items require e.Index to be valid
             // for the list they write to. Any failure is rethrown as an RCFatalException.
-            Debug.Log(3, string.Format("Index={0},ConnectionType={1},DeviceId={2},InstrumentId={3},ItemId={4},Type={5},Value={6}",
+            Debug.Log(Debug.Information, string.Format("Index={0},ConnectionType={1},DeviceId={2},InstrumentId={3},ItemId={4},Type={5},Value={6}",
                                        e.Index, e.ConnectionType, e.DeviceId, e.InstrumentId,
                                        e.ItemId, e.Type, e.Value));
             try
@@ -605,8 +605,8 @@ namespace Velvivel.IC.RCNet.Virgo
                 // The arguments are logged on a separate line so the failing message can be
                 // identified even when the message text is truncated.
                 var fatalEx = new RCFatalException(string.Format("UpdateStatusData failed. Exception ({0}) {1}", ex.GetType(), ex), ex);
-                Debug.LogError(1, fatalEx.Message);
-                Debug.LogError(1, $"Arguments: Index={e.Index},ConnectionType={e.ConnectionType},DeviceId={e.DeviceId},InstrumentId={e.InstrumentId},ItemId={e.ItemId},Type={e.Type},Value={e.Value}");
+                Debug.LogError(Debug.Errors, fatalEx.Message);
+                Debug.LogError(Debug.Errors, $"Arguments: Index={e.Index},ConnectionType={e.ConnectionType},DeviceId={e.DeviceId},InstrumentId={e.InstrumentId},ItemId={e.ItemId},Type={e.Type},Value={e.Value}");
                 throw fatalEx;
             }
         }
@@ -670,7 +670,7 @@ namespace Velvivel.IC.RCNet.Virgo
         /// <param name="e"></param>
         private void VirgoControlDevice_ChannelDataChangedEvent(object sender, ChannelDataChangedEventArgs e)
         {
-            Debug.Log(3, string.Format("Index={0}, DeviceId={1}, InstrumentId={2}, MeasurementType={3}, Time={4}, Value={5}",
+            Debug.Log(Debug.Information, string.Format("Index={0}, DeviceId={1}, InstrumentId={2}, MeasurementType={3}, Time={4}, Value={5}",
                                         e.Index, e.DeviceId, e.InstrumentId, e.DataPoint.MeasurementType, e.DataPoint.Time, e.DataPoint.Value));
             // Channel lookup and adding points happen under virgoDataValuesLock, so data arrives
             // in the channels consistently with other code that takes the same lock.

@@ -304,7 +304,7 @@ namespace Velvivel.IC.RCNet.Virgo
                 }
                 catch (Exception ex)
                 {
-                    Debug.LogErrorFormat(1, "{0}", ex);
+                    Debug.LogErrorFormat(Debug.Errors, "{0}", ex);
                 }
             });
         }
@@ -441,7 +441,7 @@ namespace Velvivel.IC.RCNet.Virgo
 
                 default:
                     var exception = new RCFatalException(string.Format("unknown direct control command '{0}'", xmlDirectInfo));
-                    Debug.LogError(1, exception.Message);
+                    Debug.LogError(Debug.Errors, exception.Message);
                     throw exception;
             }
         }
@@ -474,7 +474,7 @@ namespace Velvivel.IC.RCNet.Virgo
             else
             {
                 var exception = new RCFatalException("unknown request response command '" + directCommand.Command + "'");
-                Debug.LogError(1, exception.Message);
+                Debug.LogError(Debug.Errors, exception.Message);
                 throw exception;
             }
 
@@ -653,7 +653,7 @@ namespace Velvivel.IC.RCNet.Virgo
                     Monitor.TryEnter(StatusDataObjectLock, timeout, ref isLockAcquired);
                     if (isLockAcquired)
                     {
-                        Debug.Log(5, "acquired lock on statusDataObject");
+                        Debug.Log(Debug.Traces, "acquired lock on statusDataObject");
                         // This is the shared instance itself, not a copy, unlike
                         // StatusDataObjectCopy. The caller reads it after the lock has been
                         // released.
@@ -665,11 +665,11 @@ namespace Velvivel.IC.RCNet.Virgo
                     if (isLockAcquired)
                     {
                         Monitor.Exit(StatusDataObjectLock);
-                        Debug.Log(5, "released lock on statusDataObject");
+                        Debug.Log(Debug.Traces, "released lock on statusDataObject");
                     }
                     else
                     {
-                        Debug.LogError(1, string.Format("could not acquire lock on statusDataObject within {0} seconds.", LockTimeoutInSeconds));
+                        Debug.LogError(Debug.Errors, string.Format("could not acquire lock on statusDataObject within {0} seconds.", LockTimeoutInSeconds));
                     }
                 }
                 return readOut;

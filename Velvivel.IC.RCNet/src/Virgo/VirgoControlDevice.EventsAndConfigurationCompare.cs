@@ -65,7 +65,7 @@ namespace Velvivel.IC.RCNet.Virgo
         private void BroadcastStatusChanged(int instrumentID, int deviceID, int index, DeviceProperty itemId, object value,
             ItemValueType type)
         {
-            Debug.Log(5, "start");
+            Debug.Log(Debug.Traces, "start");
             // Handlers run on a thread-pool thread, so the caller is not blocked by subscribers.
             // The "end" entry is usually logged before any handler has run, and two quick calls
             // may reach subscribers in either order.
@@ -78,7 +78,7 @@ namespace Velvivel.IC.RCNet.Virgo
                 Value = value,
                 Type = type
             }));
-            Debug.Log(5, "end");
+            Debug.Log(Debug.Traces, "end");
         }
 
         private ReturnState ColumnHeaterOnOff(int deviceID, int index, OnOff onOff, string temperature, LogExecutionType logExecutionType)
@@ -101,7 +101,7 @@ namespace Velvivel.IC.RCNet.Virgo
                     {
                         executionState = ExecutionState.failed;
                         logErrorCode = ELogErrorCodes.eLogWarningMessage;
-                        Debug.LogErrorFormat(1, "ColumnHeaterOnOff failed (result = {0})", result);
+                        Debug.LogErrorFormat(Debug.Errors, "ColumnHeaterOnOff failed (result = {0})", result);
                         // A failed switch marks the instrument as failed, but the log entry below
                         // is still written with the failure code.
                         RaiseInstrumentFailed();
@@ -131,7 +131,7 @@ namespace Velvivel.IC.RCNet.Virgo
             }
             catch (Exception ex)
             {
-                Debug.LogErrorFormat(1, "{0}", ex);
+                Debug.LogErrorFormat(Debug.Errors, "{0}", ex);
             }
             Debug.Log(1, "end");
             return result;
@@ -165,7 +165,7 @@ namespace Velvivel.IC.RCNet.Virgo
             }
             catch (Exception ex)
             {
-                Debug.LogErrorFormat(1, "{0}", ex);
+                Debug.LogErrorFormat(Debug.Errors, "{0}", ex);
             }
             return rsp;
         }
@@ -255,7 +255,7 @@ namespace Velvivel.IC.RCNet.Virgo
             {
                 // An exception here stops the remaining checks. result keeps whatever value it had
                 // at that point, so it can still be true even though not every check ran.
-                Debug.LogErrorFormat(1, "{0}", ex);
+                Debug.LogErrorFormat(Debug.Errors, "{0}", ex);
             }
             Debug.Log(1, "end");
             return result;
@@ -303,7 +303,7 @@ namespace Velvivel.IC.RCNet.Virgo
             }
             catch (Exception ex)
             {
-                Debug.LogErrorFormat(1, "{0}", ex);
+                Debug.LogErrorFormat(Debug.Errors, "{0}", ex);
             }
             return result;
         }
@@ -494,7 +494,7 @@ namespace Velvivel.IC.RCNet.Virgo
             }
             catch (Exception ex)
             {
-                Debug.LogErrorFormat(1, "{0}", ex);
+                Debug.LogErrorFormat(Debug.Errors, "{0}", ex);
             }
             return result;
         }

@@ -147,7 +147,7 @@ namespace Velvivel.IC.RCNet.Virgo
             {
                 // On failure no monitor is added; the full parameter set is logged so the rejected
                 // values can be seen.
-                Debug.LogError(1, $"SetPumpParams failed: result={return_state}, pumpOffOn={powerPumpOffOn}, pumpFlow={pumpFlow}, pMinBar={pumpPMin}, pMaxBar={pumpPMax}, startUpTime={startUpTime}, pump.Index={index}");
+                Debug.LogError(Debug.Errors, $"SetPumpParams failed: result={return_state}, pumpOffOn={powerPumpOffOn}, pumpFlow={pumpFlow}, pMinBar={pumpPMin}, pMaxBar={pumpPMax}, startUpTime={startUpTime}, pump.Index={index}");
             }
         }
 
@@ -351,7 +351,7 @@ namespace Velvivel.IC.RCNet.Virgo
             catch (Exception ex)
             {
                 doseInGradientResetEvent[doseInCntr].Set();
-                Debug.LogErrorFormat(1, "{0}", ex);
+                Debug.LogErrorFormat(Debug.Errors, "{0}", ex);
             }
             Debug.Log(1, "end");
         }

@@ -85,7 +85,7 @@ namespace Velvivel.IC.RCNet.Virgo
                                     var secondParam = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
                                     var logMessage = LogHelper.Instance.GetErrorMessage(LogExecutionType.DirectControl, LogActionType.MSMRegenerationTime, ExecutionState.failed, firstParam, secondParam);
                                     RaiseLogError(ELogErrorCodes.eLogWarningMessage, logMessage, logMessage);
-                                    Debug.LogError(1, logMessage);
+                                    Debug.LogError(Debug.Errors, logMessage);
                                 }
                             }
                         }
@@ -94,7 +94,7 @@ namespace Velvivel.IC.RCNet.Virgo
             }
             catch (Exception ex)
             {
-                Debug.LogError(1, ex.Message);
+                Debug.LogError(Debug.Errors, ex.Message);
                 // Any exception marks the whole instrument as failed, not just this command.
                 this.RaiseInstrumentFailed();
             }
@@ -132,12 +132,12 @@ namespace Velvivel.IC.RCNet.Virgo
                     var secondParam = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
                     var logMessage = LogHelper.Instance.GetErrorMessage(LogExecutionType.DirectControl, LogActionType.MSMStep, ExecutionState.failed, firstParam, secondParam);
                     RaiseLogError(ELogErrorCodes.eLogWarningMessage, logMessage, logMessage);
-                    Debug.LogError(1, logMessage);
+                    Debug.LogError(Debug.Errors, logMessage);
                 }
             }
             catch (Exception ex)
             {
-                Debug.LogError(1, ex.Message);
+                Debug.LogError(Debug.Errors, ex.Message);
                 // As in the on case, an exception raises instrument failure.
                 this.RaiseInstrumentFailed();
             }
@@ -173,7 +173,7 @@ namespace Velvivel.IC.RCNet.Virgo
 
                             if (result != ReturnState.Ok)
                             {
-                                Debug.LogError(1, string.Format("AutoStepOn ({0}, {1}) : {2}", onOff, onOff.ToString(), result));
+                                Debug.LogError(Debug.Errors, string.Format("AutoStepOn ({0}, {1}) : {2}", onOff, onOff.ToString(), result));
                             }
                         }
                     }
@@ -187,7 +187,7 @@ namespace Velvivel.IC.RCNet.Virgo
             {
                 // Exceptions here are logged only; unlike the other commands, they never raise
                 // instrument failure.
-                Debug.LogError(1, ex.Message);
+                Debug.LogError(Debug.Errors, ex.Message);
             }
         }
 
@@ -256,7 +256,7 @@ namespace Velvivel.IC.RCNet.Virgo
 
                     if (statusExecution == ExecutionState.failed)
                     {
-                        Debug.LogError(1, logMessage);
+                        Debug.LogError(Debug.Errors, logMessage);
                     }
                 }
             }
@@ -264,7 +264,7 @@ namespace Velvivel.IC.RCNet.Virgo
             {
                 // Exceptions are logged only. The method then returns the last state reached,
                 // CommunicationError if nothing was sent.
-                Debug.LogErrorFormat(1, "{0}", ex);
+                Debug.LogErrorFormat(Debug.Errors, "{0}", ex);
             }
 
             Debug.Log(1, "end");
@@ -320,13 +320,13 @@ namespace Velvivel.IC.RCNet.Virgo
 
                     if (statusExecution == ExecutionState.failed)
                     {
-                        Debug.LogError(1, logMessage);
+                        Debug.LogError(Debug.Errors, logMessage);
                     }
                 }
             }
             catch (Exception ex)
             {
-                Debug.LogErrorFormat(1, "{0}", ex);
+                Debug.LogErrorFormat(Debug.Errors, "{0}", ex);
             }
 
             Debug.Log(1, "end");
@@ -381,13 +381,13 @@ namespace Velvivel.IC.RCNet.Virgo
 
                     if (statusExecution == ExecutionState.failed)
                     {
-                        Debug.LogError(1, logMessage);
+                        Debug.LogError(Debug.Errors, logMessage);
                     }
                 }
             }
             catch (Exception ex)
             {
-                Debug.LogErrorFormat(1, "{0}", ex);
+                Debug.LogErrorFormat(Debug.Errors, "{0}", ex);
             }
 
             Debug.Log(1, "end");
@@ -502,7 +502,7 @@ namespace Velvivel.IC.RCNet.Virgo
             {
                 // Unlike the peristaltic, degasser and MCS commands, an exception here also raises
                 // instrument failure.
-                Debug.LogErrorFormat(1, "{0}", ex);
+                Debug.LogErrorFormat(Debug.Errors, "{0}", ex);
                 this.RaiseInstrumentFailed();
             }
 
@@ -636,7 +636,7 @@ namespace Velvivel.IC.RCNet.Virgo
             }
             catch (Exception ex)
             {
-                Debug.LogError(1, ex.Message);
+                Debug.LogError(Debug.Errors, ex.Message);
             }
         }
 
@@ -677,7 +677,7 @@ namespace Velvivel.IC.RCNet.Virgo
             }
             catch (Exception ex)
             {
-                Debug.LogErrorFormat(1, "{0}", ex);
+                Debug.LogErrorFormat(Debug.Errors, "{0}", ex);
             }
 
             Debug.Log(1, "end");
@@ -763,7 +763,7 @@ namespace Velvivel.IC.RCNet.Virgo
                             // if the gradient should stop, break
                             if (gradientResetEvent.WaitOne(0))
                             {
-                                Debug.LogError(1, "Gradient interuption");
+                                Debug.LogError(Debug.Errors, "Gradient interuption");
                                 break;
                             }
 
@@ -776,7 +776,7 @@ namespace Velvivel.IC.RCNet.Virgo
                             // before the positions for the second row are logged.
                             if (gradientResetEvent.WaitOne(TimeSpan.FromSeconds(timeSeconds)))
                             {
-                                Debug.LogError(1, "Gradient interuption");
+                                Debug.LogError(Debug.Errors, "Gradient interuption");
                                 break;
                             }
 
@@ -791,11 +791,11 @@ namespace Velvivel.IC.RCNet.Virgo
                                 // composition or the next row's is reported for this time.
                                 if ((timeMinutes + 0.001) < resultTableChanger[i + 1].Time && gradientDataTimeTableChangerPosition != null)
                                 {
-                                    Debug.LogError(1, "Score position A =" + gradientDataTimeTableChangerPosition.A);
+                                    Debug.LogError(Debug.Errors, "Score position A =" + gradientDataTimeTableChangerPosition.A);
                                 }
                                 else if ((timeMinutes + 0.001) >= resultTableChanger[i + 1].Time && gradientDataTimeTableChangerPositionNext != null)
                                 {
-                                    Debug.LogError(1, "Score position A =" + gradientDataTimeTableChangerPositionNext.A);
+                                    Debug.LogError(Debug.Errors, "Score position A =" + gradientDataTimeTableChangerPositionNext.A);
                                 }
                             }
                             else
@@ -804,7 +804,7 @@ namespace Velvivel.IC.RCNet.Virgo
                                 // count, as the code stands.
                                 if (timeMinutes < resultTableChanger.Count && gradientDataTimeTableChangerPosition != null)
                                 {
-                                    Debug.LogError(1, "Score position A =" + gradientDataTimeTableChangerPosition.A);
+                                    Debug.LogError(Debug.Errors, "Score position A =" + gradientDataTimeTableChangerPosition.A);
                                 }
                             }
 
@@ -814,18 +814,18 @@ namespace Velvivel.IC.RCNet.Virgo
                                 gradientDataTimeTableChangerPositionNext = GradientDataTimeTableChanger.FindGradientPump(0, resultTableChanger[i + 1].B);
                                 if ((timeMinutes + 0.001) < resultTableChanger[i + 1].Time && gradientDataTimeTableChangerPosition != null)
                                 {
-                                    Debug.LogError(1, "Score position B =" + gradientDataTimeTableChangerPosition.B);
+                                    Debug.LogError(Debug.Errors, "Score position B =" + gradientDataTimeTableChangerPosition.B);
                                 }
                                 else if ((timeMinutes + 0.001) >= resultTableChanger[i + 1].Time && gradientDataTimeTableChangerPositionNext != null)
                                 {
-                                    Debug.LogError(1, "Score position B =" + gradientDataTimeTableChangerPositionNext.B);
+                                    Debug.LogError(Debug.Errors, "Score position B =" + gradientDataTimeTableChangerPositionNext.B);
                                 }
                             }
                             else
                             {
                                 if (timeMinutes < resultTableChanger.Count && gradientDataTimeTableChangerPosition != null)
                                 {
-                                    Debug.LogError(1, "Score position B =" + gradientDataTimeTableChangerPosition.B);
+                                    Debug.LogError(Debug.Errors, "Score position B =" + gradientDataTimeTableChangerPosition.B);
                                 }
                             }
 
@@ -835,18 +835,18 @@ namespace Velvivel.IC.RCNet.Virgo
                                 gradientDataTimeTableChangerPositionNext = GradientDataTimeTableChanger.FindGradientPump(0, resultTableChanger[i + 1].C);
                                 if ((timeMinutes + 0.001) < resultTableChanger[i + 1].Time && gradientDataTimeTableChangerPosition != null)
                                 {
-                                    Debug.LogError(1, "Score position C =" + gradientDataTimeTableChangerPosition.C);
+                                    Debug.LogError(Debug.Errors, "Score position C =" + gradientDataTimeTableChangerPosition.C);
                                 }
                                 else if ((timeMinutes + 0.001) >= resultTableChanger[i + 1].Time && gradientDataTimeTableChangerPositionNext != null)
                                 {
-                                    Debug.LogError(1, "Score position C =" + gradientDataTimeTableChangerPositionNext.C);
+                                    Debug.LogError(Debug.Errors, "Score position C =" + gradientDataTimeTableChangerPositionNext.C);
                                 }
                             }
                             else
                             {
                                 if (timeMinutes < resultTableChanger.Count && gradientDataTimeTableChangerPosition != null)
                                 {
-                                    Debug.LogError(1, "Score position C =" + gradientDataTimeTableChangerPosition.C);
+                                    Debug.LogError(Debug.Errors, "Score position C =" + gradientDataTimeTableChangerPosition.C);
                                 }
                             }
 
@@ -856,18 +856,18 @@ namespace Velvivel.IC.RCNet.Virgo
                                 gradientDataTimeTableChangerPositionNext = GradientDataTimeTableChanger.FindGradientPump(0, resultTableChanger[i + 1].D);
                                 if ((timeMinutes + 0.001) < resultTableChanger[i + 1].Time && gradientDataTimeTableChangerPosition != null)
                                 {
-                                    Debug.LogError(1, "Score position D =" + gradientDataTimeTableChangerPosition.D);
+                                    Debug.LogError(Debug.Errors, "Score position D =" + gradientDataTimeTableChangerPosition.D);
                                 }
                                 else if ((timeMinutes + 0.001) >= resultTableChanger[i + 1].Time && gradientDataTimeTableChangerPositionNext != null)
                                 {
-                                    Debug.LogError(1, "Score position D =" + gradientDataTimeTableChangerPositionNext.D);
+                                    Debug.LogError(Debug.Errors, "Score position D =" + gradientDataTimeTableChangerPositionNext.D);
                                 }
                             }
                             else
                             {
                                 if (timeMinutes < resultTableChanger.Count && gradientDataTimeTableChangerPosition != null)
                                 {
-                                    Debug.LogError(1, "Score position D =" + gradientDataTimeTableChangerPosition.D);
+                                    Debug.LogError(Debug.Errors, "Score position D =" + gradientDataTimeTableChangerPosition.D);
                                 }
                             }
                         }
@@ -875,7 +875,7 @@ namespace Velvivel.IC.RCNet.Virgo
                 }
                 catch (Exception ex)
                 {
-                    Debug.LogErrorFormat(1, "{0}", ex);
+                    Debug.LogErrorFormat(Debug.Errors, "{0}", ex);
                 }
             });
 
@@ -897,7 +897,7 @@ namespace Velvivel.IC.RCNet.Virgo
             }
             catch (Exception ex)
             {
-                Debug.LogErrorFormat(1, "{0}", ex);
+                Debug.LogErrorFormat(Debug.Errors, "{0}", ex);
             }
 
             Debug.Log(1, "end");

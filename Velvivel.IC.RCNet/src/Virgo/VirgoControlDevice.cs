@@ -150,7 +150,7 @@ namespace Velvivel.IC.RCNet.Virgo
             {
               if (!GetELCDetectorModeParamsStmtCtrl().parametrizeDetector(module))
               {
-                Debug.LogError(1, $"{nameof(ELCDetectorModeParamsStmtCtrl.parametrizeDetector)} failed");
+                Debug.LogError(Debug.Errors, $"{nameof(ELCDetectorModeParamsStmtCtrl.parametrizeDetector)} failed");
 
                 executionState = ExecutionState.failed;
                 errorCode = ELogErrorCodes.icCellTemperatureInvalid;
@@ -180,7 +180,7 @@ namespace Velvivel.IC.RCNet.Virgo
       }
       catch (Exception ex)
       {
-        Debug.LogError(1, $"{ex}");
+        Debug.LogError(Debug.Errors, $"{ex}");
         throw;
       }
 
@@ -215,7 +215,7 @@ namespace Velvivel.IC.RCNet.Virgo
       }
       catch (Exception e)
       {
-        Debug.LogError(1, $"{e}");
+        Debug.LogError(Debug.Errors, $"{e}");
       }
     }
 
@@ -245,14 +245,14 @@ namespace Velvivel.IC.RCNet.Virgo
           {
             // The message is an interpolated string whose doubled braces leave a literal {0},
             // which the format call then fills with the result.
-            Debug.LogErrorFormat(1, $"{nameof(DegasserOnOff)} failed (result = {{0}})", result);
+            Debug.LogErrorFormat(Debug.Errors, $"{nameof(DegasserOnOff)} failed (result = {{0}})", result);
             RaiseInstrumentFailed();
           }
         }
       }
       catch (Exception ex)
       {
-        Debug.LogErrorFormat(1, $"{{0}}", ex);
+        Debug.LogErrorFormat(Debug.Errors, $"{{0}}", ex);
       }
 
       Debug.Log(1, "end");
@@ -284,7 +284,7 @@ namespace Velvivel.IC.RCNet.Virgo
       }
       catch (Exception ex)
       {
-        Debug.LogErrorFormat(1, $"{{0}}", ex);
+        Debug.LogErrorFormat(Debug.Errors, $"{{0}}", ex);
       }
       return returnString;
 
@@ -329,7 +329,7 @@ namespace Velvivel.IC.RCNet.Virgo
       }
       else
       {
-        Debug.LogError(1, "Dosino control does not exist");
+        Debug.LogError(Debug.Errors, "Dosino control does not exist");
       }
     }
 
@@ -356,7 +356,7 @@ namespace Velvivel.IC.RCNet.Virgo
       }
       else
       {
-        Debug.LogError(1, "Dosino control does not exist");
+        Debug.LogError(Debug.Errors, "Dosino control does not exist");
       }
     }
 
@@ -383,7 +383,7 @@ namespace Velvivel.IC.RCNet.Virgo
       }
       else
       {
-        Debug.LogError(1, "Dosino control does not exist");
+        Debug.LogError(Debug.Errors, "Dosino control does not exist");
       }
     }
 
@@ -408,7 +408,7 @@ namespace Velvivel.IC.RCNet.Virgo
       }
       else
       {
-        Debug.LogError(1, "Dosino control does not exist");
+        Debug.LogError(Debug.Errors, "Dosino control does not exist");
       }
     }
 
@@ -435,7 +435,7 @@ namespace Velvivel.IC.RCNet.Virgo
       }
       else
       {
-        Debug.LogError(1, "Dosino control does not exist");
+        Debug.LogError(Debug.Errors, "Dosino control does not exist");
       }
     }
 
@@ -462,7 +462,7 @@ namespace Velvivel.IC.RCNet.Virgo
       }
       else
       {
-        Debug.LogError(1, "Dosino control does not exist");
+        Debug.LogError(Debug.Errors, "Dosino control does not exist");
       }
     }
 
@@ -489,7 +489,7 @@ namespace Velvivel.IC.RCNet.Virgo
       }
       else
       {
-        Debug.LogError(1, "Dosino control does not exist");
+        Debug.LogError(Debug.Errors, "Dosino control does not exist");
       }
     }
 
@@ -516,7 +516,7 @@ namespace Velvivel.IC.RCNet.Virgo
       }
       else
       {
-        Debug.LogError(1, "Dosino control does not exist");
+        Debug.LogError(Debug.Errors, "Dosino control does not exist");
       }
     }
 
@@ -542,7 +542,7 @@ namespace Velvivel.IC.RCNet.Virgo
       }
       else
       {
-        Debug.LogErrorFormat(1, "{0}: {1}", "DosinoMoveToExchangePosition", "Dosino control does not exist");
+        Debug.LogErrorFormat(Debug.Errors, "{0}: {1}", "DosinoMoveToExchangePosition", "Dosino control does not exist");
       }
     }
 
@@ -573,7 +573,7 @@ namespace Velvivel.IC.RCNet.Virgo
       }
       else
       {
-        Debug.LogErrorFormat(1, "{0}: {1}", "DosinoCockPosition", "Dosino control does not exist");
+        Debug.LogErrorFormat(Debug.Errors, "{0}: {1}", "DosinoCockPosition", "Dosino control does not exist");
       }
     }
 
@@ -602,7 +602,7 @@ namespace Velvivel.IC.RCNet.Virgo
       }
       else
       {
-        Debug.LogErrorFormat(1, "{0}: {1}", "DosinoPistonPosition", "Dosino control does not exist");
+        Debug.LogErrorFormat(Debug.Errors, "{0}: {1}", "DosinoPistonPosition", "Dosino control does not exist");
       }
     }
 
@@ -637,7 +637,7 @@ namespace Velvivel.IC.RCNet.Virgo
       }
       else
       {
-        Debug.LogError(1, "Dosino control does not exist");
+        Debug.LogError(Debug.Errors, "Dosino control does not exist");
       }
     }
 
@@ -660,7 +660,7 @@ namespace Velvivel.IC.RCNet.Virgo
       }
       else
       {
-        Debug.LogErrorFormat(1, "{0}: {1}", "DosinoSerialNumber", "Dosino control does not exist");
+        Debug.LogErrorFormat(Debug.Errors, "{0}: {1}", "DosinoSerialNumber", "Dosino control does not exist");
       }
     }
 
@@ -685,7 +685,7 @@ namespace Velvivel.IC.RCNet.Virgo
       }
       else
       {
-        Debug.LogErrorFormat(1, "{0}: {1}", "DosinoStatus", "Dosino control does not exist");
+        Debug.LogErrorFormat(Debug.Errors, "{0}: {1}", "DosinoStatus", "Dosino control does not exist");
       }
     }
 
@@ -698,7 +698,7 @@ namespace Velvivel.IC.RCNet.Virgo
       }
       else
       {
-        Debug.LogErrorFormat(1, "{0}: {1}", "DosinoStop", "Dosino control does not exist");
+        Debug.LogErrorFormat(Debug.Errors, "{0}: {1}", "DosinoStop", "Dosino control does not exist");
       }
     }
 
@@ -714,7 +714,7 @@ namespace Velvivel.IC.RCNet.Virgo
       }
       else
       {
-        Debug.LogErrorFormat(1, "{0}: {1}", "DosinoStop", "Dosino control does not exist");
+        Debug.LogErrorFormat(Debug.Errors, "{0}: {1}", "DosinoStop", "Dosino control does not exist");
       }
     }
 

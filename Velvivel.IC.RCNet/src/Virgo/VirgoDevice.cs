@@ -92,7 +92,7 @@ namespace Velvivel.IC.RCNet.Virgo
                     usbIOInterface.OpenDevice(deviceNumber, out status);
                     if (status != 0)
                     {
-                        Debug.LogError(1, "usbIOInterface.OpenDevice failed. " + usbIOInterface.ErrorText(status));
+                        Debug.LogError(Debug.Errors, "usbIOInterface.OpenDevice failed. " + usbIOInterface.ErrorText(status));
                         return false;
                     }
                     isDeviceOpened.Set();
@@ -144,17 +144,17 @@ namespace Velvivel.IC.RCNet.Virgo
 
                     if (status != 0)
                     {
-                        Debug.LogError(1, "Setting up the pipes failed. " + usbIOInterface.ErrorText(status));
+                        Debug.LogError(Debug.Errors, "Setting up the pipes failed. " + usbIOInterface.ErrorText(status));
                     }
                 }
                 else
                 {
-                    Debug.LogError(1, "usbIOInterface.AcquireDevice failed. " + usbIOInterface.ErrorText(status));
+                    Debug.LogError(Debug.Errors, "usbIOInterface.AcquireDevice failed. " + usbIOInterface.ErrorText(status));
                 }
             }
             catch (Exception e)
             {
-                Debug.LogError(1, string.Format("{0}", e));
+                Debug.LogError(Debug.Errors, string.Format("{0}", e));
                 status = -1;
             }
 
@@ -219,7 +219,7 @@ namespace Velvivel.IC.RCNet.Virgo
                     string firmwareReplyType;
                     if (!WaitForIdle(out errorMessage))
                     {
-                        Debug.LogError(1, errorMessage);
+                        Debug.LogError(Debug.Errors, errorMessage);
                     }
                     else if (GetFirmwareReplyType(out firmwareReplyType))
                     {
@@ -232,15 +232,15 @@ namespace Velvivel.IC.RCNet.Virgo
                         };
                         if (!AddMSBDevices(liveInstrumentConfiguration))
                         {
-                            Debug.LogError(1, "Reading the MSB devices failed.");
+                            Debug.LogError(Debug.Errors, "Reading the MSB devices failed.");
                         }
                         if (!AddDetectors(liveInstrumentConfiguration))
                         {
-                            Debug.LogError(1, "Reading the detectors failed.");
+                            Debug.LogError(Debug.Errors, "Reading the detectors failed.");
                         }
                         if (!AddExtensionModules(liveInstrumentConfiguration))
                         {
-                            Debug.LogError(1, "Reading the extension modules failed.");
+                            Debug.LogError(Debug.Errors, "Reading the extension modules failed.");
                         }
                         Debug.Log(1, "FirmwareReplyType=" + firmwareReplyType);
                     }
@@ -248,7 +248,7 @@ namespace Velvivel.IC.RCNet.Virgo
             }
             catch (Exception e)
             {
-                Debug.LogError(1, string.Format("{0}", e));
+                Debug.LogError(Debug.Errors, string.Format("{0}", e));
                 liveInstrumentConfiguration = null;
             }
             finally
@@ -483,7 +483,7 @@ namespace Velvivel.IC.RCNet.Virgo
                         else
                         {
                             var error = usbIOWritePipe.ErrorText(count);
-                            Debug.LogError(1, error);
+                            Debug.LogError(Debug.Errors, error);
                         }
                     }
                 }
@@ -519,13 +519,13 @@ namespace Velvivel.IC.RCNet.Virgo
                             if (count != 0)
                             {
                                 var error = usbIOWritePipe.ErrorText(count);
-                                Debug.LogError(1, error);
+                                Debug.LogError(Debug.Errors, error);
                             }
                         }
                         else
                         {
                             var error = usbIOWritePipe.ErrorText(count);
-                            Debug.LogError(1, error);
+                            Debug.LogError(Debug.Errors, error);
                         }
                     }
                 }
@@ -682,7 +682,7 @@ namespace Velvivel.IC.RCNet.Virgo
                     else
                     {
                         errorMessage = string.Format("Failed waiting for idle for  {0} ms", 120000);
-                        Debug.LogError(1, errorMessage);
+                        Debug.LogError(Debug.Errors, errorMessage);
                         result = false;
                     }
                     #endregion
@@ -692,13 +692,13 @@ namespace Velvivel.IC.RCNet.Virgo
                 if (result && systemState != 1)
                 {
                     errorMessage = string.Format("Failed waiting for idle for  {0} ms", 120000);
-                    Debug.LogError(1, errorMessage);
+                    Debug.LogError(Debug.Errors, errorMessage);
                     result = false;
                 }
             }
             else
             {
-                Debug.LogError(1, "StartWriting failed.");
+                Debug.LogError(Debug.Errors, "StartWriting failed.");
                 errorMessage = "StartWriting failed.";
                 result = false;
             }
@@ -722,7 +722,7 @@ namespace Velvivel.IC.RCNet.Virgo
             }
             catch (Exception ex)
             {
-                Debug.LogErrorFormat(1, string.Format("{0}", ex));
+                Debug.LogErrorFormat(Debug.Errors, string.Format("{0}", ex));
             }
             Debug.LogFormat(1, string.Format("result={0}", result));
             return result;
@@ -1073,7 +1073,7 @@ namespace Velvivel.IC.RCNet.Virgo
                     {
                         if (responsesList.Count > 0)
                         {
-                            Debug.Log(5, "ParseResponsePipeData: [response = " + responsesList[responsesList.Count - 1] + "]");
+                            Debug.Log(Debug.Traces, "ParseResponsePipeData: [response = " + responsesList[responsesList.Count - 1] + "]");
                             var extensionModuleFirmwareReplyType = responsesList[responsesList.Count - 1];
                             if (extensionModuleFirmwareReplyType != "UnDefined" && extensionModuleFirmwareReplyType != "xxxx.xxxx" &&
                                 extensionModuleFirmwareReplyType.Contains("0942"))
@@ -1085,7 +1085,7 @@ namespace Velvivel.IC.RCNet.Virgo
                                 {
                                     if (responsesList.Count > 0)
                                     {
-                                        Debug.Log(5,
+                                        Debug.Log(Debug.Traces,
                                                   "ParseResponsePipeData: [response = " + responsesList[responsesList.Count - 1] +
                                                   "]");
                                         var extensionModuleSerial = responsesList[responsesList.Count - 1];
@@ -1230,7 +1230,7 @@ namespace Velvivel.IC.RCNet.Virgo
                 {
                     if (responsesList.Count > 0)
                     {
-                        Debug.Log(5, "ParseResponsePipeData: [response = " + responsesList[responsesList.Count - 1] + "]");
+                        Debug.Log(Debug.Traces, "ParseResponsePipeData: [response = " + responsesList[responsesList.Count - 1] + "]");
                         // use the last response
                         firmwareReplyType = responsesList[responsesList.Count - 1];
                     }
@@ -1263,7 +1263,7 @@ namespace Velvivel.IC.RCNet.Virgo
                 {
                     if (responsesList.Count > 0)
                     {
-                        Debug.Log(5, "ParseResponsePipeData: [response = " + responsesList[responsesList.Count - 1] + "]");
+                        Debug.Log(Debug.Traces, "ParseResponsePipeData: [response = " + responsesList[responsesList.Count - 1] + "]");
                         // use the last response
                         maximumPressure = responsesList[responsesList.Count - 1];
                     }
@@ -1370,7 +1370,7 @@ namespace Velvivel.IC.RCNet.Virgo
             try
             {
                 var response = Encoding.ASCII.GetString(buffer, 0, count);
-                Debug.Log(3, "response before split=" + response);
+                Debug.Log(Debug.Information, "response before split=" + response);
                 var idx = response.IndexOf("\r\n", StringComparison.Ordinal);
                 // A reply that has no CRLF, or starts with one, adds nothing to the list. The
                 // event below still fires, which is why the waiters also check Count > 0.
@@ -1384,7 +1384,7 @@ namespace Velvivel.IC.RCNet.Virgo
                     {
                         response = index[1];
                     }
-                    Debug.Log(3, "response after split=" + response);
+                    Debug.Log(Debug.Information, "response after split=" + response);
                     responsesList.Add(response);
                 }
                 // Set on every read, including empty ones, so a waiting query never waits out its
@@ -1393,7 +1393,7 @@ namespace Velvivel.IC.RCNet.Virgo
             }
             catch (Exception ex)
             {
-                Debug.LogError(1, string.Format("{0}", ex));
+                Debug.LogError(Debug.Errors, string.Format("{0}", ex));
             }
         }
 
@@ -1461,7 +1461,7 @@ namespace Velvivel.IC.RCNet.Virgo
                 }
                 else 
                 {
-                    Debug.LogError(1, "usbIOWritePipe.StartWriting failed: " +
+                    Debug.LogError(Debug.Errors, "usbIOWritePipe.StartWriting failed: " +
                         (usbIOWritePipe == null ? "NULL" : usbIOWritePipe.ErrorText(error)));
                 }
             }
