@@ -88,8 +88,7 @@ namespace Velvivel.IC.RCNet.Virgo
         /// <param name="e">Contains the device identification and device state readback information</param>
         private void VirgoControlDevice_StateChangedEvent(object sender, IcStateChangedEventArgs e)
         {
-            string hint = string.Format("DeviceNum={0}, e.InstrumentId={1}, e.DeviceId={2}, e.State={3}, e.Info={4}", DeviceNum, e.InstrumentId, e.DeviceId, e.State, e.Info);
-            Debug.Log(Debug.Level.Verbose, hint);
+            Debug.Log(Debug.Level.Verbose, string.Format("DeviceNum={0}, e.InstrumentId={1}, e.DeviceId={2}, e.State={3}, e.Info={4}", DeviceNum, e.InstrumentId, e.DeviceId, e.State, e.Info));
 
             switch (e.State)
             {

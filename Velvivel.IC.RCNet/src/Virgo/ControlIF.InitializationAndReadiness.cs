@@ -442,8 +442,7 @@ namespace Velvivel.IC.RCNet.Virgo
         this.virgoControlDevice.InjectorInject(injectorsCount, deviceID, index);
       }
 
-      LogHelper logHelper = LogHelper.Instance;
-      IList<IList<string>> paramList = logHelper.GetParamList(null, (index + 1).ToString(), "Inject", "", "", "", "", "", this.configDataObject.DeviceName, "");
+      IList<IList<string>> paramList = LogHelper.Instance.GetParamList(null, (index + 1).ToString(), "Inject", "", "", "", "", "", this.configDataObject.DeviceName, "");
       IList<IList<string>> solutionParamList = LogHelper.Instance.GetParamList();
       string errorMsg = LogHelper.Instance.GetErrorMessage(logExecutionType, LogActionType.InjectorSwitch, ExecutionState.succeeded, paramList, solutionParamList);
       RaiseLogError(ELogErrorCodes.eLogInformationMessage, errorMsg, errorMsg);

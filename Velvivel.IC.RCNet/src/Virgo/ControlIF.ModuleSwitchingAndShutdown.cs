@@ -324,8 +324,7 @@ namespace Velvivel.IC.RCNet.Virgo {
             Debug.Log();
 
             lock (DataObjectLock) {
-                var result = PumpOnOff(logExecutionType, directCommand);
-                if (result == ReturnState.Ok) {
+                if (PumpOnOff(logExecutionType, directCommand) == ReturnState.Ok) {
                     pumpOnList[directCommand.Index] = true;
                 }
             }

@@ -656,8 +656,7 @@ namespace Velvivel.IC.RCNet.Virgo
             traceValues.Clear();
             for (int ii = 0; ii < data.Length; ii++)
             {
-                var dtv = new DoubleTraceValue(data[ii]);
-                traceValues.Add(time[ii], dtv);
+                traceValues.Add(time[ii], new DoubleTraceValue(data[ii]));
             }
         }
 

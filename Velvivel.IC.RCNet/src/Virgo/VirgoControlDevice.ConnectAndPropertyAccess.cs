@@ -704,8 +704,7 @@ namespace Velvivel.IC.RCNet.Virgo
                             Debug.LogError(Debug.ControlLevel, string.Format("Unknown type: {0}", valueType));
                             break;
                     }
-                    string str = string.Format("{0} = {1} : {2}", property, value, state);
-                    Debug.Log(Debug.ControlLevel, str);
+                    Debug.Log(Debug.ControlLevel, string.Format("{0} = {1} : {2}", property, value, state));
                 }
             }
             catch (Exception ex)

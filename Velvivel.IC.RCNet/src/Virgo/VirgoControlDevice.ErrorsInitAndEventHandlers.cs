@@ -233,8 +233,7 @@ namespace Velvivel.IC.RCNet.Virgo
                         if (errorCode.Length > 0)
                         {
                             var description = GetErrorDescription(errorCode);
-                            var debugLog = "Specific error: [Error Code = " + errorCode + "] [Error Description = " + description + "]";
-                            Debug.Log(Debug.CLASS_MEMBER_LEVEL, debugLog);
+                            Debug.Log(Debug.CLASS_MEMBER_LEVEL, "Specific error: [Error Code = " + errorCode + "] [Error Description = " + description + "]");
 
                             if (!string.IsNullOrEmpty(description))
                             {

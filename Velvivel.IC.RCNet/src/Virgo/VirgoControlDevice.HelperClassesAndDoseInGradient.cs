@@ -173,9 +173,7 @@ namespace Velvivel.IC.RCNet.Virgo
                     // Module indexes are reassigned from a running offset that the caller shares
                     // across instruments, so each pump gets a device-wide index and not one per
                     // instrument.
-                    var pumpIndex = offsets.Pump;
-
-                    currentModule.Index = pumpIndex;
+                    currentModule.Index = offsets.Pump;
 
                     // Pumps that belong to a gradient are skipped here. The count check keeps the
                     // index within the base data list before Pumps is indexed with it.

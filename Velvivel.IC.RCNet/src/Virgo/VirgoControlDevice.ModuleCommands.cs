@@ -242,8 +242,7 @@ namespace Velvivel.IC.RCNet.Virgo
                 {
 
                     result = this.icControl.MainControl.MCSOnOff(deviceID, index, value);
-                    var msg = $"{nameof(this.MCSOnOff)}({index}) = {value} : {result}";
-                    Debug.Log(MyName, msg);
+                    Debug.Log(MyName, $"{nameof(this.MCSOnOff)}({index}) = {value} : {result}");
 
                     // A failed switch raises the instrument failure event as well as returning the
                     // error code.
@@ -516,8 +515,7 @@ namespace Velvivel.IC.RCNet.Virgo
                 {
                     // Lines are set with instrument ID -1, while scanning uses 0.
                     result = this.icControl.MainControl.RemoteBoxSetLines(-1, index, mask, level, pulse);
-                    var msg = $"index={index}, mask={mask}, level={level}, pulse={pulse}, result={result}";
-                    Debug.Log(MyName, msg);
+                    Debug.Log(MyName, $"index={index}, mask={mask}, level={level}, pulse={pulse}, result={result}");
                     if (result != ReturnState.Ok)
                     {
                         Debug.LogErrorFormat(MyName, "RemoteBoxSetLines failed (result = {0})", result);

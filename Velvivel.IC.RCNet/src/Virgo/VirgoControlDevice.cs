@@ -135,8 +135,7 @@ namespace Velvivel.IC.RCNet.Virgo
             if (module.MonitorTemperatureStability)
             {
               VaDetectorHeaterTolerance state = GetIcProperty<VaDetectorHeaterTolerance>(module.Index, DeviceProperty.VaDetectorHeaterInfoTolerance);
-              var monitor = new ReadyStateMonitor { Index = module.Index, Id = DeviceProperty.VaDetectorHeaterInfoTolerance, DesiredState = (int)VaDetectorHeaterTolerance.Stable, CurrentState = (int)state };
-              ReadyMonitorAdd(monitor);
+              ReadyMonitorAdd(new ReadyStateMonitor { Index = module.Index, Id = DeviceProperty.VaDetectorHeaterInfoTolerance, DesiredState = (int)VaDetectorHeaterTolerance.Stable, CurrentState = (int)state });
             }
 
             // The temperature is narrowed from the module's value to float for the instrument

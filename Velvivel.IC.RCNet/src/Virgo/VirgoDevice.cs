@@ -524,8 +524,7 @@ namespace Velvivel.IC.RCNet.Virgo
                         }
                         else
                         {
-                            var error = usbIOWritePipe.ErrorText(count);
-                            Debug.LogError(Debug.Errors, error);
+                            Debug.LogError(Debug.Errors, usbIOWritePipe.ErrorText(count));
                         }
                     }
                 }
@@ -1169,8 +1168,7 @@ namespace Velvivel.IC.RCNet.Virgo
                 }
                 else
                 {
-                    var info = usbIODataPipe.ErrorText(error);
-                    Debug.Log(1, info);
+                    Debug.Log(1, usbIODataPipe.ErrorText(error));
                     RaiseConnectionChanged(error);
                 }
             }
@@ -1257,8 +1255,7 @@ namespace Velvivel.IC.RCNet.Virgo
             maximumPressure = String.Empty;
             if (StartWriting(WritePipeBufSize))
             {
-                var cmd = string.Format("1.IC.ColumnId.{0}.Maximum.Pressure=$Q", index);
-                WriteData(cmd);
+                WriteData(string.Format("1.IC.ColumnId.{0}.Maximum.Pressure=$Q", index));
                 if (responsePipeCompleteAutoResetEvent.WaitOne(ResponsePipeTimeout))
                 {
                     if (responsesList.Count > 0)
@@ -1336,8 +1333,7 @@ namespace Velvivel.IC.RCNet.Virgo
                 }
                 else
                 {
-                    var info = usbIOResponsePipe.ErrorText(error);
-                    Debug.Log(1, info);
+                    Debug.Log(1, usbIOResponsePipe.ErrorText(error));
                 }
             }
             catch (Exception e)
