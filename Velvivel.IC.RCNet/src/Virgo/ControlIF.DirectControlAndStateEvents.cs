@@ -505,7 +505,7 @@ namespace Velvivel.IC.RCNet.Virgo
                 // writes a session-log entry through CustomLogError, and then asks to turn off all
                 // components. The caller's own error is still passed on by the CustomLogError call
                 // at the end of the method.
-                case unchecked((ELogErrorCodes)0x8A001001):
+                case ELogErrorCodes.eLogAndAbortSequence:
                     Debug.LogError(Debug.Errors, message);
                     RaiseSetDeviceErrorState(EDeviceErrorStates.Error);
                     var fatalparamList = LogHelper.Instance.GetParamList(null, configDataObject.DeviceName, "", "", "", "", "", "", "", "");
@@ -514,7 +514,7 @@ namespace Velvivel.IC.RCNet.Virgo
                     // This goes straight to CustomLogError, not back through RaiseLogError.
                     // Re-entering RaiseLogError here would only log the message, because that code
                     // falls in the Session Log case.
-                    CustomLogError(unchecked((ELogErrorCodes)0x8A001005), falatlogMessage, falatlogMessage, DeviceNum, timeout);
+                    CustomLogError(ELogErrorCodes.eLogInformationMessage, falatlogMessage, falatlogMessage, DeviceNum, timeout);
                     // The command has an empty Guid and an index of -1 because it is built here,
                     // not by the data system. Its only parameter is Purpose = All, which targets
                     // every status plugin type.
@@ -526,33 +526,33 @@ namespace Velvivel.IC.RCNet.Virgo
                     break;
                 #endregion
                 #region Error
-                case unchecked((ELogErrorCodes)0x8A001002):
+                case ELogErrorCodes.eLogAndAbortCurrentRunOnly:
                     Debug.LogError(Debug.Errors, message);
                     RaiseSetDeviceErrorState(EDeviceErrorStates.Error);
                     break;
                 #endregion
                 #region Warning
-                case unchecked((ELogErrorCodes)0x8A001003):
+                case ELogErrorCodes.eLogAndAbortSequenceAfterRunCompletes:
                     Debug.LogError(Debug.Errors, message);
                     break;
                 #endregion
                 #region Message
-                case unchecked((ELogErrorCodes)0x8A001004):
+                case ELogErrorCodes.eLogWarningMessage:
                     Debug.LogWarning(1, message);
                     break;
                 #endregion
                 #region Session Log
-                case unchecked((ELogErrorCodes)0x8A001005):
+                case ELogErrorCodes.eLogInformationMessage:
                     Debug.Log(1, message);
                     break;
                 #endregion
                 #region Only UI publishes
-                case unchecked((ELogErrorCodes)0x8A001006):
+                case ELogErrorCodes.eLogDataAuditTrailEntry:
                     Debug.Log(1, message);
                     break;
                 #endregion
                 #region Debug
-                case unchecked((ELogErrorCodes)0x8A001007):
+                case ELogErrorCodes.eLogAndUserStoppedCurrentRun:
                     Debug.Log(1, message);
                     break;
                 #endregion
@@ -722,7 +722,7 @@ namespace Velvivel.IC.RCNet.Virgo
 
             // This is reported at the code used for the session log, so it only logs and is passed
             // on. It does not change the error state.
-            RaiseLogError(unchecked((ELogErrorCodes)0x8A001005), logMessage, logMessage);
+            RaiseLogError(ELogErrorCodes.eLogInformationMessage, logMessage, logMessage);
         }
 
         /// <summary>
@@ -777,7 +777,7 @@ namespace Velvivel.IC.RCNet.Virgo
             var errorList = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
             var logMessage = LogHelper.Instance.GetErrorMessage(LogExecutionType.InstrumentInitialization, LogActionType.DeviceInitialized, ExecutionState.succeeded, paramList, errorList);
 
-            RaiseLogError(unchecked((ELogErrorCodes)0x8A001005), logMessage, logMessage);
+            RaiseLogError(ELogErrorCodes.eLogInformationMessage, logMessage, logMessage);
         }
     }
 }
