@@ -509,12 +509,12 @@ namespace Velvivel.IC.RCNet.Virgo
                     Debug.LogError(Debug.Errors, message);
                     RaiseSetDeviceErrorState(EDeviceErrorStates.Error);
                     var fatalparamList = LogHelper.Instance.GetParamList(null, configDataObject.DeviceName, "", "", "", "", "", "", "", "");
-                    var errorList = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
-                    string falatlogMessage = LogHelper.Instance.GetErrorMessage(LogExecutionType.InstrumentInitialization, LogActionType.RunAborting, ExecutionState.succeeded, fatalparamList, errorList);
+                    var solutionParamList = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
+                    string fatalLogMessage = LogHelper.Instance.GetErrorMessage(LogExecutionType.InstrumentInitialization, LogActionType.RunAborting, ExecutionState.succeeded, fatalparamList, solutionParamList);
                     // This goes straight to CustomLogError, not back through RaiseLogError.
                     // Re-entering RaiseLogError here would only log the message, because that code
                     // falls in the Session Log case.
-                    CustomLogError(ELogErrorCodes.eLogInformationMessage, falatlogMessage, falatlogMessage, DeviceNum, timeout);
+                    CustomLogError(ELogErrorCodes.eLogInformationMessage, fatalLogMessage, fatalLogMessage, DeviceNum, timeout);
                     // The command has an empty Guid and an index of -1 because it is built here,
                     // not by the data system. Its only parameter is Purpose = All, which targets
                     // every status plugin type.
@@ -717,8 +717,8 @@ namespace Velvivel.IC.RCNet.Virgo
             if (regenMsmIndex <= 0) return;
 
             var paramList = LogHelper.Instance.GetParamList(null, regenMsmIndex.ToString(), "", "", "", "", "", "", configDataObject.DeviceName, "");
-            var errorList = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
-            var logMessage = LogHelper.Instance.GetErrorMessage(LogExecutionType.RunningEngine, LogActionType.StartRegeneration, ExecutionState.succeeded, paramList, errorList);
+            var solutionParamList = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
+            var logMessage = LogHelper.Instance.GetErrorMessage(LogExecutionType.RunningEngine, LogActionType.StartRegeneration, ExecutionState.succeeded, paramList, solutionParamList);
 
             // This is reported at the code used for the session log, so it only logs and is passed
             // on. It does not change the error state.
@@ -774,8 +774,8 @@ namespace Velvivel.IC.RCNet.Virgo
             reportedInitialized.Set();
 
             var paramList = LogHelper.Instance.GetParamList(null, deviceName, "", "", "", "", "", "", "", "");
-            var errorList = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
-            var logMessage = LogHelper.Instance.GetErrorMessage(LogExecutionType.InstrumentInitialization, LogActionType.DeviceInitialized, ExecutionState.succeeded, paramList, errorList);
+            var solutionParamList = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
+            var logMessage = LogHelper.Instance.GetErrorMessage(LogExecutionType.InstrumentInitialization, LogActionType.DeviceInitialized, ExecutionState.succeeded, paramList, solutionParamList);
 
             RaiseLogError(ELogErrorCodes.eLogInformationMessage, logMessage, logMessage);
         }

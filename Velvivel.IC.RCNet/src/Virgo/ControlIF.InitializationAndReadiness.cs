@@ -25,8 +25,8 @@ namespace Velvivel.IC.RCNet.Virgo
       int pumpsCount = staticInstrumentConfiguration.Modules.Module.FindAll(mod => mod.Name == "Pump").Count;
       foreach (InstrumentExtensionModule extensionModule in this.configDataObject.Instrument.ExtensionModules)
       {
-        InstrumentsInstrument memaCfg = InstrumentConfigurationsHelper.GetInstrumentByFirmwareReplyType(extensionModule.FirmwareReplyType);
-        pumpsCount += memaCfg.Modules.Module.FindAll(mod => mod.Name == "Pump").Count;
+        InstrumentsInstrument extensionModuleConfiguration = InstrumentConfigurationsHelper.GetInstrumentByFirmwareReplyType(extensionModule.FirmwareReplyType);
+        pumpsCount += extensionModuleConfiguration.Modules.Module.FindAll(mod => mod.Name == "Pump").Count;
       }
       return pumpsCount;
     }

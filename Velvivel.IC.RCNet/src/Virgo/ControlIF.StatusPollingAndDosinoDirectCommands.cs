@@ -144,12 +144,12 @@ namespace Velvivel.IC.RCNet.Virgo {
 					return false;
 				}
 
-				IEnumerable<Pump> allObjects = GradientPumpObject.Gradient.AllPumps;
+				IEnumerable<Pump> gradientPumps = GradientPumpObject.Gradient.AllPumps;
 
-				foreach (Pump mObj in allObjects) {
-					if ((mObj != null)
-						&& (mObj.IsPartOfGradient)
-						&& (mObj.Index == index)) {
+				foreach (Pump pump in gradientPumps) {
+					if ((pump != null)
+						&& (pump.IsPartOfGradient)
+						&& (pump.Index == index)) {
 						return true;
 					}
 				}

@@ -616,41 +616,41 @@ namespace Velvivel.IC.RCNet.Virgo
         private List<TimeProgramEntryParameter> GetDosinoTimeProgramEntryParameters(DirectCommand directCommand)
         {
             List<TimeProgramEntryParameter> timeProgramEntryParameterList = new List<TimeProgramEntryParameter>();
-            foreach (CommandParam vidcmdparam in directCommand.Params)
+            foreach (CommandParam commandParam in directCommand.Params)
             {
-                TimeProgramEntryParameter tprogram = new TimeProgramEntryParameter();
+                TimeProgramEntryParameter entryParameter = new TimeProgramEntryParameter();
                 // An unknown parameter ID still adds an entry with no name or value, so the list
                 // always has one entry per command parameter.
-                switch (vidcmdparam.ID)
+                switch (commandParam.ID)
                 {
                     case (int)VirgoDevicePropertySet.DosinoPort:
-                        tprogram.Name = "Port";
-                        tprogram.Value = ((int)vidcmdparam.Value).ToString();
+                        entryParameter.Name = "Port";
+                        entryParameter.Value = ((int)commandParam.Value).ToString();
                         break;
                     case (int)VirgoDevicePropertySet.DosinoRate:
                         // The rate parameter is called "DosingRate" only for the "DosinoDose"
                         // command and "Rate" for every other command.
-                        tprogram.Name = (directCommand.Command == "DosinoDose") ? "DosingRate" : "Rate";
+                        entryParameter.Name = (directCommand.Command == "DosinoDose") ? "DosingRate" : "Rate";
                         // Invariant culture keeps the dot as decimal separator regardless of the
                         // Windows locale. For example, 1.5 is written as "1.5", never "1,5".
-                        tprogram.Value = ((double)vidcmdparam.Value).ToString(CultureInfo.InvariantCulture);
+                        entryParameter.Value = ((double)commandParam.Value).ToString(CultureInfo.InvariantCulture);
                         break;
                     case (int)VirgoDevicePropertySet.DosinoFillingRate:
-                        tprogram.Name = "FillingRate";
-                        tprogram.Value = ((double)vidcmdparam.Value).ToString(CultureInfo.InvariantCulture);
+                        entryParameter.Name = "FillingRate";
+                        entryParameter.Value = ((double)commandParam.Value).ToString(CultureInfo.InvariantCulture);
                         break;
                     case (int)VirgoDevicePropertySet.DosinoVolumeInput:
-                        tprogram.Name = "VolumeSelection";
-                        tprogram.Value = ((int)vidcmdparam.Value).ToString();
+                        entryParameter.Name = "VolumeSelection";
+                        entryParameter.Value = ((int)commandParam.Value).ToString();
                         break;
                     case (int)VirgoDevicePropertySet.DosinoVolume:
-                        tprogram.Name = "Volume";
-                        tprogram.Value = ((double)vidcmdparam.Value).ToString(CultureInfo.InvariantCulture);
+                        entryParameter.Name = "Volume";
+                        entryParameter.Value = ((double)commandParam.Value).ToString(CultureInfo.InvariantCulture);
                         break;
                     default:
                         break;
                 }
-                timeProgramEntryParameterList.Add(tprogram);
+                timeProgramEntryParameterList.Add(entryParameter);
             }//foreach
 
             return timeProgramEntryParameterList;

@@ -113,9 +113,9 @@ namespace Velvivel.IC.RCNet.Virgo
 
             var cmd = new RCNet.Helper.DirectCommand(Guid.Empty, "SetPumpOn", 0, index, parameters);
             // send command params
-            var return_state = SetPumpParams(LogExecutionType.MethodStartParameters, cmd, statusDataObject);
+            var returnState = SetPumpParams(LogExecutionType.MethodStartParameters, cmd, statusDataObject);
 
-            if (return_state == ReturnState.Ok)
+            if (returnState == ReturnState.Ok)
             {
                 // Only a pump switched on with a positive start-up time needs to be watched; a
                 // pump switched off, or one with a start-up time of zero, gets no monitor.
@@ -147,7 +147,7 @@ namespace Velvivel.IC.RCNet.Virgo
             {
                 // On failure no monitor is added; the full parameter set is logged so the rejected
                 // values can be seen.
-                Debug.LogError(Debug.Errors, $"SetPumpParams failed: result={return_state}, pumpOffOn={powerPumpOffOn}, pumpFlow={pumpFlow}, pMinBar={pumpPMin}, pMaxBar={pumpPMax}, startUpTime={startUpTime}, pump.Index={index}");
+                Debug.LogError(Debug.Errors, $"SetPumpParams failed: result={returnState}, pumpOffOn={powerPumpOffOn}, pumpFlow={pumpFlow}, pMinBar={pumpPMin}, pMaxBar={pumpPMax}, startUpTime={startUpTime}, pump.Index={index}");
             }
         }
 
@@ -338,8 +338,8 @@ namespace Velvivel.IC.RCNet.Virgo
                         // log parameters.
                         if (logExecutionType == LogExecutionType.TimeProgram)
                             paramList = LogHelper.Instance.GetParamList(null, ( timeProgramEntry.Index + 1 ).ToString(), "", "", "", "", "", "", configDataObject.DeviceName, timeProgramEntry.Parallel ? "Yes" : "No");
-                        var eventLog = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
-                        var logMessage = LogHelper.Instance.GetErrorMessage(logExecutionType, LogActionType.TimeProgramDoseInGradient, state, paramList, eventLog);
+                        var solutionParamList = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
+                        var logMessage = LogHelper.Instance.GetErrorMessage(logExecutionType, LogActionType.TimeProgramDoseInGradient, state, paramList, solutionParamList);
                         // The log call runs whether the send succeeded or failed; state decides
                         // which message text is produced.
                         RaiseLogError(errorCode, logMessage, logMessage, false);

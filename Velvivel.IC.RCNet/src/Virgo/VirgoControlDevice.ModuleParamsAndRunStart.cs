@@ -532,8 +532,8 @@ namespace Velvivel.IC.RCNet.Virgo
             // The gradient is set up only when the method counts at least one gradient pump.
             if (methodDataObject.GradientPump != null && methodDataObject.GradientPump.GradientData != null && GradientPumpsCount(methodDataObject.GradientPump.GradientData.Gradient) > 0)
             {
-                var channelNumber = (OnOff)Convert.ToInt32(methodDataObject.GradientPump.Active);
-                SetGradientStartParams(statusDataObject, methodDataObject.GradientPump.GradientData.Gradient, channelNumber);
+                var gradientOnOff = (OnOff)Convert.ToInt32(methodDataObject.GradientPump.Active);
+                SetGradientStartParams(statusDataObject, methodDataObject.GradientPump.GradientData.Gradient, gradientOnOff);
             }
 
             // The offsets are shared by reference. The main instrument is processed first and each
@@ -541,8 +541,8 @@ namespace Velvivel.IC.RCNet.Virgo
             // order matters.
             var offsets = new Offsets();
 
-            var sic = InstrumentConfigurationsHelper.GetInstrumentByFirmwareReplyType(configurationObject.Instrument.FirmwareReplyType);
-            SetStaticModulesStartParameters(sic, methodDataObject, statusDataObject, uploadMethodOnly, ref offsets);
+            var instrumentConfiguration = InstrumentConfigurationsHelper.GetInstrumentByFirmwareReplyType(configurationObject.Instrument.FirmwareReplyType);
+            SetStaticModulesStartParameters(instrumentConfiguration, methodDataObject, statusDataObject, uploadMethodOnly, ref offsets);
 
             // Every detector named "Detector" gets conductivity parameters.
             if (configurationObject.Instrument.Detectors.Exists(det => det.Name == "Detector"))
@@ -563,8 +563,8 @@ namespace Velvivel.IC.RCNet.Virgo
 
             foreach (var module in configurationObject.Instrument.ExtensionModules)
             {
-                var smcModule = InstrumentConfigurationsHelper.GetInstrumentByFirmwareReplyType(module.FirmwareReplyType);
-                SetStaticModulesStartParameters(smcModule, methodDataObject, statusDataObject, uploadMethodOnly, ref offsets);
+                var moduleConfiguration = InstrumentConfigurationsHelper.GetInstrumentByFirmwareReplyType(module.FirmwareReplyType);
+                SetStaticModulesStartParameters(moduleConfiguration, methodDataObject, statusDataObject, uploadMethodOnly, ref offsets);
             }
         }
 

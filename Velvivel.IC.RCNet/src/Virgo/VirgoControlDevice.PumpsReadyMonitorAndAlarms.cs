@@ -138,9 +138,9 @@ namespace Velvivel.IC.RCNet.Virgo
                             "", "", "", configDataObject.DeviceName);
                     }
 
-                    IList<IList<string>> addErrorMessage = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
-                    var EMessage = LogHelper.Instance.GetErrorMessage(logExecutionType, onOff == OnOff.Off ? LogActionType.PumpOff : LogActionType.PumpOn, executionState, paramsValues, addErrorMessage);
-                    RaiseLogError(errorType, EMessage, EMessage);
+                    IList<IList<string>> solutionParamList = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
+                    var logMessage = LogHelper.Instance.GetErrorMessage(logExecutionType, onOff == OnOff.Off ? LogActionType.PumpOff : LogActionType.PumpOn, executionState, paramsValues, solutionParamList);
+                    RaiseLogError(errorType, logMessage, logMessage);
                 }
             }
             catch (Exception ex)
@@ -747,12 +747,12 @@ namespace Velvivel.IC.RCNet.Virgo
                             // the lowered Pmax.
                             var paramsValues = LogHelper.Instance.GetParamList(null, flow.ToString(CultureInfo.InvariantCulture),
                                 startUpTime.ToString(CultureInfo.InvariantCulture), (pMin * 0.1).ToString(CultureInfo.InvariantCulture), (pMax * 0.1).ToString(CultureInfo.InvariantCulture), connection, "", "", configDataObject.DeviceName);
-                            var addErrorMessage = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
-                            var EMessage = LogHelper.Instance.GetErrorMessage(LogExecutionType.MethodStartParameters, LogActionType.MethodGradientStartParameters, state, paramsValues, addErrorMessage);
-                            RaiseLogError(eventType, EMessage, EMessage);
+                            var solutionParamList = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
+                            var logMessage = LogHelper.Instance.GetErrorMessage(LogExecutionType.MethodStartParameters, LogActionType.MethodGradientStartParameters, state, paramsValues, solutionParamList);
+                            RaiseLogError(eventType, logMessage, logMessage);
                             if (state == ExecutionState.failed)
                             {
-                                Debug.LogError(EMessage);
+                                Debug.LogError(logMessage);
                             }
                         }
                     }

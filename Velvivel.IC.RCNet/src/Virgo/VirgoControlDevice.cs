@@ -169,9 +169,9 @@ namespace Velvivel.IC.RCNet.Virgo
         // The temperature is formatted with the invariant culture, so the log shows a dot decimal
         // separator whatever the machine locale is, for example 35.5 and not 35,5.
         IList<IList<string>> paramList = LogHelper.Instance.GetParamList(null, module.Mode.ToString(), module.Temperature.ToString(CultureInfo.InvariantCulture), module.MonitorTemperatureStability ? "Yes" : "No", "", "", "", "", this.configDataObject.DeviceName, "");
-        IList<IList<string>> errorList = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
+        IList<IList<string>> solutionParamList = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
 
-        method = LogHelper.Instance.GetErrorMessage(LogExecutionType.MethodStartParameters, LogActionType.VADetectorStartParameters, executionState, paramList, errorList);
+        method = LogHelper.Instance.GetErrorMessage(LogExecutionType.MethodStartParameters, LogActionType.VADetectorStartParameters, executionState, paramList, solutionParamList);
         // The error code starts as icCellTemperatureFailed and is changed to
         // icCellTemperatureInvalid only on failure; it is passed together with the execution
         // state, which records success or failure.
@@ -207,9 +207,9 @@ namespace Velvivel.IC.RCNet.Virgo
 
         // The index is logged one-based, so module index 0 appears as 1.
         IList<IList<string>> paramList = LogHelper.Instance.GetParamList(null, (module.Index + 1).ToString(), temperature.ToString(CultureInfo.InvariantCulture), "", "", "", "", "", this.configDataObject.DeviceName, "");
-        IList<IList<string>> errorList = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
+        IList<IList<string>> solutionParamList = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
 
-        string method = LogHelper.Instance.GetErrorMessage(logExecutionType, LogActionType.VADetectorCellTemperature, executionState, paramList, errorList);
+        string method = LogHelper.Instance.GetErrorMessage(logExecutionType, LogActionType.VADetectorCellTemperature, executionState, paramList, solutionParamList);
         this.RaiseLogError(errorCode, method, method, false);
       }
       catch (Exception e)
