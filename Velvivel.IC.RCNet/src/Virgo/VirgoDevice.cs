@@ -1448,7 +1448,7 @@ namespace Velvivel.IC.RCNet.Virgo
                 if (usbIOWritePipe != null)
                 {
                     // HIGH PRIORY to make sure we are not NULL
-                    usbIOWritePipe.StartWriting(/* frame size*/ bufferSize, 2, 5, 1, out error);
+                    usbIOWritePipe.StartWriting(/* frame size*/ bufferSize, 2, MaxErrorCount, True, out error);
                 }
                 if (error == 0)
                 {
