@@ -525,7 +525,7 @@ namespace Velvivel.IC.RCNet.Virgo {
                     // Param 301 with Off switches the peristaltic pump at index i off.
                     var directCommandParams = new List<CommandParam>
                     {
-                        new CommandParam(301, OnOff.Off, CommandParam.ParamValueType.Enum)
+                        new CommandParam((int)VirgoDevicePropertySet.PeristalticPumpOnOff, OnOff.Off, CommandParam.ParamValueType.Enum)
                     };
                     // new Guid() gives the all-zero Guid, so this command carries no unique id.
                     DirectCommand directCommand = new DirectCommand(new Guid(), DirectControlCmdPumpOff, 0, i, directCommandParams);
@@ -556,11 +556,11 @@ namespace Velvivel.IC.RCNet.Virgo {
                         var COLDFmin = p_min * 10;
                         var directCommandParams = new List<CommandParam>
                         {
-                            new CommandParam(103, flow, CommandParam.ParamValueType.Float),
-                            new CommandParam(104, OnOff.Off, CommandParam.ParamValueType.Enum),
-                            new CommandParam(101, COLDFmin, CommandParam.ParamValueType.Float),
-                            new CommandParam(102, COHDFmax, CommandParam.ParamValueType.Float),
-                            new CommandParam(1054, 0, CommandParam.ParamValueType.Integer)
+                            new CommandParam((int)VirgoDevicePropertySet.PumpFlow, flow, CommandParam.ParamValueType.Float),
+                            new CommandParam((int)VirgoDevicePropertySet.PumpOnOff, OnOff.Off, CommandParam.ParamValueType.Enum),
+                            new CommandParam((int)VirgoDevicePropertySet.PumpPressureMin, COLDFmin, CommandParam.ParamValueType.Float),
+                            new CommandParam((int)VirgoDevicePropertySet.PumpPressureMax, COHDFmax, CommandParam.ParamValueType.Float),
+                            new CommandParam((int)VirgoDevicePropertySet.PumpStartUpTime, 0, CommandParam.ParamValueType.Integer)
                         };
                         // Although this is a switch-off command, it uses DirectControlCmdPumpOn
                         // with param 104 set to Off. It carries the current flow and pressure

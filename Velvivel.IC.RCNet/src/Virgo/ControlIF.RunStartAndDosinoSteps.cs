@@ -466,7 +466,7 @@ namespace Velvivel.IC.RCNet.Virgo
 
             // Parameter 201 carries the oven on/off state; the command has an empty Guid and zero
             // index values.
-            var directCommandOvenStateParam = new List<CommandParam> { new CommandParam(201, OnOff.Off, CommandParam.ParamValueType.Enum) };
+            var directCommandOvenStateParam = new List<CommandParam> { new CommandParam((int)VirgoDevicePropertySet.ColumnHeaterOnOff, OnOff.Off, CommandParam.ParamValueType.Enum) };
             var directCommand = new DirectCommand(Guid.Empty, DirectControlCmdColumnHeaterOff, 0, 0, directCommandOvenStateParam);
 
             ColumnHeaterOnOff(directCommand, logExecutionType);

@@ -111,7 +111,7 @@ namespace Velvivel.IC.RCNet.Virgo
             var currentPumpFlow = GetIcProperty<double>(index, DeviceProperty.PumpFlowActual);
 
 
-            var cmd = new RCNet.Helper.DirectCommand(Guid.Empty, "SetPumpOn", 0, index, parameters);
+            var cmd = new RCNet.Helper.DirectCommand(Guid.Empty, ControlIF.DirectControlCmdPumpOn, 0, index, parameters);
             // send command params
             var returnState = SetPumpParams(LogExecutionType.MethodStartParameters, cmd, statusDataObject);
 
