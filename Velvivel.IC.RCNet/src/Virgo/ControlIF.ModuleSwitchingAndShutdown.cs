@@ -541,25 +541,25 @@ namespace Velvivel.IC.RCNet.Virgo {
             {
                 for (int i = 0; i < 4; i++) {
                     if (ModuleExist("Pump", i)) {
-                        double flow, p_min, p_max;
+                        double flow, pMinMPa, pMaxMPa;
                         // Flow and pressure limits are read together under a lock on the method
                         // object, so all three values come from one consistent method.
                         lock (methodDataObject) {
                             flow = methodDataObject.Pumps[i].PumpFlow;
-                            p_min = methodDataObject.Pumps[i].PumpPMinMPa;
-                            p_max = methodDataObject.Pumps[i].PumpPMaxMPa;
+                            pMinMPa = methodDataObject.Pumps[i].PumpPMinMPa;
+                            pMaxMPa = methodDataObject.Pumps[i].PumpPMaxMPa;
                         }
 
                         // Both limits are multiplied by ten before being sent as params 102 and
-                        // 101. For example, p_max 35 MPa is sent as 350.
-                        var COHDFmax = p_max * 10;
-                        var COLDFmin = p_min * 10;
+                        // 101. For example, pMaxMPa 35 MPa is sent as 350.
+                        var pMaxBar = pMaxMPa * 10;
+                        var pMinBar = pMinMPa * 10;
                         var directCommandParams = new List<CommandParam>
                         {
                             new CommandParam((int)VirgoDevicePropertySet.PumpFlow, flow, CommandParam.ParamValueType.Float),
                             new CommandParam((int)VirgoDevicePropertySet.PumpOnOff, OnOff.Off, CommandParam.ParamValueType.Enum),
-                            new CommandParam((int)VirgoDevicePropertySet.PumpPressureMin, COLDFmin, CommandParam.ParamValueType.Float),
-                            new CommandParam((int)VirgoDevicePropertySet.PumpPressureMax, COHDFmax, CommandParam.ParamValueType.Float),
+                            new CommandParam((int)VirgoDevicePropertySet.PumpPressureMin, pMinBar, CommandParam.ParamValueType.Float),
+                            new CommandParam((int)VirgoDevicePropertySet.PumpPressureMax, pMaxBar, CommandParam.ParamValueType.Float),
                             new CommandParam((int)VirgoDevicePropertySet.PumpStartUpTime, 0, CommandParam.ParamValueType.Integer)
                         };
                         // Although this is a switch-off command, it uses DirectControlCmdPumpOn
