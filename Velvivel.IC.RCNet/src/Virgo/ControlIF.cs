@@ -192,7 +192,7 @@ namespace Velvivel.IC.RCNet.Virgo
             var turnOffComponents = turnOffComponentsPerformed.WaitOne(0);
             string commandTxtForLog = string.Empty;
             virgoControlDevice.AbortRun(turnOffComponents, LogExecutionType.RunningEngine, ref commandTxtForLog);
-            RaiseLogError(ELogErrorCodes.rcLogsInfo, commandTxtForLog, commandTxtForLog, false);
+            RaiseLogError(ELogErrorCodes.eLogInformationMessage, commandTxtForLog, commandTxtForLog, false);
 
             // Locks are taken in a fixed order: DataObjectLock, then chromDataObjectLock, then
             // auxDataObjectLock. Other code that nests these locks must use the same order to
@@ -220,7 +220,7 @@ namespace Velvivel.IC.RCNet.Virgo
             var deviceParamList = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", configDataObject.DeviceName, "");
             var moduleparamList = LogHelper.Instance.GetParamList();
             commandTxtForLog = LogHelper.Instance.GetErrorMessage(LogExecutionType.RunningEngine, LogActionType.RunAborted, ExecutionState.succeeded, deviceParamList, moduleparamList);
-            RaiseLogError(ELogErrorCodes.rcLogsInfo, commandTxtForLog, commandTxtForLog, false);
+            RaiseLogError(ELogErrorCodes.eLogInformationMessage, commandTxtForLog, commandTxtForLog, false);
         }
         /// <summary>
         /// Runs when acquisition ends. It logs AcquisitionComplete only for runs that were not
@@ -242,7 +242,7 @@ namespace Velvivel.IC.RCNet.Virgo
                 var deviceParamList = LogHelper.Instance.GetParamList(null, configDataObject.DeviceName, "", "", "", "", "", "", "", "");
                 var moduleparamList = LogHelper.Instance.GetParamList();
                 var commandTxtForLog = LogHelper.Instance.GetErrorMessage(LogExecutionType.RunningEngine, LogActionType.AcquisitionComplete, ExecutionState.succeeded, deviceParamList, moduleparamList);
-                RaiseLogError(ELogErrorCodes.rcLogsInfo, commandTxtForLog, commandTxtForLog, false);
+                RaiseLogError(ELogErrorCodes.eLogInformationMessage, commandTxtForLog, commandTxtForLog, false);
             }
 
             // Channels are stopped here even after an abort. AbortRun has already stopped them, so

@@ -124,7 +124,7 @@ namespace Velvivel.IC.RCNet.Virgo
       {
         string method;
         ExecutionState executionState = ExecutionState.succeeded;
-        ELogErrorCodes errorCode = ELogErrorCodes.icCellTemperatureFailed;
+        ELogErrorCodes errorCode = ELogErrorCodes.eLogInformationMessage;
 
         if (icControl != null)
         {
@@ -143,7 +143,7 @@ namespace Velvivel.IC.RCNet.Virgo
             if (icControl.MainControl.VaDetectorCellTemperature(module.DeviceID, module.Index, (float)module.Temperature) != ReturnState.Ok)
             {
               executionState = ExecutionState.failed;
-              errorCode = ELogErrorCodes.icCellTemperatureInvalid;
+              errorCode = ELogErrorCodes.eLogWarningMessage;
             }
             else if (uploadAndStartProfile)
             {
@@ -152,7 +152,7 @@ namespace Velvivel.IC.RCNet.Virgo
                 Debug.LogError(Debug.Errors, $"{nameof(ELCDetectorModeParamsStmtCtrl.parametrizeDetector)} failed");
 
                 executionState = ExecutionState.failed;
-                errorCode = ELogErrorCodes.icCellTemperatureInvalid;
+                errorCode = ELogErrorCodes.eLogWarningMessage;
               }
             }
           }
@@ -172,8 +172,8 @@ namespace Velvivel.IC.RCNet.Virgo
         IList<IList<string>> solutionParamList = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
 
         method = LogHelper.Instance.GetErrorMessage(LogExecutionType.MethodStartParameters, LogActionType.VADetectorStartParameters, executionState, paramList, solutionParamList);
-        // The error code starts as icCellTemperatureFailed and is changed to
-        // icCellTemperatureInvalid only on failure; it is passed together with the execution
+        // The error code starts as eLogInformationMessage and is changed to
+        // eLogWarningMessage only on failure; it is passed together with the execution
         // state, which records success or failure.
         RaiseLogError(errorCode, method, method, false);
       }
@@ -197,12 +197,12 @@ namespace Velvivel.IC.RCNet.Virgo
       try
       {
         ExecutionState executionState = ExecutionState.succeeded;
-        ELogErrorCodes errorCode = ELogErrorCodes.icCellTemperatureFailed;
+        ELogErrorCodes errorCode = ELogErrorCodes.eLogInformationMessage;
 
         if (this.icControl.MainControl.VaDetectorCellTemperature(deviceID, module.Index, temperature) != ReturnState.Ok)
         {
           executionState = ExecutionState.failed;
-          errorCode = ELogErrorCodes.icCellTemperatureInvalid;
+          errorCode = ELogErrorCodes.eLogWarningMessage;
         }
 
         // The index is logged one-based, so module index 0 appears as 1.
