@@ -17,7 +17,7 @@ namespace Velvivel.IC.RCNet.Virgo
     public partial class VirgoControlDevice : IDisposable
     {
         // Level the methods of this piece log with (scale of Helper/DebugLevels.cs).
-        private const int MyName = Debug.Information;
+        private const int CommandLogLevel = Debug.Information;
 
         #region Methods
 
@@ -50,7 +50,7 @@ namespace Velvivel.IC.RCNet.Virgo
             }
             else
             {
-                Debug.LogErrorFormat(MyName, "{0}: {1}", "DosinoVolume", "Dosino control does not exist");
+                Debug.LogErrorFormat(CommandLogLevel, "{0}: {1}", "DosinoVolume", "Dosino control does not exist");
             }
         }
 
@@ -73,7 +73,7 @@ namespace Velvivel.IC.RCNet.Virgo
         /// </summary>
         public void InitializeDeviceForRun()
         {
-            Debug.Log(MyName, string.Empty);
+            Debug.Log(CommandLogLevel, string.Empty);
             try
             {
                 this.SetupPrerunMode();
@@ -88,7 +88,7 @@ namespace Velvivel.IC.RCNet.Virgo
             }
             catch (System.Exception ex)
             {
-                Debug.LogError(MyName, ex.Message);
+                Debug.LogError(CommandLogLevel, ex.Message);
             }
         }
 
@@ -101,7 +101,7 @@ namespace Velvivel.IC.RCNet.Virgo
         /// <returns></returns>
         public ReturnState InjectorFill(int injectorsCount, int deviceID, int index)
         {
-            Debug.Log(MyName, $"DeviceNum={this.DeviceNum}");
+            Debug.Log(CommandLogLevel, $"DeviceNum={this.DeviceNum}");
             ReturnState result = ReturnState.CommunicationError;
             try
             {
@@ -128,9 +128,9 @@ namespace Velvivel.IC.RCNet.Virgo
             }
             catch (System.Exception ex)
             {
-                Debug.LogErrorFormat(MyName, "{0}", ex);
+                Debug.LogErrorFormat(CommandLogLevel, "{0}", ex);
             }
-            Debug.Log(MyName, "end");
+            Debug.Log(CommandLogLevel, "end");
             return result;
         }
 
@@ -143,7 +143,7 @@ namespace Velvivel.IC.RCNet.Virgo
         /// <returns></returns>
         public ReturnState InjectorInject(int injectorsCount, int deviceID, int index)
         {
-            Debug.Log(MyName, $"DeviceNum={this.DeviceNum}");
+            Debug.Log(CommandLogLevel, $"DeviceNum={this.DeviceNum}");
             ReturnState result = ReturnState.CommunicationError;
             try
             {
@@ -171,15 +171,15 @@ namespace Velvivel.IC.RCNet.Virgo
                     }
                     else
                     {
-                        Debug.LogError(MyName, $"InjectorInject failed. result={result}");
+                        Debug.LogError(CommandLogLevel, $"InjectorInject failed. result={result}");
                     }
                 }
             }
             catch (System.Exception ex)
             {
-                Debug.LogErrorFormat(MyName, "{0}", ex);
+                Debug.LogErrorFormat(CommandLogLevel, "{0}", ex);
             }
-            Debug.Log(MyName, "end");
+            Debug.Log(CommandLogLevel, "end");
             return result;
         }
 
@@ -202,7 +202,7 @@ namespace Velvivel.IC.RCNet.Virgo
                 }
             }
 
-            Debug.Log(MyName, $"result={result}");
+            Debug.Log(CommandLogLevel, $"result={result}");
             return result;
         }
 
@@ -234,7 +234,7 @@ namespace Velvivel.IC.RCNet.Virgo
 
         public ReturnState MCSOnOff(int deviceID, int index, OnOff value)
         {
-            Debug.Log(MyName, string.Empty);
+            Debug.Log(CommandLogLevel, string.Empty);
             ReturnState result = ReturnState.CommunicationError;
             try
             {
@@ -242,13 +242,13 @@ namespace Velvivel.IC.RCNet.Virgo
                 {
 
                     result = this.icControl.MainControl.MCSOnOff(deviceID, index, value);
-                    Debug.Log(MyName, $"{nameof(this.MCSOnOff)}({index}) = {value} : {result}");
+                    Debug.Log(CommandLogLevel, $"{nameof(this.MCSOnOff)}({index}) = {value} : {result}");
 
                     // A failed switch raises the instrument failure event as well as returning the
                     // error code.
                     if (result != ReturnState.Ok)
                     {
-                        Debug.LogErrorFormat(MyName, "MCSOnOff failed (result = {0})", result);
+                        Debug.LogErrorFormat(CommandLogLevel, "MCSOnOff failed (result = {0})", result);
                         RaiseInstrumentFailed();
                     }
                     
@@ -256,9 +256,9 @@ namespace Velvivel.IC.RCNet.Virgo
             }
             catch (System.Exception ex)
             {
-                Debug.LogErrorFormat(MyName, "{0}", ex);
+                Debug.LogErrorFormat(CommandLogLevel, "{0}", ex);
             }
-            Debug.Log(MyName, "end");
+            Debug.Log(CommandLogLevel, "end");
             return result;
         }
         
@@ -270,7 +270,7 @@ namespace Velvivel.IC.RCNet.Virgo
         /// <returns></returns>
         public ReturnState MsmStep(int deviceID, int index, bool executionCondition, double regenerationTime)
         {
-            Debug.Log(MyName, $"deviceID={deviceID}, index={index}, executionCondition={executionCondition}, regenerationTime={regenerationTime}");
+            Debug.Log(CommandLogLevel, $"deviceID={deviceID}, index={index}, executionCondition={executionCondition}, regenerationTime={regenerationTime}");
             ReturnState result = ReturnState.CommunicationError;
             var logFlag = false;
             var executionState = ExecutionState.succeeded;
@@ -283,7 +283,7 @@ namespace Velvivel.IC.RCNet.Virgo
                     // 2.5 minutes becomes 150 seconds for the comparison.
                     var minRegenerationValueInSeconds = regenerationTime * 60;
                     var currentRegenerationTime = this.GetIcPropertyInt(index, DeviceProperty.MSMStepTime);
-                    Debug.LogFormat(MyName, "minRegenerationValueInSeconds: {0}, currentRegenerationTime: {1}", minRegenerationValueInSeconds, currentRegenerationTime);
+                    Debug.LogFormat(CommandLogLevel, "minRegenerationValueInSeconds: {0}, currentRegenerationTime: {1}", minRegenerationValueInSeconds, currentRegenerationTime);
                     // With the execution condition set, the step only runs once the module has
                     // regenerated for at least the requested time; otherwise nothing is stepped or
                     // logged and the method returns CommunicationError.
@@ -312,17 +312,17 @@ namespace Velvivel.IC.RCNet.Virgo
                     RaiseLogError(ELogErrorCodes.eLogWarningMessage, eventFormatMessage, eventFormatMessage, false);
                     if (result != ReturnState.Ok)
                     {
-                        Debug.LogError(MyName, eventFormatMessage);
+                        Debug.LogError(CommandLogLevel, eventFormatMessage);
                     }
                     else
                     {
-                        Debug.Log(MyName, eventFormatMessage);
+                        Debug.Log(CommandLogLevel, eventFormatMessage);
                     }
                 }
             }
             catch (System.Exception ex)
             {
-                Debug.LogError(MyName, ex.Message);
+                Debug.LogError(CommandLogLevel, ex.Message);
                 RaiseInstrumentFailed();
             }
             return result;
@@ -336,7 +336,7 @@ namespace Velvivel.IC.RCNet.Virgo
         /// <returns></returns>
         public ReturnState MSMStepManual(DirectCommand directCommand, LogExecutionType logExecutionType)
         {
-            Debug.Log(MyName, string.Empty);
+            Debug.Log(CommandLogLevel, string.Empty);
             ReturnState result = ReturnState.CommunicationError;
             try
             {
@@ -350,16 +350,16 @@ namespace Velvivel.IC.RCNet.Virgo
                 RaiseLogError(ELogErrorCodes.eLogWarningMessage, eventFormatMessage, eventFormatMessage, false);
                 if (result != ReturnState.Ok)
                 {
-                    Debug.LogError(MyName, eventFormatMessage);
+                    Debug.LogError(CommandLogLevel, eventFormatMessage);
                 }
                 else
                 {
-                    Debug.Log(MyName, eventFormatMessage);
+                    Debug.Log(CommandLogLevel, eventFormatMessage);
                 }
             }
             catch (System.Exception ex)
             {
-                Debug.LogError(MyName, ex.Message);
+                Debug.LogError(CommandLogLevel, ex.Message);
                 RaiseInstrumentFailed();
             }
             return result;
@@ -373,7 +373,7 @@ namespace Velvivel.IC.RCNet.Virgo
         /// <param name="index">设备指数</param>
         public void SetCellOnOff(CellState cellState, LogExecutionType logExecutionType, int index)
         {
-            Debug.Log(MyName, $"cellState={cellState}");
+            Debug.Log(CommandLogLevel, $"cellState={cellState}");
             if (this.icControl?.MainControl != null)
             {
                 if (cellState == CellState.On)
@@ -398,9 +398,9 @@ namespace Velvivel.IC.RCNet.Virgo
                 var eventLocalesList = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
                 var eventFormatMessage = LogHelper.Instance.GetErrorMessage(logExecutionType, (cellState == CellState.On ? LogActionType.MCSPOSitionExt : LogActionType.MCSPOSitionBas), executionState, paramList, eventLocalesList);
                 RaiseLogError(type, eventFormatMessage, eventFormatMessage, false);
-                Debug.Log(MyName, eventFormatMessage);
+                Debug.Log(CommandLogLevel, eventFormatMessage);
             }
-            Debug.Log(MyName, "end");
+            Debug.Log(CommandLogLevel, "end");
         }
 
         /// <summary>
@@ -412,7 +412,7 @@ namespace Velvivel.IC.RCNet.Virgo
         /// <returns></returns>
         public ReturnState PeristalticMsmOnOff(int deviceID, int index, OnOff value)
         {
-            Debug.Log(MyName, string.Empty);
+            Debug.Log(CommandLogLevel, string.Empty);
             ReturnState result = ReturnState.CommunicationError;
             try
             {
@@ -420,19 +420,19 @@ namespace Velvivel.IC.RCNet.Virgo
                 {
                     result = this.icControl.MainControl.PeristalticMSMOnOff(deviceID, index, value);
                     var msg = $"PeristalticMSMOnOff({index}) = {value} : {result}";
-                    Debug.Log(MyName, msg);
+                    Debug.Log(CommandLogLevel, msg);
                     if (result != ReturnState.Ok)
                     {
-                        Debug.LogErrorFormat(MyName, "PeristalticMSMOnOff failed (result = {0})", result);
+                        Debug.LogErrorFormat(CommandLogLevel, "PeristalticMSMOnOff failed (result = {0})", result);
                         RaiseInstrumentFailed();
                     }
                 }
             }
             catch (System.Exception ex)
             {
-                Debug.LogErrorFormat(MyName, "{0}", ex);
+                Debug.LogErrorFormat(CommandLogLevel, "{0}", ex);
             }
-            Debug.Log(MyName, "end");
+            Debug.Log(CommandLogLevel, "end");
             return result;
         }
         
@@ -445,7 +445,7 @@ namespace Velvivel.IC.RCNet.Virgo
         /// <returns></returns>
         public ReturnState PeristalticMsmRate(int deviceID, int index, int rate)
         {
-            Debug.Log(MyName, "start");
+            Debug.Log(CommandLogLevel, "start");
             ReturnState result = ReturnState.CommunicationError;
             try
             {
@@ -459,16 +459,16 @@ namespace Velvivel.IC.RCNet.Virgo
                     result = this.icControl.MainControl.PeristalticMSMSetRate(deviceID, index, speed, dir);
                     if (result != ReturnState.Ok)
                     {
-                        Debug.LogErrorFormat(MyName, "PeristalticMSMOnOff failed (result = {0})", result);
+                        Debug.LogErrorFormat(CommandLogLevel, "PeristalticMSMOnOff failed (result = {0})", result);
                         RaiseInstrumentFailed();
                     }
                 }
             }
             catch (System.Exception ex)
             {
-                Debug.LogError(MyName, ex.Message);
+                Debug.LogError(CommandLogLevel, ex.Message);
             }
-            Debug.Log(MyName, "end");
+            Debug.Log(CommandLogLevel, "end");
             return result;
         }
 
@@ -480,7 +480,7 @@ namespace Velvivel.IC.RCNet.Virgo
         /// <returns></returns>
         public ReturnState RemoteBoxScanLines(int index, string level, int timeOut)
         {
-            Debug.Log(MyName, string.Empty);
+            Debug.Log(CommandLogLevel, string.Empty);
             ReturnState result = ReturnState.CommunicationError;
             try
             {
@@ -488,12 +488,12 @@ namespace Velvivel.IC.RCNet.Virgo
                 {
                     result = this.icControl.MainControl.RemoteBoxScanLines(0, index, level, timeOut);
                     var msg = $"index={index}, value={level}, timeOut={timeOut}, result={result}";
-                    Debug.Log(MyName, msg);
+                    Debug.Log(CommandLogLevel, msg);
                 }
             }
             catch (System.Exception ex)
             {
-                Debug.LogErrorFormat(MyName, "{0}", ex);
+                Debug.LogErrorFormat(CommandLogLevel, "{0}", ex);
             }
             return result;
         }
@@ -507,7 +507,7 @@ namespace Velvivel.IC.RCNet.Virgo
         /// <returns></returns>
         public ReturnState RemoteBoxSetLines(int index, int mask, int level, int pulse)
         {
-            Debug.Log(MyName, string.Empty);
+            Debug.Log(CommandLogLevel, string.Empty);
             ReturnState result = ReturnState.CommunicationError;
             try
             {
@@ -515,17 +515,17 @@ namespace Velvivel.IC.RCNet.Virgo
                 {
                     // Lines are set with instrument ID -1, while scanning uses 0.
                     result = this.icControl.MainControl.RemoteBoxSetLines(-1, index, mask, level, pulse);
-                    Debug.Log(MyName, $"index={index}, mask={mask}, level={level}, pulse={pulse}, result={result}");
+                    Debug.Log(CommandLogLevel, $"index={index}, mask={mask}, level={level}, pulse={pulse}, result={result}");
                     if (result != ReturnState.Ok)
                     {
-                        Debug.LogErrorFormat(MyName, "RemoteBoxSetLines failed (result = {0})", result);
+                        Debug.LogErrorFormat(CommandLogLevel, "RemoteBoxSetLines failed (result = {0})", result);
                         RaiseInstrumentFailed();
                     }
                 }
             }
             catch (System.Exception ex)
             {
-                Debug.LogErrorFormat(MyName, "{0}", ex);
+                Debug.LogErrorFormat(CommandLogLevel, "{0}", ex);
             }
             return result;
         }
@@ -546,7 +546,7 @@ namespace Velvivel.IC.RCNet.Virgo
         /// </summary>
         public void RequestPropertyValue(int instrumentID, int deviceId, int index, DeviceProperty propertyId)
         {
-            Debug.Log(MyName, "start");
+            Debug.Log(CommandLogLevel, "start");
             // Runs on a pool thread so the caller does not wait on the instrument; the result only
             // comes back through the status broadcast or the failure event.
             ThreadPool.QueueUserWorkItem(o =>
@@ -572,7 +572,7 @@ namespace Velvivel.IC.RCNet.Virgo
                         {
                             result = this.icControl.MainControl.GetPropertyValue(deviceId, index, propertyId, out value, out type);
                             consoleMessage = $"{propertyId}[{index}] ({type})= {value} : {result}";
-                            Debug.LogFormat(MyName, consoleMessage);
+                            Debug.LogFormat(CommandLogLevel, consoleMessage);
                             if (result == ReturnState.Ok)
                             {
                                 break;
@@ -581,7 +581,7 @@ namespace Velvivel.IC.RCNet.Virgo
                         }
                         if (result != ReturnState.Ok)
                         {
-                            Debug.LogError(MyName, consoleMessage);
+                            Debug.LogError(CommandLogLevel, consoleMessage);
                             RaiseInstrumentFailed();
                         }
                         else
@@ -592,10 +592,10 @@ namespace Velvivel.IC.RCNet.Virgo
                 }
                 catch (System.Exception ex)
                 {
-                    Debug.LogErrorFormat(MyName, "{0}", ex);
+                    Debug.LogErrorFormat(CommandLogLevel, "{0}", ex);
                 }
             });
-            Debug.Log(MyName, "end");
+            Debug.Log(CommandLogLevel, "end");
         }
 
         /// <summary>
@@ -604,7 +604,7 @@ namespace Velvivel.IC.RCNet.Virgo
         /// </summary>
         public void RequestVirtualPropertyValue(int instrumentID, int deviceId, int index, DeviceProperty propertyId)
         {
-            Debug.Log(MyName, $"instrumentID={instrumentID}, deviceId={deviceId}, index{index}, propertyId={propertyId.ToString()}");
+            Debug.Log(CommandLogLevel, $"instrumentID={instrumentID}, deviceId={deviceId}, index{index}, propertyId={propertyId.ToString()}");
             if (this.icControl.InstrumentsDictionary != null)
             {
                 ThreadPool.QueueUserWorkItem(o =>
@@ -634,11 +634,11 @@ namespace Velvivel.IC.RCNet.Virgo
                     }
                     catch (System.Exception ex)
                     {
-                        Debug.LogErrorFormat(MyName, "{0}", ex);
+                        Debug.LogErrorFormat(CommandLogLevel, "{0}", ex);
                     }
                 });
             }
-            Debug.Log(MyName, "end");
+            Debug.Log(CommandLogLevel, "end");
         }
 
         #endregion InstrumentRequests
@@ -651,15 +651,15 @@ namespace Velvivel.IC.RCNet.Virgo
         /// <param name="cellConstant">Cell Constant</param>
         public void SetCellConstant(int index, double cellConstant)
         {
-            Debug.Log(MyName, $"index={index}, cellConstant={cellConstant}");
+            Debug.Log(CommandLogLevel, $"index={index}, cellConstant={cellConstant}");
             var currentCellConstant = this.GetIcPropertyInt(index, DeviceProperty.ConductivityDetectorCellConstant);
-            Debug.LogFormat(MyName, "currentCellConstant: {0}", currentCellConstant);
+            Debug.LogFormat(CommandLogLevel, "currentCellConstant: {0}", currentCellConstant);
             // The instrument holds the cell constant in tenths as an integer, so 0.83 becomes 8
             // after rounding; the write is skipped when that integer already matches.
             var cellConstantInt = Convert.ToInt32(cellConstant * 10);
             if (cellConstantInt != currentCellConstant)
             {
-                Debug.LogFormat(MyName, "new cellConstantInt: {0}", cellConstantInt);
+                Debug.LogFormat(CommandLogLevel, "new cellConstantInt: {0}", cellConstantInt);
                 this.SetDeviceProperty(index, DeviceProperty.ConductivityDetectorCellConstant, cellConstantInt, ItemValueType.Integer);
             }
         }
@@ -673,7 +673,7 @@ namespace Velvivel.IC.RCNet.Virgo
         /// <returns></returns>
         public ReturnState SetColumnHeaterTemperature(DirectCommand directCommand, bool columnHeaterOn, LogExecutionType logExecutionType)
         {
-            Debug.Log(MyName, string.Empty);
+            Debug.Log(CommandLogLevel, string.Empty);
             var result = ReturnState.CommunicationError;
             try
             {
@@ -693,7 +693,7 @@ namespace Velvivel.IC.RCNet.Virgo
                                 result = this.ColumnHeaterOnOff(0, index, OnOff.On, value.ToString(CultureInfo.InvariantCulture), logExecutionType);
                                 if (result != ReturnState.Ok)
                                 {
-                                    Debug.LogError(MyName, $"ColumnHeaterTemperatureSet ({value}) : {result}");
+                                    Debug.LogError(CommandLogLevel, $"ColumnHeaterTemperatureSet ({value}) : {result}");
                                     return result;
                                 }
                             }
@@ -708,11 +708,11 @@ namespace Velvivel.IC.RCNet.Virgo
                             RaiseLogError(type, eventFormatMessage, eventFormatMessage, false);
                             if (result != ReturnState.Ok)
                             {
-                                Debug.LogError(MyName, eventFormatMessage);
+                                Debug.LogError(CommandLogLevel, eventFormatMessage);
                             }
                             else
                             {
-                                Debug.Log(MyName, eventFormatMessage);
+                                Debug.Log(CommandLogLevel, eventFormatMessage);
                             }
                         }
                     }
@@ -720,7 +720,7 @@ namespace Velvivel.IC.RCNet.Virgo
             }
             catch(System.Exception ex)
             {
-                Debug.LogError(MyName, ex.Message);
+                Debug.LogError(CommandLogLevel, ex.Message);
                 RaiseInstrumentFailed();
             }
             return result;
@@ -734,7 +734,7 @@ namespace Velvivel.IC.RCNet.Virgo
         /// <returns></returns>
         public ReturnState SetColumnOvenParams(DirectCommand directCommand, LogExecutionType logExecutionType)
         {
-            Debug.Log(MyName, "start");
+            Debug.Log(CommandLogLevel, "start");
             ReturnState result = ReturnState.CommunicationError;
             try
             {
@@ -757,9 +757,9 @@ namespace Velvivel.IC.RCNet.Virgo
             }
             catch (System.Exception ex)
             {
-                Debug.LogErrorFormat(MyName, "{0}", ex);
+                Debug.LogErrorFormat(CommandLogLevel, "{0}", ex);
             }
-            Debug.Log(MyName, "end");
+            Debug.Log(CommandLogLevel, "end");
             return result;
         }
 
@@ -770,14 +770,14 @@ namespace Velvivel.IC.RCNet.Virgo
         /// <param name="temperatureSelection">温度选择</param>
         public void SetDetectorThermostat(int index, int temperatureSelection)
         {
-            Debug.Log(MyName, $"index={index}, temperatureSelection={temperatureSelection}");
+            Debug.Log(CommandLogLevel, $"index={index}, temperatureSelection={temperatureSelection}");
             var currentSelection = this.GetIcPropertyInt(index, DeviceProperty.ConductivityDetectorThermostat);
-            Debug.Log(MyName, $"currentSelection: {currentSelection}");
+            Debug.Log(CommandLogLevel, $"currentSelection: {currentSelection}");
             // The property is written only when the selection differs from what the instrument
             // reports, which avoids a needless write.
             if (temperatureSelection != currentSelection)
             {
-                Debug.LogFormat(MyName, "new temperature: {0}", temperatureSelection);
+                Debug.LogFormat(CommandLogLevel, "new temperature: {0}", temperatureSelection);
                 this.SetDeviceProperty(index, DeviceProperty.ConductivityDetectorThermostat, temperatureSelection, ItemValueType.Integer);
             }
         }
