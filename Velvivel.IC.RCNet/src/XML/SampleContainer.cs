@@ -1,5 +1,5 @@
 // XML classes of the sample container description (a rack, plate or vial tray) exchanged with the
-// host: Alias/ControlIF.10.cs serializes one for UploadSampleContainer and 10VialSampleContainer.xml
+// host: Alias/ControlIF.WashAndSampleContainers.cs serializes one for UploadSampleContainer and 10VialSampleContainer.xml
 // holds the default one.
 namespace Velvivel.IC.RCNet.XML.SampleContainer
 {

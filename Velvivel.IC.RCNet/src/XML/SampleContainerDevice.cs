@@ -1,5 +1,5 @@
 // XML classes of the sample container device description (the tray of the sample changer with the
-// places that take sample containers) exchanged with the host: Alias/ControlIF.10.cs serializes one
+// places that take sample containers) exchanged with the host: Alias/ControlIF.WashAndSampleContainers.cs serializes one
 // for UploadSampleContainerDevice and 2Plates10VialsSampleContainerDevice.xml holds the default one.
 namespace Velvivel.IC.RCNet.XML.SampleContainerDevice
 {
