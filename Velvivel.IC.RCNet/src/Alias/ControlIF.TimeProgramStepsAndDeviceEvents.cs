@@ -51,7 +51,7 @@ namespace Velvivel.IC.RCNet.Alias
         string confg_id, confg_name;
         // Each time-program step takes the resource lock for this device first. The finally
         // releases it even if the injection throws or is cancelled. A failed lock is reported with
-        // 0x8A001001 and the step does nothing.
+        // eLogAndAbortSequence and the step does nothing.
         bool resourceLocked = resourceLockHelper.LockResource(timeProgramEntry, this.ConfigDataObject.DeviceName, out confg_id, out confg_name);
         if (resourceLocked)
         {
@@ -62,8 +62,8 @@ namespace Velvivel.IC.RCNet.Alias
               case TTAliasInjectionVolumeInput.FromMethod:
                 {
                   // Without a volume in the method there is nothing to inject. The error is logged
-                  // with 0x8A001002 and no device action runs. The break leaves the switch, and
-                  // the finally still releases the lock.
+                  // with eLogAndAbortCurrentRunOnly and no device action runs. The break leaves the
+                  // switch, and the finally still releases the lock.
                   if (!this.currentSampleInjectionType.VolumeSpecified)
                   {
                     var paramList = LogHelper.Instance.GetParamList(null, string.Empty, "Partial", "Use Method", string.Empty,
@@ -71,7 +71,7 @@ namespace Velvivel.IC.RCNet.Alias
                     var param = LogHelper.Instance.GetParamList(null, string.Empty, string.Empty, string.Empty, string.Empty,
                         string.Empty, string.Empty, string.Empty, string.Empty, string.Empty);
                     var infoStr = LogHelper.Instance.GetErrorMessage(LogExecutionType.TimeProgram, LogActionType.TimeProgramAliasIncorrectInjectionVolume, ExecutionState.failed, paramList, param);
-                    this.RaiseLogError(unchecked((ELogErrorCodes)0x8A001002), infoStr, infoStr, false);
+                    this.RaiseLogError(ELogErrorCodes.eLogAndAbortCurrentRunOnly, infoStr, infoStr, false);
                     break;
                   }
 
@@ -89,7 +89,7 @@ namespace Velvivel.IC.RCNet.Alias
                     var param = LogHelper.Instance.GetParamList(null, string.Empty, string.Empty, string.Empty, string.Empty,
                         string.Empty, string.Empty, string.Empty, string.Empty, string.Empty);
                     var infoStr = LogHelper.Instance.GetErrorMessage(LogExecutionType.TimeProgram, LogActionType.TimeProgramAliasIncorrectInjectionVolume, ExecutionState.failed, paramList, param);
-                    this.RaiseLogError(unchecked((ELogErrorCodes)0x8A001002), infoStr, infoStr, false);
+                    this.RaiseLogError(ELogErrorCodes.eLogAndAbortCurrentRunOnly, infoStr, infoStr, false);
                   }
 
                   break;
@@ -108,7 +108,7 @@ namespace Velvivel.IC.RCNet.Alias
                     var param = LogHelper.Instance.GetParamList(null, string.Empty, string.Empty, string.Empty, string.Empty,
                         string.Empty, string.Empty, string.Empty, string.Empty, string.Empty);
                     var infoStr = LogHelper.Instance.GetErrorMessage(LogExecutionType.TimeProgram, LogActionType.TimeProgramAliasIncorrectInjectionVolume, ExecutionState.failed, paramList, param);
-                    this.RaiseLogError(unchecked((ELogErrorCodes)0x8A001002), infoStr, infoStr, false);
+                    this.RaiseLogError(ELogErrorCodes.eLogAndAbortCurrentRunOnly, infoStr, infoStr, false);
                   }
 
                   break;
@@ -122,7 +122,7 @@ namespace Velvivel.IC.RCNet.Alias
         }
         else
         {
-          this.RaiseLogError(unchecked((ELogErrorCodes)0x8A001001), confg_id, confg_name, false);
+          this.RaiseLogError(ELogErrorCodes.eLogAndAbortSequence, confg_id, confg_name, false);
         }
       }
     }
@@ -175,7 +175,7 @@ namespace Velvivel.IC.RCNet.Alias
                       var param = LogHelper.Instance.GetParamList(null, string.Empty, string.Empty, string.Empty, string.Empty,
                           string.Empty, string.Empty, string.Empty, string.Empty, string.Empty);
                       var infoStr = LogHelper.Instance.GetErrorMessage(LogExecutionType.TimeProgram, LogActionType.TimeProgramAliasIncorrectInjectionVolume, ExecutionState.failed, paramList, param);
-                      this.RaiseLogError(unchecked((ELogErrorCodes)0x8A001002), infoStr, infoStr, false);
+                      this.RaiseLogError(ELogErrorCodes.eLogAndAbortCurrentRunOnly, infoStr, infoStr, false);
                       break;
                     }
 
@@ -195,7 +195,7 @@ namespace Velvivel.IC.RCNet.Alias
                       var param = LogHelper.Instance.GetParamList(null, string.Empty, string.Empty, string.Empty, string.Empty,
                           string.Empty, string.Empty, string.Empty, string.Empty, string.Empty);
                       var infoStr = LogHelper.Instance.GetErrorMessage(LogExecutionType.TimeProgram, LogActionType.TimeProgramAliasIncorrectInjectionVolume, ExecutionState.failed, paramList, param);
-                      this.RaiseLogError(unchecked((ELogErrorCodes)0x8A001002), infoStr, infoStr, false);
+                      this.RaiseLogError(ELogErrorCodes.eLogAndAbortCurrentRunOnly, infoStr, infoStr, false);
                     }
 
                     break;
@@ -215,7 +215,7 @@ namespace Velvivel.IC.RCNet.Alias
                       var param = LogHelper.Instance.GetParamList(null, string.Empty, string.Empty, string.Empty, string.Empty,
                           string.Empty, string.Empty, string.Empty, string.Empty, string.Empty);
                       var infoStr = LogHelper.Instance.GetErrorMessage(LogExecutionType.TimeProgram, LogActionType.TimeProgramAliasIncorrectInjectionVolume, ExecutionState.failed, paramList, param);
-                      this.RaiseLogError(unchecked((ELogErrorCodes)0x8A001002), infoStr, infoStr, false);
+                      this.RaiseLogError(ELogErrorCodes.eLogAndAbortCurrentRunOnly, infoStr, infoStr, false);
                     }
 
                     break;
@@ -229,7 +229,7 @@ namespace Velvivel.IC.RCNet.Alias
           }
           else
           {
-            this.RaiseLogError(unchecked((ELogErrorCodes)0x8A001001), confg_id, confg_name, false);
+            this.RaiseLogError(ELogErrorCodes.eLogAndAbortSequence, confg_id, confg_name, false);
           }
         }
       }
@@ -281,7 +281,7 @@ namespace Velvivel.IC.RCNet.Alias
       }
       else
       {
-        this.RaiseLogError(unchecked((ELogErrorCodes)0x8A001001), confg_id, confg_name, false);
+        this.RaiseLogError(ELogErrorCodes.eLogAndAbortSequence, confg_id, confg_name, false);
       }
     }
 
@@ -306,7 +306,7 @@ namespace Velvivel.IC.RCNet.Alias
       }
       else
       {
-        this.RaiseLogError(unchecked((ELogErrorCodes)0x8A001001), confg_id, confg_name, false);
+        this.RaiseLogError(ELogErrorCodes.eLogAndAbortSequence, confg_id, confg_name, false);
       }
     }
 
@@ -327,7 +327,7 @@ namespace Velvivel.IC.RCNet.Alias
       }
       else
       {
-        this.RaiseLogError(unchecked((ELogErrorCodes)0x8A001001), confg_id, confg_name, false);
+        this.RaiseLogError(ELogErrorCodes.eLogAndAbortSequence, confg_id, confg_name, false);
       }
     }
 
@@ -367,7 +367,7 @@ namespace Velvivel.IC.RCNet.Alias
                       ExecutionState.failed,
                       paramList,
                       param);
-              this.RaiseLogError(unchecked((ELogErrorCodes)0x8A001001), infoStr, infoStr, false);
+              this.RaiseLogError(ELogErrorCodes.eLogAndAbortSequence, infoStr, infoStr, false);
               break;
             }
 
@@ -411,18 +411,18 @@ namespace Velvivel.IC.RCNet.Alias
             }
 
             // A syringe dispense or aspirate failure during a started run, after a syringe step
-            // and before abort, is reported with 0x8A001002 rather than 0x8A001001. Per the debug
+            // and before abort, is reported with eLogAndAbortCurrentRunOnly rather than eLogAndAbortSequence. Per the debug
             // text, this aborts only the current run. The check relies on the description text
             // starting exactly with these phrases.
             if (runStarted && this.syringeTimeProgramExecuted && !aborted &&
                 (e.Description.StartsWith("Dispense of ") || e.Description.StartsWith("Aspirate of ")))
             {
               Debug.Log(DebugCategory.TimerControlIF, "eLogAndAbortCurrentRunOnly since syringeTimeProgramExecuted and error is (" + e.Description + ")");
-              this.RaiseLogError(unchecked((ELogErrorCodes)0x8A001002), infoStr, infoStr, false);
+              this.RaiseLogError(ELogErrorCodes.eLogAndAbortCurrentRunOnly, infoStr, infoStr, false);
             }
             else
             {
-              this.RaiseLogError(unchecked((ELogErrorCodes)0x8A001001), infoStr, infoStr, false);
+              this.RaiseLogError(ELogErrorCodes.eLogAndAbortSequence, infoStr, infoStr, false);
             }
 
             // Sets the waits of the steps already executed in a started, non-aborted run.

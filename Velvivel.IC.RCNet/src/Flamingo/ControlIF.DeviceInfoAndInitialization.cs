@@ -35,11 +35,10 @@ namespace Velvivel.IC.RCNet.Flamingo
 		IRCControlAnalyticalResults
 	{
 		/// <summary>
-		/// These codes are passed through the unchecked cast as raw enum values; one tags
-		/// informational entries and the other failures.
+		/// One of these codes tags informational entries and the other failures.
 		/// </summary>
-		private const ELogErrorCodes InformationLogCode = unchecked((ELogErrorCodes)(-1979707387));
-		private const ELogErrorCodes FailureLogCode = unchecked((ELogErrorCodes)(-1979707391));
+		private const ELogErrorCodes InformationLogCode = ELogErrorCodes.eLogInformationMessage;
+		private const ELogErrorCodes FailureLogCode = ELogErrorCodes.eLogAndAbortSequence;
 
 		private void DownloadSettingsAsync()
 		{

@@ -62,7 +62,7 @@ namespace Velvivel.IC.RCNet.Flamingo
             // The code starts at a value that RaiseLogError treats as a warning. The device call
             // may replace it through the ref parameter, and the result is logged only if the
             // device also filled in resourceName.
-            ELogErrorCodes errorCode = unchecked((ELogErrorCodes)(-1979707388));
+            ELogErrorCodes errorCode = ELogErrorCodes.eLogWarningMessage;
 
             UpdateDosinoControlModeState(directCommand.Index,
                     DosinoDataSource.ControlModeEnum.Dose);
@@ -83,7 +83,7 @@ namespace Velvivel.IC.RCNet.Flamingo
         {
             Debug.Log(1, string.Empty);
             string resourceName = string.Empty;
-            ELogErrorCodes errorCode = unchecked((ELogErrorCodes)(-1979707388));
+            ELogErrorCodes errorCode = ELogErrorCodes.eLogWarningMessage;
 
             UpdateDosinoControlModeState(directCommand.Index,
                     DosinoDataSource.ControlModeEnum.Eject);
@@ -104,7 +104,7 @@ namespace Velvivel.IC.RCNet.Flamingo
         {
             Debug.Log(1, string.Empty);
             string resourceName = string.Empty;
-            ELogErrorCodes errorCode = unchecked((ELogErrorCodes)(-1979707388));
+            ELogErrorCodes errorCode = ELogErrorCodes.eLogWarningMessage;
 
             UpdateDosinoControlModeState(directCommand.Index,
                     DosinoDataSource.ControlModeEnum.Empty);
@@ -125,7 +125,7 @@ namespace Velvivel.IC.RCNet.Flamingo
         {
             Debug.Log(1, string.Empty);
             string resourceName = string.Empty;
-            ELogErrorCodes errorCode = unchecked((ELogErrorCodes)(-1979707388));
+            ELogErrorCodes errorCode = ELogErrorCodes.eLogWarningMessage;
 
             UpdateDosinoControlModeState(directCommand.Index,
                 DosinoDataSource.ControlModeEnum.Fill);
@@ -146,7 +146,7 @@ namespace Velvivel.IC.RCNet.Flamingo
         {
             Debug.Log(1, string.Empty);
             string resourceName = string.Empty;
-            ELogErrorCodes errorCode = unchecked((ELogErrorCodes)(-1979707388));
+            ELogErrorCodes errorCode = ELogErrorCodes.eLogWarningMessage;
 
             UpdateDosinoControlModeState(directCommand.Index,
                     DosinoDataSource.ControlModeEnum.MoveToExchangePosition);
@@ -167,7 +167,7 @@ namespace Velvivel.IC.RCNet.Flamingo
         {
             Debug.Log(1, string.Empty);
             string resourceName = string.Empty;
-            ELogErrorCodes errorCode = unchecked((ELogErrorCodes)(-1979707388));
+            ELogErrorCodes errorCode = ELogErrorCodes.eLogWarningMessage;
 
             UpdateDosinoControlModeState(directCommand.Index,
                     DosinoDataSource.ControlModeEnum.Prepare);
@@ -196,7 +196,7 @@ namespace Velvivel.IC.RCNet.Flamingo
 
             // DosinoStop has no errorCode out-parameter, so a fixed code that the switch only
             // traces is used. Whatever resource name the device returns is logged at that level.
-            RaiseLogError(unchecked((ELogErrorCodes)(-1979707387)), resourceName, resourceName);
+            RaiseLogError(ELogErrorCodes.eLogInformationMessage, resourceName, resourceName);
 
             Debug.Log(1, "end");
         }
@@ -539,7 +539,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                 // This code does more than log. It sends a second, informational entry built from
                 // the device name through CustomLogError, then moves the device into the error
                 // state. The original message is still delivered to the handler after the switch.
-                case unchecked((ELogErrorCodes)(-1979707391)):
+                case ELogErrorCodes.eLogAndAbortSequence:
                     var execType = LogExecutionType.InstrumentInitialization;
                     var actionType = LogActionType.RunAborting;
                     var logState = ExecutionState.succeeded;
@@ -552,7 +552,7 @@ namespace Velvivel.IC.RCNet.Flamingo
 
                     // The code passed here is one that the switch only traces, so raising it again
                     // through RaiseLogError would not repeat this branch.
-                    CustomLogError(unchecked((ELogErrorCodes)(-1979707387)), logMessage, logMessage,
+                    CustomLogError(ELogErrorCodes.eLogInformationMessage, logMessage, logMessage,
                         DeviceNum, timeout);
 
                     RaiseSetDeviceErrorState(EDeviceErrorStates.Error);
@@ -561,26 +561,26 @@ namespace Velvivel.IC.RCNet.Flamingo
 
                 // This code sets the error state but, unlike the case above, sends no extra log
                 // entry.
-                case unchecked((ELogErrorCodes)(-1979707390)):
+                case ELogErrorCodes.eLogAndAbortCurrentRunOnly:
                     RaiseSetDeviceErrorState(EDeviceErrorStates.Error);
                     Debug.LogError(1, traceMessage);
                     break;
 
-                case unchecked((ELogErrorCodes)(-1979707389)):
+                case ELogErrorCodes.eLogAndAbortSequenceAfterRunCompletes:
                     Debug.LogError(1, traceMessage);
                     break;
 
-                case unchecked((ELogErrorCodes)(-1979707388)):
+                case ELogErrorCodes.eLogWarningMessage:
                     Debug.LogWarning(1, traceMessage);
                     break;
 
-                case unchecked((ELogErrorCodes)(-1979707387)):
+                case ELogErrorCodes.eLogInformationMessage:
                     Debug.Log(1, traceMessage);
                     break;
-                case unchecked((ELogErrorCodes)(-1979707386)):
+                case ELogErrorCodes.eLogDataAuditTrailEntry:
                     Debug.Log(1, traceMessage);
                     break;
-                case unchecked((ELogErrorCodes)(-1979707385)):
+                case ELogErrorCodes.eLogAndUserStoppedCurrentRun:
                     Debug.Log(1, traceMessage);
                     break;
                 // A code of zero is accepted and still reaches the handler; it just writes no
@@ -786,7 +786,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                 ExecutionState.succeeded, aParamsList, aParamsValueList);
 
             // Initialization is reported as an informational log entry.
-            RaiseLogError(unchecked((ELogErrorCodes)(-1979707387)), logMessage, logMessage);
+            RaiseLogError(ELogErrorCodes.eLogInformationMessage, logMessage, logMessage);
         }
 
         private void RequestDosinoPropertyValue(int index, DosinoPropertyEnum propertyId)
@@ -1003,7 +1003,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                     LogExecutionType.RunningEngine, LogActionType.TimeProgramNotFinish,
                     ExecutionState.failed, aParamsList, aParamsValueList);
 
-                RaiseLogError(unchecked((ELogErrorCodes)(-1979707391)), logMessage, logMessage);
+                RaiseLogError(ELogErrorCodes.eLogAndAbortSequence, logMessage, logMessage);
                 Debug.LogError(1, logMessage);
                 return;
             }
@@ -1019,7 +1019,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                     LogExecutionType.RunningEngine, LogActionType.PostRunStarted,
                     ExecutionState.succeeded, aParamsList, aParamsValueList);
 
-                RaiseLogError(unchecked((ELogErrorCodes)(-1979707387)), logMessage, logMessage);
+                RaiseLogError(ELogErrorCodes.eLogInformationMessage, logMessage, logMessage);
             }
             SetupIdleAndReady();
         }

@@ -107,16 +107,12 @@ namespace Velvivel.IC.RCNet.Flamingo {
 
     private const int ProcessRunStateSleepTime = 500;
     private const int WaitForInjectionInfoTimeout = 1000;
-    /// <summary>
-    /// The unchecked cast is needed because the constant has its high bit set, which puts it
-    /// outside the positive int range.
-    /// </summary>
-    private const ELogErrorCodes RunEngineInfoLogCode = (ELogErrorCodes)unchecked((int)0x8A001005);
+    private const ELogErrorCodes RunEngineInfoLogCode = ELogErrorCodes.eLogInformationMessage;
     /// <summary>
     /// This code goes with failed run-engine actions, while RunEngineInfoLogCode goes with
     /// informational ones.
     /// </summary>
-    private const ELogErrorCodes RunEngineErrorLogCode = (ELogErrorCodes)unchecked((int)0x8A001001);
+    private const ELogErrorCodes RunEngineErrorLogCode = ELogErrorCodes.eLogAndAbortSequence;
     public volatile bool Initialized;
     internal int IdMethod;
     internal int IdPretreat;

@@ -19,11 +19,7 @@ namespace Velvivel.IC.RCNet.Alias.ManualControlUI
 
     public partial class CoolingManualControlUI : UserControl, IRCUIStatusBaseEvents, IRCIFBase, ICommandBinding
     {
-        /// <summary>
-        /// The cast is unchecked because the value's top bit is set and does not fit a positive
-        /// int.
-        /// </summary>
-        private const ELogErrorCodes ValueOutOfRangeErrorCode = unchecked((ELogErrorCodes)(int)0x8A001004);
+        private const ELogErrorCodes ValueOutOfRangeErrorCode = ELogErrorCodes.eLogWarningMessage;
 
         private int temperature;
 
