@@ -854,24 +854,24 @@ namespace Velvivel.IC.RCNet.Alias
             {
                 var sampleLoopVolume = this.configDataObject.Instrument.SampleLoopVolume.Value;
 
-                string action;
-                string content;
+                string errorMessage;
+                string errorMessageEn;
                 // The device resource is locked for the whole step and is always released in
                 // finally, even on cancellation or an exception. If the lock cannot be taken, the
                 // step is skipped and the reason is logged.
-                if (resourceLockHelper.LockResource(timeProgramEntry, this.ConfigDataObject.DeviceName, out action, out content))
+                if (resourceLockHelper.LockResource(timeProgramEntry, this.ConfigDataObject.DeviceName, out errorMessage, out errorMessageEn))
                 {
                     try
                     {
-                        int waitTimeUntilNeedleDown;
-                        bool waitForTrigger;
-                        bool pcv;
-                        bool pcvIsForcedClosed;
+                        int rinsingVolume;
+                        bool airSegment;
+                        bool headSpacePressure;
+                        bool washAfterInjection;
                         SyringeSpeed syringeSpeed;
-                        float flowRate;
-						ParseFullLoopInjectionParameters(timeProgramEntry.Parameters, out waitTimeUntilNeedleDown, out waitForTrigger, out pcv, out pcvIsForcedClosed, out syringeSpeed, out flowRate);
+                        float needleHeight;
+						ParseFullLoopInjectionParameters(timeProgramEntry.Parameters, out rinsingVolume, out airSegment, out headSpacePressure, out washAfterInjection, out syringeSpeed, out needleHeight);
 
-                        FullLoopInjection(cancellationToken, sampleLoopVolume, waitTimeUntilNeedleDown, waitForTrigger, pcv, pcvIsForcedClosed, syringeSpeed, flowRate);
+                        FullLoopInjection(cancellationToken, sampleLoopVolume, rinsingVolume, airSegment, headSpacePressure, washAfterInjection, syringeSpeed, needleHeight);
                     }
                     finally
                     {
@@ -880,7 +880,7 @@ namespace Velvivel.IC.RCNet.Alias
                 }
                 else
                 {
-                    this.RaiseLogError(ELogErrorCodes.eLogWarningMessage, action, content);
+                    this.RaiseLogError(ELogErrorCodes.eLogWarningMessage, errorMessage, errorMessageEn);
                 }
             }
         }
@@ -891,9 +891,9 @@ namespace Velvivel.IC.RCNet.Alias
         /// </summary>
         internal void InjectorSwitchPosition(TimeProgramEntry timeProgramEntry, CancellationToken cancellationToken)
         {
-            string action;
-            string content;
-            if (resourceLockHelper.LockResource(timeProgramEntry, this.ConfigDataObject.DeviceName, out action, out content))
+            string errorMessage;
+            string errorMessageEn;
+            if (resourceLockHelper.LockResource(timeProgramEntry, this.ConfigDataObject.DeviceName, out errorMessage, out errorMessageEn))
             {
                 try
                 {
@@ -909,7 +909,7 @@ namespace Velvivel.IC.RCNet.Alias
             }
             else
             {
-                this.RaiseLogError(ELogErrorCodes.eLogWarningMessage, action, content);
+                this.RaiseLogError(ELogErrorCodes.eLogWarningMessage, errorMessage, errorMessageEn);
             }
         }
 
@@ -919,22 +919,22 @@ namespace Velvivel.IC.RCNet.Alias
         /// </summary>
         internal void Move(TimeProgramEntry timeProgramEntry, CancellationToken cancellationToken)
         {
-            string action;
-            string content;
-            if (resourceLockHelper.LockResource(timeProgramEntry, this.ConfigDataObject.DeviceName, out action, out content))
+            string errorMessage;
+            string errorMessageEn;
+            if (resourceLockHelper.LockResource(timeProgramEntry, this.ConfigDataObject.DeviceName, out errorMessage, out errorMessageEn))
             {
                 try
                 {
 					AliasPositionType positionType;
-					string itemName;
-					string rackInstanceName;
-					int position;
-					NeedlePosition positionEnum;
-					float speed;
+					string rackType;
+					string rackRow;
+					int rackCol;
+					NeedlePosition needlePosition;
+					float needleDepth;
 
-                    ParseMoveParameters(timeProgramEntry.Parameters, out positionType, out itemName, out rackInstanceName, out position, out positionEnum, out speed);
+                    ParseMoveParameters(timeProgramEntry.Parameters, out positionType, out rackType, out rackRow, out rackCol, out needlePosition, out needleDepth);
 
-                    Move(cancellationToken, positionType, itemName, rackInstanceName, position, positionEnum, speed);
+                    Move(cancellationToken, positionType, rackType, rackRow, rackCol, needlePosition, needleDepth);
                 }
                 finally
                 {
@@ -943,7 +943,7 @@ namespace Velvivel.IC.RCNet.Alias
             }
             else
             {
-                this.RaiseLogError(ELogErrorCodes.eLogWarningMessage, action, content);
+                this.RaiseLogError(ELogErrorCodes.eLogWarningMessage, errorMessage, errorMessageEn);
             }
         }
     }

@@ -41,18 +41,18 @@ namespace Velvivel.IC.RCNet.Alias
             timeProgramEntry.Parameters,
             out TTAliasInjectionVolumeInput injectionVolumeInput,
             out int volume,
-            out int loopFillingVolumeFactor,
-            out bool rinsePump,
-            out bool rinsePumpPlusValve,
-            out bool noRinsingPumping,
-            out SyringeSpeed syringeAspirateSpeed,
-            out float syringeAspirateDelay);
+            out int rinsingVolume,
+            out bool airSegment,
+            out bool headSpacePressure,
+            out bool washAfterInjection,
+            out SyringeSpeed syringeSpeed,
+            out float needleHeight);
 
-        string confg_id, confg_name;
+        string errorMessage, errorMessageEn;
         // Each time-program step takes the resource lock for this device first. The finally
         // releases it even if the injection throws or is cancelled. A failed lock is reported with
         // eLogAndAbortSequence and the step does nothing.
-        bool resourceLocked = resourceLockHelper.LockResource(timeProgramEntry, this.ConfigDataObject.DeviceName, out confg_id, out confg_name);
+        bool resourceLocked = resourceLockHelper.LockResource(timeProgramEntry, this.ConfigDataObject.DeviceName, out errorMessage, out errorMessageEn);
         if (resourceLocked)
         {
           try
@@ -80,7 +80,7 @@ namespace Velvivel.IC.RCNet.Alias
                   // as 50 and passes. Unlike pickup, no lower bound is checked here.
                   if ((int)this.currentSampleInjectionType.InjectionVolume <= 0.5 * sampleLoopVolume.Value)
                   {
-                    this.PartialLoopInjection(cancellationToken, (int)this.currentSampleInjectionType.InjectionVolume, loopFillingVolumeFactor, rinsePump, rinsePumpPlusValve, noRinsingPumping, syringeAspirateSpeed, syringeAspirateDelay);
+                    this.PartialLoopInjection(cancellationToken, (int)this.currentSampleInjectionType.InjectionVolume, rinsingVolume, airSegment, headSpacePressure, washAfterInjection, syringeSpeed, needleHeight);
                   }
                   else
                   {
@@ -99,7 +99,7 @@ namespace Velvivel.IC.RCNet.Alias
                 {
                   if (volume <= 0.5 * sampleLoopVolume.Value)
                   {
-                    this.PartialLoopInjection(cancellationToken, volume, loopFillingVolumeFactor, rinsePump, rinsePumpPlusValve, noRinsingPumping, syringeAspirateSpeed, syringeAspirateDelay);
+                    this.PartialLoopInjection(cancellationToken, volume, rinsingVolume, airSegment, headSpacePressure, washAfterInjection, syringeSpeed, needleHeight);
                   }
                   else
                   {
@@ -122,7 +122,7 @@ namespace Velvivel.IC.RCNet.Alias
         }
         else
         {
-          this.RaiseLogError(ELogErrorCodes.eLogAndAbortSequence, confg_id, confg_name, false);
+          this.RaiseLogError(ELogErrorCodes.eLogAndAbortSequence, errorMessage, errorMessageEn, false);
         }
       }
     }
@@ -151,15 +151,15 @@ namespace Velvivel.IC.RCNet.Alias
               timeProgramEntry.Parameters,
               out TTAliasInjectionVolumeInput injectionVolumeInput,
               out int volume,
-              out int loopFillingVolumeFactor,
-              out bool rinsePump,
-              out bool rinsePumpPlusValve,
-              out bool noRinsingPump,
-              out SyringeSpeed syringeAspirateSpeed,
-              out float syringeAspirateDelay);
+              out int transportVolume,
+              out bool airSegment,
+              out bool headSpacePressure,
+              out bool washAfterInjection,
+              out SyringeSpeed syringeSpeed,
+              out float needleHeight);
 
-          string confg_id, confg_name;
-          bool resourceLocked = resourceLockHelper.LockResource(timeProgramEntry, this.ConfigDataObject.DeviceName, out confg_id, out confg_name);
+          string errorMessage, errorMessageEn;
+          bool resourceLocked = resourceLockHelper.LockResource(timeProgramEntry, this.ConfigDataObject.DeviceName, out errorMessage, out errorMessageEn);
           if (resourceLocked)
           {
             try
@@ -185,8 +185,8 @@ namespace Velvivel.IC.RCNet.Alias
                     if (((int)this.currentSampleInjectionType.InjectionVolume >= 0) &&
                         ((int)this.currentSampleInjectionType.InjectionVolume <= maxcalculatedpickupvolume))
                     {
-                      this.PickupLoopInjection(cancellationToken, (int)this.currentSampleInjectionType.InjectionVolume, loopFillingVolumeFactor, rinsePump,
-                          rinsePumpPlusValve, noRinsingPump, syringeAspirateSpeed, syringeAspirateDelay);
+                      this.PickupLoopInjection(cancellationToken, (int)this.currentSampleInjectionType.InjectionVolume, transportVolume, airSegment,
+                          headSpacePressure, washAfterInjection, syringeSpeed, needleHeight);
                     }
                     else
                     {
@@ -206,7 +206,7 @@ namespace Velvivel.IC.RCNet.Alias
                     if ((volume >= 0) &&
                         (volume <= maxcalculatedpickupvolume))
                     {
-                      this.PickupLoopInjection(cancellationToken, volume, loopFillingVolumeFactor, rinsePump, rinsePumpPlusValve, noRinsingPump, syringeAspirateSpeed, syringeAspirateDelay);
+                      this.PickupLoopInjection(cancellationToken, volume, transportVolume, airSegment, headSpacePressure, washAfterInjection, syringeSpeed, needleHeight);
                     }
                     else
                     {
@@ -229,7 +229,7 @@ namespace Velvivel.IC.RCNet.Alias
           }
           else
           {
-            this.RaiseLogError(ELogErrorCodes.eLogAndAbortSequence, confg_id, confg_name, false);
+            this.RaiseLogError(ELogErrorCodes.eLogAndAbortSequence, errorMessage, errorMessageEn, false);
           }
         }
       }
@@ -237,8 +237,8 @@ namespace Velvivel.IC.RCNet.Alias
 
     internal void Syringe(TimeProgramEntry timeProgramEntry, CancellationToken cancellationToken)
     {
-      string confg_id, confg_name;
-      bool resourceLocked = resourceLockHelper.LockResource(timeProgramEntry, this.ConfigDataObject.DeviceName, out confg_id, out confg_name);
+      string errorMessage, errorMessageEn;
+      bool resourceLocked = resourceLockHelper.LockResource(timeProgramEntry, this.ConfigDataObject.DeviceName, out errorMessage, out errorMessageEn);
       if (resourceLocked)
       {
         try
@@ -281,14 +281,14 @@ namespace Velvivel.IC.RCNet.Alias
       }
       else
       {
-        this.RaiseLogError(ELogErrorCodes.eLogAndAbortSequence, confg_id, confg_name, false);
+        this.RaiseLogError(ELogErrorCodes.eLogAndAbortSequence, errorMessage, errorMessageEn, false);
       }
     }
 
     internal void SyringeSwitchPosition(TimeProgramEntry timeProgramEntry, CancellationToken cancellationToken)
     {
-      string confg_id, confg_name;
-      bool resourceLocked = resourceLockHelper.LockResource(timeProgramEntry, this.ConfigDataObject.DeviceName, out confg_id, out confg_name);
+      string errorMessage, errorMessageEn;
+      bool resourceLocked = resourceLockHelper.LockResource(timeProgramEntry, this.ConfigDataObject.DeviceName, out errorMessage, out errorMessageEn);
       if (resourceLocked)
       {
         try
@@ -306,14 +306,14 @@ namespace Velvivel.IC.RCNet.Alias
       }
       else
       {
-        this.RaiseLogError(ELogErrorCodes.eLogAndAbortSequence, confg_id, confg_name, false);
+        this.RaiseLogError(ELogErrorCodes.eLogAndAbortSequence, errorMessage, errorMessageEn, false);
       }
     }
 
     internal void Wash(TimeProgramEntry timeProgramEntry, CancellationToken cancellationToken)
     {
-      string confg_id, confg_name;
-      bool resourceLocked = resourceLockHelper.LockResource(timeProgramEntry, this.ConfigDataObject.DeviceName, out confg_id, out confg_name);
+      string errorMessage, errorMessageEn;
+      bool resourceLocked = resourceLockHelper.LockResource(timeProgramEntry, this.ConfigDataObject.DeviceName, out errorMessage, out errorMessageEn);
       if (resourceLocked)
       {
         try
@@ -327,7 +327,7 @@ namespace Velvivel.IC.RCNet.Alias
       }
       else
       {
-        this.RaiseLogError(ELogErrorCodes.eLogAndAbortSequence, confg_id, confg_name, false);
+        this.RaiseLogError(ELogErrorCodes.eLogAndAbortSequence, errorMessage, errorMessageEn, false);
       }
     }
 
