@@ -142,10 +142,10 @@ namespace Velvivel.IC.RCNet.Flamingo
 			var methodDataObject = this.MethodDataObject;
 
 			var basicState = this.BasicState;
-			var tmpRuntimeSecs = this.GetRuntimeSecs();
-			// Despite its name this holds the elapsed runtime in seconds, which the status object
-			// receives as minutes, so 90 seconds is reported as 1.5.
-			var tmpDeviceReadyState = this.GetElapsedRuntimeSecs();
+			var runtimeSecs = this.GetRuntimeSecs();
+			// The elapsed runtime in seconds, which the status object receives as minutes, so 90
+			// seconds is reported as 1.5.
+			var elapsedRuntimeSecs = this.GetElapsedRuntimeSecs();
 
 			// The fields are copied to locals first so the status object is filled from one
 			// snapshot even if event handlers replace these lists meanwhile.
@@ -176,8 +176,8 @@ namespace Velvivel.IC.RCNet.Flamingo
 			else
 			{
 				this.SafeStatusDataObject.DisplayInfinityRunTime = false;
-				this.SafeStatusDataObject.RunTime = tmpRuntimeSecs / 60.0; // convert seconds to minutes;
-				this.SafeStatusDataObject.ElapsedRuntime = tmpDeviceReadyState / 60.0;
+				this.SafeStatusDataObject.RunTime = runtimeSecs / 60.0; // convert seconds to minutes;
+				this.SafeStatusDataObject.ElapsedRuntime = elapsedRuntimeSecs / 60.0;
 			}
 
 			// Indexing the three lists by the module status count assumes each list has at least
@@ -322,9 +322,9 @@ namespace Velvivel.IC.RCNet.Flamingo
 		{
 			int value = 0;
 			// A configuration without a maximum vial value gives zero.
-			if (this.configDataObject!.GetMaxVial().HasValue && this.configDataObject!.GetMaxVial() is int tmpValue)
+			if (this.configDataObject!.GetMaxVial().HasValue && this.configDataObject!.GetMaxVial() is int maxVial)
 			{
-				value = tmpValue;
+				value = maxVial;
 			}
 
 			return value;
@@ -387,32 +387,32 @@ namespace Velvivel.IC.RCNet.Flamingo
 						}
 
 						this.currentConnectionState = ConnectionState.Connecting;
-						var tmpErrorMessage = string.Empty;
+						var deviceErrorMessage = string.Empty;
 						// If the configuration was null the device is never created, so on a first
 						// call this dereference throws and the exception is only logged by the
 						// catch below.
-						if (!this.flamingoDevice.InitializeDevice(out tmpErrorMessage))
+						if (!this.flamingoDevice.InitializeDevice(out deviceErrorMessage))
 						{
 							RaiseSetDeviceErrorState(EDeviceErrorStates.Error);
 							// When the device gives no reason, a generic connection failure
 							// message built from the device name, type and serial number is used
 							// instead.
-							if (string.IsNullOrEmpty(tmpErrorMessage))
+							if (string.IsNullOrEmpty(deviceErrorMessage))
 							{
 								Debug.LogError(1,
-									"flamingoDevice.InitializeDevice failed with error '" + tmpErrorMessage + "'");
+									"flamingoDevice.InitializeDevice failed with error '" + deviceErrorMessage + "'");
 								var parametersConnection = LogHelper.Instance.GetParamList(null, this.configDataObject.DeviceName,
 									this.configDataObject.TypeId,
 									this.configDataObject.SerialNumber, "", "", "", "", "", "");
 								var solutionParamConnection = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "",
 									"", "");
-								tmpErrorMessage = LogHelper.Instance.GetErrorMessage(LogExecutionType.InstrumentInitialization,
+								deviceErrorMessage = LogHelper.Instance.GetErrorMessage(LogExecutionType.InstrumentInitialization,
 									LogActionType.InstrumentConnection, ExecutionState.failed, parametersConnection,
 									solutionParamConnection);
 							}
 
-							RaiseErrorMessageState(EDeviceErrorStates.Error, tmpErrorMessage);
-							throw new RCFatalException(tmpErrorMessage);
+							RaiseErrorMessageState(EDeviceErrorStates.Error, deviceErrorMessage);
+							throw new RCFatalException(deviceErrorMessage);
 						}
 
 						// Initialization is reported before the idle and ready setup and the
