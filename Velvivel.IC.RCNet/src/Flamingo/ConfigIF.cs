@@ -624,8 +624,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                     // list.
                     var result = new KeyValueStringHelper[keyValuePairs.Count];
                     keyValuePairs.CopyTo(result, 0);
-                    IRCKeyValueString[] keyValues = result;
-                    return keyValues;
+                    return result;
                 }
             }
 

@@ -123,8 +123,7 @@ namespace Velvivel.IC.RCNet.Flamingo
 				this.UpdateLocalStatusDataObject();
 
 				Debug.Log(5, "SerializableHelper.GetXml");
-				SerializableHelper.GetXml(this.SafeStatusDataObject, out string tmpXmlStatus);
-				xmlStatus = tmpXmlStatus;
+				SerializableHelper.GetXml(this.SafeStatusDataObject, out xmlStatus);
 
 				Debug.Log(3, xmlStatus ?? "");
 			}
