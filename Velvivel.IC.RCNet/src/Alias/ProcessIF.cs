@@ -398,7 +398,7 @@ namespace Velvivel.IC.RCNet.Alias
 
         public bool ValidateInjectionVolume(string injectorID, double vialVolume, string vial, out string error)
         {
-            Debug.Log(1, string.Format("injectorID={0}, vialVolume={1}, vial={2}", (object) injectorID, (object) vialVolume, (object) vial));
+            Debug.Log(1, string.Format("injectorID={0}, vialVolume={1}, vial={2}", injectorID, vialVolume, vial));
             //no validation for the volume of  alias
             error = null;
             return true;

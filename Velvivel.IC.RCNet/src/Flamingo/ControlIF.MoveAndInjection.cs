@@ -114,63 +114,63 @@ namespace Velvivel.IC.RCNet.Flamingo
                         switch (rackPositionType)
                         {
                             case RackPosition.VialFromSequence:
-                                actionList.Add((Action)(() =>
+                                actionList.Add(() =>
                                 {
                                     // InjectionVial is a string from the host. int.Parse throws on
                                     // a non-numeric or empty vial, and the exception is logged and
                                     // rethrown by the catch below.
                                     usedRackPosition = int.Parse(currentSampleInjectionType.InjectionVial);
                                     result = flamingoDevice.TowerMove(usedRackPosition);
-                                }));
-                                actionList.Add((Action)(() =>
+                                });
+                                actionList.Add(() =>
                                 {
                                     // The lift only runs if the tower move succeeded, so a failed
                                     // move is never followed by lowering the needle at the wrong
                                     // place.
                                     if (result == OEMInterface.ReturnState.Ok)
                                         result = flamingoDevice.TowerLift(depth);
-                                }));
+                                });
                                 break;
                             case RackPosition.VialFromSequencePlusOne:
-                                actionList.Add((Action)(() =>
+                                actionList.Add(() =>
                                 {
                                     // The same vial parse as the current-vial case, shifted by one
                                     // position. Vial 12 in the sequence gives a move to rack
                                     // position 12 + 1 = 13.
                                     usedRackPosition = int.Parse(currentSampleInjectionType.InjectionVial) + 1;
                                     result = flamingoDevice.TowerMove(usedRackPosition);
-                                }));
-                                actionList.Add((Action)(() =>
+                                });
+                                actionList.Add(() =>
                                 {
                                     if (result == OEMInterface.ReturnState.Ok)
                                         result = flamingoDevice.TowerLift(depth);
-                                }));
+                                });
                                 break;
                             case RackPosition.NextVialFromSequence:
-                                actionList.Add((Action)(() =>
+                                actionList.Add(() =>
                                 {
                                     usedRackPosition = int.Parse(nextSampleInjectionType.InjectionVial);
                                     result = flamingoDevice.TowerMove(usedRackPosition);
-                                }));
-                                actionList.Add((Action)(() =>
+                                });
+                                actionList.Add(() =>
                                 {
                                     if (result == OEMInterface.ReturnState.Ok)
                                         result = flamingoDevice.TowerLift(depth);
-                                }));
+                                });
                                 break;
                             case RackPosition.VialFromMethod:
-                                actionList.Add((Action)(() =>
+                                actionList.Add(() =>
                                 {
                                     // For VialFromMethod the rack position comes straight from the
                                     // method parameter, with no sequence data involved.
                                     usedRackPosition = rackPosition;
                                     result = flamingoDevice.TowerMove(usedRackPosition);
-                                }));
-                                actionList.Add((Action)(() =>
+                                });
+                                actionList.Add(() =>
                                 {
                                     if (result == OEMInterface.ReturnState.Ok)
                                         result = flamingoDevice.TowerLift(depth);
-                                }));
+                                });
                                 break;
                             case RackPosition.ExternalPosition:
                                 // External positions 1 to 4 map to the Rinse, Disposal, Special
@@ -186,7 +186,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                                         // the lift below happens without swinging.
                                         if (configDataObject.Instrument.ExternalPositionRinsingRinseAngle != null)
                                         {
-                                            actionList.Add((Action)(() => result = flamingoDevice.TowerSwing((double)configDataObject.Instrument.ExternalPositionRinsingRinseAngle)));
+                                            actionList.Add(() => result = flamingoDevice.TowerSwing((double)configDataObject.Instrument.ExternalPositionRinsingRinseAngle));
                                             externalPosition = "Rinse";
                                         }
 
@@ -204,7 +204,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                                     case 2:
                                         if (configDataObject.Instrument.ExternalPositionRinsingDisposalAngle != null)
                                         {
-                                            actionList.Add((Action)(() => result = flamingoDevice.TowerSwing((double)configDataObject.Instrument.ExternalPositionRinsingDisposalAngle)));
+                                            actionList.Add(() => result = flamingoDevice.TowerSwing((double)configDataObject.Instrument.ExternalPositionRinsingDisposalAngle));
                                             externalPosition = "Disposal";
                                         }
 
@@ -219,7 +219,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                                     case 3:
                                         if (configDataObject.Instrument.ExternalPositionDilutionSpecialAngle != null)
                                         {
-                                            actionList.Add((Action)(() => result = flamingoDevice.TowerSwing((double)configDataObject.Instrument.ExternalPositionDilutionSpecialAngle)));
+                                            actionList.Add(() => result = flamingoDevice.TowerSwing((double)configDataObject.Instrument.ExternalPositionDilutionSpecialAngle));
                                             externalPosition = "Special";
                                         }
 
@@ -234,7 +234,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                                     case 4:
                                         if (configDataObject.Instrument.ExternalPositionDilutionStandardAngle != null)
                                         {
-                                            actionList.Add((Action)(() => result = flamingoDevice.TowerSwing((double)configDataObject.Instrument.ExternalPositionDilutionStandardAngle)));
+                                            actionList.Add(() => result = flamingoDevice.TowerSwing((double)configDataObject.Instrument.ExternalPositionDilutionStandardAngle));
                                             externalPosition = "Standard";
                                         }
 
@@ -251,19 +251,19 @@ namespace Velvivel.IC.RCNet.Flamingo
                                 // This lift reads depth when it runs, which is after the depth
                                 // assignments in the switch above, so the position-specific depth
                                 // is the one used.
-                                actionList.Add((Action)(() =>
+                                actionList.Add(() =>
                                     {
                                         if (result == OEMInterface.ReturnState.Ok)
                                             result = flamingoDevice.TowerLift(depth);
-                                    }));
-                                actionList.Add((Action)(() =>
+                                    });
+                                actionList.Add(() =>
                                     {
                                         // The rack position status is only updated when the swing
                                         // and the lift both succeeded, because result carries the
                                         // last failure forward.
                                         if (result == OEMInterface.ReturnState.Ok)
                                             UpdateRackPositionStatus(externalPosition);
-                                    }));
+                                    });
                                 break;
                             default:
                                 throw new ArgumentOutOfRangeException(nameof(rackPositionType), rackPositionType, null);

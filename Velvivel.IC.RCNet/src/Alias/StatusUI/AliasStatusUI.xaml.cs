@@ -256,9 +256,9 @@ namespace Velvivel.IC.RCNet.Alias.StatusUI
 			// Refreshed on each requery, so opening the set-temperature dialog starts from the
 			// device value.
 			currentTemperatureSetPoint = helper.RunTimeAliasModuleStatus[0].CoolingSetPoint;
-			// Both values are truncated to int before subtracting. For example 4.7 °C against set
+			// The temperature is truncated to int before subtracting. For example 4.7 °C against set
 			// point 4 gives 0 and a black icon, while 5.2 °C gives 1 and a blue icon.
-			int coolingTemperature = ((int)helper.AliasCoolingTemperature) - (int)helper.RunTimeAliasModuleStatus[0].CoolingSetPoint;
+			int coolingTemperature = ((int)helper.AliasCoolingTemperature) - helper.RunTimeAliasModuleStatus[0].CoolingSetPoint;
 			ShowCoolingState(coolingIsOn, coolingTemperature, helper.RunTimeAliasModuleStatus[0].CoolingAvailable);
 
 			ShowWashState(helper.RunTimeAliasModuleStatus[0].WashInProgress);
@@ -482,7 +482,7 @@ namespace Velvivel.IC.RCNet.Alias.StatusUI
 				coolingManualControlContainer.ResizeMode = ResizeMode.NoResize;
 				coolingManualControlContainer.WindowStartupLocation = WindowStartupLocation.CenterScreen;
 				coolingManualControlContainer.ShowDialog();
-				currentTemperatureSetPoint = (int)coolingManualControlUI.Temperature;
+				currentTemperatureSetPoint = coolingManualControlUI.Temperature;
 			}
 			else if (e.Command == CommandLibrary.CommandAliasFill || e.Command == CommandLibrary.CommandAliasEject ||
 				e.Command == CommandLibrary.CommandAliasAspirate || e.Command == CommandLibrary.CommandAliasDispense)

@@ -432,7 +432,7 @@ namespace Velvivel.IC.RCNet.Flamingo.StatusUI
             }
 
             //Fill Grid Stirrer status
-            DeviceHeaderInformation deviceHeaderInformation = (DeviceHeaderInformation)(object)statusPlugIn.DeviceHeaderInformation;
+            DeviceHeaderInformation deviceHeaderInformation = (DeviceHeaderInformation)statusPlugIn.DeviceHeaderInformation;
             {
                 // The stirrer is not listed among the modules. It is taken from the configuration
                 // flag and shown as a synthetic module at index 0.
