@@ -67,10 +67,11 @@ namespace Velvivel.IC.RCNet.Alias
         }
 
         /// <summary>
-        /// Despite the name, this returns how many vials one row of the rack holds. It is the
-        /// column count used when stepping along a row. None and unknown types give 0.
+        /// Returns the last column of the rack type, which is how many vials one row of the rack
+        /// holds. It is the column count used when stepping along a row. None and unknown types
+        /// give 0.
         /// </summary>
-        public static int GetMaxInColumn(RackType rackType)
+        public static int GetMaxColumn(RackType rackType)
         {
             int maxVialInRow = 0;
             switch (rackType)
@@ -135,7 +136,7 @@ namespace Velvivel.IC.RCNet.Alias
         public static int GetMaxTotalVials(RackType rackType)
         {
             // The exact total vial count per rack type. Each value is the row count times
-            // GetMaxInColumn, for example Vials12 gives 3 rows of 4, which is 12.
+            // GetMaxColumn, for example Vials12 gives 3 rows of 4, which is 12.
             int maxVialInRow = 0;
             switch (rackType)
             {
@@ -182,7 +183,7 @@ namespace Velvivel.IC.RCNet.Alias
                 // One width is used for both racks. The left rack wins when it is set, otherwise
                 // the right rack is used. A right rack of a different width is stepped with the
                 // left width.
-                maxVialInRow = GetMaxInColumn(leftRack != RackType.None ? leftRack : rightRack != RackType.None ? rightRack : RackType.None);
+                maxVialInRow = GetMaxColumn(leftRack != RackType.None ? leftRack : rightRack != RackType.None ? rightRack : RackType.None);
             }
 
             return maxVialInRow;

@@ -476,7 +476,7 @@ namespace Velvivel.IC.RCNet.Alias
                             }
                             else
                             {
-                                var maxColumn = AliasRackHelper.GetMaxInColumn(t);
+                                var maxColumn = AliasRackHelper.GetMaxColumn(t);
                                 int colValue;
                                 if (!int.TryParse(col.ToString(), out colValue))
                                 {
@@ -512,7 +512,7 @@ namespace Velvivel.IC.RCNet.Alias
                             }
                             else
                             {
-                                var maxColumn = AliasRackHelper.GetMaxInColumn(t);
+                                var maxColumn = AliasRackHelper.GetMaxColumn(t);
                                 int colValue;
                                 if (!int.TryParse(col.ToString(), out colValue))
                                 {

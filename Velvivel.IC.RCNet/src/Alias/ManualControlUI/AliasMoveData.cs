@@ -51,7 +51,7 @@ namespace Velvivel.IC.RCNet.Alias.ManualControlUI
                         // MaxRow and MaxColumn are shared by both racks, so the rack type set last
                         // decides the limits.
                         this.MaxRow = AliasRackHelper.GetMaxRow(this.leftRackType);
-                        this.MaxColumn = AliasRackHelper.GetMaxInColumn(this.leftRackType);
+                        this.MaxColumn = AliasRackHelper.GetMaxColumn(this.leftRackType);
                     }
                 }
             }
@@ -110,7 +110,7 @@ namespace Velvivel.IC.RCNet.Alias.ManualControlUI
                     if (this.rightRackType != RackType.None)
                     {
                         this.MaxRow = AliasRackHelper.GetMaxRow(this.rightRackType);
-                        this.MaxColumn = AliasRackHelper.GetMaxInColumn(this.rightRackType);
+                        this.MaxColumn = AliasRackHelper.GetMaxColumn(this.rightRackType);
                     }
                 }
             }
