@@ -105,27 +105,27 @@ namespace Velvivel.IC.RCNet.Alias
         {
             // The last row letter of each rack type. The empty string for None means no row letter
             // passes the row comparison.
-            string positionLetter = string.Empty;
+            string lastRowLetter = string.Empty;
             switch (rackType)
             {
                 case RackType.Well96Low:
                 case RackType.Well96High:
-                    positionLetter = "H";
+                    lastRowLetter = "H";
                     break;
                 case RackType.Vials12:
-                    positionLetter = "C";
+                    lastRowLetter = "C";
                     break;
                 case RackType.Vials48:
-                    positionLetter = "F";
+                    lastRowLetter = "F";
                     break;
                 case RackType.Well384Low:
-                    positionLetter = "P";
+                    lastRowLetter = "P";
                     break;
                 case RackType.None:
                 default:
                     break;
             }
-            return positionLetter;
+            return lastRowLetter;
         }
 
         /// <summary>
@@ -137,27 +137,27 @@ namespace Velvivel.IC.RCNet.Alias
         {
             // The exact total vial count per rack type. Each value is the row count times
             // GetMaxColumn, for example Vials12 gives 3 rows of 4, which is 12.
-            int maxVialInRow = 0;
+            int maxTotalVials = 0;
             switch (rackType)
             {
                 case RackType.Vials12:
-                    maxVialInRow = 12;
+                    maxTotalVials = 12;
                     break;
                 case RackType.Vials48:
-                    maxVialInRow = 48;
+                    maxTotalVials = 48;
                     break;
                 case RackType.Well96Low:
                 case RackType.Well96High:
-                    maxVialInRow = 96;
+                    maxTotalVials = 96;
                     break;
                 case RackType.Well384Low:
-                    maxVialInRow = 384;
+                    maxTotalVials = 384;
                     break;
                 case RackType.None:
                 default:
                     break;
             }
-            return maxVialInRow;
+            return maxTotalVials;
         }
 
         /// <summary>
@@ -196,14 +196,14 @@ namespace Velvivel.IC.RCNet.Alias
         /// </summary>
         public static bool IncrementLocation(string locString, ConfigurationObject config, out string plusPosition, int increment)
         {
-            bool hasReachedMaximum = false;
+            bool advanced = false;
             plusPosition = locString;
 
             // replace new location
             for (int index = 1; index <= increment; index++)
             {
-                hasReachedMaximum = PlusOneLocation(locString, config, out plusPosition);
-                if (!hasReachedMaximum)
+                advanced = PlusOneLocation(locString, config, out plusPosition);
+                if (!advanced)
                     break;
 
                 // Each step must start from the previous result, otherwise every iteration would
@@ -211,7 +211,7 @@ namespace Velvivel.IC.RCNet.Alias
                 locString = plusPosition;
             }
 
-            return hasReachedMaximum;
+            return advanced;
         }
 
         /// <summary>
@@ -226,7 +226,7 @@ namespace Velvivel.IC.RCNet.Alias
         {
             // Anything that does not parse as a rack location returns false with plusPosition
             // unchanged.
-            bool hasReachedMaximum = false;
+            bool advanced = false;
             plusPosition = locString;
             int maxVialInRow = GetMaxVialInRow(config);
 
@@ -235,7 +235,7 @@ namespace Velvivel.IC.RCNet.Alias
             {
                 // The rack type of the side being incremented decides the last row. The rack type
                 // value must be set here, otherwise the conversion throws.
-                string rowForRuck = GetMaxRow((platePosition == PlatePosition.Left) ?
+                string lastRow = GetMaxRow((platePosition == PlatePosition.Left) ?
                             (RackType)System.Enum.Parse(typeof(RackType), config.Instrument.LeftRackType.ToString()) :
                             (RackType)System.Enum.Parse(typeof(RackType), config.Instrument.RightRackType.ToString()));
 
@@ -250,12 +250,12 @@ namespace Velvivel.IC.RCNet.Alias
                 if ((col + colPlus) > maxVialInRow)
                 {
                     // return 1.. search fort the next line
-                    if (rowForRuck.Length > 0 && rowPlus <= rowForRuck[0])
+                    if (lastRow.Length > 0 && rowPlus <= lastRow[0])
                     {
                         // Wraps to column 1 of the next row on the same side, for example LA12
                         // becomes LB1.
                         plusPosition = string.Concat(locationLetter, rowPlus.ToString(), colPlus.ToString());
-                        hasReachedMaximum = true;
+                        advanced = true;
                     }
                     else
                     {
@@ -266,7 +266,7 @@ namespace Velvivel.IC.RCNet.Alias
                             // position of the right rack, if one is configured. Past the last row
                             // of the right rack, no position follows and false is returned.
                             plusPosition = "RA1";
-                            hasReachedMaximum = true;
+                            advanced = true;
                         }
                     }
                 }
@@ -274,11 +274,11 @@ namespace Velvivel.IC.RCNet.Alias
                 {
                     // Same row, next column, for example RA5 becomes RA6.
                     plusPosition = locationLetter + row + (col + colPlus).ToString();
-                    hasReachedMaximum = true;
+                    advanced = true;
                 }
             }
 
-            return hasReachedMaximum;
+            return advanced;
         }
     }
 }
