@@ -155,14 +155,14 @@ namespace Velvivel.IC.RCNet.Flamingo
         /// </summary>
         public static T GetDefault<T>(string propertyName)
         {
-            T r = default(T);
+            T result = default(T);
 
-            PropertyInfo p;
-            DefaultValueAttribute a;
-            if (PropertyInfos.TryGetValue(propertyName, out p) && p.GetCustomAttribute(out a))
-                r = (T)a.Default;
+            PropertyInfo propertyInfo;
+            DefaultValueAttribute defaultValueAttribute;
+            if (PropertyInfos.TryGetValue(propertyName, out propertyInfo) && propertyInfo.GetCustomAttribute(out defaultValueAttribute))
+                result = (T)defaultValueAttribute.Default;
 
-            return r;
+            return result;
         }
 
         /// <summary>
@@ -193,21 +193,21 @@ namespace Velvivel.IC.RCNet.Flamingo
         /// </summary>
         public static bool GetLimit<T>(string propertyName, ref T min, ref T max)
         {
-            bool r = false;
+            bool result = false;
 
-            PropertyInfo p;
-            if (PropertyInfos.TryGetValue(propertyName, out p))
+            PropertyInfo propertyInfo;
+            if (PropertyInfos.TryGetValue(propertyName, out propertyInfo))
             {
-                LimitAttribute s;
-                r = p.GetCustomAttribute(out s);
-                if (r)
+                LimitAttribute limitAttribute;
+                result = propertyInfo.GetCustomAttribute(out limitAttribute);
+                if (result)
                 {
-                    min = (T)s.MinValue;
-                    max = (T)s.MaxValue;
+                    min = (T)limitAttribute.MinValue;
+                    max = (T)limitAttribute.MaxValue;
                 }
             }
 
-            return r;
+            return result;
         }
 
         /// <summary>
@@ -273,34 +273,34 @@ namespace Velvivel.IC.RCNet.Flamingo
 
                 case TypeValue.Float:
                     // -99999 marks a bound that was not given or did not parse.
-                    double tonomrange = -99999;
-                    double tominrange = -99999;
+                    double callerMin = -99999;
+                    double callerMax = -99999;
 
-                    if (!double.TryParse(Misc.ReplaceDecimalPoint(min), out tonomrange))
+                    if (!double.TryParse(Misc.ReplaceDecimalPoint(min), out callerMin))
                     {
-                        tonomrange = -99999;
+                        callerMin = -99999;
                     }
 
-                    if (!double.TryParse(Misc.ReplaceDecimalPoint(max), out tominrange))
+                    if (!double.TryParse(Misc.ReplaceDecimalPoint(max), out callerMax))
                     {
-                        tominrange = -99999;
+                        callerMax = -99999;
                     }
 
                     double dMinValue = GetMinValue<double>(propertyName);
                     // A caller's minimum can only raise the attribute minimum. When no minimum was
                     // given, -99999 is lower than any realistic limit and leaves it unchanged.
-                    if (dMinValue < tonomrange)
+                    if (dMinValue < callerMin)
                     {
-                        dMinValue = tonomrange;
+                        dMinValue = callerMin;
                     }
 
                     double dMaxValue = GetMaxValue<double>(propertyName);
                     // The caller's maximum only lowers the attribute maximum, and only when it was
                     // actually supplied. For example, with an attribute range of -15..15 and max
                     // "10", the upper bound becomes 10.
-                    if (dMaxValue > tominrange && tominrange > -99999)
+                    if (dMaxValue > callerMax && callerMax > -99999)
                     {
-                        dMaxValue = tominrange;
+                        dMaxValue = callerMax;
                     }
 
                     double d;
