@@ -572,16 +572,16 @@ namespace Velvivel.IC.RCNet.Alias
         /// </summary>
         RackType GetEnumFromDescription(string description)
         {
-            var test = RackType.None;
-            var e = Enum.GetNames(typeof(RackType));
+            var noRack = RackType.None;
+            var rackTypeNames = Enum.GetNames(typeof(RackType));
 
-            foreach (var item in e)
+            foreach (var item in rackTypeNames)
             {
                 var value = Enum.Parse(typeof(RackType), item);
                 if (description == EnumHelper<RackType>.GetEnumDescription(value.ToString()))
                     return (RackType)value;
             }
-            return test;
+            return noRack;
         }
         #endregion
 

@@ -680,10 +680,10 @@ namespace Velvivel.IC.RCNet.Alias
 
             if (!suppressChangeEvent)
             {
-                TextBox t = sender as TextBox;
+                TextBox textBox = sender as TextBox;
                 // && binds tighter than ||, so this reads as: a TextBox whose text fails
                 // ValidateValue, or an UltraTextEditor whose text fails it.
-                if (t != null && !ValidateValue(t, t.Text) || sender is UltraTextEditor && !ValidateValue((System.Windows.Forms.Control)sender, ((System.Windows.Forms.Control)sender).Text))
+                if (textBox != null && !ValidateValue(textBox, textBox.Text) || sender is UltraTextEditor && !ValidateValue((System.Windows.Forms.Control)sender, ((System.Windows.Forms.Control)sender).Text))
                 {
                     SetMethodValid(false);
                     return;
@@ -730,8 +730,8 @@ namespace Velvivel.IC.RCNet.Alias
 
                 if (!suppressChangeEvent)
                 {
-                    TextBox t = sender as TextBox;
-                    if (t != null && !ValidateValue(t, t.Text) || sender is UltraTextEditor && !ValidateValue((System.Windows.Forms.Control)sender, ((System.Windows.Forms.Control)sender).Text))
+                    TextBox textBox = sender as TextBox;
+                    if (textBox != null && !ValidateValue(textBox, textBox.Text) || sender is UltraTextEditor && !ValidateValue((System.Windows.Forms.Control)sender, ((System.Windows.Forms.Control)sender).Text))
                     {
                         SetMethodValid(false);
                         return;
@@ -890,10 +890,10 @@ namespace Velvivel.IC.RCNet.Alias
 
             try
             {
-                MethodBaseTypeTimetable tt = timeTableUI1.GetTimetable(TimeTableUI.DeviceType.Alias, methodDataObject.TimeTableMethod, timeTableUI1.ConfigurationObject);
-                if (tt != null && tt.TimetableEntry.Count > 0)
+                MethodBaseTypeTimetable timetable = timeTableUI1.GetTimetable(TimeTableUI.DeviceType.Alias, methodDataObject.TimeTableMethod, timeTableUI1.ConfigurationObject);
+                if (timetable != null && timetable.TimetableEntry.Count > 0)
                 {
-                    foreach (TimeTableEntryBaseType timeTableEntry in tt.TimetableEntry)
+                    foreach (TimeTableEntryBaseType timeTableEntry in timetable.TimetableEntry)
                     {                        
                         switch (timeTableEntry.Function)
                         {

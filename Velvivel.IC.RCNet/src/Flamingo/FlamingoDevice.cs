@@ -687,9 +687,9 @@ namespace Velvivel.IC.RCNet.Flamingo
             var serialNumber = Convert.ToInt32(serialNumberHex, 16);
             Debug.Log(Debug.BitFlags.LOG_FUNC_ENTRY, string.Format("serialNumberHex={0}, serialNumber={1}", serialNumberHex, serialNumber));
 
-            var b = Open(serialNumber);
+            var opened = Open(serialNumber);
 
-            if (b)
+            if (opened)
             {
                 instrument = new Instrument
                 {

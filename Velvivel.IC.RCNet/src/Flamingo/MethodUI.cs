@@ -217,12 +217,12 @@ namespace Velvivel.IC.RCNet.Flamingo
                 methodDataObject.VersionNumber = CurrentVersion;
 
                 //Message to the end user that method was saved with older version. 
-                IList<IList<string>> param = LogHelper.Instance.GetParamList();
-                IList<IList<string>> param2 = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", configDataObject.DeviceName, "");
+                IList<IList<string>> infoParamsList = LogHelper.Instance.GetParamList();
+                IList<IList<string>> solutionParamsList = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", configDataObject.DeviceName, "");
                 string tempErrorMessage = LogHelper.Instance.GetErrorMessage(LogExecutionType.Method,
                                                                                 LogActionType.MethodIsCreatedInOlderDriverVersion,
                                                                                 ExecutionState.succeeded,
-                                                                                param, param2
+                                                                                infoParamsList, solutionParamsList
                                                                                 );
                 // An empty message is not logged, but the method is still marked dirty below.
                 if (!String.IsNullOrEmpty(tempErrorMessage))

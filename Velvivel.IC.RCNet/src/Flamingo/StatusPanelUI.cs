@@ -245,17 +245,17 @@ namespace Velvivel.IC.RCNet.Flamingo
 
                                 Velvivel.IC.RCNet.Helper.Debug.Log(string.Format("ConnectionState changed to {0}", this.connectionState));
                                 // query curent status
-                                Task task1 = Task.Factory.StartNew(this.RequestInstrumentSetupAllowed);
-                                if (task1.IsFaulted) Velvivel.IC.RCNet.Helper.Debug.LogError(task1.Exception.Message);
+                                Task instrumentSetupAllowedTask = Task.Factory.StartNew(this.RequestInstrumentSetupAllowed);
+                                if (instrumentSetupAllowedTask.IsFaulted) Velvivel.IC.RCNet.Helper.Debug.LogError(instrumentSetupAllowedTask.Exception.Message);
 
-                                Task task3 = Task.Factory.StartNew(this.RequestAutomaticTuningAllowed);
-                                if (task3.IsFaulted) Velvivel.IC.RCNet.Helper.Debug.LogError(task3.Exception.Message);
+                                Task automaticTuningAllowedTask = Task.Factory.StartNew(this.RequestAutomaticTuningAllowed);
+                                if (automaticTuningAllowedTask.IsFaulted) Velvivel.IC.RCNet.Helper.Debug.LogError(automaticTuningAllowedTask.Exception.Message);
 
-                                Task task4 = Task.Factory.StartNew(RequestManualTuningAllowed);
-                                if (task4.IsFaulted) Velvivel.IC.RCNet.Helper.Debug.LogError(task4.Exception.Message);
+                                Task manualTuningAllowedTask = Task.Factory.StartNew(RequestManualTuningAllowed);
+                                if (manualTuningAllowedTask.IsFaulted) Velvivel.IC.RCNet.Helper.Debug.LogError(manualTuningAllowedTask.Exception.Message);
 
-                                Task task5 = Task.Factory.StartNew(this.RequestInstrumentAdmin);
-                                if (task5.IsFaulted) Velvivel.IC.RCNet.Helper.Debug.LogError(task5.Exception.Message);
+                                Task instrumentAdminTask = Task.Factory.StartNew(this.RequestInstrumentAdmin);
+                                if (instrumentAdminTask.IsFaulted) Velvivel.IC.RCNet.Helper.Debug.LogError(instrumentAdminTask.Exception.Message);
 
                                 // Run-state polling runs only while connected. Its interval is set
                                 // in StatusPanelUI_Load.

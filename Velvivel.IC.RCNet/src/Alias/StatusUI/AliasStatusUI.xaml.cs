@@ -601,18 +601,18 @@ namespace Velvivel.IC.RCNet.Alias.StatusUI
 			AddStatusParam(module, "LeftType", "", "", true, true, "Rack", "Left Rack");
 			AddStatusParam(module, "RightType", "", "", true, true, "Rack", "Right Rack");
 
-			var module1 = new InstrumentsInstrumentModulesModule { Name = "Needle", Index = 0 };
-			AddStatusParam(module1, "Position", "", "", true, true, "Needle", "Needle position");
+			var needleModule = new InstrumentsInstrumentModulesModule { Name = "Needle", Index = 0 };
+			AddStatusParam(needleModule, "Position", "", "", true, true, "Needle", "Needle position");
 
-			var module2 = new InstrumentsInstrumentModulesModule { Name = "Injector", Index = 0 };
-			AddStatusParam(module2, "Position", "", "", true, true, "Injector", "Injector position");
+			var injectorModule = new InstrumentsInstrumentModulesModule { Name = "Injector", Index = 0 };
+			AddStatusParam(injectorModule, "Position", "", "", true, true, "Injector", "Injector position");
 
-			var module3 = new InstrumentsInstrumentModulesModule { Name = "Cooling", Index = 0 };
-			AddStatusParam(module3, "State", "", "", true, true, "Cooling", "Cooling state");
-			AddStatusParam(module3, "Temperature", "F1", "", true, true, "Cooling", "Cooling temperature");
+			var coolingModule = new InstrumentsInstrumentModulesModule { Name = "Cooling", Index = 0 };
+			AddStatusParam(coolingModule, "State", "", "", true, true, "Cooling", "Cooling state");
+			AddStatusParam(coolingModule, "Temperature", "F1", "", true, true, "Cooling", "Cooling temperature");
 
-			var module4 = new InstrumentsInstrumentModulesModule { Name = "Syringe", Index = 0 };
-			AddStatusParam(module4, "Position", "", "", true, true, "Syringe", "Syringe port");
+			var syringeModule = new InstrumentsInstrumentModulesModule { Name = "Syringe", Index = 0 };
+			AddStatusParam(syringeModule, "Position", "", "", true, true, "Syringe", "Syringe port");
 
 			// Set last, so an early return above leaves the grid to be built on a later requery.
 			StatusInitialized = true;
