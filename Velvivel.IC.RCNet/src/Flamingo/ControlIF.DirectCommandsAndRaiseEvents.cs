@@ -583,9 +583,9 @@ namespace Velvivel.IC.RCNet.Flamingo
                 case ELogErrorCodes.eLogAndUserStoppedCurrentRun:
                     Debug.Log(1, traceMessage);
                     break;
-                // A code of zero is accepted and still reaches the handler; it just writes no
+                // eUnknown (zero) is accepted and still reaches the handler; it just writes no
                 // trace of its own here.
-                case 0:
+                case ELogErrorCodes.eUnknown:
                     break;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(errorCode), errorCode, null);
