@@ -47,14 +47,14 @@ namespace Velvivel.IC.RCNet.Alias
                 // device; on timeout an error is raised and nothing is sent to the autosampler.
                 if (!setInjectionInformationCompleted.WaitOne(WaitForInjectionInfoTimeout))
                 {
-                    IList<IList<string>> details =
+                    IList<IList<string>> infoParamsList =
                         LogHelper.Instance.GetParamList(null, "", "", "", "", "", "",
                             "", configDataObject.DeviceName, "");
-                    IList<IList<string>> action = LogHelper.Instance.GetParamList(null,
+                    IList<IList<string>> solutionParamsList = LogHelper.Instance.GetParamList(null,
                                                         "", "", "", "", "", "", "",
                                                         "", "");
                     string errorMessage = LogHelper.Instance.GetErrorMessage(LogExecutionType.DirectControl,
-                        LogActionType.AliasWrongInjectionSource, ExecutionState.failed, details, action);
+                        LogActionType.AliasWrongInjectionSource, ExecutionState.failed, infoParamsList, solutionParamsList);
                     RaiseLogError(ELogErrorCodes.eLogWarningMessage, errorMessage, errorMessage, false);
                     return;
                 }
@@ -347,14 +347,14 @@ namespace Velvivel.IC.RCNet.Alias
             {
                 if (!setInjectionInformationCompleted.WaitOne(WaitForInjectionInfoTimeout))
                 {
-                    IList<IList<string>> details =
+                    IList<IList<string>> infoParamsList =
                         LogHelper.Instance.GetParamList(null, "", "", "", "", "", "",
                             "", configDataObject.DeviceName, "");
-                    IList<IList<string>> action = LogHelper.Instance.GetParamList(null,
+                    IList<IList<string>> solutionParamsList = LogHelper.Instance.GetParamList(null,
                                                         "", "", "", "", "", "", "",
                                                         "", "");
                     string errorMessage = LogHelper.Instance.GetErrorMessage(LogExecutionType.DirectControl,
-                        LogActionType.AliasWrongInjectionSource, ExecutionState.failed, details, action);
+                        LogActionType.AliasWrongInjectionSource, ExecutionState.failed, infoParamsList, solutionParamsList);
                     RaiseLogError(ELogErrorCodes.eLogWarningMessage, errorMessage, errorMessage, false);
                     return;
                 }
