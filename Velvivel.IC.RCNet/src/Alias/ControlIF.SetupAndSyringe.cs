@@ -67,9 +67,9 @@ namespace Velvivel.IC.RCNet.Alias
                 && liveInstrument.LeftRackType.Value != configured.LeftRackType.Value)
             {
                 Debug.Log(1, string.Format("LeftRackType must be changed {0} -> {1}", liveInstrument.LeftRackType.Value, configured.LeftRackType.Value));
-                // A rack type of 5 is never sent to the device. Only the matching tray-is-none
+                // A rack type of None is never sent to the device. Only the matching tray-is-none
                 // flag is set, so the flag changes only when the configured and live types differ.
-                if (configured.LeftRackType.Value != 5)
+                if (configured.LeftRackType.Value != (int)RackType.None)
                 {
                     aliasDevice.SetRackType(configured.LeftRackType.Value.ToString(), PlatePosition.Left.ToString());
                     leftTrayIsNone = false;
@@ -84,7 +84,7 @@ namespace Velvivel.IC.RCNet.Alias
                 && liveInstrument.RightRackType.Value != configured.RightRackType.Value)
             {
                 Debug.Log(1, string.Format("RightRackType must be changed {0} -> {1}", liveInstrument.RightRackType.Value, configured.RightRackType.Value));
-                if (configured.RightRackType.Value != 5)
+                if (configured.RightRackType.Value != (int)RackType.None)
                 {
                     aliasDevice.SetRackType(configured.RightRackType.Value.ToString(), PlatePosition.Right.ToString());
                     rightTrayIsNone = false;

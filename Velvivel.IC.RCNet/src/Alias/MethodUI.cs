@@ -9,6 +9,7 @@ using Agilent.RapidControl.Types;
 using Agilent.RapidControl.UI.MethodInterfaces;
 using IC.SampleCenter;
 using Infragistics.Win.UltraWinEditors;
+using Velvivel.IC.Method.Instruments.Modules;
 using Velvivel.IC.RCNet.Helper;
 using Velvivel.IC.RCNet.LogHelpers;
 using Velvivel.IC.RCNet.Properties;
@@ -858,8 +859,8 @@ namespace Velvivel.IC.RCNet.Alias
                         AliasSampleLoopVolume = configDataObject.Instrument.SampleLoopVolume.GetValueOrDefault(),
                         AliasNeedleVolume = configDataObject.Instrument.NeedleVolume.GetValueOrDefault(),
 
-                        AliasLeftRackType = configDataObject.Instrument.LeftRackType.GetValueOrDefault(5),
-                        AliasRightRackType = configDataObject.Instrument.RightRackType.GetValueOrDefault(5),
+                        AliasLeftRackType = configDataObject.Instrument.LeftRackType.GetValueOrDefault((int)RackType.None),
+                        AliasRightRackType = configDataObject.Instrument.RightRackType.GetValueOrDefault((int)RackType.None),
 
                         InjectorsCount = 0,
                         PeristalticPumpsCount = 0,
