@@ -145,7 +145,7 @@ namespace Velvivel.IC.RCNet.Alias
           // Largest pickup volume allowed, half of what is left after three needle volumes.
           // Example: loop 100, needle 10 gives floor(0.5 * (100 - 30)) = 35. If three needle
           // volumes exceed the loop, the limit is negative and every volume is rejected.
-          var maxcalculatedpickupvolume = (int)Math.Floor(0.5 * (sampleLoop - (3 * needle)));
+          var maxPickupVolume = (int)Math.Floor(0.5 * (sampleLoop - (3 * needle)));
 
           ParsePickupLoopInjectionParameters(
               timeProgramEntry.Parameters,
@@ -183,7 +183,7 @@ namespace Velvivel.IC.RCNet.Alias
                     // method volume is truncated to int before the check, so 35.9 passes a limit
                     // of 35.
                     if (((int)this.currentSampleInjectionType.InjectionVolume >= 0) &&
-                        ((int)this.currentSampleInjectionType.InjectionVolume <= maxcalculatedpickupvolume))
+                        ((int)this.currentSampleInjectionType.InjectionVolume <= maxPickupVolume))
                     {
                       this.PickupLoopInjection(cancellationToken, (int)this.currentSampleInjectionType.InjectionVolume, transportVolume, airSegment,
                           headSpacePressure, washAfterInjection, syringeSpeed, needleHeight);
@@ -204,7 +204,7 @@ namespace Velvivel.IC.RCNet.Alias
                 case TTAliasInjectionVolumeInput.FromSampleData:
                   {
                     if ((volume >= 0) &&
-                        (volume <= maxcalculatedpickupvolume))
+                        (volume <= maxPickupVolume))
                     {
                       this.PickupLoopInjection(cancellationToken, volume, transportVolume, airSegment, headSpacePressure, washAfterInjection, syringeSpeed, needleHeight);
                     }
@@ -667,7 +667,7 @@ namespace Velvivel.IC.RCNet.Alias
       if (downloadTask.IsCompleted)
       {
         Debug.Log(DebugCategory.TimerControlIF, "Download settings task is completed");
-        int currectCoolingTemp;
+        int currentCoolingTemp;
         int targetCoolingTemp;
         lock (DataObjectLock)
         {
@@ -676,13 +676,13 @@ namespace Velvivel.IC.RCNet.Alias
             targetCoolingTemp = this.methodDataObject.Cooling.CoolingTemperature;
             // The lock on DataObjectLock is released during each sleep, so other code that takes
             // this lock can run while the cooling approaches the target.
-            currectCoolingTemp = (int)this.SafeStatusDataObject.AliasModuleStatusList.First().CoolingTemperature;
+            currentCoolingTemp = (int)this.SafeStatusDataObject.AliasModuleStatusList.First().CoolingTemperature;
             // Polls every 2 seconds while the temperature is above the target. There is no
             // timeout, and the method data is read again on each pass, so a target changed during
             // the wait takes effect. A reading at or below the target ends the wait at once.
-            while (currectCoolingTemp > targetCoolingTemp)
+            while (currentCoolingTemp > targetCoolingTemp)
             {
-              Debug.Log(DebugCategory.TimerControlIF, $"current Temperature {currectCoolingTemp} > target Temperature {targetCoolingTemp}");
+              Debug.Log(DebugCategory.TimerControlIF, $"current Temperature {currentCoolingTemp} > target Temperature {targetCoolingTemp}");
               Monitor.Exit(DataObjectLock);
               try
               {
@@ -693,7 +693,7 @@ namespace Velvivel.IC.RCNet.Alias
                 Monitor.Enter(DataObjectLock);
               }
               targetCoolingTemp = this.methodDataObject.Cooling.CoolingTemperature;
-              currectCoolingTemp = (int)this.SafeStatusDataObject.AliasModuleStatusList.First().CoolingTemperature;
+              currentCoolingTemp = (int)this.SafeStatusDataObject.AliasModuleStatusList.First().CoolingTemperature;
             }
           }
         }

@@ -845,17 +845,17 @@ namespace Velvivel.IC.RCNet.Alias
             Debug.Log(DebugLevels.FunctionCall);            
 
             // A result of 0 is treated as racks not present or initialized.
-            int max_vial = AliasRackHelper.GetMaxVialInRow(configDataObject);
-            if (max_vial != 0)
+            int maxVialInRow = AliasRackHelper.GetMaxVialInRow(configDataObject);
+            if (maxVialInRow != 0)
             {
-                int maxvial;
-                bool success = int.TryParse(max_vial.ToString(), out maxvial);
+                int parsedMaxVial;
+                bool success = int.TryParse(maxVialInRow.ToString(), out parsedMaxVial);
                 if (success)
                 {
                     Velvivel.IC.RCNet.TTEditor.ConfigurationObject config = new Velvivel.IC.RCNet.TTEditor.ConfigurationObject
                     {
                         // Alias specific
-                        MaxVial = maxvial,
+                        MaxVial = parsedMaxVial,
                         AliasSampleLoopVolume = configDataObject.Instrument.SampleLoopVolume.GetValueOrDefault(),
                         AliasNeedleVolume = configDataObject.Instrument.NeedleVolume.GetValueOrDefault(),
 
