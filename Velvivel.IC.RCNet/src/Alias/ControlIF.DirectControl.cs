@@ -322,7 +322,7 @@ namespace Velvivel.IC.RCNet.Alias
                     int coolingSetPoint = 20;
                     foreach (var commandParam in directCommand.Params)
                     {
-                        if (commandParam.ID == 0)
+                        if (commandParam.ID == (int)AliasDevicePropertySet.CoolingSetPoint)
                         {
                             // The cast to int truncates a fractional value. For example, 12.7
                             // becomes 12.

@@ -804,7 +804,7 @@ namespace Velvivel.IC.RCNet.Alias
 				// The parameter with ID 1 selects the status plug-in type. Without one the type
 				// stays All; an unknown value throws ArgumentOutOfRangeException.
 				foreach (var param in directCommand.Params) {
-					if (param.ID == 1) {
+					if (param.ID == (int)AliasDevicePropertySet.StatusPluginType) {
 						statusPluginType = (StatusPlugIn.StatusPluginType)param.Value;
 					}
 				}

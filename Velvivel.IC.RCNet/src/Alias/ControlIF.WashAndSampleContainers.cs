@@ -395,7 +395,7 @@ namespace Velvivel.IC.RCNet.Alias
                     OnOff param8 = 0;
                     foreach (CommandParam commandParam in directCommand.Params)
                     {
-                        if (commandParam.ID == 8)
+                        if (commandParam.ID == (int)AliasDevicePropertySet.Wash)
                         {
                             // If several parameters have ID 8, the last one wins.
                             param8 = (Velvivel.IC.Control.Interfaces.OnOff)commandParam.Value;

@@ -110,7 +110,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                 // If several parameters carry ID 1, the last one wins.
                 foreach (var commandParam in directCommand.Params)
                 {
-                    if (commandParam.ID == 1)
+                    if (commandParam.ID == (int)FlamingoDevicePropertySet.StatusPluginType)
                     {
                         statusPluginType = (StatusPlugIn.StatusPluginType)commandParam.Value;
                     }

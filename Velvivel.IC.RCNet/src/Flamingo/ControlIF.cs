@@ -445,7 +445,7 @@ namespace Velvivel.IC.RCNet.Flamingo {
         foreach (var param in directCommand.Params) {
           // The configuration travels in the parameter with ID 600. If no parameter has that ID,
           // encodedXml stays empty and is still handed to SetConfigSettings.
-          if (param.ID == 600) {
+          if (param.ID == (int)FlamingoDevicePropertySet.ConfigurationObject) {
             encodedXml = (string)param.Value;
             break;
           }

@@ -406,13 +406,13 @@ namespace Velvivel.IC.RCNet.Flamingo {
             // The swing request is built and sent before the lift request, and every subscriber
             // receives them in that order.
             var currentPositionAngleCommandParams = new List<CommandParam> { 
-                new CommandParam(505, double.Parse(this.textBoxCurrentPositionAngle.Text.ReplaceDecimalPoint(), CultureInfo.CurrentCulture), CommandParam.ParamValueType.Float)
+                new CommandParam((int)FlamingoDevicePropertySet.MoveAngle, double.Parse(this.textBoxCurrentPositionAngle.Text.ReplaceDecimalPoint(), CultureInfo.CurrentCulture), CommandParam.ParamValueType.Float)
             };
             string currentPositionAngleRequest;
             SerializableHelper.GetXml(new DirectCommand(Guid.Empty, "Swing", 0, 0, currentPositionAngleCommandParams), out currentPositionAngleRequest);
 
             var currentPositionDepthCommandParams = new List<CommandParam> { 
-                new CommandParam(503, int.Parse(this.textBoxCurrentPositionDepth.Text), CommandParam.ParamValueType.Integer)
+                new CommandParam((int)FlamingoDevicePropertySet.MoveDepth, int.Parse(this.textBoxCurrentPositionDepth.Text), CommandParam.ParamValueType.Integer)
             };
             string currentPositionDepthRequest;
             SerializableHelper.GetXml(new DirectCommand(Guid.Empty, "Lift", 0, 0, currentPositionDepthCommandParams), out currentPositionDepthRequest);

@@ -655,12 +655,12 @@ namespace Velvivel.IC.RCNet.Flamingo
             }
 
             // angle
-            var paramCommandList = new List<CommandParam> { new CommandParam(505, double.Parse(Misc.ReplaceDecimalPoint(this.textBoxCurrentPositionAngle.Text), CultureInfo.CurrentCulture), CommandParam.ParamValueType.Float) };
+            var paramCommandList = new List<CommandParam> { new CommandParam((int)FlamingoDevicePropertySet.MoveAngle, double.Parse(Misc.ReplaceDecimalPoint(this.textBoxCurrentPositionAngle.Text), CultureInfo.CurrentCulture), CommandParam.ParamValueType.Float) };
             string xmlRequestAngle;
             SerializableHelper.GetXml(new DirectCommand(ControlIF.DirectControlCmdSwing, paramCommandList), out xmlRequestAngle);
 
             // depth
-            paramCommandList = new List<CommandParam> { new CommandParam(503, int.Parse(this.textBoxCurrentPositionDepth.Text), CommandParam.ParamValueType.Integer) };
+            paramCommandList = new List<CommandParam> { new CommandParam((int)FlamingoDevicePropertySet.MoveDepth, int.Parse(this.textBoxCurrentPositionDepth.Text), CommandParam.ParamValueType.Integer) };
             string xmlRequestDepth;
             SerializableHelper.GetXml(new DirectCommand(ControlIF.DirectControlCmdLift, paramCommandList), out xmlRequestDepth);
 
@@ -848,7 +848,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                 // The whole configuration goes as a single string parameter of the
                 // SaveConfiguration command.
                 List<CommandParam> paramCommandList = new List<CommandParam>
-                    { new CommandParam(600, xmlConfigSettings, CommandParam.ParamValueType.String) };
+                    { new CommandParam((int)FlamingoDevicePropertySet.ConfigurationObject, xmlConfigSettings, CommandParam.ParamValueType.String) };
 
                 string xmlRequest;
                 SerializableHelper.GetXml(new DirectCommand(ControlIF.DirectSaveConfiguration, paramCommandList), out xmlRequest);

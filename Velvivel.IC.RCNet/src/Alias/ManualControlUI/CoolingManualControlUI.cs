@@ -160,7 +160,7 @@ namespace Velvivel.IC.RCNet.Alias.ManualControlUI
             int instrumentIndex = this.ModuleIndex;
 
             // Set Cooling Plate Temperature
-            List<CommandParam> param = new List<CommandParam>() { new CommandParam(0, this.temperature, CommandParam.ParamValueType.Integer) };
+            List<CommandParam> param = new List<CommandParam>() { new CommandParam((int)AliasDevicePropertySet.CoolingSetPoint, this.temperature, CommandParam.ParamValueType.Integer) };
             // The cooling point is sent before cooling is switched on, so cooling starts with the
             // new temperature.
             DirectCommand setCoolingPoint = new DirectCommand(Guid.Empty, "SetCoolingPoint", 0, instrumentIndex, param);

@@ -204,16 +204,16 @@ namespace Velvivel.IC.RCNet.Alias.ManualControlUI
             moveData.Row = row;
             moveData.NeedlePosition = position_needle;
 
-            // The numbers are the device's parameter slots; the position type and needle position
+            // The IDs are the device's parameter slots; the position type and needle position
             // are combo indexes, so the item order in their lists is what the device receives.
             List<CommandParam> commandParams = new List<CommandParam>
             {
-                new CommandParam(3, position_type, CommandParam.ParamValueType.Integer),
-                new CommandParam(4, rack_type, CommandParam.ParamValueType.String),
-                new CommandParam(5, row, CommandParam.ParamValueType.String),
-                new CommandParam(6, column, CommandParam.ParamValueType.Integer),
-                new CommandParam(7, position_needle, CommandParam.ParamValueType.Integer),
-                new CommandParam(2, newDepth, CommandParam.ParamValueType.Integer)
+                new CommandParam((int)AliasDevicePropertySet.MoveRackPositionType, position_type, CommandParam.ParamValueType.Integer),
+                new CommandParam((int)AliasDevicePropertySet.MovePlatePosition, rack_type, CommandParam.ParamValueType.String),
+                new CommandParam((int)AliasDevicePropertySet.MoveRackRow, row, CommandParam.ParamValueType.String),
+                new CommandParam((int)AliasDevicePropertySet.MoveRackColumn, column, CommandParam.ParamValueType.Integer),
+                new CommandParam((int)AliasDevicePropertySet.MoveNeedlePosition, position_needle, CommandParam.ParamValueType.Integer),
+                new CommandParam((int)AliasDevicePropertySet.MoveNeedleDepth, newDepth, CommandParam.ParamValueType.Integer)
             };
 
             var moveCommand = new DirectCommand(Guid.Empty, "Move", DeviceID, moduleID, commandParams);

@@ -150,9 +150,9 @@ namespace Velvivel.IC.RCNet.Alias.ManualControlUI
             // Eject mode, where the box is hidden and never bound.
             var parameters = new List<CommandParam>()
             {
-                new CommandParam(11, this.SyringeData.Port,CommandParam.ParamValueType.Enum),
-                new CommandParam(12, this.SyringeData.Speed,CommandParam.ParamValueType.Enum),
-                new CommandParam(10, this.SyringeData.Volume,CommandParam.ParamValueType.Integer)
+                new CommandParam((int)AliasDevicePropertySet.SyringePort, this.SyringeData.Port,CommandParam.ParamValueType.Enum),
+                new CommandParam((int)AliasDevicePropertySet.SyringeSpeed, this.SyringeData.Speed,CommandParam.ParamValueType.Enum),
+                new CommandParam((int)AliasDevicePropertySet.SyringeVolume, this.SyringeData.Volume,CommandParam.ParamValueType.Integer)
             };
             string directCommandId = String.Empty;
             int moduleIndex = this.ModuleIndex;

@@ -129,8 +129,8 @@ namespace Velvivel.IC.RCNet.Alias.ManualControlUI
             // Parameter ids 13 and 14 carry the left and right rack types.
             var parameters = new List<CommandParam>()
             {
-                new CommandParam(13, this.TrayData.LeftRack.AliasRackType, CommandParam.ParamValueType.Enum),
-                new CommandParam(14, this.TrayData.RightRack.AliasRackType,CommandParam.ParamValueType.Enum)
+                new CommandParam((int)AliasDevicePropertySet.RackLeftType, this.TrayData.LeftRack.AliasRackType, CommandParam.ParamValueType.Enum),
+                new CommandParam((int)AliasDevicePropertySet.RackRightType, this.TrayData.RightRack.AliasRackType,CommandParam.ParamValueType.Enum)
             };
             string directCommandId = "AssignWellPlates";
             int moduleIndex = this.ModuleIndex;

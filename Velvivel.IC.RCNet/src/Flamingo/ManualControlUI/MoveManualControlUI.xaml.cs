@@ -236,11 +236,11 @@ namespace Velvivel.IC.RCNet.Flamingo.ManualControlUI
 
 			var commandParamList = new System.Collections.Generic.List<CommandParam>
 										{
-											new CommandParam(500, positionType, CommandParam.ParamValueType.Integer),
-											new CommandParam(501, externalPosition, CommandParam.ParamValueType.Integer),
-											new CommandParam(502, liftPosition, CommandParam.ParamValueType.Integer),
-											new CommandParam(503, depth, CommandParam.ParamValueType.Integer),
-											new CommandParam(504, vial, CommandParam.ParamValueType.Integer),
+											new CommandParam((int)FlamingoDevicePropertySet.MovePositionType, positionType, CommandParam.ParamValueType.Integer),
+											new CommandParam((int)FlamingoDevicePropertySet.MoveExternalPosition, externalPosition, CommandParam.ParamValueType.Integer),
+											new CommandParam((int)FlamingoDevicePropertySet.MoveLiftPosition, liftPosition, CommandParam.ParamValueType.Integer),
+											new CommandParam((int)FlamingoDevicePropertySet.MoveDepth, depth, CommandParam.ParamValueType.Integer),
+											new CommandParam((int)FlamingoDevicePropertySet.MoveVial, vial, CommandParam.ParamValueType.Integer),
 										};
 
 			var directCommand = new DirectCommand(new Guid(), "Move", DeviceID, moduleIndex, commandParamList);

@@ -170,8 +170,8 @@ namespace Velvivel.IC.RCNet.Flamingo.ManualControlUI
 
                     var commandParamList = new System.Collections.Generic.List<CommandParam>
                                                    {
-                                                       new CommandParam(302, _rate, CommandParam.ParamValueType.Integer),
-                                                       new CommandParam(301, onOff, CommandParam.ParamValueType.Enum)
+                                                       new CommandParam((int)FlamingoDevicePropertySet.PeristalticPumpRate, _rate, CommandParam.ParamValueType.Integer),
+                                                       new CommandParam((int)FlamingoDevicePropertySet.PeristalticPumpOnOff, onOff, CommandParam.ParamValueType.Enum)
                                                    };
 
                     // Device ID 0 is used here, whereas the move dialog sends device ID 1.

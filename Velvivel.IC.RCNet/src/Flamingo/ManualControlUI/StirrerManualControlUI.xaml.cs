@@ -131,8 +131,8 @@ namespace Velvivel.IC.RCNet.Flamingo.ManualControlUI
             // parameter.
             List<CommandParam> cmdParamList = new List<CommandParam>()
                 {
-                    new CommandParam(402, rate, CommandParam.ParamValueType.Integer),
-                    new CommandParam(401, onOff, CommandParam.ParamValueType.Enum),
+                    new CommandParam((int)FlamingoDevicePropertySet.StirrerRate, rate, CommandParam.ParamValueType.Integer),
+                    new CommandParam((int)FlamingoDevicePropertySet.StirrerOnOff, onOff, CommandParam.ParamValueType.Enum),
                 };
             
             DirectCommand dc = new DirectCommand(new Guid(), "SetStirrerOn", 0, 0, cmdParamList);

@@ -523,7 +523,7 @@ namespace Velvivel.IC.RCNet.Flamingo.StatusUI
             {
                 List<CommandParam> cmp = new List<CommandParam>()
                 {
-                    new CommandParam(301, onOff, CommandParam.ParamValueType.Enum)
+                    new CommandParam((int)FlamingoDevicePropertySet.PeristalticPumpOnOff, onOff, CommandParam.ParamValueType.Enum)
                 };
 
                 string message = "SetPeristalticPumpOff";
@@ -606,7 +606,7 @@ namespace Velvivel.IC.RCNet.Flamingo.StatusUI
             {
                 List<CommandParam> cmp = new List<CommandParam>()
                 {
-                    new CommandParam(401, onOff, CommandParam.ParamValueType.Enum)
+                    new CommandParam((int)FlamingoDevicePropertySet.StirrerOnOff, onOff, CommandParam.ParamValueType.Enum)
                 };
 
                 string message = "SetStirrerOff";
