@@ -392,17 +392,17 @@ namespace Velvivel.IC.RCNet.Alias
                 // unchanged.
                 if (directCommand.Params?.Count > 0)//Simulator sends empty paramater list
                 {
-                    OnOff param8 = 0;
+                    OnOff washOnOff = 0;
                     foreach (CommandParam commandParam in directCommand.Params)
                     {
                         if (commandParam.ID == (int)AliasDevicePropertySet.Wash)
                         {
                             // If several parameters have ID 8, the last one wins.
-                            param8 = (Velvivel.IC.Control.Interfaces.OnOff)commandParam.Value;
+                            washOnOff = (Velvivel.IC.Control.Interfaces.OnOff)commandParam.Value;
                         }
                     }
-                    bool result = aliasDevice.Wash(param8);
-                    if (param8 == OnOff.On)
+                    bool result = aliasDevice.Wash(washOnOff);
+                    if (washOnOff == OnOff.On)
                     {
                         ReportWash(result, LogExecutionType.DirectControl, LogActionType.AliasWashStart);
                         directControlWashStarted = true;
@@ -511,7 +511,7 @@ namespace Velvivel.IC.RCNet.Alias
 
             sampleContainer.Version = "1.0.0";
 
-            List<GridUnitType> units_VelvivelVIAL_24Tet = new List<GridUnitType>()
+            List<GridUnitType> gridUnits = new List<GridUnitType>()
 			{
 				new GridUnitType()
 				{
@@ -535,7 +535,7 @@ namespace Velvivel.IC.RCNet.Alias
 			};
             CartesianContainerType cartesianContainer = new CartesianContainerType()
             {
-                Units = units_VelvivelVIAL_24Tet,
+                Units = gridUnits,
                 XSize = 22.35,
                 YSize = 174.1
             };

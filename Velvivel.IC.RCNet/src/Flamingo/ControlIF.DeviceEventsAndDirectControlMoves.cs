@@ -122,16 +122,16 @@ namespace Velvivel.IC.RCNet.Flamingo
             // run state change above is requested either way.
             if(!aborted)
             {
-                IList<IList<string>> pl =
+                IList<IList<string>> infoParamsList =
                     LogHelper.Instance.GetParamList(null, configDataObject.DeviceName, "", "", "", "", "", "", "", "");
 
-                IList<IList<string>> pl1 = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
+                IList<IList<string>> solutionParamsList = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
 
-                string myM =
+                string logMessage =
                     LogHelper.Instance.GetErrorMessage(
                         LogExecutionType.RunningEngine, LogActionType.RunStarted,
-                        ExecutionState.succeeded, pl, pl1);
-                RaiseLogError(ELogErrorCodes.eLogInformationMessage, myM, myM, false);
+                        ExecutionState.succeeded, infoParamsList, solutionParamsList);
+                RaiseLogError(ELogErrorCodes.eLogInformationMessage, logMessage, logMessage, false);
             }
         }
 
@@ -180,16 +180,16 @@ namespace Velvivel.IC.RCNet.Flamingo
             RaiseSetDeviceConnectionState(EDeviceConnectionStates.Disconnected);
             RaiseSetDeviceRunState(EDeviceRunStates.eUnknown);
 
-            IList<IList<string>> pl = LogHelper.Instance.GetParamList(null, configDataObject.DeviceName, "", "", "", "", "",
+            IList<IList<string>> infoParamsList = LogHelper.Instance.GetParamList(null, configDataObject.DeviceName, "", "", "", "", "",
                                                                       "",
                                                                       "", "");
 
-            IList<IList<string>> pl1 = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
+            IList<IList<string>> solutionParamsList = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
 
-            string myM = LogHelper.Instance.GetErrorMessage(LogExecutionType.RunningEngine,
+            string logMessage = LogHelper.Instance.GetErrorMessage(LogExecutionType.RunningEngine,
                                                             LogActionType.DeviceTerminated,
-                                                            ExecutionState.succeeded, pl, pl1);
-            RaiseLogError(ELogErrorCodes.eLogInformationMessage, myM, myM, false);
+                                                            ExecutionState.succeeded, infoParamsList, solutionParamsList);
+            RaiseLogError(ELogErrorCodes.eLogInformationMessage, logMessage, logMessage, false);
 
             // Clearing Initialized and resetting reportedInitialized makes code that waits on the
             // event block again until the device reports that it is initialised.
@@ -423,18 +423,18 @@ namespace Velvivel.IC.RCNet.Flamingo
                             // is still written.
                             flamingoDevice?.RackInitialize(directCommand.Index);
 
-                            IList<IList<string>> pl1 =
+                            IList<IList<string>> infoParamsList =
                                 LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
 
-                            IList<IList<string>> pl2 = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "",
+                            IList<IList<string>> solutionParamsList = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "",
                                                                                        "",
                                                                                        "");
-                            string myM =
+                            string logMessage =
                                 LogHelper.Instance.GetErrorMessage(LogExecutionType.DirectControl,
                                                                    LogActionType.InitializeRack,
-                                                                   ExecutionState.succeeded, pl1, pl2);
+                                                                   ExecutionState.succeeded, infoParamsList, solutionParamsList);
 
-                            RaiseLogError(ELogErrorCodes.eLogInformationMessage, myM, myM, false);
+                            RaiseLogError(ELogErrorCodes.eLogInformationMessage, logMessage, logMessage, false);
                         });
             }
 
@@ -462,16 +462,16 @@ namespace Velvivel.IC.RCNet.Flamingo
 
             if(!aborted)
             {
-                IList<IList<string>> pl =
+                IList<IList<string>> infoParamsList =
                     LogHelper.Instance.GetParamList(null, configDataObject.DeviceName, "", "", "", "", "", "", "", "");
 
-                IList<IList<string>> pl1 = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
+                IList<IList<string>> solutionParamsList = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
 
-                string myM =
+                string logMessage =
                     LogHelper.Instance.GetErrorMessage(
                         LogExecutionType.RunningEngine, LogActionType.PostRunComplete,
-                        ExecutionState.failed, pl, pl1);
-                RaiseLogError(ELogErrorCodes.eLogInformationMessage, myM, myM, false);
+                        ExecutionState.failed, infoParamsList, solutionParamsList);
+                RaiseLogError(ELogErrorCodes.eLogInformationMessage, logMessage, logMessage, false);
             }
             // The device returns to idle and ready before runStarted is cleared, so a new run
             // cannot be seen as startable while the device is still leaving post-run.
@@ -519,21 +519,21 @@ namespace Velvivel.IC.RCNet.Flamingo
                 }
                 else if(e.ConnectionState == RunTimeEventsArgs.ConnectionState.Disconnected)
                 {
-                    IList<IList<string>> pl = LogHelper.Instance.GetParamList(null, configDataObject.DeviceName,
+                    IList<IList<string>> infoParamsList = LogHelper.Instance.GetParamList(null, configDataObject.DeviceName,
                                                                               configDataObject.TypeId,
                                                                               configDataObject.SerialNumber, "", "",
                                                                               "",
                                                                               "", "", "");
-                    IList<IList<string>> pl1 = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
-                    string myM =
+                    IList<IList<string>> solutionParamsList = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
+                    string logMessage =
                         LogHelper.Instance.GetErrorMessage(
                             LogExecutionType.UpdateState,
                             LogActionType.InstrumentConnectionLost,
                             ExecutionState.failed,
-                            pl,
-                            pl1);
+                            infoParamsList,
+                            solutionParamsList);
 
-                    RaiseLogError(ELogErrorCodes.eLogAndAbortCurrentRunOnly, myM, myM, false);
+                    RaiseLogError(ELogErrorCodes.eLogAndAbortCurrentRunOnly, logMessage, logMessage, false);
 
                     // inform about lost connection 
                     RaiseSetDeviceConnectionState(EDeviceConnectionStates.Disconnected);
@@ -668,19 +668,19 @@ namespace Velvivel.IC.RCNet.Flamingo
 
                     // e.Index is zero-based and the log shows the unit number one-based, for
                     // example index 0 is logged as unit 1.
-                    IList<IList<string>> pl =
+                    IList<IList<string>> infoParamsList =
                         LogHelper.Instance.GetParamList(null, (e.Index + 1).ToString(),
                                                         configDataObject.DeviceName, "", "", "", "", "",
                                                         "", "");
 
-                    IList<IList<string>> pl1 = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
+                    IList<IList<string>> solutionParamsList = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
 
-                    string myM = LogHelper.Instance.GetErrorMessage(LogExecutionType.UpdateState,
+                    string logMessage = LogHelper.Instance.GetErrorMessage(LogExecutionType.UpdateState,
                                                                     LogActionType.DosinoTimeout,
-                                                                    ExecutionState.failed, pl, pl1);
+                                                                    ExecutionState.failed, infoParamsList, solutionParamsList);
 
                     RaiseSetDeviceErrorState(EDeviceErrorStates.Error);
-                    RaiseLogError(ELogErrorCodes.eLogAndAbortCurrentRunOnly, myM, myM, false);
+                    RaiseLogError(ELogErrorCodes.eLogAndAbortCurrentRunOnly, logMessage, logMessage, false);
 
                     break;
 
@@ -702,39 +702,39 @@ namespace Velvivel.IC.RCNet.Flamingo
                     {
                         messageCode = ELogErrorCodes.eLogAndAbortCurrentRunOnly;
                         actionType = LogActionType.DosinoPistonPosition;
-                        pl = LogHelper.Instance.GetParamList(null, (e.Index + 1).ToString(), "aspirate", configDataObject.DeviceName, "", "", "", "",
+                        infoParamsList = LogHelper.Instance.GetParamList(null, (e.Index + 1).ToString(), "aspirate", configDataObject.DeviceName, "", "", "", "",
                                                             "", "");
                     }
                     else
                     {
                         messageCode = ELogErrorCodes.eLogAndAbortCurrentRunOnly;
                         actionType = LogActionType.UnknownHardwareError;
-                        pl = LogHelper.Instance.GetParamList(null, e.Info, "", "", "", "", "", "",
+                        infoParamsList = LogHelper.Instance.GetParamList(null, e.Info, "", "", "", "", "", "",
                                                             "", "");
                     }
 
-                    pl1 = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
+                    solutionParamsList = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
 
-                    myM = LogHelper.Instance.GetErrorMessage(LogExecutionType.UpdateState,
+                    logMessage = LogHelper.Instance.GetErrorMessage(LogExecutionType.UpdateState,
                                                              actionType,
-                                                             ExecutionState.failed, pl, pl1);
+                                                             ExecutionState.failed, infoParamsList, solutionParamsList);
 
                     RaiseSetDeviceErrorState(EDeviceErrorStates.Error);
-                    RaiseLogError(messageCode, myM, myM, false);
+                    RaiseLogError(messageCode, logMessage, logMessage, false);
                     break;
                 }
 
                 case Velvivel.IC.Control.Interfaces.DeviceState.MODULE_ERROR:
 
-                    pl = LogHelper.Instance.GetParamList(null, e.Info, "", "", "", "", "", "", "", "");
+                    infoParamsList = LogHelper.Instance.GetParamList(null, e.Info, "", "", "", "", "", "", "", "");
 
-                    pl1 = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
+                    solutionParamsList = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
 
-                    myM = LogHelper.Instance.GetErrorMessage(LogExecutionType.UpdateState, LogActionType.ModuleError,
-                                                             ExecutionState.failed, pl, pl1);
+                    logMessage = LogHelper.Instance.GetErrorMessage(LogExecutionType.UpdateState, LogActionType.ModuleError,
+                                                             ExecutionState.failed, infoParamsList, solutionParamsList);
 
                     RaiseSetDeviceErrorState(EDeviceErrorStates.Error);
-                    RaiseLogError(ELogErrorCodes.eLogAndAbortCurrentRunOnly, myM, myM, false);
+                    RaiseLogError(ELogErrorCodes.eLogAndAbortCurrentRunOnly, logMessage, logMessage, false);
                     break;
 
                 case Velvivel.IC.Control.Interfaces.DeviceState.UNDEFINED:

@@ -334,10 +334,10 @@ namespace Velvivel.IC.RCNet.Flamingo
                     // Only one of the two positions is used: the external position for
                     // ExternalPosition, and the vial number otherwise. For example, Rack with vial
                     // 5 and external 2 moves to 5.
-                    int postion = (rackPositionType == RackPositionType.ExternalPosition ? externalPosition : vial);
+                    int rackPosition = (rackPositionType == RackPositionType.ExternalPosition ? externalPosition : vial);
                     // depth is passed by reference, but the value the callee writes back is not
                     // used after this call.
-                    Move(directCommand.Index, rackPositionType, postion, position, ref depth);
+                    Move(directCommand.Index, rackPositionType, rackPosition, position, ref depth);
                 }
             }
         }
