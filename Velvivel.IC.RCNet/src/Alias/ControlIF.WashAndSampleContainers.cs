@@ -392,7 +392,7 @@ namespace Velvivel.IC.RCNet.Alias
                 // unchanged.
                 if (directCommand.Params?.Count > 0)//Simulator sends empty paramater list
                 {
-                    OnOff washOnOff = 0;
+                    OnOff washOnOff = OnOff.Off;
                     foreach (CommandParam commandParam in directCommand.Params)
                     {
                         if (commandParam.ID == (int)AliasDevicePropertySet.Wash)
