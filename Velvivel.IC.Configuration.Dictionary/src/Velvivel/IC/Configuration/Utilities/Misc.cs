@@ -17,8 +17,8 @@ namespace Velvivel.IC.Configuration.Utilities
         public static void AddCo2Suppressors(Dictionary.IC.IC ic, string instrumentType, ref Instrument instrument)
         {
             var index = 0;
-            var count1 = 0;
-            var count2 = 0;
+            var withSerialCount = 0;
+            var onOtherExtensionCount = 0;
             var exModuleTypesCount = 0;
             var firstExModuleType = string.Empty;
 
@@ -34,11 +34,11 @@ namespace Velvivel.IC.Configuration.Utilities
                 }
                 if (co2Suppressor.Ident.Serial.Length > 2)
                 {
-                    count1++;
+                    withSerialCount++;
                 }
                 if (co2Suppressor.Ident.ExtensionModul.Serial.Length > 2 &&
                     co2Suppressor.Ident.ExtensionModul.DeviceType != instrumentType &&
-                    co2Suppressor.Ident.ExtensionModul.DeviceType != "xxxx.xxxx") count2++;
+                    co2Suppressor.Ident.ExtensionModul.DeviceType != "xxxx.xxxx") onOtherExtensionCount++;
             }
 
             foreach (var co2Suppressor in ic.Co2Suppressor)
@@ -51,7 +51,7 @@ namespace Velvivel.IC.Configuration.Utilities
                 if (co2Suppressor.Ident.Serial.Length <= 2 || co2Suppressor.Ident.Msb.Port == "-1") continue;
 
                 var description = ReplaceModuleDescription(name);
-                if (count1 + count2 > 1)
+                if (withSerialCount + onOtherExtensionCount > 1)
                 {
                     description = description + " " + (index + 1);
                 }
@@ -78,8 +78,8 @@ namespace Velvivel.IC.Configuration.Utilities
         public static void AddDegassers(Dictionary.IC.IC ic, string instrumentType, ref Instrument instrument)
         {
             var index = 0;
-            var count1 = 0;
-            var count2 = 0;
+            var withSerialCount = 0;
+            var onOtherExtensionCount = 0;
             var exModuleTypesCount = 0;
             var firstExModuleType = string.Empty;
 
@@ -95,11 +95,11 @@ namespace Velvivel.IC.Configuration.Utilities
                 }
                 if (degasser.Ident.Serial.Length > 2)
                 {
-                    count1++;
+                    withSerialCount++;
                 }
                 if (degasser.Ident.ExtensionModul.Serial.Length > 2 &&
                     degasser.Ident.ExtensionModul.DeviceType != instrumentType &&
-                    degasser.Ident.ExtensionModul.DeviceType != "xxxx.xxxx") count2++;
+                    degasser.Ident.ExtensionModul.DeviceType != "xxxx.xxxx") onOtherExtensionCount++;
             }
 
             foreach (var degasser in ic.Degasser)
@@ -112,7 +112,7 @@ namespace Velvivel.IC.Configuration.Utilities
                 if (degasser.Ident.Serial.Length <= 2 || degasser.Ident.Msb.Port == "-1") continue;
 
                 var description = ReplaceModuleDescription(name);
-                if (count1 + count2 > 1)
+                if (withSerialCount + onOtherExtensionCount > 1)
                 {
                     description = description + " " + (index + 1);
                 }
@@ -176,7 +176,7 @@ namespace Velvivel.IC.Configuration.Utilities
         {
             var index = 0;
             var units = sys.Info.Assembly.DosUnits.ToList(); //don't count units with zero length type or serial
-            var count = units.Count(units1 => (units1.type.Length > 1 && units1.Serial.Length > 1));
+            var count = units.Count(unit => (unit.type.Length > 1 && unit.Serial.Length > 1));
             if (instrument.ConnectionType == ConnectionType.EluentProductionModule)
             {
                 dosinoDeviceID = 0;
@@ -219,8 +219,8 @@ namespace Velvivel.IC.Configuration.Utilities
         public static void AddPerPumps(Dictionary.IC.IC ic, string instrumentType, ref Instrument instrument)
         {
             var index = 0;
-            var count1 = 0;
-            var count2 = 0;
+            var withSerialCount = 0;
+            var onOtherExtensionCount = 0;
             var exModuleTypesCount = 0;
             var firstExModuleType = string.Empty;
 
@@ -236,11 +236,11 @@ namespace Velvivel.IC.Configuration.Utilities
                 }
                 if (perPump.Ident.Serial.Length > 2)
                 {
-                    count1++;
+                    withSerialCount++;
                 }
                 if (perPump.Ident.ExtensionModul.Serial.Length > 2 &&
                     perPump.Ident.ExtensionModul.DeviceType != instrumentType &&
-                    perPump.Ident.ExtensionModul.DeviceType != "xxxx.xxxx") count2++;
+                    perPump.Ident.ExtensionModul.DeviceType != "xxxx.xxxx") onOtherExtensionCount++;
             }
 
             foreach (var perPump in ic.PerPump)
@@ -253,7 +253,7 @@ namespace Velvivel.IC.Configuration.Utilities
                 if (perPump.Ident.Serial.Length <= 2 || perPump.Ident.Msb.Port == "-1") continue;
 
                 var description = ReplaceModuleDescription(name);
-                if (count1 + count2 > 1)
+                if (withSerialCount + onOtherExtensionCount > 1)
                 {
                     description = description + " " + (index + 1);
                 }
@@ -268,8 +268,8 @@ namespace Velvivel.IC.Configuration.Utilities
         public static void AddPumps(Dictionary.IC.IC ic, string instrumentType, ref Instrument instrument)
         {
             var index = 0;
-            var count1 = 0;
-            var count2 = 0;
+            var withSerialCount = 0;
+            var onOtherExtensionCount = 0;
             var exModuleTypesCount = 0;
             var firstExModuleType = string.Empty;
 
@@ -285,11 +285,11 @@ namespace Velvivel.IC.Configuration.Utilities
                 }
                 if (pump.Ident.Serial.Length > 2)
                 {
-                    count1++;
+                    withSerialCount++;
                 }
                 if (pump.Ident.ExtensionModul.Serial.Length > 2 &&
                     pump.Ident.ExtensionModul.DeviceType != instrumentType &&
-                    pump.Ident.ExtensionModul.DeviceType != "xxxx.xxxx") count2++;
+                    pump.Ident.ExtensionModul.DeviceType != "xxxx.xxxx") onOtherExtensionCount++;
             }
 
             foreach (var pump in ic.Pump)
@@ -302,7 +302,7 @@ namespace Velvivel.IC.Configuration.Utilities
                 if (pump.Ident.Serial.Length <= 2 || pump.Ident.Msb.Port == "-1") continue;
 
                 var description = ReplaceModuleDescription(name);
-                if (count1 + count2 > 1)
+                if (withSerialCount + onOtherExtensionCount > 1)
                 {
                     description = description + " " + (index + 1);
                 }
@@ -393,9 +393,9 @@ namespace Velvivel.IC.Configuration.Utilities
         public static void AddInjectors(Dictionary.IC.IC ic, string instrumentType, ref Instrument instrument)
         {
             var index = 0;
-            var count1 = 0;
-            var count2 = 0;
-            var count3 = 0;
+            var withSerialCount = 0;
+            var onPort2Count = 0;
+            var onOtherExtensionCount = 0;
             var exModuleTypesCount = 0;
             var firstExModuleType = string.Empty;
 
@@ -411,15 +411,15 @@ namespace Velvivel.IC.Configuration.Utilities
                 }
                 if (injector.Ident.Msb.Port == "2")
                 {
-                    count2++;
+                    onPort2Count++;
                 }
                 if (injector.Ident.Serial.Length > 2)
                 {
-                    count1++;
+                    withSerialCount++;
                 }
                 if (injector.Ident.ExtensionModul.Serial.Length > 2 &&
                     injector.Ident.ExtensionModul.DeviceType != instrumentType &&
-                    injector.Ident.ExtensionModul.DeviceType != "xxxx.xxxx") count3++;
+                    injector.Ident.ExtensionModul.DeviceType != "xxxx.xxxx") onOtherExtensionCount++;
             }
 
             foreach (var injector in ic.Injector)
@@ -432,9 +432,9 @@ namespace Velvivel.IC.Configuration.Utilities
                 if (injector.Ident.Serial.Length <= 2 || injector.Ident.Msb.Port == "-1") continue;
 
                 var description = ReplaceModuleDescription(name);
-                if (count1 + count3 > 1)
+                if (withSerialCount + onOtherExtensionCount > 1)
                 {
-                    if (count2 > 1 && injector.Ident.Msb.Port == "2")
+                    if (onPort2Count > 1 && injector.Ident.Msb.Port == "2")
                         description = injector.Ident.Msb.Pos == "0" ? "Injector 2" : "Injector 1";
                     else
                         description = description + " " + (index + 1);
@@ -450,9 +450,9 @@ namespace Velvivel.IC.Configuration.Utilities
         public static void AddSuppressors(Dictionary.IC.IC ic, string instrumentType, ref Instrument instrument)
         {
             var index = 0;
-            var count1 = 0;
-            var count2 = 0;
-            var count3 = 0;
+            var withSerialCount = 0;
+            var onPort2Count = 0;
+            var onOtherExtensionCount = 0;
             var exModuleTypesCount = 0;
             var firstExModuleType = string.Empty;
 
@@ -468,15 +468,15 @@ namespace Velvivel.IC.Configuration.Utilities
                 }
                 if (suppressor.Ident.Msb.Port == "2")
                 {
-                    count2++;
+                    onPort2Count++;
                 }
                 if (suppressor.Ident.Serial.Length > 2)
                 {
-                    count1++;
+                    withSerialCount++;
                 }
                 if (suppressor.Ident.ExtensionModul.Serial.Length > 2 &&
                     suppressor.Ident.ExtensionModul.DeviceType != instrumentType &&
-                    suppressor.Ident.ExtensionModul.DeviceType != "xxxx.xxxx") count3++;
+                    suppressor.Ident.ExtensionModul.DeviceType != "xxxx.xxxx") onOtherExtensionCount++;
             }
 
             foreach (var suppressor in ic.Suppressor)
@@ -489,9 +489,9 @@ namespace Velvivel.IC.Configuration.Utilities
                 if (suppressor.Ident.Serial.Length <= 2 || suppressor.Ident.Msb.Port == "-1") continue;
 
                 var description = ReplaceModuleDescription(name);
-                if (count1 + count3 > 1)
+                if (withSerialCount + onOtherExtensionCount > 1)
                 {
-                    if (count2 > 1 && suppressor.Ident.Msb.Port == "2")
+                    if (onPort2Count > 1 && suppressor.Ident.Msb.Port == "2")
                         description = suppressor.Ident.Msb.Pos == "0" ? "MSM 2" : "MSM 1";
                     else
                         description = description + " " + (index + 1);

@@ -587,20 +587,20 @@ namespace Velvivel.IC.Configuration.Utilities
                                         var typeObject = t.GetValue(typeClass, null);
                                         if (typeObject != null)
                                         {
-                                            foreach (PropertyInfo obj1 in typeObject.GetType().GetProperties())
+                                            foreach (PropertyInfo subProperty in typeObject.GetType().GetProperties())
                                             {
-                                                if (obj1.Name.ToUpper() == splitArray[3].ToUpper())
+                                                if (subProperty.Name.ToUpper() == splitArray[3].ToUpper())
                                                 {
                                                     if (splitArray.Length > 4)
                                                     {
-                                                        var typeObject1 = obj1.GetValue(typeObject, null);
-                                                        if (typeObject1 != null)
+                                                        var subObject = subProperty.GetValue(typeObject, null);
+                                                        if (subObject != null)
                                                         {
-                                                            foreach (PropertyInfo obj2 in typeObject1.GetType().GetProperties())
+                                                            foreach (PropertyInfo leafProperty in subObject.GetType().GetProperties())
                                                             {
-                                                                if (obj2.Name.ToUpper() == splitArray[4].ToUpper())
+                                                                if (leafProperty.Name.ToUpper() == splitArray[4].ToUpper())
                                                                 {
-                                                                    obj2.SetValue(typeObject1, value, null);
+                                                                    leafProperty.SetValue(subObject, value, null);
                                                                     found = true;
                                                                     return;
                                                                 }
@@ -609,7 +609,7 @@ namespace Velvivel.IC.Configuration.Utilities
                                                     }
                                                     else
                                                     {
-                                                        obj1.SetValue(typeObject, value, null);
+                                                        subProperty.SetValue(typeObject, value, null);
                                                         found = true;
                                                         return;
                                                     }
