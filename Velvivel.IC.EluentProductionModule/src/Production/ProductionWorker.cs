@@ -587,16 +587,16 @@ namespace Velvivel.IC.EluentProductionModule.Production
             return (int.TryParse(value, out returnValue) ? new BitArray(BitConverter.GetBytes(returnValue)) : null);
         }
 
-        private static bool IsEqual(object obj1, object obj2)
+        private static bool IsEqual(object first, object second)
         {
             bool result = false;
             try
             {
-                var productionModleString0 = Serialize(obj1);
-                var productionModleString1 = Serialize(obj2);
+                var firstXml = Serialize(first);
+                var secondXml = Serialize(second);
                 // string.Compare returns 0 for identical XML, Convert.ToBoolean(0) is false, and
                 // the negation turns that into true. Any non-zero ordering reads as not equal.
-                result = !Convert.ToBoolean(string.Compare(productionModleString0, productionModleString1, StringComparison.Ordinal));
+                result = !Convert.ToBoolean(string.Compare(firstXml, secondXml, StringComparison.Ordinal));
             }
             catch (Exception ex)
             {
