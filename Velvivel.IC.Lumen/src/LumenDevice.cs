@@ -638,10 +638,10 @@ namespace Velvivel.IC.Lumen
 
                         byte[] byteArr = (byte[])descriptor;
 
-                        USBio.USB_STRING_DESCRIPTOR descriptor1;
-                        if (Misc.TryToStructure(byteArr, out descriptor1))
+                        USBio.USB_STRING_DESCRIPTOR stringDescriptor;
+                        if (Misc.TryToStructure(byteArr, out stringDescriptor))
                         {
-                            result = descriptor1.bString;
+                            result = stringDescriptor.bString;
                             Debug.GetInstance().LogFormat(LogLevel.Debug, "GetStringDescriptor: [{0}]", result);
                         }
                     }

@@ -771,18 +771,18 @@ namespace Velvivel.IC.Lumen.Utility
             var texts = refStr.Split(' ');
             string pattern = string.Empty;
 
-            var temp = new StringBuilder();
+            var parameterTexts = new StringBuilder();
 
             // The first token is used as the pattern and is also translated and added as the first
             // parameter.
-            foreach (string temp2 in texts)
+            foreach (string tid in texts)
             {
                 if (string.IsNullOrEmpty(pattern))
                 {
-                    pattern = temp2;
+                    pattern = tid;
                 }
                 
-                String formatTid = temp2;
+                String formatTid = tid;
                 int removeChars = 0;
                 if (formatTid.StartsWith("%"))
                 {
@@ -790,16 +790,16 @@ namespace Velvivel.IC.Lumen.Utility
                 }
                 formatTid = TextPool.getDialogText(TID.getUncheckedID(formatTid.Substring(removeChars)), defaultLanguage);
 
-                if (temp.Length > 0)
+                if (parameterTexts.Length > 0)
                 {
-                    temp.Append(STRING_SEPARATOR);
+                    parameterTexts.Append(STRING_SEPARATOR);
                 }
-                temp.Append(formatTid);
+                parameterTexts.Append(formatTid);
             }
 
             // Joining a single-element array returns that element unchanged; the separators were
             // added in the loop.
-            string resultStr = string.Join(STRING_SEPARATOR, new[] {temp.ToString()});
+            string resultStr = string.Join(STRING_SEPARATOR, new[] {parameterTexts.ToString()});
 
             return TextPool.formatString(TextPool.getDialogText(TID.getUncheckedID(pattern), defaultLanguage), resultStr);
         }
@@ -821,16 +821,16 @@ namespace Velvivel.IC.Lumen.Utility
             var texts = refStr.Split(' ');
             string pattern = string.Empty;
 
-            var temp = new StringBuilder();
+            var parameterTexts = new StringBuilder();
 
-            foreach (string temp2 in texts)
+            foreach (string tid in texts)
             {
                 if (string.IsNullOrEmpty(pattern))
                 {
-                    pattern = temp2;
+                    pattern = tid;
                 }
 
-                string formatTid = temp2;
+                string formatTid = tid;
 
                 if (TextPool.existDialogTID(TID.getUncheckedID(formatTid)))
                 {
@@ -840,14 +840,14 @@ namespace Velvivel.IC.Lumen.Utility
                 }                
                 
 
-                if (temp.Length > 0)
+                if (parameterTexts.Length > 0)
                 {
-                    temp.Append(STRING_SEPARATOR);
+                    parameterTexts.Append(STRING_SEPARATOR);
                 }
-                temp.Append(formatTid);
+                parameterTexts.Append(formatTid);
             }
 
-            string resultStr = string.Join(STRING_SEPARATOR, new[] {temp.ToString()});
+            string resultStr = string.Join(STRING_SEPARATOR, new[] {parameterTexts.ToString()});
 
             return TextPool.formatString(TextPool.getDialogText(TID.getUncheckedID(pattern), defaultLanguage), resultStr);
         }

@@ -59,13 +59,13 @@ namespace Velvivel.IC.Lumen.Utility
         /// </summary>
         public bool equals(object obj)
         {
-            string s1 = "";
-            string s2 = "";
-            s1 = getRef();
+            string thisRef = "";
+            string otherRef = "";
+            thisRef = getRef();
             if (null != obj)
-                s2 = ((TID)obj).getRef();
+                otherRef = ((TID)obj).getRef();
 
-            return s1.Equals(s2);
+            return thisRef.Equals(otherRef);
         }
 
         /// <summary>
