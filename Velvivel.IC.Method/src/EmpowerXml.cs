@@ -164,12 +164,12 @@ namespace Velvivel.IC.Method
 
                 // Each FieldList begins with a Title child, ahead of any Field elements added to
                 // the returned list.
-                XmlElement title1 = xmlDocument.CreateElement("Title");
-                fieldList.AppendChild(title1);
+                XmlElement titleElement = xmlDocument.CreateElement("Title");
+                fieldList.AppendChild(titleElement);
 
 
                 var text1 = xmlDocument.CreateTextNode(title);
-                title1.AppendChild(text1);
+                titleElement.AppendChild(text1);
 
                 return (fieldList);
             }
@@ -197,11 +197,11 @@ namespace Velvivel.IC.Method
                 xmlAttribute.Value = id;
                 table.Attributes.Append(xmlAttribute);
 
-                XmlElement title1 = xmlDocument.CreateElement("Title");
-                table.AppendChild(title1);
+                XmlElement titleElement = xmlDocument.CreateElement("Title");
+                table.AppendChild(titleElement);
 
                 var text1 = xmlDocument.CreateTextNode(title);
-                title1.AppendChild(text1);
+                titleElement.AppendChild(text1);
 
                 return table;
             }

@@ -74,26 +74,26 @@ namespace Velvivel.IC.Method.TimeProgram.TimeProgramData.Dosino
             }
 
             var port = entry.Parameters.SingleOrDefault(p => p.Name.Equals("Port"));
-            int p0;
+            int parsedPort;
             // Port and VolumeSelection use int.TryParse without a culture. Only plain integers are
             // expected here.
-            if (int.TryParse(port?.Value, out p0))
+            if (int.TryParse(port?.Value, out parsedPort))
             {
-                criteria.Port = p0;
+                criteria.Port = parsedPort;
             }
 
             var dosingRate = entry.Parameters.SingleOrDefault(p => p.Name.Equals("DosingRate"));
-            float f1;
-            if (float.TryParse(dosingRate?.Value, NumberStyles.Float, CultureInfo.InvariantCulture, out f1))
+            float parsedDosingRate;
+            if (float.TryParse(dosingRate?.Value, NumberStyles.Float, CultureInfo.InvariantCulture, out parsedDosingRate))
             {
-                criteria.DosingRate = f1;
+                criteria.DosingRate = parsedDosingRate;
             }
 
             var fillingRate = entry.Parameters.SingleOrDefault(p => p.Name.Equals("FillingRate"));
-            float f2;
-            if (float.TryParse(fillingRate?.Value, NumberStyles.Float, CultureInfo.InvariantCulture, out f2))
+            float parsedFillingRate;
+            if (float.TryParse(fillingRate?.Value, NumberStyles.Float, CultureInfo.InvariantCulture, out parsedFillingRate))
             {
-                criteria.FillingRate = f2;
+                criteria.FillingRate = parsedFillingRate;
             }
 
             var volSelection = entry.Parameters.SingleOrDefault(p => p.Name.Equals("VolumeSelection"));

@@ -48,19 +48,19 @@ namespace Velvivel.IC.Method.TimeProgram.TimeProgramData.Dosino
             var criteria = CreateNew(config, serialNumber);
 
             var port = entry.Parameters.SingleOrDefault(p => p.Name.Equals("Port"));
-            int p0;
-            if (int.TryParse(port?.Value, out p0))
+            int parsedPort;
+            if (int.TryParse(port?.Value, out parsedPort))
             {
-                criteria.Port = p0;
+                criteria.Port = parsedPort;
             }
 
             // Parsed with the invariant culture to match the "F2" text written in
             // UpdateTimeProgramEntry.
             var rate = entry.Parameters.SingleOrDefault(p => p.Name.Equals("Rate"));
-            float r0;
-            if (float.TryParse(rate?.Value, NumberStyles.Float, CultureInfo.InvariantCulture, out r0))
+            float parsedRate;
+            if (float.TryParse(rate?.Value, NumberStyles.Float, CultureInfo.InvariantCulture, out parsedRate))
             {
-                criteria.Rate = r0;
+                criteria.Rate = parsedRate;
             }
             return criteria;
         }
