@@ -95,15 +95,15 @@ namespace Velvivel.IC.OEMInterface.SourceFiles
 
 			this.SetDeviceSerialNumber(strSerial);
 
-			CCommand command2 = new CCommandQuery();
-			string str2 = "0.Sys.Info.Assembly.Meas.";
+			CCommand sensorQuery = new CCommandQuery();
+			string sensorSetting = "0.Sys.Info.Assembly.Meas.";
 			// Any input other than 0 is addressed as input 1.
-			str2 += (m_iMeasInput == 0)? "0": "1";
-			str2 += ".TSensor=pt1000";
+			sensorSetting += (m_iMeasInput == 0)? "0": "1";
+			sensorSetting += ".TSensor=pt1000";
 
-			command2.setStringParameter(0, str2);
-			string str3 = string.Empty;
-			if (!this.runCommand(command2, ref str3))
+			sensorQuery.setStringParameter(0, sensorSetting);
+			string sensorReply = string.Empty;
+			if (!this.runCommand(sensorQuery, ref sensorReply))
 			{
 				throw(new CreateProcessException());
 			}
@@ -252,11 +252,11 @@ namespace Velvivel.IC.OEMInterface.SourceFiles
 				command.setServiceID(this.m_curMeasMode);
 				this.runCommand(command);
 
-				CCommand command2 = new CCommandDeleteProcess();
+				CCommand deleteCommand = new CCommandDeleteProcess();
 
 				CService service = this.getService(this.m_curMeasMode);
-				command2.setIntParameter(0, service.ProcessId);
-				this.runCommand(command2);
+				deleteCommand.setIntParameter(0, service.ProcessId);
+				this.runCommand(deleteCommand);
 
 				this.removeService(this.m_curMeasMode);
 			}
@@ -264,14 +264,14 @@ namespace Velvivel.IC.OEMInterface.SourceFiles
 			// The mode is updated before creation; if creation throws, m_curMeasMode names a
 			// service that has no entry.
 			this.m_curMeasMode = NewService;
-			CCommand command3 = new CCommandCreateProcess();
-			command3.setIntParameter(0, (int)this.m_curMeasMode);
-			int def = 0;
-			if (!this.runCommand(command3, ref def))
+			CCommand createCommand = new CCommandCreateProcess();
+			createCommand.setIntParameter(0, (int)this.m_curMeasMode);
+			int processId = 0;
+			if (!this.runCommand(createCommand, ref processId))
 			{
 				throw(new CreateProcessException());
 			}
-			this.m_Services[this.m_curMeasMode] = new CService(this.m_Usb, def);
+			this.m_Services[this.m_curMeasMode] = new CService(this.m_Usb, processId);
 		}
 
 		/// <summary>
