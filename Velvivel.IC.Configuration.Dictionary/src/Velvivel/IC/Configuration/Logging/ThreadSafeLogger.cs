@@ -141,8 +141,7 @@ namespace Velvivel.IC.Configuration.Logging
         private static void AddAppender(string loggerName, IAppender appender)
         {
             var log = log4net.LogManager.GetLogger(loggerName);
-            var l = (Logger)log.Logger;
-            l.AddAppender(appender);
+            ((Logger)log.Logger).AddAppender(appender);
         }
 
         /// <summary>
