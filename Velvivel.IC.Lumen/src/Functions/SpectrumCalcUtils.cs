@@ -69,9 +69,7 @@ namespace Velvivel.IC.Lumen.Functions
 
             // If the band lies outside the spectrum, last can be below first and the divisor zero
             // or negative.
-            double meanAbsorbance = sumIntensity / (lastWaveLengthIndex - firstWaveLengthIndex + 1);
-
-            return meanAbsorbance;
+            return sumIntensity / (lastWaveLengthIndex - firstWaveLengthIndex + 1);
         }
 
         /// <summary>
@@ -249,9 +247,7 @@ namespace Velvivel.IC.Lumen.Functions
         {
             // Float arithmetic before widening to double, e.g. 190 to 950 over 381 values gives
             // 2.0 nm per step.
-            double value = (float)(lastWavelength - firstWavelength) / (float)(count - 1);
-
-            return value;
+            return (float)(lastWavelength - firstWavelength) / (float)(count - 1);
         }
 
 

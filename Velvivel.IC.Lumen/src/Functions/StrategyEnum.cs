@@ -71,9 +71,7 @@ namespace Velvivel.IC.Lumen.Functions
 
         internal static int AbsoluteDifference(StrategyEnum firstValue, StrategyEnum secondValue)
         {
-            var absoluteDifference = Math.Abs(firstValue.Prefix - secondValue.Prefix);
-
-            return absoluteDifference;
+            return Math.Abs(firstValue.Prefix - secondValue.Prefix);
         }
 
         /// <summary>
@@ -81,9 +79,7 @@ namespace Velvivel.IC.Lumen.Functions
         /// </summary>
         internal static T FromPrefix<T>(int prefix) where T : StrategyEnum, new()
         {
-            var matchingItem = parse<T, int>(prefix, "prefix", item => item.Prefix == prefix);
-
-            return matchingItem;
+            return parse<T, int>(prefix, "prefix", item => item.Prefix == prefix);
         }
 
         private static T parse<T, TK>(TK value, string description, Func<T, bool> predicate) where T : StrategyEnum, new()

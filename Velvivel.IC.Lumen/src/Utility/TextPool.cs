@@ -36,8 +36,7 @@ namespace Velvivel.IC.Lumen.Utility
         public static bool existDialogTID(TID tid)
         {
             // A TID counts as existing only when its text is non-empty.
-            bool Result = getDialogText(tid, true) != string.Empty;
-            return Result;
+            return getDialogText(tid, true) != string.Empty;
         }
 
         public static string formatString(string format, string input)
