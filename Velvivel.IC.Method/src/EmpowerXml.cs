@@ -61,8 +61,7 @@ namespace Velvivel.IC.Method
 
                 // Text nodes are escaped when written, so values containing < or & still produce
                 // well-formed XML.
-                var text = xmlDocument.CreateTextNode(value);
-                fieldData.AppendChild(text);
+                fieldData.AppendChild(xmlDocument.CreateTextNode(value));
 
                 var xmlAttribute = xmlDocument.CreateAttribute("id");
                 // The id attribute is always written, as an empty string when no id is given.
@@ -109,8 +108,7 @@ namespace Velvivel.IC.Method
 
                 parent.AppendChild(fieldData);
 
-                var text = xmlDocument.CreateTextNode(value);
-                fieldData.AppendChild(text);
+                fieldData.AppendChild(xmlDocument.CreateTextNode(value));
 
                 XmlAttribute xmlAttribute = xmlDocument.CreateAttribute("id");
                 xmlAttribute.Value = id;
@@ -168,8 +166,7 @@ namespace Velvivel.IC.Method
                 fieldList.AppendChild(titleElement);
 
 
-                var text1 = xmlDocument.CreateTextNode(title);
-                titleElement.AppendChild(text1);
+                titleElement.AppendChild(xmlDocument.CreateTextNode(title));
 
                 return (fieldList);
             }
@@ -200,8 +197,7 @@ namespace Velvivel.IC.Method
                 XmlElement titleElement = xmlDocument.CreateElement("Title");
                 table.AppendChild(titleElement);
 
-                var text1 = xmlDocument.CreateTextNode(title);
-                titleElement.AppendChild(text1);
+                titleElement.AppendChild(xmlDocument.CreateTextNode(title));
 
                 return table;
             }
@@ -356,8 +352,7 @@ namespace Velvivel.IC.Method
                 XmlElement cell = xmlDocument.CreateElement("Cell");
                 parent.AppendChild(cell);
 
-                var text1 = xmlDocument.CreateTextNode(value);
-                cell.AppendChild(text1);
+                cell.AppendChild(xmlDocument.CreateTextNode(value));
 
                 return (cell);
             }

@@ -23,8 +23,7 @@ namespace Velvivel.IC.Method.Instruments
         private static bool Supported(Instruments config)
         {
             var types = config.Items.Select(instrument => instrument.Type);
-            var result = types.Any(type => SupportedInstrumentType.Contains(type));
-            return result;
+            return types.Any(type => SupportedInstrumentType.Contains(type));
         }
 
         [XmlAttribute("index")]

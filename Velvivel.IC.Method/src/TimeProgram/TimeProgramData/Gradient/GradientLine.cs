@@ -256,27 +256,23 @@ namespace Velvivel.IC.Method.TimeProgram.TimeProgramData.Gradient
 
         private static bool IsAtLeastMinEluentAPercentage(GradientLine gradientLine)
         {
-            var result = gradientLine.myEluentAPercentage >= 0;
-            return result;
+            return gradientLine.myEluentAPercentage >= 0;
         }
 
         private static bool IsAtLeastMinEluentBPercentage(GradientLine gradientLine)
         {
-            var result = gradientLine.myEluentBPercentage >= 0;
-            return result;
+            return gradientLine.myEluentBPercentage >= 0;
         }
 
         private static bool IsAtLeastMinEluentCPercentage(GradientLine gradientLine)
         {
-            var result = gradientLine.myEluentCPercentage >= 0;
-            return result;
+            return gradientLine.myEluentCPercentage >= 0;
         }
 
 
         private static bool IsAtLeastMinEluentDPercentage(GradientLine gradientLine)
         {
-            var result = gradientLine.myEluentDPercentage >= 0;
-            return result;
+            return gradientLine.myEluentDPercentage >= 0;
         }
 
         /// <summary>
@@ -284,8 +280,7 @@ namespace Velvivel.IC.Method.TimeProgram.TimeProgramData.Gradient
         /// </summary>
         private static bool IsAtLeastMinFlow(GradientLine gradientLine)
         {
-            var result = gradientLine.myFlow >= 0;
-            return result;
+            return gradientLine.myFlow >= 0;
         }
 
         /// <summary>
@@ -293,32 +288,27 @@ namespace Velvivel.IC.Method.TimeProgram.TimeProgramData.Gradient
         /// </summary>
         private static bool IsAtLeastMinTime(GradientLine gradientLine)
         {
-            var result = gradientLine.myTime >= 0;
-            return result;
+            return gradientLine.myTime >= 0;
         }
 
         private static bool IsAtMostMaxEluentAPercentage(GradientLine gradientLine)
         {
-            var result = gradientLine.myEluentAPercentage <= 100;
-            return result;
+            return gradientLine.myEluentAPercentage <= 100;
         }
 
         private static bool IsAtMostMaxEluentBPercentage(GradientLine gradientLine)
         {
-            var result = gradientLine.myEluentBPercentage <= 100;
-            return result;
+            return gradientLine.myEluentBPercentage <= 100;
         }
 
         private static bool IsAtMostMaxEluentCPercentage(GradientLine gradientLine)
         {
-            var result = gradientLine.myEluentCPercentage <= 100;
-            return result;
+            return gradientLine.myEluentCPercentage <= 100;
         }
 
         private static bool IsAtMostMaxEluentDPercentage(GradientLine gradientLine)
         {
-            var result = gradientLine.myEluentDPercentage <= 100;
-            return result;
+            return gradientLine.myEluentDPercentage <= 100;
         }
 
         /// <summary>
@@ -348,8 +338,7 @@ namespace Velvivel.IC.Method.TimeProgram.TimeProgramData.Gradient
 
         private static bool IsAtMostMaxFlow(GradientLine gradientLine)
         {
-            var result = gradientLine.myFlow <= 20;
-            return result;
+            return gradientLine.myFlow <= 20;
         }
 
         private static bool IsAtMostMaxTime(GradientLine gradientLine)
@@ -358,8 +347,7 @@ namespace Velvivel.IC.Method.TimeProgram.TimeProgramData.Gradient
             // message shows. A limit of 12.345 becomes 12.35 (or 12.34, depending on float
             // representation), and a time of 12.35 passes only if the rounded limit is at least
             // that.
-            var result = gradientLine.myTime <= System.Math.Round(MostMaxTime, 2);
-            return result;
+            return gradientLine.myTime <= System.Math.Round(MostMaxTime, 2);
         }
 
         /// <summary>

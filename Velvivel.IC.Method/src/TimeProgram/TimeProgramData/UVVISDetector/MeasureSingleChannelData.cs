@@ -15,9 +15,7 @@ namespace Velvivel.IC.Method.TimeProgram.TimeProgramData.UVVISDetector
         /// </summary>
         public static MeasureSingleChannelData CreateNew(int maxChannelNumber)
         {
-            MeasureSingleChannelData data = new MeasureSingleChannelData { Time = 0.0f, ChannelNumber = 1, MaxChannelNumber = maxChannelNumber };
-
-            return data;
+            return new MeasureSingleChannelData { Time = 0.0f, ChannelNumber = 1, MaxChannelNumber = maxChannelNumber };
         }
 
         /// <summary>

@@ -15,9 +15,7 @@ namespace Velvivel.IC.Method.TimeProgram.TimeProgramData.UVVISDetector
         /// </summary>
         public static MeasureSpectraData CreateNew()
         {
-            MeasureSpectraData data = new MeasureSpectraData { Time = 0.0f, wavelengthStart = 200, wavelengthEnd = 800 };
-
-            return data;
+            return new MeasureSpectraData { Time = 0.0f, wavelengthStart = 200, wavelengthEnd = 800 };
         }
 
         /// <summary>
