@@ -23,8 +23,7 @@ namespace Velvivel.IC.MethodOld.IC
         {
             if (SupportedModule(config))
             {
-                Mcs mcs = new Mcs { Index = 0, Active = true, On = true};
-                return mcs;
+                return new Mcs { Index = 0, Active = true, On = true};
             }
             else
                 return null;
@@ -105,8 +104,7 @@ namespace Velvivel.IC.MethodOld.IC
             get
             {
                 Debug.GetInstance().LogFormat(1, "{0}", propertyName);
-                string msg = null;
-                return msg;
+                return null;
             }
         }
 
