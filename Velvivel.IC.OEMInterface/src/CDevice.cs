@@ -249,8 +249,7 @@ namespace Velvivel.IC.OEMInterface.SourceFiles
             // get an object back.
             if (!this.IsCommandPossible(_function))
             {
-                CCommand command = new CCommand();
-                return command;
+                return new CCommand();
             }
             return CCommandFactory.getCommand(_function);
         }

@@ -135,19 +135,16 @@ namespace Velvivel.IC.OEMInterface.SourceFiles
                 {
                         // Setup of the Titration System "814":  Sample Changer "814" is RootDevice, CondModule "856" is SubDevice
                     case PID.PID_814_Sample_Changer:
-                        var serialNr814 = "814";
-                        device = new CDeviceSampleChanger(this, serialNr814, (int) iProductID);
+                        device = new CDeviceSampleChanger(this, "814", (int) iProductID);
                         break;
                         // Single Sample Changer "815"
                     case PID.PID_815_Sample_Changer:
-                        var serialNr815 = "815";
-                        device = new CDeviceSampleChanger(this, serialNr815, (int) iProductID);
+                        device = new CDeviceSampleChanger(this, "815", (int) iProductID);
                         break;
                         // Setup of the Titration System "858": Sample Changer "858" is the RootDevice, Sample Processor is an RemoteBox
                         // devices are independent elements inside a Titration System
                     case PID.PID_858_Sample_Changer:
-                        var serialNr858 = "858";
-                        device = new CDeviceSampleChanger858(this, serialNr858, (int) iProductID);
+                        device = new CDeviceSampleChanger858(this, "858", (int) iProductID);
                         break;
                 }
 

@@ -437,9 +437,7 @@ namespace Velvivel.IC.OEMInterface.SourceFiles
         internal static bool HasIndex(int code)
         {
             // Because GetIndex adds 1, a raw index byte of 0xFF (no index) decodes to 256.
-            var result = (GetIndex(code) != 0xFF + 1);
-
-            return result;
+            return (GetIndex(code) != 0xFF + 1);
         }
 
         /// <summary>
@@ -450,8 +448,7 @@ namespace Velvivel.IC.OEMInterface.SourceFiles
         {
             // The type is read from the top four bits, so a code with bit 31 set is negative as an
             // int.
-            var result = (GetType(code) == ERROR);
-            return result;
+            return (GetType(code) == ERROR);
         }
 
         /// <summary>
@@ -460,8 +457,7 @@ namespace Velvivel.IC.OEMInterface.SourceFiles
         /// <returns>True when the code describes a message.</returns>
         internal static bool IsMessage(int code)
         {
-            var result = (GetType(code) == MESSAGE);
-            return result;
+            return (GetType(code) == MESSAGE);
         }
 
         /// <summary>
@@ -470,8 +466,7 @@ namespace Velvivel.IC.OEMInterface.SourceFiles
         /// <returns>True when the code describes a warning.</returns>
         internal static bool IsWarning(int code)
         {
-            var result = (GetType(code) == WARNING);
-            return result;
+            return (GetType(code) == WARNING);
         }
 
 
@@ -499,32 +494,25 @@ namespace Velvivel.IC.OEMInterface.SourceFiles
 
         private static int GetDetail(int code)
         {
-            var result = code & DETAIL_MASK;
-            return result;
+            return code & DETAIL_MASK;
         }
 
         private static int GetGroup(int code)
         {
-            var result = (code & GROUP_MASK) >> GROUP_SHIFT;
-
-            return result;
+            return (code & GROUP_MASK) >> GROUP_SHIFT;
         }
 
         private static int GetIndex(int code)
         {
             // The raw index is shifted to 0 to 255 and then made one-based.
-            var result = ((code & INDEX_MASK) >> INDEX_SHIFT) + 1;
-
-            return result;
+            return ((code & INDEX_MASK) >> INDEX_SHIFT) + 1;
         }
 
         private static int GetType(int code)
         {
             // The long mask keeps the high bits; after the cast the value is shifted as an int,
             // and for a positive code the result is 0 to 7.
-            var result = (int)(code & TYPE_MASK) >> TYPE_SHIFT;
-
-            return result;
+            return (int)(code & TYPE_MASK) >> TYPE_SHIFT;
         }
     }
 }
