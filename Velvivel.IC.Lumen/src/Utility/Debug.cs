@@ -97,7 +97,7 @@ namespace Velvivel.IC.Lumen.Utility
                     {
                         // Left null when the repository is not a log4net Hierarchy; driverLogger
                         // is still set from LogManager in that case.
-                        driverLoggerforAppenders = hierarchy.GetLogger(module.Name, hierarchy.LoggerFactory) as Logger;
+                        driverLoggerforAppenders = hierarchy.GetLogger(module.Name, hierarchy.LoggerFactory);
                     }
 
                     driverLogger = log4net.LogManager.GetLogger(module.Name);
