@@ -130,7 +130,7 @@ namespace Velvivel.IC.Lumen.Data
                 throw new ArgumentException("The wavelength-range of the 2 spectra do not match!");
             }
 
-            Debug.GetInstance().Log(1, String.Format("CompensatedValues.Count={0}, Values.Count={1}", Values.Count, RawValues.Count));
+            Debug.GetInstance().Log(Debug.LogLevel.Info, String.Format("CompensatedValues.Count={0}, Values.Count={1}", Values.Count, RawValues.Count));
             // Overwrites Values in place by index, so Values and the baseline's RawValues must be
             // at least as long as RawValues.
             for (Int32 index = 0; index < RawValues.Count; index++)

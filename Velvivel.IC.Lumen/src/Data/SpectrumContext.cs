@@ -21,11 +21,11 @@ namespace Velvivel.IC.Lumen.Data
             {
                 if (bytes.Count < 2)
                 {
-                    Debug.GetInstance().LogError(1, "bytes.Count < 2");
+                    Debug.GetInstance().LogError(Debug.LogLevel.Info, "bytes.Count < 2");
                 }
                 else
                 {
-                    Debug.GetInstance().LogError(1, String.Format( "bytes[0]={0:X2}", bytes[0]));
+                    Debug.GetInstance().LogError(Debug.LogLevel.Info, String.Format( "bytes[0]={0:X2}", bytes[0]));
                 }
                 return null;
             }
@@ -33,7 +33,7 @@ namespace Velvivel.IC.Lumen.Data
             IModeBehaviour dataFormat = Strategy.getStrategy(bytes[1]);
             if (dataFormat == null)
             {
-                Debug.GetInstance().LogError(1, String.Format( "bytes[1]={0:X2}", bytes[1]));
+                Debug.GetInstance().LogError(Debug.LogLevel.Info, String.Format( "bytes[1]={0:X2}", bytes[1]));
                 return null;
             }
             return dataFormat.getSpectrum(bytes);

@@ -21,7 +21,7 @@ namespace Velvivel.IC.Lumen.Functions
 
             if (bytes.Count != DataLength)
             {
-                Debug.GetInstance().Log(1, "Incorrect datalength for Dataformat E");
+                Debug.GetInstance().Log(Debug.LogLevel.Info, "Incorrect datalength for Dataformat E");
                 return null;
             }
 
@@ -38,7 +38,7 @@ namespace Velvivel.IC.Lumen.Functions
             // The checksum covers bytes 2 through 22, the time and the four values.
             if (!DataPacking.checksum(bytes.GetRange(2, 21), checksum))
             {
-                Debug.GetInstance().Log(1, "Incorrect Checksum");
+                Debug.GetInstance().Log(Debug.LogLevel.Info, "Incorrect Checksum");
                 return null;
             }
 

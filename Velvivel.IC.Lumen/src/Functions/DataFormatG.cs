@@ -18,7 +18,7 @@ namespace Velvivel.IC.Lumen.Functions
 
             if (bytes.Count < 9)
             {
-                Debug.GetInstance().Log(1, string.Format("The Byte-Array is invalid. Size: {0}", bytes.Count));
+                Debug.GetInstance().Log(Debug.LogLevel.Info, string.Format("The Byte-Array is invalid. Size: {0}", bytes.Count));
                 return null;
             }
             int time = DataPacking.computeFiveBytes(bytes.GetRange(2, 5));
@@ -29,7 +29,7 @@ namespace Velvivel.IC.Lumen.Functions
             int length = (numMeas * 3) + 9 + 2;
             if (length > bytes.Count)
             {
-                Debug.GetInstance().Log(1,string.Format("The Byte-Array is invalid. Actual Size: {0}, Expected Size: {1}",bytes.Count, length));
+                Debug.GetInstance().Log(Debug.LogLevel.Info,string.Format("The Byte-Array is invalid. Actual Size: {0}, Expected Size: {1}",bytes.Count, length));
                 return null;
             }
             int bytecounter = 9;

@@ -19,7 +19,7 @@ namespace Velvivel.IC.Lumen.Functions
 
             if (bytes.Count < 16)
             {
-                Debug.GetInstance().Log(1, string.Format("The Byte-Array is invalid. Size: {0}", bytes.Count));
+                Debug.GetInstance().Log(Debug.LogLevel.Info, string.Format("The Byte-Array is invalid. Size: {0}", bytes.Count));
                 return null;
             }
             int time = DataPacking.computeFiveBytes(bytes.GetRange(2, 5));
@@ -34,7 +34,7 @@ namespace Velvivel.IC.Lumen.Functions
             if (length > bytes.Count)
             {
                 Debug.GetInstance().Log (1, string.Format("Number of measuring values: {0}",numMeas));
-                Debug.GetInstance().Log(1, string.Format("The Byte-Array is invalid: Expected Size: {0}, Actual Size: {1}", length, bytes.Count));
+                Debug.GetInstance().Log(Debug.LogLevel.Info, string.Format("The Byte-Array is invalid: Expected Size: {0}, Actual Size: {1}", length, bytes.Count));
                 return null;
             }
             int bytecounter = 16;

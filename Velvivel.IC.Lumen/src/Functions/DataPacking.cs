@@ -90,7 +90,7 @@ namespace Velvivel.IC.Lumen.Functions
 
             if (sum != checksum)
             {
-                Debug.GetInstance().Log(1, string.Format("Calculated Checksum: {0} | expected Checksum: {1}", sum, checksum));
+                Debug.GetInstance().Log(Debug.LogLevel.Info, string.Format("Calculated Checksum: {0} | expected Checksum: {1}", sum, checksum));
                 return false;
             }
 
@@ -99,7 +99,7 @@ namespace Velvivel.IC.Lumen.Functions
 
         internal static void dumpByteByByte(int value)
         {
-            Debug.GetInstance().Log(3, "--- Dump int Value -----------");
+            Debug.GetInstance().Log(Debug.LogLevel.Debug, "--- Dump int Value -----------");
             byte[] b = new byte[4];
             for (int i = 0; i < 32; i += 8)
             {
@@ -108,7 +108,7 @@ namespace Velvivel.IC.Lumen.Functions
             }
             for (int i = 0; i < 4; i++)
             {
-                Debug.GetInstance().Log(1,string.Format("{0}. Byte: {1}", (i + 1), showBits(b[i])));
+                Debug.GetInstance().Log(Debug.LogLevel.Info,string.Format("{0}. Byte: {1}", (i + 1), showBits(b[i])));
             }
         }
         

@@ -116,13 +116,13 @@ namespace Velvivel.IC.Lumen.Functions
             // is returned instead and logged.
             if (measIntensity == 0)
             {
-                Debug.GetInstance().LogError(1, "measIntensity can't be 0");
+                Debug.GetInstance().LogError(Debug.LogLevel.Info, "measIntensity can't be 0");
                 return 0.0;
             }
 
             if (zeroIntensityFactor == 0 || measIntensityFactor == 0)
             {
-                Debug.GetInstance().LogError(1, "IntensityFactor can't be 0");
+                Debug.GetInstance().LogError(Debug.LogLevel.Info, "IntensityFactor can't be 0");
                 return 0.0;
             }
 

@@ -86,7 +86,7 @@ namespace Velvivel.IC.Lumen.Functions
         #region Methods
         internal bool Start()
         {
-            Debug.GetInstance().Log(1, "");
+            Debug.GetInstance().Log(Debug.LogLevel.Info, "");
             bool result = false;
             try
             {
@@ -104,18 +104,18 @@ namespace Velvivel.IC.Lumen.Functions
                     switch (collectionThread.ThreadState)
                     {
                         case ThreadState.Running:
-                            Debug.GetInstance().Log(1, "CollectSpectrumDataBackgroundWorker is Running");
+                            Debug.GetInstance().Log(Debug.LogLevel.Info, "CollectSpectrumDataBackgroundWorker is Running");
                             break;
                         // A stopped thread cannot restart; a new one is created, and it does not
                         // get the descriptive name.
                         case ThreadState.Aborted:
                         case ThreadState.Stopped:
-                            Debug.GetInstance().Log(1, "CollectSpectrumDataBackgroundWorker is Stopped and will now be started");
+                            Debug.GetInstance().Log(Debug.LogLevel.Info, "CollectSpectrumDataBackgroundWorker is Stopped and will now be started");
                             collectionThread = new Thread(this.DistributeSpectrum) { Priority = ThreadPriority.Normal };
                             collectionThread.Start();
                             break;
                         case ThreadState.Unstarted:
-                            Debug.GetInstance().Log(1, "CollectSpectrumDataBackgroundWorker is Unstarted and will now be started");
+                            Debug.GetInstance().Log(Debug.LogLevel.Info, "CollectSpectrumDataBackgroundWorker is Unstarted and will now be started");
                             collectionThread.Priority = ThreadPriority.Normal;
                             collectionThread.Start();
                             break;
@@ -129,7 +129,7 @@ namespace Velvivel.IC.Lumen.Functions
             }
             catch (Exception exc)
             {
-                Debug.GetInstance().LogErrorFormat(1, "{0}", exc);
+                Debug.GetInstance().LogErrorFormat(Debug.LogLevel.Info, "{0}", exc);
             }
 
             return result;
@@ -137,7 +137,7 @@ namespace Velvivel.IC.Lumen.Functions
 
         internal void Stop()
         {
-            Debug.GetInstance().Log(1, "");
+            Debug.GetInstance().Log(Debug.LogLevel.Info, "");
             try
             {
                 // Signals the loop to exit; it checks the flag once per cycle of about two
@@ -147,17 +147,17 @@ namespace Velvivel.IC.Lumen.Functions
                 {
                     if (collectionThread.IsAlive)
                     {
-                        Debug.GetInstance().Log(1, " -  collectionThread.Join(5000)");
+                        Debug.GetInstance().Log(Debug.LogLevel.Info, " -  collectionThread.Join(5000)");
                         // Waits up to five seconds before forcing termination.
                         collectionThread.Join(5000);
                         if (collectionThread.IsAlive)
                         {
-                            Debug.GetInstance().Log(1, " -  collectionThread.Abort()");
+                            Debug.GetInstance().Log(Debug.LogLevel.Info, " -  collectionThread.Abort()");
                             collectionThread.Abort();
                         }
                         else
                         {
-                            Debug.GetInstance().Log(1, " - collectionThread.Join()");
+                            Debug.GetInstance().Log(Debug.LogLevel.Info, " - collectionThread.Join()");
                             collectionThread.Join();
                         }
                     }
@@ -172,7 +172,7 @@ namespace Velvivel.IC.Lumen.Functions
             }
             catch (Exception exc)
             {
-                Debug.GetInstance().LogErrorFormat(1, "{0}", exc);
+                Debug.GetInstance().LogErrorFormat(Debug.LogLevel.Info, "{0}", exc);
             }
         }
 
@@ -185,7 +185,7 @@ namespace Velvivel.IC.Lumen.Functions
                 {
                     if (spectrumQueue.Count > 0)
                     {
-                        Debug.GetInstance().Log(5, "Invoking SpectrumReceived-event");
+                        Debug.GetInstance().Log(Debug.LogLevel.Trace, "Invoking SpectrumReceived-event");
                         // Subscribers run while the queue lock is held, so a slow handler blocks
                         // enqueuing from the read handler.
                         lock (spectrumQueue)
@@ -200,20 +200,20 @@ namespace Velvivel.IC.Lumen.Functions
                                 }
                                 catch (Exception exc)
                                 {
-                                    Debug.GetInstance().LogErrorFormat(1, "{0}", exc);
+                                    Debug.GetInstance().LogErrorFormat(Debug.LogLevel.Info, "{0}", exc);
                                 }
                             }
                             else 
-                                Debug.GetInstance().LogError(1, "Spectrum is null");
+                                Debug.GetInstance().LogError(Debug.LogLevel.Info, "Spectrum is null");
                         }
                     }
                     Thread.Sleep(ProcessJobTimeout);
                 }
-                Debug.GetInstance().Log(1, "[Terminated = true]");
+                Debug.GetInstance().Log(Debug.LogLevel.Info, "[Terminated = true]");
             }
             catch (Exception exc)
             {
-                Debug.GetInstance().LogErrorFormat(1, "{0}", exc);
+                Debug.GetInstance().LogErrorFormat(Debug.LogLevel.Info, "{0}", exc);
             }
         }
 

@@ -76,7 +76,7 @@ namespace Velvivel.IC.Lumen.Status
             }
             else
             {
-                Utility.Debug.GetInstance().Log(1, "Invalid response received: " + responseString);
+                Utility.Debug.GetInstance().Log(Utility.Debug.LogLevel.Info, "Invalid response received: " + responseString);
             }
         }
     }

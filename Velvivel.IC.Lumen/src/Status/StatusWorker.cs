@@ -98,12 +98,12 @@ namespace Velvivel.IC.Lumen.Status
                     switch (statusThread.ThreadState)
                     {
                         case ThreadState.Running:
-                            Utility.Debug.GetInstance().Log(1,
+                            Utility.Debug.GetInstance().Log(Utility.Debug.LogLevel.Info,
                                 "PollStatusBackgroundWorker is Running");
                             break;
                         case ThreadState.Aborted:
                         case ThreadState.Stopped:
-                            Utility.Debug.GetInstance().Log(1,
+                            Utility.Debug.GetInstance().Log(Utility.Debug.LogLevel.Info,
                                 "PollStatusBackgroundWorker is Stopped and will now be started");
                             // A stopped thread cannot be restarted, so a new Thread object is
                             // created.
@@ -111,7 +111,7 @@ namespace Velvivel.IC.Lumen.Status
                             statusThread.Start();
                             break;
                         case ThreadState.Unstarted:
-                            Utility.Debug.GetInstance().Log(1,
+                            Utility.Debug.GetInstance().Log(Utility.Debug.LogLevel.Info,
                                 "PollStatusBackgroundWorker is Unstarted and will now be started");
                             statusThread.Priority = ThreadPriority.Normal;
                             statusThread.Start();
@@ -130,7 +130,7 @@ namespace Velvivel.IC.Lumen.Status
             }
             catch(Exception exception)
             {
-                Utility.Debug.GetInstance().LogErrorFormat(1, "{0}", exception);
+                Utility.Debug.GetInstance().LogErrorFormat(Utility.Debug.LogLevel.Info, "{0}", exception);
             }
 
             return result;
@@ -146,18 +146,18 @@ namespace Velvivel.IC.Lumen.Status
                 {
                     if (statusThread.IsAlive)
                     {
-                        Utility.Debug.GetInstance().Log(1, " -  statusThread.Join(5000)");
+                        Utility.Debug.GetInstance().Log(Utility.Debug.LogLevel.Info, " -  statusThread.Join(5000)");
                         // Gives the poll loop up to 5 s to notice ShouldStop, then aborts it.
                         statusThread.Join(5000);
 
                         if (statusThread.IsAlive)
                         {
-                            Utility.Debug.GetInstance().Log(1, " -  statusThread.Abort()");
+                            Utility.Debug.GetInstance().Log(Utility.Debug.LogLevel.Info, " -  statusThread.Abort()");
                             statusThread.Abort();
                         }
                         else
                         {
-                            Utility.Debug.GetInstance().Log(1, " - statusThread.Join()");
+                            Utility.Debug.GetInstance().Log(Utility.Debug.LogLevel.Info, " - statusThread.Join()");
                             statusThread.Join();
                         }
                         lumenDevice.ResponsePipeReadCompleteEvent -= LumenDevice_ResponsePipeReadCompleteEvent;
@@ -171,7 +171,7 @@ namespace Velvivel.IC.Lumen.Status
             }
             catch(Exception exception)
             {
-                Utility.Debug.GetInstance().LogErrorFormat(1, "{0}", exception);
+                Utility.Debug.GetInstance().LogErrorFormat(Utility.Debug.LogLevel.Info, "{0}", exception);
             }
         }
 
@@ -236,11 +236,11 @@ namespace Velvivel.IC.Lumen.Status
                     
                     Thread.Sleep(StatusPollInterval.Get());
                 }
-                Utility.Debug.GetInstance().Log(1, "[Terminated = true]");
+                Utility.Debug.GetInstance().Log(Utility.Debug.LogLevel.Info, "[Terminated = true]");
             }
             catch(Exception exception)
             {
-                Utility.Debug.GetInstance().LogErrorFormat(1, "{0}", exception);
+                Utility.Debug.GetInstance().LogErrorFormat(Utility.Debug.LogLevel.Info, "{0}", exception);
             }
         }
     }

@@ -248,7 +248,7 @@ namespace Velvivel.IC.Lumen.Utility
             {
                 // Falls back to the plain debug channel at level 1, which is written only if the
                 // registry level is 1 or higher.
-                Log(1, e.ToString());
+                Log(LogLevel.Info, e.ToString());
             }
         }
 
@@ -331,7 +331,7 @@ namespace Velvivel.IC.Lumen.Utility
             catch (Exception e)
             {
                 // Failures are logged at level 1 through the error path.
-                LogError(1, e.ToString());
+                LogError(LogLevel.Info, e.ToString());
             }
         }
 
@@ -373,7 +373,7 @@ namespace Velvivel.IC.Lumen.Utility
             }
             catch (Exception e)
             {
-                LogError(1, e.ToString());
+                LogError(LogLevel.Info, e.ToString());
             }
         }
 

@@ -54,7 +54,7 @@ namespace Velvivel.IC.Lumen.Utility
             }
             catch(Exception exception)
             {
-                Debug.GetInstance().LogErrorFormat(1, "{0}", exception);
+                Debug.GetInstance().LogErrorFormat(Debug.LogLevel.Info, "{0}", exception);
             }
             return s;
         }
@@ -102,7 +102,7 @@ namespace Velvivel.IC.Lumen.Utility
             {
                 structure = default(T);
                 result = false;
-                Debug.GetInstance().LogErrorFormat(1, "{0}", exception);
+                Debug.GetInstance().LogErrorFormat(Debug.LogLevel.Info, "{0}", exception);
             }
             return result;
         }

@@ -39,7 +39,7 @@ namespace Velvivel.IC.Lumen.Utility
             if (null != refStr && refStr.Length > 0 && (refStr[0] == ' ' || refStr[refStr.Length - 1] == ' '))
             {
                 string st = "\t\t" + Environment.StackTrace + "\n";
-                Debug.GetInstance().Log(1, "TID: '" + refStr
+                Debug.GetInstance().Log(Debug.LogLevel.Info, "TID: '" + refStr
                                                              + "' contains blanks at begin or at end, called from:\n"
                                                              + st);
                 refStr = refStr.Trim();
