@@ -163,12 +163,12 @@ namespace IC.SampleCenter
                 try
                 {
                     velvivelRegKey = Registry.LocalMachine.OpenSubKey(VelvivelRegistryKeyString, false);
-                    object mdl = velvivelRegKey?.GetValue("DebugLevel");
-                    if(mdl != null)
+                    object registryValue = velvivelRegKey?.GetValue("DebugLevel");
+                    if(registryValue != null)
                     {
                         // The cast needs a DWORD value; a string or other type throws, and the
                         // logging methods catch that and drop the message.
-                        maxDebugLevel = (int)mdl;
+                        maxDebugLevel = (int)registryValue;
                     }
                 }
                 finally
