@@ -112,11 +112,11 @@ namespace Velvivel.IC.Configuration.Utilities
                 {
                     // Frame 1 is the direct caller, so these methods must be called straight from
                     // the code being logged, not through another helper.
-                    var st = new StackFrame(1, false);
-                    var m = st.GetMethod();
+                    var frame = new StackFrame(1, false);
+                    var caller = frame.GetMethod();
                     var debugmsg = new StringBuilder();
-                    if (m.DeclaringType != null)
-                        debugmsg.AppendFormat("{0}.{1} - '{2}' {3} - ", m.DeclaringType.FullName, m.Name,
+                    if (caller.DeclaringType != null)
+                        debugmsg.AppendFormat("{0}.{1} - '{2}' {3} - ", caller.DeclaringType.FullName, caller.Name,
                             Thread.CurrentThread.Name, Thread.CurrentThread.ManagedThreadId);
 
                     // A malformed format string or a missing argument throws FormatException here,
@@ -137,11 +137,11 @@ namespace Velvivel.IC.Configuration.Utilities
             {
                 if (MaximumDebugLevel >= debugLevel)
                 {
-                    var st = new StackFrame(1, false);
-                    var m = st.GetMethod();
+                    var frame = new StackFrame(1, false);
+                    var caller = frame.GetMethod();
                     var debugmsg = new StringBuilder();
-                    if (m.DeclaringType != null)
-                        debugmsg.AppendFormat("{0}.{1} - '{2}' {3} - ", m.DeclaringType.FullName, m.Name,
+                    if (caller.DeclaringType != null)
+                        debugmsg.AppendFormat("{0}.{1} - '{2}' {3} - ", caller.DeclaringType.FullName, caller.Name,
                             Thread.CurrentThread.Name, Thread.CurrentThread.ManagedThreadId);
 
                     debugmsg.Append(msg);
@@ -159,10 +159,10 @@ namespace Velvivel.IC.Configuration.Utilities
         /// </summary>
         private void Log(StringBuilder debugmsg)
         {
-            var m = debugmsg.ToString();
-            LogToOutput(m);
+            var message = debugmsg.ToString();
+            LogToOutput(message);
             if (driverLogger != null)
-                driverLogger.Debug(m);
+                driverLogger.Debug(message);
         }
 
         internal void LogError(int debugLevel, string msg)
@@ -171,11 +171,11 @@ namespace Velvivel.IC.Configuration.Utilities
             {
                 if (MaximumDebugLevel >= debugLevel)
                 {
-                    var st = new StackFrame(1, false);
-                    var m = st.GetMethod();
+                    var frame = new StackFrame(1, false);
+                    var caller = frame.GetMethod();
                     var debugmsg = new StringBuilder();
-                    if (m.DeclaringType != null)
-                        debugmsg.AppendFormat("{0}.{1} - '{2}' {3} - ", m.DeclaringType.FullName, m.Name,
+                    if (caller.DeclaringType != null)
+                        debugmsg.AppendFormat("{0}.{1} - '{2}' {3} - ", caller.DeclaringType.FullName, caller.Name,
                             Thread.CurrentThread.Name, Thread.CurrentThread.ManagedThreadId);
 
                     debugmsg.Append(msg);
@@ -197,11 +197,11 @@ namespace Velvivel.IC.Configuration.Utilities
             {
                 if (MaximumDebugLevel >= debugLevel)
                 {
-                    var st = new StackFrame(1, false);
-                    var m = st.GetMethod();
+                    var frame = new StackFrame(1, false);
+                    var caller = frame.GetMethod();
                     var debugmsg = new StringBuilder();
-                    if (m.DeclaringType != null)
-                        debugmsg.AppendFormat("{0}.{1} - '{2}' {3} - ", m.DeclaringType.FullName, m.Name,
+                    if (caller.DeclaringType != null)
+                        debugmsg.AppendFormat("{0}.{1} - '{2}' {3} - ", caller.DeclaringType.FullName, caller.Name,
                             Thread.CurrentThread.Name, Thread.CurrentThread.ManagedThreadId);
 
                     debugmsg.AppendFormat(formatMessage, args);
@@ -217,10 +217,10 @@ namespace Velvivel.IC.Configuration.Utilities
 
         private void LogError(StringBuilder debugmsg)
         {
-            var m = debugmsg.ToString();
-            LogToOutput(m);
+            var message = debugmsg.ToString();
+            LogToOutput(message);
             if (driverLogger != null)
-                driverLogger.Error(m);
+                driverLogger.Error(message);
         }
 
         internal void LogWarningFormat(int debugLevel, string formatMessage, params object[] args)
@@ -229,11 +229,11 @@ namespace Velvivel.IC.Configuration.Utilities
             {
                 if (MaximumDebugLevel >= debugLevel)
                 {
-                    var st = new StackFrame(1, false);
-                    var m = st.GetMethod();
+                    var frame = new StackFrame(1, false);
+                    var caller = frame.GetMethod();
                     var debugmsg = new StringBuilder();
-                    if (m.DeclaringType != null)
-                        debugmsg.AppendFormat("{0}.{1} - '{2}' {3} - ", m.DeclaringType.FullName, m.Name,
+                    if (caller.DeclaringType != null)
+                        debugmsg.AppendFormat("{0}.{1} - '{2}' {3} - ", caller.DeclaringType.FullName, caller.Name,
                             Thread.CurrentThread.Name, Thread.CurrentThread.ManagedThreadId);
 
                     debugmsg.AppendFormat(formatMessage, args);
@@ -255,19 +255,19 @@ namespace Velvivel.IC.Configuration.Utilities
             {
                 if (MaximumDebugLevel >= debugLevel)
                 {
-                    var st = new StackFrame(1, false);
-                    var m = st.GetMethod();
+                    var frame = new StackFrame(1, false);
+                    var caller = frame.GetMethod();
                     var debugmsg = new StringBuilder();
-                    if (m.DeclaringType != null)
-                        debugmsg.AppendFormat("{0}.{1} - '{2}' {3} - ", m.DeclaringType.FullName, m.Name,
+                    if (caller.DeclaringType != null)
+                        debugmsg.AppendFormat("{0}.{1} - '{2}' {3} - ", caller.DeclaringType.FullName, caller.Name,
                             Thread.CurrentThread.Name, Thread.CurrentThread.ManagedThreadId);
 
                     debugmsg.Append(msg);
 
-                    var smsg = debugmsg.ToString();
-                    LogToOutput(smsg);
+                    var message = debugmsg.ToString();
+                    LogToOutput(message);
                     if (driverLogger != null)
-                        driverLogger.Warn(smsg);
+                        driverLogger.Warn(message);
                 }
             }
             catch (Exception ex)
@@ -296,11 +296,11 @@ namespace Velvivel.IC.Configuration.Utilities
         {
             try
             {
-                var st = new StackFrame(1, false);
-                var m = st.GetMethod();
+                var frame = new StackFrame(1, false);
+                var caller = frame.GetMethod();
                 var debugmsg = new StringBuilder();
-                if (m.DeclaringType != null)
-                    debugmsg.AppendFormat("{0}.{1} - '{2}' {3} XML - ", m.DeclaringType.FullName, m.Name,
+                if (caller.DeclaringType != null)
+                    debugmsg.AppendFormat("{0}.{1} - '{2}' {3} XML - ", caller.DeclaringType.FullName, caller.Name,
                         Thread.CurrentThread.Name, Thread.CurrentThread.ManagedThreadId);
 
                 debugmsg.Append(xml);
