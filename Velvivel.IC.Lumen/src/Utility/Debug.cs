@@ -170,11 +170,11 @@ namespace Velvivel.IC.Lumen.Utility
                     // Frame 1 is the caller of this method; calling through a wrapper would tag
                     // the wrapper instead.
                     var stackFrame = new StackFrame(1);
-                    var to = stackFrame.GetMethod();
+                    var caller = stackFrame.GetMethod();
                     var sb = new StringBuilder();
-                    if (to.DeclaringType != null)
+                    if (caller.DeclaringType != null)
                     {
-                        sb.AppendFormat("{0}.{1} - '{2}' {3} - ", to.DeclaringType.FullName, to.Name,
+                        sb.AppendFormat("{0}.{1} - '{2}' {3} - ", caller.DeclaringType.FullName, caller.Name,
                             Thread.CurrentThread.Name, Thread.CurrentThread.ManagedThreadId);
                     }
                     // A format string whose placeholders do not match args throws FormatException;
@@ -198,11 +198,11 @@ namespace Velvivel.IC.Lumen.Utility
                 if (MaximumDebugLevel >= debugLevel)
                 {
                     var stackFrame = new StackFrame(1);
-                    var to = stackFrame.GetMethod();
+                    var caller = stackFrame.GetMethod();
                     var sb = new StringBuilder();
-                    if (to.DeclaringType != null)
+                    if (caller.DeclaringType != null)
                     {
-                        sb.AppendFormat("{0}.{1} - '{2}' {3} - ", to.DeclaringType.FullName, to.Name,
+                        sb.AppendFormat("{0}.{1} - '{2}' {3} - ", caller.DeclaringType.FullName, caller.Name,
                             Thread.CurrentThread.Name, Thread.CurrentThread.ManagedThreadId);
                     }
                     sb.Append(msg);
@@ -233,11 +233,11 @@ namespace Velvivel.IC.Lumen.Utility
                 if (MaximumDebugLevel >= debugLevel)
                 {
                     var stackFrame = new StackFrame(1);
-                    var to = stackFrame.GetMethod();
+                    var caller = stackFrame.GetMethod();
                     var sb = new StringBuilder();
-                    if (to.DeclaringType != null)
+                    if (caller.DeclaringType != null)
                     {
-                        sb.AppendFormat("{0}.{1} - '{2}' {3} - ", to.DeclaringType.FullName, to.Name,
+                        sb.AppendFormat("{0}.{1} - '{2}' {3} - ", caller.DeclaringType.FullName, caller.Name,
                             Thread.CurrentThread.Name, Thread.CurrentThread.ManagedThreadId);
                     }
                     sb.Append(msg);
@@ -259,11 +259,11 @@ namespace Velvivel.IC.Lumen.Utility
                 if (MaximumDebugLevel >= debugLevel)
                 {
                     var stackFrame = new StackFrame(1);
-                    var to = stackFrame.GetMethod();
+                    var caller = stackFrame.GetMethod();
                     var sb = new StringBuilder();
-                    if (to.DeclaringType != null)
+                    if (caller.DeclaringType != null)
                     {
-                        sb.AppendFormat("{0}.{1} - '{2}' {3} - ", to.DeclaringType.FullName, to.Name,
+                        sb.AppendFormat("{0}.{1} - '{2}' {3} - ", caller.DeclaringType.FullName, caller.Name,
                             Thread.CurrentThread.Name, Thread.CurrentThread.ManagedThreadId);
                     }
                     sb.AppendFormat(formatMessage, args);
@@ -290,11 +290,11 @@ namespace Velvivel.IC.Lumen.Utility
                 if (MaximumDebugLevel >= debugLevel)
                 {
                     var stackFrame = new StackFrame(1);
-                    var to = stackFrame.GetMethod();
+                    var caller = stackFrame.GetMethod();
                     var sb = new StringBuilder();
-                    if (to.DeclaringType != null)
+                    if (caller.DeclaringType != null)
                     {
-                        sb.AppendFormat("{0}.{1} - '{2}' {3} - ", to.DeclaringType.FullName, to.Name,
+                        sb.AppendFormat("{0}.{1} - '{2}' {3} - ", caller.DeclaringType.FullName, caller.Name,
                             Thread.CurrentThread.Name, Thread.CurrentThread.ManagedThreadId);
                     }
                     sb.AppendFormat(formatMessage, args);
@@ -315,11 +315,11 @@ namespace Velvivel.IC.Lumen.Utility
                 if (MaximumDebugLevel >= debugLevel)
                 {
                     var stackFrame = new StackFrame(1);
-                    var to = stackFrame.GetMethod();
+                    var caller = stackFrame.GetMethod();
                     var sb = new StringBuilder();
-                    if (to.DeclaringType != null)
+                    if (caller.DeclaringType != null)
                     {
-                        sb.AppendFormat("{0}.{1} - '{2}' {3} - ", to.DeclaringType.FullName, to.Name,
+                        sb.AppendFormat("{0}.{1} - '{2}' {3} - ", caller.DeclaringType.FullName, caller.Name,
                             Thread.CurrentThread.Name, Thread.CurrentThread.ManagedThreadId);
                     }
                     sb.Append(msg);
@@ -361,11 +361,11 @@ namespace Velvivel.IC.Lumen.Utility
                 // Frame 1 is the caller, as in the other log methods. The whole call, including
                 // building the xml argument, disappears when DEBUGOBJECTS is undefined.
                 var stackFrame = new StackFrame(1);
-                var to = stackFrame.GetMethod();
+                var caller = stackFrame.GetMethod();
                 var sb = new StringBuilder();
-                if (to.DeclaringType != null)
+                if (caller.DeclaringType != null)
                 {
-                    sb.AppendFormat("{0}.{1} - '{2}' {3} XML - ", to.DeclaringType.FullName, to.Name,
+                    sb.AppendFormat("{0}.{1} - '{2}' {3} XML - ", caller.DeclaringType.FullName, caller.Name,
                         Thread.CurrentThread.Name, Thread.CurrentThread.ManagedThreadId);
                 }
                 sb.Append(xml);

@@ -529,8 +529,8 @@ namespace Velvivel.IC.Lumen.Utility
 		/// </summary>
 		public static double parseDouble(string checkText)
 		{
-			string derz = getDecimalSeparator().ToString(CultureInfo.InvariantCulture);
-			checkText = checkText.Replace(derz, DOTSEPARATOR.ToString(CultureInfo.InvariantCulture));
+			string decimalSeparator = getDecimalSeparator().ToString(CultureInfo.InvariantCulture);
+			checkText = checkText.Replace(decimalSeparator, DOTSEPARATOR.ToString(CultureInfo.InvariantCulture));
 			
 			double d;
 			Double.TryParse(checkText, NumberStyles.Float, CultureInfo.InvariantCulture, out d);

@@ -46,13 +46,13 @@ namespace Velvivel.IC.Lumen.Utility
 
         public static object FromXml(string xml, Type objType)
         {
-            var xmll = new XmlSerializer(objType);
+            var serializer = new XmlSerializer(objType);
             var sr = new StringReader(xml);
             var reader = new XmlTextReader(sr);
             // DTDs are rejected, so input containing a document type declaration throws instead of
             // being expanded.
             reader.DtdProcessing = DtdProcessing.Prohibit;
-            var obj = xmll.Deserialize(reader);
+            var obj = serializer.Deserialize(reader);
             reader.Close();
             return obj;
         }
