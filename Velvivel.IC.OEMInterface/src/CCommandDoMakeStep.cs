@@ -55,8 +55,8 @@ namespace Velvivel.IC.OEMInterface.SourceFiles
 
             //return rate 
             strVariableName = "Buret.Parameters.Reverse=";
-            float iReverseRate = this.getFloatParameter(2); //rate
-            strVariableName += iReverseRate.ToString(System.Globalization.CultureInfo.InvariantCulture);
+            float fReverseRate = this.getFloatParameter(2); //rate
+            strVariableName += fReverseRate.ToString(System.Globalization.CultureInfo.InvariantCulture);
 
             if (false == _service.setAction(strVariableName))
             {
