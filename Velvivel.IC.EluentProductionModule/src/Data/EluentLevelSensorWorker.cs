@@ -176,7 +176,7 @@ namespace Velvivel.IC.EluentProductionModule.Data
 			this.ProductionStep = EluentProductionSteps.UNKNOWN;
 			this.TargetConcentration = 0f;
 			this.TotalVolume = 0f;
-			this.WatchSensorState = -1;
+			this.WatchSensorState = LEVELSENSOR_UNKNOWN;
 			this.DosinoState = DeviceState.DOS_STAT_UNDEFINED;
 		}
 
