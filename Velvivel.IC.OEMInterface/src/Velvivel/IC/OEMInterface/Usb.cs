@@ -152,10 +152,10 @@ namespace Velvivel.IC.OEMInterface.SourceFiles
             // Send...
             var iRc = Wr(strCmd);
             // A non-zero driver code is returned as it is, before any reply is read.
-            if (iRc != 0) return iRc;
+            if (iRc != (int)NativeMethods.USB770_ERR.USB770_OK) return iRc;
 
             iRc = Rd(ref strResponse);
-            if (iRc != 0) return iRc; 
+            if (iRc != (int)NativeMethods.USB770_ERR.USB770_OK) return iRc; 
                 
             // On success the return value is the parsed code from the reply, or -1 if the reply
             // has no '=' or no line break.
@@ -167,11 +167,11 @@ namespace Velvivel.IC.OEMInterface.SourceFiles
         {
             // Send...
             var iRc = Wr(strCmd);
-            if (iRc != 0) return iRc;
+            if (iRc != (int)NativeMethods.USB770_ERR.USB770_OK) return iRc;
 
             iRc = Rd(ref strResponse);
             // Both branches return the driver code; the reply is left raw without GetResponse.
-            if (iRc != 0)
+            if (iRc != (int)NativeMethods.USB770_ERR.USB770_OK)
             {
                 return iRc;
             }
@@ -189,7 +189,7 @@ namespace Velvivel.IC.OEMInterface.SourceFiles
                 iRc = (int)NativeMethods.write(m_iDeviceNumber, (byte)strCmd[i]);
             }
 
-            if (iRc == 0)
+            if (iRc == (int)NativeMethods.USB770_ERR.USB770_OK)
             {
                 // The zero byte marks the end of the command; the flush is only done after it is
                 // sent.
@@ -208,7 +208,7 @@ namespace Velvivel.IC.OEMInterface.SourceFiles
         {
             var iRc = Wr(strCmd);
 
-            if (iRc != 0) return iRc;
+            if (iRc != (int)NativeMethods.USB770_ERR.USB770_OK) return iRc;
 
             var strResponse = string.Empty;
             iRc = Rd(ref strResponse);
@@ -218,19 +218,19 @@ namespace Velvivel.IC.OEMInterface.SourceFiles
             // reply.
             int.TryParse(strResponse, out iResponse);
 
-            return iRc == 0 ? iResponse : iRc;
+            return iRc == (int)NativeMethods.USB770_ERR.USB770_OK ? iResponse : iRc;
         }
 
         public int Write(string strCmd, ref int iResponse)
         {
             var iRc = Wr(strCmd);
 
-            if (iRc != 0) return iRc;
+            if (iRc != (int)NativeMethods.USB770_ERR.USB770_OK) return iRc;
 
             var strResponse = string.Empty;
             iRc = Rd(ref strResponse);
 
-            if (iRc == 0)
+            if (iRc == (int)NativeMethods.USB770_ERR.USB770_OK)
             {
                 // On a failed parse the out argument is set to 0, overwriting the caller's value.
                 int.TryParse(strResponse, out iResponse);
