@@ -130,8 +130,7 @@ namespace Velvivel.IC.OEMInterface.SourceFiles
 
             while (true)
             {
-                var err = NativeMethods.read(m_iDeviceNumber, ref iByte);
-                iRc = (int)err;
+                iRc = (int)NativeMethods.read(m_iDeviceNumber, ref iByte);
 
                 // A zero byte ends the response and is not appended; a driver error also stops
                 // reading and leaves the partial text in place.
