@@ -176,7 +176,7 @@ namespace Velvivel.IC.Method.Instruments.Modules
         /// </summary>
         public static AbsorbanceDetector CreateNew(int instrumentID, int deviceID, int index, string description,string name, string type)
         {
-            var det = new AbsorbanceDetector
+            return new AbsorbanceDetector
             {
                 InstrumentID = instrumentID,
                 DeviceID = deviceID,
@@ -196,7 +196,6 @@ namespace Velvivel.IC.Method.Instruments.Modules
                 IntensityLevel = 1f,
                 IntegrationDuration = 247f
             };
-            return det;
         }
 
         /// <summary>

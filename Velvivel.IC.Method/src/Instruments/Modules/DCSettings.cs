@@ -35,7 +35,7 @@ namespace Velvivel.IC.Method.Instruments.Modules
         /// </summary>
         public static Dictionary<string, int> GetRangeSelection()
         {
-            var measuringRangeSelection = new Dictionary<string, int>
+            return new Dictionary<string, int>
             {
                 { "auto", 1 },
                 { "2 nA", 2 },
@@ -46,8 +46,6 @@ namespace Velvivel.IC.Method.Instruments.Modules
                 { "200 µA", 7 },
                 { "2 mA", 8 }
             };
-
-            return measuringRangeSelection;
         }
 
         /// <summary>
@@ -55,14 +53,12 @@ namespace Velvivel.IC.Method.Instruments.Modules
         /// </summary>
         public static DCSettings CreateNew()
         {
-            var set = new DCSettings
+            return new DCSettings
             {
                 Potential = 0,
                 Range = 1,
                 Damping = false
             };
-
-            return set;
         }
 
         #endregion

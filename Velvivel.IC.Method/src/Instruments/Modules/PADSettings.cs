@@ -30,7 +30,7 @@ namespace Velvivel.IC.Method.Instruments.Modules
         /// </summary>
         public static Dictionary<string, int> GetRangeSelection()
         {
-            var rangeSelection = new Dictionary<string, int>
+            return new Dictionary<string, int>
             {
                 { "200 nA", 1 },
                 { "2 µA", 2 },
@@ -38,8 +38,6 @@ namespace Velvivel.IC.Method.Instruments.Modules
                 { "200 µA", 4 },
                 { "2 mA", 5 }
             };
-
-            return rangeSelection;
         }
 
         /// <summary>
@@ -65,7 +63,7 @@ namespace Velvivel.IC.Method.Instruments.Modules
         /// </summary>
         public static PADSettings CreateNew()
         {
-            PADSettings pad = new PADSettings
+            return new PADSettings
             {
                 Range = 4,
                 Duration = 100,
@@ -76,8 +74,6 @@ namespace Velvivel.IC.Method.Instruments.Modules
                     new PADProfileLine { Duration = 200, Potential = -0.1f }
                 }
             };
-
-            return pad;
         }
 
         #endregion

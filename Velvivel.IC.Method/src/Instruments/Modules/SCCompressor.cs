@@ -123,7 +123,7 @@ namespace Velvivel.IC.Method.Instruments.Modules
 												string type)
 		{
 			// A new compressor is active but switched off.
-			SCCompressor result = new SCCompressor
+			return new SCCompressor
 			{
 				Active = true,
 				InstrumentID = instrumentID,
@@ -134,8 +134,6 @@ namespace Velvivel.IC.Method.Instruments.Modules
 				Name = name,
 				On = false
 			};
-
-			return result;
 		}
 
 		public void ToEmpowerXml(XmlElement parent)

@@ -159,7 +159,7 @@ namespace Velvivel.IC.Method.Instruments.Modules
 		{
 			// The default set point of 20 lies inside the valid range of 4–22. Temperature is left
 			// at 0.
-			SCCooling result = new SCCooling
+			return new SCCooling
 			{
 				Active = true,
 				InstrumentID = instrumentID,
@@ -171,8 +171,6 @@ namespace Velvivel.IC.Method.Instruments.Modules
 				TemperatureSetPoint = 20,
 				On = false,
 			};
-
-			return result;
 		}
 
 		public void ToEmpowerXml(XmlElement parent)

@@ -152,7 +152,7 @@ namespace Velvivel.IC.Method.Instruments.Modules
 		{
 			// The stirrer starts active but switched off, with rate 3, which lies inside the valid
 			// range.
-			SPTowerStirrer result = new SPTowerStirrer
+			return new SPTowerStirrer
 			{
 				InstrumentID = instrumentID,
 				DeviceID = deviceID,
@@ -164,8 +164,6 @@ namespace Velvivel.IC.Method.Instruments.Modules
 				On = false,
 				Rate = 3
 			};
-
-			return result;
 		}
 
 		public void ToEmpowerXml(XmlElement parent)

@@ -119,7 +119,7 @@ namespace Velvivel.IC.Method.Instruments.Modules
 												string type)
 		{
 			// A new lamp is active but switched off.
-			VISLamp result = new VISLamp
+			return new VISLamp
 			{
 				Active = true,
 				InstrumentID = instrumentID,
@@ -130,8 +130,6 @@ namespace Velvivel.IC.Method.Instruments.Modules
 				Name = name,
 				On = false
 			};
-
-			return result;
 		}
 
 		public void ToEmpowerXml(XmlElement parent)

@@ -43,7 +43,7 @@ namespace Velvivel.IC.Method.TimeProgram.TimeProgramData.Dosino
         /// </summary>
         public static DosinoDosingData CreateNew(Configuration.Dictionary.Configuration.Instruments config, string serial)
         {
-            var data = new DosinoDosingData
+            return new DosinoDosingData
             {
                 Port = 1,
                 DosingRate = 1,
@@ -52,8 +52,6 @@ namespace Velvivel.IC.Method.TimeProgram.TimeProgramData.Dosino
                 VolumeSelection = 1,
                 CylinderVolume = GetDosinoCylinderVolume(config, serial)
             };
-
-            return data;
         }
         /// <summary>
         /// Starts from the defaults and overwrites only the parameters that are present and parse,

@@ -328,7 +328,7 @@ namespace Velvivel.IC.Method.TimeProgram.TimeProgramData.Dosino
             var dosino = GetGradientDosino(serialNumber);
             // MaxTime is set first; GradientDosino is set last, after the other properties, so its
             // cylinder volume sets MaxRate only once the defaults are in place.
-            var data = new DosinoGradientTimeTableData
+            return new DosinoGradientTimeTableData
             {
                 MaxTime = maxTime,
                 Time = 0f,
@@ -338,7 +338,6 @@ namespace Velvivel.IC.Method.TimeProgram.TimeProgramData.Dosino
                 TandemFillingRate = 1f,
                 GradientDosino = dosino
             };
-            return data;
         }
 
         /// <summary>

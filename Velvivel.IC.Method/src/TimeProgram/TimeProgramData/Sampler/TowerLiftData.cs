@@ -90,13 +90,11 @@ namespace Velvivel.IC.Method.TimeProgram.TimeProgramData.Sampler {
 
         public static TowerLiftData CreateNew() {
             // Defaults pick selection 0 (Work Position) and the highest allowed rate of 25.
-            var newItem = new TowerLiftData {
+            return new TowerLiftData {
                 LiftPositionSelection = 0,
                 LiftPosition = 0,
                 LiftRate = 25
             };
-
-            return newItem;
         }
 
         public static TowerLiftData CreateNew(TimeProgramEntry entry) {
