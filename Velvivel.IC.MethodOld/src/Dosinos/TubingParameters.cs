@@ -48,8 +48,8 @@ namespace Velvivel.IC.MethodOld.Dosinos
             }
             
             var dividedBy = ((float)Math.Pow(2, 2)*(float)Math.PI*10f);
-            var retVal = (CylinderVolume * 1000 * 4)/dividedBy;
-            return RoundDown(retVal, 1);
+            var maxLength = (CylinderVolume * 1000 * 4)/dividedBy;
+            return RoundDown(maxLength, 1);
         }
 
         /// <summary>
