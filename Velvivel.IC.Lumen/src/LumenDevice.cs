@@ -112,10 +112,10 @@ namespace Velvivel.IC.Lumen
                 try
                 {
                     registryKey = Registry.CurrentUser.OpenSubKey(VelvivelRegistryKeyString);
-                    var tmp = registryKey?.GetValue("DataPipeBufferSize");
-                    if (tmp != null)
+                    var registryValue = registryKey?.GetValue("DataPipeBufferSize");
+                    if (registryValue != null)
                     {
-                        value = (int)tmp;
+                        value = (int)registryValue;
                     }
                 }
                 finally
@@ -166,10 +166,10 @@ namespace Velvivel.IC.Lumen
                 try
                 {
                     registryKey = Registry.CurrentUser.OpenSubKey(VelvivelRegistryKeyString);
-                    var tmp = registryKey?.GetValue("DataPipeNumberOfBuffers");
-                    if (tmp != null)
+                    var registryValue = registryKey?.GetValue("DataPipeNumberOfBuffers");
+                    if (registryValue != null)
                     {
-                        value = (int)tmp;
+                        value = (int)registryValue;
                     }
                 }
                 finally

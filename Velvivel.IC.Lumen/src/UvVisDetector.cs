@@ -713,11 +713,11 @@ namespace Velvivel.IC.Lumen
                         {
                             var response = this.lumenDevice.WriteDataSync(ReadFunctions.Datarate.ToString());
                             response = response.Replace("\r", "").Replace("\n", "").Replace("\"", "");
-                            float temp;
-                            float.TryParse(response, Style, CultureInfo.InvariantCulture, out temp);
+                            float parsedRate;
+                            float.TryParse(response, Style, CultureInfo.InvariantCulture, out parsedRate);
                             // The reply is parsed as float and truncated toward zero: "2.7" gives
                             // 2. A failed parse gives 0.
-                            value = (int)temp;
+                            value = (int)parsedRate;
                         }
                         finally
                         {
@@ -747,8 +747,8 @@ namespace Velvivel.IC.Lumen
                         try
                         {
                             // Milliseconds become seconds: 500 is sent as 0.5 and 1500 as 1.5.
-                            var temp = (float)value / 1000;
-                            this.lumenDevice.WriteDataSync(ReadWriteFunctions.OutputDataRate.ToString(Convert.ToDouble(temp)));
+                            var seconds = (float)value / 1000;
+                            this.lumenDevice.WriteDataSync(ReadWriteFunctions.OutputDataRate.ToString(Convert.ToDouble(seconds)));
                         }
                         finally
                         {
