@@ -95,14 +95,14 @@ namespace Velvivel.IC.Configuration.Utilities
                 if (!config.Contains("="))
                     continue;
 
-                var c = Misc.ReplaceInvalidChar(config);
+                var line = Misc.ReplaceInvalidChar(config);
                 // The PosTab renames run before the prefix strip so these keys reach the
                 // PosTabBase properties rather than the PosTab members of the same name.
-                c = c.Replace("Setup.Rack.PosTab.RotAngle", "Setup.Rack.PosTabBase.RotAngle");
-                c = c.Replace("Setup.Rack.PosTab.Num", "Setup.Rack.PosTabBase.Num");
+                line = line.Replace("Setup.Rack.PosTab.RotAngle", "Setup.Rack.PosTabBase.RotAngle");
+                line = line.Replace("Setup.Rack.PosTab.Num", "Setup.Rack.PosTabBase.Num");
                 // Each line has the shape "1.Changer.<path>=<value>"; the prefix is dropped, so
                 // "1.Changer.Setup.Rack.Num=3" gives the pair ["Setup.Rack.Num", "3"].
-                var configPair = c.Replace("1.Changer.", String.Empty).Split('=');
+                var configPair = line.Replace("1.Changer.", String.Empty).Split('=');
                 // Split always returns at least one element, so this test never skips; a line with
                 // only "=" still reaches SetPropertyValue with an empty name, which is ignored
                 // there.
@@ -126,21 +126,21 @@ namespace Velvivel.IC.Configuration.Utilities
                 if (!config.Contains("="))
                     continue;
 
-                var c = Misc.ReplaceInvalidChar(config);
+                var line = Misc.ReplaceInvalidChar(config);
                 // The Diff1, Diff2 and TimeIncrMin renames must run before the general
                 // "Pump.Gradient." rename, or that rename would turn them into
                 // "PumpBase.Gradient.Diff1" and they would miss GradientBase.
-                c = c.Replace("Pump.Gradient.Diff1", "PumpBase.GradientBase.Diff1");
-                c = c.Replace("Pump.Gradient.Diff2", "PumpBase.GradientBase.Diff2");
-                c = c.Replace("Pump.Gradient.TimeIncrMin", "PumpBase.GradientBase.TimeIncrMin");
-                c = c.Replace("Pump.Gradient.", "PumpBase.Gradient.");
-                c = c.Replace("PCRReactorPlate.Bytes", "PCRReactorPlateBase.Bytes");
-                c = c.Replace("PCRReactorPlate.Plate.", "PCRReactorPlateBase.Plate.");
-                c = c.Replace("PCRReactorPlate.Info.", "PCRReactorPlateBase.Info.");
-                c = c.Replace("PCRReactorPlate.ChipApplication.", "PCRReactorPlateBase.ChipApplication.");
-                c = c.Replace("ColumnId.Bytes", "ColumnIdBase.Bytes");
-                c = c.Replace("Detector.Version", "DetectorBase.Version");
-                var configPair = c.Replace("1.IC.", String.Empty).Split('=');
+                line = line.Replace("Pump.Gradient.Diff1", "PumpBase.GradientBase.Diff1");
+                line = line.Replace("Pump.Gradient.Diff2", "PumpBase.GradientBase.Diff2");
+                line = line.Replace("Pump.Gradient.TimeIncrMin", "PumpBase.GradientBase.TimeIncrMin");
+                line = line.Replace("Pump.Gradient.", "PumpBase.Gradient.");
+                line = line.Replace("PCRReactorPlate.Bytes", "PCRReactorPlateBase.Bytes");
+                line = line.Replace("PCRReactorPlate.Plate.", "PCRReactorPlateBase.Plate.");
+                line = line.Replace("PCRReactorPlate.Info.", "PCRReactorPlateBase.Info.");
+                line = line.Replace("PCRReactorPlate.ChipApplication.", "PCRReactorPlateBase.ChipApplication.");
+                line = line.Replace("ColumnId.Bytes", "ColumnIdBase.Bytes");
+                line = line.Replace("Detector.Version", "DetectorBase.Version");
+                var configPair = line.Replace("1.IC.", String.Empty).Split('=');
                 if (configPair.Length == 0)
                     continue;
 
@@ -412,10 +412,10 @@ namespace Velvivel.IC.Configuration.Utilities
                 if (!config.Contains("="))
                     continue;
 
-                var c = Misc.ReplaceInvalidChar(config);
-                c = c.Replace("RemBox.Pol", "RemBoxBase.Pol");
-                c = c.Replace("RemBox.PolledInput", "RemBoxBase.PolledInputs");
-                var configPair = c.Replace("0.SYS.", String.Empty).Split('=');
+                var line = Misc.ReplaceInvalidChar(config);
+                line = line.Replace("RemBox.Pol", "RemBoxBase.Pol");
+                line = line.Replace("RemBox.PolledInput", "RemBoxBase.PolledInputs");
+                var configPair = line.Replace("0.SYS.", String.Empty).Split('=');
                 if (configPair.Length == 0)
                     continue;
 
@@ -447,10 +447,10 @@ namespace Velvivel.IC.Configuration.Utilities
             // must be of type string or object for SetValue to succeed.
             if (depth == 1)
             {
-                var p = obj.GetType().GetProperty(propertyName);
-                if (p != null)
+                var directProperty = obj.GetType().GetProperty(propertyName);
+                if (directProperty != null)
                 {
-                    p.SetValue(obj, value, null);
+                    directProperty.SetValue(obj, value, null);
                     found = true;
                     return;
                 }
