@@ -223,12 +223,9 @@ namespace Velvivel.IC.Lumen.Functions
         /// </summary>
         public static double getWaveLengthFromIndex(ISpectrum spectrum, int waveLengthIndex)
         {
-            double res;
             double wavelengthInterval = calculateWaveLengthInterval(spectrum);
 
-            res = spectrum.FirstWavelength + (waveLengthIndex * wavelengthInterval);
-
-            return res;
+            return spectrum.FirstWavelength + (waveLengthIndex * wavelengthInterval);
         }
 
         /// <summary>
@@ -237,10 +234,8 @@ namespace Velvivel.IC.Lumen.Functions
         /// </summary>
         public static double calculateWaveLengthInterval(ISpectrum spectrum)
         {
-            double res = calculateWaveLengthInterval(spectrum.FirstWavelength,
+            return calculateWaveLengthInterval(spectrum.FirstWavelength,
                 spectrum.LastWavelength, spectrum.RawValues.Count);
-
-            return res;
         }
 
         public static double calculateWaveLengthInterval(int firstWavelength, int lastWavelength, int count)
