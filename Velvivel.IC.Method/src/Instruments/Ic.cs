@@ -61,10 +61,9 @@ namespace Velvivel.IC.Method.Instruments
         /// </summary>
         public static bool Supported(SystemConfiguration config)
         {
-            var supported = SupportedInstrumentType.Any(
+            return SupportedInstrumentType.Any(
                 type => config.InstrumentList.Instruments.Any(
                     instrument => instrument.Type == type));
-            return supported;
         }
 
         /// <summary>
