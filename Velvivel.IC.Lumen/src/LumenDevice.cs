@@ -948,7 +948,7 @@ namespace Velvivel.IC.Lumen
 
         private bool StartWriting(int bufferSize)
         {
-            var successfull = false;
+            var successful = false;
             int error = 0;
             // If usbIOWritePipe is null, the call is skipped and error stays 0, so this still
             // reports success and sets the flag.
@@ -958,7 +958,7 @@ namespace Velvivel.IC.Lumen
                 if (error == Success)
                 {
                     this.startWritingWasCalled.Set();
-                    successfull = true;
+                    successful = true;
                 }
                 else
                 {
@@ -967,10 +967,10 @@ namespace Velvivel.IC.Lumen
             }
             else
             {
-                successfull = true;
+                successful = true;
             }
 
-            return successfull;
+            return successful;
         }
 
         private void OnDataPipeReadComplete(object sender)

@@ -178,9 +178,9 @@ namespace Velvivel.IC.Lumen.Utility
 
 			// Values smaller than one unit in the last shown decimal switch to exponent form.
 			// Example: with 2 decimals, 0.004 becomes "4E-3" instead of "0.00".
-			bool useSientificFormat = System.Math.Abs(val) < System.Math.Pow(10, numDecimals * -1);
+			bool useScientificFormat = System.Math.Abs(val) < System.Math.Pow(10, numDecimals * -1);
 			// A maxLength of -1 forces exponent form for every nonzero value.
-			if (maxLength == -1 || asString.Length > maxLength || useSientificFormat)
+			if (maxLength == -1 || asString.Length > maxLength || useScientificFormat)
 			{
 				// Zero keeps the fixed format, because exponent form gives no useful digits for
 				// it.
@@ -617,11 +617,11 @@ namespace Velvivel.IC.Lumen.Utility
 		 * @param sign      defines the max. digits
 		 * @param nks       max. decimals to be shown
 		 * @param round     decide whether round or cut.
-         * @param dotSeperator decide whether to use a '.' or sys sep
+         * @param dotSeparator decide whether to use a '.' or sys sep
 		 * @return formatted value by sign and nks
 		 */
 
-		public static string formatSignificant(double val, int sign, int nks, bool round, bool dotSeperator)
+		public static string formatSignificant(double val, int sign, int nks, bool round, bool dotSeparator)
 		{
 			if (double.IsInfinity(val) || double.IsNaN(val))
 			{
@@ -659,7 +659,7 @@ namespace Velvivel.IC.Lumen.Utility
 						return asString.Substring(0, maxLength);
 					}
 				}
-			    if (dotSeperator)
+			    if (dotSeparator)
 			    {
 			        asString = sysSepToDotSep(asString);
 			    }

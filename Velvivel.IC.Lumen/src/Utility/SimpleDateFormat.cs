@@ -7,18 +7,18 @@ namespace Velvivel.IC.Lumen.Utility
     /// </summary>
     class SimpleDateFormat
     {
-        private string patern;
+        private string pattern;
 
-        public void applyPattern(string patern)
+        public void applyPattern(string pattern)
         {
-            this.patern = patern;
+            this.pattern = pattern;
         }
 
         public string format(DateTime date)
         {
             // The pattern is used as a .NET composite format string, for example "{0:yyyy-MM-dd}",
             // not as a date pattern on its own.
-            return string.Format(this.patern, date);
+            return string.Format(this.pattern, date);
         }
 
         public DateTime parse(string importDateString)
