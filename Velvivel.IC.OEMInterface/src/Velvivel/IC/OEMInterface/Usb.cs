@@ -245,23 +245,23 @@ namespace Velvivel.IC.OEMInterface.SourceFiles
 
             // one can have percentage signs in the response!! First remove args if any we are only intereseted in error responses 
 
-            var indexOfArgSeperator = response.IndexOf('=');
-            if (indexOfArgSeperator >= 0)
+            var indexOfArgSeparator = response.IndexOf('=');
+            if (indexOfArgSeparator >= 0)
             {
                 // Everything up to and including the first '=' is dropped; for example "X=12\r\n0"
                 // becomes "12\r\n0".
-                responseCopy = responseCopy.Substring(0, 0) + responseCopy.Substring(indexOfArgSeperator + 1);
+                responseCopy = responseCopy.Substring(0, 0) + responseCopy.Substring(indexOfArgSeparator + 1);
                 
                 // separate...
-                var indexOfResponseSeperator = responseCopy.IndexOf("\r\n", 0, StringComparison.Ordinal);
-                if (indexOfResponseSeperator >= 0)
+                var indexOfResponseSeparator = responseCopy.IndexOf("\r\n", 0, StringComparison.Ordinal);
+                if (indexOfResponseSeparator >= 0)
                 {
-                    response = responseCopy.Substring(0, indexOfResponseSeperator);
+                    response = responseCopy.Substring(0, indexOfResponseSeparator);
 
                     int iResponse;
                     // The parsed text starts at the line break, so in the example above the text
                     // "\r\n0" is parsed and gives 0, with response set to "12".
-                    var success = int.TryParse(responseCopy.Substring(indexOfResponseSeperator), out iResponse);
+                    var success = int.TryParse(responseCopy.Substring(indexOfResponseSeparator), out iResponse);
                     if (success)
                     {
                         return iResponse;
