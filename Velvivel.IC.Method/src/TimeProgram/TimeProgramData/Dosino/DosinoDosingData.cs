@@ -129,9 +129,9 @@ namespace Velvivel.IC.Method.TimeProgram.TimeProgramData.Dosino
             if (fillRate != null)
                 fillRate.Value = FillingRate.ToString("F2", CultureInfo.InvariantCulture);
 
-            var volmeSelection = entry.Parameters.SingleOrDefault(p => p.Name.Equals("VolumeSelection"));
-            if (volmeSelection != null)
-                volmeSelection.Value = VolumeSelection.ToString(CultureInfo.InvariantCulture);
+            var volumeSelection = entry.Parameters.SingleOrDefault(p => p.Name.Equals("VolumeSelection"));
+            if (volumeSelection != null)
+                volumeSelection.Value = VolumeSelection.ToString(CultureInfo.InvariantCulture);
         }
        
         #endregion
@@ -160,10 +160,10 @@ namespace Velvivel.IC.Method.TimeProgram.TimeProgramData.Dosino
             }
 
             var dosingRate = "";
-            var dosRatEntry = entry.Parameters.SingleOrDefault(p => p.Name.Equals("DosingRate"));
-            if (dosRatEntry != null)
+            var dosRateEntry = entry.Parameters.SingleOrDefault(p => p.Name.Equals("DosingRate"));
+            if (dosRateEntry != null)
             {
-                dosingRate = dosRatEntry.Value;
+                dosingRate = dosRateEntry.Value;
             }
 
             var fillingRate = "";
