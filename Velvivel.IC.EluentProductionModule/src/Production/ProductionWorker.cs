@@ -576,7 +576,7 @@ namespace Velvivel.IC.EluentProductionModule.Production
             }
         }
 
-        private static BitArray GetBytes(string value)
+        private static BitArray GetBits(string value)
         {
             int returnValue;
 
@@ -657,7 +657,7 @@ namespace Velvivel.IC.EluentProductionModule.Production
 
             try
             {
-                var inputbyteArray = GetBytes(value);
+                var inputBits = GetBits(value);
 
                 // A sensor with Index n reads bit n + 3 of the input word; the loop returns as
                 // soon as that bit falls in the INPUT1..INPUT4 range. If n + 3 is outside that
@@ -671,7 +671,7 @@ namespace Velvivel.IC.EluentProductionModule.Production
                         case EluentLevelSensorWorker.InputPort.INPUT1:
                         case EluentLevelSensorWorker.InputPort.INPUT2:
                             // On INPUT1 and INPUT2 a set bit reads as 1.
-                            state = inputbyteArray[i] ? 1 : 0;
+                            state = inputBits[i] ? 1 : 0;
 
                             if (index == i - 3)
                                 return state;
@@ -681,7 +681,7 @@ namespace Velvivel.IC.EluentProductionModule.Production
                             // INPUT3 and INPUT4 are read inverted, so a set bit reads as 0.
                             // SetInputSignals uses the same polarity, so polled and pushed states
                             // agree.
-                            state = inputbyteArray[i] ? 0 : 1;
+                            state = inputBits[i] ? 0 : 1;
 
                             if (index == i - 3)
                                 return state;
@@ -827,7 +827,7 @@ namespace Velvivel.IC.EluentProductionModule.Production
         {
             try
             {
-                var inputbyteArray = GetBytes(value);
+                var inputBits = GetBits(value);
 
                 for (var i = (int)EluentLevelSensorWorker.InputPort.INPUT1; i <= (int)EluentLevelSensorWorker.InputPort.INPUT4; ++i)
                 {
@@ -837,12 +837,12 @@ namespace Velvivel.IC.EluentProductionModule.Production
                     {
                         case EluentLevelSensorWorker.InputPort.INPUT1:
                         case EluentLevelSensorWorker.InputPort.INPUT2:
-                            state = inputbyteArray[i] ? 1 : 0;
+                            state = inputBits[i] ? 1 : 0;
                             UpdateLevelSensorState(i,state);
                             break;
                         case EluentLevelSensorWorker.InputPort.INPUT3:
                         case EluentLevelSensorWorker.InputPort.INPUT4:
-                            state = inputbyteArray[i] ? 0 : 1;
+                            state = inputBits[i] ? 0 : 1;
                             UpdateLevelSensorState(i, state);
                             break;
                     }
