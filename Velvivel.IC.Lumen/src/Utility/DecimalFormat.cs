@@ -6,21 +6,21 @@ namespace Velvivel.IC.Lumen.Utility
     /// </summary>
     internal class DecimalFormat
     {
-        private string patern;
+        private string pattern;
         private char decimalSep;
 
-        public void applyPattern(string patern)
+        public void applyPattern(string pattern)
         {
-            this.patern = patern;
+            this.pattern = pattern;
         }
 
         public string format(double value)
         {
             if (decimalSep == '\0')
-                return value.ToString(patern);
+                return value.ToString(pattern);
             var nfi = (System.Globalization.NumberFormatInfo)System.Globalization.NumberFormatInfo.CurrentInfo.Clone();
             nfi.NumberDecimalSeparator = decimalSep.ToString();
-            return value.ToString(patern, nfi);
+            return value.ToString(pattern, nfi);
         }
 
         public void setDecimalFormatSymbols(char decimalSep)
