@@ -510,35 +510,35 @@ namespace Velvivel.IC.RCNet.Lumen
         /// </summary>
         private bool IsChannelsValid()
         {
-            bool flag = true;
+            bool channelsValid = true;
             this.dataGridViewChannels.EndEdit();
             if (this.dataGridViewChannels.DataSource is BindingList<ChannelDataObject> dataSource)
             {
-                foreach (ChannelDataObject method in dataSource)
+                foreach (ChannelDataObject channel in dataSource)
                 {
-                    if (method.Error != string.Empty)
+                    if (channel.Error != string.Empty)
                     {
-                        flag = false;
+                        channelsValid = false;
                         break;
                     }
-                    if (method["ChannelNumber"] != string.Empty)
+                    if (channel["ChannelNumber"] != string.Empty)
                     {
-                        flag = false;
+                        channelsValid = false;
                         break;
                     }
-                    if (method["Wavelength"] != string.Empty)
+                    if (channel["Wavelength"] != string.Empty)
                     {
-                        flag = false;
+                        channelsValid = false;
                         break;
                     }
-                    if (method["Bandwidth"] != string.Empty)
+                    if (channel["Bandwidth"] != string.Empty)
                     {
-                        flag = false;
+                        channelsValid = false;
                         break;
                     }
                 }
             }
-            return flag;
+            return channelsValid;
         }
 
         /// <summary>
@@ -552,9 +552,9 @@ namespace Velvivel.IC.RCNet.Lumen
           DataGridViewBindingCompleteEventArgs e)
         {
             Debug.Log(1, string.Format("EventArgs.ListChangedType={0}", (object) e.ListChangedType));
-            int num = 0;
+            int channelCount = 0;
             if (this.dataGridViewChannels.DataSource is BindingList<ChannelDataObject> dataSource)
-                num = dataSource.Count;
+                channelCount = dataSource.Count;
             switch (e.ListChangedType)
             {
                 case ListChangedType.Reset:
@@ -566,7 +566,7 @@ namespace Velvivel.IC.RCNet.Lumen
                     {
                         ControlName = sender.ToString(),
                         PropertyName = "Channels",
-                        PropertyValue = num.ToString(),
+                        PropertyValue = channelCount.ToString(),
                         CheckState = CheckState.Unchecked
                     });
                     this.ChannelsIsDirty = true;
@@ -578,7 +578,7 @@ namespace Velvivel.IC.RCNet.Lumen
                     {
                         ControlName = sender.ToString(),
                         PropertyName = "Channels",
-                        PropertyValue = num.ToString(),
+                        PropertyValue = channelCount.ToString(),
                         CheckState = CheckState.Unchecked
                     });
                     this.ChannelsIsDirty = true;
@@ -657,14 +657,14 @@ namespace Velvivel.IC.RCNet.Lumen
             try
             {
                 this.methodDataObject.RecordingTime = 0.0;
-                double result1;
-                if (double.TryParse(Misc.ReplaceDecimalPoint(this.textBoxRecordingTime.Text), out result1))
-                    this.methodDataObject.RecordingTime = result1;
+                double recordingTime;
+                if (double.TryParse(Misc.ReplaceDecimalPoint(this.textBoxRecordingTime.Text), out recordingTime))
+                    this.methodDataObject.RecordingTime = recordingTime;
                 this.methodDataObject.PostTime = 0.0;
-                double result2;
-                if (!double.TryParse(Misc.ReplaceDecimalPoint(this.textBoxPostTime.Text), out result2))
+                double postTime;
+                if (!double.TryParse(Misc.ReplaceDecimalPoint(this.textBoxPostTime.Text), out postTime))
                     return;
-                this.methodDataObject.PostTime = result2;
+                this.methodDataObject.PostTime = postTime;
             }
             catch (Exception ex)
             {
@@ -884,24 +884,24 @@ namespace Velvivel.IC.RCNet.Lumen
         /// </summary>
         private bool ValidateValue(Control control, string text)
         {
-            bool flag = false;
+            bool isValid = false;
             ErrorProvider ep = (ErrorProvider) null;
             switch (control.Name)
             {
                 case "textBoxRecordingTime":
-                    flag = this.methodDataObject.ValidateValue(control, "RecordingTime", text, BaseDataObject.TypeValue.Float, out ep);
+                    isValid = this.methodDataObject.ValidateValue(control, "RecordingTime", text, BaseDataObject.TypeValue.Float, out ep);
                     break;
                 case "textBoxPostTime":
-                    flag = this.methodDataObject.ValidateValue(control, "PostTime", text, BaseDataObject.TypeValue.Float, out ep);
+                    isValid = this.methodDataObject.ValidateValue(control, "PostTime", text, BaseDataObject.TypeValue.Float, out ep);
                     break;
                 default:
-                    flag = true;
+                    isValid = true;
                     break;
             }
-            if (!flag && ep != null)
+            if (!isValid && ep != null)
                 this.AddCustomControl(control, ep);
-            Debug.Log(1, string.Format("result={0}", (object) flag));
-            return flag;
+            Debug.Log(1, string.Format("result={0}", (object) isValid));
+            return isValid;
         }
 
         /// <summary>
@@ -979,11 +979,11 @@ namespace Velvivel.IC.RCNet.Lumen
                         index -= count;
                         foreach (InstrumentExtensionModule extensionModule in this.configDataObject.Instrument.ExtensionModules)
                         {
-                            List<InstrumentsInstrumentModulesModule> module1 = InstrumentConfigurationsHelper.GetInstrumentByFirmwareReplyType(extensionModule.FirmwareReplyType).Modules.Module;
-                            if (module1.Any<InstrumentsInstrumentModulesModule>((Func<InstrumentsInstrumentModulesModule, bool>) (module => module.Name == moduleName && module.Index == index)))
+                            List<InstrumentsInstrumentModulesModule> modulesOfExtension = InstrumentConfigurationsHelper.GetInstrumentByFirmwareReplyType(extensionModule.FirmwareReplyType).Modules.Module;
+                            if (modulesOfExtension.Any<InstrumentsInstrumentModulesModule>((Func<InstrumentsInstrumentModulesModule, bool>) (module => module.Name == moduleName && module.Index == index)))
                                 return true;
-                            int num = module1.FindAll((Predicate<InstrumentsInstrumentModulesModule>) (module => module.Name == moduleName)).Count;
-                            index -= num;
+                            int countInExtension = modulesOfExtension.FindAll((Predicate<InstrumentsInstrumentModulesModule>) (module => module.Name == moduleName)).Count;
+                            index -= countInExtension;
                         }
                         return false;
                     }
@@ -1013,7 +1013,7 @@ namespace Velvivel.IC.RCNet.Lumen
           out List<string> errorDescription,
           out bool timeProgramError)
         {
-            bool flag = true;
+            bool allConfigured = true;
             timeProgramError = false;
             errorDescription = new List<string>();
             if (this.methodDataObject.UVLamp.Active && !this.ModuleExists("UVLamp", 0))
@@ -1022,7 +1022,7 @@ namespace Velvivel.IC.RCNet.Lumen
                 IList<IList<string>> paramList2 = LogHelper.Instance.GetParamList((IList<string>) null, "", "", "", "", "", "", "", "", "");
                 string errorMessage = LogHelper.Instance.GetErrorMessage(LogExecutionType.Method, LogActionType.ResolveMethodUVLampDoesNotMatch, ExecutionState.failed, paramList1, paramList2);
                 errorDescription.Add(errorMessage);
-                flag = false;
+                allConfigured = false;
             }
             if (this.methodDataObject.VISLamp.Active && !this.ModuleExists("VISLamp", 0))
             {
@@ -1030,9 +1030,9 @@ namespace Velvivel.IC.RCNet.Lumen
                 IList<IList<string>> paramList2 = LogHelper.Instance.GetParamList((IList<string>) null, "", "", "", "", "", "", "", "", "");
                 string errorMessage = LogHelper.Instance.GetErrorMessage(LogExecutionType.Method, LogActionType.ResolveMethodVISLampDoesNotMatch, ExecutionState.failed, paramList1, paramList2);
                 errorDescription.Add(errorMessage);
-                flag = false;
+                allConfigured = false;
             }
-            return flag;
+            return allConfigured;
         }
 
         /// <summary>
@@ -1041,14 +1041,14 @@ namespace Velvivel.IC.RCNet.Lumen
         private bool ValidateModulesInMethod(out List<string> errorDescription)
         {
             errorDescription = new List<string>();
-            bool flag = true;
+            bool allActive = true;
             if (this.ModuleExists("UVLamp", 0) && !this.methodDataObject.UVLamp.Active)
             {
                 IList<IList<string>> paramList1 = LogHelper.Instance.GetParamList((IList<string>) null, "", "", "", "", "", "", "", this.configDataObject.DeviceName, "");
                 IList<IList<string>> paramList2 = LogHelper.Instance.GetParamList((IList<string>) null, "", "", "", "", "", "", "", "", "");
                 string errorMessage = LogHelper.Instance.GetErrorMessage(LogExecutionType.Method, LogActionType.ResolveMethodUVLampMissing, ExecutionState.failed, paramList1, paramList2);
                 errorDescription.Add(errorMessage);
-                flag = false;
+                allActive = false;
             }
             if (this.ModuleExists("VISLamp", 0) && !this.methodDataObject.VISLamp.Active)
             {
@@ -1056,9 +1056,9 @@ namespace Velvivel.IC.RCNet.Lumen
                 IList<IList<string>> paramList2 = LogHelper.Instance.GetParamList((IList<string>) null, "", "", "", "", "", "", "", "", "");
                 string errorMessage = LogHelper.Instance.GetErrorMessage(LogExecutionType.Method, LogActionType.ResolveMethodVISLampMissing, ExecutionState.failed, paramList1, paramList2);
                 errorDescription.Add(errorMessage);
-                flag = false;
+                allActive = false;
             }
-            return flag;
+            return allActive;
         }
 
         private void UpdateActiveState()
