@@ -19,7 +19,6 @@ namespace Velvivel.IC.RCNet.Lumen
     using Velvivel.IC.RCNet.TTEditor.UserControls.Method;
     using Velvivel.IC.RCNet.UserControls;
     using System;
-    using System.Collections;
     using System.Collections.Generic;
     using System.ComponentModel;
     using System.Drawing;
@@ -103,7 +102,7 @@ namespace Velvivel.IC.RCNet.Lumen
             {
                 if (this.channelsIsDirty == value)
                     return;
-                Debug.Log(1, string.Format("ChannelsIsDirty changing from {0} to {1}", (object) this.channelsIsDirty, (object) value));
+                Debug.Log(1, string.Format("ChannelsIsDirty changing from {0} to {1}", this.channelsIsDirty, value));
                 this.channelsIsDirty = value;
             }
         }
@@ -189,8 +188,8 @@ namespace Velvivel.IC.RCNet.Lumen
                     // one.
                     if (this.lastValidMethod != xmlMethodSettings)
                     {
-                        IList<IList<string>> paramList1 = LogHelper.Instance.GetParamList((IList<string>) null, "", "", "", "", "", "", "", "", "");
-                        IList<IList<string>> paramList2 = LogHelper.Instance.GetParamList((IList<string>) null, "", "", "", "", "", "", "", "", "");
+                        IList<IList<string>> paramList1 = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
+                        IList<IList<string>> paramList2 = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
                         string errorMessage = LogHelper.Instance.GetErrorMessage(LogExecutionType.Method, LogActionType.SaveMethod, ExecutionState.succeeded, paramList1, paramList2);
                         if (!string.IsNullOrEmpty(errorMessage))
                         {
@@ -312,7 +311,7 @@ namespace Velvivel.IC.RCNet.Lumen
                 this.suppressChangeEvent = true;
                 try
                 {
-                    this.comboBoxTimeProgramFunction.DataSource = (object) Enum.GetValues(typeof (TimeProgramEntry.TimeProgramFunction));
+                    this.comboBoxTimeProgramFunction.DataSource = Enum.GetValues(typeof (TimeProgramEntry.TimeProgramFunction));
                     this.comboBoxTimeProgramFunction.Name = Resource.MethodUI_SetMethodSettings_TimeProgramFunction;
                     this.comboBoxTimeProgramFunction.ValueType = typeof (TimeProgramEntry.TimeProgramFunction);
                     this.comboBoxTimeProgramFunction.DataPropertyName = "Function";
@@ -342,7 +341,7 @@ namespace Velvivel.IC.RCNet.Lumen
             if (this.InvokeRequired)
                 this.Invoke(new System.Action(this.ShowHelp));
             else
-                HelpProvider.ShowHelp((UserControl) this);
+                HelpProvider.ShowHelp(this);
         }
 
         /// <summary>
@@ -383,7 +382,7 @@ namespace Velvivel.IC.RCNet.Lumen
             foreach (CustomControl customControl in this.customControlsDictionary.Values)
                 customControl.ErrorProvider?.SetError(customControl.Control, "");
             this.customControlsDictionary.Clear();
-            this.customControlsDictionary = (Dictionary<string, CustomControl>) null;
+            this.customControlsDictionary = null;
         }
 
         /// <summary>
@@ -395,10 +394,10 @@ namespace Velvivel.IC.RCNet.Lumen
             Debug.Log(1, string.Empty);
             if (this.methodDataObject.VersionNumber != CurrentVersion)
             {
-                Debug.Log(1, string.Format("Method Version = {0}, Current Version = {1}", (object) this.methodDataObject.VersionNumber, (object) CurrentVersion));
+                Debug.Log(1, string.Format("Method Version = {0}, Current Version = {1}", this.methodDataObject.VersionNumber, CurrentVersion));
                 this.methodDataObject.VersionNumber = CurrentVersion;
-                IList<IList<string>> paramList1 = LogHelper.Instance.GetParamList((IList<string>) null, "", "", "", "", "", "", "", "", "");
-                IList<IList<string>> paramList2 = LogHelper.Instance.GetParamList((IList<string>) null, "", "", "", "", "", "", "", this.configDataObject.DeviceName, "");
+                IList<IList<string>> paramList1 = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
+                IList<IList<string>> paramList2 = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", this.configDataObject.DeviceName, "");
                 string errorMessage = LogHelper.Instance.GetErrorMessage(LogExecutionType.Method, LogActionType.MethodIsCreatedInOlderDriverVersion, ExecutionState.succeeded, paramList1, paramList2);
                 if (!string.IsNullOrEmpty(errorMessage))
                 {
@@ -442,15 +441,15 @@ namespace Velvivel.IC.RCNet.Lumen
         private void dataGridViewChannels_UserDeletedRow(object sender, DataGridViewRowEventArgs e)
         {
             this.CheckRowCount(false);
-            foreach (DataGridViewRow row in (IEnumerable) this.dataGridViewChannels.Rows)
-                row.HeaderCell.Value = (object) string.Format("{0}", (object) (row.Index + 1));
+            foreach (DataGridViewRow row in this.dataGridViewChannels.Rows)
+                row.HeaderCell.Value = string.Format("{0}", row.Index + 1);
         }
 
         private void dataGridViewChannels_UserAddedRow(object sender, DataGridViewRowEventArgs e)
         {
             this.CheckRowCount(true);
-            foreach (DataGridViewRow row in (IEnumerable) this.dataGridViewChannels.Rows)
-                row.HeaderCell.Value = (object) string.Format("{0}", (object) (row.Index + 1));
+            foreach (DataGridViewRow row in this.dataGridViewChannels.Rows)
+                row.HeaderCell.Value = string.Format("{0}", row.Index + 1);
         }
 
         /// <summary>
@@ -464,7 +463,7 @@ namespace Velvivel.IC.RCNet.Lumen
             this.dataGridViewChannels.Columns.Clear();
             // Only the three columns added below are shown, not every property of the bound items.
             this.dataGridViewChannels.AutoGenerateColumns = false;
-            this.dataGridViewChannels.Columns.Add((DataGridViewColumn) new DataGridViewTextBoxColumn()
+            this.dataGridViewChannels.Columns.Add(new DataGridViewTextBoxColumn()
             {
                 DataPropertyName = "ChannelNumber",
                 HeaderText = "Channel",
@@ -475,7 +474,7 @@ namespace Velvivel.IC.RCNet.Lumen
             });
             // The channel number is kept by OrderChannelList and never edited directly.
             this.dataGridViewChannels.Columns[0].Visible = false;
-            this.dataGridViewChannels.Columns.Add((DataGridViewColumn) new DataGridViewTextBoxColumn()
+            this.dataGridViewChannels.Columns.Add(new DataGridViewTextBoxColumn()
             {
                 DataPropertyName = "Wavelength",
                 HeaderText = "Wavelength [nm]",
@@ -484,7 +483,7 @@ namespace Velvivel.IC.RCNet.Lumen
                 },
                 Width = 120
             });
-            this.dataGridViewChannels.Columns.Add((DataGridViewColumn) new DataGridViewTextBoxColumn()
+            this.dataGridViewChannels.Columns.Add(new DataGridViewTextBoxColumn()
             {
                 DataPropertyName = "Bandwidth",
                 HeaderText = "Bandwidth [nm]",
@@ -495,7 +494,7 @@ namespace Velvivel.IC.RCNet.Lumen
             });
             // The grid edits the method's own channel list, so cell changes go straight into
             // methodDataObject.
-            this.dataGridViewChannels.DataSource = (object) this.methodDataObject.AbsorbanceDetector.Channels;
+            this.dataGridViewChannels.DataSource = this.methodDataObject.AbsorbanceDetector.Channels;
             this.dataGridViewChannels.DataBindingComplete += new DataGridViewBindingCompleteEventHandler(this.DataGridViewChannels_DataBindingComplete);
             this.OrderChannelList();
             this.CheckRowCount(false);
@@ -551,7 +550,7 @@ namespace Velvivel.IC.RCNet.Lumen
           object sender,
           DataGridViewBindingCompleteEventArgs e)
         {
-            Debug.Log(1, string.Format("EventArgs.ListChangedType={0}", (object) e.ListChangedType));
+            Debug.Log(1, string.Format("EventArgs.ListChangedType={0}", e.ListChangedType));
             int channelCount = 0;
             if (this.dataGridViewChannels.DataSource is BindingList<ChannelDataObject> dataSource)
                 channelCount = dataSource.Count;
@@ -570,7 +569,7 @@ namespace Velvivel.IC.RCNet.Lumen
                         CheckState = CheckState.Unchecked
                     });
                     this.ChannelsIsDirty = true;
-                    this.MethodChanged((object) this, (EventArgs) e);
+                    this.MethodChanged(this, e);
                     break;
                 case ListChangedType.ItemDeleted:
                     this.OrderChannelList();
@@ -582,7 +581,7 @@ namespace Velvivel.IC.RCNet.Lumen
                         CheckState = CheckState.Unchecked
                     });
                     this.ChannelsIsDirty = true;
-                    this.MethodChanged((object) this, (EventArgs) e);
+                    this.MethodChanged(this, e);
                     break;
                 case ListChangedType.ItemMoved:
                     this.OrderChannelList();
@@ -594,7 +593,7 @@ namespace Velvivel.IC.RCNet.Lumen
                         CheckState = CheckState.Unchecked
                     });
                     this.ChannelsIsDirty = true;
-                    this.MethodChanged((object) this, (EventArgs) e);
+                    this.MethodChanged(this, e);
                     break;
                 case ListChangedType.ItemChanged:
                     this.OrderChannelList();
@@ -606,7 +605,7 @@ namespace Velvivel.IC.RCNet.Lumen
                         CheckState = CheckState.Unchecked
                     });
                     this.ChannelsIsDirty = true;
-                    this.MethodChanged((object) this, (EventArgs) e);
+                    this.MethodChanged(this, e);
                     break;
                 case ListChangedType.PropertyDescriptorAdded:
                     this.OrderChannelList();
@@ -632,11 +631,11 @@ namespace Velvivel.IC.RCNet.Lumen
             this.dataGridViewChannels.DataBindingComplete -= new DataGridViewBindingCompleteEventHandler(this.DataGridViewChannels_DataBindingComplete);
             try
             {
-                foreach (DataGridViewRow row in (IEnumerable) this.dataGridViewChannels.Rows)
+                foreach (DataGridViewRow row in this.dataGridViewChannels.Rows)
                 {
                     if (row.DataBoundItem != null)
                     {
-                        row.HeaderCell.Value = (object) ($"{row.Index + 1}");
+                        row.HeaderCell.Value = $"{row.Index + 1}";
                         ((ChannelDataObject) row.DataBoundItem).ChannelNumber = row.Index + 1;
                     }
                 }
@@ -743,14 +742,14 @@ namespace Velvivel.IC.RCNet.Lumen
                     switch (((Control) sender))
                     {
                         case TextBox _:
-                            if (!this.ValidateValue((Control) (TextBox) sender, ((TextBox) sender).Text))
+                            if (!this.ValidateValue((TextBox) sender, ((TextBox) sender).Text))
                             {
                                 this.SetMethodValid(false);
                                 return;
                             }
                             break;
                         case UltraTextEditor _:
-                            if (!this.ValidateValue((Control) (UltraTextEditor) sender, ((Control) (UltraTextEditor) sender).Text))
+                            if (!this.ValidateValue((UltraTextEditor) sender, ((UltraTextEditor) sender).Text))
                             {
                                 this.SetMethodValid(false);
                                 return;
@@ -770,7 +769,7 @@ namespace Velvivel.IC.RCNet.Lumen
             }
             catch (Exception ex)
             {
-                Debug.LogError(1, string.Format("{0}", (object) ex));
+                Debug.LogError(1, string.Format("{0}", ex));
             }
         }
 
@@ -781,8 +780,8 @@ namespace Velvivel.IC.RCNet.Lumen
         private void SetBasicMethodSettings(MethodDataObject method)
         {
             Debug.Log(1, string.Empty);
-            this.textBoxRecordingTime.Text = method.RecordingTime.ToString((IFormatProvider) CultureInfo.CurrentCulture);
-            this.textBoxPostTime.Text = method.PostTime.ToString((IFormatProvider) CultureInfo.CurrentCulture);
+            this.textBoxRecordingTime.Text = method.RecordingTime.ToString(CultureInfo.CurrentCulture);
+            this.textBoxPostTime.Text = method.PostTime.ToString(CultureInfo.CurrentCulture);
             // Stamps the loaded method with this instrument's firmware type and device ID. This
             // needs the configuration, so SetConfigSettings must run before any method is loaded.
             // Without a matching static configuration, the configured firmware type is used.
@@ -814,7 +813,7 @@ namespace Velvivel.IC.RCNet.Lumen
 
         private void SetMethodValid(bool valid)
         {
-            Debug.Log(1, string.Format("valid={0}", (object) valid));
+            Debug.Log(1, string.Format("valid={0}", valid));
             this.isMethodValid = valid;
         }
 
@@ -858,7 +857,7 @@ namespace Velvivel.IC.RCNet.Lumen
             double result;
             if (!double.TryParse(Misc.ReplaceDecimalPoint(this.textBoxPostTime.Text), out result) || result <= maxValue && result >= minValue)
                 return true;
-            MessageBox.Show(string.Format(Resource.MethodUI_ValidateMethodSettings_PostTime, (object) minValue, (object) maxValue));
+            MessageBox.Show(string.Format(Resource.MethodUI_ValidateMethodSettings_PostTime, minValue, maxValue));
             return false;
         }
 
@@ -874,7 +873,7 @@ namespace Velvivel.IC.RCNet.Lumen
             double result;
             if (!double.TryParse(Misc.ReplaceDecimalPoint(this.textBoxRecordingTime.Text), out result) || result <= maxValue && result >= minValue)
                 return true;
-            MessageBox.Show(string.Format(Resource.MethodUI_ValidateMethodSettings_RecordingTime, (object) minValue, (object) maxValue));
+            MessageBox.Show(string.Format(Resource.MethodUI_ValidateMethodSettings_RecordingTime, minValue, maxValue));
             return false;
         }
 
@@ -885,7 +884,7 @@ namespace Velvivel.IC.RCNet.Lumen
         private bool ValidateValue(Control control, string text)
         {
             bool isValid = false;
-            ErrorProvider ep = (ErrorProvider) null;
+            ErrorProvider ep = null;
             switch (control.Name)
             {
                 case "textBoxRecordingTime":
@@ -900,7 +899,7 @@ namespace Velvivel.IC.RCNet.Lumen
             }
             if (!isValid && ep != null)
                 this.AddCustomControl(control, ep);
-            Debug.Log(1, string.Format("result={0}", (object) isValid));
+            Debug.Log(1, string.Format("result={0}", isValid));
             return isValid;
         }
 
@@ -919,8 +918,8 @@ namespace Velvivel.IC.RCNet.Lumen
             {
                 if (this.methodDataObject.DeviceID != this.configDataObject.DeviceID)
                 {
-                    IList<IList<string>> paramList1 = LogHelper.Instance.GetParamList((IList<string>) null, "", "", "", "", "", "", "", "", "");
-                    IList<IList<string>> paramList2 = LogHelper.Instance.GetParamList((IList<string>) null, "", "", "", "", "", "", "", "", "");
+                    IList<IList<string>> paramList1 = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
+                    IList<IList<string>> paramList2 = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
                     MessageBox.Show(LogHelper.Instance.GetErrorMessage(LogExecutionType.Method, LogActionType.ResolveMethodConfigurationDoesNotMatch, ExecutionState.failed, paramList1, paramList2), "Method resolve", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     return false;
                 }
@@ -932,8 +931,8 @@ namespace Velvivel.IC.RCNet.Lumen
             }
             else
             {
-                IList<IList<string>> paramList1 = LogHelper.Instance.GetParamList((IList<string>) null, "", "", "", "", "", "", "", "", "");
-                IList<IList<string>> paramList2 = LogHelper.Instance.GetParamList((IList<string>) null, "", "", "", "", "", "", "", "", "");
+                IList<IList<string>> paramList1 = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
+                IList<IList<string>> paramList2 = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
                 MessageBox.Show(LogHelper.Instance.GetErrorMessage(LogExecutionType.Method, LogActionType.ResolveMethodConfigurationDoesNotMatch, ExecutionState.failed, paramList1, paramList2), "Method resolve", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 return false;
             }
@@ -973,16 +972,16 @@ namespace Velvivel.IC.RCNet.Lumen
                         break;
                     return this.configDataObject.Instrument.VISLamp.Value;
                 default:
-                    int count = this.staticInstrumentConfiguration.Modules.Module.FindAll((Predicate<InstrumentsInstrumentModulesModule>) (module => module.Name == moduleName)).Count;
-                    if (!this.staticInstrumentConfiguration.Modules.Module.Any<InstrumentsInstrumentModulesModule>((Func<InstrumentsInstrumentModulesModule, bool>) (module => module.Name == moduleName && module.Index == index)))
+                    int count = this.staticInstrumentConfiguration.Modules.Module.FindAll(module => module.Name == moduleName).Count;
+                    if (!this.staticInstrumentConfiguration.Modules.Module.Any<InstrumentsInstrumentModulesModule>(module => module.Name == moduleName && module.Index == index))
                     {
                         index -= count;
                         foreach (InstrumentExtensionModule extensionModule in this.configDataObject.Instrument.ExtensionModules)
                         {
                             List<InstrumentsInstrumentModulesModule> modulesOfExtension = InstrumentConfigurationsHelper.GetInstrumentByFirmwareReplyType(extensionModule.FirmwareReplyType).Modules.Module;
-                            if (modulesOfExtension.Any<InstrumentsInstrumentModulesModule>((Func<InstrumentsInstrumentModulesModule, bool>) (module => module.Name == moduleName && module.Index == index)))
+                            if (modulesOfExtension.Any<InstrumentsInstrumentModulesModule>(module => module.Name == moduleName && module.Index == index))
                                 return true;
-                            int countInExtension = modulesOfExtension.FindAll((Predicate<InstrumentsInstrumentModulesModule>) (module => module.Name == moduleName)).Count;
+                            int countInExtension = modulesOfExtension.FindAll(module => module.Name == moduleName).Count;
                             index -= countInExtension;
                         }
                         return false;
@@ -1018,16 +1017,16 @@ namespace Velvivel.IC.RCNet.Lumen
             errorDescription = new List<string>();
             if (this.methodDataObject.UVLamp.Active && !this.ModuleExists("UVLamp", 0))
             {
-                IList<IList<string>> paramList1 = LogHelper.Instance.GetParamList((IList<string>) null, "", "", "", "", "", "", "", this.configDataObject.DeviceName, "");
-                IList<IList<string>> paramList2 = LogHelper.Instance.GetParamList((IList<string>) null, "", "", "", "", "", "", "", "", "");
+                IList<IList<string>> paramList1 = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", this.configDataObject.DeviceName, "");
+                IList<IList<string>> paramList2 = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
                 string errorMessage = LogHelper.Instance.GetErrorMessage(LogExecutionType.Method, LogActionType.ResolveMethodUVLampDoesNotMatch, ExecutionState.failed, paramList1, paramList2);
                 errorDescription.Add(errorMessage);
                 allConfigured = false;
             }
             if (this.methodDataObject.VISLamp.Active && !this.ModuleExists("VISLamp", 0))
             {
-                IList<IList<string>> paramList1 = LogHelper.Instance.GetParamList((IList<string>) null, "", "", "", "", "", "", "", this.configDataObject.DeviceName, "");
-                IList<IList<string>> paramList2 = LogHelper.Instance.GetParamList((IList<string>) null, "", "", "", "", "", "", "", "", "");
+                IList<IList<string>> paramList1 = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", this.configDataObject.DeviceName, "");
+                IList<IList<string>> paramList2 = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
                 string errorMessage = LogHelper.Instance.GetErrorMessage(LogExecutionType.Method, LogActionType.ResolveMethodVISLampDoesNotMatch, ExecutionState.failed, paramList1, paramList2);
                 errorDescription.Add(errorMessage);
                 allConfigured = false;
@@ -1044,16 +1043,16 @@ namespace Velvivel.IC.RCNet.Lumen
             bool allActive = true;
             if (this.ModuleExists("UVLamp", 0) && !this.methodDataObject.UVLamp.Active)
             {
-                IList<IList<string>> paramList1 = LogHelper.Instance.GetParamList((IList<string>) null, "", "", "", "", "", "", "", this.configDataObject.DeviceName, "");
-                IList<IList<string>> paramList2 = LogHelper.Instance.GetParamList((IList<string>) null, "", "", "", "", "", "", "", "", "");
+                IList<IList<string>> paramList1 = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", this.configDataObject.DeviceName, "");
+                IList<IList<string>> paramList2 = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
                 string errorMessage = LogHelper.Instance.GetErrorMessage(LogExecutionType.Method, LogActionType.ResolveMethodUVLampMissing, ExecutionState.failed, paramList1, paramList2);
                 errorDescription.Add(errorMessage);
                 allActive = false;
             }
             if (this.ModuleExists("VISLamp", 0) && !this.methodDataObject.VISLamp.Active)
             {
-                IList<IList<string>> paramList1 = LogHelper.Instance.GetParamList((IList<string>) null, "", "", "", "", "", "", "", this.configDataObject.DeviceName, "");
-                IList<IList<string>> paramList2 = LogHelper.Instance.GetParamList((IList<string>) null, "", "", "", "", "", "", "", "", "");
+                IList<IList<string>> paramList1 = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", this.configDataObject.DeviceName, "");
+                IList<IList<string>> paramList2 = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
                 string errorMessage = LogHelper.Instance.GetErrorMessage(LogExecutionType.Method, LogActionType.ResolveMethodVISLampMissing, ExecutionState.failed, paramList1, paramList2);
                 errorDescription.Add(errorMessage);
                 allActive = false;
