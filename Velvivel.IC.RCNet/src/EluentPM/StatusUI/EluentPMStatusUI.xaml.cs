@@ -338,18 +338,18 @@ namespace Velvivel.IC.RCNet.EluentPM.StatusUI
                 dosinoFillDataSource[i].Index = runtimeHelper.RunTimeICMSBStatus[i].Index;
                 dosinoMoveToExchangePosDataSource[i].Index = runtimeHelper.RunTimeICMSBStatus[i].Index;
                 dosinoUnKnownDataSource[i].Index = runtimeHelper.RunTimeICMSBStatus[i].Index;
-                int value2;
+                int cylinderVolume;
                 // Data sources and the busy flag update only when CylinderVolume parses as a whole
                 // number; a decimal or empty value such as "10.0" or "" keeps the previous values
                 // and leaves the dosing unit reported idle.
-                if (Int32.TryParse(runtimeHelper.RunTimeICMSBStatus[i].CylinderVolume, out value2))
+                if (Int32.TryParse(runtimeHelper.RunTimeICMSBStatus[i].CylinderVolume, out cylinderVolume))
                 {
-                    dosinoAspirateDataSource[i].CylinderVolume = value2;
+                    dosinoAspirateDataSource[i].CylinderVolume = cylinderVolume;
                     dosinoAspirateDataSource[i].PistonPosition = runtimeHelper.RunTimeICMSBStatus[i].PistonPosition;
-                    dosinoDoseDataSource[i].CylinderVolume = value2;
-                    dosinoFillDataSource[i].CylinderVolume = value2;
-                    dosinoMoveToExchangePosDataSource[i].CylinderVolume = value2;
-                    dosinoUnKnownDataSource[i].CylinderVolume = value2;
+                    dosinoDoseDataSource[i].CylinderVolume = cylinderVolume;
+                    dosinoFillDataSource[i].CylinderVolume = cylinderVolume;
+                    dosinoMoveToExchangePosDataSource[i].CylinderVolume = cylinderVolume;
+                    dosinoUnKnownDataSource[i].CylinderVolume = cylinderVolume;
 
                     var dosinoState = (DeviceState)runtimeHelper.RunTimeICMSBStatus[i].DosinoStatus;
                     var dosinoControlMode = runtimeHelper.RunTimeICMSBStatus[i].DosinoControlMode;
@@ -381,11 +381,11 @@ namespace Velvivel.IC.RCNet.EluentPM.StatusUI
                             DosinoDataSource.ControlModeEnum.ChangePort
                         ? runtimeHelper.RunTimeEluentPMStatus[i].Port.ToString()
                         : runtimeHelper.RunTimeICMSBStatus[i].CockPosition;
-                    int value2;
-                    // A value that does not parse leaves value2 at 0, so non-numeric text and "0"
-                    // both clear the label. Example: "3" shows 3; "0" or "abc" shows nothing.
-                    Int32.TryParse(value, out value2);
-                    if (value2 == 0)
+                    int cockPosition;
+                    // A value that does not parse leaves cockPosition at 0, so non-numeric text and
+                    // "0" both clear the label. Example: "3" shows 3; "0" or "abc" shows nothing.
+                    Int32.TryParse(value, out cockPosition);
+                    if (cockPosition == 0)
                         value = "";
                     name = string.Format("Dosino{0}CockPosition", i + 1);
                     UpdateDosinoStatusValue(name, value);

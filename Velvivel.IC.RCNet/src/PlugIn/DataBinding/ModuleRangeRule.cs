@@ -42,17 +42,17 @@ namespace Velvivel.IC.RCNet.PlugIn.DataBinding
     public RangeValueType ValueType { get; set; }
 
     /// <summary>
-    /// Null or empty input is never parsed, so num stays 0.0 and is checked against the range like
-    /// a typed zero.
+    /// Null or empty input is never parsed, so enteredValue stays 0.0 and is checked against the
+    /// range like a typed zero.
     /// </summary>
     public override ValidationResult Validate(object value, CultureInfo cultureInfo)
     {
-      double num = 0.0;
+      double enteredValue = 0.0;
       try
       {
         // The cast to string throws for non-string values; the catch below turns that into a
         // failed result.
-        if (value != null && !string.IsNullOrEmpty(value.ToString()) && !double.TryParse(Misc.ReplaceDecimalPoint((string)value), out num))
+        if (value != null && !string.IsNullOrEmpty(value.ToString()) && !double.TryParse(Misc.ReplaceDecimalPoint((string)value), out enteredValue))
         {
           return new ValidationResult(false, "Can not convert string value to double");
         }
@@ -102,27 +102,27 @@ namespace Velvivel.IC.RCNet.PlugIn.DataBinding
           }
         }
       }
-      string text = ".";
+      string excludedText = ".";
       // Values of 999999 or more mean no excluded value, so nothing is added to the message.
       if (ExcludedValue < 999999.0)
       {
-        text = string.Format(" [excluded {0}].", ExcludedValue);
+        excludedText = string.Format(" [excluded {0}].", ExcludedValue);
       }
-      string text2 = ", step " + Step.ToString(Format, CultureInfo.InvariantCulture);
+      string stepText = ", step " + Step.ToString(Format, CultureInfo.InvariantCulture);
       // A Step of -1 hides the step part of the message; Step is shown but never checked against
       // the input.
       if (Step == -1.0)
       {
-        text2 = "";
+        stepText = "";
       }
       // The excluded value fails even when it lies inside the range.
-      if (num == ExcludedValue)
+      if (enteredValue == ExcludedValue)
       {
-        return new ValidationResult(false, "Please enter an value in the range: " + min.ToString(Format, CultureInfo.InvariantCulture) + " to " + max.ToString(Format, CultureInfo.InvariantCulture) + text2 + text);
+        return new ValidationResult(false, "Please enter an value in the range: " + min.ToString(Format, CultureInfo.InvariantCulture) + " to " + max.ToString(Format, CultureInfo.InvariantCulture) + stepText + excludedText);
       }
-      if (num < min || num > max)
+      if (enteredValue < min || enteredValue > max)
       {
-        return new ValidationResult(false, "Please enter an value in the range: " + min.ToString(Format, CultureInfo.InvariantCulture) + " to " + max.ToString(Format, CultureInfo.InvariantCulture) + text2 + text);
+        return new ValidationResult(false, "Please enter an value in the range: " + min.ToString(Format, CultureInfo.InvariantCulture) + " to " + max.ToString(Format, CultureInfo.InvariantCulture) + stepText + excludedText);
       }
       return new ValidationResult(true, null);
     }
