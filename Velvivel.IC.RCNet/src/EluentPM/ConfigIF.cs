@@ -320,9 +320,9 @@ namespace Velvivel.IC.RCNet.EluentPM
          Debug.Log(1, string.Empty);
          // Built fresh each time, so the defaults never include auto-configured hardware, names or
          // dosinos.
-         var tmpConfigurationObject = new ConfigurationObject("config", DeviceControl.DeviceTypeEnum.EluentPM);
+         var defaultConfiguration = new ConfigurationObject("config", DeviceControl.DeviceTypeEnum.EluentPM);
 
-         SerializableHelper.GetXml(tmpConfigurationObject, out xmlConfigSettings);
+         SerializableHelper.GetXml(defaultConfiguration, out xmlConfigSettings);
       }
 
       #endregion
@@ -371,9 +371,9 @@ namespace Velvivel.IC.RCNet.EluentPM
             Name = "Injection Valve"
          };
          injectLocation.InjectorDescriptions = new IRCInjectorDescription[] { injectorDescription };
-         RCInjectorInfoHelper tmpInjectorInfo = new RCInjectorInfoHelper();
-         tmpInjectorInfo.InjectLocation = new IRCInjectLocationType[] { injectLocation };
-         injectorInfo = tmpInjectorInfo;
+         RCInjectorInfoHelper injectorInfoHelper = new RCInjectorInfoHelper();
+         injectorInfoHelper.InjectLocation = new IRCInjectLocationType[] { injectLocation };
+         injectorInfo = injectorInfoHelper;
       }
 
       #endregion
@@ -439,14 +439,14 @@ namespace Velvivel.IC.RCNet.EluentPM
          Debug.Log(1, string.Empty);
          // Per-sample dilution factor with a range of 0.0 to 10.0 and a default of 1.0, assuming
          // the last three arguments are minimum, maximum and default.
-         RCKeyIdentificationDoubleExEx tmpKeyIdentification = 
+         RCKeyIdentificationDoubleExEx dilutionFactor = 
             new RCKeyIdentificationDoubleExEx("DosinoDilutionFactor", 
                                               Resource.ConfigIF_GetSampleExtensions_Dilution_Factor, 
                                               string.Empty, 
                                               0.0, 
                                               10.0, 
                                               1.0);
-         IRCKeyIdentification[] tmpKeyIdentifications = new IRCKeyIdentification[] { tmpKeyIdentification };
+         IRCKeyIdentification[] tmpKeyIdentifications = new IRCKeyIdentification[] { dilutionFactor };
          return tmpKeyIdentifications;
       }
 

@@ -801,10 +801,10 @@ namespace Velvivel.IC.RCNet.EluentPM.Control
                 // Throws if Dosinos is null, and the exception is only logged.
                 foreach (var dosino in Dosinos)
                 {
-                    string tmpErrorMessage;
+                    string dosinoErrorMessage;
                     // The log reports a 1-based port number derived from the dosino index.
-                    IcStop(dosino.DeviceID, (dosino.Index + 1), logExecutionType, out tmpErrorMessage);
-                    errorMessage += tmpErrorMessage;
+                    IcStop(dosino.DeviceID, (dosino.Index + 1), logExecutionType, out dosinoErrorMessage);
+                    errorMessage += dosinoErrorMessage;
                 }
             }
             catch (Exception ex)
