@@ -426,8 +426,7 @@ namespace Velvivel.IC.RCNet.EluentPM
       {
          Debug.Log(1, string.Empty);
          // An empty array, not null, means no recoverable errors.
-         IRCRecoverableError[] tmpError = new IRCRecoverableError[]{};
-         return tmpError;
+         return new IRCRecoverableError[]{};
       }
 
       #endregion
@@ -446,8 +445,7 @@ namespace Velvivel.IC.RCNet.EluentPM
                                               0.0, 
                                               10.0, 
                                               1.0);
-         IRCKeyIdentification[] tmpKeyIdentifications = new IRCKeyIdentification[] { dilutionFactor };
-         return tmpKeyIdentifications;
+         return new IRCKeyIdentification[] { dilutionFactor };
       }
 
       #endregion

@@ -1312,10 +1312,7 @@ namespace Velvivel.IC.RCNet.EluentPM
 
     private void EluentPMControlDevice_StateChangedEvent(object sender, IcStateChangedEventArgs e)
     {
-      string str;
-
-      str = $"DeviceNum={DeviceNum}, e.InstrumentId={e.InstrumentId}, e.DeviceId={e.DeviceId}, e.State={e.State}, e.Info={e.Info}";
-      Debug.Log(1, str);
+      Debug.Log(1, $"DeviceNum={DeviceNum}, e.InstrumentId={e.InstrumentId}, e.DeviceId={e.DeviceId}, e.State={e.State}, e.Info={e.Info}");
 
       switch (e.State)
       {
