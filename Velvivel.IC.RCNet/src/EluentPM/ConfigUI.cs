@@ -486,7 +486,7 @@ namespace Velvivel.IC.RCNet.EluentPM
         {
             if (InvokeRequired)
             {
-                return (bool)Invoke(new Func<bool>(IsDirty));
+                return Invoke(new Func<bool>(IsDirty));
             }
 
             return Dirty;
@@ -603,7 +603,7 @@ namespace Velvivel.IC.RCNet.EluentPM
 
             if (InvokeRequired)
             {
-                return (bool)Invoke(new Func<bool>(ValidateConfigSettings));
+                return Invoke(new Func<bool>(ValidateConfigSettings));
             }
 
             // Valid settings need a selected instrument, a non-empty name, a serial number of 4 to

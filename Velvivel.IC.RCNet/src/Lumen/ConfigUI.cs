@@ -134,7 +134,7 @@ namespace Velvivel.IC.RCNet.Lumen
         {
             if (InvokeRequired)
             {
-                return (bool)Invoke(new Func<bool>(IsDirty));
+                return Invoke(new Func<bool>(IsDirty));
             }
 
             return this.Dirty;
@@ -217,7 +217,7 @@ namespace Velvivel.IC.RCNet.Lumen
             Debug.Log();
             if (this.InvokeRequired)
             {
-                return (bool)this.Invoke(new Func<bool>(ValidateConfigSettings));
+                return this.Invoke(new Func<bool>(ValidateConfigSettings));
             }
 
             if (this.comboBoxInstruments.SelectedIndex == -1)

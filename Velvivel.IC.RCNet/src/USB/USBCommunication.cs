@@ -78,14 +78,14 @@ namespace Velvivel.IC.RCNet.USB
 
                         if (serialNumber != originalSerialNumber)
                         {
-                            Debug.LogWarning((int)EventIdentifier.USBCommunication, "Serial Number was scrubbed: formerly '" + originalSerialNumber + "', now '" + serialNumber + "'");
+                            Debug.LogWarning(EventIdentifier.USBCommunication, "Serial Number was scrubbed: formerly '" + originalSerialNumber + "', now '" + serialNumber + "'");
                         }
 						retVal = true;
 					}
 					else
 					{
 						string message = this.usbIOInterface.ErrorText(status);
-						Debug.LogError((int)EventIdentifier.USBCommunication, message);
+						Debug.LogError(EventIdentifier.USBCommunication, message);
 					}
 				}
 			}
@@ -104,7 +104,7 @@ namespace Velvivel.IC.RCNet.USB
 		/// </summary>
 		internal List<USBDevice> GetUSBDevices()
 		{
-			Debug.Log((int)EventIdentifier.USBCommunication, string.Empty);
+			Debug.Log(EventIdentifier.USBCommunication, string.Empty);
 
 			List<USBDevice> retVal = new List<USBDevice>();
 
@@ -136,7 +136,7 @@ namespace Velvivel.IC.RCNet.USB
 						// left by a failed descriptor read, adds nothing.
 						if (descriptorStructure.idProduct == 0x13)
 						{
-							Debug.Log((int)EventIdentifier.USBCommunication, "Found Flamingo Device (858)");
+							Debug.Log(EventIdentifier.USBCommunication, "Found Flamingo Device (858)");
 							USBDevice usbDevice = new USBDevice
 							{
 								SerialNumber = Convert.ToInt32(serialNumberString, 16).ToString(),
@@ -147,7 +147,7 @@ namespace Velvivel.IC.RCNet.USB
 						else if (descriptorStructure.idProduct == 0x28 || descriptorStructure.idProduct == 0x3C)
 						{
                             var logMessage = descriptorStructure.idProduct == 0x28 ? "Found Lumen Device (944) serial number " + Convert.ToInt32(serialNumberString, 16).ToString() : "Found Lumen Device (947) serial number " + Convert.ToInt32(serialNumberString, 16).ToString();
-							Debug.Log((int)EventIdentifier.USBCommunication, logMessage);
+							Debug.Log(EventIdentifier.USBCommunication, logMessage);
 							USBDevice usbDevice = new USBDevice
 							{
 								SerialNumber = Convert.ToInt32(serialNumberString, 16).ToString(),
@@ -157,7 +157,7 @@ namespace Velvivel.IC.RCNet.USB
 						}
 						else if (descriptorStructure.idProduct == 0x31)
 						{
-							Debug.Log((int)EventIdentifier.USBCommunication, "Found Alias Device (889)");
+							Debug.Log(EventIdentifier.USBCommunication, "Found Alias Device (889)");
 							USBDevice usbDevice = new USBDevice
 							{
 								SerialNumber = Convert.ToInt32(serialNumberString, 16).ToString(),              
@@ -167,7 +167,7 @@ namespace Velvivel.IC.RCNet.USB
 						}
 						else if (descriptorStructure.idProduct == 57)
 						{
-                            Debug.Log((int)EventIdentifier.USBCommunication, "Found Virgo Device (930, 940 or 945)");
+                            Debug.Log(EventIdentifier.USBCommunication, "Found Virgo Device (930, 940 or 945)");
 							USBDevice usbDevice = new USBDevice
 							{
 								SerialNumber = Convert.ToInt32(serialNumberString, 16).ToString(),
@@ -177,7 +177,7 @@ namespace Velvivel.IC.RCNet.USB
 						}
 						else if (descriptorStructure.idProduct == 0x0D)
 						{
-							Debug.Log((int)EventIdentifier.USBCommunication, "Found Eluent Production Device (941)");
+							Debug.Log(EventIdentifier.USBCommunication, "Found Eluent Production Device (941)");
 							USBDevice usbDevice = new USBDevice
 							{
 								SerialNumber = Convert.ToInt32(serialNumberString, 16).ToString(),
@@ -188,7 +188,7 @@ namespace Velvivel.IC.RCNet.USB
 					}
 					else
 					{
-						Debug.Log((int)EventIdentifier.USBCommunication, "usbIOInterface.OpenDevice failed with status " + this.usbIOInterface.ErrorText(status));
+						Debug.Log(EventIdentifier.USBCommunication, "usbIOInterface.OpenDevice failed with status " + this.usbIOInterface.ErrorText(status));
 					}
 
 					// This runs for every index, whether or not the open succeeded. It is a no-op
@@ -204,7 +204,7 @@ namespace Velvivel.IC.RCNet.USB
 				string discoveredAliasSerialNumber = Alias.UsbDeviceHelper.DiscoverAliasDevice();
 				if (!string.IsNullOrEmpty(discoveredAliasSerialNumber))
 				{
-					Debug.Log((int)EventIdentifier.USBCommunication, "Found Alias Device (889)");
+					Debug.Log(EventIdentifier.USBCommunication, "Found Alias Device (889)");
 					USBDevice usbDevice = new USBDevice
 					{
 						SerialNumber = discoveredAliasSerialNumber,
@@ -219,12 +219,12 @@ namespace Velvivel.IC.RCNet.USB
 
 				if (qty == 0)
 				{
-					Debug.Log((int)EventIdentifier.USBCommunication, "No devices found");
+					Debug.Log(EventIdentifier.USBCommunication, "No devices found");
 				}
 			}
 			catch (Exception exception)
 			{
-				Debug.LogError((int)EventIdentifier.USBCommunication, exception.Message);
+				Debug.LogError(EventIdentifier.USBCommunication, exception.Message);
 				throw;
 			}
 			return retVal;
@@ -237,7 +237,7 @@ namespace Velvivel.IC.RCNet.USB
 		/// </summary>
 		public List<AutoConfigSettings> GetAutoConfigSettings()
 		{
-			Debug.Log((int)EventIdentifier.USBCommunication, string.Empty);
+			Debug.Log(EventIdentifier.USBCommunication, string.Empty);
 
             var retVal = new List<AutoConfigSettings>();
 
@@ -272,7 +272,7 @@ namespace Velvivel.IC.RCNet.USB
 						{
 							//Flamingo
 
-							Debug.Log((int)EventIdentifier.USBCommunication, "Found Flamingo Device (858)");
+							Debug.Log(EventIdentifier.USBCommunication, "Found Flamingo Device (858)");
 							// The shared interface must be released before FlamingoDevice opens
 							// the device itself. Otherwise isDeviceOpened would still mark it
 							// open.
@@ -312,7 +312,7 @@ namespace Velvivel.IC.RCNet.USB
 							}
                                     else
                                     {
-                                        Debug.LogError((int)EventIdentifier.USBCommunication, $"Invalid serial number: {hexSerialNumber}");
+                                        Debug.LogError(EventIdentifier.USBCommunication, $"Invalid serial number: {hexSerialNumber}");
                                     }
                                 }
 							}
@@ -327,7 +327,7 @@ namespace Velvivel.IC.RCNet.USB
 							//Lumen
 
 							var logMessage = descriptorStructure.idProduct == 0x28 ? "Found Lumen Device (944)" : "Found Lumen Device (947)";
-							Debug.Log((int)EventIdentifier.USBCommunication, logMessage);
+							Debug.Log(EventIdentifier.USBCommunication, logMessage);
 							// Lumen, Virgo and EluentPM objects are created once and shared with
 							// the same interface for every matching index. They are only closed
 							// after the loop, and only when qty is non-zero.
@@ -362,13 +362,13 @@ namespace Velvivel.IC.RCNet.USB
 						}
                                 else
                                 {
-                                    Debug.LogError((int)EventIdentifier.USBCommunication, $"Invalid serial number: {hexSerialNumber}");
+                                    Debug.LogError(EventIdentifier.USBCommunication, $"Invalid serial number: {hexSerialNumber}");
                                 }
                             }
 						}
 						else if (descriptorStructure.idProduct == 57)
 						{
-                            Debug.Log((int)EventIdentifier.USBCommunication, "Found Virgo Device (930, 940 or 945)");
+                            Debug.Log(EventIdentifier.USBCommunication, "Found Virgo Device (930, 940 or 945)");
 							if (null == this.virgoDevice)
 							{
 								this.virgoDevice = new Virgo.VirgoDevice(this.usbIOInterface);
@@ -405,13 +405,13 @@ namespace Velvivel.IC.RCNet.USB
 							}
                                 else
                                 {
-                                    Debug.LogError((int)EventIdentifier.USBCommunication, $"Invalid serial number: {hexSerialNumber}");
+                                    Debug.LogError(EventIdentifier.USBCommunication, $"Invalid serial number: {hexSerialNumber}");
                                 }
                             }
 						}
 						else if (descriptorStructure.idProduct == 0x0D)
 						{
-                            Debug.Log((int)EventIdentifier.USBCommunication, "Found Eluent Production Device (941)");
+                            Debug.Log(EventIdentifier.USBCommunication, "Found Eluent Production Device (941)");
 							if (null == this.eluentPMDevice)
 							{
 								this.eluentPMDevice = new EluentPM.EluentPMDevice(this.usbIOInterface);
@@ -445,14 +445,14 @@ namespace Velvivel.IC.RCNet.USB
 							}
                                 else
                                 {
-                                    Debug.LogError((int)EventIdentifier.USBCommunication, $"Invalid serial number: {hexSerialNumber}");
+                                    Debug.LogError(EventIdentifier.USBCommunication, $"Invalid serial number: {hexSerialNumber}");
                                 }
                             }
 						}
 					}
 					else
 					{	
-						Debug.Log((int)EventIdentifier.USBCommunication, "usbIOInterface.OpenDevice failed with status " + this.usbIOInterface.ErrorText(status));
+						Debug.Log(EventIdentifier.USBCommunication, "usbIOInterface.OpenDevice failed with status " + this.usbIOInterface.ErrorText(status));
 					}
 
 					this.CloseDevice();
@@ -492,7 +492,7 @@ namespace Velvivel.IC.RCNet.USB
 
 				if (qty == 0)
 				{
-					Debug.Log((int)EventIdentifier.USBCommunication, "No devices found");
+					Debug.Log(EventIdentifier.USBCommunication, "No devices found");
 				}
 				else
 				{
@@ -503,7 +503,7 @@ namespace Velvivel.IC.RCNet.USB
 			}
 			catch (Exception exception)
 			{
-				Debug.LogError((int)EventIdentifier.USBCommunication, exception.Message);
+				Debug.LogError(EventIdentifier.USBCommunication, exception.Message);
 				throw;
 			}
 			return retVal;
@@ -515,7 +515,7 @@ namespace Velvivel.IC.RCNet.USB
 		/// </summary>
 		private void OpenDevice(int i, out int status)
 		{
-			Debug.Log((int)EventIdentifier.USBCommunication, string.Empty);
+			Debug.Log(EventIdentifier.USBCommunication, string.Empty);
 			try
 			{
                 // This is preset so that a caller always sees a non-zero status when the open is
@@ -529,13 +529,13 @@ namespace Velvivel.IC.RCNet.USB
 				if (0 == status)
 				{
 					this.isDeviceOpened.Set();
-					Debug.Log((int)EventIdentifier.USBCommunication, "usbIOInterface.OpenDevice succeeded");
+					Debug.Log(EventIdentifier.USBCommunication, "usbIOInterface.OpenDevice succeeded");
 				}
 			}
 			}
 			catch (Exception exception)
 			{
-				Debug.LogError((int)EventIdentifier.USBCommunication, exception.Message);
+				Debug.LogError(EventIdentifier.USBCommunication, exception.Message);
 				throw;
 			}
 		}
@@ -550,12 +550,12 @@ namespace Velvivel.IC.RCNet.USB
 				{
                 this.usbIOInterface.CloseDevice();
 					this.isDeviceOpened.Reset();
-					Debug.Log((int)EventIdentifier.USBCommunication, "usbIOInterface.CloseDevice succeeded");
+					Debug.Log(EventIdentifier.USBCommunication, "usbIOInterface.CloseDevice succeeded");
 				}
 			}
 			catch (Exception exception)
 			{
-				Debug.LogError((int)EventIdentifier.USBCommunication, exception.Message);
+				Debug.LogError(EventIdentifier.USBCommunication, exception.Message);
 				throw;
 			}
 		}
@@ -589,21 +589,21 @@ namespace Velvivel.IC.RCNet.USB
 		{
 			try
 			{
-				Debug.Log((int)EventIdentifier.USBCommunication, string.Format("bDeviceClass: {0:x2}", descriptorStructure.bDeviceClass));
-				Debug.Log((int)EventIdentifier.USBCommunication, string.Format("idProduct: {0:x4}", descriptorStructure.idProduct));
-				Debug.Log((int)EventIdentifier.USBCommunication, string.Format("idVendor: {0:x4}", descriptorStructure.idVendor));
+				Debug.Log(EventIdentifier.USBCommunication, string.Format("bDeviceClass: {0:x2}", descriptorStructure.bDeviceClass));
+				Debug.Log(EventIdentifier.USBCommunication, string.Format("idProduct: {0:x4}", descriptorStructure.idProduct));
+				Debug.Log(EventIdentifier.USBCommunication, string.Format("idVendor: {0:x4}", descriptorStructure.idVendor));
 				serialNumber = this.GetStringDescriptor(descriptorStructure.iSerialNumber);
-				Debug.Log((int)EventIdentifier.USBCommunication, string.Format("bDescriptorType: {0:x2}", descriptorStructure.bDescriptorType));
-				Debug.Log((int)EventIdentifier.USBCommunication, string.Format("bcdDevice: {0:x4}", descriptorStructure.bcdDevice));
-				Debug.Log((int)EventIdentifier.USBCommunication, string.Format("bDeviceSubClass: {0:x2}", descriptorStructure.bDeviceSubClass));
-				Debug.Log((int)EventIdentifier.USBCommunication, string.Format("bDeviceProtocol: {0:x2}", descriptorStructure.bDeviceProtocol));
-				Debug.Log((int)EventIdentifier.USBCommunication, string.Format("bLength: {0,2:00}", descriptorStructure.bLength));
-				Debug.Log((int)EventIdentifier.USBCommunication, string.Format("iManufacturer: {0,2:00}", descriptorStructure.iManufacturer));
-				Debug.Log((int)EventIdentifier.USBCommunication, string.Format("bMaxPacketSize0: {0,2:00}", descriptorStructure.bMaxPacketSize0));
-				Debug.Log((int)EventIdentifier.USBCommunication, string.Format("bNumConfigurations: {0,2:00}", descriptorStructure.bNumConfigurations));
-				Debug.Log((int)EventIdentifier.USBCommunication, string.Format("iSerialNumber: {0,2:00}", descriptorStructure.iSerialNumber));
-				Debug.Log((int)EventIdentifier.USBCommunication, string.Format("bcdUSB: {0:x4}", descriptorStructure.bcdUSB));
-				Debug.Log((int)EventIdentifier.USBCommunication, "SerialNumber: " + serialNumber);
+				Debug.Log(EventIdentifier.USBCommunication, string.Format("bDescriptorType: {0:x2}", descriptorStructure.bDescriptorType));
+				Debug.Log(EventIdentifier.USBCommunication, string.Format("bcdDevice: {0:x4}", descriptorStructure.bcdDevice));
+				Debug.Log(EventIdentifier.USBCommunication, string.Format("bDeviceSubClass: {0:x2}", descriptorStructure.bDeviceSubClass));
+				Debug.Log(EventIdentifier.USBCommunication, string.Format("bDeviceProtocol: {0:x2}", descriptorStructure.bDeviceProtocol));
+				Debug.Log(EventIdentifier.USBCommunication, string.Format("bLength: {0,2:00}", descriptorStructure.bLength));
+				Debug.Log(EventIdentifier.USBCommunication, string.Format("iManufacturer: {0,2:00}", descriptorStructure.iManufacturer));
+				Debug.Log(EventIdentifier.USBCommunication, string.Format("bMaxPacketSize0: {0,2:00}", descriptorStructure.bMaxPacketSize0));
+				Debug.Log(EventIdentifier.USBCommunication, string.Format("bNumConfigurations: {0,2:00}", descriptorStructure.bNumConfigurations));
+				Debug.Log(EventIdentifier.USBCommunication, string.Format("iSerialNumber: {0,2:00}", descriptorStructure.iSerialNumber));
+				Debug.Log(EventIdentifier.USBCommunication, string.Format("bcdUSB: {0:x4}", descriptorStructure.bcdUSB));
+				Debug.Log(EventIdentifier.USBCommunication, "SerialNumber: " + serialNumber);
 			}
 			catch (Exception e)
 			{
