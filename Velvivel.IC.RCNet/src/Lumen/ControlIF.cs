@@ -459,14 +459,14 @@ namespace Velvivel.IC.RCNet.Lumen
 
             var message = string.Empty;
 
-            var errorInfoData = -1979707387;
+            var errorInfoData = ELogErrorCodes.eLogInformationMessage;
 
             // Clearing the monitors lets the ready check pass while the run is torn down.
             ReadyMonitorClear();
 
             // The message is still empty at this point, so RaiseLogError returns at once without
             // logging anything.
-            RaiseLogError((ELogErrorCodes)errorInfoData, message, message);
+            RaiseLogError(errorInfoData, message, message);
 
             lock (DataObjectLock)
             {
@@ -507,7 +507,7 @@ namespace Velvivel.IC.RCNet.Lumen
                                                          ExecutionState.succeeded,
                                                          errorMessageList,
                                                          solutionList);
-            RaiseLogError((ELogErrorCodes)errorInfoData, message, message);
+            RaiseLogError(errorInfoData, message, message);
         }
 
         /// <summary>
@@ -534,9 +534,9 @@ namespace Velvivel.IC.RCNet.Lumen
                                                                  errorMessageList,
                                                                  solutionList);
 
-                var errorInfoData = -1979707387;
+                var errorInfoData = ELogErrorCodes.eLogInformationMessage;
 
-                RaiseLogError((ELogErrorCodes)errorInfoData, message, message);
+                RaiseLogError(errorInfoData, message, message);
             }
 
             lock (SpectrumAccessLock)
@@ -729,8 +729,8 @@ namespace Velvivel.IC.RCNet.Lumen
                                                              errorMessageList,
                                                              solutionList);
 
-            var errorInfoData = -1979707387;
-            RaiseLogError((ELogErrorCodes)errorInfoData, message, message);
+            var errorInfoData = ELogErrorCodes.eLogInformationMessage;
+            RaiseLogError(errorInfoData, message, message);
         }
 
         /// <summary>
@@ -754,8 +754,8 @@ namespace Velvivel.IC.RCNet.Lumen
                         errorMessageList,
                         solutionList);
 
-                    var errorInfoData = -1979707387;
-                    RaiseLogError((ELogErrorCodes)errorInfoData, message, message);
+                    var errorInfoData = ELogErrorCodes.eLogInformationMessage;
+                    RaiseLogError(errorInfoData, message, message);
                 }
         }
 
@@ -774,8 +774,8 @@ namespace Velvivel.IC.RCNet.Lumen
                         errorMessageList,
                         solutionList);
 
-                    var errorInfoData = -1979707387;
-                    RaiseLogError((ELogErrorCodes)errorInfoData, message, message);
+                    var errorInfoData = ELogErrorCodes.eLogInformationMessage;
+                    RaiseLogError(errorInfoData, message, message);
                 }
         }
 
@@ -813,8 +813,8 @@ namespace Velvivel.IC.RCNet.Lumen
                                                              errorMessageList,
                                                              solutionList);
 
-            var errorInfoData = -1979707387;
-            RaiseLogError((ELogErrorCodes)errorInfoData, message, message);
+            var errorInfoData = ELogErrorCodes.eLogInformationMessage;
+            RaiseLogError(errorInfoData, message, message);
         }
 
         /// <summary>
@@ -1023,8 +1023,8 @@ namespace Velvivel.IC.RCNet.Lumen
                                                              errorMessageList,
                                                              solutionList);
 
-            var errorInfoData = -1979707387;
-            RaiseLogError((ELogErrorCodes)errorInfoData, message, message);
+            var errorInfoData = ELogErrorCodes.eLogInformationMessage;
+            RaiseLogError(errorInfoData, message, message);
             Debug.Log(Debug.Language.Cs, "end");
         }
         #endregion
@@ -1961,8 +1961,8 @@ namespace Velvivel.IC.RCNet.Lumen
                                                                  errorMessageList,
                                                                  solutionList);
 
-                var errorInfoData = -1979707391;
-                RaiseLogError((ELogErrorCodes)errorInfoData, message, message);
+                var errorInfoData = ELogErrorCodes.eLogAndAbortSequence;
+                RaiseLogError(errorInfoData, message, message);
 
                 // Dispatch as task since this Shutdown call is slow.
                 ThreadPool.QueueUserWorkItem(
@@ -2308,8 +2308,8 @@ namespace Velvivel.IC.RCNet.Lumen
                                                                      errorMessageList,
                                                                      solutionList);
 
-                    var errorInfoData = -1979707387;
-                    RaiseLogError((ELogErrorCodes)errorInfoData, message, message);
+                    var errorInfoData = ELogErrorCodes.eLogInformationMessage;
+                    RaiseLogError(errorInfoData, message, message);
                 }
             }
 
@@ -2387,8 +2387,8 @@ namespace Velvivel.IC.RCNet.Lumen
                                                                      errorMessageList,
                                                                      solutionList);
 
-                    var errorInfoData = -1979707391;
-                    RaiseLogError((ELogErrorCodes)errorInfoData, message, message);
+                    var errorInfoData = ELogErrorCodes.eLogAndAbortSequence;
+                    RaiseLogError(errorInfoData, message, message);
                 }
 
                 if (null != injectInfo.Injectors[0].Injection)
@@ -2455,8 +2455,8 @@ namespace Velvivel.IC.RCNet.Lumen
                                                                          errorMessageList,
                                                                          solutionList);
 
-                        var errorInfoData = -1979707387;
-                        RaiseLogError((ELogErrorCodes) errorInfoData, message, message);
+                        var errorInfoData = ELogErrorCodes.eLogInformationMessage;
+                        RaiseLogError(errorInfoData, message, message);
                     }
 
                 }
@@ -2722,8 +2722,8 @@ namespace Velvivel.IC.RCNet.Lumen
                                                          logParameter,
                                                                   solutionList);
 
-                        var errorInfoData = -1979707387;
-                        RaiseLogError((ELogErrorCodes)errorInfoData, message, message);
+                        var errorInfoData = ELogErrorCodes.eLogInformationMessage;
+                        RaiseLogError(errorInfoData, message, message);
                         break;
                     }
                 case Velvivel.IC.Method.MeasurementType.Spectrum:
@@ -2766,8 +2766,8 @@ namespace Velvivel.IC.RCNet.Lumen
                                                          logParameter,
                                                                          solutionList);
 
-                        var errorInfoData = -1979707387;
-                        RaiseLogError((ELogErrorCodes)errorInfoData, message, message);
+                        var errorInfoData = ELogErrorCodes.eLogInformationMessage;
+                        RaiseLogError(errorInfoData, message, message);
                         break;
 
                     }
@@ -2972,8 +2972,8 @@ namespace Velvivel.IC.RCNet.Lumen
                                                                      errorMessageList,
                                                                      solutionList);
 
-                    var errorInfoData = -1979707387;
-                    RaiseLogError((ELogErrorCodes)errorInfoData, message, message);
+                    var errorInfoData = ELogErrorCodes.eLogInformationMessage;
+                    RaiseLogError(errorInfoData, message, message);
                 }
             }
         }
@@ -3024,8 +3024,8 @@ namespace Velvivel.IC.RCNet.Lumen
                                                              errorMessageList,
                                                              solutionList);
 
-            var errorInfoData = -1979707387;
-            RaiseLogError((ELogErrorCodes)errorInfoData, message, message);
+            var errorInfoData = ELogErrorCodes.eLogInformationMessage;
+            RaiseLogError(errorInfoData, message, message);
         }
 
         public void UploadPretreatSettings(out string xmlPretreat)
@@ -3209,8 +3209,8 @@ namespace Velvivel.IC.RCNet.Lumen
                                                                  errorMessageList,
                                                                  solutionList);
 
-                var errorInfoData = -1979707387;
-                RaiseLogError((ELogErrorCodes)errorInfoData, message, message);
+                var errorInfoData = ELogErrorCodes.eLogInformationMessage;
+                RaiseLogError(errorInfoData, message, message);
             }
         }
 
@@ -3256,8 +3256,8 @@ namespace Velvivel.IC.RCNet.Lumen
                                                                  errorMessageList,
                                                                  solutionList);
 
-                var errorInfoData = -1979707387;
-                RaiseLogError((ELogErrorCodes)errorInfoData, message, message);
+                var errorInfoData = ELogErrorCodes.eLogInformationMessage;
+                RaiseLogError(errorInfoData, message, message);
             }
         }
 
@@ -3384,8 +3384,8 @@ namespace Velvivel.IC.RCNet.Lumen
                                                                  errorMessageList,
                                                                  solutionList);
 
-                var errorInfoData = -1979707391;
-                RaiseLogError((ELogErrorCodes)errorInfoData, message, message);
+                var errorInfoData = ELogErrorCodes.eLogAndAbortSequence;
+                RaiseLogError(errorInfoData, message, message);
 
                 Debug.LogError(Debug.Language.Cs, message);
 
@@ -3411,8 +3411,8 @@ namespace Velvivel.IC.RCNet.Lumen
                                                                  errorMessageList,
                                                                  solutionList);
 
-                var errorInfoData = -1979707388;
-                RaiseLogError((ELogErrorCodes)errorInfoData, message, message);
+                var errorInfoData = ELogErrorCodes.eLogWarningMessage;
+                RaiseLogError(errorInfoData, message, message);
             }
 
             SetupIdleMode();
@@ -3827,9 +3827,9 @@ namespace Velvivel.IC.RCNet.Lumen
         }
          
         /// <summary>
-        /// Empty messages are dropped silently. The code decides the severity: -1979707391 also
-        /// sets the error state, logs an extra message and requests a turn-off of all components.
-        /// Unknown non-zero codes throw.
+        /// Empty messages are dropped silently. The code decides the severity:
+        /// eLogAndAbortSequence also sets the error state, logs an extra message and requests a
+        /// turn-off of all components. Unknown non-zero codes throw.
         /// </summary>
         private void RaiseLogError(ELogErrorCodes errorCode, string errorMessageInLocalLanguage, string errorMessageInEnglish, bool timeout = false)
         {
@@ -3842,7 +3842,7 @@ namespace Velvivel.IC.RCNet.Lumen
 
             switch (errorCode)
             {
-                case unchecked((ELogErrorCodes)(-1979707391)):
+                case ELogErrorCodes.eLogAndAbortSequence:
                     // Error
                     Debug.LogError(Debug.Language.Cs, logMessage);
 
@@ -3858,9 +3858,9 @@ namespace Velvivel.IC.RCNet.Lumen
                                                                      errorMessageList1,
                                                                      solutionList1);
 
-                    var errorInfoData1 = -1979707387;
+                    var errorInfoData1 = ELogErrorCodes.eLogInformationMessage;
                     // This extra message is sent to the client before the original one.
-                    CustomLogError((ELogErrorCodes)errorInfoData1, message1, message1, DeviceNum, timeout);
+                    CustomLogError(errorInfoData1, message1, message1, DeviceNum, timeout);
 
                     var tempCommandParam = new List<CommandParam>
                     {
@@ -3874,7 +3874,7 @@ namespace Velvivel.IC.RCNet.Lumen
 
                     break;
 
-                case unchecked((ELogErrorCodes)(-1979707390)):
+                case ELogErrorCodes.eLogAndAbortCurrentRunOnly:
                     // Critical Error
                     Debug.LogError(Debug.Language.Cs, logMessage);
 
@@ -3882,23 +3882,23 @@ namespace Velvivel.IC.RCNet.Lumen
                     RaiseSetDeviceErrorState(EDeviceErrorStates.eError);
                     break;
 
-                case unchecked((ELogErrorCodes)(-1979707389)):
+                case ELogErrorCodes.eLogAndAbortSequenceAfterRunCompletes:
                     Debug.LogError(Debug.Language.Cs, logMessage);
                     break;
 
-                case unchecked((ELogErrorCodes)(-1979707388)):
+                case ELogErrorCodes.eLogWarningMessage:
                     Debug.LogWarning(Debug.Language.Cs, logMessage);
                     break;
 
-                case unchecked((ELogErrorCodes)(-1979707387)):
+                case ELogErrorCodes.eLogInformationMessage:
                     Debug.Log(Debug.Language.Cs, logMessage);
                     break;
 
-                case unchecked((ELogErrorCodes)(-1979707386)):
+                case ELogErrorCodes.eLogDataAuditTrailEntry:
                     Debug.Log(Debug.Language.Cs, logMessage);
                     break;
 
-                case unchecked((ELogErrorCodes)(-1979707385)):
+                case ELogErrorCodes.eLogAndUserStoppedCurrentRun:
                     Debug.Log(Debug.Language.Cs, logMessage);
                     break;
 
@@ -4104,8 +4104,8 @@ namespace Velvivel.IC.RCNet.Lumen
                                                              errorMessageList,
                                                              solutionList);
 
-            var errorInfoData = -1979707387;
-            RaiseLogError((ELogErrorCodes)errorInfoData, message, message);
+            var errorInfoData = ELogErrorCodes.eLogInformationMessage;
+            RaiseLogError(errorInfoData, message, message);
         }
 
         /// <summary>
@@ -4240,8 +4240,8 @@ namespace Velvivel.IC.RCNet.Lumen
                                                                      errorMessageList,
                                                                      solutionList);
 
-                    var errorInfoData = -1979707391;
-                    RaiseLogError((ELogErrorCodes)errorInfoData, message, message);
+                    var errorInfoData = ELogErrorCodes.eLogAndAbortSequence;
+                    RaiseLogError(errorInfoData, message, message);
 
                     Debug.LogError(Debug.Language.Cs, message);
 
@@ -4267,8 +4267,8 @@ namespace Velvivel.IC.RCNet.Lumen
                                                                      errorMessageList,
                                                                      solutionList);
 
-                    var errorInfoData = -1979707387;
-                    RaiseLogError((ELogErrorCodes)errorInfoData, message, message);
+                    var errorInfoData = ELogErrorCodes.eLogInformationMessage;
+                    RaiseLogError(errorInfoData, message, message);
                 }
 
                 SetupIdleMode();
