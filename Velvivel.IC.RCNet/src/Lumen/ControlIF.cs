@@ -534,9 +534,7 @@ namespace Velvivel.IC.RCNet.Lumen
                                                                  errorMessageList,
                                                                  solutionList);
 
-                var errorInfoData = ELogErrorCodes.eLogInformationMessage;
-
-                RaiseLogError(errorInfoData, message, message);
+                RaiseLogError(ELogErrorCodes.eLogInformationMessage, message, message);
             }
 
             lock (SpectrumAccessLock)
@@ -729,8 +727,7 @@ namespace Velvivel.IC.RCNet.Lumen
                                                              errorMessageList,
                                                              solutionList);
 
-            var errorInfoData = ELogErrorCodes.eLogInformationMessage;
-            RaiseLogError(errorInfoData, message, message);
+            RaiseLogError(ELogErrorCodes.eLogInformationMessage, message, message);
         }
 
         /// <summary>
@@ -754,8 +751,7 @@ namespace Velvivel.IC.RCNet.Lumen
                         errorMessageList,
                         solutionList);
 
-                    var errorInfoData = ELogErrorCodes.eLogInformationMessage;
-                    RaiseLogError(errorInfoData, message, message);
+                    RaiseLogError(ELogErrorCodes.eLogInformationMessage, message, message);
                 }
         }
 
@@ -774,8 +770,7 @@ namespace Velvivel.IC.RCNet.Lumen
                         errorMessageList,
                         solutionList);
 
-                    var errorInfoData = ELogErrorCodes.eLogInformationMessage;
-                    RaiseLogError(errorInfoData, message, message);
+                    RaiseLogError(ELogErrorCodes.eLogInformationMessage, message, message);
                 }
         }
 
@@ -813,8 +808,7 @@ namespace Velvivel.IC.RCNet.Lumen
                                                              errorMessageList,
                                                              solutionList);
 
-            var errorInfoData = ELogErrorCodes.eLogInformationMessage;
-            RaiseLogError(errorInfoData, message, message);
+            RaiseLogError(ELogErrorCodes.eLogInformationMessage, message, message);
         }
 
         /// <summary>
@@ -1023,8 +1017,7 @@ namespace Velvivel.IC.RCNet.Lumen
                                                              errorMessageList,
                                                              solutionList);
 
-            var errorInfoData = ELogErrorCodes.eLogInformationMessage;
-            RaiseLogError(errorInfoData, message, message);
+            RaiseLogError(ELogErrorCodes.eLogInformationMessage, message, message);
             Debug.Log(Debug.Language.Cs, "end");
         }
         #endregion
@@ -1961,8 +1954,7 @@ namespace Velvivel.IC.RCNet.Lumen
                                                                  errorMessageList,
                                                                  solutionList);
 
-                var errorInfoData = ELogErrorCodes.eLogAndAbortSequence;
-                RaiseLogError(errorInfoData, message, message);
+                RaiseLogError(ELogErrorCodes.eLogAndAbortSequence, message, message);
 
                 // Dispatch as task since this Shutdown call is slow.
                 ThreadPool.QueueUserWorkItem(
@@ -2308,8 +2300,7 @@ namespace Velvivel.IC.RCNet.Lumen
                                                                      errorMessageList,
                                                                      solutionList);
 
-                    var errorInfoData = ELogErrorCodes.eLogInformationMessage;
-                    RaiseLogError(errorInfoData, message, message);
+                    RaiseLogError(ELogErrorCodes.eLogInformationMessage, message, message);
                 }
             }
 
@@ -2387,8 +2378,7 @@ namespace Velvivel.IC.RCNet.Lumen
                                                                      errorMessageList,
                                                                      solutionList);
 
-                    var errorInfoData = ELogErrorCodes.eLogAndAbortSequence;
-                    RaiseLogError(errorInfoData, message, message);
+                    RaiseLogError(ELogErrorCodes.eLogAndAbortSequence, message, message);
                 }
 
                 if (null != injectInfo.Injectors[0].Injection)
@@ -2455,8 +2445,7 @@ namespace Velvivel.IC.RCNet.Lumen
                                                                          errorMessageList,
                                                                          solutionList);
 
-                        var errorInfoData = ELogErrorCodes.eLogInformationMessage;
-                        RaiseLogError(errorInfoData, message, message);
+                        RaiseLogError(ELogErrorCodes.eLogInformationMessage, message, message);
                     }
 
                 }
@@ -2722,8 +2711,7 @@ namespace Velvivel.IC.RCNet.Lumen
                                                          logParameter,
                                                                   solutionList);
 
-                        var errorInfoData = ELogErrorCodes.eLogInformationMessage;
-                        RaiseLogError(errorInfoData, message, message);
+                        RaiseLogError(ELogErrorCodes.eLogInformationMessage, message, message);
                         break;
                     }
                 case Velvivel.IC.Method.MeasurementType.Spectrum:
@@ -2766,8 +2754,7 @@ namespace Velvivel.IC.RCNet.Lumen
                                                          logParameter,
                                                                          solutionList);
 
-                        var errorInfoData = ELogErrorCodes.eLogInformationMessage;
-                        RaiseLogError(errorInfoData, message, message);
+                        RaiseLogError(ELogErrorCodes.eLogInformationMessage, message, message);
                         break;
 
                     }
@@ -2972,8 +2959,7 @@ namespace Velvivel.IC.RCNet.Lumen
                                                                      errorMessageList,
                                                                      solutionList);
 
-                    var errorInfoData = ELogErrorCodes.eLogInformationMessage;
-                    RaiseLogError(errorInfoData, message, message);
+                    RaiseLogError(ELogErrorCodes.eLogInformationMessage, message, message);
                 }
             }
         }
@@ -3024,8 +3010,7 @@ namespace Velvivel.IC.RCNet.Lumen
                                                              errorMessageList,
                                                              solutionList);
 
-            var errorInfoData = ELogErrorCodes.eLogInformationMessage;
-            RaiseLogError(errorInfoData, message, message);
+            RaiseLogError(ELogErrorCodes.eLogInformationMessage, message, message);
         }
 
         public void UploadPretreatSettings(out string xmlPretreat)
@@ -3209,8 +3194,7 @@ namespace Velvivel.IC.RCNet.Lumen
                                                                  errorMessageList,
                                                                  solutionList);
 
-                var errorInfoData = ELogErrorCodes.eLogInformationMessage;
-                RaiseLogError(errorInfoData, message, message);
+                RaiseLogError(ELogErrorCodes.eLogInformationMessage, message, message);
             }
         }
 
@@ -3256,8 +3240,7 @@ namespace Velvivel.IC.RCNet.Lumen
                                                                  errorMessageList,
                                                                  solutionList);
 
-                var errorInfoData = ELogErrorCodes.eLogInformationMessage;
-                RaiseLogError(errorInfoData, message, message);
+                RaiseLogError(ELogErrorCodes.eLogInformationMessage, message, message);
             }
         }
 
@@ -3384,8 +3367,7 @@ namespace Velvivel.IC.RCNet.Lumen
                                                                  errorMessageList,
                                                                  solutionList);
 
-                var errorInfoData = ELogErrorCodes.eLogAndAbortSequence;
-                RaiseLogError(errorInfoData, message, message);
+                RaiseLogError(ELogErrorCodes.eLogAndAbortSequence, message, message);
 
                 Debug.LogError(Debug.Language.Cs, message);
 
@@ -3411,8 +3393,7 @@ namespace Velvivel.IC.RCNet.Lumen
                                                                  errorMessageList,
                                                                  solutionList);
 
-                var errorInfoData = ELogErrorCodes.eLogWarningMessage;
-                RaiseLogError(errorInfoData, message, message);
+                RaiseLogError(ELogErrorCodes.eLogWarningMessage, message, message);
             }
 
             SetupIdleMode();
@@ -3858,9 +3839,8 @@ namespace Velvivel.IC.RCNet.Lumen
                                                                      errorMessageList1,
                                                                      solutionList1);
 
-                    var errorInfoData1 = ELogErrorCodes.eLogInformationMessage;
                     // This extra message is sent to the client before the original one.
-                    CustomLogError(errorInfoData1, message1, message1, DeviceNum, timeout);
+                    CustomLogError(ELogErrorCodes.eLogInformationMessage, message1, message1, DeviceNum, timeout);
 
                     var tempCommandParam = new List<CommandParam>
                     {
@@ -4104,8 +4084,7 @@ namespace Velvivel.IC.RCNet.Lumen
                                                              errorMessageList,
                                                              solutionList);
 
-            var errorInfoData = ELogErrorCodes.eLogInformationMessage;
-            RaiseLogError(errorInfoData, message, message);
+            RaiseLogError(ELogErrorCodes.eLogInformationMessage, message, message);
         }
 
         /// <summary>
@@ -4240,8 +4219,7 @@ namespace Velvivel.IC.RCNet.Lumen
                                                                      errorMessageList,
                                                                      solutionList);
 
-                    var errorInfoData = ELogErrorCodes.eLogAndAbortSequence;
-                    RaiseLogError(errorInfoData, message, message);
+                    RaiseLogError(ELogErrorCodes.eLogAndAbortSequence, message, message);
 
                     Debug.LogError(Debug.Language.Cs, message);
 
@@ -4267,8 +4245,7 @@ namespace Velvivel.IC.RCNet.Lumen
                                                                      errorMessageList,
                                                                      solutionList);
 
-                    var errorInfoData = ELogErrorCodes.eLogInformationMessage;
-                    RaiseLogError(errorInfoData, message, message);
+                    RaiseLogError(ELogErrorCodes.eLogInformationMessage, message, message);
                 }
 
                 SetupIdleMode();
