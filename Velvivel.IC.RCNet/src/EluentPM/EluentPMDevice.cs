@@ -492,7 +492,7 @@ namespace Velvivel.IC.RCNet.EluentPM
         /// </summary>
         private void AcquireDevice(out int status)
         {
-            status = -536866784;
+            status = (int)USBIOCOM_ERR_CODES.USBIOCOM_ERR_DEVICE_NOT_FOUND;
             if (!this.isDeviceAcquired.WaitOne(0))
             {
                 this.usbIOInterface.AcquireDevice(out status);
