@@ -675,13 +675,13 @@ namespace Velvivel.IC.RCNet.Communication
         {
             Debug.Log(Debug.ID.RCNET, "begin");
 
-            object obj = null;
+            object icObject = null;
 
             try
             {
                 // Returns null if the conversion throws. With no configuration read yet, the input
                 // is the empty string set in the constructor.
-                obj = new MConfiguration().ToObject(this.ICConfiguration);
+                icObject = new MConfiguration().ToObject(this.ICConfiguration);
             }
             catch (Exception ex)
             {
@@ -690,18 +690,18 @@ namespace Velvivel.IC.RCNet.Communication
 
             Debug.Log(Debug.ID.RCNET, "end");
 
-            return obj;
+            return icObject;
         }
 
         public object GetSystemObject()
         {
             Debug.Log(Debug.ID.RCNET, "begin");
 
-            object obj = null;
+            object systemObject = null;
 
             try
             {
-                obj = new MConfiguration().ToObject(this.SYSConfiguration);
+                systemObject = new MConfiguration().ToObject(this.SYSConfiguration);
             }
             catch (Exception ex)
             {
@@ -710,7 +710,7 @@ namespace Velvivel.IC.RCNet.Communication
 
             Debug.Log(Debug.ID.RCNET, "end");
 
-            return obj;
+            return systemObject;
         }
 
         /// <summary>

@@ -33,17 +33,17 @@ namespace Velvivel.IC.RCNet.Generic
     {
       // The separator is read on every key press, so a culture change on the thread takes effect
       // at once.
-      string str = Thread.CurrentThread.CurrentCulture.NumberFormat.NumberDecimalSeparator;  // to get the corresponding decimal separator
-      if ((keyPressEventArgs.KeyChar == Convert.ToChar(".")) && (str == ","))   // when enter the dot ( input symbol is dot, display comma
+      string decimalSeparator = Thread.CurrentThread.CurrentCulture.NumberFormat.NumberDecimalSeparator;  // to get the corresponding decimal separator
+      if ((keyPressEventArgs.KeyChar == Convert.ToChar(".")) && (decimalSeparator == ","))   // when enter the dot ( input symbol is dot, display comma
       {
-        keyPressEventArgs.KeyChar = Convert.ToChar(str);
+        keyPressEventArgs.KeyChar = Convert.ToChar(decimalSeparator);
         return;
       }
 
       // Only the one character is swapped; no other characters are filtered.
-      if ((keyPressEventArgs.KeyChar == Convert.ToChar(",")) && (str == "."))   // when enter the comma (input symbol is comma, display dot
+      if ((keyPressEventArgs.KeyChar == Convert.ToChar(",")) && (decimalSeparator == "."))   // when enter the comma (input symbol is comma, display dot
       {
-        keyPressEventArgs.KeyChar = Convert.ToChar(str);
+        keyPressEventArgs.KeyChar = Convert.ToChar(decimalSeparator);
       }
     }
 

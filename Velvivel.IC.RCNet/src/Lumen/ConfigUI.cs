@@ -101,11 +101,11 @@ namespace Velvivel.IC.RCNet.Lumen
         {
             if (this.InvokeRequired)
             {
-                var str = string.Empty;
+                var configSettings = string.Empty;
                 // Anonymous methods cannot capture out parameters, so the value goes through a
                 // local.
-                this.Invoke(new Action(delegate { this.GetConfigSettings(out str); }));
-                xmlConfigSettings = str;
+                this.Invoke(new Action(delegate { this.GetConfigSettings(out configSettings); }));
+                xmlConfigSettings = configSettings;
                 return;
             }
 
