@@ -1182,17 +1182,17 @@ namespace Velvivel.IC.RCNet.EluentPM
 
                 // Every dosing device found is added to every sensor's Dosinos list as well as to
                 // the module list. Each sensor therefore lists all units, not only its own.
-                foreach (var ils in epm.EluentLevelSensors)
+                foreach (var levelSensor in epm.EluentLevelSensors)
                 {
-                    var d = ils.DosingDevice;
-                    if (d != null)
+                    var dosingDevice = levelSensor.DosingDevice;
+                    if (dosingDevice != null)
                     {
-                        foreach (var ils2 in epm.EluentLevelSensors)
+                        foreach (var eachSensor in epm.EluentLevelSensors)
                         {
-                            ils2.Dosinos.Add(d);
+                            eachSensor.Dosinos.Add(dosingDevice);
                         }
 
-                        epm.Dosinos.Add(d);
+                        epm.Dosinos.Add(dosingDevice);
                     }
                 }
                 

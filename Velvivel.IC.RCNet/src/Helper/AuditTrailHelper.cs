@@ -37,19 +37,19 @@ namespace Velvivel.IC.RCNet.Helper
                 {
                     // A property whose value is not IComparable becomes null, so changes to such
                     // properties are never reported. A null object counts as all values null.
-                    var val1 = initialObject == null ? null : prop.GetValue(initialObject, null) as System.IComparable;
-                    var val2 = updatedObject == null ? null : prop.GetValue(updatedObject, null) as System.IComparable;
+                    var oldValue = initialObject == null ? null : prop.GetValue(initialObject, null) as System.IComparable;
+                    var newValue = updatedObject == null ? null : prop.GetValue(updatedObject, null) as System.IComparable;
                     // Compares with CompareTo; the text variant below uses Equals, so the two can
                     // disagree for types whose ordering and equality differ.
-                    var same = val1 == null ? val2 == null : (val1.CompareTo(val2) == 0);
+                    var same = oldValue == null ? newValue == null : (oldValue.CompareTo(newValue) == 0);
                     // Logs every new value, not only the changed ones.
-                    Debug.Log(1, string.Format("{0}={1}", prop.Name, val2));
+                    Debug.Log(1, string.Format("{0}={1}", prop.Name, newValue));
                     if (!same)
                     {
                         AuditTrailEntryType auditTrailEntry = new AuditTrailEntryType
                         {
                             Operation = OperationEnum.Changed,
-                            AuditTrailText = string.Format("{0} changed from {1} to {2}", prop.Name, val1 ?? string.Empty, val2 ?? string.Empty)
+                            AuditTrailText = string.Format("{0} changed from {1} to {2}", prop.Name, oldValue ?? string.Empty, newValue ?? string.Empty)
                         };
                         auditTrailEntries.Add(auditTrailEntry);
                     }
@@ -75,13 +75,13 @@ namespace Velvivel.IC.RCNet.Helper
             {
                 if (prop.GetIndexParameters().Length == 0 && prop.CanRead)
                 {
-                    var val1 = initialObject == null ? null : prop.GetValue(initialObject, null) as System.IComparable;
-                    var val2 = updatedObject == null ? null : prop.GetValue(updatedObject, null) as System.IComparable;
+                    var oldValue = initialObject == null ? null : prop.GetValue(initialObject, null) as System.IComparable;
+                    var newValue = updatedObject == null ? null : prop.GetValue(updatedObject, null) as System.IComparable;
                     // Equals is used here instead of CompareTo.
-                    var same = val1 == null ? val2 == null : val1.Equals(val2);
+                    var same = oldValue == null ? newValue == null : oldValue.Equals(newValue);
                     if (!same)
                     {
-                        sb.AppendLine(string.Format("{0} changed from {1} to {2}", prop.Name, val1 ?? string.Empty, val2 ?? string.Empty));
+                        sb.AppendLine(string.Format("{0} changed from {1} to {2}", prop.Name, oldValue ?? string.Empty, newValue ?? string.Empty));
                     }
                 }
             }

@@ -378,33 +378,33 @@ namespace Velvivel.IC.RCNet.Generic.ManualControlUI
             switch (e.Key)
             {
                 case Key.Back:
-                    var si = textbox.SelectionStart;
-                    var sa = textbox.Text.ToCharArray();
-                    if (si > 0)
+                    var backIndex = textbox.SelectionStart;
+                    var backChars = textbox.Text.ToCharArray();
+                    if (backIndex > 0)
                     {
                         // Backspace replaces the character before the caret with * and moves left,
                         // so the text length never shrinks; at position 0 the key falls through to
                         // the TextBox.
-                        sa[si - 1] = '*';
-                        si = si - 1;
+                        backChars[backIndex - 1] = '*';
+                        backIndex = backIndex - 1;
 
-                        textbox.Text = new string(sa);
-                        textbox.SelectionStart = si;
+                        textbox.Text = new string(backChars);
+                        textbox.SelectionStart = backIndex;
                         e.Handled = true;
                     }
 
                     break;
                 case Key.Delete:
-                    var si2 = textbox.SelectionStart;
-                    var sa2 = textbox.Text.ToCharArray();
-                    if (si2 >= 0 && si2 < sa2.Length)
+                    var deleteIndex = textbox.SelectionStart;
+                    var deleteChars = textbox.Text.ToCharArray();
+                    if (deleteIndex >= 0 && deleteIndex < deleteChars.Length)
                     {
                         // Delete resets the character under the caret to * and steps right; at the
                         // end of the text the key falls through.
-                        sa2[si2] = '*';
+                        deleteChars[deleteIndex] = '*';
 
-                        textbox.Text = new string(sa2);
-                        textbox.SelectionStart = si2 + 1;
+                        textbox.Text = new string(deleteChars);
+                        textbox.SelectionStart = deleteIndex + 1;
                         e.Handled = true;
                     }
 
