@@ -629,12 +629,12 @@ namespace Velvivel.IC.RCNet.Helper
                             for (int index = 0; index < arrayValue.Count; index++)
                             {
                                 var arrayValueItem = arrayValue[index];
-                                var type1 = arrayValueItem.GetType();
-                                var properties1 = type1.GetProperties();
-                                if (properties1.Length > 0)
+                                var itemType = arrayValueItem.GetType();
+                                var itemProperties = itemType.GetProperties();
+                                if (itemProperties.Length > 0)
                                 {
-                                    var descriptionAttributes = type1.GetCustomAttributes(typeof(DescriptionAttribute), true);
-                                    var name = descriptionAttributes.Length > 0 ? ((DescriptionAttribute)descriptionAttributes[0]).Description : type1.Name;
+                                    var descriptionAttributes = itemType.GetCustomAttributes(typeof(DescriptionAttribute), true);
+                                    var name = descriptionAttributes.Length > 0 ? ((DescriptionAttribute)descriptionAttributes[0]).Description : itemType.Name;
                                     if (!string.IsNullOrEmpty(name))
                                     {
                                         // Inactive modules are skipped. Here continue moves on to
@@ -672,7 +672,7 @@ namespace Velvivel.IC.RCNet.Helper
                                                 break;
                                         }
                                         
-                                        foreach (var subProp in properties1)
+                                        foreach (var subProp in itemProperties)
                                         {
                                             switch (subProp.Name)
                                             {
@@ -704,11 +704,11 @@ namespace Velvivel.IC.RCNet.Helper
                         }
                         else
                         {
-                            var properties1 = field.FieldType.GetProperties();
-                            if (properties1.Length > 0)
+                            var typeProperties = field.FieldType.GetProperties();
+                            if (typeProperties.Length > 0)
                             {
                                 //Skip type with DriverResourceIgnore to hide VADetector title
-                                var properties2 = properties1.Select(propInfo => new { propInfo, ignore = propInfo.GetCustomAttributes(typeof(DriverResourceIgnoreAttribute), true) })
+                                var shownProperties = typeProperties.Select(propInfo => new { propInfo, ignore = propInfo.GetCustomAttributes(typeof(DriverResourceIgnoreAttribute), true) })
                                     .Where(c => c.ignore.Length == 0)
                                     .Select(c => c.propInfo)
                                     .ToArray();
@@ -754,7 +754,7 @@ namespace Velvivel.IC.RCNet.Helper
                                         continue;
                                     }
 
-                                    foreach (var subProp in properties2)
+                                    foreach (var subProp in shownProperties)
                                     {
                                         if (IsListProperty(subProp))
                                         {
@@ -762,8 +762,8 @@ namespace Velvivel.IC.RCNet.Helper
                                             //Process ChannelDataObject of Vixen DAD
                                             foreach (var item in ((System.Collections.IList)subProp.GetValue(fieldValue, null)))
                                             {
-                                                properties1 = item.GetType().GetProperties();
-                                                var fieldsProperties = properties1.Select(propInfo => new { propInfo, ignore = propInfo.GetCustomAttributes(typeof(DriverResourceIgnoreAttribute), true) })
+                                                typeProperties = item.GetType().GetProperties();
+                                                var fieldsProperties = typeProperties.Select(propInfo => new { propInfo, ignore = propInfo.GetCustomAttributes(typeof(DriverResourceIgnoreAttribute), true) })
                                                     .Where(c => c.ignore.Length == 0)
                                                     .Select(c => c.propInfo)
                                                     .ToArray();
