@@ -3842,15 +3842,15 @@ namespace Velvivel.IC.RCNet.Lumen
                     // This extra message is sent to the client before the original one.
                     CustomLogError(ELogErrorCodes.eLogInformationMessage, message1, message1, DeviceNum, timeout);
 
-                    var tempCommandParam = new List<CommandParam>
+                    var turnOffParams = new List<CommandParam>
                     {
                         new CommandParam((int)LumenDevicePropertySet.StatusPluginType, StatusPluginType.All, CommandParam.ParamValueType.Enum)
                     };
 
                     // Guid.Empty with -1 indexes marks a turn-off request that the driver itself
                     // raised. Subscribers receive StatusPluginType.All.
-                    var tempDirectCommand = new DirectCommand(Guid.Empty, DirectControlCmdRequestTurnOffComponents, -1, -1, tempCommandParam);
-                    RequestTurnOffComponents(tempDirectCommand);
+                    var turnOffCommand = new DirectCommand(Guid.Empty, DirectControlCmdRequestTurnOffComponents, -1, -1, turnOffParams);
+                    RequestTurnOffComponents(turnOffCommand);
 
                     break;
 

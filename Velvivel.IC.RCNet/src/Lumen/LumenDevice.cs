@@ -814,9 +814,9 @@ namespace Velvivel.IC.RCNet.Lumen
                 Array dataBuffer = new byte[ResponsePipeBufferSize];
                 usbIOResponsePipe.ReadData(ref dataBuffer, out var dataSize, out var status);
 
-                var haveEnum = (USBIOCOM_ERR_CODES)Enum.Parse(typeof(USBIOCOM_ERR_CODES), status.ToString());
+                var statusCode = (USBIOCOM_ERR_CODES)Enum.Parse(typeof(USBIOCOM_ERR_CODES), status.ToString());
 
-                if ((int)haveEnum == StatusSuccess)
+                if ((int)statusCode == StatusSuccess)
                 {
                     Debug.LogFormat(Severity.Trace,
                         "ResponsePipe.ReadData: {0} Bytes data received", dataSize);
@@ -851,7 +851,7 @@ namespace Velvivel.IC.RCNet.Lumen
 
                     // A read cancelled by the user is logged but not reported as a connection
                     // loss. Every other failed status is reported.
-                    if ((int)haveEnum != StatusCanceledByUser)
+                    if ((int)statusCode != StatusCanceledByUser)
                     {
                         RaiseConnectionChanged(false, status);
                     }

@@ -881,7 +881,7 @@ namespace Velvivel.IC.RCNet.Lumen
             {
                 // The hours are read before the reset is sent, so the log entry records the value
                 // before the reset.
-                var alifeUVLamp = statusDataObject.LumenStatusList[0].UVLampLife;
+                var uvLampLife = statusDataObject.LumenStatusList[0].UVLampLife;
                 SerializableHelper.GetXml(new DirectCommand("ResetUVLampLife"), out string xmlCommand);
 
                 int cnt = 1;
@@ -897,7 +897,7 @@ namespace Velvivel.IC.RCNet.Lumen
                     // The log entry is built only when at least one subscriber received the
                     // command.
                     var messageParams1 = LogHelper.Instance.GetParamList(null,
-                                                                         alifeUVLamp.ToString("F0"),
+                                                                         uvLampLife.ToString("F0"),
                                                                          "",
                                                                          "",
                                                                          "",
@@ -935,7 +935,7 @@ namespace Velvivel.IC.RCNet.Lumen
             {
                 // The hours are read before the reset is sent, so the log entry records the value
                 // before the reset.
-                var alifeVISLamp = statusDataObject.LumenStatusList[0].VISLampLife;
+                var visLampLife = statusDataObject.LumenStatusList[0].VISLampLife;
                 SerializableHelper.GetXml(new DirectCommand("ResetVISLampLife"), out string xmlCommand);
 
                 int cnt = 1;
@@ -949,7 +949,7 @@ namespace Velvivel.IC.RCNet.Lumen
                         buttonAutoAdjust.Enabled = false;
                     }
                     var messageParams1 = LogHelper.Instance.GetParamList(null,
-                                                                         alifeVISLamp.ToString("F0"),
+                                                                         visLampLife.ToString("F0"),
                                                                          "",
                                                                          "",
                                                                          "",
