@@ -89,7 +89,7 @@ namespace Velvivel.IC.RCNet.SignalDataProvider
             {
                 var timestamp = dataPoint.Time;
 
-                var tempDatapoint = new DataPoint(dataPoint);
+                var relativeDataPoint = new DataPoint(dataPoint);
 
                 // The auto-reset event is consumed here, so the first point after StartCollecting
                 // becomes time 0. Later points are offset by its timestamp. Before any
@@ -97,18 +97,18 @@ namespace Velvivel.IC.RCNet.SignalDataProvider
                 if (this.markFirstDatapointOfCollection.WaitOne(0))
                 {
                     this.chromTraceOffset = timestamp;
-                    tempDatapoint.Time = 0;
+                    relativeDataPoint.Time = 0;
                 }
                 else
                 {
-                    tempDatapoint.Time = timestamp - this.chromTraceOffset;
+                    relativeDataPoint.Time = timestamp - this.chromTraceOffset;
                 }
 
                 if (this.isCollectingDataEvent.WaitOne(0))
                 {
                     lock (this.ChromTraceDataPoints)
                     {
-                        this.ChromTraceDataPoints.Add(tempDatapoint);
+                        this.ChromTraceDataPoints.Add(relativeDataPoint);
                     }
                 }
 

@@ -81,23 +81,23 @@ namespace Velvivel.IC.RCNet.SignalDataProvider
             {
                 var timestamp = spectrum.Timestamp;
 
-                var tempSpectrum = Misc.Clone<SpectrumArray>(spectrum);
+                var relativeSpectrum = Misc.Clone<SpectrumArray>(spectrum);
 
                 // The event auto-resets, so only the first spectrum after StartCollecting sets the
                 // offset. Later spectra get timestamps relative to it.
                 if (this.markFirstSpectrumOfCollection.WaitOne(0))
                 {
                     this.chromTraceOffset = timestamp;
-                    tempSpectrum.Timestamp = 0;
+                    relativeSpectrum.Timestamp = 0;
                 }
                 else
                 {
-                    tempSpectrum.Timestamp = timestamp - this.chromTraceOffset;
+                    relativeSpectrum.Timestamp = timestamp - this.chromTraceOffset;
                 }
 
                 if (this.isCollectingDataEvent.WaitOne(0))
                 {
-                    this.AcquireSpectra.Add(tempSpectrum);
+                    this.AcquireSpectra.Add(relativeSpectrum);
                 }
 
                 // With MonitorFrequency 1 the gap is 1000. After a monitor spectrum at 2000, one

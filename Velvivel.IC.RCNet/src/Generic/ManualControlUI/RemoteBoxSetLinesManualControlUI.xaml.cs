@@ -289,42 +289,42 @@ namespace Velvivel.IC.RCNet.Generic.ManualControlUI
                         break;
                 }
 
-                var si = textbox.SelectionStart;
-                var sa = textbox.Text.ToCharArray();
+                var caretIndex = textbox.SelectionStart;
+                var chars = textbox.Text.ToCharArray();
 
                 // Position 14 and beyond is never written, matching the 14-character default, nor
                 // is any position past the end of a shorter text.
-                if (indexControl == false && si < 14 && si < sa.Length)
+                if (indexControl == false && caretIndex < 14 && caretIndex < chars.Length)
                 {
-                    string nAscii = string.Empty;
+                    string typedText = string.Empty;
 
                     if (Keyboard.Modifiers == ModifierKeys.Shift && e.Key == Key.D8)
                     {
-                        nAscii = Convert.ToChar(42).ToString(); // 42 is ASCII of "*"
+                        typedText = Convert.ToChar(42).ToString(); // 42 is ASCII of "*"
                     }
                     else if (e.Key >= Key.D0 && e.Key <= Key.D9) // digit 0~9
                     {
                         // Key names end in the digit, e.g. D7 gives "7" and NumPad1 gives "1".
-                        nAscii = e.Key.ToString().Substring(e.Key.ToString().Length - 1);
+                        typedText = e.Key.ToString().Substring(e.Key.ToString().Length - 1);
                     }
                     else if (e.Key >= Key.NumPad0 && e.Key <= Key.NumPad9) // numpad 0~9
                     {
-                        nAscii = e.Key.ToString().Substring(e.Key.ToString().Length - 1); // out of Numpadx, here x is the number
+                        typedText = e.Key.ToString().Substring(e.Key.ToString().Length - 1); // out of Numpadx, here x is the number
                     }
                     else if (e.Key == Key.P)
                     {
-                        nAscii = "p";
+                        typedText = "p";
                     }
 
-                    if (!string.IsNullOrEmpty(nAscii))
+                    if (!string.IsNullOrEmpty(typedText))
                     {
-                        sa[si] = Convert.ToChar(nAscii);
-                        si++;
+                        chars[caretIndex] = Convert.ToChar(typedText);
+                        caretIndex++;
                     }
                 }
 
-                textbox.Text = new string(sa);
-                textbox.SelectionStart = si;
+                textbox.Text = new string(chars);
+                textbox.SelectionStart = caretIndex;
 
                 // The type is recomputed from the whole text after each edit, so erasing the last
                 // p or bit returns to the previous or None state.
