@@ -303,8 +303,8 @@ namespace Velvivel.IC.RCNet.EluentPM
       // The method is pushed to the device on a background task so the host call returns
       // immediately. A failure is logged and reported when the task ends, and the completion
       // event is set.
-      var t = Task.Factory.StartNew(DownloadSettingsAsync);
-      t.ContinueWith(task =>
+      var downloadTask = Task.Factory.StartNew(DownloadSettingsAsync);
+      downloadTask.ContinueWith(task =>
       {
         var message = task.Exception?.GetBaseException().Message;
         Debug.LogError(1, message);

@@ -352,7 +352,7 @@ namespace Velvivel.IC.RCNet.EluentPM
                             return;
                         }
 
-                        var rs = ReturnState.InvalidAction;
+                        var returnState = ReturnState.InvalidAction;
                         var message = string.Empty;
                         var value = default(object);
                         var itemValueType = ItemValueType.String;
@@ -361,16 +361,16 @@ namespace Velvivel.IC.RCNet.EluentPM
                         // this runs on a pool thread.
                         for (int i = 0; i < 2; i++)
                         {
-                            rs = eluentPMControl.EluentProductionModuleControl.GetPropertyValue(deviceId, index, propertyId, out value, out itemValueType);
-                            message = $"{propertyId}[{index}] ({itemValueType})= {value} : {rs}";
+                            returnState = eluentPMControl.EluentProductionModuleControl.GetPropertyValue(deviceId, index, propertyId, out value, out itemValueType);
+                            message = $"{propertyId}[{index}] ({itemValueType})= {value} : {returnState}";
                             Debug.LogFormat(1, message);
-                            if (rs == ReturnState.Ok)
+                            if (returnState == ReturnState.Ok)
                             {
                                 break;
                             }
                             Thread.Sleep(100);
                         }
-                        if (rs != ReturnState.Ok)
+                        if (returnState != ReturnState.Ok)
                         {
                             Debug.LogError(1, message);
                             RaiseInstrumentFailed();
@@ -1622,11 +1622,11 @@ namespace Velvivel.IC.RCNet.EluentPM
                         }
 
                         var id = (DeviceProperty)propertyId;
-                        var rs = eluentPMControl.EluentProductionModuleControl.GetPropertyValue(deviceID, index, id, out object value, out ItemValueType type);
-                        var message = $"{propertyId}[{index}] ({type})= {value} : {rs}";
+                        var returnState = eluentPMControl.EluentProductionModuleControl.GetPropertyValue(deviceID, index, id, out object value, out ItemValueType type);
+                        var message = $"{propertyId}[{index}] ({type})= {value} : {returnState}";
                         Debug.LogFormat(1, message);
 
-                        if (rs != ReturnState.Ok)
+                        if (returnState != ReturnState.Ok)
                         {
                             Debug.LogError(1, message);
                             RaiseInstrumentFailed();
@@ -2089,8 +2089,8 @@ namespace Velvivel.IC.RCNet.EluentPM
                     {
                         int moduleIndex;
                         DeviceProperty property;
-                        var rs = eluentPMControl.EluentProductionModuleControl.GetModuleError(deviceID, i, out moduleIndex, out property);
-                        if (rs != ReturnState.Ok)
+                        var returnState = eluentPMControl.EluentProductionModuleControl.GetModuleError(deviceID, i, out moduleIndex, out property);
+                        if (returnState != ReturnState.Ok)
                         {
                             break;
                         }
@@ -2148,8 +2148,8 @@ namespace Velvivel.IC.RCNet.EluentPM
                     for (var i = 0; i < 10; ++i)
                     {
                         string errorcode;
-                        var rs = eluentPMControl.EluentProductionModuleControl.GetGeneralError(deviceID, i, out errorcode);
-                        if (rs != ReturnState.Ok)
+                        var returnState = eluentPMControl.EluentProductionModuleControl.GetGeneralError(deviceID, i, out errorcode);
+                        if (returnState != ReturnState.Ok)
                         {
                             break;
                         }
@@ -2173,8 +2173,8 @@ namespace Velvivel.IC.RCNet.EluentPM
                     for (var i = 0; i < 10; ++i)
                     {
                         string errorcode;
-                        var rs = eluentPMControl.EluentProductionModuleControl.GetSpecificError(deviceID, i, out errorcode);
-                        if (rs != ReturnState.Ok)
+                        var returnState = eluentPMControl.EluentProductionModuleControl.GetSpecificError(deviceID, i, out errorcode);
+                        if (returnState != ReturnState.Ok)
                         {
                             break;
                         }
