@@ -166,11 +166,11 @@ namespace Velvivel.IC.RCNet.Lumen
             {
                 if (this.InvokeRequired)
                 {
-                    string mMethodSettings = string.Empty;
+                    string methodSettings = string.Empty;
                     // An out parameter cannot be captured by a lambda, so the UI-thread call
                     // writes to a local, which is copied out afterwards.
-                    this.Invoke(new System.Action(() => this.GetMethodSettings(out mMethodSettings)));
-                    xmlMethodSettings = mMethodSettings;
+                    this.Invoke(new System.Action(() => this.GetMethodSettings(out methodSettings)));
+                    xmlMethodSettings = methodSettings;
                     return;
                 }
                 else
