@@ -227,7 +227,7 @@ namespace Velvivel.IC.RCNet.EluentPM
             // -99999 means no excluded value; GetExcludeValue returns it when there is no Exclude
             // attribute.
             int excludeValue = GetExcludeValue(propertyName);
-            string __property_name = GetDescription(propertyName);
+            string propertyDescription = GetDescription(propertyName);
             // For String and any other type there is no check, so the method returns false and
             // neither sets nor clears an error.
             switch (type)
@@ -236,18 +236,18 @@ namespace Velvivel.IC.RCNet.EluentPM
                     {
                         int minValue = GetMinValue<int>(propertyName);
                         int maxValue = this.GetMaxValue<int>(propertyName);
-                        int temp;
-                        if (int.TryParse(value?.ToString(), out temp))
+                        int enteredValue;
+                        if (int.TryParse(value?.ToString(), out enteredValue))
                         {
                             // The comparison with -99999 keeps the "no exclusion" marker from ever
                             // rejecting input.
-                            if (temp == excludeValue && excludeValue > -99999)
+                            if (enteredValue == excludeValue && excludeValue > -99999)
                             {
-                                SetError(control, __property_name, minValue, maxValue, excludeValue.ToString());
+                                SetError(control, propertyDescription, minValue, maxValue, excludeValue.ToString());
                             }
-                            else if ((temp < minValue) || (temp > maxValue))
+                            else if ((enteredValue < minValue) || (enteredValue > maxValue))
                             {
-                                SetError(control, __property_name, minValue, maxValue, "");
+                                SetError(control, propertyDescription, minValue, maxValue, "");
                             }
                             else
                             {
@@ -257,7 +257,7 @@ namespace Velvivel.IC.RCNet.EluentPM
                         }
                         else
                         {
-                            SetError(control, __property_name, minValue, maxValue, "");
+                            SetError(control, propertyDescription, minValue, maxValue, "");
                         }
                     }
                     break;
@@ -267,54 +267,54 @@ namespace Velvivel.IC.RCNet.EluentPM
                         // the bound becomes the -99999 marker. A parsed bound is shifted by its
                         // delta and rounded to 2 places; for example, min "1.234" with deltaMin
                         // 0.01 gives 1.24.
-                        double __min = 0.0;
-                        if (!double.TryParse(Misc.ReplaceDecimalPoint(min), out __min))
+                        double callerMin = 0.0;
+                        if (!double.TryParse(Misc.ReplaceDecimalPoint(min), out callerMin))
                         {
-                            __min = -99999.0;
+                            callerMin = -99999.0;
                         }
                         else
                         {
-                            __min = Math.Round(__min + deltaMin, 2 /*NUMBER_OF_DECIMAL_PLACES*/);
+                            callerMin = Math.Round(callerMin + deltaMin, 2 /*NUMBER_OF_DECIMAL_PLACES*/);
                         }
-                        double __max = 0.0;
-                        if (!double.TryParse(Misc.ReplaceDecimalPoint(max), out __max))
+                        double callerMax = 0.0;
+                        if (!double.TryParse(Misc.ReplaceDecimalPoint(max), out callerMax))
                         {
-                            __max = -99999.0;  //-99999.0 is reserved
+                            callerMax = -99999.0;  //-99999.0 is reserved
                         }
                         else
                         {
-                            __max = Math.Round(__max - deltaMax, 2 /*NUMBER_OF_DECIMAL_PLACES*/);
+                            callerMax = Math.Round(callerMax - deltaMax, 2 /*NUMBER_OF_DECIMAL_PLACES*/);
                         }
 
                         double minValue = GetMinValue<double>(propertyName);
                         // A caller minimum can only raise the attribute minimum. With the -99999
                         // marker, an attribute minimum of 0 stays 0.
-                        if (minValue < __min)
+                        if (minValue < callerMin)
                         {
-                            minValue = __min;
+                            minValue = callerMin;
                         }
 
                         double maxValue = this.GetMaxValue<double>(propertyName);
                         // A caller maximum can only lower the attribute maximum, and the marker is
                         // skipped. For example, attribute 99999 with max "50" and deltaMax 0.5
                         // gives 49.5.
-                        if ((maxValue > __max) && __max > -99999.0)
+                        if ((maxValue > callerMax) && callerMax > -99999.0)
                         {
-                            maxValue = __max;
+                            maxValue = callerMax;
                         }
 
-                        double temp;
-                        if (double.TryParse(Misc.ReplaceDecimalPoint(value?.ToString()), out temp))
+                        double enteredValue;
+                        if (double.TryParse(Misc.ReplaceDecimalPoint(value?.ToString()), out enteredValue))
                         {
                             // Doubles are compared to the excluded integer within 1e-9 rather than
                             // with ==.
-                            if (Math.Abs(temp - excludeValue) < 1e-9 && excludeValue > -99999)
+                            if (Math.Abs(enteredValue - excludeValue) < 1e-9 && excludeValue > -99999)
                             {
-                                SetError(control, __property_name, minValue, maxValue, excludeValue.ToString());
+                                SetError(control, propertyDescription, minValue, maxValue, excludeValue.ToString());
                             }
-                            else if ((temp < minValue) || (temp > maxValue))
+                            else if ((enteredValue < minValue) || (enteredValue > maxValue))
                             {
-                                SetError(control, __property_name, minValue, maxValue, "");
+                                SetError(control, propertyDescription, minValue, maxValue, "");
                             }
                             else
                             {
@@ -324,7 +324,7 @@ namespace Velvivel.IC.RCNet.EluentPM
                         }
                         else
                         {
-                            SetError(control, __property_name, minValue, maxValue, "");
+                            SetError(control, propertyDescription, minValue, maxValue, "");
                         }
                     }
                     break;
