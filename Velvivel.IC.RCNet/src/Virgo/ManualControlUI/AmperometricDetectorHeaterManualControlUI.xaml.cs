@@ -141,7 +141,7 @@ namespace Velvivel.IC.RCNet.Virgo.ManualControlUI
             var moduleIndex = ModuleIndex;
             var paramList = new List<CommandParam>
                                 {
-                                    new CommandParam(0,
+                                    new CommandParam((int)VirgoDevicePropertySet.AmperometricDetectorTemperature,
                                                      m_Temperature,
                                                      CommandParam.ParamValueType.Float),
                                 };

@@ -143,7 +143,7 @@ namespace Velvivel.IC.RCNet.Virgo.ManualControlUI
                 var moduleIndex = ModuleIndex;
                 var paramList = new List<CommandParam>
                                     {
-                                        new CommandParam(202,
+                                        new CommandParam((int)VirgoDevicePropertySet.ColumnHeaterTemperature,
                                                          m_Temperature,
                                                          CommandParam.ParamValueType.Float),
                                     };

@@ -138,7 +138,7 @@ namespace Velvivel.IC.RCNet.Virgo.ManualControlUI
 			
 			// Built once and shared by whichever module matches; parameter 500 carries the
 			// interval as a float.
-			var listCommandParam = new List<CommandParam> { new CommandParam(500, this.autoStepInterval, CommandParam.ParamValueType.Float)};
+			var listCommandParam = new List<CommandParam> { new CommandParam((int)VirgoDevicePropertySet.MSMAutoStepInterval, this.autoStepInterval, CommandParam.ParamValueType.Float)};
 			// Modules of the main instrument are searched first; the first suppressor whose index
 			// equals ModuleIndex gets the command, and the extension search is skipped.
 			foreach (InstrumentsInstrumentModulesModule module in statusPlugIn.InstrumentsInstrument.Modules.Module)

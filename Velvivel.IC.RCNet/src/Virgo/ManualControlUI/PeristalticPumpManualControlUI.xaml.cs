@@ -137,7 +137,7 @@ namespace Velvivel.IC.RCNet.Virgo.ManualControlUI
             var on = OnOff.On;
             // One command both sets the rate (parameter 302, integer) and switches the pump on
             // (parameter 301, enum).
-            var listCommandParam = new List<CommandParam> { new CommandParam(302, rate, CommandParam.ParamValueType.Integer), new CommandParam(301, on, CommandParam.ParamValueType.Enum) };
+            var listCommandParam = new List<CommandParam> { new CommandParam((int)VirgoDevicePropertySet.PeristalticPumpRate, rate, CommandParam.ParamValueType.Integer), new CommandParam((int)VirgoDevicePropertySet.PeristalticPumpOnOff, on, CommandParam.ParamValueType.Enum) };
             // A matching PerPump on the main instrument wins, and the extension search is skipped.
             foreach (InstrumentsInstrumentModulesModule module in statusPlugIn.InstrumentsInstrument.Modules.Module)
             {

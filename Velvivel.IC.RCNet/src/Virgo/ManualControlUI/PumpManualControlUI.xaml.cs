@@ -141,15 +141,15 @@ namespace Velvivel.IC.RCNet.Virgo.ManualControlUI
                 // Send command to the instrument
                 var commandParam = new List<CommandParam>()
                                        {
-                                           new CommandParam(103, pumpData.Flow,
+                                           new CommandParam((int)VirgoDevicePropertySet.PumpFlow, pumpData.Flow,
                                                             CommandParam.ParamValueType.Float),
-                                           new CommandParam(104, onOff,
+                                           new CommandParam((int)VirgoDevicePropertySet.PumpOnOff, onOff,
                                                             CommandParam.ParamValueType.Enum),
-                                           new CommandParam(101, MinPa,
+                                           new CommandParam((int)VirgoDevicePropertySet.PumpPressureMin, MinPa,
                                                             CommandParam.ParamValueType.Float),
-                                           new CommandParam(102, MaxPa,
+                                           new CommandParam((int)VirgoDevicePropertySet.PumpPressureMax, MaxPa,
                                                             CommandParam.ParamValueType.Float),
-                                           new CommandParam(1054, 0,
+                                           new CommandParam((int)VirgoDevicePropertySet.PumpStartUpTime, 0,
                                                             CommandParam.ParamValueType.Integer)
                                        };
 

@@ -236,7 +236,7 @@ namespace Velvivel.IC.RCNet.Virgo.StatusUI
             List<CommandParam> commandParams = new List<CommandParam>
                                                {
                                                    new CommandParam(
-                                                       4000,
+                                                       (int)VirgoDevicePropertySet.CellOnOff,
                                                        paramValue,
                                                        CommandParam.ParamValueType.Enum)
                                                };

@@ -481,11 +481,11 @@ namespace Velvivel.IC.RCNet.Virgo.StatusUI
             // this method builds a new list.
             var commandParams = new List<CommandParam>
             {
-                new CommandParam(103, 0.0, CommandParam.ParamValueType.Float),
-                new CommandParam(104, OnOff.Off, CommandParam.ParamValueType.Enum),
-                new CommandParam(101, 0.0, CommandParam.ParamValueType.Float),
-                new CommandParam(102, 500.0, CommandParam.ParamValueType.Float),
-                new CommandParam(1054, 0, CommandParam.ParamValueType.Integer)
+                new CommandParam((int)VirgoDevicePropertySet.PumpFlow, 0.0, CommandParam.ParamValueType.Float),
+                new CommandParam((int)VirgoDevicePropertySet.PumpOnOff, OnOff.Off, CommandParam.ParamValueType.Enum),
+                new CommandParam((int)VirgoDevicePropertySet.PumpPressureMin, 0.0, CommandParam.ParamValueType.Float),
+                new CommandParam((int)VirgoDevicePropertySet.PumpPressureMax, 500.0, CommandParam.ParamValueType.Float),
+                new CommandParam((int)VirgoDevicePropertySet.PumpStartUpTime, 0, CommandParam.ParamValueType.Integer)
             };
 
             foreach (var instrumentsInstrumentModule in statusPlugIn.InstrumentsInstrument.Modules.Module)
