@@ -147,7 +147,7 @@ namespace Velvivel.IC.RCNet.Virgo.ManualControlUI
                                 };
             // The parsed value goes to the module as the command's only parameter, at index 0 and
             // typed as Float.
-            var directCommand = new DirectCommand(new Guid(), "AmperometricDetectorSetTemp", 0, moduleIndex, paramList);
+            var directCommand = new DirectCommand(new Guid(), ControlIF.DirectControlCmdSetCellTemp, 0, moduleIndex, paramList);
             statusPlugin.TurnModuleOnOff(directCommand);
             // Goes through the setter so the text box shows the sent value rounded, for example
             // 35.6 becomes "36".

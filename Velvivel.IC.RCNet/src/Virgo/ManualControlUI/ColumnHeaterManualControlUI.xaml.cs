@@ -148,7 +148,7 @@ namespace Velvivel.IC.RCNet.Virgo.ManualControlUI
                                                          CommandParam.ParamValueType.Float),
                                     };
                 // The parsed value is sent as a single Float parameter with index 202.
-                var directCommand = new DirectCommand(new Guid(), "ColumnHeaterSetTemp", 0, moduleIndex, paramList);
+                var directCommand = new DirectCommand(new Guid(), ControlIF.DirectControlCmdColumnHeaterSetTemp, 0, moduleIndex, paramList);
                 statusPlugin.TurnModuleOnOff(directCommand);
             }
 

@@ -144,7 +144,7 @@ namespace Velvivel.IC.RCNet.Virgo.ManualControlUI
 			foreach (InstrumentsInstrumentModulesModule module in statusPlugIn.InstrumentsInstrument.Modules.Module)
             {
                 if (module.Name != "Suppressor" || module.Index != this.ModuleIndex) continue;
-                var command = new DirectCommand(Guid.Empty, "MSMSetAutoStepInterval", 0, module.Index, listCommandParam);
+                var command = new DirectCommand(Guid.Empty, ControlIF.DirectControlCmdMSMSetAutoStepInterval, 0, module.Index, listCommandParam);
                 statusPlugIn.TurnModuleOnOff(command);
 
                 // Ok sends and then closes, while Apply sends and stays open. ParentWindow must be
@@ -179,7 +179,7 @@ namespace Velvivel.IC.RCNet.Virgo.ManualControlUI
                         continue;
                     }
                     
-                    var command = new DirectCommand(Guid.Empty, "MSMSetAutoStepInterval", 0, this.ModuleIndex, listCommandParam);
+                    var command = new DirectCommand(Guid.Empty, ControlIF.DirectControlCmdMSMSetAutoStepInterval, 0, this.ModuleIndex, listCommandParam);
                     statusPlugIn.TurnModuleOnOff(command);
 					Velvivel.IC.RCNet.Helper.Debug.Log(1, string.Format("e.Command={0}", e.Command));
                     if (e.Command == CommandLibrary.CommandOk)

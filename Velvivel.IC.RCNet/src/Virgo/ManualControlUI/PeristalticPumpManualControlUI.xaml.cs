@@ -142,7 +142,7 @@ namespace Velvivel.IC.RCNet.Virgo.ManualControlUI
             foreach (InstrumentsInstrumentModulesModule module in statusPlugIn.InstrumentsInstrument.Modules.Module)
             {
                 if (module.Name != "PerPump" || module.Index != this.ModuleIndex) continue;
-				var command = new DirectCommand(Guid.Empty, "SetPeristalticPumpOn", 0, module.Index, listCommandParam);
+				var command = new DirectCommand(Guid.Empty, ControlIF.DirectControlCmdPeristalticPumpOn, 0, module.Index, listCommandParam);
                 statusPlugIn.TurnModuleOnOff(command);
 
                 // Ok sends and then closes, while Apply sends and stays open. ParentWindow must be
@@ -168,7 +168,7 @@ namespace Velvivel.IC.RCNet.Virgo.ManualControlUI
                     // ModuleIndex 2, an extension pump with index 1 matches, since 1 + 1 = 2.
                     if (module.Name != "PerPump" || module.Index + nModulesForPreviousInstruments != this.ModuleIndex) continue;
 
-                    var command = new DirectCommand(Guid.Empty, "SetPeristalticPumpOn", 0, module.Index + nModulesForPreviousInstruments, listCommandParam);
+                    var command = new DirectCommand(Guid.Empty, ControlIF.DirectControlCmdPeristalticPumpOn, 0, module.Index + nModulesForPreviousInstruments, listCommandParam);
                     statusPlugIn.TurnModuleOnOff(command);
                     if (e.Command == CommandLibrary.CommandOk)
                     {

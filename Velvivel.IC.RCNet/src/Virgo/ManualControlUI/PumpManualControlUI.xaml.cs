@@ -161,7 +161,7 @@ namespace Velvivel.IC.RCNet.Virgo.ManualControlUI
                     // index.
                     if (module.Name == "Pump" && module.Index == ModuleIndex)
                     {
-                        DirectCommand queryValveState = new DirectCommand(Guid.Empty, "SetPumpOn", 0, module.Index,
+                        DirectCommand queryValveState = new DirectCommand(Guid.Empty, ControlIF.DirectControlCmdPumpOn, 0, module.Index,
                                                                           commandParam);
                         dataContext.TurnModuleOnOff(queryValveState);
                         Debug.Log(1, string.Format("e.Command={0}", e.Command));
@@ -195,7 +195,7 @@ namespace Velvivel.IC.RCNet.Virgo.ManualControlUI
                             
                             // The command goes to the offset index, not the module's own index, so
                             // the driver addresses the extension pump after all main pumps.
-                            DirectCommand directCommand = new DirectCommand(Guid.Empty, "SetPumpOn", 0, extensionModuleCount,
+                            DirectCommand directCommand = new DirectCommand(Guid.Empty, ControlIF.DirectControlCmdPumpOn, 0, extensionModuleCount,
                                                                           commandParam);
                             dataContext.TurnModuleOnOff(directCommand);
                             Debug.Log(1, string.Format("e.Command={0}", e.Command));

@@ -614,7 +614,7 @@ namespace Velvivel.IC.RCNet.Virgo.StatusUI
       // Module-level commands are sent with Guid.Empty and 0, and are addressed only by
       // ModuleIndex.
       var command = new DirectCommand(
-                                      Guid.Empty, "MSMSetAutoStepOff", 0, ModuleIndex,
+                                      Guid.Empty, ControlIF.DirectControlCmdMSMAutoStepOff, 0, ModuleIndex,
                                       new List<CommandParam>());
       plugIn.TurnModuleOnOff(command);
     }
@@ -695,7 +695,7 @@ namespace Velvivel.IC.RCNet.Virgo.StatusUI
         return;
       }
       var command = new DirectCommand(
-                                      Guid.Empty, "MSMStepManual", 0, ModuleIndex, new List<CommandParam>());
+                                      Guid.Empty, ControlIF.DirectControlCmdMSMStepManual, 0, ModuleIndex, new List<CommandParam>());
       plugIn.TurnModuleOnOff(command);
     }
 
@@ -713,7 +713,7 @@ namespace Velvivel.IC.RCNet.Virgo.StatusUI
       var paramList = new List<CommandParam> { new CommandParam((int)VirgoDevicePropertySet.DegasserOnOff, onOff, CommandParam.ParamValueType.Enum) };
 
       var command = new DirectCommand(
-                                      Guid.Empty, "SetDegasserOnOff", 0, ModuleIndex,
+                                      Guid.Empty, ControlIF.DirectControlCmdDegasserOnOff, 0, ModuleIndex,
                                       paramList);
       plugIn.TurnModuleOnOff(command);
     }
@@ -728,7 +728,7 @@ namespace Velvivel.IC.RCNet.Virgo.StatusUI
       var paramList = new List<CommandParam> { new CommandParam((int)VirgoDevicePropertySet.MCSOnOff, onOff, CommandParam.ParamValueType.Enum) };
 
       var command = new DirectCommand(
-                                      Guid.Empty, "SetMCSOnOff", 0, ModuleIndex,
+                                      Guid.Empty, ControlIF.DirectControlCmdMCSOnOff, 0, ModuleIndex,
                                       paramList);
       plugIn.TurnModuleOnOff(command);
     }
@@ -747,7 +747,7 @@ namespace Velvivel.IC.RCNet.Virgo.StatusUI
       var paramList = new List<CommandParam> { new CommandParam((int)VirgoDevicePropertySet.PeristalticPumpOnOff, OnOff.Off, CommandParam.ParamValueType.Enum) };
 
       var command = new DirectCommand(
-                                      Guid.Empty, "SetPeristalticPumpOff", 0, ModuleIndex,
+                                      Guid.Empty, ControlIF.DirectControlCmdPeristalticPumpOff, 0, ModuleIndex,
                                       paramList);
       plugIn.TurnModuleOnOff(command);
     }

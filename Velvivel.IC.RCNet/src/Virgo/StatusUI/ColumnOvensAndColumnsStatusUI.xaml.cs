@@ -189,8 +189,8 @@ namespace Velvivel.IC.RCNet.Virgo.StatusUI
                 // Parameter 201 carries the requested on/off value; the command name also encodes
                 // it, so the two must agree.
                 var paramList = new List<CommandParam> { new CommandParam((int)VirgoDevicePropertySet.ColumnHeaterOnOff, columnHeaterOffOn, CommandParam.ParamValueType.Enum) };
-                string commandName = "SetColumnHeaterOff";
-                if (columnHeaterOffOn == OnOff.On) commandName = "SetColumnHeaterOn";
+                string commandName = ControlIF.DirectControlCmdColumnHeaterOff;
+                if (columnHeaterOffOn == OnOff.On) commandName = ControlIF.DirectControlCmdColumnHeaterOn;
                 var command = new DirectCommand(Guid.Empty, commandName, DeviceID, 0, paramList);
 
                 statusPlugIn.TurnModuleOnOff(command);

@@ -241,7 +241,7 @@ namespace Velvivel.IC.RCNet.Virgo.StatusUI
                                                        CommandParam.ParamValueType.Enum)
                                                };
 
-            string commandName = cellOffOn == Velvivel.IC.Control.Interfaces.OnOff.On ? "SetCellOn" : "SetCellOff";
+            string commandName = cellOffOn == Velvivel.IC.Control.Interfaces.OnOff.On ? ControlIF.DirectControlCmdCellOn : ControlIF.DirectControlCmdCellOff;
             DirectCommand comm = new DirectCommand(
                 Guid.Empty,
                 commandName,

@@ -264,11 +264,11 @@ namespace Velvivel.IC.RCNet.Virgo.StatusUI
             }
             else if (e.Command == CommandLibrary.CommandInjectorFill)
             {
-                DirectControlInjector("InjectorFill");
+                DirectControlInjector(ControlIF.DirectControlCmdInjectorFill);
             }
             else if (e.Command == CommandLibrary.CommandInjectorInject)
             {
-                DirectControlInjector("InjectorInject");
+                DirectControlInjector(ControlIF.DirectControlCmdInjectorInject);
             }
         }
 
@@ -492,7 +492,7 @@ namespace Velvivel.IC.RCNet.Virgo.StatusUI
             {
                 if (instrumentsInstrumentModule.Name != "Pump" || instrumentsInstrumentModule.Index != ModuleIndex) continue;
                 var directCommand = new DirectCommand(Guid.Empty,
-                    "SetPumpOff",
+                    ControlIF.DirectControlCmdPumpOff,
                     0,
                     instrumentsInstrumentModule.Index,
                     commandParams);
@@ -513,7 +513,7 @@ namespace Velvivel.IC.RCNet.Virgo.StatusUI
                         continue;
                     }
                     var directCommand = new DirectCommand(Guid.Empty,
-                        "SetPumpOff",
+                        ControlIF.DirectControlCmdPumpOff,
                         0,
                         offsetInstrumentsInstrument,
                         commandParams);
