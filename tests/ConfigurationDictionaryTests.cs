@@ -1,6 +1,7 @@
 using System.Linq;
 using Velvivel.IC.Configuration;
 using Velvivel.IC.Configuration.Dictionary.Configuration;
+using IcDictionary = Velvivel.IC.Configuration.Dictionary.IC.IC;
 using Xunit;
 
 namespace Velvivel.IC.Tests
@@ -63,6 +64,14 @@ namespace Velvivel.IC.Tests
 
             Assert.Same(parent, result);
             Assert.Empty(result.Items);
+        }
+
+        [Fact]
+        public void DictionaryReadsBackItsOwnXml()
+        {
+            var ic = new IcDictionary();
+
+            Assert.IsType<IcDictionary>(ic.FromXml(ic.Xml()));
         }
     }
 }

@@ -194,9 +194,9 @@ namespace Velvivel.IC.Configuration.Dictionary.IC
             return Serializer.ToXml(this, GetType());
         }
 
-        public Velvivel.IC.Configuration.Dictionary.SYS.SYS FromXml(string xml)
+        public IC FromXml(string xml)
         {
-            return (Velvivel.IC.Configuration.Dictionary.SYS.SYS)Serializer.FromXml(xml, GetType());
+            return (IC)Serializer.FromXml(xml, GetType());
         }
 
         #endregion Serialization
