@@ -6,11 +6,11 @@ using Velvivel.IC.Configuration.Dictionary.SP.InfoObjects;
 namespace Velvivel.IC.Configuration.Dictionary.SP
 {
     /// <summary>
-    /// A root-level type under the XML namespace "Setup". Reading a document needs that same
+    /// A root-level type under the XML namespace "Info". Reading a document needs that same
     /// namespace, or the root element will not match.
     /// </summary>
     [TypeConverter(typeof(ExpandableObjectConverter))]
-    [XmlRoot(Namespace = "Setup")]
+    [XmlRoot(Namespace = "Info")]
     public class Info
     {
         public Info()

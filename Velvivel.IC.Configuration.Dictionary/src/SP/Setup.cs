@@ -6,8 +6,8 @@ using Velvivel.IC.Configuration.Dictionary.SP.SetupObjects;
 namespace Velvivel.IC.Configuration.Dictionary.SP
 {
     /// <summary>
-    /// Shares the "Setup" namespace with SP.Info, but Rack and Tower here come from SetupObjects,
-    /// not InfoObjects.
+    /// Rack and Tower here come from SetupObjects, not InfoObjects; SP.Info keeps its own
+    /// "Info" namespace so the two same-named types do not clash in the XML.
     /// </summary>
     [TypeConverter(typeof(ExpandableObjectConverter))]
     [XmlRoot(Namespace = "Setup")]
