@@ -1,6 +1,7 @@
 using System.Linq;
 using Velvivel.IC.Configuration;
 using Velvivel.IC.Configuration.Dictionary.Configuration;
+using Velvivel.IC.Configuration.Dictionary.SP;
 using IcDictionary = Velvivel.IC.Configuration.Dictionary.IC.IC;
 using Xunit;
 
@@ -70,8 +71,10 @@ namespace Velvivel.IC.Tests
         public void DictionaryReadsBackItsOwnXml()
         {
             var ic = new IcDictionary();
+            var changer = new Changer();
 
             Assert.IsType<IcDictionary>(ic.FromXml(ic.Xml()));
+            Assert.IsType<Changer>(changer.FromXml(changer.Xml()));
         }
     }
 }

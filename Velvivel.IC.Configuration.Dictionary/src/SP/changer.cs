@@ -41,9 +41,9 @@ namespace Velvivel.IC.Configuration.Dictionary.SP
             // Uses the runtime type, so a derived class serializes its own members.
             return Serializer.ToXml(this, GetType());
         }
-        public Dictionary.SYS.SYS FromXml(string xml)
+        public Changer FromXml(string xml)
         {
-            return (Dictionary.SYS.SYS) Serializer.FromXml(xml, GetType());
+            return (Changer) Serializer.FromXml(xml, GetType());
         }
     }
 }
