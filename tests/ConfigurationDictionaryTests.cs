@@ -3,6 +3,7 @@ using Velvivel.IC.Configuration;
 using Velvivel.IC.Configuration.Dictionary.Configuration;
 using Velvivel.IC.Configuration.Dictionary.SP;
 using IcDictionary = Velvivel.IC.Configuration.Dictionary.IC.IC;
+using SYS = Velvivel.IC.Configuration.Dictionary.SYS.SYS;
 using Xunit;
 
 namespace Velvivel.IC.Tests
@@ -65,6 +66,16 @@ namespace Velvivel.IC.Tests
 
             Assert.Same(parent, result);
             Assert.Empty(result.Items);
+        }
+
+        [Fact]
+        public void SysDumpSetsTheRemoteBoxPollAndPolledInputs()
+        {
+            var sys = (SYS)new MConfiguration().ToObject(
+                "0.SYS.Info.Assembly.RemBox.Poll=1\r\n0.SYS.Info.Assembly.RemBox.PolledInput=5\r\n");
+
+            Assert.Equal("1", sys.Info.Assembly.RemBoxBase.Poll);
+            Assert.Equal("5", sys.Info.Assembly.RemBoxBase.PolledInputs);
         }
 
         [Fact]

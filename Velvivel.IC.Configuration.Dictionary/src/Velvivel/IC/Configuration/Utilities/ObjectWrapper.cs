@@ -413,8 +413,10 @@ namespace Velvivel.IC.Configuration.Utilities
                     continue;
 
                 var line = Misc.ReplaceInvalidChar(config);
-                line = line.Replace("RemBox.Pol", "RemBoxBase.Pol");
+                // The PolledInput rename must run before the general "RemBox.Pol" rename, which
+                // would otherwise turn it into "RemBoxBase.PolledInput" and miss PolledInputs.
                 line = line.Replace("RemBox.PolledInput", "RemBoxBase.PolledInputs");
+                line = line.Replace("RemBox.Pol", "RemBoxBase.Pol");
                 var configPair = line.Replace("0.SYS.", String.Empty).Split('=');
                 if (configPair.Length == 0)
                     continue;
