@@ -1,5 +1,6 @@
 using System.IO;
 using System.Xml.Serialization;
+using Velvivel.IC.Method;
 using Velvivel.IC.Method.InstrumentConfiguration;
 using Velvivel.IC.Method.Instruments;
 using Velvivel.IC.Method.Instruments.MSBDevices;
@@ -75,6 +76,13 @@ namespace Velvivel.IC.Tests
             var dosino = Assert.Single(dosinos);
             Assert.Equal(66.6f, dosino.PrepDosingRateFillPort);
             Assert.True(dosino.IsValid());
+        }
+
+        [Fact]
+        public void ValueInExponentNotationKeepsItsPlaces()
+        {
+            Assert.Equal(0.00001f.ToString("F5"), "1E-05".FromInvariantValueToCurrentCultureValueFloat());
+            Assert.Equal(0.000015f.ToString("F6"), "1.5E-05".FromInvariantValueToCurrentCultureValueFloat());
         }
     }
 }

@@ -31,12 +31,20 @@ namespace Velvivel.IC.Method
                 System.Globalization.NumberFormatInfo numberInfo = new System.Globalization.NumberFormatInfo();
                 string decimalSeparator = numberInfo.NumberDecimalSeparator;
 
-                string[] splitDecimals = value.Split(new string[] { decimalSeparator }, System.StringSplitOptions.None);
+                // Places are counted in the mantissa only; an exponent shifts them below.
+                int exponentAt = value.IndexOfAny(new[] { 'e', 'E' });
+                string[] splitDecimals = (exponentAt < 0 ? value : value.Substring(0, exponentAt)).Split(new string[] { decimalSeparator }, System.StringSplitOptions.None);
                 if(splitDecimals.GetUpperBound(0) > 0)
                 {
                     // "3.250" keeps three places and prints as "3,250" where a comma separates
                     // decimals.
                     precision = splitDecimals[1].Length;
+                }
+                if(exponentAt >= 0)
+                {
+                    // "1.5E-05" needs six places and "1E-05" five; at least one is kept.
+                    int exponent = int.Parse(value.Substring(exponentAt + 1), System.Globalization.CultureInfo.InvariantCulture);
+                    precision = System.Math.Max(1, (splitDecimals.GetUpperBound(0) > 0 ? precision : 0) - exponent);
                 }
 
                 Debug.GetInstance().LogFormat(Debug.LogLevel.NORMAL, "decimals : {0}", precision);
