@@ -43,8 +43,7 @@ namespace Velvivel.IC.Control.VADetector.Components
 		/// <returns>state information of all instruments.</returns>
 		public DevStateIF getDevState()
 		{
-			// This is null until it is assigned. setDevState is private, so only this class can
-			// assign it.
+			// This is null until setDevState is called.
 			return devState;
 		}
 
@@ -54,7 +53,7 @@ namespace Velvivel.IC.Control.VADetector.Components
 		/// </para>
 		/// </summary>
 		/// 
-		private void setDevState(DevStateIF devState)
+		public void setDevState(DevStateIF devState)
 		{
 			this.devState = devState;
 		}
