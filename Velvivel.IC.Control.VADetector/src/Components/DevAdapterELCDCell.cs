@@ -184,25 +184,25 @@ namespace Velvivel.IC.Control.VADetector.Components
 		/// <summary>
 		/// Liefert den Zeitpunkt der letzten Aenderung.
 		/// </summary>
-		/// <returns> den Zeitpunkt der letzten Änderung in Sekunden. </returns>
+		/// <returns> den Zeitpunkt der letzten Änderung in der Einheit unit. </returns>
 		public long lastSaveDate(TimeUnit unit)
 		{
-			// The device stores seconds since 1970 as an int. The unit argument is ignored, so the
-			// result is always converted from seconds.
+			// The device stores seconds since 1970 as an int; they are returned in the requested
+			// unit.
 			int secondsSince1970 = this.getValueAsInt(NodeID.ELCD_DATESTAMP, index);
-			return TimeUtility.convert(secondsSince1970, TimeUnit.SECONDS);
+			return unit == TimeUnit.MILLISECONDS ? secondsSince1970 * 1000L : secondsSince1970;
 		}
 
 		/// <summary>
 		/// Liefert den Zeitpunkt der Inbetriebnahme.
 		/// </summary>
-		/// <returns> den Zeitpunkt der Inbetriebnahme in Sekunden. </returns>
+		/// <returns> den Zeitpunkt der Inbetriebnahme in der Einheit unit. </returns>
 		public long initialOperationDate(TimeUnit unit)
 		{
-			// Same as lastSaveDate: the value is read as int seconds, and the requested unit has
-			// no effect.
+			// Same as lastSaveDate: the value is read as int seconds and returned in the
+			// requested unit.
 			int secondsSince1970 = this.getValueAsInt(NodeID.ELCD_INIT_DATE, index);
-			return TimeUtility.convert(secondsSince1970, TimeUnit.SECONDS);
+			return unit == TimeUnit.MILLISECONDS ? secondsSince1970 * 1000L : secondsSince1970;
 		}
 		/// <summary>
 		/// Gibt zurück, ob der Beeper statt eines Signaltons
@@ -281,7 +281,7 @@ namespace Velvivel.IC.Control.VADetector.Components
 		public DevAdapterELCDCellIF lastSaveDate(long time, TimeUnit unit)
 		{
 			// Converts the given time and unit before writing, so the setter honours its unit
-			// while the getter does not.
+			// as the getter does.
 			this.setValue(NodeID.ELCD_DATESTAMP, index, TimeUtility.convert(time, unit));
 			return this;
 		}
@@ -526,9 +526,8 @@ namespace Velvivel.IC.Control.VADetector.Components
 
 			public long initialOperationDate(TimeUnit unit)
 			{
-				// Always returns seconds, whatever unit is passed.
 				int secondsSince1970 = this.getValueAsInt(NodeID.ELCD_INIT_DATE_W_EL, index);
-				return TimeUtility.convert(secondsSince1970, TimeUnit.SECONDS);
+				return unit == TimeUnit.MILLISECONDS ? secondsSince1970 * 1000L : secondsSince1970;
 			}
 
 			public WorkingElectrodeHelper finish()
@@ -632,7 +631,7 @@ namespace Velvivel.IC.Control.VADetector.Components
 			public long initialOperationDate(TimeUnit unit)
 			{
 				int secondsSince1970 = this.getValueAsInt(NodeID.ELCD_INIT_DATE_R_EL, index);
-				return TimeUtility.convert(secondsSince1970, TimeUnit.SECONDS);
+				return unit == TimeUnit.MILLISECONDS ? secondsSince1970 * 1000L : secondsSince1970;
 			}
 
 			public ReferenceElectrodeHelper finish()
@@ -712,8 +711,9 @@ namespace Velvivel.IC.Control.VADetector.Components
 
 			public long nextTest(TimeUnit unit)
 			{
-				// Read as int seconds. The unit argument is not applied.
-				return TimeUtility.convert(this.getValueAsInt(NodeID.ELCD_GLP_NEXT, index), TimeUnit.SECONDS);
+				// Read as int seconds and returned in the requested unit.
+				int secondsSince1970 = this.getValueAsInt(NodeID.ELCD_GLP_NEXT, index);
+				return unit == TimeUnit.MILLISECONDS ? secondsSince1970 * 1000L : secondsSince1970;
 			}
 
 			public GLP lastTest(long time, TimeUnit unit)
@@ -724,7 +724,8 @@ namespace Velvivel.IC.Control.VADetector.Components
 
 			public long lastTest(TimeUnit unit)
 			{
-				return TimeUtility.convert(this.getValueAsInt(NodeID.ELCD_GLP_LAST, index), TimeUnit.SECONDS);
+				int secondsSince1970 = this.getValueAsInt(NodeID.ELCD_GLP_LAST, index);
+				return unit == TimeUnit.MILLISECONDS ? secondsSince1970 * 1000L : secondsSince1970;
 			}
 
 			/// <summary>
