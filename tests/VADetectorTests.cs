@@ -6,6 +6,7 @@ using System.Threading;
 using Velvivel.IC.Control.VADetector.mireria.device.mdevices;
 using Velvivel.IC.Control.VADetector.mireria.io.usb;
 using Xunit;
+using VaComponents = Velvivel.IC.Control.VADetector.Components;
 
 namespace Velvivel.IC.Tests
 {
@@ -179,6 +180,13 @@ namespace Velvivel.IC.Tests
                     return -1;
                 }
             }
+        }
+
+        [Fact]
+        public void CellDatesAreWrittenAsTheDeviceSecondsOfTheGivenUnit()
+        {
+            Assert.Equal(1700000000, VaComponents.TimeUtility.convert(1700000000L, VaComponents.TimeUnit.SECONDS));
+            Assert.Equal(1700000000, VaComponents.TimeUtility.convert(1700000000000L, VaComponents.TimeUnit.MILLISECONDS));
         }
     }
 }

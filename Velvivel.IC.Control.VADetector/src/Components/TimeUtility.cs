@@ -11,23 +11,22 @@ namespace Velvivel.IC.Control.VADetector.Components
 	public static class TimeUtility 
 	{
 		/// <summary>
-		/// Converts the specified tickCount to the given unit.
+		/// Converts the specified time, given in the given unit, to the whole seconds the device
+		/// stores.
 		/// </summary>
-		public static int convert(long tickCount, TimeUnit unit) 
+		public static int convert(long time, TimeUnit unit) 
 		{
 			// Stays 0 for any unit other than seconds or milliseconds.
 			int result = 0;
-			// tickCount is in 100 ns ticks; 25,000,000 ticks give 2 seconds or 2500 milliseconds.
-			TimeSpan timeSpan = new TimeSpan(tickCount);
 			switch(unit) 
 			{
                 case TimeUnit.SECONDS:
-					// The cast truncates toward zero, so 1.9 s becomes 1; beyond int range the
-					// result is unspecified.
-					result = (int) timeSpan.TotalSeconds;
+					// The cast keeps the low 32 bits, so values beyond int range wrap.
+					result = (int) time;
 					break;
                 case TimeUnit.MILLISECONDS:
-					result = (int) timeSpan.TotalMilliseconds;
+					// Truncates toward zero, so 1999 ms become 1 s.
+					result = (int) (time / 1000);
 					break;
 			}
 			return result;
