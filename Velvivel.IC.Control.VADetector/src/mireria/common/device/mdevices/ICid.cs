@@ -1101,10 +1101,10 @@ namespace Velvivel.IC.Control.VADetector.mireria.common.device.mdevices
         MSB_PORT = 11446,
         MSB_POS,
         /// <summary>
-        /// The voltammetric detector ids carry no code lists. Their listed order does not follow
-        /// their values, so any member whose value is not one above the previous member's carries
-        /// an explicit value. Inserting a member after an explicit one shifts the implicit ids that
-        /// follow it.
+        /// The voltammetric detector ids carry no code lists, apart from the heater tolerance
+        /// codes at the end. Their listed order does not follow their values, so any member whose
+        /// value is not one above the previous member's carries an explicit value. Inserting a
+        /// member after an explicit one shifts the implicit ids that follow it.
         /// </summary>
         VADETECTOR_IDX         = 11540,
         /// <summary>
@@ -1201,11 +1201,11 @@ namespace Velvivel.IC.Control.VADetector.mireria.common.device.mdevices
         VADETECTOR_HEATER_INFO_ERRORINPUT = 11622,
         VADETECTOR_HEATER_INFO_TOLERANCE = 11573,
         /// <summary>
-        /// Unlike COLUMNHEATER_INFO_TOLERANCE_STABLE, which is a 0/1 code, this member holds a full
-        /// id in the 115xx range.
+        /// Like COLUMNHEATER_INFO_TOLERANCE_STABLE, the two tolerance members are the 0/1 codes
+        /// of VADETECTOR_HEATER_INFO_TOLERANCE: INSTABLE is 0 and STABLE is 1.
         /// </summary>
-        VADETECTOR_HEATER_INFO_TOLERANCE_STABLE = 11574,
+        VADETECTOR_HEATER_INFO_TOLERANCE_STABLE = 1,
         VADETECTOR_HEATER_INFO_ERRORINPUT_ERRORMEAS = 11575,
-        VADETECTOR_HEATER_INFO_TOLERANCE_INSTABLE = 11574
+        VADETECTOR_HEATER_INFO_TOLERANCE_INSTABLE = 0
     }
 }
