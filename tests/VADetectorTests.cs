@@ -188,5 +188,23 @@ namespace Velvivel.IC.Tests
             Assert.Equal(1700000000, VaComponents.TimeUtility.convert(1700000000L, VaComponents.TimeUnit.SECONDS));
             Assert.Equal(1700000000, VaComponents.TimeUtility.convert(1700000000000L, VaComponents.TimeUnit.MILLISECONDS));
         }
+
+        [Fact]
+        public void HeaterToleranceItemWithTheStableCodeMarksTheHeaterStable()
+        {
+            VaComponents.USBServiceItem item = new VaComponents.USBServiceItem(VA_PROC_ID, VA_SERVICE_ID, 11573, VaComponents.USBServiceItem.VALUE, 0);
+            item.setInt(1);
+
+            Assert.True(new HeaterToleranceEvent(item).isStable());
+        }
+
+        /// <summary>Hands a service item to the event's own setValue.</summary>
+        private sealed class HeaterToleranceEvent : VaComponents.VaDetectorHeaterToleranceEvent
+        {
+            public HeaterToleranceEvent(VaComponents.USBServiceItem item) : base("1", 0, string.Empty)
+            {
+                setValue(item);
+            }
+        }
     }
 }

@@ -1,5 +1,6 @@
 namespace Velvivel.IC.Control.VADetector.Components
 {
+	using mireria.common.device.mdevices;
 
 
 	/// <summary>
@@ -48,13 +49,13 @@ namespace Velvivel.IC.Control.VADetector.Components
 
 			try
 			{
-				// Both branches test the same value, so an item with value 11574 always becomes
-				// INSTABLE.
-				if (item.getInt() == 11574)
+				// The item carries a code of VADETECTOR_HEATER_INFO_TOLERANCE; any other value is
+				// invalid.
+				if (item.getInt() == (int)ICid.VADETECTOR_HEATER_INFO_TOLERANCE_INSTABLE)
 				{
 					setValue("INSTABLE");
 				}
-				else if (item.getInt() == 11574)
+				else if (item.getInt() == (int)ICid.VADETECTOR_HEATER_INFO_TOLERANCE_STABLE)
 				{
 					setValue("STABLE");
 				}
