@@ -53,9 +53,6 @@ namespace Velvivel.IC.Control.VADetector.mireria.io.usb
             // earlier entry hides any later one with the same pair.
             mList.Add(new Eintrag(1, MDEVICE, 808, "TIT1 808/809"));
             mList.Add(new Eintrag(1, MDEVICE, 809, "TIT1 808/809"));
-            // A product ID of 0 acts as a wildcard in Map, so this entry claims every product of
-            // the default vendor not matched above it.
-            mList.Add(new Eintrag(2, MRS232, 0, NA));
             mList.Add(new Eintrag(6, PW, 814, "SMP1 814    "));
             mList.Add(new Eintrag(7, PW, 815, "SMP1 815    "));
             mList.Add(new Eintrag(8, MDEVICE, 835, "TIT1 835    "));
@@ -65,7 +62,6 @@ namespace Velvivel.IC.Control.VADetector.mireria.io.usb
             mList.Add(new Eintrag(11, MDEVICE, 842, "STAT1 842   "));
             mList.Add(new Eintrag(16, PW, 855, "SMP1 855    "));
             mList.Add(new Eintrag(17, ETHERNET_ADAPTER, 847, NA));
-            mList.Add(new Eintrag(20, BLUETOOTH_ADAPTER, 0, NA));
             mList.Add(new Eintrag(21, MDEVICE, 857, "TIT1 857    "));
             mList.Add(new Eintrag(22, MDEVICE, 856, "KOND1 856   "));
             mList.Add(new Eintrag(25, MDEVICE, 851, "COUL1 851   "));
@@ -97,6 +93,11 @@ namespace Velvivel.IC.Control.VADetector.mireria.io.usb
             mList.Add(new Eintrag(38, MDEVICE, 89, "LCS1 089    "));
 
             AddSimDevEntry();
+            // A product ID of 0 acts as a wildcard in Map, so these entries come after every other
+            // entry of the default vendor: the first claims each of its products not matched
+            // above, and the second is never reached.
+            mList.Add(new Eintrag(2, MRS232, 0, NA));
+            mList.Add(new Eintrag(20, BLUETOOTH_ADAPTER, 0, NA));
         }
 
         /// <summary>
@@ -133,7 +134,7 @@ namespace Velvivel.IC.Control.VADetector.mireria.io.usb
                     break;
                 case 899: mList.Add(new Eintrag(55, MDEVICE, 899, "LCS1 899    "));
                     break;
-                // Same entry as the one added last in the constructor, so with the default ID
+                // Same entry as the LCS1 089 one in the constructor, so with the default ID
                 // GetFileId still finds the first copy.
                 case 89: mList.Add(new Eintrag(38, MDEVICE, 89, "LCS1 089    "));
                     break;
