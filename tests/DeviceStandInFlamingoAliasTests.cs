@@ -139,5 +139,37 @@ namespace Velvivel.IC.Tests
 
             return types;
         }
+
+        [Fact]
+        public void AliasTimeProgramMoveWhoseRackPositionFailsIsReportedAsFailed()
+        {
+            var config = new Velvivel.IC.RCNet.ConfigurationObject("config", Velvivel.IC.RCNet.DeviceControl.DeviceTypeEnum.Alias) { DeviceID = "2DABD1D5-BFE6-4227-81A9-27802547EE3E", SerialNumber = "1" };
+            Type deviceType = typeof(Velvivel.IC.RCNet.ConfigurationObject).Assembly.GetType("Velvivel.IC.RCNet.Alias.AliasDevice", true);
+            var device = (IDisposable)Activator.CreateInstance(deviceType, new object[] { 2, config });
+            var driver = new Velvivel.IC.RCNet.Alias.ControlIF();
+            var logged = new System.Collections.Generic.List<string>();
+            driver.CustomLogError += (code, message, english, number, timeout) => logged.Add(english);
+            using (var standIn = AliasSampleCenterStandIn.Start())
+            {
+                Environment.SetEnvironmentVariable(SampleCenter.PortNameVariable, standIn.Port);
+                try
+                {
+                    Assert.True((bool)deviceType.GetMethod("InitializeDevice").Invoke(device, new object[] { null }));
+                    typeof(Velvivel.IC.RCNet.Alias.ControlIF).GetField("aliasDevice", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(driver, device);
+
+                    // a rack move without a row ("L3"): the sample center cannot go there, the needle could go to Work
+                    typeof(Velvivel.IC.RCNet.Alias.ControlIF).GetMethod("Move", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance, null,
+                        new[] { typeof(CancellationToken), typeof(Velvivel.IC.RCNet.AliasPositionType), typeof(string), typeof(string), typeof(int), typeof(Velvivel.IC.Method.Instruments.Modules.NeedlePosition), typeof(float) }, null)
+                        .Invoke(driver, new object[] { CancellationToken.None, Velvivel.IC.RCNet.AliasPositionType.Rack, "L", string.Empty, 3, Velvivel.IC.Method.Instruments.Modules.NeedlePosition.Bottom, 6f });
+
+                    Assert.Contains("failed", Assert.Single(logged));
+                }
+                finally
+                {
+                    device.Dispose();
+                    Environment.SetEnvironmentVariable(SampleCenter.PortNameVariable, null);
+                }
+            }
+        }
     }
 }

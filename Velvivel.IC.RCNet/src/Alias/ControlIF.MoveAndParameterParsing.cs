@@ -350,8 +350,8 @@ namespace Velvivel.IC.RCNet.Alias
                         }
                     }
 
-                    // res always holds the result of the last action executed, not of all of them,
-                    // and an action's failure does not stop the remaining ones.
+                    // The first action that fails stops the remaining ones, so res keeps that
+                    // failure and the needle is not lowered after a failed rack or station move.
                     foreach (Action action in actionList)
                     {
                         if (cancellationToken.IsCancellationRequested)
@@ -360,6 +360,7 @@ namespace Velvivel.IC.RCNet.Alias
                             break;
                         }
                         action();
+                        if (!res) break;
                     }
                 }
 
@@ -486,18 +487,17 @@ namespace Velvivel.IC.RCNet.Alias
 
                     //To change needle position when "Position" in command is "Home", because "Position" should be only for position of rack 
                     string needlePositionStr = string.Empty;
-                    // This runs regardless of the outcome above, so res ends up reflecting only
-                    // the needle step. A rack or station failure is overwritten when this step
-                    // succeeds, and a needlePosition other than 0 or 1 leaves res from before and
-                    // an empty needlePositionStr.
+                    // The needle step only runs when the rack or station step succeeded, so a
+                    // failure there is kept in res. A needlePosition other than 0 or 1 leaves res
+                    // from before and an empty needlePositionStr.
                     switch(needlePosition)
                     {
                         case 0:
-                            res = this.aliasDevice.SetNeedlePosition(NeedlePosition.Top);
+                            res = res && this.aliasDevice.SetNeedlePosition(NeedlePosition.Top);
                             needlePositionStr = DirectControlCmdHome;
                             break;
                         case 1:
-                            res = this.aliasDevice.SetNeedleHeight(depth);
+                            res = res && this.aliasDevice.SetNeedleHeight(depth);
                             if (res)
                             {
                                 res = this.aliasDevice.SetNeedlePosition(NeedlePosition.Bottom);
