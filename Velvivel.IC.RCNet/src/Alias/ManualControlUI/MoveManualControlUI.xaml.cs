@@ -195,8 +195,10 @@ namespace Velvivel.IC.RCNet.Alias.ManualControlUI
             string rack_type = comboBx_Move_SRack.Text;
             string row = textBox_Move_Row.Text;
             // When a wash or waste position is chosen, ValidateValues does not check the column,
-            // so this parse can fail on an empty column box.
-            int column = int.Parse(textBox_Move_Column.Text);
+            // and the column box may be empty; the column is then sent as 0, which the device
+            // driver does not use for those positions.
+            int column;
+            int.TryParse(textBox_Move_Column.Text, out column);
 
             moveData.PositionType = position_type;
             moveData.Column = column;
