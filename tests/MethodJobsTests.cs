@@ -298,5 +298,33 @@ namespace Velvivel.IC.Tests
                 .Where(p => (string)p.Element("ID") == "Timetable_TimetableEntry_Function").Select(p => (string)p.Element("Name")).ToArray();
             Assert.Equal(new[] { "Alias Move", "Alias Full Loop Injection" }, rows);
         }
+
+        [Fact]
+        public void VirgoGradientProgramReportShowsTheFlowOfEachLine()
+        {
+            // A 930 IC with a two-pump gradient, and a method whose gradient program has one line at 0.8 mL/min.
+            var gradient = new Velvivel.IC.Method.Instruments.Modules.Gradient { NumberOfPumps = 2 };
+            gradient.AllPumps.Add(new Velvivel.IC.Method.Instruments.Modules.Pump { IsPartOfGradient = true });
+            gradient.AllPumps.Add(new Velvivel.IC.Method.Instruments.Modules.Pump { IsPartOfGradient = true });
+            var program = new Velvivel.IC.RCNet.Virgo.Gradient.GradientPumpData { Gradient = gradient };
+            program.TimeTable.Add(new Velvivel.IC.Method.TimeProgram.TimeProgramData.Gradient.GradientLine(gradient, "") { Time = 2, Flow = 0.8f, EluentAPercentage = 60, EluentBPercentage = 40 });
+            var config = new ConfigurationObject("config", DeviceControl.DeviceTypeEnum.Virgo) { DeviceID = "0456BB76-84CE-4C24-A33A-A8CE99F9595F" };
+            config.Instrument.FirmwareReplyType = "0930.1100";
+            config.Instrument.GradientPump = program.Xml();
+            SerializableHelper.GetXml(config, out string configXml);
+            var process = new Velvivel.IC.RCNet.Virgo.ProcessIF();
+            process.SetConfigSettings(configXml);
+            process.GetDefaultMethodSettings(out string xml);
+            XDocument method = XDocument.Parse(xml);
+            XElement data = XElement.Parse(program.Xml());
+            data.Name = "GradientData";
+            method.Root.Element("GradientPump").Add(data);
+            process.SetMethodSettings(method.ToString());
+
+            // The report lists the pump's flow, then the line's.
+            var flows = XDocument.Parse(process.FormatMethodSettingsXML()).Descendants("Parameter")
+                .Where(p => (string)p.Element("ID") == "Gradient_Flow").Select(p => (string)p.Element("Value")).ToArray();
+            Assert.Equal("0.8", flows.Last());
+        }
     }
 }

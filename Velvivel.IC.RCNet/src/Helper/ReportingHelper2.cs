@@ -495,8 +495,7 @@ namespace Velvivel.IC.RCNet.Helper
                     parameters.Add(new ParameterType { Name = "Eluent D", ID = path + "_EluentD", Unit = "%", Value = gradientLine.EluentDPercentage.ToString(CultureInfo.InvariantCulture) });
                 }
                 parameters.Add(new ParameterType { Name = "Curve", ID = path + "_Curve", Unit = "", Value = gradientLine.Curve.ToString() });
-                // The value comes from EluentDPercentage.
-                parameters.Add(new ParameterType { Name = "Flow", ID = path + "_Flow", Unit = "mL/min", Value = gradientLine.EluentDPercentage.ToString(CultureInfo.InvariantCulture) });
+                parameters.Add(new ParameterType { Name = "Flow", ID = path + "_Flow", Unit = "mL/min", Value = gradientLine.Flow.ToString(CultureInfo.InvariantCulture) });
             }
             // The comment is written once, after all lines.
             parameters.Add(new ParameterType { Name = "Comment", ID = path + "_Comment", Unit = "", Value = gradientPumpData.Comment });
