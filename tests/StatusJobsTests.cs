@@ -245,5 +245,19 @@ namespace Velvivel.IC.Tests
                 Assert.Contains("Start Eluent production (direct control) succeeded.", logged);
             });
         }
+
+        [Fact]
+        public void StatusBarShowsNoConnectingTextWhenItsStatusChangesToConnected()
+        {
+            var statusBar = new StatusBarViewModel();
+            statusBar.UpdateStatus(new StatusDataObject(true) { ConnectionState = EDeviceConnectionStates.Connecting });
+            var shown = new List<string>();
+            statusBar.StatusChangedEvent += (s, e) => shown.Add(statusBar.AdditionalText);
+
+            statusBar.UpdateStatus(new StatusDataObject(true) { ConnectionState = EDeviceConnectionStates.Connected });
+
+            // What a listener reads on the last change event.
+            Assert.Equal("", shown.Last());
+        }
     }
 }

@@ -33,15 +33,11 @@ namespace Velvivel.IC.RCNet.PlugIn
 
         /// <summary>
         /// Each assignment can raise its own StatusChangedEvent, so one update may fire up to four
-        /// events, in connection, error, ready, run order.
+        /// events, in connection, error, ready, run order. The extra text is set first, so
+        /// listeners read the text of the new state.
         /// </summary>
         public void UpdateStatus(StatusDataObject statusData)
         {
-            StatesHelper.StateHelper.ConnectionState = statusData.ConnectionState;
-            StatesHelper.StateHelper.ErrorState = statusData.DeviceErrorState;
-            StatesHelper.StateHelper.ReadyState = statusData.DeviceReadyState;
-            StatesHelper.StateHelper.RunState = statusData.DeviceRunState;
-
             // Only the Connecting state shows extra text. Every other state, including unknown
             // ones, clears it.
             switch (statusData.ConnectionState)
@@ -62,6 +58,11 @@ namespace Velvivel.IC.RCNet.PlugIn
                     AdditionalText = "";
                     break;
             }
+
+            StatesHelper.StateHelper.ConnectionState = statusData.ConnectionState;
+            StatesHelper.StateHelper.ErrorState = statusData.DeviceErrorState;
+            StatesHelper.StateHelper.ReadyState = statusData.DeviceReadyState;
+            StatesHelper.StateHelper.RunState = statusData.DeviceRunState;
         }
     }
 }
