@@ -121,5 +121,20 @@ namespace Velvivel.IC.Tests
                 Assert.False(ui.ValidateConfigSettings());
             }
         }
+
+        [Fact]
+        public void VirgoConfigUIRefusesAConfigurationWithoutAnInstrumentModel()
+        {
+            // A fresh configuration: no model chosen yet, then the user types a serial number.
+            var config = new ConfigurationObject("config", DeviceControl.DeviceTypeEnum.Virgo) { DeviceID = VirgoId, DeviceName = "930 IC" };
+            SerializableHelper.GetXml(config, out string xml);
+            using (var ui = new VirgoConfigUI())
+            {
+                ui.SetConfigSettings(xml);
+                ui.Controls.Find("textBoxSerialNumber", true).Single().Text = "123456";
+
+                Assert.False(ui.ValidateConfigSettings());
+            }
+        }
     }
 }

@@ -301,12 +301,12 @@ namespace Velvivel.IC.RCNet.Virgo
 				return false;
 			}
 
-			this.UpdateConfigurationObject();
-
 			if (this.comboBoxInstruments.SelectedIndex == -1)
 			{
 				return false;
 			}
+
+			this.UpdateConfigurationObject();
 
 			if (this.textBoxName.Text == string.Empty)
 			{
