@@ -47,7 +47,8 @@ namespace Velvivel.IC.RCNet.Virgo.StatusUI
         private readonly double[] lastConductivity = new double[2];
         private readonly double[] lastCurrent = new double[2];
         private readonly double[] lastCharge = new double[2];
-        private Velvivel.IC.Control.Interfaces.OnOff currentCellState = Velvivel.IC.Control.Interfaces.OnOff.Off;
+        // One cell state per IC module slot of the runtime status, all Off to start.
+        private readonly Velvivel.IC.Control.Interfaces.OnOff[] currentCellState = new Velvivel.IC.Control.Interfaces.OnOff[4];
         private readonly object cellStateLock = new object();
         private bool cellStateSwitched; 
         private int gridRow = 0;
@@ -325,17 +326,16 @@ namespace Velvivel.IC.RCNet.Virgo.StatusUI
                 {
                     UpdateCellStatus(i, cellOnOffState);
 
-                    // currentCellState is a single field shared by both detectors, so with two
-                    // modules the last one parsed in the loop decides the N/A display and whether
-                    // Cell off is enabled.
-                    if (currentCellState != cellOnOffState)
+                    // Each module keeps its own cell state, so each detector has its own N/A display
+                    // and Cell off state.
+                    if (currentCellState[i] != cellOnOffState)
                     {
                         lock (cellStateLock)
                         {
-                            currentCellState = cellOnOffState;
+                            currentCellState[i] = cellOnOffState;
                             // Swaps the charge and current values for their "N/A" shadow blocks,
                             // or the other way round, when the cell state changes.
-                            UpdateAmperometricDetailsData(currentCellState);
+                            UpdateAmperometricDetailsData(i, currentCellState[i]);
                             cellStateSwitched = true;
                         }
                     }
@@ -378,9 +378,9 @@ namespace Velvivel.IC.RCNet.Virgo.StatusUI
 
             if (e.Command == CommandLibrary.CommandAmperometricDetectorCellOff)
             {
-                // Cell off is offered only while control is allowed and the cell is reported as
-                // on.
-                e.CanExecute = rtHelper.IsControlAllowed && currentCellState == Velvivel.IC.Control.Interfaces.OnOff.On;
+                // Cell off is offered only while control is allowed and the cell of the detector
+                // the menu was opened on is reported as on.
+                e.CanExecute = rtHelper.IsControlAllowed && currentCellState[ModuleIndex] == Velvivel.IC.Control.Interfaces.OnOff.On;
             }
             else if (e.Command == CommandLibrary.CommandAmperometricDetectorSetTemp)
             {
@@ -522,9 +522,10 @@ namespace Velvivel.IC.RCNet.Virgo.StatusUI
             }
 
             StatusInitialized = true;
-            // Applies the current cell state once the "N/A" blocks exist, because they are created
+            // Applies the current cell states once the "N/A" blocks exist, because they are created
             // hidden.
-            UpdateAmperometricDetailsData(currentCellState);
+            UpdateAmperometricDetailsData(0, currentCellState[0]);
+            UpdateAmperometricDetailsData(1, currentCellState[1]);
         }
 
         /// <summary>
@@ -844,11 +845,12 @@ namespace Velvivel.IC.RCNet.Virgo.StatusUI
         }
 
         // Based of the VADetector would be add the new Status param "N/A"
-        private void UpdateAmperometricDetailsData(Velvivel.IC.Control.Interfaces.OnOff cellOnOffState)
+        private void UpdateAmperometricDetailsData(int moduleNumber, Velvivel.IC.Control.Interfaces.OnOff cellOnOffState)
         {
             foreach (object ctrl in gridMain.Children)
             {
-                if (!(ctrl is StatusTextBlock statusTextBlock) || string.IsNullOrEmpty(statusTextBlock.Name))
+                // Only the blocks of this module's detector, e.g. "VaDetector1..." for module 0.
+                if (!(ctrl is StatusTextBlock statusTextBlock) || string.IsNullOrEmpty(statusTextBlock.Name) || !statusTextBlock.Name.StartsWith($"VaDetector{moduleNumber + 1}"))
                 {
                     continue;
                 }
