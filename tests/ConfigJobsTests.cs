@@ -136,5 +136,18 @@ namespace Velvivel.IC.Tests
                 Assert.False(ui.ValidateConfigSettings());
             }
         }
+
+        [Fact]
+        public void AmperometricDetectorDialogTakesTheCellTypeTheUserPicks()
+        {
+            using (var dialog = new Velvivel.IC.RCNet.Virgo.VADetectorConfig { CellType = -1, DetectorNumber = 1 })
+            {
+                dialog.Show();
+                ((System.Windows.Forms.ComboBox)dialog.Controls.Find("comboBoxCellType", true).Single()).SelectedIndex = 1;
+
+                Assert.True(dialog.Controls.Find("buttonOK", true).Single().Enabled);
+                Assert.Equal(1, dialog.CellType);
+            }
+        }
     }
 }

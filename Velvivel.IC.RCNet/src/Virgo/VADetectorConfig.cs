@@ -59,11 +59,12 @@ namespace Velvivel.IC.RCNet.Virgo
 
         /// <summary>
         /// Keeps CellType in step with the combo, so the caller reads the choice back after the
-        /// dialog closes.
+        /// dialog closes. OK starts disabled and is enabled once a cell type is chosen.
         /// </summary>
         private void comboBoxCellType_SelectedIndexChanged(object sender, EventArgs e)
         {
             CellType = ((ComboBox)sender).SelectedIndex;
+            buttonOK.Enabled = CellType > -1;
         }
 
         /// <summary>
