@@ -201,5 +201,16 @@ namespace Velvivel.IC.Tests
 
             return status;
         }
+
+        [Fact]
+        public void FlamingoReportingItsRackHasNoError()
+        {
+            OnInstruments((control, flamingo, alias) =>
+            {
+                // the first status report reads the rack type the 858 reports
+                WaitForStatus(control, flamingo, s => true);
+                Assert.Equal(EDeviceErrorStates.NoError, ((IRCUnifiedControlBasicStates)control).GetBasicStates(flamingo).ErrorState);
+            });
+        }
     }
 }

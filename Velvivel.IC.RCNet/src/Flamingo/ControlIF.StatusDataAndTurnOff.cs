@@ -347,9 +347,9 @@ namespace Velvivel.IC.RCNet.Flamingo
                         SafeStatusDataObject.FlamingoModuleStatusList[e.Index].RackName = e.Value.ToString();
                         SafeStatusDataObject.FlamingoModuleStatusList[e.Index].RackType = e.Value.ToString();
                         // Receiving the rack type marks the rack as initialised; rackIsInitialized
-                        // is signalled before the device error state is raised.
+                        // is signalled before the device is set to no error.
                         rackIsInitialized.Set();
-                        RaiseSetDeviceErrorState(EDeviceErrorStates.Unknown);
+                        RaiseSetDeviceErrorState(EDeviceErrorStates.NoError);
                         break;
                     case SPProperty.RackPosition:
                         SafeStatusDataObject.FlamingoModuleStatusList[e.Index].RackPosition = valueInt.ToString();
