@@ -112,7 +112,7 @@ namespace Velvivel.IC.Tests
         }
 
         /// <summary>The Flamingo (858 with a Dosino, a stirrer and a RemoteBox on its MSB) and the Alias on their stand-ins, initialized for the job.</summary>
-        private static void OnInstruments(Action<IRCUnifiedControlRun, int, int> job)
+        private static void OnInstruments(Action<IRCUnifiedControlRun, int, int> job, string sampleProcessor = "0x13 858001 800 801 770 0 rack=1\n")
         {
             string[] old = Variables.Select(Environment.GetEnvironmentVariable).ToArray();
             string oldDirectory = Environment.CurrentDirectory;
@@ -126,7 +126,7 @@ namespace Velvivel.IC.Tests
                 try
                 {
                     // the 858 on the USB bus and on metr_770, the 889 behind its FTDI converter and serial port
-                    string[] files = { "0x13 000D1791\n", "0x13 858001 800 801 770 0 rack=1\n", "SC889001 IC SAMPLE CENTER\n" };
+                    string[] files = { "0x13 000D1791\n", sampleProcessor, "SC889001 IC SAMPLE CENTER\n" };
                     for (int i = 0; i < files.Length; i++)
                     {
                         File.WriteAllText(Path.Combine(directory, Variables[i]), files[i]);
@@ -211,6 +211,15 @@ namespace Velvivel.IC.Tests
                 WaitForStatus(control, flamingo, s => true);
                 Assert.Equal(EDeviceErrorStates.NoError, ((IRCUnifiedControlBasicStates)control).GetBasicStates(flamingo).ErrorState);
             });
+        }
+
+        [Fact]
+        public void FlamingoWithAStirrerOnMsb1IsConfiguredWithTheStirrer()
+        {
+            // the stirrer (801) on MSB 1, the slot whose stirrer type the driver reads when it connects
+            OnInstruments((control, flamingo, alias) =>
+                Assert.True(Answer.Driver<Velvivel.IC.RCNet.Flamingo.ControlIF>(control, flamingo).HasStirrer()),
+                "0x13 858001 801 800 770 0 rack=1\n");
         }
     }
 }

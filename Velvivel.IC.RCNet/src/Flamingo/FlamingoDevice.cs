@@ -802,7 +802,8 @@ namespace Velvivel.IC.RCNet.Flamingo
 
                 if (returnValue == OEMInterface.ReturnState.Ok)
                 {
-                    HasStirrer = false;
+                    // A stirrer type of "0" (or no value) marks an empty slot.
+                    HasStirrer = !string.IsNullOrEmpty(stirrerType) && stirrerType != "0";
                 }
                 else
                 {
