@@ -221,5 +221,18 @@ namespace Velvivel.IC.Tests
                 Assert.True(Answer.Driver<Velvivel.IC.RCNet.Flamingo.ControlIF>(control, flamingo).HasStirrer()),
                 "0x13 858001 801 800 770 0 rack=1\n");
         }
+
+        [Fact]
+        public void FlamingoSwingComesBackAsTheArmPosition()
+        {
+            OnInstruments((control, flamingo, alias) =>
+            {
+                ((IRCUnifiedControlDeviceControl)control).DoDirectControl(flamingo, Command("Swing",
+                    "<CommandParam><ID>505</ID><Value xsi:type=\"xsd:double\">30</Value><ValueType>Float</ValueType></CommandParam>"));
+                // the arm's angle as the 858 reports it while the swing runs: no longer the 0 it started at
+                Assert.NotEqual("0", (string)WaitForStatus(control, flamingo, s => (string)s.Descendants("ArmPosition").First() != "0")
+                    .Descendants("ArmPosition").First());
+            });
+        }
     }
 }

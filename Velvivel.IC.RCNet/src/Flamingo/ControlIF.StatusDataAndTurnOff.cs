@@ -324,7 +324,8 @@ namespace Velvivel.IC.RCNet.Flamingo
                 switch (e.SPProperty)
                 {
                     case SPProperty.ArmPosition:
-                        SafeStatusDataObject.FlamingoModuleStatusList[e.Index].ArmPosition = valueInt;
+                        // The arm angle is reported as a float.
+                        SafeStatusDataObject.FlamingoModuleStatusList[e.Index].ArmPosition = (int)valueDouble;
                         break;
                     case SPProperty.Status:
                         SafeStatusDataObject.FlamingoModuleStatusList[e.Index].Status = valueInt;
