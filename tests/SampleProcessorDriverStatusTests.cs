@@ -234,5 +234,22 @@ namespace Velvivel.IC.Tests
                     .Descendants("ArmPosition").First());
             });
         }
+
+        [Fact]
+        public void FlamingoAbortedBeforeTheSwingKeepsItsArm()
+        {
+            OnInstruments((control, flamingo, alias) =>
+            {
+                var driver = Answer.Driver<Velvivel.IC.RCNet.Flamingo.ControlIF>(control, flamingo);
+                object device = driver.GetType().GetField("flamingoDevice", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(driver);
+                // the swing waits a second, then for the tower to be idle, before it swings; the run is aborted meanwhile
+                var swing = new Thread(() => device.GetType().GetMethod("TowerSwing").Invoke(device, new object[] { 30.0 }));
+                swing.Start();
+                Thread.Sleep(400);
+                driver.AbortRun();
+                swing.Join();
+                Assert.Equal("0", (string)WaitForStatus(control, flamingo, s => true).Descendants("ArmPosition").First());
+            });
+        }
     }
 }

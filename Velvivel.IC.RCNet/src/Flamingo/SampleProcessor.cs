@@ -1598,8 +1598,16 @@ namespace Velvivel.IC.RCNet.Flamingo
                 Thread.Sleep(SamplerPollDelay);
 
                 StartMonitor();
-                // Waits for the unit to be idle before the swing, unlike Lift and Move.
+                // Waits for the unit to be idle before the swing, unlike Lift and Move. A Stop
+                // during this wait ends the action without the swing.
                 WaitForIdle($"before Swing(ChangerDeviceID={ChangerDeviceID}), (TowerIndex={TowerIndex}), (angle={angle}), (DefaultSwingRate={DefaultSwingRate})");
+
+                if (IsStopped())
+                {
+                    StopMonitor();
+                    FinalizeAction(ref result);
+                    return result;
+                }
 
                 if (!ExecuteAction(() =>
                 {
