@@ -26,12 +26,12 @@ namespace Velvivel.IC.RCNet.Generic.ManualControlUI
         private UserControl UserControl { get; }
 
         /// <summary>
-        /// Forwards to the hosted control; the cast throws if that control does not implement
-        /// ICommandBinding, so the null check only covers a null control.
+        /// Forwards to the hosted control; a control that does not implement ICommandBinding is
+        /// skipped.
         /// </summary>
         public void CommandBindingCanExecute(object sender, CanExecuteRoutedEventArgs e)
         {
-            var commandBinding = (ICommandBinding)this.UserControl;
+            var commandBinding = this.UserControl as ICommandBinding;
             if (commandBinding != null)
             {
                 commandBinding.CommandBindingCanExecute(this, e);
@@ -40,7 +40,7 @@ namespace Velvivel.IC.RCNet.Generic.ManualControlUI
 
         public void CommandBindingExecuted(object sender, ExecutedRoutedEventArgs e)
         {
-            var commandBinding = (ICommandBinding)this.UserControl;
+            var commandBinding = this.UserControl as ICommandBinding;
             if (commandBinding != null)
             {
                 commandBinding.CommandBindingExecuted(this, e);
