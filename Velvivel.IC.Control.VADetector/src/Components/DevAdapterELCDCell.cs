@@ -190,7 +190,7 @@ namespace Velvivel.IC.Control.VADetector.Components
 			// The device stores seconds since 1970 as an int; they are returned in the requested
 			// unit.
 			int secondsSince1970 = this.getValueAsInt(NodeID.ELCD_DATESTAMP, index);
-			return unit == TimeUnit.MILLISECONDS ? secondsSince1970 * 1000L : secondsSince1970;
+			return TimeUtility.fromSeconds(secondsSince1970, unit);
 		}
 
 		/// <summary>
@@ -202,7 +202,7 @@ namespace Velvivel.IC.Control.VADetector.Components
 			// Same as lastSaveDate: the value is read as int seconds and returned in the
 			// requested unit.
 			int secondsSince1970 = this.getValueAsInt(NodeID.ELCD_INIT_DATE, index);
-			return unit == TimeUnit.MILLISECONDS ? secondsSince1970 * 1000L : secondsSince1970;
+			return TimeUtility.fromSeconds(secondsSince1970, unit);
 		}
 		/// <summary>
 		/// Gibt zurück, ob der Beeper statt eines Signaltons
@@ -527,7 +527,7 @@ namespace Velvivel.IC.Control.VADetector.Components
 			public long initialOperationDate(TimeUnit unit)
 			{
 				int secondsSince1970 = this.getValueAsInt(NodeID.ELCD_INIT_DATE_W_EL, index);
-				return unit == TimeUnit.MILLISECONDS ? secondsSince1970 * 1000L : secondsSince1970;
+				return TimeUtility.fromSeconds(secondsSince1970, unit);
 			}
 
 			public WorkingElectrodeHelper finish()
@@ -631,7 +631,7 @@ namespace Velvivel.IC.Control.VADetector.Components
 			public long initialOperationDate(TimeUnit unit)
 			{
 				int secondsSince1970 = this.getValueAsInt(NodeID.ELCD_INIT_DATE_R_EL, index);
-				return unit == TimeUnit.MILLISECONDS ? secondsSince1970 * 1000L : secondsSince1970;
+				return TimeUtility.fromSeconds(secondsSince1970, unit);
 			}
 
 			public ReferenceElectrodeHelper finish()
@@ -712,8 +712,7 @@ namespace Velvivel.IC.Control.VADetector.Components
 			public long nextTest(TimeUnit unit)
 			{
 				// Read as int seconds and returned in the requested unit.
-				int secondsSince1970 = this.getValueAsInt(NodeID.ELCD_GLP_NEXT, index);
-				return unit == TimeUnit.MILLISECONDS ? secondsSince1970 * 1000L : secondsSince1970;
+				return TimeUtility.fromSeconds(this.getValueAsInt(NodeID.ELCD_GLP_NEXT, index), unit);
 			}
 
 			public GLP lastTest(long time, TimeUnit unit)
@@ -724,8 +723,7 @@ namespace Velvivel.IC.Control.VADetector.Components
 
 			public long lastTest(TimeUnit unit)
 			{
-				int secondsSince1970 = this.getValueAsInt(NodeID.ELCD_GLP_LAST, index);
-				return unit == TimeUnit.MILLISECONDS ? secondsSince1970 * 1000L : secondsSince1970;
+				return TimeUtility.fromSeconds(this.getValueAsInt(NodeID.ELCD_GLP_LAST, index), unit);
 			}
 
 			/// <summary>

@@ -31,5 +31,13 @@ namespace Velvivel.IC.Control.VADetector.Components
 			}
 			return result;
 		}
+
+		/// <summary>
+		/// Converts the whole seconds the device stores to the given unit.
+		/// </summary>
+		public static long fromSeconds(int seconds, TimeUnit unit)
+		{
+			return unit == TimeUnit.MILLISECONDS ? seconds * 1000L : seconds;
+		}
 	}
 }
