@@ -198,6 +198,28 @@ namespace Velvivel.IC.Tests
             Assert.True(new HeaterToleranceEvent(item).isStable());
         }
 
+        [Fact]
+        public void ReleaseQueuesTheStopMessageAndSucceeds()
+        {
+            Assert.True(new BareAdapter().release());
+        }
+
+        /// <summary>An adapter without device events, to reach the base class's release.</summary>
+        private sealed class BareAdapter : VaComponents.DevAdapterBase
+        {
+            public BareAdapter() : base("1", 0)
+            {
+            }
+
+            protected override void handleRSServiceItem(VaComponents.RSServiceItem item) { }
+            protected override void handleUSBServiceItem(VaComponents.USBServiceItem item) { }
+            protected override void handleInfoEvent(VaComponents.AdapterMsgEnum msgType, VaComponents.DevEventIF evnt) { }
+            protected override void addDevListener(VaComponents.AdapterMsgIF msgType) { }
+            protected override void removeDevListener(VaComponents.AdapterMsgIF msgType) { }
+            protected override bool isSupportedMsgId(VaComponents.AdapterMsgIF msgType) { return false; }
+            protected override bool isDevEvent(VaComponents.AdapterMsgIF msgType) { return false; }
+        }
+
         /// <summary>Hands a service item to the event's own setValue.</summary>
         private sealed class HeaterToleranceEvent : VaComponents.VaDetectorHeaterToleranceEvent
         {

@@ -274,7 +274,10 @@ namespace Velvivel.IC.Control.VADetector.Components
 
 		protected void putMsg(System.Messaging.Message msg)
 		{
-			messageQueue.Send(msg);
+			lock (messageQueue)
+			{
+				messageQueue.Add(msg);
+			}
 		}
 
 		protected bool isSubscribed(AdapterMsgIF msgType)
@@ -291,7 +294,9 @@ namespace Velvivel.IC.Control.VADetector.Components
 			INFO_EVENT
 		}
 
-		private readonly System.Messaging.MessageQueue messageQueue = new System.Messaging.MessageQueue();
+		// An in-process queue: the messages carry in-process objects, and a System.Messaging queue
+		// would need a path and a message queuing server.
+		private readonly List<System.Messaging.Message> messageQueue = new List<System.Messaging.Message>();
 		private bool runMessageLoop = true;
 
 		protected void subscribeInternal(AdapterMsgIF msgtype)
@@ -318,8 +323,14 @@ namespace Velvivel.IC.Control.VADetector.Components
 		{
 			while (runMessageLoop)
 			{
-				// Each pass handles every message currently queued and then purges the queue.
-				foreach (System.Messaging.Message msg in messageQueue.GetAllMessages())
+				// Each pass takes every message currently queued out of the queue and handles it.
+				System.Messaging.Message[] messages;
+				lock (messageQueue)
+				{
+					messages = messageQueue.ToArray();
+					messageQueue.Clear();
+				}
+				foreach (System.Messaging.Message msg in messages)
 				{
 					if (Equals(msg.Body, InternalMsgTypes.STOP_MESSAGE_LOOP.ToString()))
 					{
@@ -397,8 +408,6 @@ namespace Velvivel.IC.Control.VADetector.Components
 						UtiDebug.GetInstance().LogWarning(1, "Unzulässiger Message-Typ :" + msg.Body);
 					}
 				}
-
-				messageQueue.Purge();
 			}
 		}
 	}
