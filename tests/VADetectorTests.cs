@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.IO;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using Velvivel.IC.Control.VADetector.mireria.device.mdevices;
@@ -196,6 +198,43 @@ namespace Velvivel.IC.Tests
             item.setInt(1);
 
             Assert.True(new HeaterToleranceEvent(item).isStable());
+        }
+
+        [Fact]
+        public void OptionParametersGiveEachRangeItsOwnSettings()
+        {
+            SettingsPropertyCollection settings = ((SettingsBase)typeof(VaComponents.UtilVaDetectorParam).Assembly
+                .GetType("Velvivel.IC.Control.VADetector.Properties.Settings").GetProperty("Default").GetValue(null)).Properties;
+            Dictionary<string, string> values = new Dictionary<string, string>
+            {
+                { "setChanel", "TP_UFI" }, { "setOperationMode", "POT" }, { "setFeedbackMode", "INF" }, { "setTestElectrode", "OFF" },
+                { "setTestMeas", "OFF" }, { "setKonfigMode", "MODE_0V" }, { "setFilter2UA", "OFF" }, { "setFilter200NA", "OFF" },
+                { "setFilter200NASpez", "OFF" }, { "setRangefinderWait", "WAIT" }, { "setMeasResistor.1", "R_2MA" }, { "setMeasSense.1", "V_10" }
+            };
+            foreach (string key in "setNumInterpolValuesDeformation setNumInterpolValuesRangeChanged setMinLimitRange setMaxLimitRange setStartRange setPotRange setUfiA setUfiB setUfiC setUfiD setMuxA setMuxB setMuxC setMuxD".Split(' '))
+            {
+                values[key] = "0";
+            }
+            foreach (KeyValuePair<string, string> value in values)
+            {
+                settings.Add(new SettingsProperty(value.Key) { DefaultValue = value.Value, PropertyType = typeof(string) });
+            }
+            try
+            {
+                VaComponents.UtilVaParamConst.setContext(VaComponents.UtilVaParamConst.Context.DETECTOR);
+                VaComponents.VaCommandDetectorScan2 par = new VaComponents.VaCommandDetectorScan2();
+                typeof(VaComponents.UtilVaDetectorParam).GetMethod("setOptionPar", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { par });
+
+                Assert.Equal("R_20MA_V_1", ((VaComponents.UtilVaRangeDetector)par.getRangeParameters()[0]).toString());
+                Assert.Equal("R_2MA_V_10", ((VaComponents.UtilVaRangeDetector)par.getRangeParameters()[1]).toString());
+            }
+            finally
+            {
+                foreach (string key in values.Keys)
+                {
+                    settings.Remove(key);
+                }
+            }
         }
 
         [Fact]

@@ -340,13 +340,13 @@ namespace Velvivel.IC.Control.VADetector.Components
             object wait = Enum.Parse(typeof(ELCDOutputParamOptionsIF.RangeWait), temp);
             par.setRangefinderWait((ELCDOutputParamOptionsIF.RangeWait)wait);
 
-            // ranges
+            // ranges, each read from its own keys "name.index", as the flex steps are
             for (int i = 0; i < 20; i++)
             {
-                String resistor = getProperty("setMeasResistor");
-                String sense = getProperty("setMeasSense");
-                String waitUp = getProperty("setWaitUp");
-                String waitDown = getProperty("setWaitDown");
+                String resistor = getProperty("setMeasResistor." + i);
+                String sense = getProperty("setMeasSense." + i);
+                String waitUp = getProperty("setWaitUp." + i);
+                String waitDown = getProperty("setWaitDown." + i);
 
                 ELCDOutputParamOptionsIF.RangeResistor resistorEnum;
                 Enum.TryParse(resistor, out resistorEnum);
