@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.IO;
 using System.Reflection;
+using System.Runtime.Serialization;
 using System.Text;
 using System.Threading;
 using Velvivel.IC.Control.VADetector.mireria.device.mdevices;
@@ -235,6 +236,14 @@ namespace Velvivel.IC.Tests
                     settings.Remove(key);
                 }
             }
+        }
+
+        [Fact]
+        public void UsbInputStreamRefusesTheInterruptCycleItHasNoneOf()
+        {
+            UsbInputStream stream = (UsbInputStream)FormatterServices.GetUninitializedObject(typeof(UsbInputStream));
+
+            Assert.Throws<NotSupportedException>(() => stream.SetInterruptCycleIntervals(1, 2));
         }
 
         [Fact]

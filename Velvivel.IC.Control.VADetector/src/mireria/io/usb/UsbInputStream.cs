@@ -11,9 +11,12 @@ namespace Velvivel.IC.Control.VADetector.mireria.io.usb
         private readonly UsbReader mReader;
 
         /// <summary>
-        /// Declared extern with no DllImport, so there is no managed body behind this call.
+        /// The reader has no interrupt cycle to set, so this call is not supported.
         /// </summary>
-        public extern void SetInterruptCycleIntervals(int i, int j);
+        public void SetInterruptCycleIntervals(int i, int j)
+        {
+            throw new System.NotSupportedException();
+        }
 
         public UsbInputStream(UsbDevice device, sbyte endpoint)
         {
