@@ -247,6 +247,13 @@ namespace Velvivel.IC.Tests
         }
 
         [Fact]
+        public void UsbThreadRefusesTheHotPlugPollItHasNoDriverFor()
+        {
+            Assert.Throws<NotSupportedException>(() => UsbThread.HasChanged());
+            Assert.Throws<NotSupportedException>(() => new UsbThread().RunThread());
+        }
+
+        [Fact]
         public void ReleaseQueuesTheStopMessageAndSucceeds()
         {
             Assert.True(new BareAdapter().release());

@@ -8,11 +8,11 @@ namespace Velvivel.IC.Control.VADetector.mireria.io.usb
     {
         #region "Properties"
 
-        /// <summary>Returns whether the USB driver has enumerated.
-        /// This is done after plugging a device and after a hardware reset.</summary>
-        public static extern bool Enumerated { get; }
+        /// <summary>Whether the USB driver has enumerated (after plugging a device and after a
+        /// hardware reset); not supported, see HasChanged.</summary>
+        public static bool Enumerated { get { throw new System.NotSupportedException(); } }
 
-        public static extern bool Slave { get; }
+        public static bool Slave { get { throw new System.NotSupportedException(); } }
 
         #endregion
 
@@ -24,16 +24,26 @@ namespace Velvivel.IC.Control.VADetector.mireria.io.usb
         }
 
         /// <summary>
-        /// Extern with no shown binding, so nothing more can be said about what it returns.
+        /// The USB driver here reports no configuration changes, so this and the other members
+        /// are not supported.
         /// </summary>
-        public static extern bool HasChanged();
+        public static bool HasChanged()
+        {
+            throw new System.NotSupportedException();
+        }
 
-        public static extern bool HasEnumerated();
+        public static bool HasEnumerated()
+        {
+            throw new System.NotSupportedException();
+        }
 
         #region "Implementation of Runnable"
 
-        /// <summary>Polls whether USB device configuration has changed</summary>
-        public extern void RunThread();
+        /// <summary>Would poll whether USB device configuration has changed; not supported.</summary>
+        public void RunThread()
+        {
+            throw new System.NotSupportedException();
+        }
         #endregion
     }
 }
