@@ -317,5 +317,30 @@ namespace Velvivel.IC.Tests
             Assert.DoesNotContain(changes, c => c.Item2 == "1.8.11193.0" && c.Item3 == "0" && c.Item1 > inject);
             Assert.True(fixture.Control.IsDeviceRunComplete());
         }
+
+        [Fact]
+        public void StartIsRefusedWhileTheWorkersOfAnEarlierStartPoll()
+        {
+            Assembly rcnet = typeof(DeviceControl).Assembly;
+            var engine = (IDisposable)Activator.CreateInstance(rcnet.GetType("Velvivel.IC.RCNet.TimeProgramEngine", true), true);
+            MethodInfo start = engine.GetType().GetMethod("Start");
+            try
+            {
+                // device 1 waits for an event nobody sets, so its worker keeps polling and sleeps between the polls
+                object program = Activator.CreateInstance(rcnet.GetType("Velvivel.IC.RCNet.TimeProgram", true), 1);
+                program.GetType().GetMethod("AddTimeProgramEntry").Invoke(program, new object[]
+                    { new TimeProgramEntry { Function = TimeProgramEntry.TimeProgramFunction.EventWait, Name = "never", DeviceNum = 1 } });
+                ((IDictionary)engine.GetType().GetField("timeProgramCollection", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(engine)).Add(1, program);
+                Assert.True((bool)start.Invoke(engine, null));
+                Thread.Sleep(1000);
+
+                // a second set of workers would dispatch every entry twice
+                Assert.False((bool)start.Invoke(engine, null));
+            }
+            finally
+            {
+                engine.Dispose();
+            }
+        }
     }
 }

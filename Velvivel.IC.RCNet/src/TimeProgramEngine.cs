@@ -1056,7 +1056,7 @@ namespace Velvivel.IC.RCNet
         /// <summary>
         /// Starts one worker thread per device that has a downloaded program. Every program is
         /// re-initialized first, so a program run before starts again from its first entry. Returns
-        /// false, and starts nothing, when any thread from an earlier start still reports Running.
+        /// false, and starts nothing, when any thread from an earlier start is still alive.
         /// </summary>
         public bool Start()
         {
@@ -1135,9 +1135,8 @@ namespace Velvivel.IC.RCNet
         }
 
         /// <summary>
-        /// Returns false if any worker still reports exactly Running. ThreadState is a flags value,
-        /// so a thread blocked in Sleep or Join reports WaitSleepJoin. Such a thread matches no
-        /// case here and does not prevent a restart.
+        /// Returns false if any worker is still alive. A worker sleeping between polls reports
+        /// WaitSleepJoin rather than Running, so IsAlive is tested, not the ThreadState.
         /// </summary>
         private bool CheckProcessorsThreadState()
         {
@@ -1145,12 +1144,13 @@ namespace Velvivel.IC.RCNet
             bool bSuccess = true;
             foreach (KeyValuePair<int, Thread> timeProgramProcessorToo in timeProgramProcessors)
             {
+                if (timeProgramProcessorToo.Value.IsAlive)
+                {
+                    Debug.LogError(string.Format("timeProgramProcessors[{0}] is Running", timeProgramProcessorToo.Key));
+                    bSuccess = false;
+                }
                 switch (timeProgramProcessorToo.Value.ThreadState)
                 {
-                    case System.Threading.ThreadState.Running:
-                        Debug.LogError(string.Format("timeProgramProcessors[{0}] is Running", timeProgramProcessorToo.Key));
-                        bSuccess = false;
-                        break;
                     case System.Threading.ThreadState.Stopped:
                         Debug.Log(string.Format("timeProgramProcessors[{0}] is Stopped", timeProgramProcessorToo.Key));
                         break;
