@@ -227,10 +227,10 @@ namespace Velvivel.IC.RCNet.Virgo
 			}
 
 			// LoadDefaultSettings rebinds every combo's data source with events off. It runs
-			// before staticInstrumentConfiguration is replaced, so it still sees the previous
-			// instrument, or none on the first call.
-			this.LoadDefaultSettings();
+			// after staticInstrumentConfiguration is replaced, so its refresh sees the instrument
+			// of the loaded configuration, not the previous one.
 			this.staticInstrumentConfiguration = InstrumentConfigurationsHelper.GetInstrumentByFirmwareReplyType(this.configurationObject.Instrument.FirmwareReplyType);
+			this.LoadDefaultSettings();
 			// With the handlers detached, the SelectedValue assignments in
 			// RefreshConfigurationSettings do not clear dose-in or regeneration data or set Dirty.
 			// The finally block reattaches them even if the refresh throws. Dirty is reset
