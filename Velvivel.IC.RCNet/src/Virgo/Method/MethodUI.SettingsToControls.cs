@@ -201,7 +201,8 @@ namespace Velvivel.IC.RCNet.Virgo.Method
             {
                 Velvivel.IC.Method.Instruments.Modules.Msm msm2 = methodDataObject.Regeneration.RegenerationData.MsmModules[1];
 
-                changed = (Math.Abs(double.Parse(textBoxDosingVolumeSolution2MSM2.Text) - msm2.DosingVolumeSolution2) > 0.001) ||
+                changed = (checkBoxSolution2ActiveMSM2.Checked != msm2.Solution2Active) ||
+                            (Math.Abs(double.Parse(textBoxDosingVolumeSolution2MSM2.Text) - msm2.DosingVolumeSolution2) > 0.001) ||
                             (Math.Abs(double.Parse(textBoxDosingTimeSolution2MSM2.Text) - msm2.DosingTimeSolution2) > 0.001) ||
                             (Math.Abs(double.Parse(textBoxDosingRateSolution2MSM2.Text) - msm2.DosingRateSolution2) > 0.001) ||
                             (comboBoxDosingPortSolution2MSM2.SelectedIndex - ((int)msm2.DosingPortSolution2 - 1) != 0) ||
