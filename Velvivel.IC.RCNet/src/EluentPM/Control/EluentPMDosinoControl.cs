@@ -32,8 +32,8 @@ namespace Velvivel.IC.RCNet.EluentPM.Control
         private const int MaxDosinoPistonPosition = 10000;
 
         /// <summary>
-        /// Tubing diameter used in GetTubeVolumeMicroLiter. It is also passed in the tubing
-        /// argument of DU_MakeStep.
+        /// Tubing inner radius in cm (2 mm inner diameter) used in GetTubeVolumeMicroLiter. The
+        /// same 0.1 is also passed as the forward rate of DU_MakeStep.
         /// </summary>
         private const float DosinoTubingId = 0.1f;
 
@@ -974,7 +974,7 @@ namespace Velvivel.IC.RCNet.EluentPM.Control
 
         private static float GetTubeVolumeMicroLiter(float length)
         {
-            // Cylinder volume pi * d² * length * 1000, using the diameter rather than the radius.
+            // Cylinder volume pi * r² * length, with r and length in cm, times 1000 for µL.
             // For a length of 10 this gives pi * 0.01 * 10 * 1000, about 314.16.
             return (float)Math.PI * (float)Math.Pow(DosinoTubingId, 2) * length * 1000;
         }
