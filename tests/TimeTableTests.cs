@@ -2,6 +2,7 @@ using System.Globalization;
 using System.Linq;
 using System.Xml.Linq;
 using Velvivel.IC.RCNet.TTEditor;
+using Velvivel.IC.RCNet.TTEditor.UserControls.Method;
 using Xunit;
 
 namespace Velvivel.IC.Tests
@@ -73,6 +74,34 @@ namespace Velvivel.IC.Tests
                     new ConfigurationObject());
 
                 Assert.Equal(string.Empty, ui.GetMethodSettings());
+            }
+        }
+
+        [Fact]
+        public void ExpectedTraceStepsOnStepUpAndSlopesOnRampUp()
+        {
+            using (var ui = new TimeTableUI())
+            {
+                ui.SetMethodSettings(TimeTableUI.DeviceType.Virgo,
+                    Method(Entry("Wait", 1, "WaitTime", 5), Entry("Wait", 3, "WaitTime", 7)),
+                    new ConfigurationObject());
+                var method = ((IGenericMethodBO)typeof(TimeTableUI).GetProperty("MethodBO", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(ui)).Method;
+                var trace = new ConfigExpectedTracesProperties(null)
+                {
+                    TTEntryType = typeof(Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.General.Wait).FullName,
+                    TTEntryProperty = "WaitTime",
+                    MethodProperty_Home = "Wait.WaitTime",
+                };
+
+                trace.TraceRampType = ExpectedTracesRampTypeEnum.StepUp;
+                method.GetExpectedTraceData(trace, 10, out double[] stepTime, out double[] stepData);
+                trace.TraceRampType = ExpectedTracesRampTypeEnum.RampUp;
+                method.GetExpectedTraceData(trace, 10, out double[] rampTime, out double[] rampData);
+
+                Assert.Equal(new double[] { 0, 60, 60, 180, 180, 600 }, stepTime);
+                Assert.Equal(new double[] { 5, 5, 7, 7 }, stepData.Skip(2).ToArray());
+                Assert.Equal(new double[] { 0, 60, 180, 600 }, rampTime);
+                Assert.Equal(new double[] { 5, 7, 7 }, rampData.Skip(1).ToArray());
             }
         }
     }

@@ -640,7 +640,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.Method
                         addExpVal = true;
                     }
 
-                    if (expectedTrace.TraceRampType == ExpectedTracesRampTypeEnum.StepUp)
+                    if (expectedTrace.TraceRampType == ExpectedTracesRampTypeEnum.RampUp)
                     {
                         timeValueList.Add(new TimeValuePair(tte.Time, value));
                     }
