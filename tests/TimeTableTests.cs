@@ -1,3 +1,4 @@
+using System;
 using System.Globalization;
 using System.Linq;
 using System.Xml.Linq;
@@ -103,6 +104,21 @@ namespace Velvivel.IC.Tests
                 Assert.Equal(new double[] { 0, 60, 180, 600 }, rampTime);
                 Assert.Equal(new double[] { 5, 7, 7 }, rampData.Skip(1).ToArray());
             }
+        }
+
+        [Fact]
+        public void DeviceCapabilityCloneKeepsItsAsyncTraces()
+        {
+            var flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+            var root = (FlexCubeDeviceCapabilities)Activator.CreateInstance(typeof(FlexCubeDeviceCapabilities), flags, null, new object[] { null, null }, null);
+            var capability = (FlexCubeDeviceCapabilityType)Activator.CreateInstance(typeof(FlexCubeDeviceCapabilityType), flags, null, new object[] { root }, null);
+            capability.AsyncTraces.Add(new AsyncResultCapabilityInfo(root, "SPECTRUM", 7, true, false, true));
+
+            var clone = (IAsyncResultCapabilitySupport)((IDeviceCapability)capability).CreateDeepClone();
+
+            var trace = Assert.Single(clone.AsyncTraces);
+            Assert.Equal("SPECTRUM", trace.ResultType);
+            Assert.Equal(7, trace.DataChannel);
         }
     }
 }

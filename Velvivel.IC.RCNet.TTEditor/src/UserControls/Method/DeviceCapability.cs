@@ -157,6 +157,10 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.Method
         {
             return new ExpectedTracesProperties(Root);
         }
+        private AsyncResultCapabilityInfo CreateAsyncTrace(Type type, int index)
+        {
+            return new AsyncResultCapabilityInfo(Root);
+        }
 
         protected override void OnCopyFromSerializer(object serObj)
         {
@@ -189,6 +193,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.Method
             ListHelper.CopyFrom<SignalProperties>(m_auxTraces.InnerList, srcCap.AuxTraces, CreateSigProp);
             ListHelper.CopyFrom<ExpectedTracesProperties>(m_expectedTraces.InnerList, srcCap.ExpectedTraces, CreateExpTrace);
             ListHelper.CopyFrom<SignalProperties>(m_monitorTraces.InnerList, srcCap.MonitorTraces, CreateSigProp);
+            ListHelper.CopyFrom<AsyncResultCapabilityInfo>(m_asyncTraces.InnerList, srcCap.AsyncTraces, CreateAsyncTrace);
             ModuleShortName = srcCap.ModuleShortName;
             MaxTimeTableEntries = srcCap.MaxTimeTableEntries;
         }
