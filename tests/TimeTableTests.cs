@@ -120,5 +120,18 @@ namespace Velvivel.IC.Tests
             Assert.Equal("SPECTRUM", trace.ResultType);
             Assert.Equal(7, trace.DataChannel);
         }
+
+        [Fact]
+        public void UnitDescriptionReadWithoutFirmwareFormatHasNone()
+        {
+            var unit = (UnitDescriptionType)Activator.CreateInstance(typeof(UnitDescriptionType),
+                System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic, null, new object[] { null }, null);
+            unit.FromSerializer(new SerializerUnitDescriptionType { FormatString = "F2", FirmwareFormatString = "F3" });
+
+            unit.FromSerializer(new SerializerUnitDescriptionType { FormatString = "F2", FirmwareFormatString = string.Empty });
+
+            Assert.False(unit.FirmwareFormatStringSpecified);
+            Assert.Equal(string.Empty, unit.FirmwareFormatString);
+        }
     }
 }

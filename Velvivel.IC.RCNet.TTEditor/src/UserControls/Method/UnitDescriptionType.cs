@@ -104,12 +104,9 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.Method
       MaskString = ser.MaskString;
       // Unit is set through MapUnit rather than copied directly from the serializer value.
       Unit = MapUnit(ser.Unit);
-      // An empty or null firmware string in the source leaves the current value, and with it the
-      // Specified flag, unchanged.
-      if (!String.IsNullOrEmpty(ser.FirmwareFormatString))
-      {
-        FirmwareFormatString = ser.FirmwareFormatString;
-      }
+      // An empty or null firmware string in the source clears the value, and with it the
+      // Specified flag.
+      FirmwareFormatString = ser.FirmwareFormatString;
     }
 
     /// <see cref="DeviceCapabilitiesPart.OnCopyFrom" />
