@@ -133,5 +133,20 @@ namespace Velvivel.IC.Tests
             Assert.False(unit.FirmwareFormatStringSpecified);
             Assert.Equal(string.Empty, unit.FirmwareFormatString);
         }
+
+        [Fact]
+        public void UnitDescriptionCopiedFromOneWithoutFirmwareFormatEqualsIt()
+        {
+            var flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+            var source = (UnitDescriptionType)Activator.CreateInstance(typeof(UnitDescriptionType), flags, null, new object[] { null }, null);
+            var target = (UnitDescriptionType)Activator.CreateInstance(typeof(UnitDescriptionType), flags, null, new object[] { null }, null);
+            source.FromSerializer(new SerializerUnitDescriptionType { FormatString = "F2" });
+            target.FromSerializer(new SerializerUnitDescriptionType { FormatString = "F2", FirmwareFormatString = "F3" });
+
+            target.CopyFrom(source);
+
+            Assert.False(target.FirmwareFormatStringSpecified);
+            Assert.Equal(source.FirmwareFormatString, target.FirmwareFormatString);
+        }
     }
 }

@@ -122,12 +122,9 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.Method
       FormatString = bo.FormatString;
       MaskString = bo.MaskString;
       Unit = bo.Unit;
-      // Mirrors the serializer path: an unspecified source firmware string never clears the value
-      // already held here.
-      if (bo.FirmwareFormatStringSpecified)
-      {
-        FirmwareFormatString = bo.FirmwareFormatString;
-      }
+      // Mirrors the serializer path: an unspecified source firmware string clears the value held
+      // here.
+      FirmwareFormatString = bo.FirmwareFormatString;
     }
 
     /// <summary>
