@@ -148,5 +148,23 @@ namespace Velvivel.IC.Tests
             Assert.False(target.FirmwareFormatStringSpecified);
             Assert.Equal(source.FirmwareFormatString, target.FirmwareFormatString);
         }
+
+        [Fact]
+        public void AspirateEditorOpensWithoutADefaultDosino()
+        {
+            var config = new ConfigurationObject
+            {
+                MsbDevices = new System.Collections.Generic.List<InstrumentMsbDevice>
+                {
+                    new InstrumentMsbDevice { Type = "800", Index = "0", Volume = "10", ConfigurationType = InstrumentMsbDevice.MsbDeviceType.DoseInGradient },
+                },
+            };
+            var entry = new Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Dosino.Aspirate(null, MethodPart.DataType.Default) { Index = 1 };
+
+            using (var grid = new Infragistics.Win.UltraWinGrid.UltraGrid())
+            using (new Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Dosino.TTAspirateControl(entry, grid, config))
+            {
+            }
+        }
     }
 }

@@ -56,6 +56,8 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Dosino
         {
             var timeTableEntry = (Aspirate) entry;
             timeTableEntry.Index = GetIndex(configurationObject, timeTableEntry.Index);
+            // With no default 800 device, CylinderVolume and Rate are left untouched.
+            if (timeTableEntry.Index < 0) return timeTableEntry;
             // Index is one-based here, so subtract one to match the zero-based device index.
             var volume = GetCylinderVolume(configurationObject, timeTableEntry.Index - 1);
             timeTableEntry.CylinderVolume = volume;
@@ -87,7 +89,7 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Dosino
         }
         /// <summary>
         /// Keeps the entry's port if a default 800 device sits behind it, otherwise falls back to
-        /// the first such device, returned one-based again.
+        /// the first such device, returned one-based again; -1 if there is none.
         /// </summary>
         private int GetIndex(ConfigurationObject configurationObject, int msbPort)
         {
@@ -108,9 +110,8 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Dosino
             msbDevices.Sort((x, y) => string.Compare(x.Index, y.Index, StringComparison.Ordinal));
 
             // Sort is ordinal on the string index, so "10" comes before "2"; the lowest-sorting
-            // default device wins. With no default 800 device the list is empty and indexing it
-            // throws.
-            return int.Parse(msbDevices[0].Index) + 1;
+            // default device wins. With no default 800 device the list is empty and -1 is returned.
+            return msbDevices.Count > 0 ? int.Parse(msbDevices[0].Index) + 1 : -1;
         }
 
         private void InitializeDataSource(TimeTableEntryBaseType entry, ConfigurationObject configurationObject)
