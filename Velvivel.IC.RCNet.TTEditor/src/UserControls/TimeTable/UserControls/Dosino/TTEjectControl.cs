@@ -37,12 +37,13 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Dosino
         public TTEjectControl(TimeTableEntryBaseType entry, Infragistics.Win.UltraWinGrid.UltraGrid timeTableUltraGrid, ConfigurationObject configurationObject) : base(timeTableUltraGrid)
         {
             InitializeComponent();
-            // DataSource must be assigned before InitializeDataSource binds to it, because the
-            // value-changed handler returns early while DataSource is null, so combo events raised
-            // during binding are ignored.
-            DataSource = DosinoDataSource(configurationObject, entry);
-            InitializeDataSource(DataSource, configurationObject);
+            // DataSource must be assigned only after InitializeDataSource has bound to it, because
+            // the value-changed handler returns early while DataSource is null, so combo events
+            // raised during binding are ignored.
+            var dataSource = DosinoDataSource(configurationObject, entry);
+            InitializeDataSource(dataSource, configurationObject);
             ConfigurationObject = configurationObject;
+            DataSource = dataSource;
         }
 
         /// <summary>
