@@ -3,7 +3,9 @@ using System.Globalization;
 using System.Linq;
 using System.Xml.Linq;
 using Velvivel.IC.RCNet.TTEditor;
+using Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Dosino;
 using Velvivel.IC.RCNet.TTEditor.UserControls.Method;
+using Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Dosino;
 using Xunit;
 
 namespace Velvivel.IC.Tests
@@ -164,6 +166,33 @@ namespace Velvivel.IC.Tests
             using (var grid = new Infragistics.Win.UltraWinGrid.UltraGrid())
             using (new Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Dosino.TTAspirateControl(entry, grid, config))
             {
+            }
+        }
+
+        [Fact]
+        public void DosinoEditorsOpenWithoutTheirKindOfDosino()
+        {
+            var onlyDefault = new InstrumentMsbDevice { Type = "800", Index = "0", Volume = "10", ConfigurationType = InstrumentMsbDevice.MsbDeviceType.Default };
+            var onlyInGradient = new InstrumentMsbDevice { Type = "800", Index = "0", Volume = "10", ConfigurationType = InstrumentMsbDevice.MsbDeviceType.DoseInGradient };
+            var editors = new (Type Editor, Type Entry, InstrumentMsbDevice Device)[]
+            {
+                (typeof(TTEjectControl), typeof(Eject), onlyInGradient),
+                (typeof(TTDoseControl), typeof(Dose), onlyInGradient),
+                (typeof(TTChangePortControl), typeof(ChangePort), onlyInGradient),
+                (typeof(TTEmptyControl), typeof(Empty), onlyInGradient),
+                (typeof(TTPrepareControl), typeof(Prepare), onlyInGradient),
+                (typeof(TTDoseInGradientControl), typeof(DoseInGradient), onlyDefault),
+            };
+
+            using (var grid = new Infragistics.Win.UltraWinGrid.UltraGrid())
+            {
+                foreach (var (editor, entryType, device) in editors)
+                {
+                    var config = new ConfigurationObject { MsbDevices = new System.Collections.Generic.List<InstrumentMsbDevice> { device } };
+                    var entry = Activator.CreateInstance(entryType, null, MethodPart.DataType.Default);
+
+                    ((IDisposable)Activator.CreateInstance(editor, entry, grid, config)).Dispose();
+                }
             }
         }
     }

@@ -72,6 +72,9 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Dosino
       var dose = (Dose)(object)entry;
 
       dose.Index = this.GetIndex(configurationObject, dose.Index);
+      // With no default 800 device, CylinderVolume and FillingRate are left untouched.
+      if (dose.Index < 0)
+        return dose;
 
       var cylinderVolume = this.GetCylinderVolume(configurationObject, dose.Index - 1);
 
@@ -123,8 +126,8 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Dosino
         // Ordinal string order, so "10" sorts before "9".
         msbDevices.Sort((x, y) => string.Compare(x.Index, y.Index, StringComparison.Ordinal));
 
-        // Throws when no default "800" device exists, since the list is then empty.
-        index = int.Parse(msbDevices[0].Index) + 1;
+        // -1 when no default "800" device exists, since the list is then empty.
+        index = msbDevices.Count > 0 ? int.Parse(msbDevices[0].Index) + 1 : -1;
       }
 
       return index;

@@ -76,14 +76,14 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Dosino
                     && dev.ConfigurationType == InstrumentMsbDevice.MsbDeviceType.DoseInGradient))
                 return msbPort;
 
-            // Falls back to the lowest matching device index in ordinal string order. At least one
-            // such device must exist, or devs[0] throws.
+            // Falls back to the lowest matching device index in ordinal string order; -1 when no
+            // such device exists.
             var devs = configurationObject.MsbDevices.FindAll(dev =>
                     dev.Type == "800"
                     && dev.ConfigurationType == InstrumentMsbDevice.MsbDeviceType.DoseInGradient);
             devs.Sort((x, y) => String.Compare(x.Index, y.Index, StringComparison.Ordinal));
             // Converts back to one-based, so device "0" gives port 1.
-            return int.Parse(devs[0].Index) + 1;
+            return devs.Count > 0 ? int.Parse(devs[0].Index) + 1 : -1;
         }
 
         /// <summary>Clean up any resources being used</summary>

@@ -73,6 +73,8 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Dosino
         {
             var dataSource = (Eject)entry;
             dataSource.Index = GetIndex(configurationObject, dataSource.Index);
+            // With no default 800 device, CylinderVolume and Rate are left untouched.
+            if (dataSource.Index < 0) return dataSource;
             
             // Converts the one-based entry index back to the zero-based device index, e.g. index 2
             // looks up device "1".
@@ -119,8 +121,8 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Dosino
                 msbFirstAvailable.Sort((x, y) => string.Compare(x.Index, y.Index, StringComparison.Ordinal));
                 // Falls back to the lowest-sorted default "800" device when the entry's device
                 // does not qualify. Sorting is ordinal on strings, so "10" comes before "2". With
-                // no such device the list is empty and indexing it throws.
-                index = int.Parse(msbFirstAvailable[0].Index) + 1;
+                // no such device the list is empty and the index is -1.
+                index = msbFirstAvailable.Count > 0 ? int.Parse(msbFirstAvailable[0].Index) + 1 : -1;
             }
             return index;
         }

@@ -61,10 +61,11 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Dosino
       /// Searches for a default device of type "800" with the given Index in the provided configuration object.
       /// If found, returns the given index (1-based).
       /// If not found, returns the lowest Index (ordinal order) of a default device of that type, incremented by 1 (1-based).
+      /// If there is no such device, returns -1.
       /// </summary>
       /// <param name="configurationObject">The configuration object containing the devices.</param>
       /// <param name="msbPort">The index of the device to search for (1-based).</param>
-      /// <returns>The given index if such a device exists, otherwise the lowest index of a default device of that type, incremented by 1 (1-based).</returns>
+      /// <returns>The given index if such a device exists, otherwise the lowest index of a default device of that type, incremented by 1 (1-based), or -1 if there is none.</returns>
       private int GetIndex(ConfigurationObject configurationObject, int msbPort)
       {
          // msbPort 1 is matched against device Index "0".
@@ -76,9 +77,9 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Dosino
          // If not found, take the default device of that Type with the lowest Index
          var msbDevices = configurationObject.MsbDevices.FindAll((dev) => (dev.Type == "800" && dev.ConfigurationType == InstrumentMsbDevice.MsbDeviceType.Default));
          msbDevices.Sort((x, y) => String.Compare(x.Index, y.Index, StringComparison.Ordinal));
-         // At least one default "800" device must exist, or msbDevices[0] throws. Devices "0" and
+         // Without a default "800" device the list is empty and -1 is returned. Devices "0" and
          // "2" give 1.
-         return int.Parse(msbDevices[0].Index) + 1;
+         return msbDevices.Count > 0 ? int.Parse(msbDevices[0].Index) + 1 : -1;
       }
 
       protected override void Dispose(bool disposing)
