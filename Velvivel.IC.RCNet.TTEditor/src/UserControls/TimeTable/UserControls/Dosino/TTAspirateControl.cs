@@ -29,11 +29,12 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Dosino
         {
             InitializeComponent();
 
-            // DataSource must be set before InitializeDataSource, because binding raises
+            // DataSource must be set only after InitializeDataSource, because binding raises
             // ValueChanged and the handler ignores events only while DataSource is null.
-            DataSource = DosinoDataSource(configurationObject, entry);
-            InitializeDataSource(DataSource, configurationObject);
+            var dataSource = DosinoDataSource(configurationObject, entry);
+            InitializeDataSource(dataSource, configurationObject);
             ConfigurationObject = configurationObject;
+            DataSource = dataSource;
         }
 
         private Aspirate DataSource { get; set; }

@@ -36,13 +36,14 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Dosino
     {
       this.InitializeComponent();
 
-      this.DataSource = this.DosinoDataSource(configurationObject, entry);
+      var dataSource = this.DosinoDataSource(configurationObject, entry);
       
-      this.InitializeDataSource(this.DataSource, configurationObject);
+      this.InitializeDataSource(dataSource, configurationObject);
 
-      // Set after binding; index changes raised during binding before this point pass a null
-      // ConfigurationObject only if they get past the guards in the handler.
+      // Set after binding; the handler ignores index changes raised during binding while
+      // DataSource is still null.
       this.ConfigurationObject = configurationObject;
+      this.DataSource = dataSource;
     }
 
     private ConfigurationObject ConfigurationObject { get; }

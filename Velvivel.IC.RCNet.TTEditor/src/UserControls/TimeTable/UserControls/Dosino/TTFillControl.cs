@@ -18,11 +18,14 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Dosino
         {
             InitializeComponent();
 
-            DataSource = DosinoDataSource(configurationObject, entry);
+            var dataSource = DosinoDataSource(configurationObject, entry);
 
-            InitializeDataSource(DataSource, configurationObject);
+            InitializeDataSource(dataSource, configurationObject);
 
+            // Set after binding; the handler ignores index changes raised during binding while
+            // DataSource is still null.
             ConfigurationObject = configurationObject;
+            DataSource = dataSource;
         }
 
         #endregion
