@@ -195,5 +195,33 @@ namespace Velvivel.IC.Tests
                 }
             }
         }
+
+        [Fact]
+        public void DosinoEditorsTakeTheUnitPickedInTheirCombo()
+        {
+            foreach (var (editor, entryType) in new[] { (typeof(TTEjectControl), typeof(Eject)), (typeof(TTAspirateControl), typeof(Aspirate)), (typeof(TTDoseControl), typeof(Dose)), (typeof(TTFillControl), typeof(Fill)) })
+            {
+                var config = new ConfigurationObject
+                {
+                    MsbDevices = new System.Collections.Generic.List<InstrumentMsbDevice>
+                    {
+                        new InstrumentMsbDevice { Type = "800", Index = "0", Volume = "10", ConfigurationType = InstrumentMsbDevice.MsbDeviceType.Default },
+                        new InstrumentMsbDevice { Type = "800", Index = "1", Volume = "20", ConfigurationType = InstrumentMsbDevice.MsbDeviceType.Default },
+                    },
+                };
+                dynamic entry = Activator.CreateInstance(entryType, null, MethodPart.DataType.Default);
+                entry.Index = 1;
+
+                using (var grid = new Infragistics.Win.UltraWinGrid.UltraGrid())
+                using (var control = (System.Windows.Forms.Control)Activator.CreateInstance(editor, entry, grid, config))
+                {
+                    var combo = (Infragistics.Win.UltraWinEditors.UltraComboEditor)editor.GetField("ultraComboEditorIndex", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(control);
+                    try { combo.Value = 2; } catch (Exception e) { throw new Exception(editor.Name + ": " + e.Message); }
+
+                    Assert.Equal(2, (int)entry.Index);
+                    Assert.Equal(20, (int)entry.CylinderVolume);
+                }
+            }
+        }
     }
 }

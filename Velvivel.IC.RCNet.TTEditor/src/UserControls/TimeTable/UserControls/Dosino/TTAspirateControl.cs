@@ -161,12 +161,15 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Dosino
             DataSource.VolumeInput = (int)TTDosinoVolumeInput.FromMethod;
             DataSource.Volume = 1.0;
 
-            DataSource = DosinoDataSource(ConfigurationObject, DataSource);
+            var dataSource = DosinoDataSource(ConfigurationObject, DataSource);
 
             // Bindings must be cleared before InitializeDataSource adds them again, or adding a
-            // second binding for the same property throws.
+            // second binding for the same property throws. DataSource is null while rebinding, so
+            // the combo events the rebinding raises are ignored.
+            DataSource = null;
             ClearDataBindings(this);
-            InitializeDataSource(DataSource, ConfigurationObject);
+            InitializeDataSource(dataSource, ConfigurationObject);
+            DataSource = dataSource;
         }
 
         private void UltraComboEditorVolumeInputType_ValueChanged(object sender, EventArgs e)

@@ -179,12 +179,15 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Dosino
       this.DataSource.FillingRate = -1;
       this.DataSource.VolumeInput = (int)TTDosinoVolumeInput.FromMethod;
       this.DataSource.Volume = 1;
-      this.DataSource = this.DosinoDataSource(this.ConfigurationObject, this.DataSource);
+      var dataSource = this.DosinoDataSource(this.ConfigurationObject, this.DataSource);
 
       // Bindings still point at the old binding source, so they must be cleared before
-      // InitializeDataSource adds new ones, or Add fails on duplicate properties.
+      // InitializeDataSource adds new ones, or Add fails on duplicate properties. DataSource is
+      // null while rebinding, so the combo events the rebinding raises are ignored.
+      this.DataSource = null;
       TTDoseControl.ClearDataBindings(this);
-      this.InitializeDataSource(this.DataSource, this.ConfigurationObject);
+      this.InitializeDataSource(dataSource, this.ConfigurationObject);
+      this.DataSource = dataSource;
     }
 
     private void UltraComboEditorVolumeInputType_ValueChanged(object sender, EventArgs e)

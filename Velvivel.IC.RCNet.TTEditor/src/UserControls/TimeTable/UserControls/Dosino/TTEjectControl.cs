@@ -157,12 +157,15 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Dosino
             // Resetting the rate to -1 forces the maximum for the newly chosen device's cylinder
             // volume, since the old rate belonged to the previous cylinder.
             DataSource.Rate = -1;
-            DataSource = DosinoDataSource(ConfigurationObject, DataSource);
+            var dataSource = DosinoDataSource(ConfigurationObject, DataSource);
 
             // Old bindings must be removed before rebinding, because adding a second binding for
-            // the same property throws.
+            // the same property throws. DataSource is null while rebinding, so the combo events
+            // the rebinding raises are ignored.
+            DataSource = null;
             ClearDataBindings(this);
-            InitializeDataSource(DataSource, ConfigurationObject);
+            InitializeDataSource(dataSource, ConfigurationObject);
+            DataSource = dataSource;
         }
 
         #endregion

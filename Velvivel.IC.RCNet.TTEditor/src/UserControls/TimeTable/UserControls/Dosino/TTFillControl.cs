@@ -157,12 +157,15 @@ namespace Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Dosino
             // Clears the rate so that DosinoDataSource fills in the maximum rate for the newly
             // chosen unit's cylinder.
             DataSource.Rate = -1;
-            DataSource = DosinoDataSource(ConfigurationObject, DataSource);
+            var dataSource = DosinoDataSource(ConfigurationObject, DataSource);
 
             // Old bindings must be removed first, or Add would bind the same property a second
-            // time.
+            // time. DataSource is null while rebinding, so the combo events the rebinding raises
+            // are ignored.
+            DataSource = null;
             ClearDataBindings(this);
-            InitializeDataSource(DataSource, ConfigurationObject);
+            InitializeDataSource(dataSource, ConfigurationObject);
+            DataSource = dataSource;
         }
 
         #endregion
