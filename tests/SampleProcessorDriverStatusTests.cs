@@ -251,5 +251,20 @@ namespace Velvivel.IC.Tests
                 Assert.Equal("0", (string)WaitForStatus(control, flamingo, s => true).Descendants("ArmPosition").First());
             });
         }
+
+        [Fact]
+        public void FlamingoSwingRefusedByTheSampleProcessorEndsIdle()
+        {
+            OnInstruments((control, flamingo, alias) =>
+            {
+                var driver = Answer.Driver<Velvivel.IC.RCNet.Flamingo.ControlIF>(control, flamingo);
+                object device = driver.GetType().GetField("flamingoDevice", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(driver);
+                var states = new List<string>();
+                driver.StatusChangedEvent += (sender, e) => { if (e.SPProperty == Velvivel.IC.RCNet.Flamingo.RunTimeEventsArgs.SPProperty.Status) lock (states) states.Add(((Velvivel.IC.OEMInterface.DeviceState)e.Value).ToString()); };
+                // 300° is beyond the swing head's range: the swing is refused after the monitor started
+                Assert.NotEqual(Velvivel.IC.OEMInterface.ReturnState.Ok, device.GetType().GetMethod("TowerSwing").Invoke(device, new object[] { 300.0 }));
+                lock (states) Assert.Equal(new[] { "ChgStatBusy", "ChgStatIdle" }, states);
+            });
+        }
     }
 }

@@ -1621,6 +1621,8 @@ namespace Velvivel.IC.RCNet.Flamingo
                 if (result != ReturnState.Ok)
                 {
                     Debug.LogErrorFormat(1, "{0} ({1}, {2}): {3}", nameof(NativeMethods.Swing), TowerIndex, TowerIndex, result);
+                    StopMonitor();
+                    FinalizeAction(ref result);
                 }
                 else
                 {
