@@ -52,6 +52,35 @@ namespace Velvivel.IC.Tests
         }
 
         [Fact]
+        public void FlamingoRackFileValueComesBackAsWritten()
+        {
+            string file = Path.GetTempFileName();
+            string rack = Path.GetTempFileName();
+            File.WriteAllText(file, "0x13 85800001 770 801 800 0\n");
+            // a rack tag with neither a position ("po.") nor a special beaker ("spezb.") part, and a special beaker tag without a position number
+            File.WriteAllText(rack, "&co.ra.re.name\"Rack 7\"\r\n&co.ra.re.spezb.name\"Beaker\"\r\n");
+            Environment.SetEnvironmentVariable(Devices, file);
+            var oem = new CVelvivelOEMApplication(string.Empty);
+            try
+            {
+                Assert.True(oem.InitVelvivelOEMInterface());
+                oem.RackWrite(0, ref rack);
+                string name = string.Empty;
+                Assert.Equal(ReturnState.Ok, oem.Query(0, "1.Changer.Setup.Rack.name=$Q", ref name));
+                Assert.Equal("1.Changer.Setup.Rack.name=Rack 7\r\n0", name);
+                Assert.Equal(ReturnState.Ok, oem.Query(0, "1.Changer.Setup.Rack.SpecBeaker.name=$Q", ref name));
+                Assert.Equal("1.Changer.Setup.Rack.SpecBeaker.name=Beaker\r\n0", name);
+            }
+            finally
+            {
+                oem.Shutdown();
+                Environment.SetEnvironmentVariable(Devices, null);
+                File.Delete(file);
+                File.Delete(rack);
+            }
+        }
+
+        [Fact]
         public void AliasInjectionComesBackFromTheSampleCenter()
         {
             using (var standIn = AliasSampleCenterStandIn.Start())

@@ -93,17 +93,6 @@ namespace Velvivel.IC.OEMInterface.SourceFiles
                     //replace the position in an existing string (because the records are not sorted)
                     strMeas = strMeas.Replace(oldKey, newKey);
                 }
-                else
-                {
-                    // Only the SpecBeaker path appends the leftover tag again when parsing fails.
-                    // The PosTab path sends the path unchanged in that case.
-                    strMeas += strRackTagValue;
-                }
-            }
-            else
-            {
-                // This appends the tag a second time, after the "=value" part.
-                strMeas += strRackTagValue;
             }
 
 
