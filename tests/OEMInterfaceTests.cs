@@ -59,6 +59,19 @@ namespace Velvivel.IC.Tests
         }
 
         [Fact]
+        public void StatusWordWithTheTopBitSetIsDecoded()
+        {
+            // Status word 0x92000005 as the device sends it, a decimal uint32: global 9, sequence 2, code 5.
+            var stateFromInt = Oem.GetType("Velvivel.IC.OEMInterface.SourceFiles.CUtility", true).GetMethod("StateFromInt");
+            var args = new object[] { "2449473541", null };
+            stateFromInt.Invoke(null, args);
+            var status = args[1];
+            Assert.Equal(9u, status.GetType().GetField("global").GetValue(status));
+            Assert.Equal(2u, status.GetType().GetField("sequence").GetValue(status));
+            Assert.Equal(5u, status.GetType().GetField("code").GetValue(status));
+        }
+
+        [Fact]
         public void UnknownDeviceNumberIsRefusedBeforeAnyTransfer()
         {
             // Without InitVelvivelOEMInterface the pool is empty, so no device number is valid.

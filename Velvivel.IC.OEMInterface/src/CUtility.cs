@@ -6,7 +6,7 @@ namespace Velvivel.IC.OEMInterface.SourceFiles
     internal class CStatus
     {
         /// <summary>
-        /// These defaults are what StateFromInt returns for a string that does not parse as an int.
+        /// These defaults are what StateFromInt returns for a string that does not parse as a uint.
         /// </summary>
         public uint code = 24u;
 
@@ -38,12 +38,11 @@ namespace Velvivel.IC.OEMInterface.SourceFiles
         /// <param name="cStatus">the contextual status depended to the status string</param>
         public static void StateFromInt(string status, out CStatus cStatus)
         {
-            int unionData;
-            // Only a decimal int value is parsed. A value above int.MaxValue fails TryParse and
-            // gives the default structure.
-            if (int.TryParse(status, out unionData))
+            uint unionData;
+            // Only a decimal uint value is parsed; anything else gives the default structure.
+            if (uint.TryParse(status, out unionData))
             {
-                var u = new union {u32 = unionData};
+                var u = new union {u32 = (int) unionData};
                 u.s.code = (uint) (unionData & 0x00FFFFFF); // UINT32_C(0x00FFFFFF) Mask for code (the low 24 bits)
                 u.s.global = (uint) (unionData & 0xF0000000) >> 28; // UINT32_C(0xF0000000) Mask for global
                 // Example: 0x05000000 gives sequence 5.
