@@ -253,6 +253,20 @@ namespace Velvivel.IC.Tests
         }
 
         [Fact]
+        public void FlamingoPostRunEndIsLoggedAsSucceeded()
+        {
+            OnInstruments((control, flamingo, alias) =>
+            {
+                var logged = new List<string>();
+                control.LogError += (n, code, message, english) => { if (n == flamingo) lock (logged) logged.Add(english); };
+                var driver = Answer.Driver<Velvivel.IC.RCNet.Flamingo.ControlIF>(control, flamingo);
+                // the end of a post run that was not aborted
+                driver.GetType().GetMethod("EndPostRun", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(driver, null);
+                lock (logged) Assert.Contains(logged, e => e.StartsWith("Post run complete (run) succeeded"));
+            });
+        }
+
+        [Fact]
         public void FlamingoSwingRefusedByTheSampleProcessorEndsIdle()
         {
             OnInstruments((control, flamingo, alias) =>

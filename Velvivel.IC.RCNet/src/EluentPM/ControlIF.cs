@@ -2416,9 +2416,9 @@ namespace Velvivel.IC.RCNet.EluentPM
       {
         IList<IList<string>> instrumentList = LogHelper.Instance.GetParamList(null, configDataObject.DeviceName, "", "", "", "", "", "", "", "");
         IList<IList<string>> solutionList = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
-        // The post-run-complete message is built with the failed execution state but logged as
+        // The post-run-complete message is built with the succeeded execution state and logged as
         // INFO.
-        string errorMessage = LogHelper.Instance.GetErrorMessage(LogExecutionType.RunningEngine, LogActionType.PostRunComplete, ExecutionState.failed, instrumentList, solutionList);
+        string errorMessage = LogHelper.Instance.GetErrorMessage(LogExecutionType.RunningEngine, LogActionType.PostRunComplete, ExecutionState.succeeded, instrumentList, solutionList);
         RaiseLogError(ELogErrorCodes.RCCONTROLDEVICELOGERRORCODE_INFO, errorMessage, errorMessage);
       }
 

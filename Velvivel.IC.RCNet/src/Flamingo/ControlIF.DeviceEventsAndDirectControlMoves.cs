@@ -470,7 +470,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                 string logMessage =
                     LogHelper.Instance.GetErrorMessage(
                         LogExecutionType.RunningEngine, LogActionType.PostRunComplete,
-                        ExecutionState.failed, infoParamsList, solutionParamsList);
+                        ExecutionState.succeeded, infoParamsList, solutionParamsList);
                 RaiseLogError(ELogErrorCodes.eLogInformationMessage, logMessage, logMessage, false);
             }
             // The device returns to idle and ready before runStarted is cleared, so a new run

@@ -3389,7 +3389,7 @@ namespace Velvivel.IC.RCNet.Lumen
                 var solutionList = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
                 var message = LogHelper.Instance.GetErrorMessage(LogExecutionType.RunningEngine,
                                                                  LogActionType.PostRunComplete,
-                                                                 ExecutionState.failed,
+                                                                 ExecutionState.succeeded,
                                                                  errorMessageList,
                                                                  solutionList);
 

@@ -603,7 +603,7 @@ namespace Velvivel.IC.RCNet.Virgo {
 			if (!isAborted) {
 				IList<IList<string>> timeProgramParameters = LogHelper.Instance.GetParamList(null, this.configDataObject.DeviceName, "", "", "", "", "", "", "", "");
 				IList<IList<string>> analyticalResultsParameters = LogHelper.Instance.GetParamList(null, "", "", "", "", "", "", "", "", "");
-				string errorMessage = LogHelper.Instance.GetErrorMessage(LogExecutionType.RunningEngine, LogActionType.PostRunComplete, ExecutionState.failed, timeProgramParameters, analyticalResultsParameters);
+				string errorMessage = LogHelper.Instance.GetErrorMessage(LogExecutionType.RunningEngine, LogActionType.PostRunComplete, ExecutionState.succeeded, timeProgramParameters, analyticalResultsParameters);
 
 				RaiseLogError(ELogErrorCodes.eLogWarningMessage, errorMessage, errorMessage);
 			}
