@@ -152,30 +152,13 @@ namespace Velvivel.IC.Tests
         }
 
         [Fact]
-        public void AspirateEditorOpensWithoutADefaultDosino()
-        {
-            var config = new ConfigurationObject
-            {
-                MsbDevices = new System.Collections.Generic.List<InstrumentMsbDevice>
-                {
-                    new InstrumentMsbDevice { Type = "800", Index = "0", Volume = "10", ConfigurationType = InstrumentMsbDevice.MsbDeviceType.DoseInGradient },
-                },
-            };
-            var entry = new Velvivel.IC.RCNet.TTEditor.UserControls.FlexCubeMethod.Dosino.Aspirate(null, MethodPart.DataType.Default) { Index = 1 };
-
-            using (var grid = new Infragistics.Win.UltraWinGrid.UltraGrid())
-            using (new Velvivel.IC.RCNet.TTEditor.UserControls.TimeTable.UserControls.Dosino.TTAspirateControl(entry, grid, config))
-            {
-            }
-        }
-
-        [Fact]
         public void DosinoEditorsOpenWithoutTheirKindOfDosino()
         {
             var onlyDefault = new InstrumentMsbDevice { Type = "800", Index = "0", Volume = "10", ConfigurationType = InstrumentMsbDevice.MsbDeviceType.Default };
             var onlyInGradient = new InstrumentMsbDevice { Type = "800", Index = "0", Volume = "10", ConfigurationType = InstrumentMsbDevice.MsbDeviceType.DoseInGradient };
             var editors = new (Type Editor, Type Entry, InstrumentMsbDevice Device)[]
             {
+                (typeof(TTAspirateControl), typeof(Aspirate), onlyInGradient),
                 (typeof(TTEjectControl), typeof(Eject), onlyInGradient),
                 (typeof(TTDoseControl), typeof(Dose), onlyInGradient),
                 (typeof(TTChangePortControl), typeof(ChangePort), onlyInGradient),
