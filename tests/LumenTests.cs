@@ -1,7 +1,9 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Velvivel.IC.Lumen.Data;
 using Velvivel.IC.Lumen.Functions;
+using Velvivel.IC.Lumen.Utility;
 using Xunit;
 using LumenStatus = Velvivel.IC.Lumen.Status;
 
@@ -61,6 +63,24 @@ namespace Velvivel.IC.Tests
             Assert.Equal(654321, spectrum.Timestamp);
             Assert.Equal(761, spectrum.IntensityFactor);
             Assert.Equal(values.ToList(), spectrum.RawValues);
+        }
+
+        [Fact]
+        public void NumberFormattedWithASpecialDecimalSeparatorParsesBack()
+        {
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            MFormatter.setSpezDecSep(".");
+            try
+            {
+                Assert.Equal("1.5", MFormatter.formatDouble(1.5, 1));
+                Assert.Equal(1.5, MFormatter.parseDouble(MFormatter.formatDouble(1.5, 1)));
+            }
+            finally
+            {
+                MFormatter.setSpezDecSep(null);
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         /// <summary>0x20, the format letter, the payload, CR LF.</summary>

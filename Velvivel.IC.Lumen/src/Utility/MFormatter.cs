@@ -562,8 +562,7 @@ namespace Velvivel.IC.Lumen.Utility
 		{
 			DecimalFormat df = new DecimalFormat();
 			char decimalSep;
-			// The separator argument is ignored and the current culture is always used.
-			decimalSep = Convert.ToChar(CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator);
+			decimalSep = separator;
 			df.setDecimalFormatSymbols(decimalSep);			
 			return df;
 		}
