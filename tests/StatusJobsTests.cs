@@ -247,6 +247,18 @@ namespace Velvivel.IC.Tests
         }
 
         [Fact]
+        public void FlamingoStatusPanelSaveOfANonNumericPositionIsLoggedInsteadOfThrown()
+        {
+            using (var panel = new Velvivel.IC.RCNet.Flamingo.StatusPanelUI())
+            {
+                ((System.Windows.Forms.TextBox)panel.GetType().GetField("textBoxWorkPosition", Any).GetValue(panel)).Text = "abc";
+
+                // The user clicks Save.
+                Assert.Null(Record.Exception(() => panel.GetType().GetMethod("buttonSave_Click", Any).Invoke(panel, new object[] { null, EventArgs.Empty })));
+            }
+        }
+
+        [Fact]
         public void StatusBarShowsNoConnectingTextWhenItsStatusChangesToConnected()
         {
             var statusBar = new StatusBarViewModel();

@@ -875,9 +875,7 @@ namespace Velvivel.IC.RCNet.Flamingo
             {
                 Velvivel.IC.RCNet.Helper.Debug.LogError(exception.Message);
 
-                // Save failures, including parse errors from GetConfigSettings, are logged and
-                // rethrown.
-                throw;
+                // Save failures, including parse errors from GetConfigSettings, are logged.
             }
         }
 
