@@ -395,13 +395,13 @@ namespace Velvivel.IC.RCNet.Alias.ManualControlUI
                     {
                         if (e.AddedItems[0].ToString() == Resource.Enum_TTAliasMoveEnum_RackLeft)              // Left is selected
                         {
-                            // Both branches set the same limit: maxVialsRow is worked out once
-                            // from both racks, not per rack.
+                            // maxVialsRow is the left rack's limit whenever a left rack is
+                            // present.
                             source.MaxVial = maxVialsRow;
                         }
                         else if (e.AddedItems[0].ToString() == Resource.Enum_TTAliasMoveEnum_RackRight)         // Right is selected
                         {
-                            source.MaxVial = maxVialsRow;
+                            source.MaxVial = GetMaxVials(moveData.RightRackType.ToString());
                         }
                     }
                 }
