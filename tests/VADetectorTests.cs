@@ -82,6 +82,32 @@ namespace Velvivel.IC.Tests
             }
         }
 
+        [Fact]
+        public void AsciiReplyCutShortStillFreesTheProtocolForTheNextCaller()
+        {
+            using (FakeDevice device = new FakeDevice())
+            {
+                device.Replies.Enqueue(Encoding.ASCII.GetBytes("cut"));  // no terminating zero
+                device.Replies.Enqueue(Encoding.ASCII.GetBytes("ok\0"));
+                AsciiService service = new AsciiService { BP = new BinProt(device, 0) };
+                Assert.Throws<EndOfStreamException>(() => service.SetAscii2("$Q"));
+
+                string answer = null;
+                Thread next = new Thread(() => answer = service.SetAscii2("$Q")) { IsBackground = true };
+                next.Start();
+
+                Assert.True(next.Join(5000), "the protocol stayed held after the failed read");
+                Assert.Equal("ok", answer);
+            }
+        }
+
+        private sealed class AsciiService : MService
+        {
+            public AsciiService() : base(0, VA_SERVICE_ID, VA_PROC_ID)
+            {
+            }
+        }
+
         private static byte[] Concat(params byte[][] parts)
         {
             List<byte> all = new List<byte>();

@@ -370,8 +370,8 @@ namespace Velvivel.IC.Control.VADetector.mireria.device.mdevices
 		}
 		
 		/// <summary>
-		/// Errors are not caught here and Release is skipped when one occurs; callers must handle
-		/// both.
+		/// Errors are not caught here; callers must handle them. A failed read still releases the
+		/// protocol (a failed flush has released it already).
 		/// </summary>
 		public virtual StringBuilder SetAscii3(string s)
 		{
@@ -379,16 +379,22 @@ namespace Velvivel.IC.Control.VADetector.mireria.device.mdevices
 			SetString(s);
 			M_BIN_PROT.SkipAndFlush();
             char c;
-			do 
+			try
 			{
-				c = M_BIN_PROT.ReadChar();
-				if (c != 0)
+				do 
 				{
-					sb.Append(c);
+					c = M_BIN_PROT.ReadChar();
+					if (c != 0)
+					{
+						sb.Append(c);
+					}
 				}
+				while (c != '\0');
 			}
-			while (c != '\0');
-			M_BIN_PROT.Release();
+			finally
+			{
+				M_BIN_PROT.Release();
+			}
 			return sb;
 		}
 	}
