@@ -285,6 +285,21 @@ namespace Velvivel.IC.Tests
             Assert.True(new BareAdapter().release());
         }
 
+        [Fact]
+        public void MessageLoopHandsAQueuedServiceItemToItsHandlerAndEndsOnRelease()
+        {
+            ServiceAdapter adapter = new ServiceAdapter();
+            VaComponents.USBServiceItem item = new VaComponents.USBServiceItem(VA_PROC_ID, VA_SERVICE_ID, 11573, VaComponents.USBServiceItem.VALUE, 0);
+            adapter.processItem(item);
+            adapter.release();
+
+            Thread loop = new Thread(adapter.run) { IsBackground = true };
+            loop.Start();
+
+            Assert.True(loop.Join(5000), "the message loop did not end on the stop message");
+            Assert.Same(item, adapter.Handled);
+        }
+
         /// <summary>An adapter without device events, to reach the base class's release.</summary>
         private sealed class BareAdapter : VaComponents.DevAdapterBase
         {
@@ -299,6 +314,68 @@ namespace Velvivel.IC.Tests
             protected override void removeDevListener(VaComponents.AdapterMsgIF msgType) { }
             protected override bool isSupportedMsgId(VaComponents.AdapterMsgIF msgType) { return false; }
             protected override bool isDevEvent(VaComponents.AdapterMsgIF msgType) { return false; }
+        }
+
+        /// <summary>A device-service adapter whose services come from a stand-in service system.</summary>
+        private sealed class ServiceAdapter : VaComponents.DevAdapterMBase
+        {
+            public VaComponents.USBServiceItem Handled;
+
+            public ServiceAdapter() : base("1", 0)
+            {
+            }
+
+            public VaComponents.MServiceIF Service => getService();
+
+            protected override void handleUSBServiceItem(VaComponents.USBServiceItem item) { Handled = item; }
+            protected override VaComponents.AdapterMsgEnum[] getSupportedMsgTypes() { return new VaComponents.AdapterMsgEnum[0]; }
+            protected override int getServiceType() { return 1; }
+            protected override VaComponents.ServiceSystemIF getServiceSystem() { return new StandInServiceSystem(); }
+        }
+
+        /// <summary>Creates a new service object for each create; every other call does nothing.</summary>
+        private sealed class StandInServiceSystem : VaComponents.ServiceSystemIF
+        {
+            public override VaComponents.MServiceIF create(int serviceID) { return new StandInServiceSystem(); }
+            public override void setValue(int nodeId, int index, string value) { }
+            public override string getValue(int nodeId, int index) { return null; }
+            public override int setAction(int nodeId, int action) { return 0; }
+            public override int setAction(int nodeId, int index, int action) { return 0; }
+            public override void resetService() { }
+            public override int getPID() { return 0; }
+            public override int getSID() { return 0; }
+            public override void addServiceListener(object sender, int node) { }
+            public override double getDouble(int nodeId, int index) { return 0; }
+            public override void removeServiceListener(object sender) { }
+            public override void removeServiceListener(object sender, int node) { }
+            public override void setValue(int nodeId, int index, int value) { }
+            public override void setValue(int nodeId, int index, double value) { }
+            public override void setValue(int nodeId, string value) { }
+            public override int getInt(int nodeId, int index) { return 0; }
+            public override byte[] getMemory(int nodeId, int index) { return null; }
+            public override void setMemory(int nodeId, int index, byte[] data) { }
+            public override string getValue(string nodeId) { return null; }
+            public override void setValue(string nodeId, string value) { }
+            public override int setAction(string nodeId, string action) { return 0; }
+            public override decimal getAddress() { return 0; }
+            public override void setValue(int nodeId, int i) { }
+            public override void setMeaning(int nodeId, int meaning) { }
+            public override void setFlag(int nodeId, bool flag) { }
+            public override int getInt(int nodeId) { return 0; }
+            public override VaComponents.USBServiceItem getItem(int nodeId, int idx) { return null; }
+            public override VaComponents.USBServiceItem getItem(int nodeId) { return null; }
+            public override void addServiceListener(VaComponents.ServiceListener listener, int nodeId) { }
+            public override void removeServiceListener(VaComponents.ServiceListener listener, int nodeId) { }
+            public override void removeServiceListener(VaComponents.ServiceListener listener) { }
+            public override void setValue(int itemId, float f) { }
+            public override string getHtml(string s) { return null; }
+            public override string setAscii(string s) { return null; }
+            public override void writeByte(byte[] data) { }
+            public override int getReadTimeout() { return 0; }
+            public override int readInt() { return 0; }
+            public override void killAll() { }
+            public override void removeAllServiceListener() { }
+            public override VaComponents.USBServiceIF createDefaultService(Enum type, int index) { return null; }
         }
 
         /// <summary>Hands a service item to the event's own setValue.</summary>

@@ -323,7 +323,9 @@ namespace Velvivel.IC.Control.VADetector.Components
 		{
 			while (runMessageLoop)
 			{
-				// Each pass takes every message currently queued out of the queue and handles it.
+				// Each pass takes every message currently queued out of the queue and handles it. The
+				// senders replace the body given with the message type by the item or event itself
+				// (release keeps the stop type as body), so a message is told by its body.
 				System.Messaging.Message[] messages;
 				lock (messageQueue)
 				{
@@ -332,11 +334,11 @@ namespace Velvivel.IC.Control.VADetector.Components
 				}
 				foreach (System.Messaging.Message msg in messages)
 				{
-					if (Equals(msg.Body, InternalMsgTypes.STOP_MESSAGE_LOOP.ToString()))
+					if (Equals(msg.Body, InternalMsgTypes.STOP_MESSAGE_LOOP))
 					{
 						runMessageLoop = false;
 					}
-					else if (Equals(msg.Body, InternalMsgTypes.RS_SERVICE_ITEM.ToString()))
+					else if (msg.Body is RSServiceItem)
 					{
 						if (msg.Body != null)
 						{
@@ -354,7 +356,7 @@ namespace Velvivel.IC.Control.VADetector.Components
 							UtiDebug.GetInstance().LogWarning(1, "In einer Msg des Typs " + InternalMsgTypes.RS_SERVICE_ITEM.ToString() + " ist das RSServiceItem NULL");
 						}
 					}
-					else if (Equals(msg.Body, InternalMsgTypes.USB_SERVICE_ITEM.ToString()))
+					else if (msg.Body is USBServiceItem)
 					{
 						if (msg.Body != null)
 						{
@@ -372,7 +374,7 @@ namespace Velvivel.IC.Control.VADetector.Components
 							UtiDebug.GetInstance().LogWarning(1, "In einer Msg des Typs " + InternalMsgTypes.USB_SERVICE_ITEM.ToString() + " ist das USBServiceItem NULL");
 						}
 					}
-					else if (Equals(msg.Body, InternalMsgTypes.INFO_EVENT.ToString()))
+					else if (msg.Body is DevEventIF)
 					{
 						if (msg.Body != null)
 						{
