@@ -300,6 +300,18 @@ namespace Velvivel.IC.Tests
             Assert.Same(item, adapter.Handled);
         }
 
+        [Fact]
+        public void ReleasingOneAdapterLeavesTheServiceOfAnotherInPlace()
+        {
+            ServiceAdapter released = new ServiceAdapter(), active = new ServiceAdapter();
+            VaComponents.MServiceIF service = active.Service;
+            Assert.NotNull(released.Service);
+
+            released.release();
+
+            Assert.Same(service, active.Service);
+        }
+
         /// <summary>An adapter without device events, to reach the base class's release.</summary>
         private sealed class BareAdapter : VaComponents.DevAdapterBase
         {

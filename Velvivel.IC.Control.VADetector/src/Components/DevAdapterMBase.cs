@@ -15,10 +15,10 @@ namespace Velvivel.IC.Control.VADetector.Components {
 		protected static Dictionary<String, Semaphore> semaphoreMap = new Dictionary<String, Semaphore>();
 		private static readonly Object serviceLock = new Object();
 		/// <summary>
-		/// Static, so all adapters of this type share one service. Nulling or resetting it affects
-		/// every instance.
+		/// Each adapter has its own service, so releasing or resetting it leaves the services of
+		/// other adapters in place.
 		/// </summary>
-		private static MServiceIF service;
+		private MServiceIF service;
 		private int nodeEventTrigger;
 		/* Declarations ------------------------------------*/
 
@@ -114,7 +114,7 @@ namespace Velvivel.IC.Control.VADetector.Components {
 				// das (physikalische) Verbindungskabel ist weg
 				Debug.GetInstance().Log(1, "Service im Adapter abgebaut. / " + ToString());
 				lock (serviceLock) {
-					// The shared reference is dropped without calling destroy. The next getService
+					// The reference is dropped without calling destroy. The next getService
 					// call creates a fresh service.
 					service = null;
 				}
