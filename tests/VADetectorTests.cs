@@ -312,6 +312,17 @@ namespace Velvivel.IC.Tests
             Assert.Same(service, active.Service);
         }
 
+        [Theory]
+        [InlineData(2)]
+        [InlineData(2.5)]
+        [InlineData("DC")]
+        public void ModeCallbackTakesTheNumericOrTextValueOfTheSelectedItem(object value)
+        {
+            VaComponents.VCallBack callback = new VaComponents.VCallBack(new VaComponents.DBELCDetectorModel("1", 2));
+
+            Assert.Null(Record.Exception(() => callback.saveValue(new VaComponents.DataValidity { value = value })));
+        }
+
         /// <summary>An adapter without device events, to reach the base class's release.</summary>
         private sealed class BareAdapter : VaComponents.DevAdapterBase
         {

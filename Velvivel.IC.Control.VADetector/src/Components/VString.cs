@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace Velvivel.IC.Control.VADetector.Components
 {
@@ -27,8 +28,8 @@ namespace Velvivel.IC.Control.VADetector.Components
         /// <param name="data">Data</param>
         public void saveValue(DataValidity data)
         {                        
-            // The cast throws InvalidCastException unless data.value holds a VString or null.
-            detectorModel.getvMode().save((VString)data.value);
+            // A numeric or string value is passed on as a VString of its invariant text.
+            detectorModel.getvMode().save(data.value as VString ?? new VString(Convert.ToString(data.value, CultureInfo.InvariantCulture)));
         }
     }
 
