@@ -699,7 +699,19 @@ namespace Velvivel.IC.Control.VADetector.usbio
 			int msc = GetConfigurationInfo2(M_HANDLE, data);
 			// configurationInfo is a struct passed by value, so this assignment changes only the
 			// local copy and the caller's argument is left as passed.
-			configurationInfo = BytesToStruct<IOStructs.USBIOConfigurationInfo>(data);
+			// The driver answers with the configuration descriptor, not with a pipe table: each
+			// endpoint descriptor in it (type 5: address, attributes, packet size) gives one pipe.
+			configurationInfo = new IOStructs.USBIOConfigurationInfo { PIPE_INFO = new IOStructs.USBIOPipeConfigurationInfo[IOStructs.USBIO_MAX_PIPES] };
+			for(int offset = 0; msc == 0 && offset + 6 < data.Length && data[offset] != 0 && configurationInfo.NB_OF_PIPES < IOStructs.USBIO_MAX_PIPES; offset += data[offset])
+			{
+				if(data[offset + 1] == 5)
+				{
+					configurationInfo.PIPE_INFO[configurationInfo.NB_OF_PIPES].ENDPOINT_ADDRESS = unchecked((sbyte)data[offset + 2]);
+					configurationInfo.PIPE_INFO[configurationInfo.NB_OF_PIPES].PIPE_TYPE = (IOStructs.USBIOPipeType)(data[offset + 3] & 3);
+					configurationInfo.PIPE_INFO[configurationInfo.NB_OF_PIPES].MAXIMUM_PACKET_SIZE = (short)(data[offset + 4] | (data[offset + 5] << 8));
+					configurationInfo.NB_OF_PIPES++;
+				}
+			}
 			return msc;
 		}
 
