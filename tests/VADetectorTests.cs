@@ -323,6 +323,29 @@ namespace Velvivel.IC.Tests
             Assert.Null(Record.Exception(() => callback.saveValue(new VaComponents.DataValidity { value = value })));
         }
 
+        [Fact]
+        public void UsbDeviceOpensItsCommandPipeFoundInTheConfigurationInfo()
+        {
+            string devices = Path.GetTempFileName();
+            File.WriteAllText(devices, "57 0001E240\n");  // a Virgo IC: command pipe 03, trace 82, replies 84
+            Environment.SetEnvironmentVariable("USBIOCOMLIB_DEVICES", devices);
+            UsbDevice device = new UsbDevice();
+            try
+            {
+                Assert.Equal(0, device.Open(0, 1, "{1041A00E-934D-47b2-8886-DAFF452BD30C}"));
+                using (Stream commands = device.OutputStream)  // threw "Cannot connect" when no pipe was found
+                {
+                    Assert.NotNull(commands);
+                }
+            }
+            finally
+            {
+                device.Close();
+                Environment.SetEnvironmentVariable("USBIOCOMLIB_DEVICES", null);
+                File.Delete(devices);
+            }
+        }
+
         /// <summary>An adapter without device events, to reach the base class's release.</summary>
         private sealed class BareAdapter : VaComponents.DevAdapterBase
         {

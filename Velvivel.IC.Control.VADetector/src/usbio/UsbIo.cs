@@ -693,12 +693,10 @@ namespace Velvivel.IC.Control.VADetector.usbio
 			return GetConfiguration(M_HANDLE, configurationValue);
 		}
 
-		public int GetConfigurationInfo(IOStructs.USBIOConfigurationInfo configurationInfo)
+		public int GetConfigurationInfo(ref IOStructs.USBIOConfigurationInfo configurationInfo)
 		{
 			byte[] data = StructToBytes(configurationInfo);
 			int msc = GetConfigurationInfo2(M_HANDLE, data);
-			// configurationInfo is a struct passed by value, so this assignment changes only the
-			// local copy and the caller's argument is left as passed.
 			// The driver answers with the configuration descriptor, not with a pipe table: each
 			// endpoint descriptor in it (type 5: address, attributes, packet size) gives one pipe.
 			configurationInfo = new IOStructs.USBIOConfigurationInfo { PIPE_INFO = new IOStructs.USBIOPipeConfigurationInfo[IOStructs.USBIO_MAX_PIPES] };

@@ -203,9 +203,9 @@ namespace Velvivel.IC.Control.VADetector.mireria.io.usb
 			USB_WRITER = new ArrayList(1); // Bulk-In
 		}
 		
-		public virtual int GetConfigurationInfo(IOStructs.USBIOConfigurationInfo config)
+		public virtual int GetConfigurationInfo(ref IOStructs.USBIOConfigurationInfo config)
 		{
-			return mUsbIo.GetConfigurationInfo(config);
+			return mUsbIo.GetConfigurationInfo(ref config);
 		}
 		
 		/// <summary> Öffnet das Gerät über die interne UsbIo-Instanz und liest dessen Kenndaten.
@@ -231,7 +231,8 @@ namespace Velvivel.IC.Control.VADetector.mireria.io.usb
 			}
 
 		    // The return code of this call is not checked, so a failure here does not stop Open.
-		    mUsbIo.GetConfigurationInfo(default(IOStructs.USBIOConfigurationInfo));
+		    IOStructs.USBIOConfigurationInfo configurationInfo = default(IOStructs.USBIOConfigurationInfo);
+		    mUsbIo.GetConfigurationInfo(ref configurationInfo);
 		    result = mUsbIo.GetDeviceDescriptor(M_DEVICE_DESCRIPTOR);
 		    if (result != 0)
 		    {

@@ -62,7 +62,7 @@ namespace Velvivel.IC.Control.VADetector.mireria.io.usb
         public UsbInputStreamSynch(UsbDevice device, sbyte endpoint)
         {
             USBIOConfigurationInfo cfgInfo = new USBIOConfigurationInfo();
-            device.GetConfigurationInfo(cfgInfo);
+            device.GetConfigurationInfo(ref cfgInfo);
 
             USBIOPipeConfigurationInfo pipeInfo = new USBIOPipeConfigurationInfo();
             // If no pipe matches, pipeInfo keeps the last pipe tried, and the check below catches

@@ -113,7 +113,7 @@ namespace Velvivel.IC.Control.VADetector.mireria.io.usb
             mCount = protocol ? 0 : -1;
 
             USBIOConfigurationInfo cfgInfo = new USBIOConfigurationInfo();
-            device.GetConfigurationInfo(cfgInfo);
+            device.GetConfigurationInfo(ref cfgInfo);
 
             USBIOPipeConfigurationInfo pipeInfo = new USBIOPipeConfigurationInfo();
             for (int i = 0; i < cfgInfo.NB_OF_PIPES; i++)

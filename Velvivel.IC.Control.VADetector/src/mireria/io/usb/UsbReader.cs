@@ -29,7 +29,7 @@ namespace Velvivel.IC.Control.VADetector.mireria.io.usb
 		public UsbReader(UsbDevice device, sbyte endpointNumber)
 		{
 			IOStructs.USBIOConfigurationInfo config = new IOStructs.USBIOConfigurationInfo();
-			device.GetConfigurationInfo(config);
+			device.GetConfigurationInfo(ref config);
 
 			IOStructs.USBIOPipeConfigurationInfo pipeInfo = new IOStructs.USBIOPipeConfigurationInfo();
 			for (int i = 0; i < config.NB_OF_PIPES; i++)

@@ -50,7 +50,7 @@ namespace Velvivel.IC.Control.VADetector.mireria.io.usb
           int sts;
           IOStructs.USBIOConfigurationInfo CONFIG_INFO=new IOStructs.USBIOConfigurationInfo();
           DEVICE=device;
-          device.GetConfigurationInfo(CONFIG_INFO);
+          device.GetConfigurationInfo(ref CONFIG_INFO);
 
           // select pipe info 
           PIPE_INFO=new IOStructs.USBIOPipeConfigurationInfo(); 
