@@ -342,5 +342,51 @@ namespace Velvivel.IC.Tests
                 engine.Dispose();
             }
         }
+
+        [Theory]
+        [InlineData(true)]  // device 1's first entry fails while its worker hands it on
+        public void EveryDeviceReportsFinishedWhenTheTimeProgramEndsEarly(bool failingEntry)
+        {
+            Assembly rcnet = typeof(DeviceControl).Assembly;
+            var engine = (IDisposable)Activator.CreateInstance(rcnet.GetType("Velvivel.IC.RCNet.TimeProgramEngine", true), true);
+            var finished = new List<int>();
+            Action<object, object> notified = (sender, args) =>
+            {
+                var state = (TimeProgramEngineState)args.GetType().GetProperty("State").GetValue(args);
+                if (state == TimeProgramEngineState.Processing) throw new InvalidOperationException("the entry failed");
+                if (state == TimeProgramEngineState.Finished) lock (finished) finished.Add((int)args.GetType().GetProperty("DeviceNumber").GetValue(args));
+            };
+            EventInfo notification = engine.GetType().GetEvent("TimeProgramEngineNotification");
+            notification.AddEventHandler(engine, Delegate.CreateDelegate(notification.EventHandlerType, notified.Target, notified.Method));
+            try
+            {
+                // devices 1 and 2 wait for an event nobody sets, so their workers keep polling
+                var programs = (IDictionary)engine.GetType().GetField("timeProgramCollection", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(engine);
+                for (int device = 1; device <= 2; device++)
+                {
+                    object program = Activator.CreateInstance(rcnet.GetType("Velvivel.IC.RCNet.TimeProgram", true), device);
+                    MethodInfo add = program.GetType().GetMethod("AddTimeProgramEntry");
+                    if (failingEntry && device == 1)
+                        add.Invoke(program, new object[] { new TimeProgramEntry { Function = TimeProgramEntry.TimeProgramFunction.InjectorFill, DeviceNum = 1 } });
+                    add.Invoke(program, new object[] { new TimeProgramEntry { Function = TimeProgramEntry.TimeProgramFunction.EventWait, Name = "never", DeviceNum = device } });
+                    programs.Add(device, program);
+                }
+
+                Assert.True((bool)engine.GetType().GetMethod("Start").Invoke(engine, null));
+                Thread.Sleep(500);
+                if (!failingEntry) engine.GetType().GetMethod("StopASAP").Invoke(engine, null);
+
+                for (var wait = Stopwatch.StartNew(); wait.Elapsed.TotalSeconds < 3; Thread.Sleep(100))
+                {
+                    lock (finished) if (finished.Distinct().Count() == 2) break;
+                }
+
+                lock (finished) Assert.Equal(new[] { 1, 2 }, finished.Distinct().OrderBy(d => d));
+            }
+            finally
+            {
+                engine.Dispose();
+            }
+        }
     }
 }

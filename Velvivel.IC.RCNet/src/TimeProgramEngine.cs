@@ -1224,7 +1224,9 @@ namespace Velvivel.IC.RCNet
                             }
                         }
 
-                        if (timeProgramProcessorToo.Value != null && timeProgramProcessorToo.Value.IsAlive)
+                        // A worker that calls Stop after an error does not join or abort itself; it
+                        // leaves its loop on its own once Stop returns.
+                        if (timeProgramProcessorToo.Value != null && timeProgramProcessorToo.Value != Thread.CurrentThread && timeProgramProcessorToo.Value.IsAlive)
                         {
                             Debug.Log(string.Format(" -  timeProgramProcessors[{0}].Join({1})", timeProgramProcessorToo.Key, 5000));
 
