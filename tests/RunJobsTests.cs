@@ -344,6 +344,7 @@ namespace Velvivel.IC.Tests
         }
 
         [Theory]
+        [InlineData(false)] // StopASAP, as a device's timeout error asks for
         [InlineData(true)]  // device 1's first entry fails while its worker hands it on
         public void EveryDeviceReportsFinishedWhenTheTimeProgramEndsEarly(bool failingEntry)
         {

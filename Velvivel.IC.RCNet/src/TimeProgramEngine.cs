@@ -41,7 +41,7 @@ namespace Velvivel.IC.RCNet
         /// Signalled by StopASAP and cleared by Initialize. It is tested in the finish check to end
         /// all programs early.
         /// </summary>
-        private readonly AutoResetEvent stopASAPEvent = new AutoResetEvent(false); 
+        private readonly ManualResetEvent stopASAPEvent = new ManualResetEvent(false); 
         /// <summary>
         /// Manual-reset and shared by all workers. Once set, every DoWork loop leaves. Start clears
         /// it before launching threads.
@@ -918,9 +918,9 @@ namespace Velvivel.IC.RCNet
         /// <summary>
         /// Marks a device's program Finished when a stop was requested, or when it has no entries
         /// left and is not paused. A program already marked Finished is skipped, so its Finished
-        /// notification is sent only once. When no other program is empty-and-unpaused pending, or
-        /// a stop was requested, the shared terminate event is set and every worker leaves its
-        /// loop.
+        /// notification is sent only once. A stop request marks every other program Finished too.
+        /// When no other program is empty-and-unpaused pending, or a stop was requested, the shared
+        /// terminate event is set and every worker leaves its loop.
         /// </summary>
         private void CheckTimeProgramFinishState(TimeProgram timeProgram, int deviceNumber)
         {
@@ -952,6 +952,13 @@ namespace Velvivel.IC.RCNet
                                 {
                                     allTimeProgramsAreFinished = false;
                                 }
+                            }
+                            else if (timeProgramToo.Value.TimeProgramEngineState != TimeProgramEngineState.Finished)
+                            {
+                                // The terminate set below ends the other workers before their own
+                                // finish check, so their programs are reported Finished here.
+                                timeProgramToo.Value.TimeProgramEngineState = TimeProgramEngineState.Finished;
+                                NotifyTimeProgramEngineStateChange(timeProgramToo.Key, timeProgramToo.Value.TimeProgramEngineState);
                             }
                         }
 
@@ -1178,8 +1185,8 @@ namespace Velvivel.IC.RCNet
         }
 
         /// <summary>
-        /// Only requests the stop and does not wait for it. Each device reports Finished at its
-        /// next finish check, which then sets terminate for all workers.
+        /// Only requests the stop and does not wait for it. The first device to reach its next
+        /// finish check reports Finished for every device and sets terminate for all workers.
         /// </summary>
         public void StopASAP()
         {
