@@ -140,16 +140,23 @@ namespace Velvivel.IC.Tests
             .GetMethod("GetInstrumentControl", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { deviceNumber });
     }
 
-    /// <summary>The run the host hands in: one external injection of vial 1, 10 µL.</summary>
+    /// <summary>The run the host hands in: one external injection (or one through the given injector) of vial 1, 10 µL.</summary>
     internal sealed class RunInfo : IRCInitializeDeviceFlags, IRCDownloadInfo, IRCInjectionInfo, IRCInjectorType, IRCInjectionType
     {
+        private readonly string injector;
+
+        public RunInfo(string injector = "EXTERNAL")
+        {
+            this.injector = injector;
+        }
+
         public bool BaselineCheck => false;
         public bool Preview => false;
         public bool Shutdown => false;
         public bool DownloadOnly => false;
         public string InjectionLocation => "EXTERNAL";
         public IRCInjectorType[] Injectors => new IRCInjectorType[] { this };
-        public string InjectorTypeID => "EXTERNAL";
+        public string InjectorTypeID => injector;
         public IRCInjectionType Injection => this;
         public IRCInjectionType NextInjection => null;
         public string InjectionVial => "1";
@@ -289,6 +296,33 @@ namespace Velvivel.IC.Tests
                 Assert.Equal(EDeviceReadyForInjection.eDeviceReady, first.IsDeviceReadyForInjection());
 
                 Assert.Equal(EDeviceReadyForInjection.eDeviceNotReady, control.IsDeviceReadyForInjection());
+            }
+            finally
+            {
+                (control as IDisposable)?.Dispose();
+            }
+        }
+
+        [Fact]
+        public void InjectionRefusedByTheSampleCenterFailsTheHostsCall()
+        {
+            IRCUnifiedControlRun control = Answer.UnifiedControl();
+            try
+            {
+                var config = new ConfigurationObject("config", DeviceControl.DeviceTypeEnum.Alias) { DeviceID = "2DABD1D5-BFE6-4227-81A9-27802547EE3E" };
+                config.Instrument.FirmwareReplyType = "0889.0010";
+                SerializableHelper.GetXml(config, out string xml);
+                control.SetConfigSettings(1, xml);
+
+                // the method moves to the sequence's next vial, but the host injects the last sample: there is no next injection
+                string timetable = "<FlexCubeMethod ModuleType=\"G4227A\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\"><Timetable>"
+                    + Entry("AliasMove", 0, "<PositionType>5</PositionType><RackPosition>0</RackPosition><Row>A</Row><Column>1</Column><NeedlePosition>0</NeedlePosition><Depth>6</Depth>")
+                    + "</Timetable></FlexCubeMethod>";
+                var info = new RunInfo("889");
+                control.DownloadSettings(1, "<?xml version=\"1.0\" encoding=\"utf-8\"?><MethodDataObject xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\"><TimeTableMethod>"
+                    + WebUtility.HtmlEncode(timetable) + "</TimeTableMethod></MethodDataObject>", info);
+
+                Assert.ThrowsAny<Exception>(() => ((IRCUnifiedControlAutosampler)control).PerformInjection(info));
             }
             finally
             {

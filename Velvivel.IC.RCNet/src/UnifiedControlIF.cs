@@ -904,6 +904,13 @@ namespace Velvivel.IC.RCNet
                         errorMessage);
                 }
             }
+
+            // An autosampler that failed the injection fails the host's call, as the driver's own
+            // call did.
+            if (!ok)
+            {
+                throw new RCFatalException("PerformInjection failed");
+            }
         }
 
         public void PerformPostSequencePhase()
