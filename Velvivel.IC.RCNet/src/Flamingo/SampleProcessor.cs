@@ -439,9 +439,8 @@ namespace Velvivel.IC.RCNet.Flamingo
 
                 try
                 {
-                    // The counter drops only when the interface initialises, so with 4 there are
-                    // up to five device scans. A failed interface init retries at once and is not
-                    // counted.
+                    // The counter drops on every attempt, so with 4 there are up to five; a failed
+                    // interface init retries at once.
                     var retries = 4;
                     var result = false;
 
@@ -449,10 +448,10 @@ namespace Velvivel.IC.RCNet.Flamingo
                     {
                         Debug.Log(1, $"{nameof(NativeMethods.InitVelvivelOEMInterface)}()");
                         bool initInterfaceRetVal = NativeMethods.InitVelvivelOEMInterface();
+                        retries--;
 
                         if (initInterfaceRetVal)
                         {
-                            retries--;
                             // Both sides are padded to five digits so that, for example, serial
                             // 123 matches a device that reports "00123".
                             var serial = serialNumber.ToString().PadLeft(5, '0');
