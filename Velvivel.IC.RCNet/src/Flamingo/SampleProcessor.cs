@@ -582,11 +582,13 @@ namespace Velvivel.IC.RCNet.Flamingo
                             else
                             {
                                 Debug.LogErrorFormat(1, "{0} ({1}): {2}", nameof(NativeMethods.InitPos), ChangerDeviceID, state);
+                                OnConnectionChanged(RunTimeEventsArgs.ConnectionError.Unknown, RunTimeEventsArgs.ConnectionState.Disconnected);
                             }
                         }
                         else
                         {
                             Debug.LogErrorFormat(1, "{0} ({1}): {2}", nameof(NativeMethods.RackReset), ChangerDeviceID, state);
+                            OnConnectionChanged(RunTimeEventsArgs.ConnectionError.Unknown, RunTimeEventsArgs.ConnectionState.Disconnected);
                         }
                     }
                     else
