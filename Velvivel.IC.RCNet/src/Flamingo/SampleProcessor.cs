@@ -600,9 +600,9 @@ namespace Velvivel.IC.RCNet.Flamingo
                 catch (Exception exception)
                 {
                     Debug.LogErrorFormat(1, "{0}", exception);
-                    // Any exception here is reported as a disconnect with NoError, which does not
-                    // set systemFailed; WaitForConnect then waits until it times out.
-                    OnConnectionChanged(RunTimeEventsArgs.ConnectionError.NoError, RunTimeEventsArgs.ConnectionState.Disconnected);
+                    // Any exception here is reported as a disconnect with an error, which sets
+                    // systemFailed and so ends WaitForConnect.
+                    OnConnectionChanged(RunTimeEventsArgs.ConnectionError.Unknown, RunTimeEventsArgs.ConnectionState.Disconnected);
                 }
 
                 Debug.Log(1, "end");
