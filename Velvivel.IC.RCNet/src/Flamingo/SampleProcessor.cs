@@ -2504,9 +2504,8 @@ namespace Velvivel.IC.RCNet.Flamingo
 
             for (var i = 0; i < count; i++)
             {
-                // Device index 0 is treated as the changer itself, compared with TowerIndex, not
-                // with ChangerDeviceID.
-                if (i == TowerIndex)
+                // Only the changer itself, ChangerDeviceID, gets StopDevice.
+                if (i == ChangerDeviceID)
                 {
                     // Only assembly type 0858.0020 has its pump stopped before StopDevice.
                     if (GetDeviceTypeAssembly() == "0858.0020")
