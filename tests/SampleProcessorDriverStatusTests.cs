@@ -152,6 +152,32 @@ namespace Velvivel.IC.Tests
             }
         }
 
+        /// <summary>The Flamingo driver's SampleProcessor beside the given instruments on the metr_770 stand-in, disconnected and disposed after the job.</summary>
+        private static void OnSampleProcessor(string instruments, Action<Velvivel.IC.RCNet.Flamingo.SampleProcessor> job)
+        {
+            string oldDevices = Environment.GetEnvironmentVariable(Variables[1]);
+            string oldDirectory = Environment.CurrentDirectory;
+            string directory = Path.Combine(Path.GetTempPath(), "SampleProcessorDriverStatusTests" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(directory, "c:", "temp", "Velvivel", "Log"));
+            Environment.CurrentDirectory = directory;
+            File.WriteAllText(Path.Combine(directory, Variables[1]), instruments);
+            Environment.SetEnvironmentVariable(Variables[1], Path.Combine(directory, Variables[1]));
+            var sampleProcessor = new Velvivel.IC.RCNet.Flamingo.SampleProcessor();
+            try
+            {
+                job(sampleProcessor);
+            }
+            finally
+            {
+                sampleProcessor.Disconnect();
+                sampleProcessor.Dispose();
+                Environment.SetEnvironmentVariable(Variables[1], oldDevices);
+                Environment.CurrentDirectory = oldDirectory;
+                try { Directory.Delete(directory, true); }
+                catch (IOException) { }
+            }
+        }
+
         /// <summary>Auto-configuration finds the two instruments; UnifiedControlIF initializes their drivers until both are idle.</summary>
         private static IRCUnifiedControlRun Initialize(out int flamingo, out int alias)
         {
@@ -278,6 +304,18 @@ namespace Velvivel.IC.Tests
                 // 300° is beyond the swing head's range: the swing is refused after the monitor started
                 Assert.NotEqual(Velvivel.IC.OEMInterface.ReturnState.Ok, device.GetType().GetMethod("TowerSwing").Invoke(device, new object[] { 300.0 }));
                 lock (states) Assert.Equal(new[] { "ChgStatBusy", "ChgStatIdle" }, states);
+            });
+        }
+
+        [Fact]
+        public void FlamingoListedAfterAnotherChangerScansItsOwnRemoteBox()
+        {
+            // an 815 sample changer comes first on the bus; the 858 has a RemoteBox on MSB 3 (index 2), whose inputs read 0
+            OnSampleProcessor("0x07 815091 0 0 0 0\n0x13 858091 0 0 770 0 rack=1\n", sampleProcessor =>
+            {
+                sampleProcessor.Init(858091);
+                Assert.True(sampleProcessor.WaitForConnect(60));
+                Assert.True(sampleProcessor.RemoteBoxScanLines(CancellationToken.None, 2, "00000000", 3));
             });
         }
     }

@@ -1322,8 +1322,9 @@ namespace Velvivel.IC.RCNet.Flamingo
 
             itemValueType = (int)ItemValueType.Integer;
 
-            // Queries device 0, not RemoteBoxDeviceID. The index argument is not used.
-            var remoteboxDeviceID = 0;
+            // Queries the changer, not RemoteBoxDeviceID; the changer answers with its first
+            // RemoteBox. The index argument is not used.
+            var remoteboxDeviceID = ChangerDeviceID;
 
             try
             {
@@ -1361,7 +1362,7 @@ namespace Velvivel.IC.RCNet.Flamingo
 
             itemValueType = (int)ItemValueType.Integer;
 
-            var remoteboxDeviceID = 0;
+            var remoteboxDeviceID = ChangerDeviceID;
 
             try
             {
