@@ -307,6 +307,35 @@ namespace Velvivel.IC.Tests
             });
         }
 
+        [Theory]
+        [InlineData(false)] // the driver disconnects
+        [InlineData(true)] // the instrument is unplugged: the status poll finds it gone and disconnects
+        public void FlamingoDisconnectedIsNoLongerConnected(bool unplugged)
+        {
+            OnSampleProcessor("0x13 858075 0 0 0 0 rack=1\n", sampleProcessor =>
+            {
+                var disconnected = new ManualResetEventSlim();
+                sampleProcessor.ConnectionChanged += (sender, e) => { if (e.ConnectionState == Velvivel.IC.RCNet.Flamingo.RunTimeEventsArgs.ConnectionState.Disconnected) disconnected.Set(); };
+                sampleProcessor.Init(858075);
+                Assert.True(sampleProcessor.WaitForConnect(60));
+                Assert.True(sampleProcessor.IsConnected());
+
+                if (unplugged)
+                {
+                    // the bus is scanned again without the instrument
+                    File.WriteAllText(Environment.GetEnvironmentVariable(Variables[1]), string.Empty);
+                    new Velvivel.IC.OEMInterface.CVelvivelOEMApplication(string.Empty).InitVelvivelOEMInterface();
+                }
+                else
+                {
+                    sampleProcessor.Disconnect();
+                }
+
+                Assert.True(disconnected.Wait(20000), "Disconnected announced");
+                Assert.False(sampleProcessor.IsConnected());
+            });
+        }
+
         [Fact]
         public void FlamingoListedAfterAnotherChangerScansItsOwnRemoteBox()
         {

@@ -656,8 +656,7 @@ namespace Velvivel.IC.RCNet.Flamingo
 
         public bool IsConnected()
         {
-            // A zero timeout only reads the event. It stays set after a later Disconnect, because
-            // nothing here resets it.
+            // A zero timeout only reads the event. Disconnect, also on a lost device, resets it.
             return systemConnected.WaitOne(0);
         }
 
@@ -859,6 +858,7 @@ namespace Velvivel.IC.RCNet.Flamingo
             var result = ReturnState.CommError;
 
             StopStatusPolling();
+            systemConnected.Reset();
             OnConnectionChanged(RunTimeEventsArgs.ConnectionError.NoError, RunTimeEventsArgs.ConnectionState.Disconnected);
 
             if (!ExecuteAction(() =>
