@@ -337,6 +337,17 @@ namespace Velvivel.IC.Tests
         }
 
         [Fact]
+        public void FlamingoListedAfterTwoOtherSampleProcessorsConnects()
+        {
+            // the driver disconnects the two other 858s on the bus; its own, the third, is then the first
+            OnSampleProcessor("0x13 858081 0 0 0 0 rack=1\n0x13 858082 0 0 0 0 rack=1\n0x13 858083 0 0 0 0 rack=1\n", sampleProcessor =>
+            {
+                sampleProcessor.Init(858083);
+                Assert.True(sampleProcessor.WaitForConnect(60));
+            });
+        }
+
+        [Fact]
         public void FlamingoListedAfterAnotherChangerScansItsOwnRemoteBox()
         {
             // an 815 sample changer comes first on the bus; the 858 has a RemoteBox on MSB 3 (index 2), whose inputs read 0

@@ -472,7 +472,9 @@ namespace Velvivel.IC.RCNet.Flamingo
                                 Debug.LogFormat(1, "sp serial: " + serialNumberFromNativePadded + ", user serial: " + serial);
 
                                 // Only type 858 devices are sample changers. Other changers with
-                                // the wrong serial are disconnected so they are not left open.
+                                // the wrong serial are disconnected so they are not left open,
+                                // highest id first, because a disconnect moves the later devices
+                                // down.
                                 if (type == "858")
                                 {
                                     if (serialNumberFromNativePadded.Equals(serial, StringComparison.InvariantCultureIgnoreCase))
@@ -482,7 +484,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                                     }
                                     else
                                     {
-                                        devicesToDisconnect.Add(id);
+                                        devicesToDisconnect.Insert(0, id);
                                     }
                                 }
                             }
