@@ -276,6 +276,15 @@ namespace Velvivel.IC.Tests
             lock (fixture.Events) Assert.DoesNotContain(fixture.Events, e => e.StartsWith("ErrorState Error"));
         }
 
+        /// <summary>An 889 sample center's configuration.</summary>
+        private static string AliasConfig()
+        {
+            var config = new ConfigurationObject("config", DeviceControl.DeviceTypeEnum.Alias) { DeviceID = "2DABD1D5-BFE6-4227-81A9-27802547EE3E" };
+            config.Instrument.FirmwareReplyType = "0889.0010";
+            SerializableHelper.GetXml(config, out string xml);
+            return xml;
+        }
+
         [Fact]
         public void InjectionWaitsUntilEveryDeviceIsReady()
         {
@@ -284,10 +293,7 @@ namespace Velvivel.IC.Tests
             {
                 for (int device = 1; device <= 2; device++)
                 {
-                    var config = new ConfigurationObject("config", DeviceControl.DeviceTypeEnum.Alias) { DeviceID = "2DABD1D5-BFE6-4227-81A9-27802547EE3E" };
-                    config.Instrument.FirmwareReplyType = "0889.0010";
-                    SerializableHelper.GetXml(config, out string xml);
-                    control.SetConfigSettings(device, xml);
+                    control.SetConfigSettings(device, AliasConfig());
                 }
 
                 // two sample centers: the first has its settings downloaded, the second not yet
@@ -309,10 +315,7 @@ namespace Velvivel.IC.Tests
             IRCUnifiedControlRun control = Answer.UnifiedControl();
             try
             {
-                var config = new ConfigurationObject("config", DeviceControl.DeviceTypeEnum.Alias) { DeviceID = "2DABD1D5-BFE6-4227-81A9-27802547EE3E" };
-                config.Instrument.FirmwareReplyType = "0889.0010";
-                SerializableHelper.GetXml(config, out string xml);
-                control.SetConfigSettings(1, xml);
+                control.SetConfigSettings(1, AliasConfig());
 
                 // the method moves to the sequence's next vial, but the host injects the last sample: there is no next injection
                 string timetable = "<FlexCubeMethod ModuleType=\"G4227A\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\"><Timetable>"

@@ -115,63 +115,73 @@ namespace Velvivel.IC.Tests
         private static void OnInstruments(Action<IRCUnifiedControlRun, int, int> job, string sampleProcessor = "0x13 858001 800 801 770 0 rack=1\n")
         {
             string[] old = Variables.Select(Environment.GetEnvironmentVariable).ToArray();
-            string oldDirectory = Environment.CurrentDirectory;
-            string directory = Path.Combine(Path.GetTempPath(), "SampleProcessorDriverStatusTests" + Guid.NewGuid().ToString("N"));
-            // the drivers keep the instruments' configuration dumps in c:\temp\Velvivel\Log (below the working folder on Mono)
-            Directory.CreateDirectory(Path.Combine(directory, "c:", "temp", "Velvivel", "Log"));
-            Environment.CurrentDirectory = directory;
             IRCUnifiedControlRun control = null;
-            using (var sampleCenter = AliasSampleCenterStandIn.Start())
+            InWorkingFolder(directory =>
             {
-                try
+                using (var sampleCenter = AliasSampleCenterStandIn.Start())
                 {
-                    // the 858 on the USB bus and on metr_770, the 889 behind its FTDI converter and serial port
-                    string[] files = { "0x13 000D1791\n", sampleProcessor, "SC889001 IC SAMPLE CENTER\n" };
-                    for (int i = 0; i < files.Length; i++)
+                    try
                     {
-                        File.WriteAllText(Path.Combine(directory, Variables[i]), files[i]);
-                        Environment.SetEnvironmentVariable(Variables[i], Path.Combine(directory, Variables[i]));
-                    }
+                        // the 858 on the USB bus and on metr_770, the 889 behind its FTDI converter and serial port
+                        string[] files = { "0x13 000D1791\n", sampleProcessor, "SC889001 IC SAMPLE CENTER\n" };
+                        for (int i = 0; i < files.Length; i++)
+                        {
+                            File.WriteAllText(Path.Combine(directory, Variables[i]), files[i]);
+                            Environment.SetEnvironmentVariable(Variables[i], Path.Combine(directory, Variables[i]));
+                        }
 
-                    Environment.SetEnvironmentVariable(Variables[3], sampleCenter.Port);
-                    control = Initialize(out int flamingo, out int alias);
-                    job(control, flamingo, alias);
-                }
-                finally
-                {
-                    control?.TerminateDevice();
-                    for (int i = 0; i < Variables.Length; i++)
+                        Environment.SetEnvironmentVariable(Variables[3], sampleCenter.Port);
+                        control = Initialize(out int flamingo, out int alias);
+                        job(control, flamingo, alias);
+                    }
+                    finally
                     {
-                        Environment.SetEnvironmentVariable(Variables[i], old[i]);
+                        control?.TerminateDevice();
+                        for (int i = 0; i < Variables.Length; i++)
+                        {
+                            Environment.SetEnvironmentVariable(Variables[i], old[i]);
+                        }
                     }
-
-                    Environment.CurrentDirectory = oldDirectory;
-                    try { Directory.Delete(directory, true); }
-                    catch (IOException) { }
                 }
-            }
+            });
         }
 
         /// <summary>The Flamingo driver's SampleProcessor beside the given instruments on the metr_770 stand-in, disconnected and disposed after the job.</summary>
         private static void OnSampleProcessor(string instruments, Action<Velvivel.IC.RCNet.Flamingo.SampleProcessor> job)
         {
             string oldDevices = Environment.GetEnvironmentVariable(Variables[1]);
+            InWorkingFolder(directory =>
+            {
+                File.WriteAllText(Path.Combine(directory, Variables[1]), instruments);
+                Environment.SetEnvironmentVariable(Variables[1], Path.Combine(directory, Variables[1]));
+                var sampleProcessor = new Velvivel.IC.RCNet.Flamingo.SampleProcessor();
+                try
+                {
+                    job(sampleProcessor);
+                }
+                finally
+                {
+                    sampleProcessor.Disconnect();
+                    sampleProcessor.Dispose();
+                    Environment.SetEnvironmentVariable(Variables[1], oldDevices);
+                }
+            });
+        }
+
+        /// <summary>Runs the job in a new working folder, deleted afterwards.</summary>
+        private static void InWorkingFolder(Action<string> job)
+        {
             string oldDirectory = Environment.CurrentDirectory;
             string directory = Path.Combine(Path.GetTempPath(), "SampleProcessorDriverStatusTests" + Guid.NewGuid().ToString("N"));
+            // the drivers keep the instruments' configuration dumps in c:\temp\Velvivel\Log (below the working folder on Mono)
             Directory.CreateDirectory(Path.Combine(directory, "c:", "temp", "Velvivel", "Log"));
             Environment.CurrentDirectory = directory;
-            File.WriteAllText(Path.Combine(directory, Variables[1]), instruments);
-            Environment.SetEnvironmentVariable(Variables[1], Path.Combine(directory, Variables[1]));
-            var sampleProcessor = new Velvivel.IC.RCNet.Flamingo.SampleProcessor();
             try
             {
-                job(sampleProcessor);
+                job(directory);
             }
             finally
             {
-                sampleProcessor.Disconnect();
-                sampleProcessor.Dispose();
-                Environment.SetEnvironmentVariable(Variables[1], oldDevices);
                 Environment.CurrentDirectory = oldDirectory;
                 try { Directory.Delete(directory, true); }
                 catch (IOException) { }
