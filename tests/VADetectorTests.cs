@@ -83,6 +83,36 @@ namespace Velvivel.IC.Tests
         }
 
         [Fact]
+        public void UnicodeStringGoesOutAndComesBackAsTheTwoByteCharactersItsLengthCounts()
+        {
+            using (FakeDevice device = new FakeDevice())
+            {
+                device.Replies.Enqueue(BitConverter.GetBytes(0)); // status word of the set: OK
+                device.Replies.Enqueue(Concat(
+                    BitConverter.GetBytes(VA_HEAD),
+                    BitConverter.GetBytes(100030),
+                    BitConverter.GetBytes(unchecked((short)(0xC000 + 3))),
+                    BitConverter.GetBytes((short)(0x2200 + 5)),
+                    Encoding.Unicode.GetBytes("Grüße"),
+                    BitConverter.GetBytes(0)));
+                BinProt prot = new BinProt(device, 0);
+
+                prot.SetHead(VA_PROC_ID, VA_SERVICE_ID);
+                prot.SetUString(100030, 3, "Grüße");
+                byte[] set = Concat(
+                    BitConverter.GetBytes(VA_HEAD),
+                    BitConverter.GetBytes(100030),
+                    BitConverter.GetBytes(unchecked((short)(0xC000 + 3))),
+                    BitConverter.GetBytes((short)(0x1800 + 5)),            // set unicode string, 5 characters
+                    Encoding.Unicode.GetBytes("Grüße"));
+                Assert.Equal(set, device.Sent.ToArray());
+
+                prot.SetHead(VA_PROC_ID, VA_SERVICE_ID);
+                Assert.Equal("Grüße", prot.GetUString(100030, 3).ToString());
+            }
+        }
+
+        [Fact]
         public void AsciiReplyCutShortStillFreesTheProtocolForTheNextCaller()
         {
             using (FakeDevice device = new FakeDevice())

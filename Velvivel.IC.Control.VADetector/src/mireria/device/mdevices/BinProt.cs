@@ -514,7 +514,7 @@ namespace Velvivel.IC.Control.VADetector.mireria.device.mdevices
 									StringBuilder sb = new StringBuilder(len);
 									while (len-- > 0)
 									{
-										sb.Append(reader.ReadChar());
+										sb.Append((char) reader.ReadUInt16());
 									}
 									result.String = sb.ToString();
 								}
@@ -707,9 +707,9 @@ namespace Velvivel.IC.Control.VADetector.mireria.device.mdevices
 				DataOutputStream.Write(nid);
 				WriteIndex(index);
 				DataOutputStream.Write((short) (SET_USTRING + uniCode.Length));
-				// Writes the characters with the writer's UTF-8 encoding, so only ASCII text gives
-				// one byte per character.
-				DataOutputStream.Write(uniCode.ToCharArray());
+				// Each character is written as two bytes (UTF-16, low byte first), the unit the
+				// length in the command word counts.
+				DataOutputStream.Write(Encoding.Unicode.GetBytes(uniCode));
 				Flush();
 			}
 			catch (System.IO.IOException)
@@ -793,7 +793,7 @@ namespace Velvivel.IC.Control.VADetector.mireria.device.mdevices
 				int len = cmd & 0xFF;
 				while (len-- > 0)
 				{
-					result.Append(mDin.ReadChar());
+					result.Append((char) mDin.ReadUInt16());
 				}
 				TestReturn();
 			}
