@@ -368,5 +368,20 @@ namespace Velvivel.IC.Tests
                 Assert.True(sampleProcessor.RemoteBoxScanLines(CancellationToken.None, 2, "00000000", 3));
             });
         }
+
+        [Fact]
+        public void FlamingoScanLinesIgnoresTheLinesMarkedWithAWildcard()
+        {
+            OnSampleProcessor("0x13 858092 0 0 770 0 rack=1\n", sampleProcessor =>
+            {
+                sampleProcessor.Init(858092);
+                Assert.True(sampleProcessor.WaitForConnect(60));
+                // the box on MSB 3 (index 2) reads the lines 110: line 2 is high where the pattern has a wildcard
+                string reply = string.Empty;
+                sampleProcessor.NativeMethods.Query(0, "0.SYS.Info.Assembly.RemBox.2.Inputs=6", ref reply);
+                Assert.True(sampleProcessor.RemoteBoxScanLines(CancellationToken.None, 2, "*****1*0", 3));
+                Assert.False(sampleProcessor.RemoteBoxScanLines(CancellationToken.None, 2, "*****0*0", 1));
+            });
+        }
     }
 }

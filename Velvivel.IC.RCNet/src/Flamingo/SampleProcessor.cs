@@ -722,10 +722,11 @@ namespace Velvivel.IC.RCNet.Flamingo
             {
                 lock (NativeMethodsLock)
                 {
-                    // Wildcards are treated as 0, so "1*0" waits for the value 100 in binary,
-                    // which is 4. Lines marked * must read 0 for a match.
+                    // Lines marked * match any level, so "1*0" waits for the lines 101 in binary
+                    // (mask 5) to read 100, which is 4.
                     var bitMapStr = inputSignal.Replace('*', '0');
                     var levelToBeChecked = (int)Convert.ToInt64(bitMapStr, 2);
+                    var linesToBeChecked = (int)Convert.ToInt64(inputSignal.Replace('0', '1').Replace('*', '0'), 2);
                     Debug.LogFormat(1, "DeviceID  = {0}. Index = {1}, bitMapString = {2})", RemoteBoxDeviceID, index, bitMapStr);
 
                     // While set, the scan timer skips its ticks and PollRemoteBoxDigitalInputs
@@ -752,7 +753,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                         // Time left: with timeOut 10 s and 3 s elapsed, diff is 7000 ms.
                         var diff = TimeSpan.FromMilliseconds(maxTimeOutinMilliSeconds - (DateTime.Now - startTime).TotalMilliseconds);
 
-                        if ((remoteBoxScanLinesInfo.Level == levelToBeChecked) || (diff.TotalMilliseconds <= 0))
+                        if ((remoteBoxScanLinesInfo.Level >= 0 && (remoteBoxScanLinesInfo.Level & linesToBeChecked) == levelToBeChecked) || (diff.TotalMilliseconds <= 0))
                         {
                             break;
                         }
@@ -765,7 +766,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                         autoResetEvent.WaitOne(250, false);
                     }
 
-                    if (remoteBoxScanLinesInfo.Level == levelToBeChecked)
+                    if (remoteBoxScanLinesInfo.Level >= 0 && (remoteBoxScanLinesInfo.Level & linesToBeChecked) == levelToBeChecked)
                     {
                         result = true;
                     }
