@@ -383,5 +383,19 @@ namespace Velvivel.IC.Tests
                 Assert.False(sampleProcessor.RemoteBoxScanLines(CancellationToken.None, 2, "*****0*0", 1));
             });
         }
+
+        [Fact]
+        public void FlamingoSetsTheLinesOfARemoteBoxThatIsItsOnlyMsbDevice()
+        {
+            OnSampleProcessor("0x13 858093 0 0 770 0 rack=1\n", sampleProcessor =>
+            {
+                sampleProcessor.Init(858093);
+                Assert.True(sampleProcessor.WaitForConnect(60));
+                sampleProcessor.RemoteBoxSetLines(2, 15, 10, 0);
+                string outputs = string.Empty;
+                sampleProcessor.NativeMethods.GetDigitalOutputs(0, 2, ref outputs);
+                Assert.Equal(10, Convert.ToInt32(outputs, 2));
+            });
+        }
     }
 }

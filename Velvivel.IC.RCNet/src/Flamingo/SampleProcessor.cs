@@ -262,7 +262,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                     Debug.Log(1, $"No valid response. query={version}, response={serial}");
                 }
 
-                // A RemoteBox slot is listed from its type; every RemoteBox call addresses RemoteBoxDeviceID.
+                // A RemoteBox slot is listed from its type and tagged RemoteBoxDeviceID; every RemoteBox call reaches the box through the changer.
                 string boxType = string.Empty;
                 if ((NativeMethods.Query(ChangerDeviceID, string.Format("0.SYS.Info.Assembly.RemBox.{0}.Type=$Q", indx), ref boxType) == ReturnState.Ok)
                     && boxType.Contains("=") && CleanupReply(ExtractReplyValue(boxType)) == DEVICE_REMOTE_BOX)
@@ -794,11 +794,11 @@ namespace Velvivel.IC.RCNet.Flamingo
                 lock (NativeMethodsLock)
                 {
                     string initialBitMapString = string.Empty;
-                    var result = NativeMethods.GetDigitalOutputs(RemoteBoxDeviceID, index, ref initialBitMapString);
+                    var result = NativeMethods.GetDigitalOutputs(ChangerDeviceID, index, ref initialBitMapString);
 
                     if (result == ReturnState.Ok)
                     {
-                        result = NativeMethods.SetDigitalOutputs(RemoteBoxDeviceID, mask, level);
+                        result = NativeMethods.SetDigitalOutputs(ChangerDeviceID, mask, level);
 
                         if (result == ReturnState.Ok)
                         {
@@ -814,7 +814,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                                     // restores as 5.
                                     var value = Convert.ToInt64(initialBitMapString, 2);
 
-                                    result = NativeMethods.SetDigitalOutputs(RemoteBoxDeviceID, mask, (int)value);
+                                    result = NativeMethods.SetDigitalOutputs(ChangerDeviceID, mask, (int)value);
 
                                     if (result == ReturnState.Ok)
                                     {
