@@ -727,6 +727,8 @@ namespace Velvivel.IC.RCNet.Flamingo
                     var bitMapStr = inputSignal.Replace('*', '0');
                     var levelToBeChecked = (int)Convert.ToInt64(bitMapStr, 2);
                     var linesToBeChecked = (int)Convert.ToInt64(inputSignal.Replace('0', '1').Replace('*', '0'), 2);
+                    // A level of -1 has not been read yet and matches nothing.
+                    bool LinesMatch() => remoteBoxScanLinesInfo.Level >= 0 && (remoteBoxScanLinesInfo.Level & linesToBeChecked) == levelToBeChecked;
                     Debug.LogFormat(1, "DeviceID  = {0}. Index = {1}, bitMapString = {2})", RemoteBoxDeviceID, index, bitMapStr);
 
                     // While set, the scan timer skips its ticks and PollRemoteBoxDigitalInputs
@@ -753,7 +755,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                         // Time left: with timeOut 10 s and 3 s elapsed, diff is 7000 ms.
                         var diff = TimeSpan.FromMilliseconds(maxTimeOutinMilliSeconds - (DateTime.Now - startTime).TotalMilliseconds);
 
-                        if ((remoteBoxScanLinesInfo.Level >= 0 && (remoteBoxScanLinesInfo.Level & linesToBeChecked) == levelToBeChecked) || (diff.TotalMilliseconds <= 0))
+                        if (LinesMatch() || (diff.TotalMilliseconds <= 0))
                         {
                             break;
                         }
@@ -766,7 +768,7 @@ namespace Velvivel.IC.RCNet.Flamingo
                         autoResetEvent.WaitOne(250, false);
                     }
 
-                    if (remoteBoxScanLinesInfo.Level >= 0 && (remoteBoxScanLinesInfo.Level & linesToBeChecked) == levelToBeChecked)
+                    if (LinesMatch())
                     {
                         result = true;
                     }
